@@ -1,0 +1,10 @@
+namespace PritaNor.Blaise.Administer.DataContract.Deploy
+{
+	/// <summary>
+	/// Optional value copied when a source definition exposes it.
+	/// </summary>
+	public interface IHasLoadBalancer
+	{
+		string LoadBalancer { get; set; }
+	}
+}

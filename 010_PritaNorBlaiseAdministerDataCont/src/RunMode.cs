@@ -1,0 +1,20 @@
+using System.Runtime.Serialization;
+
+namespace PritaNor.Blaise.Administer.DataContract.Deploy
+{
+	/// <summary>
+	/// ThinClient is the first member, so it is the default for an unset RunMode.
+	/// </summary>
+	[DataContract(Namespace = "http://schemas.surveydeploy.example/deploy/2014/09")]
+	public enum RunMode
+	{
+		[EnumMember]
+		ThinClient,
+		[EnumMember]
+		ThickClient,
+		[EnumMember]
+		ThickClientWithFallback,
+		[EnumMember]
+		Disconnected
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace PritaNor.Blaise.Data.Common {
+	
+	public class DeepCopyAttribute : Attribute { 
+		public DeepCopyAttribute ( ) {	}  
+	}
+}

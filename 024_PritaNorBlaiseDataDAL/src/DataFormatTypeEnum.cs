@@ -1,0 +1,25 @@
+namespace PritaNor.Blaise.Data.DAL
+{
+	/// <summary>
+	/// Summary description for _DataFormatTypeEnum.
+	/// </summary>
+	public enum DataFormatTypeEnum
+	{
+		/// <summary>
+		/// Unknown 
+		/// </summary>
+		Unknown		        = 0,
+		/// <summary>
+		/// Blaise format Database or Data Model
+		/// </summary>
+		Text			    = 1,
+		/// <summary>
+		/// XML format Data Model
+		/// </summary>
+		XML       			= 2,
+		/// <summary>
+		/// Relational Database
+		/// </summary>
+		RDBMS				= 3
+	}
+}

@@ -1,0 +1,21 @@
+using System.Xml.Serialization;
+
+using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
+using PritaNor.Blaise.Instrument.Settings;
+
+namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
+{
+	internal class CawiFunction : CheckSettingsFunction
+	{
+		public override IExpressionValue Evaluate(ICheckSettings checkSettings, IExpressionValueCollection arguments)
+		{
+			// Reads the flag straight from the settings, which must not be null.
+			return new BoolExpressionValue(checkSettings.IsCawi);
+		}
+
+		public override FunctionIdentifier ID
+		{
+			get { return FunctionIdentifier.Cawi; }
+		}
+	}
+}

@@ -1,0 +1,118 @@
+using System;
+using PritaNor.Blaise.Instrument.Settings;
+using PritaNor.Blaise.Meta.Runtime.Expressions;
+using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
+using PritaNor.Blaise.Shared.CheckDependencies;
+
+namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
+{
+    /// <summary>
+    /// Removes an element from a set, deciding the set at runtime using datafields or expressions
+    /// </summary>
+    /// <exclude/>
+    internal class MinusSetDataFieldFunction : DataFieldFunction
+    {
+        #region DataFieldFunction Members
+
+        /// <summary>
+        /// Evaluate the function
+        /// </summary>
+        /// <param name="arguments">The arguments used in the evaluation</param>
+        /// <param name="settings">Evaluation specific settings</param>
+        /// <returns>The resulting IExpressionValue</returns>
+        public override IExpressionValue Evaluate(IExpressionCollection arguments, ICheckSettings settings)
+        {
+            IExpressionValue element = null;
+            SetExpressionValue set = null;
+            // Strict mode starts out erroneous, so any result coming from this path is erroneous.
+            // Other modes start out valid.
+            ExpressionStatus status = (settings.ExpressionEvaluationBehaviour == ExpressionEvaluationBehaviour.Strict)
+                                      ? ExpressionStatus.Erroneous
+                                      : ExpressionStatus.Valid;
+
+            // A field argument is read through its owner. An unanswered field gives an empty set,
+            // and outside strict mode its answer status becomes the result status.
+            if (arguments[0] is IDataValueOwner)  // {[{?}]&&...}
+            {
+                PritaNor.Blaise.Data.DataValues.IDataValue dataValue = ((IDataValueOwner) arguments[0]).GetValue(settings);
+                if (dataValue.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Existing)
+                {
+                    set = new SetExpressionValue(((PritaNor.Blaise.Data.DataValues.IDataValue<int[]>) dataValue).Value);
+                }
+                else
+                {
+                    set = new SetExpressionValue(new int[0]);
+                    if (settings.ExpressionEvaluationBehaviour != ExpressionEvaluationBehaviour.Strict)
+                    {
+                        status = ToExpressionStatus(dataValue.AnswerStatus);
+                    }
+                }
+            }
+            else  // may be a SetExpressionValue or a RangeCollectionExpression
+            {
+                // A set that is not a field can be a literal value or a range collection. The
+                // range collection is expanded into its elements. Any other kind throws.
+                switch (arguments[0].ExpressionKind)
+                {
+                    case ExpressionKind.ExpressionValue:
+                        {
+                            set = arguments[0] as SetExpressionValue;
+                            break;
+                        }
+                    case ExpressionKind.RangeCollection:
+// ReSharper disable PossibleNullReferenceException
+                        PritaNor.Blaise.Meta.Runtime.Expressions.IEnumRangeCollection ranges =
+                            (arguments[0] as RangeCollectionExpression).RangeCollection as PritaNor.Blaise.Meta.Runtime.Expressions.IEnumRangeCollection;
+                        set = new SetExpressionValue(ranges.ToSet());
+// ReSharper restore PossibleNullReferenceException
+                        break;
+                    default:
+                        throw new ArgumentException(string.Format("MinusSetDataFieldFunction: Unexpected set-argument of kind {0}", arguments[0].ExpressionKind));
+                }
+            }
+
+            // An unanswered element field leaves the element null. Its status replaces the current
+            // one only while that status is still valid and the mode is not strict.
+            if (arguments[1] is IDataValueOwner) // ...&&[{?}]..}
+            {
+                PritaNor.Blaise.Data.DataValues.IDataValue dataValue = ((IDataValueOwner) arguments[1]).GetValue(settings);
+                if (dataValue.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Existing)
+                {
+                    element = new EnumerationExpressionValue(((PritaNor.Blaise.Data.DataValues.IDataValue<int>) dataValue).Value);
+                }
+                else if (IsValid(status)  && settings.ExpressionEvaluationBehaviour != ExpressionEvaluationBehaviour.Strict)
+                {
+                    status = ToExpressionStatus(dataValue.AnswerStatus);
+                }
+            }
+            else  // may be a (enumeration-)IExpressionValue
+            {
+                element = arguments[1] as IExpressionValue;
+            }
+
+            // The value MinusSet function does the removal only when there is an element and the
+            // status is valid. Otherwise the set is returned unchanged, carrying the status.
+            if (element != null && IsValid(status))
+            {
+                IExpressionValueCollection argvals = new ExpressionValueCollection {set,element};
+                return ExpressionContext.ValueFunctions[FunctionIdentifier.MinusSet].Evaluate(argvals);
+            }
+
+            //probably status != Valid
+            set.ExpressionStatus = status;
+            return set;
+        }
+
+        /// <summary>
+        /// Identifier of the function
+        /// </summary>
+        public override FunctionIdentifier ID
+        {
+            get
+            {
+                return FunctionIdentifier.MinusSet;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
+using PritaNor.Blaise.Shared.CheckDependencies;
+using RoutingExpressionContext = PritaNor.Blaise.Meta.Runtime.Expressions.FieldExpressionRouting.FieldExpressionRoutingContext;
+
+namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
+{
+    /// <summary>
+    /// The product of the operands
+    /// </summary>
+    /// <exclude/>
+    public class MultIntFunction : ValueFunction
+    {
+        #region ValueFunction Members
+
+        /// <summary>
+        /// Evaluate the function
+        /// </summary>
+        /// <param name="arguments">The arguments used in the evaluation</param>
+        /// <returns>The resulting IExpressionValue</returns>
+        public override IExpressionValue Evaluate(IExpressionValueCollection arguments)
+        {
+            // Multiplies the two arguments after both are converted with Convert.ToInteger. The
+            // product is wrapped as an integer expression value.
+            return new IntegerExpressionValue(Convert.ToInteger(arguments[0]) * Convert.ToInteger(arguments[1]));
+        }
+
+        /// <summary>
+        /// Identifier of the function
+        /// </summary>
+        public override FunctionIdentifier ID
+        {
+            get
+            {
+                return FunctionIdentifier.MultInt;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
+using PritaNor.Blaise.Shared.CheckDependencies;
+using RoutingExpressionContext = PritaNor.Blaise.Meta.Runtime.Expressions.FieldExpressionRouting.FieldExpressionRoutingContext;
+
+namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
+{
+    /// <summary>
+    /// Unary function that negates an int
+    /// </summary>
+    /// <exclude/>
+    internal class NegateIntFunction : ValueFunction
+    {
+        #region ValueFunction Members
+
+        /// <summary>
+        /// Evaluate the function
+        /// </summary>
+        /// <param name="arguments">The arguments used in the evaluation</param>
+        /// <returns>The resulting IExpressionValue</returns>
+        public override IExpressionValue Evaluate(IExpressionValueCollection arguments)
+        {
+            // Negates the argument after it is converted with Convert.ToInt. The result is wrapped
+            // as an integer expression value.
+            return new IntegerExpressionValue(-(Convert.ToInt(arguments[0])));
+        }
+
+        /// <summary>
+        /// Identifier of the function
+        /// </summary>
+        public override FunctionIdentifier ID
+        {
+            get
+            {
+                return FunctionIdentifier.NegateInt;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,39 @@
+using PritaNor.Blaise.Instrument.Settings;
+using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
+using PritaNor.Blaise.Shared.CheckDependencies;
+using RoutingExpressionContext = PritaNor.Blaise.Meta.Runtime.Expressions.FieldExpressionRouting.FieldExpressionRoutingContext;
+
+namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
+{
+    /// <summary>
+    /// NotEqual function defined for blocks with inheritance
+    /// </summary>   
+    /// <exclude/>
+    internal class NotEqualBlockFieldFunction : EqualBlockFieldFunction
+    {
+        /// <summary>
+        /// Evaluate the function
+        /// </summary>
+        /// <param name="arguments">The arguments used in the evaluation</param>
+        /// <param name="settings">Evaluation specific settings</param>
+        /// <returns>The resulting IExpressionValue</returns>
+        public override IExpressionValue Evaluate(IExpressionCollection arguments, ICheckSettings settings)
+        {
+            // Inverts the block equality result. The cast throws if the base does not return a
+            // BoolExpressionValue, and the status of the base result is not passed on.
+            BoolExpressionValue equalValue = (BoolExpressionValue)base.Evaluate(arguments, settings);
+            return new BoolExpressionValue(!equalValue.Value);
+        }
+
+        /// <summary>
+        /// Identifier of the function
+        /// </summary>
+        public override FunctionIdentifier ID
+        {
+            get
+            {
+                return FunctionIdentifier.NotEqualBlockField;
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace PritaNor.Blaise.Data.Shared
+{
+	/// <summary>
+	/// Flags: Lookup and Classify may be combined; Default is none.
+	/// </summary>
+	[Flags]
+	public enum EditMode
+	{
+		Default = 0,
+		Lookup = 0x01,
+		Classify = 0x02
+	}
+}

@@ -1,0 +1,11 @@
+namespace PritaNor.Blaise.Data.Shared
+{
+	/// <summary>
+	/// Kind of special answer.
+	/// </summary>
+	public enum SpecialAnswerKind
+	{
+		DontKnow,
+		Refusal
+	}
+}

@@ -1,0 +1,98 @@
+using System;
+
+
+namespace PritaNor.Blaise.Instrument.Settings
+{
+    public enum FormAccessMode
+    {
+        New,
+        Get,
+        TryGet
+    }
+
+
+    public enum SessionMode
+    {
+        MultiUser, 
+        SingleUser, 
+    }
+
+
+    /// <summary>
+    /// UncheckedEditing is 0, so an unset value means unchecked editing.
+    /// </summary>
+    public enum DataEntryBehaviour
+    {
+        UncheckedEditing, 
+        CheckedEditing, 
+        FreeInterviewing, 
+        StrictInterviewing, 
+    }
+
+
+    public enum ExpressionEvaluationBehaviour
+    {
+        UseResultStatus, 
+        PretendResultsAreAlwaysCorrect, 
+    }
+
+
+    public enum CompareEvaluationBehaviour
+    {
+        Strict, 
+        Blaise4Compatible, 
+    }
+
+
+    /// <summary>
+    /// Values can be combined: Ask | Show is 3.
+    /// </summary>
+    [Flags]
+    public enum RouteFilter
+    {
+        Ask = 1, 
+        Show = 2, 
+    }
+
+
+    public enum RouteInformationSource
+    {
+        DatamodelDefinition, 
+        RuntimeRouteStatus, 
+    }
+
+
+    public enum RouteStatusValueInfluence
+    {
+        None, 
+        ConsiderOffRouteFieldsEmpty, 
+    }
+
+
+    public enum ErrorsReachabilityInfluence
+    {
+        None, 
+        MustBeSolvedImmediately, 
+    }
+
+
+    public enum StartFieldAction
+    {
+        FirstField, 
+        LastField, 
+    }
+
+
+    public enum PageRefreshMode
+    {
+        QuestionChange, 
+        PageSwitch, 
+    }
+
+
+    public enum CultureSource
+    {
+        Client, 
+        DatamodelLanguage, 
+    }
+}

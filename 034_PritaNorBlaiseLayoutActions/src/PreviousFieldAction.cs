@@ -1,0 +1,35 @@
+using System;
+
+namespace PritaNor.Blaise.Layout.Actions
+{
+    /// <summary>
+    /// Parameterless action that moves back to the previous field. It keeps no settings of its own.
+    /// </summary>
+    public class PreviousFieldAction : Action
+    {
+        #region Action
+
+        /// <summary>
+        /// Gets the Kind of an Action
+        /// </summary>
+        public override ActionKind Kind
+        {
+            get
+            {
+                return ActionKind.PreviousField;
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Writes the Action as a script statement of the form: PreviousField()
+        /// </summary>
+        /// <returns>Script</returns>
+        public override string ToString()
+        {
+            // Fixed script text, because there are no parameters.
+            return "PreviousField()";
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Text;
+
+using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
+using PritaNor.Blaise.Layout.RenderInformation;
+using PritaNor.Blaise.Layout.ControlsPdf.Output;
+using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+using iTextSharp.text;
+
+using System.Drawing;
+using PritaNor.Blaise.Layout.Measurement;
+
+namespace PritaNor.Blaise.Layout.ControlsPdf
+{
+    /// <summary>
+    /// Class representing LookupTextbox control in PDF.
+    /// 
+    /// It Is similar to PdfLookupControl but the used DataEntry2.Controls 
+    /// interface differs for this component.
+    /// </summary>
+    public class PdfLookupTextboxControl : PdfFieldControl<ILookupTextBox>, IHasDataField, IHasGetDataValueObject
+    {
+        #region constructors
+
+        /// <summary>
+        /// Initializes a new instance of PdfLookupTextboxControl.
+        /// </summary>
+        public PdfLookupTextboxControl(ILookupTextBox control, DataField dataField, PdfCreator pdfCreator)
+            : base(control, dataField, pdfCreator)
+        {
+        }
+
+        #endregion
+
+        #region methods
+
+        /// <summary>
+        /// Get the size of the selected text, or the size of the base class when there is none.
+        /// </summary>
+        /// <returns></returns>
+        public override SizeF GetIntrinsicSize(float availableWidth, float availableHeight)
+        {
+            // The base size is kept when there is no field or no text; otherwise it is replaced by
+            // the text size plus 5 points of width padding.
+            SizeF containingTextSize = base.GetIntrinsicSize(availableWidth, availableHeight);
+
+            string selectedText = SelectedText;
+
+            if ((Field != null) && (!String.IsNullOrEmpty(selectedText)))
+            {
+                containingTextSize = 
+                    TextAdapter.CalculateTextDimensions(Content, selectedText, Control.Font);
+                
+                //padding
+                containingTextSize.Width += 5;
+            }
+
+            return containingTextSize;
+        }
+
+        /// <summary>
+        /// Gets the text of the selected answer to be shown on output.
+        /// </summary>
+        public virtual string SelectedText
+        {
+            get
+            {
+                if (Field == null)
+                {
+                    return String.Empty;
+                }
+
+                // May return null or empty when the field holds no value; callers check with
+                // IsNullOrEmpty.
+                return Field.StringValue;
+            }
+        }
+
+        /// <summary>
+        /// Render the selected text to the output.
+        /// </summary>
+        public override bool RenderUserValue()
+        {
+            bool rendered = false;
+            
+            // SelectedText is read twice here, so the value shown is the one read when the phrase
+            // is built.
+            if ((Field != null) && (!String.IsNullOrEmpty(this.SelectedText)))
+            {
+                Phrase textToShow = new Phrase(this.SelectedText, FontAdapter.Convert(Control.Font));
+
+                // Text goes into the inner input rectangle rather than the full bounding box, left
+                // aligned and vertically centred.
+                Rectangle borderRectangle = TextAdapter.GetInputTextRectangle(this.BoundingBox);
+
+                TextAdapter.RenderTextAligned(Content, textToShow, borderRectangle, HorizontalAlignment.Left, VerticalAlignment.Center, PdfCreator.Settings.LeftToRight);
+
+                rendered = true;
+            }
+
+            return rendered;
+        }
+
+        #endregion
+    }
+}

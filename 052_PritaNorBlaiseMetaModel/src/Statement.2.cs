@@ -1,0 +1,5 @@
+using PritaNor.Blaise.Meta.Identification;
+using PritaNor.Blaise.Meta.ValueTypes;
+namespace PritaNor.Blaise.Meta.Model
+{
+}

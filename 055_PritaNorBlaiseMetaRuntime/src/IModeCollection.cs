@@ -1,0 +1,27 @@
+namespace PritaNor.Blaise.Meta.Runtime 
+{
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Collection of modes
+    /// </summary>
+    public interface IModeCollection : IEnumerable<IMode>
+    {
+        /// <summary>
+        /// Returns the number of modes in this collection
+        /// </summary>
+        int Count { get; }
+
+        /// <summary>
+        /// Gets mode at the specified index
+        /// </summary>
+        /// <param name="index">Index of the mode in collection</param>
+        IMode this[int index] { get; }
+
+        /// <summary>
+        /// Find the index of the specified mode
+        /// </summary>
+        /// <param name="name">Name of the mode to find</param>
+        int IndexOf(string name);
+    }
+}

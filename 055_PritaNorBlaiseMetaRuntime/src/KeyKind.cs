@@ -1,0 +1,28 @@
+namespace PritaNor.Blaise.Meta.Runtime
+{
+	/// <summary>
+	/// The values are powers of two, so the kinds can be combined as bits.
+	/// </summary>
+	public enum KeyKind
+	{
+		/// <summary>
+		/// The primary key.
+		/// </summary>
+		Primary=1,
+
+		/// <summary>
+		/// A secondary key.
+		/// </summary>
+		Secondary=2,
+		
+		/// <summary>
+		/// A trigram key.
+		/// </summary>
+		Trigram=4,
+
+		/// <summary>
+		/// Marks that no key is present.
+		/// </summary>
+		NoKey=8,
+	}
+}

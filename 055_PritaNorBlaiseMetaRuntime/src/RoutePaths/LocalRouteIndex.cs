@@ -1,0 +1,12 @@
+namespace PritaNor.Blaise.Meta.Runtime.RoutePaths
+{
+  /// <summary>
+  /// Holds no state and has no members.
+  /// </summary>
+  internal class LocalRouteIndex
+  {
+    public LocalRouteIndex()
+    {
+    }
+  }
+}

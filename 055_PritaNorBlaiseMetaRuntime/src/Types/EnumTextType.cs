@@ -1,0 +1,13 @@
+namespace PritaNor.Blaise.Meta.Runtime.Types
+{
+    /// <summary>
+    /// The kind of texts given on the categories of an enumeration; None means the categories have
+    /// no texts.
+    /// </summary>
+    public enum EnumTextType
+    {
+        None,
+        Simple,
+        Composed
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace PritaNor.Blaise.Meta.ValueTypes
+{
+    /// <summary>
+    /// Represents a data type available in the Blaise system.
+    /// </summary>
+    [DataContract]
+    [Flags]
+    public enum DataType
+    {
+        /// <summary>
+        /// The data type is the STRING data type.
+        /// </summary>
+        [EnumMember]
+        String = 1,
+
+        /// <summary>
+        /// The data type is the REAL data type.
+        /// </summary>
+        [EnumMember]
+        Real = 2,
+
+        /// <summary>
+        /// The data type is the DATE data type.
+        /// </summary>
+        [EnumMember]
+        Date = 4,
+
+        /// <summary>
+        /// The data type is the TIME data type.
+        /// </summary>
+        [EnumMember]
+        Time = 8,
+
+        /// <summary>
+        /// The data type is the ENUMERATION data type.
+        /// </summary>
+        [EnumMember]
+        Enumeration = 16,
+
+        /// <summary>
+        /// The data type is the CLASSIFICATION data type.
+        /// </summary>
+        [EnumMember]
+        Classification = 32,
+
+        /// <summary>
+        /// The data type is the SET data type.
+        /// </summary>
+        [EnumMember]
+        Set = 128,
+
+        /// <summary>
+        /// The data type is the INTEGER data type.
+        /// </summary>
+        [EnumMember]
+        Integer = 256
+    }
+}

@@ -1,0 +1,43 @@
+#pragma warning disable 1591
+
+namespace PritaNor.Blaise.Runtime.Cati.IServiceContract.Android {
+	
+	
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
+	public partial class Resource {
+		
+		static Resource() {
+			global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+		}
+		
+		public Resource() {
+		}
+		
+		public partial class Attribute {
+			
+			static Attribute() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Attribute() {
+			}
+		}
+		
+		public partial class String {
+			
+			// aapt resource value: 0x7f020001
+			public static int ApplicationName = 2130837505;
+			
+			// aapt resource value: 0x7f020000
+			public static int Hello = 2130837504;
+			
+			static String() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private String() {
+			}
+		}
+	}
+}
+#pragma warning restore 1591

@@ -1,0 +1,27 @@
+using System.Runtime.Serialization;
+using PritaNor.Blaise.Runtime.DataContract.Cati.Enums;
+
+namespace PritaNor.Blaise.Runtime.DataContract.Cati.Actions
+{
+    /// <summary>
+    /// Query action for daybatch metadata, versioned under the newest contract namespace.
+    /// </summary>
+    [DataContract(Namespace = DataContractNamespaces.Cati201606)]
+    public class SelectDaybatchMetaQueryResponseAction201606 : QueryResponseAction201606
+    {
+        #region Overrides of QueryResponseAction
+
+        public override QueryResponseActionKind Kind
+        {
+            get { return QueryResponseActionKind.SelectDaybatchMetaQuery; }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Settings travel with the request; a null value is serialized as absent.
+        /// </summary>
+        [DataMember]
+        public QuerySettings Settings { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+namespace PritaNor.Blaise.Runtime.DataContract.Cati.Enums
+{
+    /// <summary>
+    /// Values are implicit ints from 0, so only append new kinds. Inserting one shifts every later
+    /// value for callers that store or cast the number. Subclasses of VoidResponseAction201606
+    /// return one of these.
+    /// </summary>
+    public enum VoidResponseActionKind
+    {
+        CreateDaybatch,
+        SetCatiSpecification,
+        SetFormStatus,
+        AddDaybatchRecord,
+        DialNumber,
+        SetDialedNumber,
+        UpdateDaybatchEntry,
+        SetGeneralParameters,
+        SetAppointmentParameters,
+        SetDaybatchParameters,
+        SetSchedulerParameters,
+        SetSurveyDaySettings,
+        SetSelectFields,
+        SetSortFieldSettings,
+        SetFieldSelection,
+        SetTreatments,
+        SetTimeZoneSettings,
+        SetTimeSliceSets,
+        RemoveFromDaybatch,
+        BackupInstrumentData,
+        ClearInstrumentData
+    }
+}

@@ -1,0 +1,12 @@
+namespace PritaNor.Blaise.Runtime.DataContract.Cati
+{
+    /// <summary>
+    /// ColumnHeaders name the columns of the rows returned by GetValues.
+    /// </summary>
+    public interface ISummaryInfoCollection
+    {
+        string[] ColumnHeaders { get; set; }
+
+        ISummaryInfo[] GetValues();
+    }
+}

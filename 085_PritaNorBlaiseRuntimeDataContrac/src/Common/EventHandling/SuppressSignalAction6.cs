@@ -1,0 +1,32 @@
+using System.Runtime.Serialization;
+
+namespace PritaNor.Blaise.Runtime.DataContract.Common.EventHandling
+{
+    /// <summary>
+    /// Represents an action to be performed on a survey.
+    /// </summary>
+    [DataContract(Namespace = ConstantsCommon.Namespace201506)]
+    public class SuppressSignalAction6 : Action6, ISuppressSignalAction
+    {
+        /// <summary>
+        /// Gets the kind of action.
+        /// </summary>
+        /// <value>The kind of action.</value>
+        public override ActionKind6 Kind
+        {
+            get
+            {
+                // Kind is fixed by the class and is not serialized. The action carries only
+                // CheckName, the check whose signal is suppressed.
+                return ActionKind6.SuppressSignal;
+            }
+        }
+
+         /// <summary>
+         /// Gets or sets the name of the check whose signal is suppressed.
+         /// </summary>
+         /// <value>The name of the check.</value>
+        [DataMember]
+        public string CheckName { get; set; }
+    }
+}

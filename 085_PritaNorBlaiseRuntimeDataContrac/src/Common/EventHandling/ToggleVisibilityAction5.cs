@@ -1,0 +1,48 @@
+using System.Runtime.Serialization;
+using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+
+namespace PritaNor.Blaise.Runtime.DataContract.Common.EventHandling
+{
+    /// <summary>
+    /// Represents an action to be performed on a survey.
+    /// </summary>
+    [DataContract(Namespace = ConstantsCommon.Namespace201412)]
+    public class ToggleVisibilityAction5 : Action5, IToggleVisibilityAction, IHasInvisibleValue
+    {
+        /// <summary>
+        /// Gets the kind of action.
+        /// </summary>
+        /// <value>The kind of action.</value>
+        public override ActionKind5 Kind
+        {
+            get
+            {
+                // Kind is not serialized, so the action type is carried only by the concrete class
+                // that the serializer resolves. RootID and ControlID together locate the control
+                // that gets toggled.
+                return ActionKind5.ToggleVisibility;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the name of the open page control which is the root container holding the control to be toggled.
+        /// </summary>
+        /// <value>The name of the open page control.</value>
+        [DataMember]
+        public string RootID { get; set; }
+
+         /// <summary>
+         /// Gets or sets the name of the control to be toggled.
+         /// </summary>
+         /// <value>The identifier of the control.</value>
+        [DataMember]
+        public string ControlID { get; set; }
+
+        /// <summary>
+        /// Gets or sets the visibility you want to apply when hiding the control.
+        /// </summary>
+        /// <value>The invisible value.</value>
+        [DataMember]
+        public Visibility InvisibleValue { get; set; }
+    }
+}

@@ -1,0 +1,66 @@
+using System.Runtime.Serialization;
+
+namespace PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup
+{
+    /// <summary>
+    /// Represents the discriminator for all text markup elements.
+    /// </summary>
+    /// <remarks>
+    /// The contract namespace is specific enough to pin-point which contract we're dealing with, but
+    /// since this is a common enum that uses the same namespace in all versions, we make an exception
+    /// and add the version number to the namespace as well.
+    /// </remarks>
+    [DataContract(Namespace="http://www.blaise.com/common/2015/11")]
+    public enum ElementKind201511
+    {
+        /// <summary>
+        /// The kind of a <see cref="TextElement201511"/>.
+        /// </summary>
+        [EnumMember] Text,
+
+        /// <summary>
+        /// The kind of a <see cref="TabElement201511"/>.
+        /// </summary>
+        [EnumMember] Tab,
+
+        /// <summary>
+        /// The kind of a <see cref="ImageElement201511"/>.
+        /// </summary>
+        [EnumMember] Image,
+
+        /// <summary>
+        /// The kind of a <see cref="HyperlinkElement201511"/>.
+        /// </summary>
+        [EnumMember] Hyperlink,
+
+        /// <summary>
+        /// The kind of a <see cref="EllipseElement201511"/>.
+        /// </summary>
+        [EnumMember] Ellipse,
+
+        /// <summary>
+        /// The kind of a <see cref="LineElement201511"/>.
+        /// </summary>
+        [EnumMember] Line,
+
+        /// <summary>
+        /// The kind of a <see cref="RectangleElement201511"/>.
+        /// </summary>
+        [EnumMember] Rectangle,
+
+        /// <summary>
+        /// The kind of a <see cref="ButtonElement"/>.
+        /// </summary>
+        [EnumMember] Button,
+
+        /// <summary>
+        /// The kind of a <see cref="AudioElement"/>.
+        /// </summary>
+        [EnumMember] AudioControl,
+
+        /// <summary>
+        /// The kind of a <see cref="VideoElement"/>.
+        /// </summary>
+        [EnumMember] VideoControl
+    }
+}

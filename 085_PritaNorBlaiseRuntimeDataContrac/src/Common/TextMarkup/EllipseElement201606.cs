@@ -1,0 +1,48 @@
+using System.Runtime.Serialization;
+using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+
+namespace PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup
+{
+    /// <summary>
+    /// Represents an element containing an ellipse.
+    /// </summary>
+    [DataContract(Namespace = ConstantsCommon.Namespace201606)]
+    public class EllipseElement201606 : ShapeElement201606, IEllipseElement
+    {
+        /// <summary>
+        /// Gets the Kind.
+        /// </summary>
+        /// <value>The Kind.</value>
+        public override ElementKind201606 Kind
+        {
+            get
+            {
+                // The kind comes from the ElementKind201606 enum, which matches this contract's
+                // namespace. Kind is not serialized.
+                return ElementKind201606.Ellipse;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the background.
+        /// </summary>
+        /// <value>The background.</value>
+        [DataMember]
+        public Brush2 Background
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Gets a reference to the background brush of this element.
+        /// </summary>
+        /// <returns>Reference to the background brush of this element.</returns>
+        public IBrush GetBackground()
+        {
+            // The background is returned through IBrush, so callers work the same way across
+            // versions. The result is null when no background was sent.
+            return Background;
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Runtime.Serialization;
+using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
+using PritaNor.Blaise.Runtime.DataContract.Common.Expressions;
+using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+
+namespace PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup
+{
+    /// <summary>
+    /// Members match the 2014/06 image; only the base run class and namespace differ.
+    /// </summary>
+    [DataContract(Namespace = "http://www.blaise.com/common/2014/09")]
+    public class ImageElement6 : RunElement6, IImageElement, IHasOnClick4, IHasGetOnClick, IHasUri, IHasOpacity, IHasStretch
+    {
+        [DataMember]
+        public string Source { get; set; }
+
+        [DataMember]
+        public string Width { get; set; }
+
+        [DataMember]
+        public string Height { get; set; }
+
+        /// <summary>
+        /// Computed from the type; not written to the serialized layout.
+        /// </summary>
+        public override ElementKind5 Kind
+        {
+            get { return ElementKind5.Image; }
+        }
+
+        [DataMember]
+        public double Opacity { get; set; }
+
+        [DataMember]
+        public Stretch Stretch { get; set; }
+
+        [DataMember]
+        public string Uri { get; set; }
+
+        [DataMember]
+        public ActionsEventHandler4 OnClick { get; set; }
+
+        /// <summary>
+        /// Returns null when the layout carries no click handler.
+        /// </summary>
+        public IHasGetActions GetOnClick()
+        {
+            return OnClick;
+        }
+    }
+}

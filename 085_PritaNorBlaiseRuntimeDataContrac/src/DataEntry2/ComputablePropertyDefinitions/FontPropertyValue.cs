@@ -1,0 +1,28 @@
+#pragma warning disable 1591
+
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions
+{
+	using System.Runtime.Serialization;
+
+	using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+
+	/// <summary>
+	/// A constant font in the 2014/12 format; the type name carries no number, but the namespace
+	/// does.
+	/// </summary>
+	[DataContract(Namespace = "http://www.blaise.com/dataentry/2014/12")]
+	public class FontPropertyValue : ConstantPropertyValue4, IFontPropertyValue
+	{
+		#region DataContract properties
+
+		/// <summary>
+		/// Member name Value is part of the stored format and must stay unchanged.
+		/// </summary>
+		[DataMember]
+		public FontInfo Value { get; set; }
+
+		#endregion
+	}
+}
+
+#pragma warning restore 1591

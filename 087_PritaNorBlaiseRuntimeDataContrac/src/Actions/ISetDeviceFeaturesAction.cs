@@ -1,0 +1,22 @@
+#pragma warning disable 1591
+
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions
+{
+  using System.Collections.Generic;
+  using System.Linq;
+  using System.Runtime.Serialization;
+
+  using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
+
+
+  /// <summary>
+  /// Represents a request from the client to the server to set layout device features.
+  /// </summary>
+  public interface ISetDeviceFeaturesAction : IPageResponseAction
+  {
+    /// <summary>
+    /// Gets or sets the device features that should be used to handle the layout of the fields.
+    /// </summary>
+    Dictionary<string, string> Features  {get; set;}
+  }
+}

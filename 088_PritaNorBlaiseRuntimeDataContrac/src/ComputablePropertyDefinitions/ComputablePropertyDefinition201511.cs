@@ -1,0 +1,26 @@
+using System.Runtime.Serialization;
+
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions
+{
+	/// <summary>
+	/// Same shape as ComputablePropertyDefinition, using ConditionalPropertyValue201511 under its
+	/// own namespace.
+	/// </summary>
+	[DataContract(Namespace = "http://www.blaise.com/dataentry/2015/11")]
+	public class ComputablePropertyDefinition201511 : IComputablePropertyDefinition
+	{
+		[DataMember]
+		public string ControlID { get; set; }
+
+		[DataMember]
+		public string PropertyName { get; set; }
+
+		[DataMember]
+		public ConditionalPropertyValue201511 PropertyValue { get; set; }
+
+		public IPropertyValue GetPropertyValue()
+		{
+			return this.PropertyValue;
+		}
+	}
+}

@@ -1,0 +1,34 @@
+using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+using System.Runtime.Serialization;
+
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
+{
+    /// <summary>
+    /// Contract for the 2015/06 format; absent border values deserialize as null and report as
+    /// undefined.
+    /// </summary>
+    [DataContract(Namespace = "http://www.blaise.com/dataentry/2015/06")]
+    public abstract class BorderInputControl8 : InputControl8, IBorderInputControl
+    {
+        [DataMember]
+        public Color BorderColor { get; set; }
+
+        [DataMember]
+        public Thickness BorderWidth { get; set; }
+
+        /// <summary>
+        /// True only when a border colour was serialized.
+        /// </summary>
+        public bool BorderColorDefined(out Color borderColor)
+        {
+            borderColor = BorderColor;
+            return borderColor != null;
+        }
+
+        public bool BorderWidthDefined(out Thickness borderWidth)
+        {
+            borderWidth = BorderWidth;
+            return borderWidth != null;
+        }
+    }
+}

@@ -1,0 +1,55 @@
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
+{
+	using System;
+	using System.Runtime.Serialization;
+	using PritaNor.Blaise.Runtime.DataContract.Common.Expressions;
+	using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+	using PritaNor.Blaise.Runtime.DataContract.DataEntry;
+	using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+
+	///<summary>
+	/// Extend the 2013/12 version of DateControl
+	///</summary>
+	///<version>2014/12</version>
+	[DataContract(Namespace = "http://www.datacollection.example/dataentry/2014/12")]
+	public class DateControl7 : BorderInputControl7, IDateControl, IDateControlExplicit, IHasWatermark, IHasDateControlAppearance
+	{
+		/// <summary>The kind of this control</summary>
+		public override ControlKind5 Kind
+		{
+			// Not serialized from this class; the type alone decides that it reports DateControl,
+			// with the border settings coming from its base.
+			get
+			{
+				// Uses ControlKind5, the enumeration the BorderInputControl7 base declares for
+				// Kind; the override type must match it exactly.
+				return ControlKind5.DateControl;
+			}
+		}
+
+		///<summary>
+		/// Gets or sets the watermark.
+		///</summary>
+		/// <value>
+		/// The watermark.
+		/// </value>
+		[DataMember]
+		public String Watermark { get; set; }
+
+		///<summary>
+		/// Gets or sets the watermark font.
+		///</summary>
+		/// <value>
+		/// The watermark font.
+		/// </value>
+		[DataMember]
+		public FontInfo WatermarkFont { get; set; }
+
+		///<summary>
+		/// <version>2013/12</version>
+		/// The control appearance.
+		///</summary>
+		[DataMember]
+		public DateControlAppearance Appearance { get; set; }
+	}
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
+{
+    /// <summary>
+    /// Represents a <see cref="IGrid">control</see> that contains other controls in 
+    /// a grid structure.
+    /// </summary>
+    /// <remarks>
+    /// This control has been replaced by <see cref="Grid4"/>.
+    /// </remarks>
+    [DataContract(Namespace = NamespaceUri.Name201312)]
+    public class Grid3 : ControlContainer3, IGridExplicit
+    {
+        ///<inheritdoc />
+        public override ControlKind3 Kind { get { return ControlKind3.Grid; } }
+
+        /// <summary>
+        /// Get or sets the <c>Columns</c> for this <see cref="IGrid">control</see>.
+        /// </summary>
+        [DataMember]
+        public GridUnit[] Columns { get; set; }
+
+        /// <summary>
+        /// Get or sets the <c>Rows</c> for this <see cref="IGrid">control</see>.
+        /// </summary>
+        [DataMember]
+        public GridUnit[] Rows { get; set; }
+
+        /// <summary>
+        /// Get or sets the <c>Children</c> for this <see cref="IControlContainer">control container</see>.
+        /// </summary>
+        [DataMember]
+        public BaseControl3[] Children { get; set; }
+
+        /// <summary>
+        /// Returns the <see cref="IBaseControl">controls</see> in this 
+        /// <see cref="IControlContainer">control container</see>.
+        /// </summary>
+        /// <returns><c>Children</c></returns>
+        public IEnumerable<IBaseControl> GetChildren() { return Children; }
+    }
+}

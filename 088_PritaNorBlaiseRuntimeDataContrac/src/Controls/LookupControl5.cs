@@ -1,0 +1,28 @@
+using System.Runtime.Serialization;
+
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
+{
+    using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+
+    /// <summary>
+    /// Shares the N201403 namespace and ControlKind4 with LookupControl4 but derives from
+    /// InputControl5.
+    /// </summary>
+    [DataContract(Namespace = DataEntryXml.N201403)]
+    public class LookupControl5 : InputControl5, ILookupControlExplicit, IHasWatermark
+    {
+        /// <summary>
+        /// Kind is computed only and does not appear in the serialized data.
+        /// </summary>
+        public override ControlKind4 Kind
+        {
+            get { return ControlKind4.LookupControl; }
+        }
+
+        [DataMember]
+        public string Watermark { get; set; }
+
+        [DataMember]
+        public FontInfo WatermarkFont { get; set; }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Runtime.Serialization;
+
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
+{
+    using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+
+    /// <summary>
+    /// Lookup text box for the N201506 schema, bordered, with a result limit and a header switch.
+    /// </summary>
+    [DataContract(Namespace = DataEntryXml.N201506)]
+    public class LookupTextBox8 : BorderInputControl8, ILookupTextBoxExplicit, IHasWatermark, IHasMaximumResultCount, IHasShowHeaders
+    {
+        public override ControlKind8 Kind
+        {
+            get { return ControlKind8.LookupTextBox; }
+        }
+
+        [DataMember]
+        public string Watermark { get; set; }
+
+        [DataMember]
+        public FontInfo WatermarkFont { get; set; }
+
+        /// <summary>
+        /// Upper bound on lookup results shown; this class applies no range check.
+        /// </summary>
+        [DataMember]
+        public int MaximumResultCount { get; set; }
+
+        [DataMember]
+        public bool ShowHeaders { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
+{
+	using System.Diagnostics.CodeAnalysis;
+	using System.Runtime.Serialization;
+	using PritaNor.Blaise.Runtime.DataContract.DataEntry;
+	using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+
+	/// <summary>
+	/// Text box schema for the 2013-09 namespace. Kind is computed and is not serialized.
+	/// </summary>
+	[DataContract(Namespace = DataEntry.DataNamespace201309)]
+	public class NumberTextBox2 : InputControl2, INumberTextBoxExplicit, INumberTextBox, IHasWatermark
+	{
+		public override ControlKind2 Kind => ControlKind2.NumberTextBox;
+
+		[DataMember]
+		public string Watermark { get; set; }
+
+		[DataMember]
+		public FontInfo WatermarkFont { get; set; }
+	}
+}

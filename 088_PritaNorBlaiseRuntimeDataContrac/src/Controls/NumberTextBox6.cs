@@ -1,0 +1,22 @@
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
+{
+	using System.Diagnostics.CodeAnalysis;
+	using System.Runtime.Serialization;
+	using PritaNor.Blaise.Runtime.DataContract.DataEntry;
+	using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+
+	/// <summary>
+	/// Text box schema for the 2014-09 namespace. Kind is computed and is not serialized.
+	/// </summary>
+	[DataContract(Namespace = DataEntry.DataNamespace201409)]
+	public class NumberTextBox6 : InputControl6, INumberTextBoxExplicit, INumberTextBox, IHasWatermark
+	{
+		public override ControlKind4 Kind => ControlKind4.NumberTextBox;
+
+		[DataMember]
+		public string Watermark { get; set; }
+
+		[DataMember]
+		public FontInfo WatermarkFont { get; set; }
+	}
+}

@@ -1,0 +1,33 @@
+using System.Runtime.Serialization;
+using PritaNor.Blaise.Runtime.DataContract.Common.Expressions;
+using PritaNor.Blaise.Runtime.DataContract.Common.Instrument;
+using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
+using BaseEngineCommon = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
+using Layout = PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
+{
+    /// <summary>
+    /// The namespace identifies this schema generation, so stored layouts written with it still
+    /// deserialize; the group and page subtypes must stay listed as known types.
+    /// </summary>
+    [DataContract(Namespace = "http://www.blaise.com/dataentry/2016/03")]
+    [KnownType(typeof(GroupSuppressButton201603))]
+    [KnownType(typeof(PageSuppressButton201603))]
+    public abstract class RouteItemsSuppressButton201603 : BindableButton201603, IRouteItemsSuppressButtonExplicit
+    {
+        /// <summary>
+        /// Provides the name of the page or group to suppress from result
+        /// </summary>
+        [DataMember]
+        public string CheckName { get; set; }
+
+        /// <summary>
+        /// Provides the ability to inlcude group errors within the current routeStep, should be set during initialisation
+        /// based on control namespace.
+        /// </summary>   
+        [DataMember]
+        public bool IncludeGroupErrors { get; set; }
+    }
+}

@@ -1,0 +1,41 @@
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
+{
+    using System.Runtime.Serialization;
+    using PritaNor.Blaise.Runtime.DataContract.DataEntry;
+    using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+
+    /// <summary>
+    /// Full StringTextBox control, with all text type, display and other related properties
+    /// </summary>
+    [DataContract(Namespace = "http://www.blaise.com/dataentry/2013/12")]
+    public class StringTextBox3 : InputControl3, IStringTextBoxExplicit, IHasWatermark, IHasPasswordChar
+    {
+        /// <summary>
+        /// Gets controlKind.
+        /// </summary>
+        public override ControlKind3 Kind
+        {
+            // The kind is fixed per class and not serialized. PasswordChar is held as a string,
+            // not a char, so a missing value can stay null.
+            get { return ControlKind3.StringTextBox; }
+        }
+
+        /// <summary>
+        /// Gets or sets the watermark - used till the first input is given
+        /// </summary>
+        [DataMember]
+        public string Watermark { get; set; }
+
+        /// <summary>
+        /// Gets or sets the font used for watermark text
+        /// </summary>
+        [DataMember]
+        public FontInfo WatermarkFont { get; set; }
+
+        /// <summary>
+        /// Gets or sets the password character, to be specified if the input should use monospaced passwordchars (ie '*' ')
+        /// </summary>
+        [DataMember]
+        public string PasswordChar { get; set; }
+    }
+}

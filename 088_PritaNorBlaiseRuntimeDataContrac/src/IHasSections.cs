@@ -1,0 +1,7 @@
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2
+{
+	public interface IHasSections
+	{
+		Section[] Sections { get; set; }
+	}
+}

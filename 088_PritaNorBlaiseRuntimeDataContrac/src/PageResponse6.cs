@@ -1,0 +1,53 @@
+using System.Runtime.Serialization;
+using PritaNor.Blaise.Runtime.DataContract.Common;
+using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
+using PritaNor.Blaise.Runtime.DataContract.Common.Instrument;
+using PritaNor.Blaise.Runtime.DataContract.Common.State;
+using PritaNor.Blaise.Runtime.DataContract.DataEntry;
+using PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields;
+
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2
+{
+	/// <summary>
+	/// Same members as PageResponse5, except that the settings move to InstrumentSettings3.
+	/// </summary>
+	[DataContract(Namespace = Constants.RuntimeNamespace201409)]
+	public class PageResponse6 : IPageResponse, PritaNor.Blaise.Runtime.DataContract.DataEntry.IInterviewResponse, IHasParallels2, IHasKeyValue, IHasInstrumentSettings3, IHasGetInstrumentSettings, IHasNavigationInfo // 6
+	{
+		[DataMember]
+		public InterviewState InterviewState { get; set; }
+
+		[DataMember]
+		public ActionResult Result { get; set; }
+		/// <summary>
+		/// Not part of the contract. It exposes Page through IInterviewPage.
+		/// </summary>
+		public IInterviewPage PageItf { get { return Page; } }
+
+		[DataMember]
+		public int PreviousPageIndex { get; set; }
+		[DataMember]
+		public NavigationDirection NavigationDirection { get; set; }
+
+		[DataMember]
+		public InterviewPage6 Page { get; set; }
+
+		[DataMember]
+	    public ParallelInfo2[] Parallels { get; set; }
+
+		[DataMember]
+		public InstrumentSettings3 InstrumentSettings { get; set; }
+
+		[DataMember]
+		public string KeyValue { get; set; }
+
+		public IInstrumentSettings GetInstrumentSettings()
+		{
+			return this.InstrumentSettings;
+		}
+		public IActionResult GetResult()
+		{
+			return this.Result;
+		}
+	}
+}

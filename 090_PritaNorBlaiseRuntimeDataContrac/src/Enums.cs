@@ -1,0 +1,277 @@
+using System.Runtime.Serialization;
+
+namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
+{
+    /// <summary>
+    /// Enum members serialize by name, so renaming a member breaks stored layouts, while reordering
+    /// changes only the default value.
+    /// </summary>
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
+    public enum UnitType
+    {
+        [EnumMember]
+        Auto,
+        [EnumMember]
+        Pixel,
+        [EnumMember]
+        Stretch
+    }
+
+    /// <summary>
+    /// BrushType identifies which brush interface applies: SolidColor, LinearGradient or Image.
+    /// </summary>
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
+    public enum BrushType
+    {
+        [EnumMember]
+        SolidColor,
+        [EnumMember]
+        LinearGradient,
+        [EnumMember]
+        Image
+    }
+
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
+    public enum LineStyle
+    {
+        [EnumMember]
+        Solid,
+        [EnumMember]
+        Dash,
+        [EnumMember]
+        Dot
+    }
+
+    /// <summary>
+    /// Member order differs from DateControlAppearance, so do not cast between the two by numeric
+    /// value.
+    /// </summary>
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2013/12")]
+    public enum TimeControlAppearance
+    {
+        [EnumMember]
+        DropDownLists,
+        [EnumMember]
+        TextBox,
+        [EnumMember]
+        TimePicker,
+        [EnumMember]
+        TextBoxes
+    }
+
+    /// <summary>
+    /// The first member, TextBoxes, is what an absent value deserializes to.
+    /// </summary>
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2013/12")]
+    public enum DateControlAppearance
+    {
+        [EnumMember]
+        TextBoxes,
+        [EnumMember]
+        DatePicker,
+        [EnumMember]
+        TextBox,
+        [EnumMember]
+        DropDownLists
+    }
+
+    /// <summary>
+    /// This extends UnitType with Percentage and Star; the numeric values of shared names happen to
+    /// match, but the names do not map one to one.
+    /// </summary>
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
+    public enum GridUnitType
+    {
+        [EnumMember]
+        Auto,
+        [EnumMember]
+        Pixel,
+        [EnumMember]
+        Percentage,
+        [EnumMember]
+        Star
+    }
+
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
+    public enum HorizontalAlignment
+    {
+        [EnumMember]
+        Left,
+        [EnumMember]
+        Center,
+        [EnumMember]
+        Right
+    }
+
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
+    public enum Orientation
+    {
+        [EnumMember]
+        Horizontal,
+        [EnumMember]
+        Vertical
+    }
+
+    /// <summary>
+    /// Auto comes last, so it is not the default; an absent value reads as None.
+    /// </summary>
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
+    public enum ScrollBars
+    {
+        [EnumMember]
+        None,
+        [EnumMember]
+        Horizontal,
+        [EnumMember]
+        Vertical,
+        [EnumMember]
+        Both,
+        [EnumMember]
+        Auto
+    }
+
+    /// <summary>
+    /// This enum shares its name with the Stretch member below it and with UnitType.Stretch;
+    /// qualify it where that is ambiguous.
+    /// </summary>
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
+    public enum Stretch
+    {
+        [EnumMember]
+        Center,
+        [EnumMember]
+        Stretch,
+        [EnumMember]
+        Fit,
+        [EnumMember]
+        Fill
+    }
+
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
+    public enum TickPlacement
+    {
+        [EnumMember]
+        TopLeft,
+        [EnumMember]
+        BottomRight,
+        [EnumMember]
+        Both,
+        [EnumMember]
+        None
+    }
+
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
+    public enum VerticalAlignment
+    {
+        [EnumMember]
+        Top,
+        [EnumMember]
+        Center,
+        [EnumMember]
+        Bottom
+    }
+
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
+    public enum Visibility
+    {
+        [EnumMember]
+        Visible,
+        [EnumMember]
+        Hidden,
+        [EnumMember]
+        Collapsed
+    }
+
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2014/06")]
+    public enum ScrollBarVisibility
+    {
+        [EnumMember]
+        None,
+        [EnumMember]
+        Visible,
+        [EnumMember]
+        Auto
+    }
+
+    /// <summary>
+    /// This lives in the common namespace, unlike the layout enums around it.
+    /// </summary>
+    [DataContract(Namespace = @"http://www.blaise.com/common/2014/06")]
+    public enum GridType
+    {
+        [EnumMember]
+        None,
+        [EnumMember]
+        Horizontal,
+        [EnumMember]
+        Vertical,
+        [EnumMember]
+        Both
+    }
+
+    /// <summary>
+    /// This older kind enum differs from CustomPropertyKind2, with SystemText here and no Control
+    /// or Font, so convert by name rather than number.
+    /// </summary>
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2014/09")]
+	public enum CustomPropertyKind
+	{
+		[EnumMember]
+		Unspecified,
+		[EnumMember]
+		SystemText,
+		[EnumMember]
+		Image,
+		[EnumMember]
+		Audio,
+		[EnumMember]
+		Video,
+		[EnumMember]
+		Document
+	}
+
+
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2015/06")]
+    public enum PageRange
+    {
+        [EnumMember]
+        CurrentPage,
+        [EnumMember]
+        AllPages
+    }
+
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2015/06")]
+    public enum PaperOrientation
+    {
+        [EnumMember]
+        Portrait,
+        [EnumMember]
+        Landscape
+    }
+
+    [DataContract(Namespace = @"http://www.blaise.com/layout/2015/06")]
+    public enum PaperSize
+    {
+        [EnumMember]
+        A4,
+        [EnumMember]
+        A3,
+        [EnumMember]
+        A5,
+        [EnumMember]
+        Letter,
+        [EnumMember]
+        Tabloid
+    }
+
+	/// <summary>
+	/// This enum is not a data contract; it is returned only by methods and never serialized, so
+	/// its order is internal.
+	/// </summary>
+	public enum CustomPropertyKind2{Audio, Control, Document, Font, Image, Text, Video, Unspecified }
+	/// <summary>
+	/// This enum is also not serialized; each concrete custom property class returns exactly one
+	/// member.
+	/// </summary>
+	public enum CustomPropertyType{Boolean, Brush, Color, CornerRadius, Double, GridType, HorizontalAlignment, Int, LineStyle, Orientation, ScrollBarVisibility, String, Thickness, TickPlacement, Unit, VerticalAlignment, Visibility}
+}

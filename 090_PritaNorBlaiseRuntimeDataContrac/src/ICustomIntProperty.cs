@@ -1,0 +1,8 @@
+namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
+{
+    public interface ICustomIntProperty : 
+                     ICustomProperty
+    {
+        int Value { get; set; }
+    }
+}

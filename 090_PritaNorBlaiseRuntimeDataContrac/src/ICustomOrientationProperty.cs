@@ -1,0 +1,8 @@
+namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
+{
+    public interface ICustomOrientationProperty :
+                     ICustomProperty
+    {
+        Orientation Value { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
+{
+    public interface ICustomTickPlacementProperty :
+                     ICustomProperty
+    {
+        TickPlacement Value { get; set; }
+    }
+}

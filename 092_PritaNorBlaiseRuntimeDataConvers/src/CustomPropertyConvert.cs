@@ -1,0 +1,6 @@
+namespace PritaNor.Blaise.Runtime.DataConversion
+{
+    class CustomPropertyConvert
+    {
+    }
+}

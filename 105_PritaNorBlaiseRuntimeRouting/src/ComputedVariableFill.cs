@@ -1,0 +1,31 @@
+using PritaNor.Blaise.Meta.Runtime;
+
+using Blaise = PritaNor.Blaise;
+using Data = PritaNor.Blaise.Data;
+using Meta = PritaNor.Blaise.Meta.Runtime;
+using Computed = PritaNor.Blaise.Runtime.Computed;
+using Routing = PritaNor.Blaise.Runtime.Routing;
+
+using DataValues = PritaNor.Blaise.Data.DataValues;
+
+namespace PritaNor.Blaise.Runtime.Routing
+{
+    /// <summary>
+    /// A fill for any expression that is not of enumeration type.
+    /// </summary>
+    internal class ComputedVariableFill :
+        ComputedFill
+    {
+        internal ComputedVariableFill(Meta.Expressions.IExpression definition, string variableName) : base(definition, variableName)
+        {
+        }
+
+        #region IComputedFill Members
+
+        public override Data.Shared.FillType FillType
+        {
+            get { return Data.Shared.FillType.Variable; }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,89 @@
+using System;
+
+using Computed = PritaNor.Blaise.Runtime.Computed;
+using Meta = PritaNor.Blaise.Meta.Runtime;
+using Shared = PritaNor.Blaise.Shared.Collections;
+using Routing = PritaNor.Blaise.Runtime.Routing;
+
+namespace PritaNor.Blaise.Runtime.Routing
+{
+    /// <summary>
+    /// Fills for a field's role texts, plus the category texts of field-texted enumerations,
+    /// including those reached through set and array members. The includeRoleTexts flag is not
+    /// used.
+    /// </summary>
+    internal class FieldFillCollection : RoleTextsFillCollection
+    {
+        internal FieldFillCollection(Meta.IFieldInformation fieldInformation) 
+            : this(fieldInformation, true)
+        {
+        }
+
+        internal FieldFillCollection(Meta.IFieldInformation fieldInformation, bool includeRoleTexts)
+            : base(fieldInformation.RoleTexts)
+        {
+            AddFills(fieldInformation.MetaEntity.GetType(fieldInformation.TypeName), fieldInformation.CategoryTexts);
+        }
+
+        private void AddFills(Meta.Types.IBaseType type, Meta.Texts.ICategoryTextsCollection categoryTexts)
+        {
+            if (type != null)
+            {
+                switch (type.TypeStructure)
+                {
+                    case Meta.Types.TypeStructure.Enumeration:
+                        Meta.Types.IEnumerationType enumerationType = type as Meta.Types.IEnumerationType;
+                        if (enumerationType.TextType == Meta.Types.EnumTextType.Field)
+                        {
+                            foreach (Meta.Texts.ICategoryTexts categoryText in categoryTexts)
+                            {
+                                AddFills(categoryText);
+                            }
+                        }
+                        break;
+                    case Meta.Types.TypeStructure.Set:
+                        Meta.Types.ISetType setType = type as Meta.Types.ISetType;
+                        // Sets and arrays are searched through their member type, so an
+                        // enumeration nested inside them still gets its category fills.
+                        AddFills(type.MetaEntity.GetType(setType.MemberType), categoryTexts);
+                        break;
+                    case Meta.Types.TypeStructure.Array:
+                        Meta.Types.IArrayType arrayType = type as Meta.Types.IArrayType;
+                        AddFills(type.MetaEntity.GetType(arrayType.MemberType), categoryTexts);
+                        break;
+                }
+            }
+        }
+
+        private void AddFills(Meta.Texts.ICategoryTexts categoryText)
+        {
+            foreach (Meta.Texts.IRoleTexts roleTexts in categoryText.RoleTexts)
+            {
+                foreach (Meta.Texts.IText text in roleTexts.Texts)
+                {
+                    if (ContainsFills(text))
+                    {
+                        AddFills(GetFillsDictionary().GetCollection(
+                            categoryText.Code, roleTexts.Role), text);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// True as soon as any text in the collection is composed. A null collection gives false.
+        /// </summary>
+        internal static bool ContainsFills(Meta.Texts.ITextCollection texts)
+        {
+            bool result = false;
+            if (texts != null)
+            {
+                for (int i = 0; !result && i < texts.Count; i++)
+                {
+                    result = ContainsFills(texts[i]);
+                }
+            }
+            return result;
+        }
+    }
+}

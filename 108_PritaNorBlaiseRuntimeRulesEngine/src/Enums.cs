@@ -1,0 +1,25 @@
+namespace PritaNor.Blaise.Runtime.RulesEngine
+{
+    public enum CheckLevel
+    {
+        None = 0,
+        Hard = 1,
+        Soft = 2,
+    }
+
+    public enum DataFormat
+    {
+        CompleteRecord = 0,
+        Stream = 1,
+    }
+
+    /// <summary>
+    /// Says whether an error comes from routing, a check rule or a range check.
+    /// </summary>
+    public enum ErrorKind
+    {
+        Route = 0,
+        Check = 1,
+        RangeCheck = 2,
+    }
+}

@@ -1,0 +1,10 @@
+namespace PritaNor.Blaise.Runtime.RulesEngine
+{
+    /// <summary>
+    /// Records held as one serialised string.
+    /// </summary>
+    public interface IStreamedRecords
+    {
+        string AsString { get; }
+    }
+}

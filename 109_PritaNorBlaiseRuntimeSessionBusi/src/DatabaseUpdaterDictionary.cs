@@ -1,0 +1,6 @@
+namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
+{
+    internal class DatabaseUpdaterDictionary : LazyConcurrentDictionary<string, DatabaseUpdater>
+    {
+    }
+}

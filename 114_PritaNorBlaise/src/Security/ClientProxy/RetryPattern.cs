@@ -1,0 +1,41 @@
+using System;
+using PritaNor.Blaise.Security.Shared;
+using PritaNor.Blaise.Security.Tokens.ClientProxy;
+
+namespace PritaNor.Blaise.Security.ClientProxy
+{
+    /// <summary>
+    /// Runs a proxy call once and runs it again with a freshly created proxy each time the tokens
+    /// change.
+    /// </summary>
+    public static class RetryPattern
+    {
+        public static void RetryAsyncAction<TProxyType>(Action<TProxyType> proxyAction, Func<TProxyType> createProxy, BlaiseTokens tokens)
+            where TProxyType: ITokenClientProxy
+        {
+            TProxyType proxy = createProxy();
+            if (proxy == null)
+            {
+                return;
+            }
+
+            //attach event, when this client needs to refresh it's token
+            EventHandler<TokensChangedEventArgs> loginNotValid = (sender, args) =>
+            {
+                TProxyType proxyNew = createProxy();
+                if (proxyNew == null)
+                {
+                    return;
+                }
+
+                // and just do the call once again with a new proxy to see if the token was indeed the reason for the exception
+                proxyAction(proxyNew);
+            };
+            // Subscribing before the first call means a token change raised during that call also
+            // triggers the repeat.
+            tokens.TokensChanged += loginNotValid;
+
+            proxyAction(proxy);
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using PritaNor.Blaise.Administer.Deploy.ClientProxy;
+using PritaNor.Blaise.Administer.Deploy.DataLayer;
+using PritaNor.Blaise.Administer.Package;
+using PritaNor.Blaise.Meta.ModelInfo.DataLayer;
+using PritaNor.Blaise.Meta.Runtime;
+using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
+using PritaNor.Blaise.Runtime.Session.DataLayer;
+using PritaNor.Blaise.Runtime.Data.ClientProxy;
+using PritaNor.Blaise.Runtime.Session.BusinessLogic;
+using PritaNor.Blaise.Runtime.Session.DataLayer.DataObjects;
+using PritaNor.Blaise.Runtime.Session.IServiceContract;
+
+
+namespace PritaNor.Blaise.Shared.App
+{
+    public static class SessionLogic
+    {
+        /// <summary>
+        /// Returns null when no session is stored for the key or the stored session has no content;
+        /// otherwise returns the decompressed text.
+        /// </summary>
+        public static string GetSessionDataByKeyValue(string instrumentId, string keyValue)
+        {
+            var dataFileHelper =
+                new SessionDataFileHelper();
+
+            var managerFactory = dataFileHelper.CreateManagerFactory(null);
+
+            var result = managerFactory.SessionInfoManager.GetByKeyValue(instrumentId, keyValue);
+
+            if (result != null && result.Content != null)
+            {
+                return ReadSessionInfo(result);
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Gunzips the stored content and turns each byte into one char, so each byte maps to
+        /// exactly one character.
+        /// </summary>
+        private static string ReadSessionInfo(SessionInfo info)
+        {
+            StringBuilder sb = null;
+
+            //uncompress :
+            using (var originalFileStream = new MemoryStream(info.Content))
+            {
+                using (var zipSream = new GZipStream(originalFileStream, CompressionMode.Decompress))
+                {
+                    byte[] buffer = new byte[1024 * 512];
+                    int len = zipSream.Read(buffer, 0, buffer.Length);
+                    sb = new StringBuilder(len);
+                    // The first three decompressed bytes are left out of the result. For example,
+                    // 10 bytes read give a 7-character string.
+                    for (int i = 3; i < len; i++)
+                    {
+                        sb.Append((char)buffer[i]);
+                    }
+                }
+            }
+            return sb.ToString();
+        }
+    }
+}
