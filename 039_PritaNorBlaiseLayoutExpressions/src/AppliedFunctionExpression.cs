@@ -1281,7 +1281,7 @@ namespace PritaNor.Blaise.Layout.Expressions
 			// Binary operators are printed in infix form and unary ones in prefix form. Any other
 			// name is printed as a call with its argument list.
 			if (this.Arguments.Count == 2 && this.Precedence > 0) {
-				bool addBrackets = position != ExpressionPosition.None;
+				bool addBrackets = position != ExpressionPosition.Unspecified;
 				switch (position) {
 					case ExpressionPosition.Left:
 						// A right operand with equal precedence gets brackets, so a - (b - c)
@@ -1316,7 +1316,7 @@ namespace PritaNor.Blaise.Layout.Expressions
 					builder.Append(')');
 				}
 			} else if (this.Arguments.Count == 1 && this.Precedence > 0) {
-				bool addBrackets = position != ExpressionPosition.None;
+				bool addBrackets = position != ExpressionPosition.Unspecified;
 				switch (position) {
 					case ExpressionPosition.Left:
 						addBrackets = operatorPrecedence < this.Precedence || (this.Precedence >= notOperatorRelPrecedence); 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 
-using PritaNor.Blaise.Shared.Serialization.Xml;
 
 namespace PritaNor.Blaise.Shared.Collections
 {
