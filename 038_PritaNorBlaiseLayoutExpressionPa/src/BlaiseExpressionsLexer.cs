@@ -2027,6 +2027,44 @@ public class BlaiseExpressionsLexer : Antlr.Runtime.Lexer {
 		public override void Error(NoViableAltException nvae)
 		{
 		}
+
+		// The packed prediction tables of this decision are empty, so the alternative is chosen
+		// here from the lookahead: the longest identifier wins over a keyword it starts with.
+		static readonly string[] keywords = { "and", "div", "else", "endif", "false", "if", "in", "mod", "not", "or", "then", "true" };
+		const string symbols = ",/.=><-*+)(][";
+
+		public override int Predict(IIntStream input)
+		{
+			int c = input.LA(1);
+			if ((c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || c == '_')
+			{
+				System.Text.StringBuilder word = new System.Text.StringBuilder();
+				for (int i = 1; (c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || (c >= '0' && c <= '9') || c == '_'; c = input.LA(++i))
+				{
+					word.Append((char)c);
+				}
+				int keyword = System.Array.IndexOf(keywords, word.ToString());
+				return keyword >= 0 ? keyword + 1 : 29;
+			}
+			if (c == '>' && input.LA(2) == '=')
+				return 18;
+			if (c == '<' && input.LA(2) == '>')
+				return 19;
+			if (c == '<' && input.LA(2) == '=')
+				return 21;
+			int symbol = symbols.IndexOf((char)c);
+			if (c >= 0 && symbol >= 0)
+				return new[] { 13, 14, 15, 16, 17, 20, 22, 23, 24, 25, 26, 27, 28 }[symbol];
+			if (c >= '0' && c <= '9')
+				return 30;
+			if (c == '\t' || c == '\n' || c == '\r' || c == ' ')
+				return 31;
+			if (c == '\'')
+				return 32;
+			NoViableAltException nvae = new NoViableAltException(Description, 6, 0, input);
+			Error(nvae);
+			throw nvae;
+		}
 	}
 
 

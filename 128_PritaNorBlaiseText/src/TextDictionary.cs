@@ -65,12 +65,10 @@ namespace PritaNor.Blaise.Text
                     reader.ReadStartElement("ResourceDictionary", xmlns);
                     reader.ReadAttributeValue();
                     reader.ReadAttributeValue();
-                    while (reader.NodeType != XmlNodeType.EndElement)
+                    while (reader.MoveToContent() != XmlNodeType.EndElement)
                     {
+                        string key = reader.GetAttribute("Key", nsx);
                         reader.ReadStartElement("String", nssystem);
-                        reader.ReadAttributeValue();
-
-                        string key = reader.Value;
                         string text = reader.ReadString();
                         // A duplicate key makes Add throw, so the load returns false with the
                         // earlier entries kept.

@@ -1,0 +1,59 @@
+using System.IO;
+using System.Xml;
+using System.Xml.Serialization;
+using PritaNor.Blaise.Shared.Collections;
+using Xunit;
+
+namespace PritaNor.Blaise.Tests
+{
+    public class Part125_CollectionsTests
+    {
+        public class Holder
+        {
+            public SerializableDictionary<string, int> Counts = new SerializableDictionary<string, int>();
+        }
+
+        [Fact]
+        public void DictionaryAndStringsRoundTripThroughXmlSerializer()
+        {
+            var holder = new Holder();
+            holder.Counts.Add("a", 1);
+            holder.Counts.Add("b", 2);
+            var serializer = new XmlSerializer(typeof(Holder));
+            var text = new StringWriter();
+            serializer.Serialize(text, holder);
+
+            var copy = (Holder)serializer.Deserialize(new StringReader(text.ToString()));
+            Assert.Equal(2, copy.Counts["b"]);
+            Assert.Equal(2, copy.Counts.Count);
+        }
+
+        [Fact]
+        public void StringsWriteTheirOwnElementAndReadItBack()
+        {
+            var names = new StringCollection();
+            names.Add("x");
+            names.Add("y");
+            var text = new StringWriter();
+            using (var writer = XmlWriter.Create(text))
+                names.WriteXml(writer);
+
+            var copy = new StringCollection();
+            var reader = XmlReader.Create(new StringReader(text.ToString()));
+            reader.MoveToContent();
+            copy.ReadXml(reader);
+            Assert.Equal(new[] { "x", "y" }, copy);
+            Assert.Equal(1, copy.IndexOf("y"));
+        }
+
+        [Fact]
+        public void EmptyOrForeignElementsAreOptionalForStrings()
+        {
+            var strings = new StringCollection();
+            var reader = XmlReader.Create(new StringReader("<Other/>"));
+            reader.MoveToContent();
+            Assert.False(strings.ReadXml(reader, true));
+            Assert.Throws<XmlException>(() => strings.ReadXml(reader, false));
+        }
+    }
+}
