@@ -5,6 +5,7 @@ using System.Xml;
 namespace PritaNor.Blaise.Data.DataValues
 {
   using PritaNor.Blaise.Meta.ValueTypes;
+  using XmlConvert = System.Xml.XmlConvert;
   using System.Globalization;
 
   public static class Convert
@@ -79,14 +80,14 @@ namespace PritaNor.Blaise.Data.DataValues
       if (value != null)
         switch (value.DataType) {
           case DataType.Date:
-          case DataType.SimpleTime:
+          case DataType.Time:
             // Date and time are both written as a full local date-time; the reading side must use
             // the same mode.
             return XmlConvert.ToString((value as IDataValue<DateTime>).Value, XmlDateTimeSerializationMode.Local);
           case DataType.Enumeration:
             return XmlConvert.ToString((value as IDataValue<int>).Value);
           case DataType.Integer:
-          case DataType.Arithmetic:
+          case DataType.Real:
             return XmlConvert.ToString((value as IDataValue<decimal>).Value);
           case DataType.String:
             return (value as IDataValue<string>).Value;
@@ -119,11 +120,11 @@ namespace PritaNor.Blaise.Data.DataValues
               return (value as IEnumerationValue).Value.ToString(CultureInfo.InvariantCulture);
             case DataType.Integer:
               return (value as IIntegerValue).Value.ToString(CultureInfo.InvariantCulture);
-            case DataType.Arithmetic:
+            case DataType.Real:
               return (value as IRealValue).Value.ToString(CultureInfo.InvariantCulture);
             case DataType.Set:
               return IntArrayToString((value as ISetValue).Value, setSeparator);
-            case DataType.SimpleTime:
+            case DataType.Time:
               return (value as ITimeValue).Value.ToString(DefaultTimeFormat);
           }
           break;
@@ -236,7 +237,7 @@ namespace PritaNor.Blaise.Data.DataValues
               (dataValue as IDataValue<int>).Value = ToEnumeration(xmlValue); break;
             case DataType.Integer:
               (dataValue as IDataValue<decimal>).Value = ToInteger(xmlValue); break;
-            case DataType.Arithmetic:
+            case DataType.Real:
               (dataValue as IDataValue<decimal>).Value = ToReal(xmlValue); break;
             case DataType.String:
               (dataValue as IDataValue<string>).Value = xmlValue; break;
@@ -244,7 +245,7 @@ namespace PritaNor.Blaise.Data.DataValues
               (dataValue as IDataValue<string>).Value = xmlValue; break;
             case DataType.Set:
               (dataValue as IDataValue<int[]>).Value = ToSet(xmlValue); break;
-            case DataType.SimpleTime:
+            case DataType.Time:
               (dataValue as IDataValue<DateTime>).Value = XmlToTime(xmlValue); break;
           }
       }
@@ -273,13 +274,13 @@ namespace PritaNor.Blaise.Data.DataValues
               (dataValue as IDataValue<int>).Value = ToEnumeration(untypedValue); break;
             case DataType.Integer:
               (dataValue as IDataValue<decimal>).Value = ToInteger(untypedValue); break;
-            case DataType.Arithmetic:
+            case DataType.Real:
               (dataValue as IDataValue<decimal>).Value = ToReal(untypedValue); break;
             case DataType.String:
               (dataValue as IDataValue<string>).Value = RemoveQuotes(untypedValue); break;
             case DataType.Set:
               (dataValue as IDataValue<int[]>).Value = ToSet(untypedValue); break;
-            case DataType.SimpleTime:
+            case DataType.Time:
               (dataValue as IDataValue<DateTime>).Value = UntypedValueToTime(untypedValue); break;
           }
       }

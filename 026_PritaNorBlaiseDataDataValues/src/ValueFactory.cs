@@ -14,7 +14,7 @@ namespace PritaNor.Blaise.Data.DataValues
             // Each data type gets a new blank value; the caller owns it.
             switch (datatype)
             {
-                case DataType.AbstractClassification:
+                case DataType.Classification:
                    return new ClassificationValue();
                 case DataType.Date:
                    return new DateValue();

@@ -1,4 +1,3 @@
-using PritaNor.Blaise.Meta.ValueTypes.Interface;
 using PritaNor.Blaise.Data.DataValues;
 
 namespace PritaNor.Blaise.Data.Shared

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using PritaNor.Blaise.Meta.ValueTypes.Interface;
 
 namespace PritaNor.Blaise.Data.Shared
 {

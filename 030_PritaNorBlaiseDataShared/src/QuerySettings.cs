@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PritaNor.Blaise.Data.DataValues;
-using PritaNor.Blaise.Meta.ValueTypes.Interface;
 
 namespace PritaNor.Blaise.Data.Shared
 {
