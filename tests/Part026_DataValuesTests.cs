@@ -7,7 +7,7 @@ using PritaNor.Blaise.Meta.ValueTypes;
 using Xunit;
 using ValueConvert = PritaNor.Blaise.Data.DataValues.Convert;
 
-namespace PritaNor.Blaise.Tests.Data.DataValues
+namespace PritaNor.Blaise.Tests
 {
     public class Part026_DataValuesTests
     {

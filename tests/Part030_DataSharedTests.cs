@@ -4,7 +4,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using PritaNor.Blaise.Data.Shared;
 using Xunit;
 
-namespace PritaNor.Blaise.Tests.Data.Shared
+namespace PritaNor.Blaise.Tests
 {
     public class Part030_DataSharedTests
     {

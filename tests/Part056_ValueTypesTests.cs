@@ -7,7 +7,7 @@ using Xunit;
 using MetaValueType = PritaNor.Blaise.Meta.ValueTypes.ValueType;
 using ValueTypesXmlConvert = PritaNor.Blaise.Meta.ValueTypes.XmlConvert;
 
-namespace PritaNor.Blaise.Tests.Meta.ValueTypes
+namespace PritaNor.Blaise.Tests
 {
     public class Part056_ValueTypesTests
     {
