@@ -12,7 +12,7 @@ namespace PritaNor.Blaise.Meta.Model
     /// </summary>
     [XmlInclude(typeof(NameExpression))]
     [XmlInclude(typeof(CollectionMember))]
-    [XmlInclude(typeof(FieldExpression))]
+    [XmlInclude(typeof(AtomicNameExpression))]
     [XmlInclude(typeof(ConstantExpression))]
     internal class AssignmentStatement : Statement, IAssignmentStatement
     {

@@ -585,17 +585,17 @@ namespace PritaNor.Blaise.Meta.Model
             // against codes 1..3 fails because 3 < 5.
             if (isConvertible && actualType.Ranges.Count > 0)
             {
-                IRangeLimit min = actualType.Ranges[0].MinValue;
-                IRangeLimit max = actualType.Ranges[actualType.Ranges.Count - 1].MaxValue;
+                ValueTypes.IRangeLimit min = actualType.Ranges[0].MinValue;
+                ValueTypes.IRangeLimit max = actualType.Ranges[actualType.Ranges.Count - 1].MaxValue;
 
-                if (min.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Value)
+                if (min.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Number)
                 {
                     if (GetMaxValue(expectedType.Categories) < min.Value)
                     {
                         isConvertible = false;
                     }
                 }
-                if (isConvertible && max.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Value)
+                if (isConvertible && max.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Number)
                 {
                     // A number that can only be negative never matches a category code.
                     if (max.Value < 0)

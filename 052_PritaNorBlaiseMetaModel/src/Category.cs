@@ -87,7 +87,7 @@ namespace PritaNor.Blaise.Meta.Model
 				if (value.HasValue)
 					_definedCode.Value = value.Value;
 				else
-					_definedCode.Kind = VT.OptionalIntegerKind.NotDefined;
+					_definedCode.Kind = VT.OptionalIntegerKind.Unspecified;
 			}
 		}
 

@@ -8,7 +8,7 @@ namespace PritaNor.Blaise.Meta.Model
 	/// Child slot 0 is the condition and slot 1 the parameters; the Validate indices and the XML
 	/// element order follow this layout.
 	/// </summary>
-	internal class CheckDefinition : MetaDefinition, ICheckDefinition
+	internal class CheckDefinition : MetaDefinition, ICheckDefinition, ICheckInformation
 	{
 		public CheckDefinition()
 		{

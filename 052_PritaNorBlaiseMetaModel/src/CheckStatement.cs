@@ -7,7 +7,7 @@ namespace PritaNor.Blaise.Meta.Model
 {
     [XmlInclude(typeof(NameExpression))]
     [XmlInclude(typeof(CollectionMember))]
-    [XmlInclude(typeof(FieldExpression))]
+    [XmlInclude(typeof(AtomicNameExpression))]
     internal class CheckStatement : Statement, ICheckStatement
     {
         #region Private Properties

@@ -28,7 +28,7 @@ namespace PritaNor.Blaise.Meta.Model
 			writer.WriteStartElement(XmlElementName);
 			writer.WriteAttributeString(XmlKindName, PritaNor.Blaise.Meta.ValueTypes.XmlConvert.ToString(this.Kind));
 			// Value is written only for NumberOfLevels, because the other kinds carry no count.
-			if (Kind == ClassificationDepthKind.NumberOfLevels)
+			if (Kind == ClassificationDepthKind.Minimum)
 				writer.WriteAttributeString(XmlValueName, System.Xml.XmlConvert.ToString(this.Value));
 			writer.WriteEndElement();
 		}
@@ -39,7 +39,7 @@ namespace PritaNor.Blaise.Meta.Model
 			if (reader.IsStartElement(XmlElementName))
 			{
 				Kind = PritaNor.Blaise.Meta.ValueTypes.XmlConvert.ToClassificationDepthKind(XmlMetaConvert.GetAttribute(reader,XmlKindName));
-				if (Kind == ClassificationDepthKind.NumberOfLevels)
+				if (Kind == ClassificationDepthKind.Minimum)
 					Value = System.Xml.XmlConvert.ToInt32(XmlMetaConvert.GetAttribute(reader,XmlValueName));
 				reader.ReadStartElement();
 			}

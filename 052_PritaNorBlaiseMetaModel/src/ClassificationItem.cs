@@ -9,7 +9,7 @@ namespace PritaNor.Blaise.Meta.Model
 	/// A classification node with texts in child slot 0 and sub-items in slot 1; the slot indexes
 	/// match the index used in validation errors.
 	/// </summary>
-	internal class ClassificationItem : Category, IClassificationItem
+	internal class ClassificationItem : Category, IClassificationItem, IBaseClassificationItem
 	{
 		internal const string XmlSpecificElementName = "ClassificationItem";
 
@@ -82,7 +82,7 @@ namespace PritaNor.Blaise.Meta.Model
 			return _validationErrors.Count == count;
 		}
 
-		internal override void UpdateChecksum(Meta.Checksums.Checksum checksum)
+		internal override void UpdateChecksum(Checksum checksum)
 		{
 			base.UpdateChecksum(checksum);
 			items.UpdateChecksum(checksum);

@@ -52,9 +52,9 @@ namespace PritaNor.Blaise.Meta.Model
 			// Any depth kind other than NumberOfLevels or NoLimit never meets the required depth.
 			switch (_classificationType.RequiredDepth.Kind)
 			{
-				case ValueTypes.ClassificationDepthKind.NumberOfLevels:
+				case ValueTypes.ClassificationDepthKind.Minimum:
 					return depth >= _classificationType.RequiredDepth.Value;
-				case ValueTypes.ClassificationDepthKind.NoLimit:
+				case ValueTypes.ClassificationDepthKind.Any:
 					return true;
 				default: return false;
 			}

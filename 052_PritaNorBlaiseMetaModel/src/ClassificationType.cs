@@ -206,12 +206,12 @@ namespace PritaNor.Blaise.Meta.Model
 
 #region IChecksum Members
 
-		internal override void UpdateChecksum(Meta.Checksums.Checksum checksum, Meta.Checksums.ChecksumKind kind)
+		internal override void UpdateChecksum(Checksum checksum, ChecksumKind kind)
 		{									 
 			base.UpdateChecksum (checksum, kind);
 			// Only the strict data-storage checksum covers classification details. A dynamic type
 			// adds its length instead of the codes of the item tree.
-			if (kind == Meta.Checksums.ChecksumKind.StrictDataStorage)
+			if (kind == ChecksumKind.StrictDataStorage)
 			{
 				checksum.Next(IsDynamic);
 				if (IsDynamic)

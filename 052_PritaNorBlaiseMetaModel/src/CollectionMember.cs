@@ -389,11 +389,11 @@ namespace PritaNor.Blaise.Meta.Model
 			{
 				switch (range.MaxValue.Kind)
 				{
-					case PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Fixed:
+					case PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Number:
 						result = _indexType.IsValid(range.MaxValue.Value);
 						break;
-					case PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Unlimited:
-						result = _indexType.Ranges[0].MaxValue.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Unlimited;
+					case PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.PositiveInfinity:
+						result = _indexType.Ranges[0].MaxValue.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.PositiveInfinity;
 						break;
 					default:
 						result = false;

@@ -7,10 +7,6 @@ using PritaNor.Blaise.Shared.Util;
 
 namespace PritaNor.Blaise.Meta.Model
 {
-	public interface IEnumerationType : IConvertibleValueType<int>
-	{
-		ICategoryCollection<IBaseCategory> Categories { get; }
-	}
 
 	/// <summary>
 	/// An enumeration type defines a finite list of strings with a code. 

@@ -217,7 +217,7 @@ namespace PritaNor.Blaise.Meta.Model
                                         {
                                             paramValue = ExpressionUtil.CreateConstExpression(0);
                                         }
-                                        else if (numType.Ranges != null && numType.Ranges.Count > 0 && numType.MinValue.Kind == RangeLimitKind.Value)
+                                        else if (numType.Ranges != null && numType.Ranges.Count > 0 && numType.MinValue.Kind == RangeLimitKind.Number)
                                         {
                                             paramValue = ExpressionUtil.CreateConstExpression(numType.MinValue.Value);
                                         }

@@ -10,6 +10,6 @@ namespace PritaNor.Blaise.Meta.Model
 		/// <summary>
 		/// Dates take part both as typed DateTime values and as values convertible to DateTime.
 		/// </summary>
-		DateType AsValueType { get;}
+		ValueTypes.DateType AsValueType { get;}
 	}
 }

@@ -10,7 +10,7 @@ namespace PritaNor.Blaise.Meta.Model
 		/// IsCompatible reports the reason for an incompatibility through an out validation error.
 		/// </summary>
 		ICategoryCollection<IBaseCategory> Categories { get;}
-		EnumerationType AsValueType { get;}
+		ValueTypes.EnumerationType AsValueType { get;}
 		bool IsCompatible (IEnumerationType other, out IValidationError error);
 	}
 }

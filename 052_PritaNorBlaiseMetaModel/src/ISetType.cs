@@ -18,7 +18,7 @@ namespace PritaNor.Blaise.Meta.Model
       set;
       get;
     }
-    new SetType AsValueType
+    new ValueTypes.SetType AsValueType
     {
       get;
     }

@@ -29,7 +29,7 @@ namespace PritaNor.Blaise.Meta.Model
       get;
       set;
     }
-    new StringType AsValueType
+    new ValueTypes.StringType AsValueType
     {
       get;
     }

@@ -11,7 +11,7 @@ namespace PritaNor.Blaise.Meta.Model
   /// </summary>
   public interface ITimeType : IBlaiseType, IValueType, IConvertibleValueType<DateTime>, IConvertibleValueType
   {
-    new TimeType AsValueType
+    new ValueTypes.TimeType AsValueType
     {
       get;
     }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml;
 
 using PritaNor.Blaise.Meta.ValueTypes;
+using XmlConvert = System.Xml.XmlConvert;
 
 
 namespace PritaNor.Blaise.Meta.Model

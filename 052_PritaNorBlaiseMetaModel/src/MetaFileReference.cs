@@ -196,7 +196,7 @@ namespace PritaNor.Blaise.Meta.Model
 			return reader.IsStartElement(XmlElementName);		
 		}
 
-		protected internal override void WriteXmlAttributes(System.Xml.XmlWriter writer, Shared.Collections.IDocumentSettings settings)
+		protected internal override void WriteXmlAttributes(System.Xml.XmlWriter writer, IDocumentSettings settings)
 		{
 			base.WriteXmlAttributes (writer, settings);
 			writer.WriteAttributeString(XmlFileNameName, this.FileName);

@@ -6,7 +6,7 @@ using PritaNor.Blaise.Shared.Collections;
 
 namespace PritaNor.Blaise.Meta.Model
 {
-  internal class ModeRoleTexts : RoleTextsCollection, IModeRoleTexts
+  internal class ModeRoleTexts : RoleTextsCollection, IModeRoleTexts, IIdentifiableObject
   {
     string _mode;
 

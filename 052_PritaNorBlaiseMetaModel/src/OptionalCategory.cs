@@ -17,7 +17,7 @@ namespace PritaNor.Blaise.Meta.Model
             #region Implementation
         {
             _category = new Category();
-            _kind = OptionalIntegerKind.None;
+            _kind = OptionalIntegerKind.Unspecified;
         }
 
         #endregion
@@ -66,7 +66,7 @@ namespace PritaNor.Blaise.Meta.Model
             {
                 // Setting Kind to UnsignedInteger counts as specified even when SetCode was never
                 // called.
-                return _codeIsSpecified || _kind == OptionalIntegerKind.UnsignedInteger;
+                return _codeIsSpecified || _kind == OptionalIntegerKind.Number;
             }
         }
 
@@ -115,7 +115,7 @@ namespace PritaNor.Blaise.Meta.Model
                 // Codes must be 0 or more; a valid value also sets Kind so HasValue becomes true.
                 if (value >= 0)
                 {
-                    _kind = OptionalIntegerKind.UnsignedInteger;
+                    _kind = OptionalIntegerKind.Number;
                     SetCode(value);
                 }
                 else
@@ -132,7 +132,7 @@ namespace PritaNor.Blaise.Meta.Model
         {
             get 
             { 
-                return Kind == OptionalIntegerKind.UnsignedInteger; 
+                return Kind == OptionalIntegerKind.Number; 
             }
         }
 

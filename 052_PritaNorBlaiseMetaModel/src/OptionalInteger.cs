@@ -52,7 +52,7 @@ namespace PritaNor.Blaise.Meta.Model
             set
             {
                 // Only a change to None is accepted here; to get UnsignedInteger, assign Value.
-                if (value == OptionalIntegerKind.None)
+                if (value == OptionalIntegerKind.Unspecified)
                     _value.Kind = value;
             }
         }
@@ -74,7 +74,7 @@ namespace PritaNor.Blaise.Meta.Model
                 // is accepted.
                 if (!_hasMinValue || value >= _minValue)
                 {
-                    _value.Kind = OptionalIntegerKind.UnsignedInteger;
+                    _value.Kind = OptionalIntegerKind.Number;
                     _value.Value = value;
                 }
                 else

@@ -57,7 +57,7 @@ namespace PritaNor.Blaise.Meta.Model
             
             // Value is written only for ActualValue, so infinite bounds read back with their Kind
             // alone.
-            if (Kind == RangeLimitKind.ActualValue)
+            if (Kind == RangeLimitKind.Number)
                 writer.WriteAttributeString(XmlValueName, XmlConvert.ToString(Value));
                 
             writer.WriteEndElement();
@@ -77,7 +77,7 @@ namespace PritaNor.Blaise.Meta.Model
                     
                 // Kind has to be read first, because the Value setter below forces Kind to
                 // ActualValue.
-                if (Kind == RangeLimitKind.ActualValue)
+                if (Kind == RangeLimitKind.Number)
                     Value = XmlConvert.ToDecimal(
                         XmlMetaConvert.GetAttribute(reader, XmlValueName) );
 
@@ -119,7 +119,7 @@ namespace PritaNor.Blaise.Meta.Model
 
         #endregion
 
-        internal RangeLimit() : this(RangeLimitKind.MinusInfinity)
+        internal RangeLimit() : this(RangeLimitKind.NegativeInfinity)
             #region Implementation
         {
         }
@@ -142,7 +142,7 @@ namespace PritaNor.Blaise.Meta.Model
             {
                 _limit.Value = value;
                 // Setting a number always turns an infinite bound into ActualValue.
-                this.Kind = RangeLimitKind.ActualValue;
+                this.Kind = RangeLimitKind.Number;
             }
         }
 
@@ -156,11 +156,11 @@ namespace PritaNor.Blaise.Meta.Model
         {
             switch (Kind)
             {
-                case RangeLimitKind.MinusInfinity:
+                case RangeLimitKind.NegativeInfinity:
                     return negInfinity;
-                case RangeLimitKind.ActualValue:
+                case RangeLimitKind.Number:
                     return Value.ToString(CultureInfo.InvariantCulture);
-                case RangeLimitKind.PlusInfinity:
+                case RangeLimitKind.PositiveInfinity:
                     return posInfinity;
                 default:
                     return String.Empty;
@@ -213,11 +213,11 @@ namespace PritaNor.Blaise.Meta.Model
             {
                 switch (this.Kind)
                 {
-                    case RangeLimitKind.ActualValue:
+                    case RangeLimitKind.Number:
                         // Only numbers that fit in Int32 qualify; +oo qualifies as "no value",
                         // while -oo never does.
                         return new decimal(Int32.MinValue) <= this.Value && this.Value <= new decimal(Int32.MaxValue);
-                    case RangeLimitKind.PlusInfinity:
+                    case RangeLimitKind.PositiveInfinity:
                         return true;
                     default:
                         return false;
@@ -237,10 +237,10 @@ namespace PritaNor.Blaise.Meta.Model
             {
                 switch (Kind)
                 {
-                    case RangeLimitKind.ActualValue:
-                        return OptionalIntegerKind.UnsignedInteger;
-                    case RangeLimitKind.PlusInfinity:
-                        return OptionalIntegerKind.None;
+                    case RangeLimitKind.Number:
+                        return OptionalIntegerKind.Number;
+                    case RangeLimitKind.PositiveInfinity:
+                        return OptionalIntegerKind.Unspecified;
                     default:
                         // -oo cannot be shown as an optional integer and throws here.
                         throw new NotSupportedException();
@@ -248,10 +248,10 @@ namespace PritaNor.Blaise.Meta.Model
             }
             set
             {
-                if (value == OptionalIntegerKind.UnsignedInteger)
-                    this.Kind = RangeLimitKind.ActualValue;
-                else if (value == OptionalIntegerKind.None)
-                    this.Kind = RangeLimitKind.PlusInfinity;
+                if (value == OptionalIntegerKind.Number)
+                    this.Kind = RangeLimitKind.Number;
+                else if (value == OptionalIntegerKind.Unspecified)
+                    this.Kind = RangeLimitKind.PositiveInfinity;
             }
         }
 
@@ -282,7 +282,7 @@ namespace PritaNor.Blaise.Meta.Model
         {
             get
             {
-                return Kind == RangeLimitKind.ActualValue;
+                return Kind == RangeLimitKind.Number;
             }
         }
 

@@ -13,7 +13,7 @@ namespace PritaNor.Blaise.Meta.Model
   /// <summary>
   /// Serves as a container for texts of a specific role.
   /// </summary>
-  internal class RoleTexts : TextCollection, IRoleTexts
+  internal class RoleTexts : TextCollection, IRoleTexts, IIdentifiableObject
   {
 
     #region Xml constants

@@ -8,6 +8,7 @@ using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Runtime;
 using PritaNor.Blaise.Shared.Util;
 using PritaNor.Blaise.Shared.Collections.Generic;
+using XmlConvert = System.Xml.XmlConvert;
 
 namespace PritaNor.Blaise.Meta.Model
 {

@@ -31,7 +31,7 @@ namespace PritaNor.Blaise.Meta.Model
         {
         }
 
-        public ValidationError(string message, string textKey, object[] args)
+        public ValidationError(string message, string textKey, params object[] args)
             : this(message, -1, textKey, args)
         {
         }
@@ -46,7 +46,7 @@ namespace PritaNor.Blaise.Meta.Model
         {
         }
 
-        public ValidationError(string message, int childIndex, string textKey, object[] args)
+        public ValidationError(string message, int childIndex, string textKey, params object[] args)
         {
             Message = message;
             ChildIndex = childIndex;

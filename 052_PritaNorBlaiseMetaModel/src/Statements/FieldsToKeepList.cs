@@ -89,7 +89,7 @@ namespace PritaNor.Blaise.Meta.Model.Statements
                                     INumberType indexType = (arrayType.IndexType) as INumberType;
                                     // Only arrays whose upper limit is an integer get an entry;
                                     // any other array field is not added at all.
-                                    if (indexType.MaxValue.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Integer)
+                                    if (indexType.MaxValue.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Number)
                                     {
                                         bool hasImportOrTransitParameters;
                                         // For an array the block test looks at the member type, so

@@ -1,0 +1,9 @@
+using PritaNor.Blaise.Meta.Model;
+using PritaNor.Blaise.Meta.Identification;
+
+namespace PritaNor.Blaise.Meta.Model
+{
+	public partial interface IEnumCategory : ICategory, IHasRoleTexts, IHasModeRoleTextsCollection
+	{
+	}
+}
