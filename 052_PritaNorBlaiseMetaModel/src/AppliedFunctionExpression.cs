@@ -29,7 +29,7 @@ namespace PritaNor.Blaise.Meta.Model
             }
             set
             {
-                _children.SetItem(0, (object)value);
+                _children.SetItem(0, value);
             }
         }
 
@@ -41,7 +41,7 @@ namespace PritaNor.Blaise.Meta.Model
             }
             set
             {
-                _children.SetItem(1, (object)value);
+                _children.SetItem(1, value);
             }
         }
 
@@ -264,7 +264,7 @@ namespace PritaNor.Blaise.Meta.Model
             {
                 if (Arguments[i].BlaiseType != null)
                 {
-                    flag = BlaiseType.IsConvertibleTo(Arguments[i].BlaiseType, signature.ArgumentTypes[i]);
+                    flag = global::PritaNor.Blaise.Meta.Model.BlaiseType.IsConvertibleTo(Arguments[i].BlaiseType, signature.ArgumentTypes[i]);
                 }
             }
             return flag;
@@ -792,7 +792,7 @@ namespace PritaNor.Blaise.Meta.Model
             IValidationError error = null;
             if (blaiseType != null)
             {
-                flag = BlaiseType.IsConvertableTo(blaiseType, expectedType, out error);
+                flag = global::PritaNor.Blaise.Meta.Model.BlaiseType.IsConvertableTo(blaiseType, expectedType, out error);
             }
             if (!flag)
             {
@@ -823,7 +823,7 @@ namespace PritaNor.Blaise.Meta.Model
             // suits it.
             if (arguments[1].BlaiseType != null)
             {
-                flag = !BlaiseType.AreComparable(arguments[0].BlaiseType, arguments[1].BlaiseType);
+                flag = !global::PritaNor.Blaise.Meta.Model.BlaiseType.AreComparable(arguments[0].BlaiseType, arguments[1].BlaiseType);
             }
             else if (arguments[1].ExpressionStructure == ExpressionStructure.Name)
             {
@@ -875,7 +875,7 @@ namespace PritaNor.Blaise.Meta.Model
             SetType setType = TypeUtils.Unfold(arguments[setargIndex].BlaiseType) as SetType;
             // The set argument is at setargIndex, and the element is at the other index: 1 -
             // setargIndex.
-            if (setType != null && setType.MemberType != null && !BlaiseType.IsConvertableTo(arguments[1 - setargIndex].BlaiseType, setType.MemberType))
+            if (setType != null && setType.MemberType != null && !global::PritaNor.Blaise.Meta.Model.BlaiseType.IsConvertableTo(arguments[1 - setargIndex].BlaiseType, setType.MemberType))
             {
                 ValidationError item = new ValidationError("Type mismatch between arguments.", "msgArgumentsTypeMismatch");
                 ValidationErrors.Add(item);
@@ -951,7 +951,7 @@ namespace PritaNor.Blaise.Meta.Model
                 }
                 else
                 {
-                    flag = BlaiseType.IsConvertibleTo(blaiseType, argumentTypes[i]);
+                    flag = global::PritaNor.Blaise.Meta.Model.BlaiseType.IsConvertibleTo(blaiseType, argumentTypes[i]);
                 }
                 if (!flag)
                 {
@@ -991,7 +991,7 @@ namespace PritaNor.Blaise.Meta.Model
             bool flag = false;
             if (blaiseType != null && definedType != null)
             {
-                flag = BlaiseType.IsConvertableTo(blaiseType, definedType);
+                flag = global::PritaNor.Blaise.Meta.Model.BlaiseType.IsConvertableTo(blaiseType, definedType);
             }
             if (!flag)
             {

@@ -260,7 +260,7 @@ namespace PritaNor.Blaise.Meta.Model
                                 // Without a data model as main context, only the standard special
                                 // answer names of the system context are accepted.
                                 bool validStatusName = (model == null)
-                                    ? this.SystemContext.IsStandardSpecialAnswerName(rname.Name)
+                                    ? SystemContext.IsStandardSpecialAnswerName(rname.Name)
                                     : model.SpecialAnswers.IsValidSpecialAnswer(rname.Name);
                                 if (!isParameter || !validStatusName)
                                 {
@@ -285,14 +285,14 @@ namespace PritaNor.Blaise.Meta.Model
                                             {
                                                 foreach (IMode mode in modes)
                                                 {
-                                                    if (specialAnswerSetting == null || specialAnswerSetting.Value == SpecialAnswerSetting.Empty)
+                                                    if (specialAnswerSetting == null || specialAnswerSetting.Value == SettingValue.Disallow)
                                                         specialAnswerSetting = multiModes.GetSpecialAnswerSetting(rname.Name, mode.Name);
                                                 }
                                             }
                                         }
                                         else
                                             specialAnswerSetting = info.SpecialAnswerSettings.GetSpecialAnswerSetting(rname.Name);
-                                        if (specialAnswerSetting == null || specialAnswerSetting.Value == SpecialAnswerSetting.Empty)
+                                        if (specialAnswerSetting == null || specialAnswerSetting.Value == SettingValue.Disallow)
                                         {
                                             ValidationError err = new ValidationError("Field Status not allowed.", "msgFieldStatusNotAllowed");
                                             this.ValidationErrors.Add(err);

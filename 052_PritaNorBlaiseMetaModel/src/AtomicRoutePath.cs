@@ -35,7 +35,7 @@ namespace PritaNor.Blaise.Meta.Model
         /// Without an explicit filter, askable paths use IsAskable and others use VisibleAndAccept.
         /// </summary>
         internal AtomicRoutePath(INameExpression localFieldName, bool isAskable, string parentname)
-            : this(localFieldName, isAskable, parentname, (isAskable ? RouteMethodFilter.IsAskable : RouteMethodFilter.VisibleAndAccept))
+            : this(localFieldName, isAskable, parentname, (isAskable ? RouteMethodFilter.Ask : RouteMethodFilter.Show))
         { }
 
         internal AtomicRoutePath(INameExpression localFieldName, bool isAskable, string parentname, RouteMethodFilter filter)

@@ -343,7 +343,7 @@ namespace PritaNor.Blaise.Meta.Model
 		{
 			if (parent != null)
       {
-        if (expectedType != null && expectedType.Kind == ExpectedKind.ClassificationType)
+        if (expectedType != null && expectedType.Kind == ExpectedTypeKind.Classification)
 				{
 					parent.DetermineTypeFromContext(expectedType);
 				}

@@ -182,7 +182,7 @@ namespace PritaNor.Blaise.Meta.Model
           }
         case ConstantTypeStructure.Boolean:
           {
-            _type = MetaFactory.CreateBlaiseType(TypeStructure.Boolean) as BooleanType;
+            _type = MetaFactory.CreateBlaiseType(global::PritaNor.Blaise.Meta.Model.TypeStructure.Boolean) as BooleanType;
             break;
           }
       }

@@ -338,7 +338,7 @@ namespace PritaNor.Blaise.Meta.Model
                      bool isModeSpecific;
                     // With at least one mode the path is built in Mode mode; isModeSpecific tells
                     // whether per-mode local paths are needed as well.
-                    GetLocalRoutePath( modes.Count > 0 ? RoutePathMode.Mode : RoutePathMode.Default ,out isModeSpecific);
+                    GetLocalRoutePath( modes.Count > 0 ? RoutePathMode.SearchMode : RoutePathMode.Default ,out isModeSpecific);
                      if (isModeSpecific) // mode specific routepaths are only required when there are modes with specificaaly defined mode paths
                      {
                          _modeLocalRoutePaths = statements.GetModeLocalRoutePaths(null, modes);

@@ -316,7 +316,7 @@ namespace PritaNor.Blaise.Meta.Model
             }
             // When no statements are given the fields are routed read-and-write; otherwise they
             // are only written.
-            RouteMethod routeMethod = _statements == null ? RouteMethod.ReadAndWrite : RouteMethod.Write;
+            RouteMethod routeMethod = _statements == null ? RouteMethod.Ask : RouteMethod.Keep;
             foreach (KeyValuePair<string, FieldToKeepInfo> kvp in _fieldsToKeepList.Fields)
             {
                 IssueGenerateBlockRouteStatement(kvp.Key, kvp.Value, routeMethod);

@@ -3,7 +3,7 @@ using PritaNor.Blaise.Meta.Identification;
 
 namespace PritaNor.Blaise.Meta.Model
 {
-	public partial interface IFieldDefinition2 : IFieldDefinition, IHasModeRoleTextsCollection, IMultiModeSettingsContext
+	public partial interface IFieldDefinition2 : IFieldDefinition, IFieldInformation, IHasModeRoleTextsCollection, IMultiModeSettingsContext
 	{
 	}
 }

@@ -3,7 +3,7 @@ using PritaNor.Blaise.Meta.Identification;
 
 namespace PritaNor.Blaise.Meta.Model
 {
-	public partial interface IMetaDefinitionCollection : INamedList<IMetaDefinition>, System.Collections.Generic.IList<IMetaDefinition>, System.Collections.Generic.ICollection<IMetaDefinition>, System.Collections.Generic.IEnumerable<IMetaDefinition>, IDefinitionsContext
+	public partial interface IMetaDefinitionCollection : INamedList<IMetaDefinition>, System.Collections.Generic.IList<IMetaDefinition>, System.Collections.Generic.ICollection<IMetaDefinition>, System.Collections.Generic.IEnumerable<IMetaDefinition>, IDefinitionsContext, IMetaObject
 	{
 		/// <summary>
 		/// Add and Insert create the definition from a name and a structure and return it.

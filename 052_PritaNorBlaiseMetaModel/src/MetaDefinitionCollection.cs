@@ -346,7 +346,7 @@ namespace PritaNor.Blaise.Meta.Model
 		/// base(false, true) is defined in the base collection class. New collections start as a
 		/// scope border and accept every parameter usage.
 		/// </summary>
-		protected internal MetaDefinitionCollection(DefinitionStructure[] allowedElements) : base(false, true)
+		protected internal MetaDefinitionCollection(params DefinitionStructure[] allowedElements) : base(false, true)
 		{
 			_allowedElements = allowedElements;
 			IsObjectScopeBorder = true;

@@ -134,7 +134,7 @@ namespace PritaNor.Blaise.Meta.Model
 					//Generate routepath for each mode
 					bool isModeSpecific;
 					IDataModel dataModel = MainContext as IDataModel;
-					this.GetLocalRoutePath(dataModel != null && dataModel.Modes.Count > 0 ? RoutePathMode.ModeLocal : RoutePathMode.Default, out isModeSpecific);
+					this.GetLocalRoutePath(dataModel != null && dataModel.Modes.Count > 0 ? RoutePathMode.SearchMode : RoutePathMode.Default, out isModeSpecific);
 					if (isModeSpecific)
 						_modeLocalRoutePaths = statements.GetModeLocalRoutePaths(this.HierarchicalName, dataModel.Modes);
 					CheckChildIsValid(statements, "Statements", StatementsIndex);

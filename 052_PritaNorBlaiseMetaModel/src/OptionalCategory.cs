@@ -9,14 +9,14 @@ namespace PritaNor.Blaise.Meta.Model
     class OptionalCategory: IOptionalInteger
     {
         bool _codeIsSpecified;
-        Category _category;
+        ValueTypes.Category _category;
         OptionalIntegerKind _kind;
         #region Constructors
 
         public OptionalCategory()
             #region Implementation
         {
-            _category = new Category();
+            _category = new ValueTypes.Category();
             _kind = OptionalIntegerKind.Unspecified;
         }
 
@@ -24,7 +24,7 @@ namespace PritaNor.Blaise.Meta.Model
 
         #endregion
 
-        internal Category AsCategory
+        internal ValueTypes.Category AsCategory
         #region Implementation
 
         {

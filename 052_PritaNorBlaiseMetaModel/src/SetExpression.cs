@@ -329,7 +329,7 @@ internal class SetExpression : Expression, ISetExpression
 			// Deal with TString<LEN> and TString that are converted to a default TString<255>.
 			// Allow both of them.
 			// See also ExpressionCollection.EndValidate and MemberCollection.EndValidate.
-			if( MemberType != null && !BlaiseType.IsConvertableTo(_elements.GetItem(index).BlaiseType, MemberType) )
+			if( MemberType != null && !global::PritaNor.Blaise.Meta.Model.BlaiseType.IsConvertableTo(_elements.GetItem(index).BlaiseType, MemberType) )
 			{
 				ValidationError err = new ValidationError("Expression does not have a valid type.", "msgExpressionInvalidType", new object[]{ index.ToString() });
 				ValidationErrors.Add(err);

@@ -101,7 +101,7 @@ namespace PritaNor.Blaise.Meta.Model
         {
             _valueType = new PritaNor.Blaise.Meta.ValueTypes.StringType();
             // The starting length comes from the runtime string type's default.
-            _maxLength = AsValueType.MaxLength;
+            _maxLength = AsValueType.MaxLength.ToInt();
         }
 
         #endregion

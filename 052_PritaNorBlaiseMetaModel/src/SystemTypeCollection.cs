@@ -52,7 +52,7 @@ namespace PritaNor.Blaise.Meta.Model
         static void AddCategory(EnumerationType et, string name, int code)
             #region Implementation
         {
-            EnumerationCategory c = et.Categories.Add(name);
+            IBaseCategory c = et.Categories.Add(name);
             c.DefinedCode = code;
         }
         #endregion
