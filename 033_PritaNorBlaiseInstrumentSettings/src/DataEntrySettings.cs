@@ -127,7 +127,7 @@ namespace PritaNor.Blaise.Instrument.Settings
             _hideSpecialAnswerFirstTime = false;
             _hideSpecialAnswerWhenResponse = false;
             _pageResfeshMode = PageRefreshMode.PageSwitch;
-            _auditTrailLevel = PritaNor.Blaise.Layout.Shared.AuditTrailLevel.Off;
+            _auditTrailLevel = PritaNor.Blaise.Layout.Shared.AuditTrailLevel.None;
             _applyRecordLocking = false;
             _cultureSource = CultureSource.DatamodelLanguage; // CASE:VID 110099
             _compareEvaluationBehaviour = CompareEvaluationBehaviour.Strict;
