@@ -25,7 +25,7 @@ namespace PritaNor.Blaise.Data.DAL
 		private int _nestedTransactionIndex;
 		protected bool runsInBatch;
 
-		public abstract DataTable GetSchema(SchemaTypeEnum schemaType, string[] restrictionValues);
+		public abstract DataTable GetSchema(SchemaTypeEnum schemaType, string[] restrictionValues = null);
 		public abstract CommandBuilderBase CommandBuilder { get; }
 		public abstract IDbDataAdapter CreateDataAdapter(IDbCommand cmd);
 		public abstract DataTable ExecuteDataTable(IDbCommand cmd);
@@ -264,7 +264,7 @@ namespace PritaNor.Blaise.Data.DAL
 			_connection = connection;
 		}
 
-		public void Dispose()
+		public virtual void Dispose()
 		{
 		}
 

@@ -56,6 +56,33 @@ namespace PritaNor.Blaise.Data.DAL
 		/// <summary>
 		/// WebService datasource
 		/// </summary>
-		BlaiseDataService   = 12
+		BlaiseDataService   = 12,
+
+		// The names the other parts use for the sources above
+		BlaiseDatabase		= Blaise,
+		Bdb					= Blaise,
+		MsSqlServer			= SQL,
+		SQLServer			= SQL,
+		MSSQL				= SQL,
+		SqLite				= SQLite,
+		BdbLite				= SQLite,
+		BLAISETEXT			= Text,
+		TextFile			= Text,
+		BLAISEXML			= XML,
+		Xml					= XML,
+
+		// Sources the other parts tell apart from those above
+		SQLiteFile			= 13,
+		SQLite_UNC			= 14,
+		CSV					= 15,
+		Excel				= 16,
+		SQLServerLink		= 17,
+		Bdbx				= 18,
+		Bdix				= 19,
+		GenericDBConnection	= 20,
+		EasyODBC			= 21,
+		JinMidas			= 22,
+		Internal			= 23,
+		DataInterface		= 24
 	}// DataSourceTypeEnum
 }// Assembly

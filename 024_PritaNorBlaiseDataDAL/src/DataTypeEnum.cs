@@ -70,6 +70,41 @@ namespace PritaNor.Blaise.Data.DAL
 		/// <summary>
 		/// Decimal
 		/// </summary>
-		DECIMAL				= 15
+		DECIMAL				= 15,
+
+		// The names the other parts use for the types above
+		Unknown				= UNKNOWN,
+		AutoIncrement		= IDENTIFIER,
+		Serial				= IDENTIFIER,
+		Counter				= IDENTIFIER,
+		String				= STRING,
+		VarChar				= STRING,
+		VariableChar		= STRING,
+		NVarchar			= STRING,
+		Character			= STRING,
+		Char				= STRING,
+		Long				= BIGINT,
+		Int64				= BIGINT,
+		Short				= TINYINT,
+		Integer				= INT,
+		Int					= INT,
+		Int32				= INT,
+		Boolean				= BOOLEAN,
+		Bool				= BOOLEAN,
+		Date				= DATE,
+		DateTime			= DATETIME,
+		Timestamp			= DATETIME,
+		TimeStamp			= DATETIME,
+		Double				= FLOAT,
+		Memo				= MEMO,
+		Text				= MEMO,
+		LongText			= MEMO,
+		LargeText			= MEMO,
+		NText				= MEMO,
+		Blob				= BLOB,
+		Binary				= BLOB,
+		Byte				= BLOB,
+		GuidString			= GUID,
+		Decimal				= DECIMAL
 	}// DataTypeEnum
 }// Assembly

@@ -20,6 +20,10 @@ namespace PritaNor.Blaise.Data.DAL
 		/// <summary>
 		/// Full Join
 		/// </summary>
-		Full
+		Full,
+
+		// The names the other parts use for the joins above; a join without a type is inner
+		LeftOuterJoin = Left,
+		UndefinedJoinType = Inner
 	}// JoinTypes
 }// Assembly
