@@ -12,7 +12,9 @@ namespace PritaNor.Blaise.Data.Common {
 			Binary = 0,
 			Soap = 1,
 			Xml = 2,
-			XmlSoap = 3
+			XmlSoap = 3,
+			XML = Xml,               // the names 027 and 028 use
+			XmlSerialization = Xml
 		}
 
 		public abstract class SerializableObject {
