@@ -4,7 +4,6 @@ using System.Text;
 using System.IO;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Runtime;
-using PritaNor.Blaise.Meta.Runtime.AST.Components;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Data.DAL;
 using System.Security.Cryptography;

@@ -32,7 +32,7 @@ namespace PritaNor.Blaise.Data.DAL
             }
         }
 
-        public ColumnDefinitionsClause Add(string columnName, ColumnDefinition columnDefinition, bool nullable)
+        public ColumnDefinitionsClause Add(string columnName, ColumnDefinition columnDefinition, bool nullable = true)
         {
             // A repeated column name raises ArgumentException instead of being added twice.
             if (!_columnNames.ContainsKey(columnName))

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using PritaNor.Blaise.Data.DAL;
-using PritaNor.Blaise.Meta.ModelInfo.DataLayer.Reader;
 using PritaNor.Blaise.Shared.Collections;
 using PritaNor.Blaise.Layout.Shared;
 

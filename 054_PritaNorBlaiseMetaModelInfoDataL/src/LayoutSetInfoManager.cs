@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using PritaNor.Blaise.Data.DAL;
-using PritaNor.Blaise.Meta.ModelInfo.DataLayer.Reader;
 using PritaNor.Blaise.Shared.Collections;
 
 namespace PritaNor.Blaise.Meta.ModelInfo.DataLayer

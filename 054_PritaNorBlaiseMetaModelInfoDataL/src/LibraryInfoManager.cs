@@ -1,5 +1,4 @@
 using PritaNor.Blaise.Data.DAL;
-using PritaNor.Blaise.Meta.ModelInfo.DataLayer.Reader;
 
 namespace PritaNor.Blaise.Meta.ModelInfo.DataLayer
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using PritaNor.Blaise.Data.DAL;
-using PritaNor.Blaise.Meta.ModelInfo.DataLayer.Reader;
 
 namespace PritaNor.Blaise.Meta.ModelInfo.DataLayer
 {
