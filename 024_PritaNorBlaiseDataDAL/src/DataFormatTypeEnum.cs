@@ -20,6 +20,12 @@ namespace PritaNor.Blaise.Data.DAL
 		/// <summary>
 		/// Relational Database
 		/// </summary>
-		RDBMS				= 3
+		RDBMS				= 3,
+		/// <summary>
+		/// Delimited text (e.g. CSV) and Excel data, as 027 names them
+		/// </summary>
+		Delimited			= 4,
+		Excel				= 5,
+		Xml					= XML
 	}
 }
