@@ -4,7 +4,11 @@
 // signed JWTs: only this service can tell which ones it issued.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
 using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Security.DataContract.Management;
 using PritaNor.Blaise.Security.DataContract.Tokens;
@@ -40,6 +44,7 @@ namespace PritaNor.Blaise.Stubs.SecurityTokenService
             string address = string.Format(ServiceNames.SecurityTokenServiceAddress, "localhost", port);
             _host = new ServiceHost(this);
             _host.AddServiceEndpoint(typeof(ISecurityTokenService), new BasicHttpBinding(BasicHttpSecurityMode.None), address);
+            _host.Description.Behaviors.Add(new FaultCodeBehavior());
             _host.Open();
         }
 
@@ -105,6 +110,43 @@ namespace PritaNor.Blaise.Stubs.SecurityTokenService
             }
 
             return response;
+        }
+
+        /// <summary>
+        /// Mono's dispatcher sends every untyped FaultException as an internal fault; this sends it
+        /// with its own code, as the real service does.
+        /// </summary>
+        private class FaultCodeBehavior : IServiceBehavior, IErrorHandler
+        {
+            public void AddBindingParameters(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase, Collection<ServiceEndpoint> endpoints, BindingParameterCollection bindingParameters)
+            {
+            }
+
+            public void ApplyDispatchBehavior(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
+            {
+                foreach (ChannelDispatcher dispatcher in serviceHostBase.ChannelDispatchers)
+                {
+                    dispatcher.ErrorHandlers.Add(this);
+                }
+            }
+
+            public void Validate(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
+            {
+            }
+
+            public bool HandleError(Exception error)
+            {
+                return error is FaultException;
+            }
+
+            public void ProvideFault(Exception error, MessageVersion version, ref Message fault)
+            {
+                var faultException = error as FaultException;
+                if (faultException != null)
+                {
+                    fault = Message.CreateMessage(version, faultException.CreateMessageFault(), faultException.Action);
+                }
+            }
         }
     }
 }
