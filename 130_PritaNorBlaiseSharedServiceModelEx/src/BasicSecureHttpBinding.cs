@@ -9,11 +9,6 @@ namespace PritaNor.Blaise.Shared.ServiceModelEx
     /// </summary>
     public class BasicSecureHttpBinding : BasicHttpBinding
     {
-        public BasicSecureHttpBinding()
-            : this(BasicHttpSecurityMode.None)
-        {
-        }
-
         public BasicSecureHttpBinding(BasicHttpSecurityMode securityMode)
             : base(securityMode)
         {

@@ -10,11 +10,6 @@ namespace PritaNor.Blaise.Shared.ServiceModelEx
     /// </summary>
     public class LargeMessageBasicHttpBinding : BasicHttpBinding
     {
-        public LargeMessageBasicHttpBinding()
-            : this(BasicHttpSecurityMode.None)
-        {
-        }
-
         public LargeMessageBasicHttpBinding(BasicHttpSecurityMode securityMode)
             : base(securityMode)
         {
