@@ -117,7 +117,7 @@ namespace PritaNor.Blaise.Security.Tokens.ClientProxy {
 			// Both branches lift every size and reader quota to Int32.MaxValue, so large token
 			// payloads are never rejected for size. Only this branch sets the five-minute send and
 			// receive timeouts. The https binding keeps the defaults.
-			System.ServiceModel.Channels.Binding httpBinding = new Shared.ServiceModelEx.LargeMessageBasicHttpBinding(System.ServiceModel.BasicHttpSecurityMode.None) {
+			System.ServiceModel.Channels.Binding httpBinding = new PritaNor.Blaise.Shared.ServiceModelEx.LargeMessageBasicHttpBinding(System.ServiceModel.BasicHttpSecurityMode.None) {
 				Security = { Transport = { ClientCredentialType = System.ServiceModel.HttpClientCredentialType.None } },
 				MaxReceivedMessageSize = System.Int32.MaxValue,
 				MaxBufferSize = System.Int32.MaxValue,
