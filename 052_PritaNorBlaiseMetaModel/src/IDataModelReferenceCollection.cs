@@ -3,7 +3,7 @@ using PritaNor.Blaise.Meta.Identification;
 
 namespace PritaNor.Blaise.Meta.Model
 {
-	public partial interface IDataModelReferenceCollection : IMetaFileReferenceCollection, IMetaObject
+	public partial interface IDataModelReferenceCollection : IMetaFileReferenceCollection
 	{
 	}
 }
