@@ -1,0 +1,70 @@
+// Stands in for Android (Xamarin.Android's Android.Util): display metrics, attribute sets, typed values and a log
+// that writes to the console's error stream.
+using System;
+using Android.Runtime;
+
+namespace Android.Util
+{
+    public interface IAttributeSet : IJavaObject
+    {
+    }
+
+    public enum DisplayMetricsDensity
+    {
+        Low = 120,
+        Medium = 160,
+        High = 240,
+        Xhigh = 320,
+    }
+
+    public class DisplayMetrics : Java.Lang.Object
+    {
+        public float Density { get; set; } = 1f;
+        public float ScaledDensity { get; set; } = 1f;
+        public DisplayMetricsDensity DensityDpi { get; set; } = DisplayMetricsDensity.Medium;
+        public int WidthPixels { get; set; } = 1080;
+        public int HeightPixels { get; set; } = 1920;
+        public float Xdpi { get; set; } = 160f;
+        public float Ydpi { get; set; } = 160f;
+    }
+
+    public enum ComplexUnitType
+    {
+        Px = 0,
+        Dip = 1,
+        Sp = 2,
+        Pt = 3,
+        In = 4,
+        Mm = 5,
+    }
+
+    public class TypedValue : Java.Lang.Object
+    {
+        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics)
+        {
+            switch (unit)
+            {
+                case ComplexUnitType.Dip:
+                    return value * metrics.Density;
+                case ComplexUnitType.Sp:
+                    return value * metrics.ScaledDensity;
+                case ComplexUnitType.Pt:
+                    return value * metrics.Xdpi / 72f;
+                case ComplexUnitType.In:
+                    return value * metrics.Xdpi;
+                case ComplexUnitType.Mm:
+                    return value * metrics.Xdpi / 25.4f;
+                default:
+                    return value;
+            }
+        }
+    }
+
+    public static class Log
+    {
+        public static int Debug(string tag, string msg) { Console.Error.WriteLine("D/" + tag + ": " + msg); return 0; }
+        public static int Info(string tag, string msg) { Console.Error.WriteLine("I/" + tag + ": " + msg); return 0; }
+        public static int Warn(string tag, string msg) { Console.Error.WriteLine("W/" + tag + ": " + msg); return 0; }
+        public static int Error(string tag, string msg) { Console.Error.WriteLine("E/" + tag + ": " + msg); return 0; }
+    }
+}
