@@ -864,6 +864,9 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F0400C5
 			public const int ok = 2130968773;
 			
+			// aapt resource value: 0x7F0400C6
+			public const int operationCanceled = 2130968774;
+			
 			// aapt resource value: 0x7F040020
 			public const int Overwrite = 2130968608;
 			
@@ -873,8 +876,8 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F040025
 			public const int PleaseclickBACKagaintoexit = 2130968613;
 			
-			// aapt resource value: 0x7F0400C6
-			public const int pleaseWaitLoadingSurvey = 2130968774;
+			// aapt resource value: 0x7F0400C7
+			public const int pleaseWaitLoadingSurvey = 2130968775;
 			
 			// aapt resource value: 0x7F040008
 			public const int pref_adminport_name = 2130968584;
@@ -888,11 +891,11 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F040011
 			public const int pref_autologin_summary = 2130968593;
 			
-			// aapt resource value: 0x7F0400C7
-			public const int pref_binding_name = 2130968775;
-			
 			// aapt resource value: 0x7F0400C8
-			public const int pref_binding_summary = 2130968776;
+			public const int pref_binding_name = 2130968776;
+			
+			// aapt resource value: 0x7F0400C9
+			public const int pref_binding_summary = 2130968777;
 			
 			// aapt resource value: 0x7F040016
 			public const int pref_clienttype_name = 2130968598;
@@ -903,11 +906,11 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F040002
 			public const int pref_connection_profile = 2130968578;
 			
-			// aapt resource value: 0x7F0400C9
-			public const int pref_connectiontimeout_name = 2130968777;
-			
 			// aapt resource value: 0x7F0400CA
-			public const int pref_connectiontimeout_summary = 2130968778;
+			public const int pref_connectiontimeout_name = 2130968778;
+			
+			// aapt resource value: 0x7F0400CB
+			public const int pref_connectiontimeout_summary = 2130968779;
 			
 			// aapt resource value: 0x7F040003
 			public const int pref_general_profile = 2130968579;
@@ -930,11 +933,11 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F040007
 			public const int pref_port_summary = 2130968583;
 			
-			// aapt resource value: 0x7F0400CB
-			public const int pref_runoffline_name = 2130968779;
-			
 			// aapt resource value: 0x7F0400CC
-			public const int pref_runoffline_summary = 2130968780;
+			public const int pref_runoffline_name = 2130968780;
+			
+			// aapt resource value: 0x7F0400CD
+			public const int pref_runoffline_summary = 2130968781;
 			
 			// aapt resource value: 0x7F04000A
 			public const int pref_serverparkname_name = 2130968586;
@@ -960,11 +963,11 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F040013
 			public const int pref_vibration_summary = 2130968595;
 			
-			// aapt resource value: 0x7F0400CD
-			public const int quitSurvey = 2130968781;
-			
 			// aapt resource value: 0x7F0400CE
-			public const int QuitSurveyTitle = 2130968782;
+			public const int quitSurvey = 2130968782;
+			
+			// aapt resource value: 0x7F0400CF
+			public const int QuitSurveyTitle = 2130968783;
 			
 			// aapt resource value: 0x7F040021
 			public const int Refresh = 2130968609;
@@ -972,11 +975,11 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F04001C
 			public const int ReinstallSurvey = 2130968604;
 			
-			// aapt resource value: 0x7F0400CF
-			public const int reInstallSurvey = 2130968783;
-			
 			// aapt resource value: 0x7F0400D0
-			public const int reInstallSurveyContext = 2130968784;
+			public const int reInstallSurvey = 2130968784;
+			
+			// aapt resource value: 0x7F0400D1
+			public const int reInstallSurveyContext = 2130968785;
 			
 			// aapt resource value: 0x7F040046
 			public const int RemovalOfSurvey = 2130968646;
@@ -1011,17 +1014,17 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F04004F
 			public const int RunMode_ThinClient = 2130968655;
 			
-			// aapt resource value: 0x7F0400D1
-			public const int runModeDisconnectedDesc = 2130968785;
-			
 			// aapt resource value: 0x7F0400D2
-			public const int runModeThickClientDesc = 2130968786;
+			public const int runModeDisconnectedDesc = 2130968786;
 			
 			// aapt resource value: 0x7F0400D3
-			public const int runModeThickClientFallbackDesc = 2130968787;
+			public const int runModeThickClientDesc = 2130968787;
 			
 			// aapt resource value: 0x7F0400D4
-			public const int runModeThinClientDesc = 2130968788;
+			public const int runModeThickClientFallbackDesc = 2130968788;
+			
+			// aapt resource value: 0x7F0400D5
+			public const int runModeThinClientDesc = 2130968789;
 			
 			// aapt resource value: 0x7F040059
 			public const int ServerInstallDate = 2130968665;
@@ -1029,11 +1032,11 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F04005B
 			public const int ServerPark = 2130968667;
 			
-			// aapt resource value: 0x7F0400D5
-			public const int serverWarning = 2130968789;
-			
 			// aapt resource value: 0x7F0400D6
-			public const int setServerAddressCaption = 2130968790;
+			public const int serverWarning = 2130968790;
+			
+			// aapt resource value: 0x7F0400D7
+			public const int setServerAddressCaption = 2130968791;
 			
 			// aapt resource value: 0x7F040018
 			public const int Settings = 2130968600;
@@ -1041,8 +1044,8 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F04001A
 			public const int StartSurvey = 2130968602;
 			
-			// aapt resource value: 0x7F0400D7
-			public const int startSurveyContext = 2130968791;
+			// aapt resource value: 0x7F0400D8
+			public const int startSurveyContext = 2130968792;
 			
 			// aapt resource value: 0x7F04002D
 			public const int StartSurveyfailed = 2130968621;
@@ -1050,8 +1053,8 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F04003A
 			public const int StartSurveyMessage = 2130968634;
 			
-			// aapt resource value: 0x7F0400D8
-			public const int startSurveyOk = 2130968792;
+			// aapt resource value: 0x7F0400D9
+			public const int startSurveyOk = 2130968793;
 			
 			// aapt resource value: 0x7F04005A
 			public const int State = 2130968666;
@@ -1059,8 +1062,8 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F040034
 			public const int StillTrying2Connect = 2130968628;
 			
-			// aapt resource value: 0x7F0400D9
-			public const int successDeleteSurveyData = 2130968793;
+			// aapt resource value: 0x7F0400DA
+			public const int successDeleteSurveyData = 2130968794;
 			
 			// aapt resource value: 0x7F040052
 			public const int Survey = 2130968658;
@@ -1086,17 +1089,17 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F040054
 			public const int SurveyState_Unknown = 2130968660;
 			
-			// aapt resource value: 0x7F0400DA
-			public const int suspendedNotOnWifi = 2130968794;
-			
 			// aapt resource value: 0x7F0400DB
-			public const int SynchroniseStarting = 2130968795;
+			public const int suspendedNotOnWifi = 2130968795;
+			
+			// aapt resource value: 0x7F0400DC
+			public const int SynchroniseStarting = 2130968796;
 			
 			// aapt resource value: 0x7F040064
 			public const int TimeoutFailure = 2130968676;
 			
-			// aapt resource value: 0x7F0400DC
-			public const int titleErrorActivity = 2130968796;
+			// aapt resource value: 0x7F0400DD
+			public const int titleErrorActivity = 2130968797;
 			
 			// aapt resource value: 0x7F040063
 			public const int TrustFailure = 2130968675;
@@ -1110,20 +1113,20 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F040039
 			public const int Uploading_survey_0_data = 2130968633;
 			
-			// aapt resource value: 0x7F0400DD
-			public const int uploadProgress = 2130968797;
-			
 			// aapt resource value: 0x7F0400DE
-			public const int uploadResult = 2130968798;
+			public const int uploadProgress = 2130968798;
+			
+			// aapt resource value: 0x7F0400DF
+			public const int uploadResult = 2130968799;
 			
 			// aapt resource value: 0x7F04001D
 			public const int UploadSurveyData = 2130968605;
 			
-			// aapt resource value: 0x7F0400DF
-			public const int VoiceRecognitionIntentIsNotInstalled = 2130968799;
-			
 			// aapt resource value: 0x7F0400E0
-			public const int VoiceRecognitionLanguageIsNotInstalled = 2130968800;
+			public const int VoiceRecognitionIntentIsNotInstalled = 2130968800;
+			
+			// aapt resource value: 0x7F0400E1
+			public const int VoiceRecognitionLanguageIsNotInstalled = 2130968801;
 			
 			// aapt resource value: 0x7F04005F
 			public const int Wait = 2130968671;
@@ -1131,11 +1134,11 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// aapt resource value: 0x7F040026
 			public const int Working_PleaseWait = 2130968614;
 			
-			// aapt resource value: 0x7F0400E1
-			public const int WriteBlaiseCasesDownload = 2130968801;
-			
 			// aapt resource value: 0x7F0400E2
-			public const int Yes = 2130968802;
+			public const int WriteBlaiseCasesDownload = 2130968802;
+			
+			// aapt resource value: 0x7F0400E3
+			public const int Yes = 2130968803;
 			
 			static String()
 			{

@@ -27,7 +27,6 @@ namespace Android.App
         }
 
         public virtual void OnCreate() { }
-        public virtual void OnTerminate() { }
     }
 
     public enum Result
@@ -66,7 +65,6 @@ namespace Android.App
         public virtual MenuInflater MenuInflater { get { return _menuInflater ?? (_menuInflater = new MenuInflater(this)); } }
         public FragmentManager FragmentManager { get; } = new FragmentManager();
         public View CurrentFocus { get { return Window.DecorView?.FindFocus(); } }
-        public ContentResolver ContentResolver { get; } = new ContentResolver();
         public string Title { get; set; }
         public int ThemeResId { get; private set; }
 
@@ -104,7 +102,6 @@ namespace Android.App
         public virtual void OnCreateContextMenu(IContextMenu menu, View v, IContextMenuContextMenuInfo menuInfo) { }
         public virtual bool OnContextItemSelected(IMenuItem item) { return false; }
         public virtual void OnBackPressed() { Finish(); }
-        public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e) { return false; }
         protected virtual Dialog OnCreateDialog(int id) { return null; }
         protected virtual void OnPrepareDialog(int id, Dialog dialog) { }
 
@@ -218,10 +215,6 @@ namespace Android.App
         public LaunchMode LaunchMode { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
-        public bool NoHistory { get; set; }
-        public bool Exported { get; set; }
-        public Type ParentActivity { get; set; }
-        public string WindowSoftInputMode { get; set; }
     }
 
     public enum LaunchMode
@@ -239,7 +232,6 @@ namespace Android.App
         public string Icon { get; set; }
         public string Theme { get; set; }
         public bool Debuggable { get; set; }
-        public bool AllowBackup { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -251,10 +243,7 @@ namespace Android.App
         public string[] Categories { get; set; }
         public string DataScheme { get; set; }
         public string DataHost { get; set; }
-        public string DataPathPrefix { get; set; }
-        public string DataPath { get; set; }
         public string DataPathPattern { get; set; }
-        public string DataMimeType { get; set; }
         public string Label { get; set; }
         public string Icon { get; set; }
     }
@@ -389,7 +378,6 @@ namespace Android.App
             public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) { return SetPositiveButton(_context.GetString(textId), handler); }
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { _steps.Add(d => d.SetButton(DialogButtonType.Negative, text, handler)); return this; }
             public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) { return SetNegativeButton(_context.GetString(textId), handler); }
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { _steps.Add(d => d.SetButton(DialogButtonType.Neutral, text, handler)); return this; }
 
             public AlertDialog Create()
             {
@@ -456,7 +444,6 @@ namespace Android.App
         public int Progress { get; set; }
         public int Max { get; set; }
 
-        public void SetProgressStyle(ProgressDialogStyle style) { }
 
         public static ProgressDialog Show(Context context, string title, string message, bool indeterminate)
         {
@@ -466,12 +453,6 @@ namespace Android.App
             dialog.Show();
             return dialog;
         }
-    }
-
-    public enum ProgressDialogStyle
-    {
-        Spinner = 0,
-        Horizontal = 1,
     }
 
     public class Fragment : Java.Lang.Object

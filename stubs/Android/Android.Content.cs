@@ -20,9 +20,6 @@ namespace Android.Content
         public const string LayoutInflaterService = "layout_inflater";
         public const string ConnectivityService = "connectivity";
         public const string VibratorService = "vibrator";
-        public const string AudioService = "audio";
-        public const string WifiService = "wifi";
-        public const string DisplayService = "display";
 
         protected Context() { }
         protected Context(IntPtr javaReference, JniHandleOwnership transfer) { }
@@ -32,12 +29,10 @@ namespace Android.Content
         public abstract string PackageName { get; }
         public abstract PM.PackageManager PackageManager { get; }
         public abstract Java.IO.File FilesDir { get; }
+        public abstract ContentResolver ContentResolver { get; }
         public abstract void StartActivity(Intent intent);
-        public abstract void SendBroadcast(Intent intent);
         public abstract object GetSystemService(string name);
         public abstract ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode);
-        public abstract Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter);
-        public abstract void UnregisterReceiver(BroadcastReceiver receiver);
 
         public string GetString(int resId) { return Resources.GetString(resId); }
         public string GetString(int resId, params Java.Lang.Object[] formatArgs) { return string.Format(Resources.GetString(resId), formatArgs); }
@@ -50,7 +45,6 @@ namespace Android.Content
     /// </summary>
     public class ContextWrapper : Context
     {
-        private static readonly List<KeyValuePair<BroadcastReceiver, IntentFilter>> _receivers = new List<KeyValuePair<BroadcastReceiver, IntentFilter>>();
         private static readonly Dictionary<string, object> _services = new Dictionary<string, object>();
 
         public ContextWrapper() { }
@@ -63,6 +57,7 @@ namespace Android.Content
         public override Res.Resources Resources { get { return Res.Resources.System; } }
         public override string PackageName { get { return "com.blaise.dataentry"; } }
         public override PM.PackageManager PackageManager { get { return PM.PackageManager.Instance; } }
+        public override ContentResolver ContentResolver { get; } = new ContentResolver();
         public override Java.IO.File FilesDir
         {
             get
@@ -83,18 +78,6 @@ namespace Android.Content
             }
             var activity = (Activity)Activator.CreateInstance(intent.ComponentType);
             activity.Launch(intent, this as Activity);
-        }
-
-        /// <summary>Delivers the intent to each registered receiver whose filter has its action.</summary>
-        public override void SendBroadcast(Intent intent)
-        {
-            foreach (var receiver in _receivers.ToArray())
-            {
-                if (receiver.Value.HasAction(intent.Action))
-                {
-                    receiver.Key.OnReceive(this, intent);
-                }
-            }
         }
 
         public override object GetSystemService(string name)
@@ -137,16 +120,6 @@ namespace Android.Content
             return SharedPreferences.Open(Path.Combine(DataDirectory, "shared_prefs", name + ".xml"));
         }
 
-        public override Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
-        {
-            _receivers.Add(new KeyValuePair<BroadcastReceiver, IntentFilter>(receiver, filter));
-            return null;
-        }
-
-        public override void UnregisterReceiver(BroadcastReceiver receiver)
-        {
-            _receivers.RemoveAll(r => r.Key == receiver);
-        }
     }
 
     public class ContentResolver : Java.Lang.Object
@@ -175,12 +148,8 @@ namespace Android.Content
     {
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionSend = "android.intent.action.SEND";
-        public const string ActionMain = "android.intent.action.MAIN";
         public const string ExtraStream = "android.intent.extra.STREAM";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
-        public const string ExtraText = "android.intent.extra.TEXT";
-        public const string CategoryDefault = "android.intent.category.DEFAULT";
-        public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
 
         private readonly Dictionary<string, object> _extras = new Dictionary<string, object>();
 
@@ -193,14 +162,12 @@ namespace Android.Content
         public Type ComponentType { get; set; }
         public string Action { get; set; }
         public Android.Net.Uri Data { get; set; }
-        public string DataString { get { return Data?.ToString(); } }
         public string Type { get; set; }
         public ActivityFlags Flags { get; set; }
         public Bundle Extras { get { return _extras.Count == 0 ? null : new Bundle(_extras); } }
 
         public Intent SetAction(string action) { Action = action; return this; }
         public Intent SetType(string type) { Type = type; return this; }
-        public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
 
@@ -213,24 +180,8 @@ namespace Android.Content
         public Intent PutExtras(Bundle extras) { foreach (var value in extras.Values) { _extras[value.Key] = value.Value; } return this; }
         public Intent PutStringArrayListExtra(string name, IList<string> value) { _extras[name] = value; return this; }
         public void RemoveExtra(string name) { _extras.Remove(name); }
-        public bool HasExtra(string name) { return _extras.ContainsKey(name); }
 
         public string GetStringExtra(string name) { object value; return _extras.TryGetValue(name, out value) ? value as string : null; }
-        public bool GetBooleanExtra(string name, bool defaultValue) { object value; return _extras.TryGetValue(name, out value) && value is bool ? (bool)value : defaultValue; }
-        public int GetIntExtra(string name, int defaultValue) { object value; return _extras.TryGetValue(name, out value) && value is int ? (int)value : defaultValue; }
-        public IList<string> GetStringArrayListExtra(string name) { object value; return _extras.TryGetValue(name, out value) ? value as IList<string> : null; }
-        public Bundle GetBundleExtra(string name) { object value; return _extras.TryGetValue(name, out value) ? value as Bundle : null; }
-    }
-
-    public class IntentFilter : Java.Lang.Object
-    {
-        private readonly List<string> _actions = new List<string>();
-
-        public IntentFilter() { }
-        public IntentFilter(string action) { _actions.Add(action); }
-
-        public void AddAction(string action) { _actions.Add(action); }
-        public bool HasAction(string action) { return _actions.Contains(action); }
     }
 
     public abstract class BroadcastReceiver : Java.Lang.Object
@@ -246,7 +197,6 @@ namespace Android.Content
     {
         public string Name { get; set; }
         public bool Enabled { get; set; }
-        public bool Exported { get; set; }
         public string Label { get; set; }
     }
 
@@ -284,6 +234,7 @@ namespace Android.Content
         public DialogClickEventArgs(int which) { Which = which; }
 
         public int Which { get; private set; }
+
     }
 
     public interface ISharedPreferences : IJavaObject
@@ -292,9 +243,7 @@ namespace Android.Content
         bool Contains(string key);
         ISharedPreferencesEditor Edit();
         bool GetBoolean(string key, bool defValue);
-        float GetFloat(string key, float defValue);
         int GetInt(string key, int defValue);
-        long GetLong(string key, long defValue);
         string GetString(string key, string defValue);
         void RegisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener);
         void UnregisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener);
@@ -306,9 +255,7 @@ namespace Android.Content
         ISharedPreferencesEditor Clear();
         bool Commit();
         ISharedPreferencesEditor PutBoolean(string key, bool value);
-        ISharedPreferencesEditor PutFloat(string key, float value);
         ISharedPreferencesEditor PutInt(string key, int value);
-        ISharedPreferencesEditor PutLong(string key, long value);
         ISharedPreferencesEditor PutString(string key, string value);
         ISharedPreferencesEditor Remove(string key);
     }
@@ -342,8 +289,6 @@ namespace Android.Content
                     {
                         case "boolean": _values[name] = bool.Parse(value); break;
                         case "int": _values[name] = int.Parse(value); break;
-                        case "long": _values[name] = long.Parse(value); break;
-                        case "float": _values[name] = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture); break;
                         default: _values[name] = element.Value; break;
                     }
                 }
@@ -368,9 +313,7 @@ namespace Android.Content
         public bool Contains(string key) { return _values.ContainsKey(key); }
         public ISharedPreferencesEditor Edit() { return new Editor(this); }
         public bool GetBoolean(string key, bool defValue) { return Get(key, defValue); }
-        public float GetFloat(string key, float defValue) { return Get(key, defValue); }
         public int GetInt(string key, int defValue) { return Get(key, defValue); }
-        public long GetLong(string key, long defValue) { return Get(key, defValue); }
         public string GetString(string key, string defValue) { return Get(key, defValue); }
         public void RegisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener) { _listeners.Add(listener); }
         public void UnregisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener) { _listeners.Remove(listener); }
@@ -416,7 +359,7 @@ namespace Android.Content
                 }
                 else
                 {
-                    var kind = entry.Value is bool ? "boolean" : entry.Value is int ? "int" : entry.Value is long ? "long" : "float";
+                    var kind = entry.Value is bool ? "boolean" : "int";
                     map.Add(new XElement(kind, new XAttribute("name", entry.Key),
                         new XAttribute("value", Convert.ToString(entry.Value, System.Globalization.CultureInfo.InvariantCulture).ToLowerInvariant())));
                 }
@@ -451,9 +394,7 @@ namespace Android.Content
                 return true;
             }
             public ISharedPreferencesEditor PutBoolean(string key, bool value) { _changes[key] = value; return this; }
-            public ISharedPreferencesEditor PutFloat(string key, float value) { _changes[key] = value; return this; }
             public ISharedPreferencesEditor PutInt(string key, int value) { _changes[key] = value; return this; }
-            public ISharedPreferencesEditor PutLong(string key, long value) { _changes[key] = value; return this; }
             public ISharedPreferencesEditor PutString(string key, string value) { _changes[key] = value; return this; }
             public ISharedPreferencesEditor Remove(string key) { _changes[key] = null; return this; }
         }
@@ -492,7 +433,6 @@ namespace Android.Content.PM
     {
         public string PackageName { get; set; }
         public string VersionName { get; set; }
-        public int VersionCode { get; set; }
     }
 
     public class ResolveInfo : Java.Lang.Object
@@ -510,13 +450,13 @@ namespace Android.Content.PM
         public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
         {
             var version = typeof(PackageManager).Assembly.GetName().Version;
-            return new PackageInfo { PackageName = packageName, VersionName = version.ToString(), VersionCode = version.Major };
+            return new PackageInfo { PackageName = packageName, VersionName = version.ToString() };
         }
 
         /// <summary>Only the app's own package can be launched here.</summary>
         public Intent GetLaunchIntentForPackage(string packageName)
         {
-            return packageName == Android.App.Application.Context.PackageName ? new Intent(Intent.ActionMain) : null;
+            return packageName == Android.App.Application.Context.PackageName ? new Intent(Intent.ActionView) : null;
         }
 
         public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags)

@@ -72,7 +72,6 @@ namespace Android.OS
 
     public class Looper : Java.Lang.Object
     {
-        public static Looper MainLooper { get; } = new Looper();
     }
 
     /// <summary>Runs posted work on the calling thread; there is no separate UI thread to hand it to.</summary>
@@ -137,7 +136,6 @@ namespace Android.OS
 
     public class Vibrator : Java.Lang.Object
     {
-        public bool HasVibrator { get { return false; } }
         public void Vibrate(long milliseconds) { }
     }
 }

@@ -70,13 +70,11 @@ namespace Android.Net
         public ConnectivityType Type { get; set; }
         public bool IsConnected { get; set; }
         public bool IsConnectedOrConnecting { get { return IsConnected; } }
-        public bool IsAvailable { get { return IsConnected; } }
     }
 
     /// <summary>The network state: connected over Wi-Fi when this machine has a network, which a test may change.</summary>
     public class ConnectivityManager : Java.Lang.Object
     {
-        public const string ConnectivityAction = "android.net.conn.CONNECTIVITY_CHANGE";
 
         public static NetworkInfo Current { get; set; } = new NetworkInfo
         {
@@ -99,8 +97,6 @@ namespace Android.Media
         public bool IsPlaying { get; private set; }
         public string DataSource { get; private set; }
 
-        public void SetDataSource(string path) { DataSource = path; }
-        public void Prepare() { }
         public void Start() { IsPlaying = true; }
         public void Pause() { IsPlaying = false; }
         public void Stop() { IsPlaying = false; }
@@ -116,10 +112,6 @@ namespace Android.Speech
         public const string ActionRecognizeSpeech = "android.speech.action.RECOGNIZE_SPEECH";
         public const string ExtraLanguageModel = "android.speech.extra.LANGUAGE_MODEL";
         public const string ExtraResults = "android.speech.extra.RESULTS";
-        public const string ExtraPrompt = "android.speech.extra.PROMPT";
-        public const string ExtraMaxResults = "android.speech.extra.MAX_RESULTS";
-        public const string ExtraLanguage = "android.speech.extra.LANGUAGE";
-        public const string LanguageModelFreeForm = "free_form";
     }
 }
 
@@ -165,8 +157,6 @@ namespace Android.Speech.Tts
         }
 
         public LanguageAvailableResult SetLanguage(Java.Util.Locale loc) { Language = loc; return LanguageAvailableResult.Available; }
-        public LanguageAvailableResult IsLanguageAvailable(Java.Util.Locale loc) { return LanguageAvailableResult.Available; }
-        public void Shutdown() { }
         public OperationResult Stop() { return OperationResult.Success; }
 
         public interface IOnInitListener : IJavaObject
@@ -178,7 +168,6 @@ namespace Android.Speech.Tts
         {
             public const string ActionCheckTtsData = "android.speech.tts.engine.CHECK_TTS_DATA";
             public const string ActionInstallTtsData = "android.speech.tts.engine.INSTALL_TTS_DATA";
-            public const int CheckVoiceDataPass = 1;
         }
     }
 }

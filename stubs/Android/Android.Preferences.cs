@@ -133,8 +133,6 @@ namespace Android.Preferences
     {
         public ListPreference(Context context) : base(context) { }
 
-        public string[] GetEntries() { return Entries; }
-        public void SetEntries(string[] entries) { Entries = entries; }
 
         internal string[] Entries { get; set; } = new string[0];
         public string[] EntryValues { get; set; } = new string[0];

@@ -49,7 +49,6 @@ namespace Android.Support.V4.Content
 {
     public static class ContextCompat
     {
-        public static Drawable GetDrawable(Context context, int id) { return new ColorDrawable(Color.Transparent); }
         public static Color GetColor(Context context, int id) { return Color.Black; }
     }
 }
@@ -68,8 +67,6 @@ namespace Android.Support.V7.App
             set { if (Toolbar != null) { Toolbar.Title = value; } }
         }
 
-        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
-        public void SetHomeButtonEnabled(bool enabled) { }
         public void Show() { }
         public void Hide() { }
     }

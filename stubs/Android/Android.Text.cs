@@ -113,7 +113,6 @@ namespace Android.Text
 
     public static class TextUtils
     {
-        public static bool IsEmpty(string str) { return string.IsNullOrEmpty(str); }
 
         public enum TruncateAt
         {
@@ -297,8 +296,8 @@ namespace Android.Text.Style
 
 namespace Android.Text.Format
 {
+    /// <summary>The app names this namespace; none of its members is used.</summary>
     public static class DateFormat
     {
-        public static bool Is24HourFormat(Android.Content.Context context) { return true; }
     }
 }

@@ -80,9 +80,7 @@ namespace Android.Views
 
     public static class MeasureSpec
     {
-        public static int MakeMeasureSpec(int size, MeasureSpecMode mode) { return (size & 0x3fffffff) | (int)mode; }
         public static int GetSize(int measureSpec) { return measureSpec & 0x3fffffff; }
-        public static MeasureSpecMode GetMode(int measureSpec) { return (MeasureSpecMode)(measureSpec & unchecked((int)0xc0000000)); }
     }
 
     public class ContextThemeWrapper : ContextWrapper
@@ -117,20 +115,14 @@ namespace Android.Views
         public Drawable Background { get; set; }
         public bool Enabled { get; set; } = true;
         public bool Clickable { get; set; }
-        public bool LongClickable { get; set; }
         public bool Focusable { get; set; }
         public bool FocusableInTouchMode { get; set; }
         public bool HorizontalScrollBarEnabled { get; set; }
         public bool VerticalScrollBarEnabled { get; set; }
-        public bool Selected { get; set; }
         public string ContentDescription { get; set; }
         public TextAlignment TextAlignment { get; set; }
         public TextDirection TextDirection { get; set; }
         public float Alpha { get; set; } = 1f;
-        public float TranslationX { get; set; }
-        public float TranslationY { get; set; }
-        public float ScaleX { get; set; } = 1f;
-        public float ScaleY { get; set; } = 1f;
         public int Left { get; private set; }
         public int Top { get; private set; }
         public int Right { get; private set; }
@@ -162,13 +154,9 @@ namespace Android.Views
         public event EventHandler<FocusChangeEventArgs> FocusChange;
         public event EventHandler<KeyEventArgs> KeyPress;
 
-        public void SetOnClickListener(IOnClickListener listener) { Click += (sender, e) => listener.OnClick(this); }
         public void SetBackgroundColor(Color color) { Background = new ColorDrawable(color); }
         public void SetBackgroundDrawable(Drawable background) { Background = background; }
-        public void SetBackgroundResource(int resid) { Background = new ColorDrawable(Color.Transparent); }
         public void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }
-        public void SetMinimumHeight(int minHeight) { }
-        public void SetMinimumWidth(int minWidth) { }
 
         public bool PerformClick()
         {
@@ -221,7 +209,6 @@ namespace Android.Views
         }
 
         public bool RequestFocusFromTouch() { return RequestFocus(); }
-        public void ClearFocus() { SetFocused(false, FocusSearchDirection.Forward); }
 
         private void SetFocused(bool gainFocus, FocusSearchDirection direction)
         {
@@ -335,7 +322,6 @@ namespace Android.Views
         public event EventHandler<ChildViewAddedEventArgs> ChildViewAdded;
 
         public View GetChildAt(int index) { return index >= 0 && index < _children.Count ? _children[index] : null; }
-        public int IndexOfChild(View child) { return _children.IndexOf(child); }
 
         public virtual void AddView(View child) { AddView(child, -1, child.LayoutParameters ?? GenerateDefaultLayoutParams()); }
         public virtual void AddView(View child, int index) { AddView(child, index, child.LayoutParameters ?? GenerateDefaultLayoutParams()); }
@@ -369,7 +355,6 @@ namespace Android.Views
             }
         }
 
-        public void RemoveViewAt(int index) { RemoveView(_children[index]); }
 
         public virtual void RemoveAllViews()
         {
@@ -427,7 +412,6 @@ namespace Android.Views
 
         public class LayoutParams : Java.Lang.Object
         {
-            public const int FillParent = -1;
             public const int MatchParent = -1;
             public const int WrapContent = -2;
 
@@ -467,10 +451,6 @@ namespace Android.Views
     public sealed class MotionEvent : Java.Lang.Object
     {
         public MotionEventActions Action { get; private set; }
-        public MotionEventActions ActionMasked { get { return Action; } }
-        public float RawX { get { return GetX(); } }
-        public float RawY { get { return GetY(); } }
-        public int PointerCount { get; private set; } = 1;
         public long EventTime { get; private set; }
         private float _x;
         private float _y;
@@ -597,7 +577,6 @@ namespace Android.Views
         public WindowManagerFlags Flags { get; set; }
         public SoftInput SoftInputMode { get; set; }
         public float Alpha { get; set; } = 1f;
-        public float DimAmount { get; set; }
         public GravityFlags Gravity { get; set; }
     }
 
@@ -618,7 +597,6 @@ namespace Android.Views
 
         public void SetSoftInputMode(SoftInput mode) { Attributes.SoftInputMode = mode; }
         public void AddFlags(WindowManagerFlags flags) { Attributes.Flags |= flags; }
-        public void ClearFlags(WindowManagerFlags flags) { Attributes.Flags &= ~flags; }
     }
 
     public interface IWindowManager : IViewManager
@@ -838,7 +816,6 @@ namespace Android.Views.InputMethods
         public bool IsKeyboardShown { get; private set; }
 
         public bool ShowSoftInput(View view, ShowFlags flags) { IsKeyboardShown = true; return true; }
-        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { IsKeyboardShown = !IsKeyboardShown; }
         public bool HideSoftInputFromWindow(IBinder windowToken, HideSoftInputFlags flags) { IsKeyboardShown = false; return true; }
         public void HideSoftInputFromInputMethod(IBinder token, HideSoftInputFlags flags) { IsKeyboardShown = false; }
     }

@@ -91,7 +91,6 @@ namespace Android.Widget
         public TextUtils.TruncateAt Ellipsize { get; set; }
         public int LineCount { get { return _text.Split('\n').Length; } }
         public TextPaint Paint { get; } = new TextPaint();
-        public IInputFilter[] GetFilters() { return _filters.ToArray(); }
 
         public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
         public event EventHandler<TextChangedEventArgs> TextChanged;
@@ -123,12 +122,8 @@ namespace Android.Widget
         public void SetSingleLine(bool singleLine) { }
         public void SetWidth(int pixels) { LayoutParameters = new ViewGroup.LayoutParams(pixels, LayoutParameters?.Height ?? ViewGroup.LayoutParams.WrapContent); }
         public void SetHeight(int pixels) { LayoutParameters = new ViewGroup.LayoutParams(LayoutParameters?.Width ?? ViewGroup.LayoutParams.WrapContent, pixels); }
-        public void SetMaxLines(int maxlines) { }
-        public void SetLines(int lines) { }
         public void SetFilters(IInputFilter[] filters) { _filters.Clear(); _filters.AddRange(filters); }
-        public void SetCompoundDrawablesWithIntrinsicBounds(Drawable left, Drawable top, Drawable right, Drawable bottom) { }
         public void SetCursorVisible(bool visible) { }
-        public void SetHorizontallyScrolling(bool whether) { }
 
         /// <summary>Types text as the keyboard would: each input filter may change it before it is set.</summary>
         public void PerformTyping(string text)
@@ -178,7 +173,6 @@ namespace Android.Widget
 
         public void SetSelection(int index) { SelectionStart = SelectionEnd = index; }
         public void SetSelection(int start, int stop) { SelectionStart = start; SelectionEnd = stop; }
-        public void SelectAll() { SetSelection(0, Text.Length); }
     }
 
     public class AutoCompleteTextView : EditText
@@ -189,11 +183,9 @@ namespace Android.Widget
 
         public IListAdapter Adapter { get; set; }
         public int DropDownWidth { get; set; }
-        public int Threshold { get; set; }
 
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
 
-        public void SetAdapter(IListAdapter adapter) { Adapter = adapter; }
         public void ShowDropDown() { }
         public void DismissDropDown() { }
         protected virtual void PerformFiltering(Java.Lang.ICharSequence text, int keyCode) { }
@@ -283,8 +275,6 @@ namespace Android.Widget
 
         public void SetImageResource(int resId) { ImageResource = resId; Drawable = new ColorDrawable(Color.Transparent); }
         public virtual void SetImageBitmap(Bitmap bm) { Drawable = new BitmapDrawable(bm); }
-        public void SetImageDrawable(Drawable drawable) { Drawable = drawable; }
-        public void SetScaleType(ScaleType scaleType) { ScaleType = scaleType; }
         public void SetColorFilter(Color color) { }
     }
 
@@ -368,8 +358,6 @@ namespace Android.Widget
 
             public void AddRule(LayoutRules verb) { _rules[verb] = -1; }
             public void AddRule(LayoutRules verb, int subject) { _rules[verb] = subject; }
-            public void RemoveRule(LayoutRules verb) { _rules.Remove(verb); }
-            public int[] GetRules() { return _rules.Keys.Select(k => (int)k).ToArray(); }
         }
     }
 
@@ -409,9 +397,6 @@ namespace Android.Widget
 
         public int ScrollY { get; private set; }
 
-        public void ScrollTo(int x, int y) { ScrollY = y; }
-        public void SmoothScrollTo(int x, int y) { ScrollY = y; }
-        public bool FullScroll(FocusSearchDirection direction) { return true; }
     }
 
     public class HorizontalScrollView : FrameLayout
@@ -457,7 +442,6 @@ namespace Android.Widget
         protected AbsSeekBar(Context context) : base(context) { }
 
         public Android.Content.Res.ColorStateList ThumbTintList { get; set; }
-        public Drawable Thumb { get; set; }
     }
 
     /// <summary>A seek bar: PerformSeek moves it as a finger would and tells its listener.</summary>
@@ -495,11 +479,8 @@ namespace Android.Widget
         public int Month { get; private set; } = DateTime.Today.Month - 1;
         public int DayOfMonth { get; private set; } = DateTime.Today.Day;
         public DateTime DateTime { get { return new DateTime(Year, Month + 1, DayOfMonth); } }
-        public long MinDate { get; set; }
-        public long MaxDate { get; set; }
 
         public void UpdateDate(int year, int month, int dayOfMonth) { Year = year; Month = month; DayOfMonth = dayOfMonth; }
-        public void Init(int year, int monthOfYear, int dayOfMonth, IOnDateChangedListener onDateChangedListener) { UpdateDate(year, monthOfYear, dayOfMonth); }
 
         public interface IOnDateChangedListener : IJavaObject
         {
@@ -517,11 +498,9 @@ namespace Android.Widget
         public int CurrentPosition { get; private set; }
 
         public void SetVideoURI(Android.Net.Uri uri) { VideoUri = uri; }
-        public void SetVideoPath(string path) { VideoUri = Android.Net.Uri.Parse(path); }
         public void SetMediaController(MediaController controller) { }
         public virtual void Start() { IsPlaying = true; }
         public virtual void Pause() { IsPlaying = false; }
-        public void StopPlayback() { IsPlaying = false; }
         public void SeekTo(int msec) { CurrentPosition = msec; }
     }
 
@@ -577,7 +556,6 @@ namespace Android.Widget
         protected abstract FilterResults PerformFiltering(Java.Lang.ICharSequence constraint);
         protected abstract void PublishResults(Java.Lang.ICharSequence constraint, FilterResults results);
 
-        public void InvokeFilter(Java.Lang.ICharSequence constraint) { PublishResults(constraint, PerformFiltering(constraint)); }
 
         public class FilterResults : Java.Lang.Object
         {
@@ -684,7 +662,6 @@ namespace Android.Widget
         public new T GetItem(int position) { return _objects[position]; }
         public int GetPosition(T item) { return _objects.IndexOf(item); }
         public void Add(T item) { _objects.Add(item); NotifyDataSetChanged(); }
-        public void AddAll(ICollection<T> collection) { _objects.AddRange(collection); NotifyDataSetChanged(); }
         public void Clear() { _objects.Clear(); NotifyDataSetChanged(); }
         public void Remove(T item) { _objects.Remove(item); NotifyDataSetChanged(); }
 
@@ -808,8 +785,6 @@ namespace Android.Widget
 
         public ChoiceMode ChoiceMode { get; set; }
         public int CheckedItemPosition { get { return _checked.Count == 0 ? -1 : _checked.First(); } }
-        public Drawable Divider { get; set; }
-        public int DividerHeight { get; set; }
 
         public void SetSelection(int position) { OnItemSelected(position); }
 
@@ -829,7 +804,6 @@ namespace Android.Widget
             }
         }
 
-        public bool IsItemChecked(int position) { return _checked.Contains(position); }
     }
 
     public class Spinner : AdapterView<ISpinnerAdapter>

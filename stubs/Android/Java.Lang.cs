@@ -114,11 +114,6 @@ namespace Java.Lang
         public string Name { get { return Type.FullName; } }
     }
 
-    public static class JavaSystem
-    {
-        public static long CurrentTimeMillis() { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); }
-        public static void Gc() { GC.Collect(); }
-    }
 }
 
 namespace Java.IO
@@ -168,7 +163,6 @@ namespace Java.Util
 
         public string Language { get; private set; }
         public string Country { get; private set; }
-        public string DisplayName { get { return ToString(); } }
 
         public static Locale[] GetAvailableLocales()
         {
