@@ -51,7 +51,6 @@ namespace Android.Content.Res
             Configuration = new Configuration { Locale = Java.Util.Locale.Default };
             DisplayMetrics = new DisplayMetrics();
             AddIds(typeof(Android.Resource), "android:");
-            ResourceIdManager.UpdateIdValues();
             if (ResourceIdManager.ApplicationResource != null)
             {
                 AddIds(ResourceIdManager.ApplicationResource, string.Empty);

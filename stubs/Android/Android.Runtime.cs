@@ -2,7 +2,6 @@
 // peer interface that the app, its controls and the Resource.Designer.cs files use.
 using System;
 using System.Linq;
-using System.Reflection;
 
 namespace Android.Runtime
 {
@@ -33,7 +32,7 @@ namespace Android.Runtime
     /// <summary>
     /// On a device this copies the app's final ids into each library's Resource class. Here every part is built
     /// into one assembly and the app's Resource class keeps the ids the libraries already give, so there is
-    /// nothing to copy: the call only finds the app's Resource class, which the resource lookups use.
+    /// nothing to copy. ApplicationResource names the app's Resource class for the resource lookups.
     /// </summary>
     public static class ResourceIdManager
     {
@@ -41,9 +40,6 @@ namespace Android.Runtime
 
         public static void UpdateIdValues()
         {
-            var type = ApplicationResource;
-            var update = type?.GetMethod("UpdateIdValues", BindingFlags.Public | BindingFlags.Static);
-            update?.Invoke(null, null);
         }
 
         /// <summary>The Resource class that an assembly marks with ResourceDesigner(IsApplication = true).</summary>
