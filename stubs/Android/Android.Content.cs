@@ -28,7 +28,6 @@ namespace Android.Content
         public abstract Res.Resources Resources { get; }
         public abstract string PackageName { get; }
         public abstract PM.PackageManager PackageManager { get; }
-        public abstract Java.IO.File FilesDir { get; }
         public abstract ContentResolver ContentResolver { get; }
         public abstract void StartActivity(Intent intent);
         public abstract object GetSystemService(string name);
@@ -40,8 +39,8 @@ namespace Android.Content
     }
 
     /// <summary>
-    /// The one context that every activity, service and the application share: it keeps the registered receivers,
-    /// the system services and the files directory of the running app.
+    /// The one context that every activity and the application share: it keeps the system services and the data
+    /// directory of the running app.
     /// </summary>
     public class ContextWrapper : Context
     {
@@ -58,15 +57,6 @@ namespace Android.Content
         public override string PackageName { get { return "com.blaise.dataentry"; } }
         public override PM.PackageManager PackageManager { get { return PM.PackageManager.Instance; } }
         public override ContentResolver ContentResolver { get; } = new ContentResolver();
-        public override Java.IO.File FilesDir
-        {
-            get
-            {
-                var dir = new Java.IO.File(Path.Combine(DataDirectory, "files"));
-                dir.Mkdirs();
-                return dir;
-            }
-        }
 
         /// <summary>Creates the activity that the intent names and runs its start-up lifecycle.</summary>
         public override void StartActivity(Intent intent)

@@ -95,7 +95,6 @@ namespace Android.Media
         public int CurrentPosition { get; private set; }
         public int Duration { get { return 0; } }
         public bool IsPlaying { get; private set; }
-        public string DataSource { get; private set; }
 
         public void Start() { IsPlaying = true; }
         public void Pause() { IsPlaying = false; }
@@ -198,9 +197,9 @@ namespace Android.Hardware.Display
 
 namespace Android.Net.Wifi
 {
+    /// <summary>The app names this namespace; none of its members is used.</summary>
     public class WifiManager : Java.Lang.Object
     {
-        public bool IsWifiEnabled { get { return Android.Net.ConnectivityManager.Current?.Type == Android.Net.ConnectivityType.Wifi; } }
     }
 }
 

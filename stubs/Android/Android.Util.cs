@@ -1,4 +1,4 @@
-// Stands in for Android (Xamarin.Android's Android.Util): display metrics, attribute sets, typed values and a log
+// Stands in for Android (Xamarin.Android's Android.Util): display metrics, attribute sets, units and a log
 // that writes to the console's error stream.
 using System;
 using Android.Runtime;
@@ -36,28 +36,6 @@ namespace Android.Util
         Pt = 3,
         In = 4,
         Mm = 5,
-    }
-
-    public class TypedValue : Java.Lang.Object
-    {
-        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics)
-        {
-            switch (unit)
-            {
-                case ComplexUnitType.Dip:
-                    return value * metrics.Density;
-                case ComplexUnitType.Sp:
-                    return value * metrics.ScaledDensity;
-                case ComplexUnitType.Pt:
-                    return value * metrics.Xdpi / 72f;
-                case ComplexUnitType.In:
-                    return value * metrics.Xdpi;
-                case ComplexUnitType.Mm:
-                    return value * metrics.Xdpi / 25.4f;
-                default:
-                    return value;
-            }
-        }
     }
 
     public static class Log

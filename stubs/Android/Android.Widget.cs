@@ -190,7 +190,6 @@ namespace Android.Widget
         public void DismissDropDown() { }
         protected virtual void PerformFiltering(Java.Lang.ICharSequence text, int keyCode) { }
         protected void PerformFiltering(string text, int keyCode) { PerformFiltering(new Java.Lang.String(text), keyCode); }
-        protected virtual void ReplaceText(Java.Lang.ICharSequence text) { TextFormatted = text; }
 
         public void PerformCompletion(int position)
         {
@@ -395,8 +394,6 @@ namespace Android.Widget
         public ScrollView(Context context) : base(context) { }
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
-        public int ScrollY { get; private set; }
-
     }
 
     public class HorizontalScrollView : FrameLayout
@@ -546,28 +543,8 @@ namespace Android.Widget
     {
     }
 
-    public interface IFilterable : IJavaObject
-    {
-        Filter Filter { get; }
-    }
-
-    public abstract class Filter : Java.Lang.Object
-    {
-        protected abstract FilterResults PerformFiltering(Java.Lang.ICharSequence constraint);
-        protected abstract void PublishResults(Java.Lang.ICharSequence constraint, FilterResults results);
-
-
-        public class FilterResults : Java.Lang.Object
-        {
-            public int Count { get; set; }
-            public Java.Lang.Object Values { get; set; }
-        }
-    }
-
     public abstract class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
     {
-        private readonly List<EventHandler> _observers = new List<EventHandler>();
-
         protected BaseAdapter() { }
         protected BaseAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
