@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Graphics = PritaNor.Blaise.Layout.Types;
 
 namespace PritaNor.Blaise.Layout.Types
 {

@@ -17,7 +17,7 @@ namespace PritaNor.Blaise.Layout.Types {
 
 		public CustomPropertyDefinition(Type valueType) {
 			ValueType=valueType;
-			_kind=CustomPropertyKind.Default;
+			_kind=CustomPropertyKind.Unspecified;
 		}
 
 		string _name;
@@ -70,7 +70,7 @@ namespace PritaNor.Blaise.Layout.Types {
 				if (ValueType==typeof(string)) {
 					return _kind;
 				}
-				return CustomPropertyKind.Default;
+				return CustomPropertyKind.Unspecified;
 			}
 			set {
 				_kind=value;
@@ -82,7 +82,7 @@ namespace PritaNor.Blaise.Layout.Types {
 		/// only when it differs from Default.
 		/// </summary>
 		public bool ShouldSerializeKind() {
-			return Kind!=CustomPropertyKind.Default;
+			return Kind!=CustomPropertyKind.Unspecified;
 		}
 
 		[XmlAttribute]
@@ -249,19 +249,19 @@ namespace PritaNor.Blaise.Layout.Types {
 				} else {
 					Property property=new Property<string>(string.Empty);
 					switch (Kind) {
-						case CustomPropertyKind.AudioSource:
+						case CustomPropertyKind.Audio:
 							property.IsStyleable=false;
 							property.PropertyEditor=PropertyEditor.AudioSourceDropDown;
 							break;
-						case CustomPropertyKind.VideoSource:
+						case CustomPropertyKind.Video:
 							property.IsStyleable=false;
 							property.PropertyEditor=PropertyEditor.VideoSourceDropDown;
 							break;
-						case CustomPropertyKind.DocumentSource:
+						case CustomPropertyKind.Document:
 							property.IsStyleable = false;
 							property.PropertyEditor=PropertyEditor.DocumentSourceDropDown;
 							break;
-						case CustomPropertyKind.ImageSource:
+						case CustomPropertyKind.Image:
 							property.IsStyleable=false;
 							property.PropertyEditor=PropertyEditor.ImageSourceDropDown;
 							break;
@@ -273,7 +273,7 @@ namespace PritaNor.Blaise.Layout.Types {
 							property.IsStyleable=false;
 							property.PropertyEditor=PropertyEditor.FontDefinitionDropDown;
 							break;
-						case CustomPropertyKind.ControlReference:
+						case CustomPropertyKind.Control:
 							property.IsStyleable=false;
 							property.PropertyEditor=PropertyEditor.ControlDropDown;
 							break;
@@ -314,10 +314,10 @@ namespace PritaNor.Blaise.Layout.Types {
 		public override string ToString() {
 			string prefix=String.Empty;
 			string value=this.Value;
-			if (Kind != CustomPropertyKind.Default) {
+			if (Kind != CustomPropertyKind.Unspecified) {
 				prefix=String.Format(",{0}", this.Kind);
 				switch (Kind) {
-					case CustomPropertyKind.ControlReference:
+					case CustomPropertyKind.Control:
 						if (!String.IsNullOrEmpty(this.RootID)) {
 							prefix+=String.Format(",{0}", this.RootID);
 						}

@@ -236,7 +236,8 @@ namespace PritaNor.Blaise.Layout.Types {
 		Center,
 		Stretch,
 		Fit,
-		Fill
+		Fill,
+		None, Uniform, UniformToFill
 	}
 
 	public enum TextRoleButtonTextSource {

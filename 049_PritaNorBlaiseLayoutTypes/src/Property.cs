@@ -235,7 +235,7 @@ namespace PritaNor.Blaise.Layout.Types
                 _propertyEditor = value;
             }
         }
-        private PropertyEditor _propertyEditor = null;
+        private PropertyEditor _propertyEditor = PropertyEditor.Default;
 
         public bool IsParameterizable
         {

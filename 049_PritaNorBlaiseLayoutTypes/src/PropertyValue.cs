@@ -40,6 +40,11 @@ namespace PritaNor.Blaise.Layout.Types
 
     public Type ValueType { get { return _parent.ValueType; } }
 
+    /// <summary>
+    /// The value known without evaluating: a simple value's own value, otherwise null (unresolved).
+    /// </summary>
+    internal Object _simpleValueResolving { get { return this is SimplePropertyValue ? ((SimplePropertyValue)this).Value : null; } }
+
     #endregion
 
     #region Public Methods
