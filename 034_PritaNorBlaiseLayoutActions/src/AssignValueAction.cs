@@ -85,7 +85,7 @@ namespace PritaNor.Blaise.Layout.Actions
             {
                 // Appends ",True" only when set, so actions without the flag keep their shorter
                 // text form.
-                return IsClientSideFieldName ? "," + Convert.ToString(IsClientSideFieldName) : string.Empty;
+                return IsClientSideFieldName ? "," + System.Convert.ToString(IsClientSideFieldName) : string.Empty;
             }
         }
 

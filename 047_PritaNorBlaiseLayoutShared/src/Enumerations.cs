@@ -575,6 +575,7 @@ namespace PritaNor.Blaise.Layout.Shared
         Text = 5,
         Video = 6,
         Unspecified = 7,
+        SystemText = 8, FormTreeElement = 9,
     }
 
     /// <summary>

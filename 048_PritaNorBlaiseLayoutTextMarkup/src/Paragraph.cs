@@ -213,7 +213,7 @@ namespace PritaNor.Blaise.Layout.TextMarkup
         /// <summary>
         /// Applys the _style to all Runs of this Paragraph
         /// </summary>
-        public void ApplyStyle(Style style)
+        public override void ApplyStyle(Style style)
         {
             foreach (Run run in Runs)
             {

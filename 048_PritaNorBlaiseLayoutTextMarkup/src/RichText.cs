@@ -351,14 +351,8 @@ namespace PritaNor.Blaise.Layout.TextMarkup
     /// </summary>
     [XmlInclude(typeof(Paragraph))]
     [XmlInclude(typeof(Table))]
-    public abstract class RichTextElement
+    public abstract partial class RichTextElement
     {
         public abstract string GetPlainText();
-
-        public abstract bool Simplify();
-
-        public abstract void Maximize();
-
-        internal abstract IControl Parent { set; }
     }
 }

@@ -4,7 +4,7 @@ using PritaNor.Blaise.Layout.Types;
 
 namespace PritaNor.Blaise.Layout.TextMarkup
 {
-	public abstract class RichTextElement : ITextView, IRichTextElement
+	public abstract partial class RichTextElement : ITextView, IRichTextElement
 	{
 		/// <summary>
 		/// Does nothing here; kept only to satisfy the interface.

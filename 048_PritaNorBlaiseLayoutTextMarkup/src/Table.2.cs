@@ -192,7 +192,7 @@ namespace PritaNor.Blaise.Layout.TextMarkup
             }
             else
             {
-                _verticalTextAlignment = VerticalAlignment.Middle;
+                _verticalTextAlignment = VerticalAlignment.Center;
             }
         }
 

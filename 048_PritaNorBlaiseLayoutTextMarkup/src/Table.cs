@@ -156,7 +156,7 @@ namespace PritaNor.Blaise.Layout.TextMarkup
 		{
 			Thickness tn = default(Thickness);
         	// An unparsable margin is reset to zero, not kept at its previous value.
-        	if (Thickness.TryParse(_marginProperty, ref tn))
+        	if (Thickness.TryParse(_marginProperty, out tn))
         	{
         		_margin = tn;
         	}
@@ -222,7 +222,7 @@ namespace PritaNor.Blaise.Layout.TextMarkup
 		private void SetBorderWidth()
 		{
 			Thickness tn = default(Thickness);
-        	if (Thickness.TryParse(_borderWidthProperty, ref tn))
+        	if (Thickness.TryParse(_borderWidthProperty, out tn))
         	{
         		_borderWidth = tn;
         	}
@@ -485,7 +485,7 @@ namespace PritaNor.Blaise.Layout.TextMarkup
 		/// Applies the table style to the tablecells
 		/// </summary>
 		/// <param name="style">The table style</param>
-		public void ApplyStyle(Style style)
+		public override void ApplyStyle(Style style)
 		{
 			foreach (TableRow tr in _rows)
 			{

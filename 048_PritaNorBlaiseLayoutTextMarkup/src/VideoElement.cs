@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Layout.Types;
-using Uri = PritaNor.Blaise.Layout.Types.Uri;
+using Uri = System.Uri;
 
 namespace PritaNor.Blaise.Layout.TextMarkup
 {

@@ -175,6 +175,7 @@ namespace PritaNor.Blaise.Layout.Types {
 		PropertyDropDown,
 		LanguageDropDown,
 		ControlStyleDropDown,
+		DataField, DataGroup, BlockFieldName,
 	}
 
 	public enum PropertyStyleKind {
