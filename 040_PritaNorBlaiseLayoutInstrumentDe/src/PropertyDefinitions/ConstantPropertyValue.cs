@@ -84,6 +84,25 @@ namespace PritaNor.Blaise.Layout.InstrumentDefinition.PropertyDefinitions
         [XmlIgnore]
         public string CombinedFontName { get; set; }
 
+        /// <summary>
+        /// Takes over the value of a constant layout value; a font name also brings its font and
+        /// combined font name. Other kinds of layout value change nothing.
+        /// </summary>
+        public override void SetValue(Types.PropertyValue layoutPropertyValue, IProvideContext contextProvider, Expressions.IContext pageContext)
+        {
+            var simpleValue = layoutPropertyValue as SimplePropertyValue;
+            if (simpleValue != null)
+            {
+                this.Value = simpleValue.Value;
+                var fontValue = simpleValue as SimpleFontNamePropertyValue;
+                if (fontValue != null)
+                {
+                    this.FontDefinition = fontValue.FontDefinition;
+                    this.CombinedFontName = fontValue.CombinedFontName;
+                }
+            }
+        }
+
         public override PropertyValueKind Kind
 		{
 			get { return PropertyValueKind.Constant; }

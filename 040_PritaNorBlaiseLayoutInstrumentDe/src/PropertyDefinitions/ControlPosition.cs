@@ -75,7 +75,7 @@ namespace PritaNor.Blaise.Layout.InstrumentDefinition.PropertyDefinitions
                     {
                         // Grid children are indexed directly; every other container is counted
                         // through its enumerated children.
-                        if (container.Kind == ControlKind.GridControl)
+                        if (container.Kind == ControlKind.Grid)
                         {
                             Grid grid = container as Grid;
                             if (index < grid.Children.Count)
