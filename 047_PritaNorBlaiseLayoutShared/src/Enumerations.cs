@@ -33,7 +33,8 @@ namespace PritaNor.Blaise.Layout.Shared
 		/// <summary>
 		/// Keyboard / navigationlevel audit trail
 		/// </summary>
-		Keyboard = 5
+		Keyboard = 5,
+        Off = None, Actions = Page, Detail = Field, HighFidelity = Answer, Keystrokes = Keyboard,
     }
 
 	/// <summary>
@@ -220,7 +221,8 @@ namespace PritaNor.Blaise.Layout.Shared
 		/// <summary>
 		/// Indicates that the font is a font with some other usage
 		/// </summary>
-		UserDefined
+		UserDefined,
+		Base, ControlFontDef, DatabaseFontDef, Question, TextFontDef, None, Regular, DefaultFont = Default, ControlSpecificFont = Control, TextRoleFont = TextRole, UserDefinedFont = UserDefined,
     }
 
 	/// <summary>
@@ -289,7 +291,8 @@ namespace PritaNor.Blaise.Layout.Shared
 		/// <summary>
 		/// Indicates a Page type of CustomPage
 		/// </summary>
-		CustomPage					// Represents a custom application screen shown upon request,
+		CustomPage,					// Represents a custom application screen shown upon request,
+		Classification, Custom, CustomAfterword, CustomForeword, EditData, Editcodes, End, EndPage, Exit, General, LayoutPage, NotStartedYet, Question, Regular, Result, Root, Summary, Survey, SurveyAborted, SurveyConfiguring, SurveyEnd,
 	}                               // distinguished by its name (in the value of the Tag attribute of Page element)
 
 
@@ -316,7 +319,8 @@ namespace PritaNor.Blaise.Layout.Shared
 		/// <summary>
 		/// Indicates a Media of Type Document
 		/// </summary>
-		Document
+		Document,
+		Internet, Other, Screen,
 	}
 
 	/// <summary>
@@ -353,7 +357,8 @@ namespace PritaNor.Blaise.Layout.Shared
 		/// <summary>
 		/// Indicates that the Screen should be of a fixed size.
 		/// </summary>
-		Fixed
+		Fixed,
+		Absolute, Continuous, Grow, LogicalSize,
 	}
 
     /// <summary>
@@ -374,7 +379,8 @@ namespace PritaNor.Blaise.Layout.Shared
 		/// <summary>
 		/// Indicates a Difference has occurred due to a change of an element.
 		/// </summary>
-		Changed
+		Changed,
+		AdditionalInProject, DifferenceInProject, MissingInProject, Removed,
 	}
 
 	/// <summary>
@@ -510,7 +516,8 @@ namespace PritaNor.Blaise.Layout.Shared
 		/// <summary>
 		/// Indicates a Resource Element of Type ResourceSet
 		/// </summary>
-		ResourceSet
+		ResourceSet,
+		Page, RET_Template, ResourceFontDefinition, ResourceMedium, ResourceSetDefinitionList, ResourceTemplate, ResourceText,
 	}
 
 	/// <summary>
@@ -531,7 +538,8 @@ namespace PritaNor.Blaise.Layout.Shared
 		/// <summary>
 		/// The element has changed compared to the base set.
 		/// </summary>
-		Changed
+		Changed,
+		Available, Current, Modified, New, None, NotAvailable, NotSaved, Saved, Unchanged, Unmodified,
 	}
 
     /// <summary>
@@ -576,6 +584,7 @@ namespace PritaNor.Blaise.Layout.Shared
         Video = 6,
         Unspecified = 7,
         SystemText = 8, FormTreeElement = 9,
+        ControlName, String,
     }
 
     /// <summary>

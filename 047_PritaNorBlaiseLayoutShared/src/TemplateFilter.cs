@@ -39,6 +39,7 @@ namespace PritaNor.Blaise.Layout.Shared
         IntroPageTemplate = 4194304,
         ReceiptPageTemplate = 8388608,
         FieldPropertyTemplate = 17777216,
-        RowGroupColumnHeaderTemplate = 35554432
+        RowGroupColumnHeaderTemplate = 35554432,
+        Category = CategoryTemplate, CategoryColumnHeader = CategoryColumnHeaderTemplate, ColumnHeader = ColumnHeaderTemplate, DataValue = DataValueTemplate, ErrorPage = ErrorPageTemplate, FieldPane = FieldPaneTemplate, FieldRowHeader = FieldRowHeaderTemplate, IntroPage = IntroPageTemplate, MasterPage = MasterPageTemplate, OtherCategory = OtherCategoryTemplate, OtherCategoryColumnHeader = OtherCategoryColumnHeaderTemplate, OtherSpecify = OtherSpecifyTemplate, OtherSpecifyColumnHeader = OtherSpecifyColumnHeaderTemplate, OtherSpecifyRowHeader = OtherSpecifyRowHeaderTemplate, ReceiptPage = ReceiptPageTemplate, ResponseValue = ResponseValueTemplate, Row = RowTemplate, RowGroupColumnHeader = RowGroupColumnHeaderTemplate, RowHeader = RowHeaderTemplate, SpecialAnswer = SpecialAnswerTemplate, SpecialAnswerColumnHeader = SpecialAnswerColumnHeaderTemplate, Table = TableTemplate,
     }
 }

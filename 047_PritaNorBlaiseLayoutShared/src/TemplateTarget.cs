@@ -35,7 +35,8 @@ namespace PritaNor.Blaise.Layout.Shared
         IndexItem,
         FieldProperty,
         FieldPropertyCategory,
-        RowGroupColumnHeader
+        RowGroupColumnHeader,
+        AbortResource, AbortedTemplate, All, AnswerListControl, AnswerListEditorControl, BaseLocaleOnly, BlaiseCalendar, BlaiseCodeLayout, BlaiseCodes, BlaisePlayPlanTimeBox, BlaiseSimpleDynamicGrid, BlaiseSimpleListBox, BlaiseSimpleRosterGrid, BlaiseSimpleRosterSingleGrid, BlaiseSuggestValue, BlockAnswerCategory, BlockCategory, BoundFieldOrSummary, BoundFieldProperty, Categories, CategoryText, CheckBoxControl, ContainerControl, Currency, DataValueControl, DateControl, DropDownControl, End, EndSessionPage, EnumerationCategory, EnumerationColumnHeaderTemplates, EnumerationRowTemplates, Error, FieldParts, FieldPropertiesControl, FieldPropertyAnswerListControl, HasValue, Header, ImageControl, IndexControl, InitialTemplate, IntegerCategory, Intro, IsFieldPart, IsFieldProperty, LabelControl, LanguageTemplate, LanguagesControl, ListBoxControl, ManualReceiptPage, Master, Menu, MultilineAnswerListControl, NoColumnParameter, NoRowParameter, None, OtherCategoryColHeader, OtherSpecifyColHeader, OtherSpecifySpecialAnswer, Pages, ParallelTemplate, ParallelsControl, Question, QuestionText, RadioButtonControl, RadioButtonList, RealCategory, Realtime, Receipt, ReceiptTemplate, Repeating, Response, ResponseValueControl, SectionCreation, SelectCollectControl, Special, SpecialAnswerHeader, SpecialAnswerText, StackPanelControl, StaticColumnHeader, StaticRowHeader, StringCategory, TableAnswerCategory, TableCategory, TableRowTemplates, TableSpecialAnswer, TableTemplates, TextBoxControl, TextBoxDropDownControl, TimeControl, VectorGraphicControl,
 
     }
 }

@@ -6,6 +6,7 @@ namespace PritaNor.Blaise.Layout.Shared
         /// Zero makes System the default for an unassigned role type.
         /// </summary>
         System = 0,
-        UserDefined = 1
+        UserDefined = 1,
+        Standard = System, User = UserDefined,
     }
 }

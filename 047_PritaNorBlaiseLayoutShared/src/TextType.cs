@@ -6,7 +6,8 @@ namespace PritaNor.Blaise.Layout.Shared
         /// Zero makes System the default for an unassigned text type.
         /// </summary>
         System = 0,
-        UserDefined = 1
+        UserDefined = 1,
+        Default,
     }
 
 }

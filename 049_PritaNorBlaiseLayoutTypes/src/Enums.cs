@@ -7,7 +7,8 @@ namespace PritaNor.Blaise.Layout.Types {
     /// field means.
     /// </summary>
     public enum BrushType {
-        SolidColor, LinearGradient, Image
+        SolidColor, LinearGradient, Image,
+        SolidColorBrush = SolidColor, ImageBrush = Image, LinearGradientBrush = LinearGradient,
     }
 
     public enum CategoryTextSource {
@@ -15,7 +16,8 @@ namespace PritaNor.Blaise.Layout.Types {
         Code,
         Name,
         TextOrName,
-        None
+        None,
+        CategoryCode, CategoryCodeAndName, CategoryName, LabelRoleText, RoleText,
     }
 
     public enum CustomPropertyDefinitionCollectionAction {
@@ -24,7 +26,8 @@ namespace PritaNor.Blaise.Layout.Types {
     }
 
 	public enum DateControlAppearance {
-		TextBoxes, DatePicker, TextBox, DropDownLists
+		TextBoxes, DatePicker, TextBox, DropDownLists,
+		Calendar, MonthNameDropdown, MonthNumberDropdown, Standard,
 	}
 
 	/// <summary>
@@ -35,12 +38,14 @@ namespace PritaNor.Blaise.Layout.Types {
         Auto, 
         Pixel,
         Percentage, 
-        Star
+        Star,
+        Content, Proportional, Relative, SizeToContents, Stretch, Weight,
     }
 
 	public enum DisplayName {
 		Name, 
-		LocalName
+		LocalName,
+		FullName, FullyQualified, Label, Local, Short,
 	}
 
     /// <summary>
@@ -52,13 +57,15 @@ namespace PritaNor.Blaise.Layout.Types {
         Name, 
         Value,
         AnswerInfo,
-        None
+        None,
+        AnswerInfoLabel, RoleName, SelectedText,
     }
 
 	public enum GeneralTextSource {
 		None,
 		Key,
 		Literal,
+		CustomText, Empty, IndividualExpression, Markup, NamedText, NoText, System, SystemExpression, SystemText,
 	}
 
     [StyleElement]
@@ -73,7 +80,8 @@ namespace PritaNor.Blaise.Layout.Types {
 	public enum HorizontalAlignment {
 		Left,
 		Right,
-		Center
+		Center,
+		Default, NotSet, Centered = Center,
 	}
 
 	public enum InputControlTextSource {
@@ -86,7 +94,8 @@ namespace PritaNor.Blaise.Layout.Types {
 		Key,
 		TextOrKey,
 		Literal,
-		TextOrLiteral
+		TextOrLiteral,
+		Answer, Caption, DefaultValue, DefaultValueValidationText, DefaultValueWatermarkKey, DefaultValueWatermarkTextValue, FieldExternal, FieldName, LocalName, Markup, Markup2, Markup2External, MarkupExternal, RoleText, RoleTextMarkup, ValidationText, WatermarkKey, WatermarkTextValue,
 	}
 
     [StyleElement]
@@ -109,7 +118,8 @@ namespace PritaNor.Blaise.Layout.Types {
 
     public enum NameTextSource {
         Name,
-        TextOrName
+        TextOrName,
+        ElementRoleText, RoleText,
     }
 
 	[StyleElement]
@@ -142,12 +152,14 @@ namespace PritaNor.Blaise.Layout.Types {
 		Control,
 		Column,
 		Row,
-		None
+		None,
+		DesignTime, Explicit, Form, Style, User,
 	}
 
 	public enum PlaceholderArrangementType {
         Columns, 
-        Rows
+        Rows,
+        ColumnText, Fill, Fixed, Row, Space, Star,
     }
 
 	/// <summary>
@@ -176,6 +188,7 @@ namespace PritaNor.Blaise.Layout.Types {
 		LanguageDropDown,
 		ControlStyleDropDown,
 		DataField, DataGroup, BlockFieldName,
+		Code, ControlImage, DateList, DevelopmentFieldReference, DevelopmentRoleName, ExpressionPlusEditor, File, FileName, FontEditor, MultiLingualText, ResourceStringEditor, RichTextDialog, RoleName, RoleTextEditor, SelectionEditorFromSelectedNode, SpecialAnswerKey, SystemTextEditorName, TemplateReferences, Text, TextItem, TextRole,
 	}
 
 	public enum PropertyStyleKind {
@@ -198,14 +211,16 @@ namespace PritaNor.Blaise.Layout.Types {
 		Text,
 		Template,
 		ResourceSet,
-        Control
+        Control,
+		Image, RK_Language, RK_TextRole, RK_TypeReference,
 	}
 
 	[StyleElement]
 	public enum ScrollBarVisibility {
         None,
         Visible,
-        Auto
+        Auto,
+        Gone,
     }
 
 	/// <summary>
@@ -217,7 +232,8 @@ namespace PritaNor.Blaise.Layout.Types {
 		Horizontal,
 		Vertical,
 		Both,
-		Auto
+		Auto,
+		BothAuto,
 	}
 
 
@@ -227,7 +243,8 @@ namespace PritaNor.Blaise.Layout.Types {
 		Text,
 		Name,
 		TextOrName,
-		None
+		None,
+		Default, DefinedRoleText, DefinedSubElementText, FieldName, KeyToTextInLangSet, Null, RoleText, UserDefinedText,
 	}
 
 	/// <summary>
@@ -245,7 +262,8 @@ namespace PritaNor.Blaise.Layout.Types {
 		None,
 		TextOrName,
 		Text,
-		Name
+		Name,
+		RoleName, RoleText, RoleTextOnly, RouteSectionName, SelectedItemName,
 	}
 
 	public enum TextRoleTextSource {
@@ -256,14 +274,16 @@ namespace PritaNor.Blaise.Layout.Types {
 		Key,
 		TextOrKey,
 		Literal,
-		TextOrLiteral
+		TextOrLiteral,
+		AdviceRoleText, AnswerInfoLabel, AssistantRoleText, Attribute, Auto, CategoryName, CategorySystemText, CategoryText, CodeOfValue, ConditionalRole, ConditionalValue, Custom, CustomText, DDE, DDELiteral, DataModelName, Default, Description, DirectText, Empty, EmptyString, Errormessage, ErrormessageMarkedText, Expression, FieldName, FieldNameWithOrdinalSuffix, FixedText, ImageRole1, Inherit, Inherited, KeyWithOrdinalSuffix, LabelOrTip, LabelRoleText, LanguageDescription, LanguageLocalDescription, LanguageSystemText, LanguageUserDefined, LiteralMarkedText, LiteralText, LocalDescription, LocalName, NamedTextContextDefault, NamedTextContextUpdated, ObjectDefinition, ObjectName, OnFieldContextDefault, OnFieldContextUpdated, PreferredRoleText, QuestionOrTip, Role, Role1, RoleName, RoleOrValueIfRoleIsEmpty, RoleText, RoleTextExpression, RoleTextLiteral, RoleTextOrExpression, RoleTextOrName, RoleTextOrName_Or_Expression, RoleTextOrSystemText, RoleTextOrSystemTextOrExpression, RoleTextWithFixedTextFallback, RoleTextWithObjectNameFallback, RoleTextWithSystemTextFallback, ScreenReaderOrPreferredRoleText, ScreenReaderRoleText, SelectedAnswerInfoLabel, SelectedLiteral, SelectedText, SoundTipRoleText, Specified, SpecifiedKey, StaticText, StaticTextKey, StaticTextResource, StaticTextResourceKey, SystemRole1, SystemText, SystemTextIfActive, SystemTextKey, SystemTextMarkedText, SystemTextWithMarkup, Template, TemplateRows, TextExpression, TextRoleTextFromMarkup, TranslationModel, TranslationModelLiteral, Undefined, UseAnswerName, UseDataValueOrPredefinedTextRole, UseDefinition, UseName, UseOnlyDataValue, UsePredefinedTextRole, UsePredefinedTextRoleWithFallback, UseTextDefinition, UseTextKey, UserDefined, Variable,
 	}
 
 	public enum TextSource {
 		TextOrName,
 		Text,
 		Name,
-        None
+        None,
+		Empty, RoleText,
 	}
 
 	public enum TimeControlAppearance {
@@ -288,7 +308,8 @@ namespace PritaNor.Blaise.Layout.Types {
 	public enum VerticalAlignment {
 		Top,
 		Center,
-		Bottom
+		Bottom,
+		NotSet, Middle = Center,
 	}
 
 	/// <summary>
@@ -298,7 +319,8 @@ namespace PritaNor.Blaise.Layout.Types {
 	public enum Visibility {
 		Visible,
 		Hidden,
-		Collapsed
+		Collapsed,
+		Disabled, Implicit, Invisible, NonExistent, None, Remove,
 	}
 
 	public enum WatermarkTextBoxAppearance {

@@ -14,7 +14,8 @@ namespace PritaNor.Blaise.Layout.Types
     {
 		Auto, 
 		Pixel, 
-		Stretch 
+		Stretch,
+		Fixed, 
 	} 
 
 	[StyleElement]
