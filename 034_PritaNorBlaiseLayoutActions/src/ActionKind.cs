@@ -47,6 +47,7 @@ namespace PritaNor.Blaise.Layout.Actions
         Print,
         Finish,
         AssignFieldProperty,
-        GotoParallelEnd
+        GotoParallelEnd,
+        SetActiveParallel = SetParallel, GoToNextPage = NextPage, GoToPreviousPage = PreviousPage, GoToFirstPage = FirstPage, GoToEndPage = LastPage,
     }
 }

@@ -19,7 +19,9 @@ namespace PritaNor.Blaise.Layout.TextMarkup
 		Line,
 		Button,
 		Audio,
-		Video
+		Video,
+		Bold, Italic, Group, LineBreak, LineBreakElement, Paragraphelement, Span, VariableDescription,
+		ButtonElement = Button, EllipseElement = Ellipse, HyperlinkElement = Hyperlink, ImageElement = Image, LineElement = Line, RectangleElement = Rectangle, TextElement = Literal, Text = Literal, SystemText = System,
 	}
 
     /// <summary>

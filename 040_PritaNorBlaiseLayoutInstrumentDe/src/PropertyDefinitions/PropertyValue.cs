@@ -8,6 +8,7 @@ namespace PritaNor.Blaise.Layout.InstrumentDefinition.PropertyDefinitions
         Constant,
         Condition,
         Expression,
+        Conditional = Condition,
     }
 
     /// <summary>
