@@ -217,7 +217,7 @@ namespace PritaNor.Blaise.Meta.Model
                                         {
                                             paramValue = ExpressionUtil.CreateConstExpression(0);
                                         }
-                                        else if (numType.Ranges != null && numType.Ranges.Count > 0 && numType.MinValue.Kind == RangeLimitKind.Value)
+                                        else if (numType.Ranges != null && numType.Ranges.Count > 0 && numType.MinValue.Kind == RangeLimitKind.Number)
                                         {
                                             paramValue = ExpressionUtil.CreateConstExpression(numType.MinValue.Value);
                                         }
@@ -316,7 +316,7 @@ namespace PritaNor.Blaise.Meta.Model
             }
             // When no statements are given the fields are routed read-and-write; otherwise they
             // are only written.
-            RouteMethod routeMethod = _statements == null ? RouteMethod.ReadAndWrite : RouteMethod.Write;
+            RouteMethod routeMethod = _statements == null ? RouteMethod.Ask : RouteMethod.Keep;
             foreach (KeyValuePair<string, FieldToKeepInfo> kvp in _fieldsToKeepList.Fields)
             {
                 IssueGenerateBlockRouteStatement(kvp.Key, kvp.Value, routeMethod);
