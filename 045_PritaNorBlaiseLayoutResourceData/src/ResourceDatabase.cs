@@ -1862,6 +1862,8 @@ namespace PritaNor.Blaise.Layout.Resource.DataLayer
             // ResourceMedia.GetTableName, so adding an enum value also adds a table.
             foreach (MediumType mediumType in Enum.GetValues(typeof(MediumType)))
             {
+                // "" is no table (GetTableName): Internet, Other and Screen name no stored medium
+                if (ResourceMedia.GetTableName(mediumType) != "")
                 this.DropMediumTable(ResourceMedia.GetTableName(mediumType), connection);
             }
         }
@@ -1874,6 +1876,7 @@ namespace PritaNor.Blaise.Layout.Resource.DataLayer
         {
             foreach (MediumType mediumType in Enum.GetValues(typeof(MediumType)))
             {
+                if (ResourceMedia.GetTableName(mediumType) != "")
                 this.CreateMediumTable(ResourceMedia.GetTableName(mediumType), connection);
             }
         }
@@ -2180,7 +2183,7 @@ namespace PritaNor.Blaise.Layout.Resource.DataLayer
         {
             // One table per TemplateTarget value, with the name taken from
             // ResourceTemplates.GetTableName.
-            foreach (TemplateTarget templateTarget in Enum.GetValues(typeof(TemplateTarget)))
+            foreach (TemplateTarget templateTarget in Enum.GetValues(typeof(TemplateTarget)).Cast<TemplateTarget>().Distinct()) // a same-meaning alias (Error = ErrorPage) names no second table
             {
                 this.DropTemplateTable(ResourceTemplates.GetTableName(templateTarget), connection);
             }
@@ -2192,7 +2195,7 @@ namespace PritaNor.Blaise.Layout.Resource.DataLayer
         /// </summary>
         private void CreateTemplateTables(ConnectionBase connection)
         {
-            foreach (TemplateTarget templateTarget in Enum.GetValues(typeof(TemplateTarget)))
+            foreach (TemplateTarget templateTarget in Enum.GetValues(typeof(TemplateTarget)).Cast<TemplateTarget>().Distinct())
             {
                 this.CreateTemplateTable(ResourceTemplates.GetTableName(templateTarget), connection);
             }

@@ -56,6 +56,18 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         /// The data type is the INTEGER data type.
         /// </summary>
         [EnumMember]
-        Integer = 256
+        Integer = 256,
+
+        /// <summary>
+        /// The data type is the TEXT data type.
+        /// </summary>
+        [EnumMember]
+        Text = 64,
+
+        /// <summary>
+        /// No data type is assigned yet.
+        /// </summary>
+        [EnumMember]
+        Undefined = 0
     }
 }
