@@ -60,7 +60,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
             // These keys must match the names used in the GetProperty calls below, or the getters
             // return null.
-            AddProperty("HorizontalTextAlignment", new Property<HorizontalAlignment>(HorizontalAlignment.Left));
+            AddProperty("HorizontalTextAlignment", new Property<HorizontalAlignment>(Types.HorizontalAlignment.Left));
             AddProperty("FontName", new FontNameProperty(String.Empty));
             // SelectedName and ErrorKindFilter are marked not styleable, so only an explicit value
             // on the control can set them.

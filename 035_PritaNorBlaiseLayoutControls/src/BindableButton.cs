@@ -29,8 +29,8 @@ namespace PritaNor.Blaise.Layout.Controls {
 
             // Centring is set as explicit values, so the ShouldSerialize overrides below treat
             // explicit Center as the default and leave it out.
-            this.HorizontalTextAlignment.SetTypedExplicit(HorizontalAlignment.Center);
-            this.VerticalTextAlignment.SetTypedExplicit(VerticalAlignment.Center);
+            this.HorizontalTextAlignment.SetTypedExplicit(Types.HorizontalAlignment.Center);
+            this.VerticalTextAlignment.SetTypedExplicit(Types.VerticalAlignment.Center);
 
             AddProperty(TextMarginName, new Property<Thickness>());
             // The border defaults to width 1 and black, so a button has a visible border unless
@@ -50,11 +50,11 @@ namespace PritaNor.Blaise.Layout.Controls {
         public override bool ShouldSerializeHorizontalTextAlignmentProperty() {
             // Written to the XML when the value is not explicit, or when it differs from Center,
             // so only an explicit Center is left out.
-            return !HorizontalTextAlignment.UseExplicit || HorizontalTextAlignment.TypedValue != HorizontalAlignment.Center;
+            return !HorizontalTextAlignment.UseExplicit || HorizontalTextAlignment.TypedValue != Types.HorizontalAlignment.Center;
         }
 
         public override bool ShouldSerializeVerticalTextAlignmentProperty() {
-            return !VerticalTextAlignment.UseExplicit || VerticalTextAlignment.TypedValue != VerticalAlignment.Center;
+            return !VerticalTextAlignment.UseExplicit || VerticalTextAlignment.TypedValue != Types.VerticalAlignment.Center;
         }
         #endregion Initialize properties
 

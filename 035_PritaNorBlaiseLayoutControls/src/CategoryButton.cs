@@ -35,8 +35,8 @@ namespace PritaNor.Blaise.Layout.Controls
 		{
 			base.InitProperties();
 
-			AddProperty(HorizontalTextAlignmentName, new Property<HorizontalAlignment>(HorizontalAlignment.Center));
-			AddProperty(VerticalTextAlignmentName, new Property<VerticalAlignment>(VerticalAlignment.Middle));
+			AddProperty(HorizontalTextAlignmentName, new Property<HorizontalAlignment>(Types.HorizontalAlignment.Center));
+			AddProperty(VerticalTextAlignmentName, new Property<VerticalAlignment>(Types.VerticalAlignment.Middle));
 			AddProperty(TextMarginName, new Property<Thickness>());
 			AddProperty(BorderWidthName, new Property<Thickness>(new Thickness(1)));
 			AddProperty(BorderColorName, new Property<Color>(Colors.Black));

@@ -12,7 +12,7 @@ namespace PritaNor.Blaise.Layout.Controls
         public override TemplateTarget AppliesTo
         {
             // Applies only to pages in the base locale and takes no row or column parameter.
-            get { return (TemplateTarget.Pages | TemplateTarget.BaseLocaleOnly | TemplateTarget.NoRowParameter | TemplateTarget.NoColumnParameter); }
+            get { return TemplateTarget.CustomPage; }
         }
         public CustomPageTemplate()
             : this(false)

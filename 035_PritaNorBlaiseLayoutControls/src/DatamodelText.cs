@@ -335,7 +335,7 @@ namespace PritaNor.Blaise.Layout.Controls
             }
 
             // Center is the default from InitProperties, so only other alignments are written.
-            return horizontalAlignmentProperty.TypedValue != HorizontalAlignment.Center;
+            return horizontalAlignmentProperty.TypedValue != Types.HorizontalAlignment.Center;
         }
 
         /// <summary>
@@ -358,7 +358,7 @@ namespace PritaNor.Blaise.Layout.Controls
             }
 
             // Top is the default from InitProperties, so only other alignments are written.
-            return verticalAlignmentProperty.TypedValue != VerticalAlignment.Top;
+            return verticalAlignmentProperty.TypedValue != Types.VerticalAlignment.Top;
         }
 
         /// <summary>

@@ -8,7 +8,6 @@ using PritaNor.Blaise.Layout.Types;
 
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Layout.RenderDefinition;
-using PritaNor.Blaise.Layout.Controls.Serializable;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using Date = PritaNor.Blaise.Data.DataValues.Date;

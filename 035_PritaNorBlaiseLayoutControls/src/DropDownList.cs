@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Layout.RenderInformation;
-using PritaNor.Blaise.Layout.Resources;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.RenderInformation.TextDefinitions;

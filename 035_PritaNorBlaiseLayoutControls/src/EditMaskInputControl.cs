@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Xml;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Layout.RenderInformation;
-using PritaNor.Blaise.Layout.Resources;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.TextMarkup;
 using PritaNor.Blaise.Layout.Types;

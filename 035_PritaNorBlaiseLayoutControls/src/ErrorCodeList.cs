@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PritaNor.Blaise.Layout.Types;
-using PritaNor.Blaise.Layout.Resources;
 using PritaNor.Blaise.Layout.RenderInformation;
 using System.Xml.Serialization;
 using System.ComponentModel;

@@ -4,7 +4,6 @@ using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
-using PritaNor.Blaise.Layout.Types.Debug;
 using System.Resources;
 
 namespace PritaNor.Blaise.Layout.Controls

@@ -10,7 +10,6 @@ using System.Xml.Serialization;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.RenderInformation.TextDefinitions;
-using PritaNor.Blaise.Layout.RenderInformation.ValueTypes;
 using PritaNor.Blaise.Layout.TextMarkup;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Shared.Collections;

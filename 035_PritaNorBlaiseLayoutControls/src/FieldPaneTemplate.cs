@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
-using PritaNor.Blaise.Layout.RenderInformation.ValueTypes;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.TextMarkup;
 using PritaNor.Blaise.Layout.Types;

@@ -115,8 +115,7 @@ namespace PritaNor.Blaise.Layout.Controls
       get
       {
         // this template applies to a field property category
-        return (Shared.TemplateTarget.Categories) | (Shared.TemplateTarget.IsFieldPart) |
-               (Shared.TemplateTarget.IsFieldProperty);
+        return Shared.TemplateTarget.FieldPropertyCategory;
       }
     }
 

@@ -55,7 +55,7 @@ namespace PritaNor.Blaise.Layout.Controls
       get
       {
         //this template is valid for a fieldpart and a fieldproperty
-        return (Shared.TemplateTarget.FieldParts | Shared.TemplateTarget.IsFieldPart | Shared.TemplateTarget.IsFieldProperty);
+        return Shared.TemplateTarget.FieldProperty;
       }
     }
 

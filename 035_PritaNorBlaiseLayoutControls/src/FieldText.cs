@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Text;
 using System.Xml.Serialization;
-using PritaNor.Blaise.Constants.Enums;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Layout.RenderDefinition;
 using PritaNor.Blaise.Layout.RenderInformation;

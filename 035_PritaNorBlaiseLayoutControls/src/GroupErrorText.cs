@@ -1,11 +1,8 @@
 using System;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Layout.RenderInformation;
-using PritaNor.Blaise.Layout.RenderInformation.DefaultValues;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
-using PritaNor.Blaise.Layout.RenderInformation.Rules;
 using PritaNor.Blaise.Layout.RenderInformation.TextDefinitions;
-using PritaNor.Blaise.Layout.RenderInformation.TextDefinitions.SystemTexts;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Layout.TextMarkup;
 using PritaNor.Blaise.Meta;

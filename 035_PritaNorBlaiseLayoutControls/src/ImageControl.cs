@@ -69,7 +69,7 @@ namespace PritaNor.Blaise.Layout.Controls
             // Stretch to None, and these defaults decide what the ShouldSerialize methods leave
             // out of the XML.
             AddProperty(SourceName, new Property<string>(string.Empty) { IsStyleable = false, IsEmptyAllowed = true, PropertyEditor = PropertyEditor.FileName });
-            AddProperty(StretchName, new Property<Stretch>(Stretch.None));
+            AddProperty(StretchName, new Property<Stretch>(Types.Stretch.None));
             AddProperty(OpacityName, new Property<double>(1.0));
             AddProperty(URIName, new Property<string>(string.Empty) { IsStyleable = false, IsEmptyAllowed = true });
             AddProperty(ScreenReaderTextSourceName, new Property<GeneralTextSource>(GeneralTextSource.None) { IsStyleable = false, IsConditionalValueAllowed = false });

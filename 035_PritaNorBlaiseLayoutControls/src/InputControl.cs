@@ -1,4 +1,3 @@
-using PritaNor.Blaise.Constants.Web.Control;
 using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Layout.Expressions;
 using PritaNor.Blaise.Layout.RenderInformation;
@@ -7,6 +6,7 @@ using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.TextMarkup;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
+using ValueType = PritaNor.Blaise.Meta.ValueTypes.ValueType;
 using PritaNor.Blaise.Shared.Collections;
 using System;
 using System.Collections.Generic;
@@ -74,7 +74,7 @@ namespace PritaNor.Blaise.Layout.Controls
         {
             base.InitProperties();
 
-            AddProperty(HorizontalTextAlignmentName, new Property<HorizontalAlignment>(HorizontalAlignment.Left));
+            AddProperty(HorizontalTextAlignmentName, new Property<HorizontalAlignment>(Types.HorizontalAlignment.Left));
             AddProperty(FontNameName, new FontNameProperty(string.Empty) { IsStyleable = false, IsEmptyAllowed = true, PropertyEditor = PropertyEditor.FontEditor });
 
             AddProperty(ScreenReaderTextSourceName, new Property<InputControlTextSource>(InputControlTextSource.None) { IsStyleable = false, IsConditionalValueAllowed = false });

@@ -65,7 +65,7 @@ namespace PritaNor.Blaise.Layout.Controls
     protected override void InitProperties()
     {
       base.InitProperties();
-      AddProperty(HorizontalTextAlignmentName, new Property<HorizontalAlignment>(HorizontalAlignment.Default));
+      AddProperty(HorizontalTextAlignmentName, new Property<HorizontalAlignment>(Types.HorizontalAlignment.Default));
       AddProperty(FontNameName, new FontNameProperty(string.Empty));
       // The role name defaults to "Description", and ShouldSerializeRoleNameProperty compares
       // against that same literal, so the two must change together.
@@ -269,7 +269,7 @@ namespace PritaNor.Blaise.Layout.Controls
         // Simplify. Rich text items are not checked.
         if (null != richTextItem)
           if (!richTextItem.RichText.IsParsed)
-            richTextItem.RichText.Parse(parser, null, HorizontalAlignment.Default);
+            richTextItem.RichText.Parse(parser, null, Types.HorizontalAlignment.Default);
       }
     }
 

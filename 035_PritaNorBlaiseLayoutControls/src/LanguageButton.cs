@@ -145,7 +145,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
         public override ObjectDefinition Definition
         {
-            protected set
+            set
             {
                 // Definitions of other kinds, and null, are ignored, leaving text and reference as
                 // they were.
@@ -324,7 +324,7 @@ namespace PritaNor.Blaise.Layout.Controls
         /// </summary>
         public override IDataObject DataObject
         {
-            protected set
+            set
             {
                 if (SystemText != null)
                 {

@@ -42,7 +42,7 @@ namespace PritaNor.Blaise.Layout.Controls
         protected override void InitProperties()
         {
             base.InitProperties();
-            AddProperty(HorizontalTextAlignmentName, new Property<HorizontalAlignment>(HorizontalAlignment.Left));
+            AddProperty(HorizontalTextAlignmentName, new Property<HorizontalAlignment>(Types.HorizontalAlignment.Left));
             AddProperty(FontNameName, new FontNameProperty(string.Empty));
             AddProperty(ScreenReaderTextSourceName,
                 new Property<GeneralTextSource>(GeneralTextSource.None) { IsStyleable = false, IsConditionalValueAllowed = false });

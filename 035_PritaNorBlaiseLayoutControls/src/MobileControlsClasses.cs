@@ -8,8 +8,6 @@ using PritaNor.Blaise.Layout.ExpressionParser;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.Types;
-using PritaNor.Blaise.Layout.Types.Enumerations;
-using PritaNor.Blaise.Layout.Types.ValueLists;
 
 namespace PritaNor.Blaise.Layout.Controls
 {

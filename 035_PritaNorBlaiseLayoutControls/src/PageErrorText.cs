@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Layout.Expressions;
-using PritaNor.Blaise.Layout.Expressions.ExpressionParser;
+using PritaNor.Blaise.Layout.ExpressionParser;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.TextMarkup;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Layout.RenderInformation;
-using PritaNor.Blaise.Layout.RenderInformation.Barriers;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.Types;
 

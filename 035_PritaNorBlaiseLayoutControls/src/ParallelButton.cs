@@ -89,7 +89,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
         public override ObjectDefinition Definition
         {
-            protected set
+            set
             {
                 // The base setter runs first; the text set below replaces whatever it wrote.
                 base.Definition = value;
@@ -158,7 +158,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
         public override IDataObject DataObject
         {
-            protected set
+            set
             {
                 // The base setter runs first, then text is filled only when the definition gave
                 // none.

@@ -179,107 +179,107 @@ namespace PritaNor.Blaise.Layout.Controls
             switch (placeHolderKind)
             {
                 case ControlKind.AnswerListArea:
-                    result.Add(TemplateTarget.AnswerListControl);
-                    result.Add(TemplateTarget.AnswerListEditorControl);
-                    result.Add(TemplateTarget.MultilineAnswerListControl);
+                    result.Add(Shared.TemplateTarget.AnswerListControl);
+                    result.Add(Shared.TemplateTarget.AnswerListEditorControl);
+                    result.Add(Shared.TemplateTarget.MultilineAnswerListControl);
                     break;
 
                 case ControlKind.AnswerListColumnHeaderArea:
-                    result.Add(TemplateTarget.RadioButtonControl);
-                    result.Add(TemplateTarget.CheckBoxControl);
-                    result.Add(TemplateTarget.SelectCollectControl);
+                    result.Add(Shared.TemplateTarget.RadioButtonControl);
+                    result.Add(Shared.TemplateTarget.CheckBoxControl);
+                    result.Add(Shared.TemplateTarget.SelectCollectControl);
                     break;
 
                 case ControlKind.CategoryArea:
-                    result.Add(TemplateTarget.AnswerListControl);
-                    result.Add(TemplateTarget.MultilineAnswerListControl);
+                    result.Add(Shared.TemplateTarget.AnswerListControl);
+                    result.Add(Shared.TemplateTarget.MultilineAnswerListControl);
                     break;
 
                 case ControlKind.CategoryColumnHeaderArea:
-                    result.Add(TemplateTarget.RadioButtonControl);
+                    result.Add(Shared.TemplateTarget.RadioButtonControl);
                     break;
 
                 case ControlKind.ColumnHeadersArea:
-                    result.Add(TemplateTarget.TextBoxControl);
-                    result.Add(TemplateTarget.TextBoxDropDownControl);
-                    result.Add(TemplateTarget.ListBoxControl);
+                    result.Add(Shared.TemplateTarget.TextBoxControl);
+                    result.Add(Shared.TemplateTarget.TextBoxDropDownControl);
+                    result.Add(Shared.TemplateTarget.ListBoxControl);
                     break;
 
                 case ControlKind.ContentArea:
                 case ControlKind.RouteItemsArea:
-                    result.Add(TemplateTarget.LabelControl);
-                    result.Add(TemplateTarget.ImageControl);
-                    result.Add(TemplateTarget.VectorGraphicControl);
-                    result.Add(TemplateTarget.ContainerControl);
-                    result.Add(TemplateTarget.StackPanelControl);
+                    result.Add(Shared.TemplateTarget.LabelControl);
+                    result.Add(Shared.TemplateTarget.ImageControl);
+                    result.Add(Shared.TemplateTarget.VectorGraphicControl);
+                    result.Add(Shared.TemplateTarget.ContainerControl);
+                    result.Add(Shared.TemplateTarget.StackPanelControl);
                     break;
 
                 case ControlKind.DataValueArea:
-                    result.Add(TemplateTarget.DataValueControl);
+                    result.Add(Shared.TemplateTarget.DataValueControl);
                     break;
 
                 case ControlKind.FieldArea:
-                    result.Add(TemplateTarget.LabelControl);
-                    result.Add(TemplateTarget.MultilineAnswerListControl);
+                    result.Add(Shared.TemplateTarget.LabelControl);
+                    result.Add(Shared.TemplateTarget.MultilineAnswerListControl);
                     break;
 
                 case ControlKind.FieldColumnHeaderArea:
-                    result.Add(TemplateTarget.TextBoxControl);
+                    result.Add(Shared.TemplateTarget.TextBoxControl);
                     break;
 
                 case ControlKind.ResponseValueArea:
-                    result.Add(TemplateTarget.ResponseValueControl);
+                    result.Add(Shared.TemplateTarget.ResponseValueControl);
                     break;
 
                 case ControlKind.RowCellsArea:
-                    result.Add(TemplateTarget.LabelControl);
-                    result.Add(TemplateTarget.ImageControl);
-                    result.Add(TemplateTarget.VectorGraphicControl);
-                    result.Add(TemplateTarget.StackPanelControl);
+                    result.Add(Shared.TemplateTarget.LabelControl);
+                    result.Add(Shared.TemplateTarget.ImageControl);
+                    result.Add(Shared.TemplateTarget.VectorGraphicControl);
+                    result.Add(Shared.TemplateTarget.StackPanelControl);
                     break;
 
                 case ControlKind.TableRowsArea:
-                    result.Add(TemplateTarget.LabelControl);
-                    result.Add(TemplateTarget.StackPanelControl);
-                    result.Add(TemplateTarget.VectorGraphicControl);
+                    result.Add(Shared.TemplateTarget.LabelControl);
+                    result.Add(Shared.TemplateTarget.StackPanelControl);
+                    result.Add(Shared.TemplateTarget.VectorGraphicControl);
                     break;
 
                 case ControlKind.TableCellsArea:
-                    result.Add(TemplateTarget.LabelControl);
-                    result.Add(TemplateTarget.ImageControl);
-                    result.Add(TemplateTarget.VectorGraphicControl);
-                    result.Add(TemplateTarget.StackPanelControl);
+                    result.Add(Shared.TemplateTarget.LabelControl);
+                    result.Add(Shared.TemplateTarget.ImageControl);
+                    result.Add(Shared.TemplateTarget.VectorGraphicControl);
+                    result.Add(Shared.TemplateTarget.StackPanelControl);
                     break;
 
                 case ControlKind.RowHeadersArea:
-                    result.Add(TemplateTarget.DropDownControl);
-                    result.Add(TemplateTarget.DateControl);
-                    result.Add(TemplateTarget.TimeControl);
+                    result.Add(Shared.TemplateTarget.DropDownControl);
+                    result.Add(Shared.TemplateTarget.DateControl);
+                    result.Add(Shared.TemplateTarget.TimeControl);
                     break;
 
                 case ControlKind.SpecialAnswersArea:
-                    result.Add(TemplateTarget.AnswerListEditorControl);
+                    result.Add(Shared.TemplateTarget.AnswerListEditorControl);
                     break;
 
                 case ControlKind.LanguagesArea:
-                    result.Add(TemplateTarget.LanguagesControl);
+                    result.Add(Shared.TemplateTarget.LanguagesControl);
                     break;
 
                 case ControlKind.ParallelsArea:
-                    result.Add(TemplateTarget.ParallelsControl);
+                    result.Add(Shared.TemplateTarget.ParallelsControl);
                     break;
 
                 case ControlKind.IndexArea:
                 case ControlKind.IndexItemsArea:
-                    result.Add(TemplateTarget.IndexControl);
+                    result.Add(Shared.TemplateTarget.IndexControl);
                     break;
 
                 case ControlKind.FieldPropertiesArea:
-                    result.Add(TemplateTarget.FieldPropertiesControl);
+                    result.Add(Shared.TemplateTarget.FieldPropertiesControl);
                     break;
 
                 case ControlKind.FieldPropertiesAnswerListArea:
-                    result.Add(TemplateTarget.FieldPropertyAnswerListControl);
+                    result.Add(Shared.TemplateTarget.FieldPropertyAnswerListControl);
                     break;
 
                 default:

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 
-using PritaNor.Blaise.Layout.Controls.Attributes;
 using PritaNor.Blaise.Layout.Expressions;
 using PritaNor.Blaise.Layout.RenderDefinition;
 using PritaNor.Blaise.Layout.RenderInformation;

@@ -19,7 +19,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
 		internal RichTextConditionalPropertyValue(Property<RichText> parent, IProvideTypeContext typecontext, ConditionalExpression expression) : base(parent, typecontext, expression) { }
 
-		protected override PropertyValue Create(PropertyValue other)
+		protected internal override PropertyValue Create(PropertyValue other)
 		{
 			if (other == null) throw new ArgumentNullException("other");
 
@@ -38,7 +38,7 @@ namespace PritaNor.Blaise.Layout.Controls
 			return new RichTextConditionalPropertyValue(this.TypedParent, _typecontextProvider, other as ConditionalPropertyValue<RichText>);
 		}
 
-		protected override PropertyValue Create(Expression definition)
+		protected internal override PropertyValue Create(Expression definition)
 		{
 			if (definition == null) throw new ArgumentNullException("definition");
 

@@ -408,7 +408,7 @@ namespace PritaNor.Blaise.Layout.Controls
             return new RichTextExpressionPropertyValue(this, typeContextProvider, definition);
         }
 
-        protected override bool AllowConvertFromString { get { return true; } }
+        protected internal override bool AllowConvertFromString { get { return true; } }
 
         private void SetSimpleText(SimpleRichText value, SimplePropertyValue<RichText> target)
         {

@@ -108,11 +108,11 @@ namespace PritaNor.Blaise.Layout.Controls
                 RouteStatus status = routeItem.RouteStatus;
                 if (status == RouteStatus.Field || status == RouteStatus.OnRoute)
                 {
-                    return Visibility.Visible;
+                    return Types.Visibility.Visible;
                 }
             }
 
-            return Visibility.Collapsed;
+            return Types.Visibility.Collapsed;
         }
 
         /// <summary>

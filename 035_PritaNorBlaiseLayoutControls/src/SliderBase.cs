@@ -45,8 +45,8 @@ namespace PritaNor.Blaise.Layout.Controls
 
             // Orientation and tick placement can be styled and can take conditional values.
             // Horizontal and no ticks are the defaults when neither is set.
-            AddProperty(OrientationName, new Property<Orientation>(Orientation.Horizontal){IsStyleable = true, IsConditionalValueAllowed = true});
-            AddProperty(TickPlacementName, new Property<TickPlacement>(TickPlacement.None){IsStyleable = true, IsConditionalValueAllowed = true});
+            AddProperty(OrientationName, new Property<Orientation>(Types.Orientation.Horizontal){IsStyleable = true, IsConditionalValueAllowed = true});
+            AddProperty(TickPlacementName, new Property<TickPlacement>(Types.TickPlacement.None){IsStyleable = true, IsConditionalValueAllowed = true});
             // Thumb size defaults to 10 and track size to 3, so a slider with no settings draws a
             // thumb wider than its track.
             AddProperty(ThumbSizeName, new Property<double>(10){IsStyleable = true, IsConditionalValueAllowed = true});

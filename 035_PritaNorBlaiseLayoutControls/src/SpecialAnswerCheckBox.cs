@@ -7,7 +7,6 @@ using IO = System.IO;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.TextMarkup;
 
-using PropertyNames = PritaNor.Blaise.Layout.Controls.CheckBox;
 using PritaNor.Blaise.Layout.Shared;
 
 namespace PritaNor.Blaise.Layout.Controls

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using PritaNor.Blaise.Layout.RenderInformation.Definitions;
 using PritaNor.Blaise.Layout.Types;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Layout.RenderInformation;

@@ -32,8 +32,8 @@ namespace PritaNor.Blaise.Layout.Controls
 		{
 			base.InitProperties();
 			AddProperty(TextName, new RichTextProperty());
-			AddProperty(HorizontalTextAlignmentName, new Property<HorizontalAlignment>(HorizontalAlignment.NotSet));
-			AddProperty(VerticalTextAlignmentName, new Property<VerticalAlignment>(VerticalAlignment.NotSet));
+			AddProperty(HorizontalTextAlignmentName, new Property<HorizontalAlignment>(Types.HorizontalAlignment.NotSet));
+			AddProperty(VerticalTextAlignmentName, new Property<VerticalAlignment>(Types.VerticalAlignment.NotSet));
       AddProperty(FontNameName, new FontNameProperty(String.Empty));
 		}
 

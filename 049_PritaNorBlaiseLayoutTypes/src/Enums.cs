@@ -17,7 +17,7 @@ namespace PritaNor.Blaise.Layout.Types {
         Name,
         TextOrName,
         None,
-        CategoryCode, CategoryCodeAndName, CategoryName, LabelRoleText, RoleText,
+        CategoryCode, CategoryCodeAndName, CategoryName, LabelRoleText, RoleText, FromRoleTextOrText, Literal, FromCode = Code, FromName = Name, FromRoleText = RoleText,
     }
 
     public enum CustomPropertyDefinitionCollectionAction {
@@ -244,7 +244,7 @@ namespace PritaNor.Blaise.Layout.Types {
 		Name,
 		TextOrName,
 		None,
-		Default, DefinedRoleText, DefinedSubElementText, FieldName, KeyToTextInLangSet, Null, RoleText, UserDefinedText,
+		Default, DefinedRoleText, DefinedSubElementText, FieldName, KeyToTextInLangSet, Null, RoleText, UserDefinedText, Value,
 	}
 
 	/// <summary>
@@ -275,7 +275,7 @@ namespace PritaNor.Blaise.Layout.Types {
 		TextOrKey,
 		Literal,
 		TextOrLiteral,
-		AdviceRoleText, AnswerInfoLabel, AssistantRoleText, Attribute, Auto, CategoryName, CategorySystemText, CategoryText, CodeOfValue, ConditionalRole, ConditionalValue, Custom, CustomText, DDE, DDELiteral, DataModelName, Default, Description, DirectText, Empty, EmptyString, Errormessage, ErrormessageMarkedText, Expression, FieldName, FieldNameWithOrdinalSuffix, FixedText, ImageRole1, Inherit, Inherited, KeyWithOrdinalSuffix, LabelOrTip, LabelRoleText, LanguageDescription, LanguageLocalDescription, LanguageSystemText, LanguageUserDefined, LiteralMarkedText, LiteralText, LocalDescription, LocalName, NamedTextContextDefault, NamedTextContextUpdated, ObjectDefinition, ObjectName, OnFieldContextDefault, OnFieldContextUpdated, PreferredRoleText, QuestionOrTip, Role, Role1, RoleName, RoleOrValueIfRoleIsEmpty, RoleText, RoleTextExpression, RoleTextLiteral, RoleTextOrExpression, RoleTextOrName, RoleTextOrName_Or_Expression, RoleTextOrSystemText, RoleTextOrSystemTextOrExpression, RoleTextWithFixedTextFallback, RoleTextWithObjectNameFallback, RoleTextWithSystemTextFallback, ScreenReaderOrPreferredRoleText, ScreenReaderRoleText, SelectedAnswerInfoLabel, SelectedLiteral, SelectedText, SoundTipRoleText, Specified, SpecifiedKey, StaticText, StaticTextKey, StaticTextResource, StaticTextResourceKey, SystemRole1, SystemText, SystemTextIfActive, SystemTextKey, SystemTextMarkedText, SystemTextWithMarkup, Template, TemplateRows, TextExpression, TextRoleTextFromMarkup, TranslationModel, TranslationModelLiteral, Undefined, UseAnswerName, UseDataValueOrPredefinedTextRole, UseDefinition, UseName, UseOnlyDataValue, UsePredefinedTextRole, UsePredefinedTextRoleWithFallback, UseTextDefinition, UseTextKey, UserDefined, Variable,
+		AdviceRoleText, AnswerInfoLabel, AssistantRoleText, Attribute, Auto, CategoryName, CategorySystemText, CategoryText, CodeOfValue, ConditionalRole, ConditionalValue, Custom, CustomText, DDE, DDELiteral, DataModelName, Default, Description, DirectText, Empty, EmptyString, Errormessage, ErrormessageMarkedText, Expression, FieldName, FieldNameWithOrdinalSuffix, FixedText, ImageRole1, Inherit, Inherited, KeyWithOrdinalSuffix, LabelOrTip, LabelRoleText, LanguageDescription, LanguageLocalDescription, LanguageSystemText, LanguageUserDefined, LiteralMarkedText, LiteralText, LocalDescription, LocalName, NamedTextContextDefault, NamedTextContextUpdated, ObjectDefinition, ObjectName, OnFieldContextDefault, OnFieldContextUpdated, PreferredRoleText, QuestionOrTip, Role, Role1, RoleName, RoleOrValueIfRoleIsEmpty, RoleText, RoleTextExpression, RoleTextLiteral, RoleTextOrExpression, RoleTextOrName, RoleTextOrName_Or_Expression, RoleTextOrSystemText, RoleTextOrSystemTextOrExpression, RoleTextWithFixedTextFallback, RoleTextWithObjectNameFallback, RoleTextWithSystemTextFallback, ScreenReaderOrPreferredRoleText, ScreenReaderRoleText, SelectedAnswerInfoLabel, SelectedLiteral, SelectedText, SoundTipRoleText, Specified, SpecifiedKey, StaticText, StaticTextKey, StaticTextResource, StaticTextResourceKey, SystemRole1, SystemText, SystemTextIfActive, SystemTextKey, SystemTextMarkedText, SystemTextWithMarkup, Template, TemplateRows, TextExpression, TextRoleTextFromMarkup, TranslationModel, TranslationModelLiteral, Undefined, UseAnswerName, UseDataValueOrPredefinedTextRole, UseDefinition, UseName, UseOnlyDataValue, UsePredefinedTextRole, UsePredefinedTextRoleWithFallback, UseTextDefinition, UseTextKey, UserDefined, Variable, FromRoleText, FromRoleTextOrText, FromRoleTextOrExpressionText, FromRoleTextOrSystemText, FromText, FromSystemText, FromExpressionText, Value,
 	}
 
 	public enum TextSource {
@@ -309,7 +309,7 @@ namespace PritaNor.Blaise.Layout.Types {
 		Top,
 		Center,
 		Bottom,
-		NotSet, Middle = Center,
+		NotSet, Middle = Center, Centered = Center,
 	}
 
 	/// <summary>
