@@ -44,7 +44,7 @@ namespace PritaNor.Blaise.Layout.Controls
 			AddProperty(FontNameName, new FontNameProperty());
 			AddProperty(TextName, new RichTextProperty());
 			AddProperty(TextSourceName, new Property<CategoryTextSource>(CategoryTextSource.FromRoleTextOrText) { IsStyleable = false, IsConditionalValueAllowed = false});
-			AddProperty(RoleNameName, new Property<string>("Category") { IsStyleable = false, IsEmptyAllowed = true, IsConditionalValueAllowed = false, PropertyEditor = PropertyEditor.LookupList });
+			AddProperty(RoleNameName, new Property<string>("Category") { IsStyleable = false, IsEmptyAllowed = true, IsConditionalValueAllowed = false, PropertyEditor = PropertyEditor.RoleName });
 
 			Text.ShowInPropertyGrid = false;
 			ScreenReaderRoleName.SetTypedExplicit("Category");

@@ -171,7 +171,7 @@ namespace PritaNor.Blaise.Layout.Controls
                 case 4:
                     return null;
                 default:
-                    return ConditionHelper.GetCategoryHasDataType(DataType.Enum);
+                    return ConditionHelper.GetCategoryHasDataType(DataType.Enumeration);
             }
         }
         /// <summary>

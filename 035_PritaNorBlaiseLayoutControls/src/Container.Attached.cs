@@ -370,7 +370,7 @@ namespace PritaNor.Blaise.Layout.Controls
                     }
                     else if(element is Table)
                     {
-                        foreach(TableRow row in (element as Table).Rows)
+                        foreach(TextMarkup.TableRow row in (element as Table).Rows)
                         {
                             foreach(TableCell cell in row.Cells)
                             {

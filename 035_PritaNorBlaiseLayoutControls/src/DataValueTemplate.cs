@@ -208,7 +208,7 @@ namespace PritaNor.Blaise.Layout.Controls
                 case 6:
                     this.Items.Add(new DropDownList());
                     // The drop-down list applies only to Enumerated fields.
-                    this.ApplicabilityCondition.TypedValue = ConditionHelper.GetHasDataType(Meta.ValueTypes.DataType.Enumerated);
+                    this.ApplicabilityCondition.TypedValue = ConditionHelper.GetHasDataType(Meta.ValueTypes.DataType.Enumeration);
                     break;
 
                 default:
@@ -272,7 +272,7 @@ namespace PritaNor.Blaise.Layout.Controls
             this.Items.Add(grid);
             // Unlike CreateBlaiseDefault, this one applies to Enumerated or OpenEnumerated fields
             // instead of category fields.
-            this.ApplicabilityCondition.TypedValue = ExpressionHelper.GetOr(ConditionHelper.GetHasDataType(Meta.ValueTypes.DataType.Enumerated), ConditionHelper.GetHasDataType(Meta.ValueTypes.DataType.OpenEnumerated));
+            this.ApplicabilityCondition.TypedValue = ExpressionHelper.GetOr(ConditionHelper.GetHasDataType(Meta.ValueTypes.DataType.Enumeration), ConditionHelper.GetHasDataType(Meta.ValueTypes.DataType.Set));
         }
 
         /// <summary>

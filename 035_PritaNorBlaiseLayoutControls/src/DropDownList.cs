@@ -62,7 +62,7 @@ namespace PritaNor.Blaise.Layout.Controls
         {
             base.InitProperties();
             AddProperty(TextSourceName, new Property<CategoryTextSource>(CategoryTextSource.RoleText) { IsStyleable = false, IsConditionalValueAllowed = false });
-            AddProperty(RoleNameName, new Property<string>(PropertyRoleNames.Category) { IsStyleable = false, IsEmptyAllowed = true, IsConditionalValueAllowed = false, PropertyEditor = PropertyEditor.RoleName });
+            AddProperty(RoleNameName, new Property<string>(Constants.TextRoles.CategoryRole) { IsStyleable = false, IsEmptyAllowed = true, IsConditionalValueAllowed = false, PropertyEditor = PropertyEditor.RoleName });
             AddProperty(ExcludeSpecialAnswersName, new Property<bool>(false) { IsStyleable = false });
         }
 

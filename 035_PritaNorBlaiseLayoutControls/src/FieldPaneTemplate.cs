@@ -34,7 +34,7 @@ namespace PritaNor.Blaise.Layout.Controls
     {
       if (createDefault)
       {
-        Columns.TypedValue.Add(new Column(GridUnit.Star()));
+        Columns.TypedValue.Add(new Column(GridUnit.Star(1)));
         Rows.TypedValue.Add(new Row(GridUnit.Undefined()));
       }
     }
@@ -132,7 +132,7 @@ namespace PritaNor.Blaise.Layout.Controls
           rootGrid.RowCount = 2;
           rootGrid.Children.Add(dataValueArea);
           rootGrid.Children.Add(CreateErrorRow(1));
-          rootGrid.Columns.TypedValue.Add(new Column(GridUnit.Star()));
+          rootGrid.Columns.TypedValue.Add(new Column(GridUnit.Star(1)));
           panel.Child = rootGrid;
           Items.Add(panel);
           break;
@@ -147,7 +147,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
         //Default or other category fieldpane
         default:
-          Columns.TypedValue.Add(new Column(GridUnit.Star()));
+          Columns.TypedValue.Add(new Column(GridUnit.Star(1)));
           rootGrid.Width.SetTypedExplicit(Unit.Auto());
           // The other-category pane keeps one left-aligned row holding the error row and data
           // value area; the default pane has three rows: field text, errors, data value area.
@@ -160,7 +160,7 @@ namespace PritaNor.Blaise.Layout.Controls
             rootGrid.RowCount = 3;
           }
 
-          rootGrid.Columns.TypedValue.Add(new Column(GridUnit.Star()));
+          rootGrid.Columns.TypedValue.Add(new Column(GridUnit.Star(1)));
           if (index != 3)
           {
             var text = new FieldText();

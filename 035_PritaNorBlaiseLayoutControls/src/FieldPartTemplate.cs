@@ -7,7 +7,7 @@ namespace PritaNor.Blaise.Layout.Controls
   /// </summary>
   public abstract class FieldPartTemplate : AutomaticPagePartTemplate
   {
-    protected FieldPartTemplate(bool createDefault) : base(createDefault, Shared.ControlRestrictionMode.None){}
+    protected FieldPartTemplate(bool createDefault) : base(createDefault, ControlRestrictionMode.None){}
 
     protected override void AddReferences(ExpressionReferenceCollection references)
     {

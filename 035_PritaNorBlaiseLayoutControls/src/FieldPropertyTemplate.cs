@@ -135,7 +135,7 @@ namespace PritaNor.Blaise.Layout.Controls
             // types.
             newDefaultControl = new NumberTextBox();
             ApplicabilityCondition.TypedValue = 
-              ConditionHelper.GetFieldPropertyHasDataType(DataType.Int).GetOr(ConditionHelper.GetFieldPropertyHasDataType(DataType.Decimal));
+              ExpressionHelper.GetOr(ConditionHelper.GetFieldPropertyHasDataType(DataType.Integer), ConditionHelper.GetFieldPropertyHasDataType(DataType.Real));
             break;
           }
         case 2:

@@ -49,7 +49,7 @@ namespace PritaNor.Blaise.Layout.Controls
       get
       {
         // Only repeating targets use this header.
-        return (Shared.TemplateTarget.Repeating);
+        return (Shared.TemplateTarget.FieldRowHeader);
       }
     }
 

@@ -624,9 +624,9 @@ namespace PritaNor.Blaise.Layout.Controls
 			{
 				switch (field.DataValue.AnswerStatus)
 				{
-					case AnswerStatus.Non:
+					case AnswerStatus.Empty:
 						break;
-					case AnswerStatus.Valid:
+					case AnswerStatus.Response:
 						CategoryField categoryField = field as CategoryField;
 						if (categoryField != null)
 						{
@@ -652,7 +652,7 @@ namespace PritaNor.Blaise.Layout.Controls
 			{
 				case DataType.Enumeration:
 					return GetValueDisplayString((field.DataValue as IDataValue<int>).Value, field.Categories);
-				case DataType.MultipleSelectChecked:
+				case DataType.Set:
 					StringBuilder builder = new StringBuilder();
 					bool isFirstRow = true;
 					foreach (int i in ((field.DataValue as IDataValue<int[]>).Value))
@@ -683,7 +683,7 @@ namespace PritaNor.Blaise.Layout.Controls
 			{
 				switch (value.DataType)
 				{
-					case DataType.Character:
+					case DataType.Text:
 					case DataType.String:
 						return (value as IDataValue<string>).Value;
 					case DataType.Date:
@@ -693,7 +693,7 @@ namespace PritaNor.Blaise.Layout.Controls
 					case DataType.Integer:
 					case DataType.Real:
 						return (value as IDataValue<decimal>).Value.ToString();
-					case DataType.MultipleSelectChecked:
+					case DataType.Set:
 						int[] result = (value as IDataValue<int[]>).Value;
 						StringBuilder builder = new StringBuilder();
 						SetType setType = valueType as SetType;

@@ -130,7 +130,7 @@ namespace PritaNor.Blaise.Layout.Controls {
                                                 // data, so the item is left null here and
                                                 // GetScreenReaderText is used per section in
                                                 // DataObject.
-                                                if ((this.IsPropertyConditionalValueOrExpression(this.ScreenReaderTextName) == false)) {
+                                                if ((this.IsPropertyConditionalValueOrExpression(ScreenReaderTextName) == false)) {
                                                     screenReaderTextRoleDefinition = new StringItem();
                                                     screenReaderTextRoleDefinition.Name = section.Name;
                                                     screenReaderTextRoleDefinition.Text = this.GetScreenReaderText();
@@ -600,7 +600,7 @@ namespace PritaNor.Blaise.Layout.Controls {
         
         public override PritaNor.Blaise.Layout.Shared.TemplateTarget AppliesTo {
             get {
-                return PritaNor.Blaise.Layout.Shared.TemplateTarget.SectionCreation;
+                return PritaNor.Blaise.Layout.Shared.TemplateTarget.IndexItem;
             }
         }
         

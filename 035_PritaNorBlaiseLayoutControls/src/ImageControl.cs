@@ -75,7 +75,7 @@ namespace PritaNor.Blaise.Layout.Controls
             AddProperty(ScreenReaderTextSourceName, new Property<GeneralTextSource>(GeneralTextSource.None) { IsStyleable = false, IsConditionalValueAllowed = false });
             AddProperty(ToolTipTextSourceName, new Property<GeneralTextSource>(GeneralTextSource.None) { IsStyleable = false, IsConditionalValueAllowed = false });
             // TabIndex defaults to 0, so an index that has not been set is not serialized.
-            AddProperty(TabIndexName, new Property<int>(0) { IsStyleable = false, IsConditionalValueAllowed = false });
+            AddProperty(InputControl.TabIndexName, new Property<int>(0) { IsStyleable = false, IsConditionalValueAllowed = false });
         }
 
         /// <summary>
@@ -377,7 +377,7 @@ namespace PritaNor.Blaise.Layout.Controls
         [Description("A TabIndex sets the tab order of focusable elements. The tab order is the order in which a user moves focus from one control to another by pressing the TAB key")]
         public Property<int> TabIndex
         {
-            get { return GetProperty(TabIndexName) as Property<int>; }
+            get { return GetProperty(InputControl.TabIndexName) as Property<int>; }
         }
 
         /// <summary>

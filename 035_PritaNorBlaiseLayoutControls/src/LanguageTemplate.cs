@@ -25,7 +25,7 @@ namespace PritaNor.Blaise.Layout.Controls
         {
             get
             {
-                return PritaNor.Blaise.Layout.Shared.TemplateTarget.All;
+                return PritaNor.Blaise.Layout.Shared.TemplateTarget.Language;
             }
         
         }

@@ -22,7 +22,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
         public override TemplateTarget AppliesTo
         {
-            get { return TemplateTarget.OtherCategoryColHeader; }
+            get { return TemplateTarget.OtherCategoryColumnHeader; }
         }
 
         /// <summary>

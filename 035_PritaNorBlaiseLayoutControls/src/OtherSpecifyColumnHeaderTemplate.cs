@@ -36,7 +36,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
         public override TemplateTarget AppliesTo
         {
-            get { return TemplateTarget.OtherSpecifyColHeader; }
+            get { return TemplateTarget.OtherSpecifyColumnHeader; }
         }
 
         public override bool ShouldSerializeDesignWidthProperty()

@@ -29,7 +29,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
             // Defaults to the description role; ShouldSerializeRoleNameProperty leaves
             // "Description" unwritten to match.
-            RoleName.SetTypedExplicit(TextRole.DescriptionRole);
+            RoleName.SetTypedExplicit(Constants.TextRoles.DescriptionRole);
         }
 
         #region properties

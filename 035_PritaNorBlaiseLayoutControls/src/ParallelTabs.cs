@@ -400,7 +400,7 @@ namespace PritaNor.Blaise.Layout.Controls
 											// Conditional values and expressions depend on
 											// interview data, so the slot stays null until the
 											// State setter runs.
-											if (!this.IsPropertyConditionalValueOrExpression(this.ScreenReaderTextName))
+											if (!this.IsPropertyConditionalValueOrExpression(ScreenReaderTextName))
 											{
 												screenReaderTextItem = new StringItem()
 												{
@@ -452,7 +452,7 @@ namespace PritaNor.Blaise.Layout.Controls
 											}
 											break;
 										case TextRoleTextSource.TextExpression:
-											if (!this.IsPropertyConditionalValueOrExpression(this.ScreenReaderTextName))
+											if (!this.IsPropertyConditionalValueOrExpression(ScreenReaderTextName))
 											{
 												screenReaderTextItem = new StringItem()
 												{

@@ -32,7 +32,7 @@ namespace PritaNor.Blaise.Layout.Controls
 		public override TemplateTarget AppliesTo
 		{
 			// This template applies only to parallel targets.
-			get { return TemplateTarget.Parallels; }
+			get { return TemplateTarget.Parallel; }
 		}
 
 		/// <summary>

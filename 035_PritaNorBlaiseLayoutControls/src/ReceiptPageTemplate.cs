@@ -34,7 +34,7 @@ namespace PritaNor.Blaise.Layout.Controls
             }
         }
 
-        public override TemplateTarget AppliesTo { get { return TemplateTarget.ManualReceiptPage; } }
+        public override TemplateTarget AppliesTo { get { return TemplateTarget.ReceiptPage; } }
         protected override int DefaultCount { get { return 1; } }
         public override bool IsApplicable(ObjectDefinition definition, IParameterValueCollection parameterValues, PritaNor.Blaise.Layout.Types.IProvideContext contextProvider)
         {

@@ -80,7 +80,7 @@ namespace PritaNor.Blaise.Layout.Controls
             switch (dataType)
             {
                 case DataType.String:
-                case DataType.Char:
+                case DataType.Text:
                     return typeof(string);
                 case DataType.Date:
                 case DataType.Time:
@@ -88,8 +88,8 @@ namespace PritaNor.Blaise.Layout.Controls
                     return typeof(DateTime);
                 case DataType.Enumeration:
                     return typeof(Int32);
-                case DataType.Decimal:
-                case DataType.Int:
+                case DataType.Real:
+                case DataType.Integer:
                     return typeof(decimal);
                 case DataType.Set:
                     // an intarr is used to represent the mapped

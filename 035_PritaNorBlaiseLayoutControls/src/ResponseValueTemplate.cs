@@ -41,7 +41,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
 		public override TemplateTarget AppliesTo
 		{
-			get { return TemplateTarget.Response; }
+			get { return TemplateTarget.ResponseValue; }
 		}
 
 		/// <summary>
@@ -123,12 +123,12 @@ namespace PritaNor.Blaise.Layout.Controls
 					// Index 0 applies when the field's UsedRouteMethods contains the Write route
 					// method, not when it has a particular data type.
 					ApplicabilityCondition.TypedValue = ExpressionHelper.GetIn(
-						new AtomicNameExpression(((RouteMethod)RouteMethod.Write).ToString()),
+						new AtomicNameExpression(((RouteMethod)RouteMethod.Lookup).ToString()),
 						new ComposedNameExpression() { Child = "UsedRouteMethods", Parent = ConditionHelper.GetFieldDefinition() });
 					break;
 				case 1:
 					ctrl = new ClassificationControl();
-					ApplicabilityCondition.TypedValue = ConditionHelper.GetHasDataType(DataType.Class);
+					ApplicabilityCondition.TypedValue = ConditionHelper.GetHasDataType(DataType.Classification);
 					break;
 				case 2:
 					ctrl = new DateControl();

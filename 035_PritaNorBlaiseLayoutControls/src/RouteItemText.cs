@@ -106,7 +106,7 @@ namespace PritaNor.Blaise.Layout.Controls
             if (routeItem != null)
             {
                 RouteStatus status = routeItem.RouteStatus;
-                if (status == RouteStatus.Field || status == RouteStatus.OnRoute)
+                if (status == RouteStatus.Ask || status == RouteStatus.Show)
                 {
                     return Types.Visibility.Visible;
                 }

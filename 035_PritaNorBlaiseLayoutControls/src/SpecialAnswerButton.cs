@@ -577,7 +577,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
     public static StyleableFontDefinition GetDefaultControlStyleableFontDefinition()
     {
-      return new StyleableFontDefinition(hasHtmlTagSupport: false);
+      return new StyleableFontDefinition(false);
     }
 
     /// <summary>

@@ -45,7 +45,7 @@ namespace PritaNor.Blaise.Layout.Controls
     /// </summary>
     public static StyleableFontDefinition GetDefaultControlStyleableFontDefinition()
     {
-      return new StyleableFontDefinition(hasHtmlTagSupport: false);
+      return new StyleableFontDefinition(false);
     }
   }
 }

@@ -59,12 +59,12 @@ namespace PritaNor.Blaise.Layout.Controls
 		#region Basic properties
 
 		/// <summary>Gets the target that this <c>SpecialAnswerTemplate</c> applies to.</summary>
-		/// <returns>Always the <see cref="TemplateTarget.Special"/>.</returns>
+		/// <returns>Always the <see cref="TemplateTarget.SpecialAnswer"/>.</returns>
 		public override TemplateTarget AppliesTo
 		{
 			get
 			{
-				return TemplateTarget.Special;
+				return TemplateTarget.SpecialAnswer;
 			}
 		}
 
@@ -160,11 +160,11 @@ namespace PritaNor.Blaise.Layout.Controls
         case 3:
           // Check-box variants apply only when the special answer's data type is "one"; index 4
           // always applies and the rest apply otherwise.
-          return ConditionHelper.GetSpecialAnswerHasDataType(DataType.one);
+          return ConditionHelper.GetSpecialAnswerHasDataType(DataType.Set);
 				case 4:
 					return null;
 				default:
-          return ExpressionHelper.GetNot(ConditionHelper.GetSpecialAnswerHasDataType(DataType.one));
+          return ExpressionHelper.GetNot(ConditionHelper.GetSpecialAnswerHasDataType(DataType.Set));
 			}
 		}
 

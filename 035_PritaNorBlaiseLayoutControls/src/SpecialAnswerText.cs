@@ -75,9 +75,9 @@ namespace PritaNor.Blaise.Layout.Controls
             // All three role names default to the special answer role;
             // ShouldSerializeRoleNameProperty leaves out a role name that still equals this
             // default.
-            RoleName.SetTypedExplicit(TextRoleRoleName.SpecialAnswer);
-            ScreenReaderRoleName.SetTypedExplicit(TextRoleRoleName.SpecialAnswer);
-            ToolTipRoleName.SetTypedExplicit(TextRoleRoleName.SpecialAnswer);
+            RoleName.SetTypedExplicit(Constants.TextRoles.SpecialAnswerRole);
+            ScreenReaderRoleName.SetTypedExplicit(Constants.TextRoles.SpecialAnswerRole);
+            ToolTipRoleName.SetTypedExplicit(Constants.TextRoles.SpecialAnswerRole);
         }
 
         /// <summary>
@@ -194,7 +194,7 @@ namespace PritaNor.Blaise.Layout.Controls
         {
             // The comparison ignores case, so a role name differing from the default only in case
             // is treated as the default and not written.
-            return (!RoleName.UseExplicit || !StringComparer.OrdinalIgnoreCase.Equals(RoleNameProperty, TextRoleRoleName.SpecialAnswer));
+            return (!RoleName.UseExplicit || !StringComparer.OrdinalIgnoreCase.Equals(RoleNameProperty, Constants.TextRoles.SpecialAnswerRole));
         }
 
         /// <summary>

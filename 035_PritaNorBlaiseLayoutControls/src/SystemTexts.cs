@@ -139,7 +139,7 @@ namespace PritaNor.Blaise.Layout.Controls
         {
             switch (limit.Kind)
             {
-                case PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Value:
+                case PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Number:
                     // With no culture given, the number uses the current culture's format.
                     return ci == null ? limit.Value.ToString() : limit.Value.ToString(ci);
                 default:
@@ -164,10 +164,10 @@ namespace PritaNor.Blaise.Layout.Controls
                     case PritaNor.Blaise.Meta.ValueTypes.DataType.Date:
                         systemText.Key = "txtAnswerDateInfo";
                         break;
-                    case PritaNor.Blaise.Meta.ValueTypes.DataType.Enumerated:
+                    case PritaNor.Blaise.Meta.ValueTypes.DataType.Enumeration:
                         systemText.Key = "txtAnswerEnumerationInfo";
                         break;
-                    case PritaNor.Blaise.Meta.ValueTypes.DataType.Numeral:
+                    case PritaNor.Blaise.Meta.ValueTypes.DataType.Integer:
                     case PritaNor.Blaise.Meta.ValueTypes.DataType.Real:
                         PritaNor.Blaise.Meta.ValueTypes.INumberType numberType = valuetype as PritaNor.Blaise.Meta.ValueTypes.INumberType;
                         // A numeric type with no ranges, or one that is not an INumberType, gets

@@ -35,7 +35,7 @@ namespace PritaNor.Blaise.Layout.Controls
 		
 		public override TemplateTarget AppliesTo
 		{
-			get { return TemplateTarget.TableTemplates; }
+			get { return TemplateTarget.Table; }
 		}
 
 		protected override void InitProperties()

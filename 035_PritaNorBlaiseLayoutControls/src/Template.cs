@@ -673,8 +673,8 @@ namespace PritaNor.Blaise.Layout.Controls
                 case TemplateTarget.OtherCategoryColumnHeader:
                 case TemplateTarget.OtherCategory: return ObjectDefinitionKind.OtherCategory;
                 case TemplateTarget.OtherSpecify: return ObjectDefinitionKind.OtherSpecify;
-                case TemplateTarget.LanguageTemplate: return ObjectDefinitionKind.LanguageTemplate;
-                case TemplateTarget.ParallelTemplate: return ObjectDefinitionKind.ParallelTemplate;
+                case TemplateTarget.Language: return ObjectDefinitionKind.LanguageTemplate;
+                case TemplateTarget.Parallel: return ObjectDefinitionKind.ParallelTemplate;
                 case TemplateTarget.Section:
                 case TemplateTarget.IndexItem: return ObjectDefinitionKind.Block;
                 case TemplateTarget.FieldProperty: return ObjectDefinitionKind.BlockProperties;
@@ -729,8 +729,8 @@ namespace PritaNor.Blaise.Layout.Controls
                 case TemplateTarget.OtherSpecify: return ObjectDefinitionKind.OtherSpecify;
                 case TemplateTarget.Section:
                 case TemplateTarget.IndexItem: return ObjectDefinitionKind.Block;
-                case TemplateTarget.LanguageTemplate: return ObjectDefinitionKind.LanguageTemplate;
-                case TemplateTarget.ParallelTemplate: return ObjectDefinitionKind.ParallelTemplate;
+                case TemplateTarget.Language: return ObjectDefinitionKind.LanguageTemplate;
+                case TemplateTarget.Parallel: return ObjectDefinitionKind.ParallelTemplate;
                 case TemplateTarget.FieldProperty: return ObjectDefinitionKind.BlockProperties;
                 case TemplateTarget.RowGroupColumnHeader: return ObjectDefinitionKind.Row;
                 case TemplateTarget.FieldPropertyCategory: return ObjectDefinitionKind.FieldPropertyCategory;
@@ -1358,8 +1358,8 @@ namespace PritaNor.Blaise.Layout.Controls
                 case TemplateTarget.Section: return new SectionTemplate(createDefault);
                 case TemplateTarget.AbortPage: return new AbortPageTemplate(createDefault);
                 case TemplateTarget.CustomPage: return new CustomPageTemplate(createDefault);
-                case TemplateTarget.LanguageTemplate: return new LanguageTemplate(createDefault);
-                case TemplateTarget.ParallelTemplate: return new ParallelTemplate(createDefault);
+                case TemplateTarget.Language: return new LanguageTemplate(createDefault);
+                case TemplateTarget.Parallel: return new ParallelTemplate(createDefault);
                 case TemplateTarget.IndexItem: return new IndexItemTemplate(createDefault);
                 case TemplateTarget.FieldProperty: return new FieldPropertyTemplate(createDefault);
                 case TemplateTarget.RowGroupColumnHeader: return new RowGroupColumnHeaderTemplate(createDefault);

@@ -564,7 +564,7 @@ namespace PritaNor.Blaise.Layout.Controls
                                     // FieldDefinition, and reading ValueType then throws.
                                     // cultureInfo stays null unless this control implements
                                     // IHasCultureInfo.
-                                    WatermarkSystemText = SystemTexts.GetAnswerInfoSystemText((routeItemDefinition as FieldDefinition).ValueType, cultureInfo);
+                                    WatermarkSystemText = global::PritaNor.Blaise.Layout.Controls.SystemTexts.GetAnswerInfoSystemText((routeItemDefinition as FieldDefinition).ValueType, cultureInfo);
                                     break;
                             }
                         }
