@@ -4,7 +4,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 {
-    public interface ICategoryRadioButton : ICategoryControl, IHasBackgroundDefined, DataEntry.IHasGetCategoryReference, IHasButtonSize
+    public interface ICategoryRadioButton : ICategoryControl, IHasBackgroundDefined, DataContract.DataEntry.IHasGetCategoryReference, IHasButtonSize
     {
     }
 

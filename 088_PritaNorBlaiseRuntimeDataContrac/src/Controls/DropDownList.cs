@@ -6,7 +6,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 {
-    public interface IDropDownList : IInputControl, IHasBackgroundDefined, IHasFont, DataEntry.IHasGetDataValueReference
+    public interface IDropDownList : IInputControl, IHasBackgroundDefined, IHasFont, DataContract.DataEntry.IHasGetDataValueReference
     {
     }
 

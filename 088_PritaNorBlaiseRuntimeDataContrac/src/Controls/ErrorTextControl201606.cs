@@ -92,7 +92,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
         #region IHasGetDataValueReference
 
         /// <inheritDoc />
-        public DataEntry.IDataValueReference GetDataValueReference()
+        public DataContract.DataEntry.IDataValueReference GetDataValueReference()
         {
             // Returns the serialized reference unchanged, which is null when no data value is
             // bound.

@@ -1,0 +1,19 @@
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
+{
+    /// <summary>
+    /// XML namespaces of the data-entry controls, one per version.
+    /// </summary>
+    public static class DataEntryXml
+    {
+        public const string N201303 = "http://www.blaise.com/dataentry/2013/03";
+        public const string N201309 = "http://www.blaise.com/dataentry/2013/09";
+        public const string N201312 = "http://www.blaise.com/dataentry/2013/12";
+        public const string N201403 = "http://www.blaise.com/dataentry/2014/03";
+        public const string N201409 = "http://www.blaise.com/dataentry/2014/09";
+        public const string N201412 = "http://www.blaise.com/dataentry/2014/12";
+        public const string N201506 = "http://www.blaise.com/dataentry/2015/06";
+        public const string N201511 = "http://www.blaise.com/dataentry/2015/11";
+        public const string N201603 = "http://www.blaise.com/dataentry/2016/03";
+        public const string N201606 = "http://www.blaise.com/dataentry/2016/06";
+    }
+}
