@@ -30,7 +30,15 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ServerEvents
 			/// <summary>
 			/// This is no longer the active instrument.
 			/// </summary>
-			Switched
+			Switched,
+
+			/// <summary>
+			/// The session was ended so that it can start again.
+			/// </summary>
+			Restarted,
+
+			// Other names the business logic uses for the same reasons; written by their first name.
+			[XmlIgnore] Normal = Completed, [XmlIgnore] Quit = Aborted, [XmlIgnore] Timeout = Expired
 		}
 
 		/// <summary>

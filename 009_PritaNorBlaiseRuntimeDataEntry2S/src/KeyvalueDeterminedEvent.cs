@@ -21,7 +21,10 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ServerEvents
 		/// <summary>
 		/// A previous session has been resumed.
 		/// </summary>
-		Resumed
+		Resumed,
+
+		// Other names the business logic uses for the same states; written by their first name.
+		[XmlIgnore] Found = Read, [XmlIgnore] Locked = Resumed
 	}
 
 	/// <summary>

@@ -15,5 +15,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Cati.Enums
         Aborted,
         [EnumMember]
         Expired,
+        [EnumMember]
+        Error,
+        // Other names the CATI and data-entry logic use for the same reasons.
+        Finished = Completed, NormalExit = Completed, Timeout = Expired,
     }
 }

@@ -1552,13 +1552,13 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                     if (!evt.ResumedSessionID.Equals(evt.SessionId))
                     {
                         // notify the event for ending previous session
-                        var endEvt = EventsHelper.CreateEvent(DataEntryEventKind.Ended, interviewState) as EndSessionEvent;
+                        var endEvt = EventsHelper.CreateEvent(DataEntryEventKind.EndSession, interviewState) as EndSessionEvent;
                         endEvt.SessionId = evt.SessionId;
                         endEvt.Reason = EndReason.Restarted;
                         endEvt.PrimaryKeyValue = evt.PrimaryKeyValue;
 
                         // notify the event for starting
-                        var startEvt = EventsHelper.CreateEvent(DataEntryEventKind.Started, interviewState) as StartSessionEvent;
+                        var startEvt = EventsHelper.CreateEvent(DataEntryEventKind.StartSession, interviewState) as StartSessionEvent;
                         startEvt.PrimaryKeyValue = evt.PrimaryKeyValue;
 
                         evts.Add(endEvt);

@@ -276,7 +276,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
             {
                 // primaryKeyValue was read before the cache entry was removed, which is why it is
                 // still available here.
-                EndSessionEvent endSessionEvent = EventsHelper.CreateEvent(DataEntryEventKind.SessionEnded, Action.State) as EndSessionEvent;
+                EndSessionEvent endSessionEvent = EventsHelper.CreateEvent(DataEntryEventKind.EndSession, Action.State) as EndSessionEvent;
                 if (!String.IsNullOrEmpty(primaryKeyValue))
                 {
                     endSessionEvent.PrimaryKeyValue = primaryKeyValue;

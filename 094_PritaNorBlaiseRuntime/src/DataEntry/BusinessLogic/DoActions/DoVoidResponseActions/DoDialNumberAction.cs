@@ -106,7 +106,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
         private void SendDialNumberRequestEvent(InterviewState interviewState, string mainInstrumentId, string primaryKey, string number, string interviewer, string additionalInfo)
         {
             // send event
-            var dialNumberRequestEvent = EventsHelper.CreateEvent(CatiEventKind.DialNumber, mainInstrumentId, interviewState, interviewer, primaryKey) as DialNumberRequestedCatiEvent;
+            var dialNumberRequestEvent = EventsHelper.CreateEvent(CatiEventKind.DialNumberRequested, mainInstrumentId, interviewState, interviewer, primaryKey) as DialNumberRequestedCatiEvent;
             // The event from CreateEvent is cast with "as"; if its type does not match, this line
             // throws a NullReferenceException.
             dialNumberRequestEvent.Number = number;
