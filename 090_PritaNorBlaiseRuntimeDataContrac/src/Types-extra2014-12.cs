@@ -20,7 +20,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Name="CustomBooleanProperty", Namespace="http://www.blaise.com/layout/2014/12")]
-    public class CustomBooleanProperty : CustomProperty2, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomBooleanProperty
+    public class CustomBooleanProperty : CustomProperty2, ICustomBooleanProperty
     {
         [System.Runtime.Serialization.DataMemberAttribute]
         public bool Value { get; set; }
@@ -37,7 +37,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Name="CustomBrushProperty", Namespace="http://www.blaise.com/layout/2014/12")]
-    public class CustomBrushProperty : CustomProperty2, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomBrushProperty
+    public class CustomBrushProperty : CustomProperty2, ICustomBrushProperty
     {
         /// <summary>
         /// Value is a Brush2, so only 2014/09 brushes can be stored here. The KnownType list on
@@ -54,7 +54,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Name="CustomColorProperty", Namespace="http://www.blaise.com/layout/2014/12")]
-    public class CustomColorProperty : CustomProperty2, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomColorProperty
+    public class CustomColorProperty : CustomProperty2, ICustomColorProperty
     {
         /// <summary>
         /// This reuses the 2013/03 Color, so a change to Color alters this contract too.
@@ -87,7 +87,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Name="CustomCornerRadiusProperty", Namespace="http://www.blaise.com/layout/2014/12")]
-    public class CustomCornerRadiusProperty : CustomProperty2, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomCornerRadiusProperty
+    public class CustomCornerRadiusProperty : CustomProperty2, ICustomCornerRadiusProperty
     {
         /// <summary>
         /// CornerRadius comes from the 2013/09 namespace, so this 2014/12 contract depends on that
@@ -114,7 +114,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Name="CustomDoubleProperty", Namespace="http://www.blaise.com/layout/2014/12")]
-    public class CustomDoubleProperty : CustomProperty2, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomDoubleProperty
+    public class CustomDoubleProperty : CustomProperty2, ICustomDoubleProperty
     {
         [System.Runtime.Serialization.DataMemberAttribute]
         public double Value { get; set; }
@@ -127,7 +127,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Name="CustomFontProperty", Namespace="http://www.blaise.com/layout/2014/12")]
-    public class CustomFontProperty : CustomStringProperty, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomFontProperty
+    public class CustomFontProperty : CustomStringProperty, ICustomFontProperty
     {
         /// <summary>
         /// Font is stored next to the inherited string members. Data that omits it loads with Font
@@ -144,7 +144,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Name="CustomGridTypeProperty", Namespace="http://www.blaise.com/layout/2014/12")]
-    public class CustomGridTypeProperty : CustomProperty2, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomGridTypeProperty
+    public class CustomGridTypeProperty : CustomProperty2, ICustomGridTypeProperty
     {
         /// <summary>
         /// The enum value is written by its member name, so renaming a member of GridType changes
@@ -161,7 +161,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Name="CustomHorizontalAlignmentProperty", Namespace="http://www.blaise.com/layout/2014/12")]
-    public class CustomHorizontalAlignmentProperty : CustomProperty2, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomHorizontalAlignmentProperty
+    public class CustomHorizontalAlignmentProperty : CustomProperty2, ICustomHorizontalAlignmentProperty
     {
         [System.Runtime.Serialization.DataMemberAttribute]
         public HorizontalAlignment Value { get; set; }
@@ -184,7 +184,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Name="CustomIntProperty", Namespace="http://www.blaise.com/layout/2014/12")]
-    public class CustomIntProperty : CustomProperty2, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomIntProperty
+    public class CustomIntProperty : CustomProperty2, ICustomIntProperty
     {
         /// <summary>
         /// Value is a bare int with no unit attached.
@@ -200,7 +200,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Name="CustomLineStyleProperty", Namespace="http://www.blaise.com/layout/2014/12")]
-    public class CustomLineStyleProperty : CustomProperty2, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomLineStyleProperty
+    public class CustomLineStyleProperty : CustomProperty2, ICustomLineStyleProperty
     {
         [System.Runtime.Serialization.DataMemberAttribute]
         public LineStyle Value { get; set; }

@@ -25,7 +25,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.blaise.com/layout/2016/06")]
-    public class CustomBooleanProperty201606 : CustomProperty201606, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomBooleanProperty
+    public class CustomBooleanProperty201606 : CustomProperty201606, ICustomBooleanProperty
     {
         [System.Runtime.Serialization.DataMemberAttribute]
         public bool Value { get; set; }
@@ -38,7 +38,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.blaise.com/layout/2016/06")]
-    public class CustomBrushProperty201606 : CustomProperty201606, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomBrushProperty
+    public class CustomBrushProperty201606 : CustomProperty201606, ICustomBrushProperty
     {
         /// <summary>
         /// This still uses Brush2, because there is no 2016/06 brush hierarchy. Both
@@ -55,7 +55,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.blaise.com/layout/2016/06")]
-    public class CustomColorProperty201606 : CustomProperty201606, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomColorProperty
+    public class CustomColorProperty201606 : CustomProperty201606, ICustomColorProperty
     {
         /// <summary>
         /// This reuses the 2013/03 Color, so this 2016/06 contract changes whenever that type does.
@@ -87,7 +87,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.blaise.com/layout/2016/06")]
-    public class CustomCornerRadiusProperty201606 : CustomProperty201606, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomCornerRadiusProperty
+    public class CustomCornerRadiusProperty201606 : CustomProperty201606, ICustomCornerRadiusProperty
     {
         /// <summary>
         /// CornerRadius is shared with the 2014/12 set and stays in the 2013/09 namespace.
@@ -113,7 +113,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.blaise.com/layout/2016/06")]
-    public class CustomDoubleProperty201606 : CustomProperty201606, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomDoubleProperty
+    public class CustomDoubleProperty201606 : CustomProperty201606, ICustomDoubleProperty
     {
         [System.Runtime.Serialization.DataMemberAttribute]
         public double Value { get; set; }
@@ -126,7 +126,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.blaise.com/layout/2016/06")]
-    public class CustomFontProperty201606 : CustomStringProperty201606, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomFontProperty, IHasFontName
+    public class CustomFontProperty201606 : CustomStringProperty201606, ICustomFontProperty, IHasFontName
     {
         /// <summary>
         /// Font and FontName are independent members, and either one may be null after loading.
@@ -149,7 +149,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.blaise.com/layout/2016/06")]
-    public class CustomGridTypeProperty201606 : CustomProperty201606, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomGridTypeProperty
+    public class CustomGridTypeProperty201606 : CustomProperty201606, ICustomGridTypeProperty
     {
         /// <summary>
         /// GridType values are written by member name, so renaming a member breaks saved layouts of
@@ -166,7 +166,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.blaise.com/layout/2016/06")]
-    public class CustomHorizontalAlignmentProperty201606 : CustomProperty201606, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomHorizontalAlignmentProperty
+    public class CustomHorizontalAlignmentProperty201606 : CustomProperty201606, ICustomHorizontalAlignmentProperty
     {
         [System.Runtime.Serialization.DataMemberAttribute]
         public HorizontalAlignment Value { get; set; }
@@ -189,7 +189,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.blaise.com/layout/2016/06")]
-    public class CustomIntProperty201606 : CustomProperty201606, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomIntProperty
+    public class CustomIntProperty201606 : CustomProperty201606, ICustomIntProperty
     {
         /// <summary>
         /// Value is a bare int with no unit, the same as in the 2014/12 class.
@@ -205,7 +205,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 
 
     [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.blaise.com/layout/2016/06")]
-    public partial class CustomLineStyleProperty201606 : CustomProperty201606, PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.ICustomLineStyleProperty
+    public partial class CustomLineStyleProperty201606 : CustomProperty201606, ICustomLineStyleProperty
     {
         /// <summary>
         /// This class is partial, so another part may add members that join the same data contract.
