@@ -473,7 +473,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup
         [DataMember]
         public Brush Background { get; set; }
         [DataMember]
-        public Color BorderColor { get; set; }
+        public Layout.Types.Color BorderColor { get; set; }
         [DataMember]
         public int BorderWidth { get; set; }
         [DataMember]
@@ -538,7 +538,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup
         [DataMember]
         public Brush2 Background { get; set; }
         [DataMember]
-        public Color BorderColor { get; set; }
+        public Layout.Types.Color BorderColor { get; set; }
         [DataMember]
         public int BorderWidth { get; set; }
         [DataMember]
@@ -590,7 +590,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup
         [DataMember]
         public Brush2 Background { get; set; }
         [DataMember]
-        public Color BorderColor { get; set; }
+        public Layout.Types.Color BorderColor { get; set; }
         [DataMember]
         public int BorderWidth { get; set; }
         [DataMember]
@@ -633,7 +633,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup
         [DataMember]
         public Brush2 Background { get; set; }
         [DataMember]
-        public Color BorderColor { get; set; }
+        public Layout.Types.Color BorderColor { get; set; }
         [DataMember]
         public int BorderWidth { get; set; }
         [DataMember]
@@ -676,7 +676,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup
         [DataMember]
         public Brush2 Background { get; set; }
         [DataMember]
-        public Color BorderColor { get; set; }
+        public Layout.Types.Color BorderColor { get; set; }
         [DataMember]
         public int BorderWidth { get; set; }
         [DataMember]
@@ -719,7 +719,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup
 		[DataMember]
 		public Brush2 Background { get; set; }
 		[DataMember]
-		public Color BorderColor { get; set; }
+		public Layout.Types.Color BorderColor { get; set; }
 		[DataMember]
 		public int BorderWidth { get; set; }
 		[DataMember]
