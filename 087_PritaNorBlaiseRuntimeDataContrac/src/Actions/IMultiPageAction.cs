@@ -270,4 +270,62 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions
             return this.Actions;
         }
     }
+
+    [DataContract(Namespace = Constants.XmlNamespace201603)]
+    public class MultiPageAction201603
+        : PageResponseAction201603,
+            IMultiPageAction,
+            IHasControlID
+    {
+        public override ActionType2 ActionType
+        {
+            get
+            {
+                return ActionType2.MultiPage;
+            }
+        }
+
+        [DataMember]
+        public IEnumerable<Common.EventHandling.Action201603> Actions { get; set; }
+
+        [DataMember]
+        public Dictionary<string, string> Features { get; set; }
+
+        [DataMember]
+        public string ControlID { get; set; }
+
+        public IEnumerable<IAction> GetActions()
+        {
+            return this.Actions;
+        }
+    }
+
+    [DataContract(Namespace = Constants.XmlNamespace201606)]
+    public class MultiPageAction201606
+        : PageResponseAction201606,
+            IMultiPageAction,
+            IHasControlID
+    {
+        public override ActionType3 ActionType
+        {
+            get
+            {
+                return ActionType3.MultiPage;
+            }
+        }
+
+        [DataMember]
+        public IEnumerable<Common.EventHandling.Action201606> Actions { get; set; }
+
+        [DataMember]
+        public Dictionary<string, string> Features { get; set; }
+
+        [DataMember]
+        public string ControlID { get; set; }
+
+        public IEnumerable<IAction> GetActions()
+        {
+            return this.Actions;
+        }
+    }
 }

@@ -26,6 +26,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition
         [EnumMember] YearsMonthsDays,
         [EnumMember] ULong,
 
+        // The name the value-type contracts use for String.
+        _String = String,
+
         // The first names, kept for older callers; they travel as the member they stand for.
         [Obsolete] StringField = String,
         [Obsolete] RealField = Real,

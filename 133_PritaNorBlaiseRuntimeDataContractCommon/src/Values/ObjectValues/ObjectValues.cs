@@ -99,4 +99,17 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues
         [DataMember]
         public int[] Value { get; set; }
     }
+
+    /// <summary>
+    /// A range of allowed numbers; an open end is carried as decimal.MinValue or MaxValue.
+    /// </summary>
+    [DataContract(Namespace = "http://www.blaise.com/common/2013/03")]
+    public class NumberRange
+    {
+        [DataMember]
+        public decimal MinValue { get; set; }
+
+        [DataMember]
+        public decimal MaxValue { get; set; }
+    }
 }

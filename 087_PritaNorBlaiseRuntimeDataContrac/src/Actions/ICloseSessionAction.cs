@@ -1,0 +1,10 @@
+#pragma warning disable 1591
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions
+{
+  /// <summary>
+  /// Represents a request from the client to the server to close the interview session.
+  /// </summary>
+  public interface ICloseSessionAction : IVoidResponseAction
+  {
+  }
+}

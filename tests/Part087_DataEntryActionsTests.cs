@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
+using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
+using PritaNor.Blaise.Runtime.DataContract.Common.State;
+using PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues;
+using PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues;
+using PritaNor.Blaise.Runtime.DataContract.DataEntry;
+using PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions;
+using Xunit;
+
+namespace PritaNor.Blaise.Tests.DataContract
+{
+    public class Part087_DataEntryActionsTests
+    {
+        [Fact]
+        public void SelectRecordAction201606_SentAsPageResponseAction_KeepsStateAndAnswers()
+        {
+            var answer = new FieldDataEx { BasicFieldDefinition = new BasicFieldDefinition("Name", FieldDefinitionType.String), Answer = new StringAnswerValue { Status = AnswerStatus.Normal, AnswerValue = new StringObjectValue { Value = "Ann" } } };
+            PageResponseAction201606 sent = new SelectRecordAction201606
+            {
+                FieldName = "Person",
+                State = new InterviewState { InstrumentId = Guid.NewGuid(), SessionMode = SessionMode.ShortData, FormID = 12 },
+                InterviewData = new InterviewData { Fields = new FieldDataExCollection { FieldData = new List<FieldDataEx> { answer } } }
+            };
+
+            var got = (SelectRecordAction201606)ContractWire.RoundTrip(sent, out _);
+
+            Assert.Equal(ActionType3.SelectRecord, got.ActionType);
+            Assert.Equal("Person", got.FieldName);
+            Assert.Equal(sent.State.InstrumentId, got.State.InstrumentId);
+            Assert.Equal(SessionMode.ShortData, got.State.SessionMode);
+            Assert.Equal("Ann", ((StringAnswerValue)got.InterviewData.Fields.FieldData.Single().Answer).AnswerValue.Value);
+        }
+    }
+}
