@@ -133,7 +133,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2
 		/// Exposes the version-specific page through the shared IInterviewPage interface; it is not
 		/// a data member, so it is never serialized and simply reflects Page, including null.
 		/// </summary>
-		public PritaNor.Blaise.Runtime.DataContract.DataEntry.IInterviewPage PageItf
+		public PritaNor.Blaise.Runtime.DataContract.DataEntry2.IInterviewPage PageItf
 		{
 			get
 			{
@@ -183,7 +183,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2
 		[System.Runtime.Serialization.DataMemberAttribute()]
 		public PritaNor.Blaise.Runtime.DataContract.Common.Instrument.InstrumentSettings3 InstrumentSettings { get; set; }
 
-		public PritaNor.Blaise.Runtime.DataContract.DataEntry.IInterviewPage PageItf
+		public PritaNor.Blaise.Runtime.DataContract.DataEntry2.IInterviewPage PageItf
 		{
 			get
 			{
@@ -233,7 +233,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2
 		[System.Runtime.Serialization.DataMemberAttribute()]
 		public PritaNor.Blaise.Runtime.DataContract.Common.Instrument.InstrumentSettings3 InstrumentSettings { get; set; }
 
-		public PritaNor.Blaise.Runtime.DataContract.DataEntry.IInterviewPage PageItf
+		public PritaNor.Blaise.Runtime.DataContract.DataEntry2.IInterviewPage PageItf
 		{
 			get
 			{
@@ -279,7 +279,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2
 		/// <summary>
 		/// Not serialized; it mirrors Page and returns null when no page was sent.
 		/// </summary>
-		public PritaNor.Blaise.Runtime.DataContract.DataEntry.IInterviewPage PageItf
+		public PritaNor.Blaise.Runtime.DataContract.DataEntry2.IInterviewPage PageItf
 		{
 			get
 			{

@@ -1,6 +1,4 @@
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Rules;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Layout.Legacy;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2
 {

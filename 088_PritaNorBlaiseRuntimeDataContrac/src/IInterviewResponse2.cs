@@ -1,6 +1,5 @@
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ModelMapping;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 

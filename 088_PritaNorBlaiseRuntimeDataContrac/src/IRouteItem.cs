@@ -1,7 +1,4 @@
 using PritaNor.Blaise.Runtime.DataContract.Rules;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Rules;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Instrument;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Layout;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2
 {

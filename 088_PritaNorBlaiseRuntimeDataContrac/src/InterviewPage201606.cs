@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using PritaNor.Blaise.Runtime.DataContract.Common;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.Exceptions;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using PritaNor.Blaise.Runtime.DataContract.Common.Expression;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2

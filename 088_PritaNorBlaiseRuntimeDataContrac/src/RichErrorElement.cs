@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement;
-using PritaNor.Blaise.Runtime.DataContract.Common.Expression;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;

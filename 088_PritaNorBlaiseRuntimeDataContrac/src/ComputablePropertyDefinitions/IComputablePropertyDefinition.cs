@@ -1,5 +1,4 @@
 using PritaNor.Blaise.Runtime.DataContract.Rules;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Scheme;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions
 {

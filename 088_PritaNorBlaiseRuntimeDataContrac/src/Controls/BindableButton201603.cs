@@ -1,4 +1,5 @@
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+using Color = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Color;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using System.Runtime.Serialization;

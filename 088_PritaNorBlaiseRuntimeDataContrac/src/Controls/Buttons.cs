@@ -4,6 +4,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement;
 using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
 using PritaNor.Blaise.Runtime.DataContract.Common.Expressions;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+using Color = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Color;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 

@@ -4,10 +4,10 @@ using System.Runtime.Serialization;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+using Color = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Color;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.Resource;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Expression;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 {

@@ -6,7 +6,6 @@ using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.Resource;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Expression;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using PritaNor.Blaise.Runtime.DataContract.Common.BaseControl;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls

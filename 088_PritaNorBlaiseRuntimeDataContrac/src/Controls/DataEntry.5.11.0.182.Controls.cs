@@ -9,6 +9,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     using PritaNor.Blaise.Runtime.DataContract.Common.Expressions;
     using PritaNor.Blaise.Runtime.DataContract.Common.Instrument;
     using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+    using Color = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Color;
     using PritaNor.Blaise.Runtime.DataContract.Common.State;
     using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
     using PritaNor.Blaise.Runtime.DataContract.DataEntry;

@@ -7,7 +7,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 	using System.Runtime.Serialization;
 	using System.Runtime.Serialization.Json;
 	using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
-	using PritaNor.Blaise.Runtime.DataContract.Common.Rules;
 	using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
 	using PritaNor.Blaise.Runtime.DataContract.Common.Expressions;
 	using PritaNor.Blaise.Runtime.DataContract.Common.Instrument;

@@ -11,9 +11,7 @@ using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Runtime.DataContract.Common.Instrument;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
-using PritaNor.Blaise.Runtime.DataContract.Common.Json;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls

@@ -14,6 +14,7 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+using Color = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Color;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 {

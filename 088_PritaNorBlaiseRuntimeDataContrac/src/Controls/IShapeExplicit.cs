@@ -1,5 +1,3 @@
-using PritaNor.Blaise.Runtime.DataContract.Common.BaseControl;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
@@ -13,7 +11,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     /// sees only the base members, so these read/write forms are reached through this interface
     /// alone.
     /// </summary>
-    public interface IShapeExplicit : IShape, IBaseControl, PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls.IHasBackgroundDefined, IBaseControlExplicit, PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls.IHasGetBackground
+    public interface IShapeExplicit : IShape, IBaseControl, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasBackgroundDefined, IBaseControlExplicit, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasGetBackground
     {
 
         /// <summary>

@@ -1,5 +1,3 @@
-using PritaNor.Blaise.Runtime.DataContract.Common.BaseControl;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
@@ -10,7 +8,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     /// TextMargin is redeclared with "new" to hide the inherited text-margin member; a caller typed
     /// as a base interface reaches the inherited one instead.
     /// </summary>
-    public interface ISpecialAnswerButtonExplicit : ISpecialAnswerButton, ISpecialAnswerControl, IBaseControl, PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls.IHasBackgroundDefined, PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.IHasGetText, PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls.IBaseButton, IHasBorderColorDefined, PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls.IHasGetHorizontalTextAlignment, PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls.IHasTextMarginDefined, PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls.ISpecialAnswerControlExplicit, PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls.IBaseControlExplicit, PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls.IHasGetBackground, PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls.IHasBorderColor, IHasHorizontalTextAlignmentBase
+    public interface ISpecialAnswerButtonExplicit : ISpecialAnswerButton, ISpecialAnswerControl, IBaseControl, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasBackgroundDefined, PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.IHasGetText, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IBaseButton, IHasBorderColorDefined, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasGetHorizontalTextAlignment, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasTextMarginDefined, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.ISpecialAnswerControlExplicit, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IBaseControlExplicit, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasGetBackground, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasBorderColor, IHasHorizontalTextAlignmentBase
     {
 
         /// <summary>

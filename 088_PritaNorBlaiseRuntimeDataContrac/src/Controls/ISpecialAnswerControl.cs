@@ -6,7 +6,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     /// Reference is redeclared with "new", so this member hides the reference inherited through
     /// IBaseControl for callers typed as this interface.
     /// </summary>
-    public interface ISpecialAnswerControl : PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls.IBaseControl, PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls.IHasBackgroundDefined
+    public interface ISpecialAnswerControl : PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IBaseControl, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasBackgroundDefined
     {
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 
         /// <summary>
         /// <para>
-        /// The text to be displayed in a <see cref="PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls.IButton"/> or <see cref="PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls.ILabel"/>. <br />
+        /// The text to be displayed in a <see cref="PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IButton"/> or <see cref="PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.ILabel"/>. <br />
         /// This property is read/write.
         /// </para></de>
         string Text

@@ -1,6 +1,4 @@
-using PritaNor.Blaise.Runtime.DataContract.Common.BaseControl;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls

@@ -2,7 +2,6 @@ using System.Runtime.Serialization;
 
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.RuleBlocks;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls

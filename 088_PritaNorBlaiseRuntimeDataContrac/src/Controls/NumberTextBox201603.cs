@@ -3,7 +3,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 	using System.Diagnostics.CodeAnalysis;
 	using System.Runtime.Serialization;
 	using Common.LayoutFormatInfo;
-	using DataEntry;
+	using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 
 	/// <summary>
 	/// Text box schema for the 2016-03 namespace. Kind is computed and is not serialized.

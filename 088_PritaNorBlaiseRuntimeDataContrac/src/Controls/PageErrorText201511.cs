@@ -2,7 +2,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 {
 	using System.Diagnostics.CodeAnalysis;
 	using System.Runtime.Serialization;
-	using DataEntry;
+	using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 
 	/// <summary>
 	/// Page error text for the 2015-11 namespace; only the control kind differs from its base.

@@ -2,7 +2,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 {
 	using System.Diagnostics.CodeAnalysis;
 	using System.Runtime.Serialization;
-	using DataEntry;
+	using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 	using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 
 	/// <summary>

@@ -8,20 +8,14 @@ using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Types;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
-using PritaNor.Blaise.Runtime.DataContract.Layout.Fonts;
 using PritaNor.Blaise.Runtime.DataContract.Layout;
-using PritaNor.Blaise.Runtime.DataContract.Common.Expressions.Visitor;
 using PritaNor.Blaise.Runtime.DataContract.Common.Expressions;
 using PritaNor.Blaise.Runtime.DataContract.Common.Instrument;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Calculation;
-using PritaNor.Blaise.Runtime.DataContract.Engine.ConditionEvaluation;
-using PritaNor.Blaise.Runtime.DataContract.ReferenceParsing;
-using PritaNor.Blaise.Runtime.DataContract.Common.Expressions.EvaluatedReference;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+using Color = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Color;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 {

@@ -1,4 +1,3 @@
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Types;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Common;
@@ -11,7 +10,6 @@ using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
-using PritaNor.Blaise.Runtime.DataContract.Layout.Fonts;
 using System.Runtime.Serialization;
 using PritaNor.Blaise.Runtime.DataContract.Layout;
 using PritaNor.Blaise.Runtime.DataContract.Common.Instrument;

@@ -1,4 +1,3 @@
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Types;
 using System.Runtime.Serialization;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 

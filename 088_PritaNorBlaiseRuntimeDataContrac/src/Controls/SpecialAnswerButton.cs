@@ -1,6 +1,7 @@
 using System.Runtime.Serialization;
 using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+using Color = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Color;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 

@@ -3,6 +3,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
     using System.Runtime.Serialization;
     using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+    using Color = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Color;
     using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
     using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 

@@ -2,6 +2,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 {
     using System.Runtime.Serialization;
     using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+    using Color = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Color;
     using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
     using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
     using PritaNor.Blaise.Runtime.DataContract.Layout.Types;

@@ -1,0 +1,393 @@
+namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
+{
+    // The control interfaces the controls of this namespace name. Each one groups the interfaces
+    // of its kind of control; the members come from the interfaces it extends.
+
+    public interface IActionsControl : IBaseControl
+    {
+    }
+
+    public interface IActionsControlExplicit : IActionsControl, IBaseControlExplicit
+    {
+    }
+
+    public interface IAudioControl : IBaseControl
+    {
+    }
+
+    public interface IAudioControlExplicit : IAudioControl, IBaseControlExplicit
+    {
+    }
+
+    public interface IBaseButton : IBaseControl
+    {
+    }
+
+    public interface IBaseInvolvedFieldsControl : IBaseControl
+    {
+    }
+
+    public interface IBindableButton : IBaseControl
+    {
+    }
+
+    public interface IBindableButton4 : IBindableButton
+    {
+    }
+
+    public interface IBindableButton5 : IBindableButton
+    {
+    }
+
+    public interface IBorderInputControl : IInputControl
+    {
+    }
+
+    public interface IButton : IActionsControl
+    {
+    }
+
+    public interface IButton4 : IButton
+    {
+    }
+
+    public interface IButton5 : IButton
+    {
+    }
+
+    public interface IButtonExplicit : IButton, IActionsControlExplicit
+    {
+    }
+
+    public interface ICategoryButton : ICategoryControl
+    {
+    }
+
+    public interface ICategoryButton5 : ICategoryButton
+    {
+    }
+
+    public interface ICategoryButtonExplicit : ICategoryButton, ICategoryControlExplicit
+    {
+    }
+
+    public interface ICategoryCheckBoxExplicit : ICategoryCheckBox, ICategoryControlExplicit
+    {
+    }
+
+    public interface ICategoryControl : IBaseControl
+    {
+    }
+
+    public interface ICategoryControlExplicit : ICategoryControl, IBaseControlExplicit
+    {
+    }
+
+    public interface IClassificationControl : IInputControl
+    {
+    }
+
+    public interface IClassificationControlExplicit : IClassificationControl, IInputControlExplicit
+    {
+    }
+
+    public interface IControlContainer : IBaseControl
+    {
+    }
+
+    public interface IControlContainerExplicit : IControlContainer, IBaseControlExplicit
+    {
+    }
+
+    public interface IDateControl : IInputControl
+    {
+    }
+
+    public interface IDateControlExplicit : IDateControl, IInputControlExplicit
+    {
+    }
+
+    public interface IEllipse : IShape
+    {
+    }
+
+    public interface IEllipseExplicit : IEllipse, IShapeExplicit
+    {
+    }
+
+    public interface IEnumerationTextBox : IInputControl
+    {
+    }
+
+    public interface IEnumerationTextBoxExplicit : IEnumerationTextBox, IInputControlExplicit
+    {
+    }
+
+    public interface IErrorControl : IBaseControl
+    {
+    }
+
+    public interface IErrorControlExplicit : IErrorControl, IBaseControlExplicit
+    {
+    }
+
+    public interface IErrorTextControlExplicit : IErrorTextControl, IBaseControlExplicit
+    {
+    }
+
+    public interface IExplicitGroupErrorText : IBaseControl
+    {
+    }
+
+    public interface IGridExplicit : IGrid, IControlContainerExplicit
+    {
+    }
+
+    public interface IGroupSuppressButtonExplicit : IGroupSuppressButton, IRouteItemsSuppressButtonExplicit
+    {
+    }
+
+    public interface IHasButtonSize
+    {
+    }
+
+    public interface IHyperLink : IUriControl
+    {
+    }
+
+    public interface IHyperLinkExplicit : IHyperLink, IUriControlExplicit
+    {
+    }
+
+    public interface IImageControl : IUriControl
+    {
+    }
+
+    public interface IImageControlExplicit : IImageControl, IUriControlExplicit
+    {
+    }
+
+    public interface IIndexControl : IBaseControl
+    {
+    }
+
+    public interface IIndexControlExplicit : IIndexControl, IBaseControlExplicit
+    {
+    }
+
+    public interface IIndexItemButton4 : IIndexItemButton
+    {
+    }
+
+    public interface IIndexItemButton5 : IIndexItemButton
+    {
+    }
+
+    public interface IIndexItemButtonExplicit : IIndexItemButton, IBaseControlExplicit
+    {
+    }
+
+    public interface IInputControlExplicit : IInputControl, IBaseControlExplicit
+    {
+    }
+
+    public interface ILanguageButton5 : ILanguageButton
+    {
+    }
+
+    public interface ILanguageButtonExplicit : ILanguageButton, IBaseControlExplicit
+    {
+    }
+
+    public interface ILanguageSelector : IBaseControl
+    {
+    }
+
+    public interface ILanguageSelectorExplicit : ILanguageSelector, IBaseControlExplicit
+    {
+    }
+
+    public interface ILineExplicit : ILine, IShapeExplicit
+    {
+    }
+
+    public interface ILookupControl : IInputControl
+    {
+    }
+
+    public interface ILookupControlExplicit : ILookupControl, IInputControlExplicit
+    {
+    }
+
+    public interface ILookupTextBox : IInputControl
+    {
+    }
+
+    public interface ILookupTextBoxExplicit : ILookupTextBox, IInputControlExplicit
+    {
+    }
+
+    public interface INumberSliderExplicit : INumberSlider, IInputControlExplicit
+    {
+    }
+
+    public interface INumberTextBox : IInputControl
+    {
+    }
+
+    public interface INumberTextBoxExplicit : INumberTextBox, IInputControlExplicit
+    {
+    }
+
+    public interface IPageErrorText : IRouteItemsErrorText
+    {
+    }
+
+    public interface IPageErrorTextExplicit : IPageErrorText, IRouteItemsErrorTextExplicit
+    {
+    }
+
+    public interface IPageInvolvedFieldsControl : IBaseInvolvedFieldsControl
+    {
+    }
+
+    public interface IPageSuppressButton : IRouteItemsSuppressButton
+    {
+    }
+
+    public interface IPageSuppressButtonExplicit : IPageSuppressButton, IRouteItemsSuppressButtonExplicit
+    {
+    }
+
+    public interface IPanelExplicit : IPanel, IControlContainerExplicit
+    {
+    }
+
+    public interface IParallelButton4 : IParallelButton
+    {
+    }
+
+    public interface IParallelButton5 : IParallelButton
+    {
+    }
+
+    public interface IParallelButtonExplicit : IParallelButton, IBaseControlExplicit
+    {
+    }
+
+    public interface IParallelTabs : IBaseControl
+    {
+    }
+
+    public interface IParallelTabsExplicit : IParallelTabs, IBaseControlExplicit
+    {
+    }
+
+    public interface IRectangle : IShape
+    {
+    }
+
+    public interface IRectangleExplicit : IRectangle, IShapeExplicit
+    {
+    }
+
+    public interface IResponseControlExplicit : IResponseControl, IBaseControlExplicit
+    {
+    }
+
+    public interface IRouteItemsErrorTextExplicit : IRouteItemsErrorText, IBaseControlExplicit
+    {
+    }
+
+    public interface IRouteItemsSuppressButtonExplicit : IRouteItemsSuppressButton, IBaseControlExplicit
+    {
+    }
+
+    public interface ISetTextBox : IInputControl
+    {
+    }
+
+    public interface ISetTextBoxExplicit : ISetTextBox, IInputControlExplicit
+    {
+    }
+
+    public interface ISpecialAnswerButton : ISpecialAnswerControl
+    {
+    }
+
+    public interface ISpecialAnswerButton4 : ISpecialAnswerButton
+    {
+    }
+
+    public interface ISpecialAnswerButton5 : ISpecialAnswerButton
+    {
+    }
+
+    public interface ISpecialAnswerControlExplicit : ISpecialAnswerControl, IBaseControlExplicit
+    {
+    }
+
+    public interface IStringTextBox : IInputControl
+    {
+    }
+
+    public interface IStringTextBoxExplicit : IStringTextBox, IInputControlExplicit
+    {
+    }
+
+    public interface IStyleBaseControl : IBaseControl
+    {
+    }
+
+    public interface ISuppressButton5 : ISuppressButton
+    {
+    }
+
+    public interface ITableControlExplicit : ITableControl, IControlContainerExplicit
+    {
+    }
+
+    public interface ITableRowControlExplicit : ITableRowControl, IControlContainerExplicit
+    {
+    }
+
+    public interface ITextControl : IBaseControl
+    {
+    }
+
+    public interface ITextControl4 : ITextControl
+    {
+    }
+
+    public interface ITextControl5 : ITextControl
+    {
+    }
+
+    public interface ITextControlExplicit : ITextControl, IBaseControlExplicit
+    {
+    }
+
+    public interface ITimeControl : IInputControl
+    {
+    }
+
+    public interface ITimeControlExplicit : ITimeControl, IInputControlExplicit
+    {
+    }
+
+    public interface IUriControl : IActionsControl
+    {
+    }
+
+    public interface IUriControlExplicit : IUriControl, IActionsControlExplicit
+    {
+    }
+
+    public interface IVideoControl : IBaseControl
+    {
+    }
+
+    public interface IVideoControlExplicit : IVideoControl, IBaseControlExplicit
+    {
+    }
+}
