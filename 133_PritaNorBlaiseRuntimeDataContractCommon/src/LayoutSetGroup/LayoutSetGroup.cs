@@ -23,7 +23,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.LayoutSetGroup
         public ArrayOfLayoutSet LayoutSets { get; set; }
 
         [DataMember]
-        public LayoutSet ActualLayoutSet { get; set; }
+        public LayoutSet.LayoutSet ActualLayoutSet { get; set; }
 
         public IEnumerable<ILayoutSet> GetLayoutSets()
         {
