@@ -706,7 +706,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 	[System.Runtime.Serialization.KnownTypeAttribute(typeof(DropDownList))]
 	[System.Runtime.Serialization.KnownTypeAttribute(typeof(CategoryRadioButton))]
 	[System.Runtime.Serialization.KnownTypeAttribute(typeof(ResponseControl))]
-	public abstract class BaseControl : IBaseControlExplicit, IBaseControl, IHasBackgroundDefined, IHasGetBackground, PritaNor.Blaise.Runtime.DataContract.Layout.Types.IHasBackground
+	public abstract class BaseControl : IBaseControlExplicit, IBaseControl, IHasBackgroundDefined, IHasGetBackground, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasBackground
 	{
 		// Every known subtype listed above must be registered for the serializer to read or write
 		// it through a BaseControl reference; a control type missing from this list fails at

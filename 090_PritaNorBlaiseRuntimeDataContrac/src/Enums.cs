@@ -100,7 +100,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Center,
         [EnumMember]
-        Right
+        Right,
+        [EnumMember]
+        Stretch
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -168,7 +170,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Center,
         [EnumMember]
-        Bottom
+        Bottom,
+        [EnumMember]
+        Stretch
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -206,7 +210,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Vertical,
         [EnumMember]
-        Both
+        Both,
+        [EnumMember]
+        Unspecified
     }
 
     /// <summary>

@@ -105,7 +105,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
         {
             // In this version alignment is no longer a plain member; it is looked up among the
             // control's property styles by its built-in name.
-            PropertyStyle property = GetProperty(BuiltInPropertyDefinitionNames.HorizontalTextAlignment);
+            PropertyStyle property = GetProperty(PritaNor.Blaise.Constants.ControlPropertyNames.HorizontalTextAlignmentName);
             if (property != null)
             {
                 // A property of the right name but another value type is treated as if it were
@@ -129,7 +129,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
         {
             // Vertical alignment is likewise read from the property styles rather than from a
             // stored member.
-            PropertyStyle property = GetProperty(BuiltInPropertyDefinitionNames.VerticalTextAlignment);
+            PropertyStyle property = GetProperty(PritaNor.Blaise.Constants.ControlPropertyNames.VerticalTextAlignmentName);
             if (property != null)
             {
                 // A value of an unexpected type falls through to the undefined result below.
