@@ -5,6 +5,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Cati.Enums
     /// </summary>
     public enum CatiFieldDataResponseActionKind
     {
-        GetCatiFieldData
+        GetCatiFieldData,
+
+        // The name the CATI business logic uses.
+        GetCatiFieldDataResponse = GetCatiFieldData
     }
 }

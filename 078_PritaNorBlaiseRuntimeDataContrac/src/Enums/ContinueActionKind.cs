@@ -13,5 +13,11 @@ namespace PritaNor.Blaise.Runtime.DataContract.Cati.Enums
         None,
         [EnumMember]
         StartSurvey,
+        [EnumMember]
+        Close,
+        [EnumMember]
+        Continue,
+        // The names the CATI logic uses for the first two.
+        Stop = None, Next = StartSurvey,
     }
 }

@@ -27,6 +27,19 @@ namespace PritaNor.Blaise.Runtime.DataContract.Cati.Enums
         SetTimeSliceSets,
         RemoveFromDaybatch,
         BackupInstrumentData,
-        ClearInstrumentData
+        ClearInstrumentData,
+
+        // The names the CATI business logic uses for the specification parts.
+        SetCatiSpecificationGeneralParameters = SetGeneralParameters,
+        SetCatiSpecificationAppointmentParameters = SetAppointmentParameters,
+        SetCatiSpecificationDaybatchParameters = SetDaybatchParameters,
+        SetCatiSpecificationSchedulerParameters = SetSchedulerParameters,
+        SetCatiSpecificationSurveyDaySettings = SetSurveyDaySettings,
+        SetCatiSpecificationSelectFieldSettings = SetSelectFields,
+        SetCatiSpecificationSortFieldSettings = SetSortFieldSettings,
+        SetCatiSpecificationFieldSelection = SetFieldSelection,
+        SetCatiSpecificationTreatments = SetTreatments,
+        SetCatiSpecificationTimeZoneSettings = SetTimeZoneSettings,
+        SetCatiSpecificationTimeSliceSets = SetTimeSliceSets
     }
 }
