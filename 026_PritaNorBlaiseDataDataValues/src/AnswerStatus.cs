@@ -24,6 +24,9 @@ namespace PritaNor.Blaise.Data.DataValues
         /// A special answer is present.
         /// </summary>
         [EnumMember]
-        SpecialAnswer = 2
+        SpecialAnswer = 2,
+
+        // The names 029, 035, 043, 061, 093, 094, 098 and 106 use for the same states
+        Answered = Response, Special = SpecialAnswer, SpecialValue = SpecialAnswer
     }
 }

@@ -1,3 +1,4 @@
+using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Layout.Shared;
 using System;
 using System.Collections.Generic;
@@ -112,6 +113,20 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         public bool RoleTextExists(string role)
         {
             return (!String.IsNullOrEmpty(role) && this.RoleTexts.ContainsKey(role));
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether the category is selected as the answer of its owner:
+        /// the code of an answered enumeration, or one of the codes of an answered set.
+        /// </summary>
+        public bool IsSelected
+        {
+            get
+            {
+                IDataValue value = _owner.DataValue;
+                return (value is ISetValue) ? (value as ISetValue).Contains(_code)
+                    : (value is IEnumerationValue) && value.AnswerStatus == AnswerStatus.Response && (value as IEnumerationValue).Value == _code;
+            }
         }
 
         private int _code;

@@ -14,6 +14,9 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         /// Culture info is derived from datamodel attributes. 
         /// Used by device clients / CATIWeb.
         /// </summary>
-        DatamodelLanguage
+        DatamodelLanguage,
+
+        // The names 093 and 094 use for the sources above
+        AlienOnly = Client, AlienAndBlaise = DatamodelLanguage, BlaiseInstrument = DatamodelLanguage
     }
 }

@@ -31,7 +31,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation
             _isRequired = isRequired;
             // The data value must exist before ErrorCollection is built, because that constructor
             // subscribes to DataValue.Changed.
-            _dataValue = ValueFactory.CreateValue(valueType);
+            _dataValue = ValueFactory.CreateValue(valueType.DataType);
             _specialAnswers = new List<string>();
             _errors = new ErrorCollection(this);
             _typeName = string.Empty;
@@ -201,7 +201,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation
                 // Convert.ToInt32 rounds instead of truncating, with halves going to the even
                 // neighbour (2.5 gives 2, 3.5 gives 4). It throws OverflowException outside the
                 // Int32 range.
-                return Convert.ToInt32(this.DecimalValue);
+                return System.Convert.ToInt32(this.DecimalValue);
             }
             set
             {

@@ -17,6 +17,9 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         AndroidPhone,
         WindowsTablet,
         WindowsPhone,
-        DocumentCreator
+        DocumentCreator,
+
+        // The names 057, 068 and 094 use for the devices above
+        Netweb = Browser, Tablet = AndroidTablet, StandardPhone = AndroidPhone, Other = DocumentCreator
     }
 }

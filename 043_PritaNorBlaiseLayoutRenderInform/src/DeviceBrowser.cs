@@ -11,6 +11,9 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         Chrome,
         Opera, 
         Safari, 
-        Other
+        Other,
+
+        // The name 061 uses
+        Unknown = None
     }
 }

@@ -10,6 +10,9 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         Silverlight,
         IOS,
         Android,
-        WindowsPhone
+        WindowsPhone,
+
+        // The name 094 uses
+        Web = HTML
     }
 }

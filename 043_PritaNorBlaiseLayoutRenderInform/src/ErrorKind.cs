@@ -11,6 +11,12 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         Route,
         Signal,
         Check,
-        RangeCheck
+        RangeCheck,
+        EngineError,
+
+        // The names 035, 036, 093, 094 and 101 use for the kinds above
+        ItemToDo = Route, Required = Route,
+        High = Signal, SoftError = Signal, Warning = Signal,
+        RangeError = RangeCheck, FieldOutOfRange = RangeCheck, Invalid = RangeCheck, Logic3 = RangeCheck, Validation = RangeCheck, Evaluate = RangeCheck
     }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using PritaNor.Blaise.Layout.Shared;
 
 namespace PritaNor.Blaise.Layout.RenderInformation
 {
@@ -76,5 +77,8 @@ namespace PritaNor.Blaise.Layout.RenderInformation
 
             }
         }
+
+        private CheckCollection _updateChecks;
+        private BaseFieldPropertyDefinitionCollection _propertyDefinitions;
     }
 }

@@ -26,7 +26,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation
             _definition = definition;
             // The value is created empty from the definition's type. The owning field is not
             // consulted.
-            _dataValue = ValueFactory.CreateValue(ValueType);
+            _dataValue = ValueFactory.CreateValue(ValueType.DataType);
             _field = field;
         }
 
@@ -143,7 +143,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         {
             get
             {
-                return Convert.ToInt32(this.DecimalValue);
+                return System.Convert.ToInt32(this.DecimalValue);
             }
             set
             {

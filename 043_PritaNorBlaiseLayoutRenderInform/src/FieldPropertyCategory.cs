@@ -1,3 +1,5 @@
+using PritaNor.Blaise.Layout.Shared;
+
 namespace PritaNor.Blaise.Layout.RenderInformation
 {
     /// <summary>

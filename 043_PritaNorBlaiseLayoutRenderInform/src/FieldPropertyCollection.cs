@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using PritaNor.Blaise.Data.DataValues;
-using PritaNor.Blaise.Data.DataModel;
 using System.ComponentModel;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;

@@ -44,7 +44,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation
                 {
                     var field = item as DataField;
                     // Layout -> errorcollection hidden fields must be skipped, this way expressions using Errors/NonGroupErrors won't take hidden field errors into account.
-                    if (field != null && field.Origin == DataFieldOrigin.Datamodel)
+                    if (field != null && field.Origin == ObjectDefinitions.FieldOrigin.Route)
                     {
                         errorCollection = item.GetErrors();
                     }

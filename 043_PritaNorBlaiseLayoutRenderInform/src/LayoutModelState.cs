@@ -42,7 +42,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         {
             _maxPageIndex = 1;
             _previousPageIndex = 0;
-            _navigationDirection = NavigationDirection.Next;
+            _navigationDirection = NavigationDirection.Forward;
             _formID = null;
 
             _targetResolution = new Resolution();

@@ -8,6 +8,11 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         /// Question comes after Page in this ordering.
         /// </summary>
         Page,
-        Question
+        Question,
+        Manual,
+        Editable,
+
+        // The names 068 and 093 use for the modes above
+        PageRefresh = Page, NoPageRefresh = Question, OnDataChanged = Question
     }
 }

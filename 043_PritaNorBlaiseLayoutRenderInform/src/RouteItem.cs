@@ -18,7 +18,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation
 
         protected RouteItem()
         {
-            this._routeStatus = RouteStatus.NotRouted;
+            this._routeStatus = RouteStatus.OffRoute;
             this._roleTexts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         }
 

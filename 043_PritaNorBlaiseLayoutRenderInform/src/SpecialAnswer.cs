@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PritaNor.Blaise.Data.DataModel;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Layout.Shared;

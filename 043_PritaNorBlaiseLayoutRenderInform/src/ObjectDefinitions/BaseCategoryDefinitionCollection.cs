@@ -13,7 +13,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
     {
         private FieldDefinition _parent;
 
-        protected abstract BaseCategoryDefinition CreateItem(Category category);
+        protected abstract BaseCategoryDefinition CreateItem(Meta.ValueTypes.Category category);
 
         [XmlIgnore]
         public FieldDefinition Parent
@@ -65,7 +65,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
                     if (enumerationValueType != null)
                     {
                         // add values from datamodel to collection
-                        foreach (Category category in enumerationValueType.Categories)
+                        foreach (Meta.ValueTypes.Category category in enumerationValueType.Categories)
                         {
                             Add(CreateItem(category));
                         }

@@ -28,7 +28,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
 		/// Copies only the name and code from the category; the owning property is kept so
 		/// FieldProperty can reach back to it.
 		/// </summary>
-		public BaseFieldPropertyCategoryDefinition(Category category, BaseFieldPropertyDefinition fieldProperty)
+		public BaseFieldPropertyCategoryDefinition(Meta.ValueTypes.Category category, BaseFieldPropertyDefinition fieldProperty)
 		{
 			if (category == null)
 			{

@@ -41,7 +41,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
 			{
 				if (value != null)
 				{
-					foreach (Category category in value.Categories)
+					foreach (Meta.ValueTypes.Category category in value.Categories)
 					{
 						this.Add(new BaseFieldPropertyCategoryDefinition(category, this._parent));
 					}

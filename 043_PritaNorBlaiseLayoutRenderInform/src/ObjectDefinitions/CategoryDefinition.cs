@@ -20,7 +20,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
 		public CategoryDefinition()
 		{
 		}
-		public CategoryDefinition(Category category)
+		public CategoryDefinition(Meta.ValueTypes.Category category)
 		{
 			if (category == null)
 			{

@@ -12,7 +12,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
 		/// <summary>
 		/// Collection entries are built straight from the metadata categories.
 		/// </summary>
-		protected override BaseCategoryDefinition CreateItem(Category category)
+		protected override BaseCategoryDefinition CreateItem(Meta.ValueTypes.Category category)
 		{
 			return new CategoryDefinition(category);
 		}

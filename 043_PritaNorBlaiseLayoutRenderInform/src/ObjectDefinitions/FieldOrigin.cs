@@ -9,6 +9,9 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
         /// <summary>
         /// This records whether the field is a route member or a field reference.
         /// </summary>
-        Route, Reference
+        Route, Reference,
+
+        // The name 093 uses
+        LayoutModel = Reference
     }
 }

@@ -18,6 +18,25 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
         Language,
         Parallel,
         FieldProperty,
-        FieldPropertyCategory
+        FieldPropertyCategory,
+        Block,
+        Loop,
+        Grid,
+        OpenAnswer,
+        CalculatedAnswer,
+        Value,
+        Route,
+        RouteItem,
+        ResponseControlDefinition,
+        SuppressButton,
+        FieldPropertyClassification,
+
+        // The names 035 uses for the kinds above
+        Page = PageObjects, PageObject = PageObjects,
+        Group = TableGroup, Table = TableGroup, GroupExpressionReference = TableGroup,
+        GroupRow = RowGroup, Row = RowGroup, RowGroupExpression = RowGroup,
+        GroupOneRow = OtherSpecifyGroup, OtherSpecify = OtherSpecifyGroup, Other = OtherSpecifyGroup, Polymorphism = OtherSpecifyGroup,
+        Section = SectionGroup, ClosedAnswer = Category, ValueSetMemberCategory = Category,
+        LanguageTemplate = Language, ParallelTemplate = Parallel, BlockProperties = FieldProperty
     }
 }

@@ -6,6 +6,9 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
         /// This tells whether an item is a group or a block field.
         /// </summary>
         Group,
-        BlockField
+        BlockField,
+
+        // The name 057 and 094 use
+        Block = BlockField
     }
 }

@@ -16,7 +16,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
         {
         }
 
-        public OtherCategoryDefinition(Category category, FieldDefinition otherField)
+        public OtherCategoryDefinition(Meta.ValueTypes.Category category, FieldDefinition otherField)
         {
             // Category is created before the null check, but the constructor still throws
             // ArgumentNullException for a missing otherField.

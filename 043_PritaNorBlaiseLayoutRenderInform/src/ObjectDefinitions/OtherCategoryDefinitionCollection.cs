@@ -30,7 +30,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
             }
         }
 
-        protected override BaseCategoryDefinition CreateItem(Category category)
+        protected override BaseCategoryDefinition CreateItem(Meta.ValueTypes.Category category)
         {
             // Entry i of CategoryNames belongs to RouteItems[i + 1], because RouteItems[0] is the
             // main field. For example, i = 0 uses RouteItems[1], so at least 2 route items are
