@@ -133,7 +133,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2
 		/// Exposes the version-specific page through the shared IInterviewPage interface; it is not
 		/// a data member, so it is never serialized and simply reflects Page, including null.
 		/// </summary>
-		public PritaNor.Blaise.Runtime.DataContract.DataEntry.IInterviewPage PageItf
+		public PritaNor.Blaise.Runtime.DataContract.DataEntry2.IInterviewPage PageItf
 		{
 			get
 			{
@@ -183,7 +183,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2
 		[System.Runtime.Serialization.DataMemberAttribute()]
 		public PritaNor.Blaise.Runtime.DataContract.Common.Instrument.InstrumentSettings3 InstrumentSettings { get; set; }
 
-		public PritaNor.Blaise.Runtime.DataContract.DataEntry.IInterviewPage PageItf
+		public PritaNor.Blaise.Runtime.DataContract.DataEntry2.IInterviewPage PageItf
 		{
 			get
 			{
@@ -233,7 +233,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2
 		[System.Runtime.Serialization.DataMemberAttribute()]
 		public PritaNor.Blaise.Runtime.DataContract.Common.Instrument.InstrumentSettings3 InstrumentSettings { get; set; }
 
-		public PritaNor.Blaise.Runtime.DataContract.DataEntry.IInterviewPage PageItf
+		public PritaNor.Blaise.Runtime.DataContract.DataEntry2.IInterviewPage PageItf
 		{
 			get
 			{
@@ -279,7 +279,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2
 		/// <summary>
 		/// Not serialized; it mirrors Page and returns null when no page was sent.
 		/// </summary>
-		public PritaNor.Blaise.Runtime.DataContract.DataEntry.IInterviewPage PageItf
+		public PritaNor.Blaise.Runtime.DataContract.DataEntry2.IInterviewPage PageItf
 		{
 			get
 			{
@@ -706,7 +706,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 	[System.Runtime.Serialization.KnownTypeAttribute(typeof(DropDownList))]
 	[System.Runtime.Serialization.KnownTypeAttribute(typeof(CategoryRadioButton))]
 	[System.Runtime.Serialization.KnownTypeAttribute(typeof(ResponseControl))]
-	public abstract class BaseControl : IBaseControlExplicit, IBaseControl, IHasBackgroundDefined, IHasGetBackground, PritaNor.Blaise.Runtime.DataContract.Layout.Types.IHasBackground
+	public abstract class BaseControl : IBaseControlExplicit, IBaseControl, IHasBackgroundDefined, IHasGetBackground, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasBackground
 	{
 		// Every known subtype listed above must be registered for the serializer to read or write
 		// it through a BaseControl reference; a control type missing from this list fails at

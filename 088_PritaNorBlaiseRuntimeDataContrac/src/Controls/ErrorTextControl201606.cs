@@ -11,9 +11,7 @@ using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Runtime.DataContract.Common.Instrument;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
-using PritaNor.Blaise.Runtime.DataContract.Common.Json;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
@@ -92,7 +90,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
         #region IHasGetDataValueReference
 
         /// <inheritDoc />
-        public DataEntry.IDataValueReference GetDataValueReference()
+        public DataContract.DataEntry.IDataValueReference GetDataValueReference()
         {
             // Returns the serialized reference unchanged, which is null when no data value is
             // bound.
@@ -107,7 +105,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
         {
             // In this version alignment is no longer a plain member; it is looked up among the
             // control's property styles by its built-in name.
-            PropertyStyle property = GetProperty(BuiltInPropertyDefinitionNames.HorizontalTextAlignment);
+            PropertyStyle property = GetProperty(PritaNor.Blaise.Constants.ControlPropertyNames.HorizontalTextAlignmentName);
             if (property != null)
             {
                 // A property of the right name but another value type is treated as if it were
@@ -131,7 +129,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
         {
             // Vertical alignment is likewise read from the property styles rather than from a
             // stored member.
-            PropertyStyle property = GetProperty(BuiltInPropertyDefinitionNames.VerticalTextAlignment);
+            PropertyStyle property = GetProperty(PritaNor.Blaise.Constants.ControlPropertyNames.VerticalTextAlignmentName);
             if (property != null)
             {
                 // A value of an unexpected type falls through to the undefined result below.
