@@ -13,6 +13,7 @@ namespace PritaNor.Blaise.Layout.TextMarkup
 		{
 		}
 
+		[XmlIgnore]
 		public Padding Margins { get; set; }
 
 		/// <summary>
@@ -25,6 +26,7 @@ namespace PritaNor.Blaise.Layout.TextMarkup
 
         internal virtual IControl Parent { get; set; }
 
+        [XmlIgnore]
         public ElementKind Kind { get; protected set; }
 
         public virtual int MaxTabCount { get; set; }

@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml;
+using PritaNor.Blaise.Layout.Controls;
+using PritaNor.Blaise.Layout.Shared;
+using PritaNor.Blaise.Layout.Types;
+using Xunit;
+
+namespace PritaNor.Blaise.Tests.Layout.Controls
+{
+    public class Part035_ControlsTests
+    {
+        static string Write(Template template)
+        {
+            var xml = new StringBuilder();
+            using (var writer = XmlWriter.Create(xml))
+            {
+                template.WriteXml(writer);
+            }
+            return xml.ToString();
+        }
+
+        [Fact]
+        public void DefaultTemplateWrittenAsXmlIsReadBack()
+        {
+            Template template = Template.GetDefaultTemplates(TemplateTarget.FieldPane).First();
+            Assert.NotEmpty(template.Image);
+            string xml = Write(template);
+
+            Template read;
+            using (var reader = XmlReader.Create(new StringReader(xml)))
+            {
+                reader.MoveToContent();
+                read = Template.ReadXml(reader);
+            }
+
+            Assert.IsType<FieldPaneTemplate>(read);
+            Assert.Equal(template.Items.Count, read.Items.Count);
+            Assert.Equal(xml, Write(read));
+        }
+
+        [Fact]
+        public void ControlSerializedToStringIsReadBack()
+        {
+            BaseControl button = BaseControl.Create(ControlKind.Button);
+            button.Name.SetTypedExplicit("nextButton");
+            button.Visibility.SetTypedExplicit(Visibility.Collapsed);
+
+            BaseControl read = BaseControl.DeserializeFromString(button.SerializeToString(typeof(Button)), typeof(Button));
+
+            Assert.Equal("nextButton", read.Name.TypedValue);
+            Assert.Equal(Visibility.Collapsed, read.Visibility.TypedValue);
+        }
+
+        [Fact]
+        public void StyleElementReferencesAreRenamedAndDeleted()
+        {
+            Template master = Template.GetDefaultTemplates(TemplateTarget.MasterPage).First();
+            Assert.Equal(2, master.GetResourceReferenceCount(ResourceKind.StyleElement, "ButtonBackground", null));
+
+            master.RenameResource(ResourceKind.StyleElement, "ButtonBackground", "Buttons", null);
+            Assert.False(master.HasResource(ResourceKind.StyleElement, "ButtonBackground", null));
+            Assert.Equal(2, master.GetResourceReferenceCount(ResourceKind.StyleElement, "buttons", null));
+
+            master.DeleteResource(ResourceKind.StyleElement, "Buttons", null);
+            Assert.False(master.HasResource(ResourceKind.StyleElement, "Buttons", null));
+        }
+
+        [Theory]
+        [InlineData(TemplateTarget.ReceiptPage)]
+        [InlineData(TemplateTarget.SpecialAnswer)]
+        [InlineData(TemplateTarget.ResponseValue)]
+        [InlineData(TemplateTarget.Table)]
+        [InlineData(TemplateTarget.FieldRowHeader)]
+        [InlineData(TemplateTarget.OtherCategoryColumnHeader)]
+        [InlineData(TemplateTarget.CustomPage)]
+        [InlineData(TemplateTarget.Language)]
+        [InlineData(TemplateTarget.Parallel)]
+        [InlineData(TemplateTarget.IndexItem)]
+        [InlineData(TemplateTarget.FieldProperty)]
+        [InlineData(TemplateTarget.FieldPropertyCategory)]
+        public void ATemplateAppliesToTheTargetItIsCreatedFor(TemplateTarget target)
+        {
+            Template template = Template.Create(target, false);
+            Assert.Equal(target, template.AppliesTo);
+            Assert.IsType(template.GetType(), template.Clone());
+        }
+
+        [Fact]
+        public void TargetsThatAreNoTemplatesAreRefused()
+        {
+            Assert.Throws<ArgumentException>(() => Template.Create(TemplateTarget.HasValue, false));
+            Assert.Throws<ArgumentException>(() => Template.GetObjectKind(TemplateTarget.HasValue));
+        }
+    }
+}
