@@ -68,31 +68,27 @@ namespace PritaNor.Blaise.Tests.Layout.Controls
             Assert.False(master.HasResource(ResourceKind.StyleElement, "Buttons", null));
         }
 
-        [Theory]
-        [InlineData(TemplateTarget.ReceiptPage)]
-        [InlineData(TemplateTarget.SpecialAnswer)]
-        [InlineData(TemplateTarget.ResponseValue)]
-        [InlineData(TemplateTarget.Table)]
-        [InlineData(TemplateTarget.FieldRowHeader)]
-        [InlineData(TemplateTarget.OtherCategoryColumnHeader)]
-        [InlineData(TemplateTarget.CustomPage)]
-        [InlineData(TemplateTarget.Language)]
-        [InlineData(TemplateTarget.Parallel)]
-        [InlineData(TemplateTarget.IndexItem)]
-        [InlineData(TemplateTarget.FieldProperty)]
-        [InlineData(TemplateTarget.FieldPropertyCategory)]
-        public void ATemplateAppliesToTheTargetItIsCreatedFor(TemplateTarget target)
+        [Fact]
+        public void EveryTemplateAppliesToTheTargetItIsCreatedFor()
         {
-            Template template = Template.Create(target, false);
-            Assert.Equal(target, template.AppliesTo);
-            Assert.IsType(template.GetType(), template.Clone());
+            int templates = 0;
+            foreach (TemplateTarget target in Enum.GetValues(typeof(TemplateTarget)))
+            {
+                Template template;
+                try { template = Template.Create(target, false); }
+                catch (ArgumentException) { continue; }
+                templates++;
+                Assert.Equal(target, template.AppliesTo);
+                Assert.IsType(template.GetType(), template.Clone());
+            }
+            Assert.Equal(30, templates);
         }
 
         [Fact]
         public void TargetsThatAreNoTemplatesAreRefused()
         {
-            Assert.Throws<ArgumentException>(() => Template.Create(TemplateTarget.HasValue, false));
-            Assert.Throws<ArgumentException>(() => Template.GetObjectKind(TemplateTarget.HasValue));
+            Assert.Throws<ArgumentException>(() => Template.Create(TemplateTarget.LabelControl, false));
+            Assert.Throws<ArgumentException>(() => Template.GetObjectKind(TemplateTarget.LabelControl));
         }
     }
 }

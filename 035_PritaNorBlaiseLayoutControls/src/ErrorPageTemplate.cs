@@ -90,7 +90,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
         public override TemplateTarget AppliesTo
         {
-            get { return TemplateTarget.Error; }
+            get { return TemplateTarget.ErrorPage; }
         }
 
         protected override int DefaultCount

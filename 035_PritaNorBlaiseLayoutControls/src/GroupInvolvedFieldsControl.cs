@@ -97,7 +97,6 @@ namespace PritaNor.Blaise.Layout.Controls
 		switch (kind)
 		{
 		case ObjectDefinitionKind.Section:
-		case ObjectDefinitionKind.Block:
 		case ObjectDefinitionKind.Page:
 		case ObjectDefinitionKind.Group:
 		return true;

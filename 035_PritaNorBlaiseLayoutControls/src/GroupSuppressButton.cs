@@ -37,7 +37,6 @@ namespace PritaNor.Blaise.Layout.Controls
         	switch (kind)
         	{
         		case ObjectDefinitionKind.Section:        		
-        		case ObjectDefinitionKind.Block:
         		case ObjectDefinitionKind.Page:
         		case ObjectDefinitionKind.Group:
         			return true;

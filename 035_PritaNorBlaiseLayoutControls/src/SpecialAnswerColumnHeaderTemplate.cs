@@ -20,7 +20,7 @@ namespace PritaNor.Blaise.Layout.Controls
     /// </summary>
     public override TemplateTarget AppliesTo 
     {
-      get { return TemplateTarget.SpecialAnswerHeader; }
+      get { return TemplateTarget.SpecialAnswerColumnHeader; }
      }
 
     /// <summary>

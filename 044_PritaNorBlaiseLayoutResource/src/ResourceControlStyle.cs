@@ -4,15 +4,12 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
-using PritaNor.Blaise.Data.SurveyDataSet;
 using PritaNor.Blaise.Layout.Controls;
 using PritaNor.Blaise.Layout.Expressions;
 using PritaNor.Blaise.Layout.Resource.DataLayer;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.Types;
-using PritaNor.Blaise.Layout.Controls.HtmlTextBlockControl;
 using PritaNor.Blaise.Constants;
-using PritaNor.Blaise.Layout.Controls.NavigationButtonControl;
 
 namespace PritaNor.Blaise.Layout.Resource
 {

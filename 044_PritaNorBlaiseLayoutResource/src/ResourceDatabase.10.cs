@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.Types;
-using PritaNor.Blaise.Layout.Types.Templates;
 using PritaNor.Blaise.Layout.Expressions;
 using PritaNor.Blaise.Layout.Resource.Import;
 

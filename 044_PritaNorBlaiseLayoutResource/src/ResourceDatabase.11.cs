@@ -51,7 +51,7 @@ namespace PritaNor.Blaise.Layout.Resource
             foreach (string controlKindName in Enum.GetNames(typeof(ControlKind)))
             {
                 // Load assembly
-                Type ctrlType = System.Reflection.Assembly.Load("PritaNor.Blaise.Layout.Controls").
+                Type ctrlType = typeof(PritaNor.Blaise.Layout.Controls.BaseControl).Assembly. // the controls are built into this assembly
                     GetType("PritaNor.Blaise.Layout.Controls." + controlKindName);
                 // Enum names with no same-named type in the controls assembly are skipped.
                 // Renaming a ControlKind member or a control class without the other silently

@@ -557,12 +557,17 @@ namespace PritaNor.Blaise.Layout.Resource
 
 		private void GenerateDefaultTemplates(TemplateTarget templateTarget)
 		{
+			// A target that names no template class (Template.Create refuses it) gets no defaults.
+			try
+			{
 			foreach (Template template in Template.GetDefaultTemplates(templateTarget))
 			{
 				// Default templates go to database level (empty set name) under the default
 				// language.
 				AddTemplate("", templateTarget, template.Name, template.Description, template.Image, 0, _defaultLanguageName, template);
 			}
+			}
+			catch (ArgumentException) { }
 		}
 
 		private bool LanguageIsUsedInTemplates(Dictionary<TemplateTarget, List<ResourceTemplate>> allTemplates, string languageName)

@@ -9,7 +9,6 @@ using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.Controls;
 using PritaNor.Blaise.Layout.Resource.Import;
 using PritaNor.Blaise.Layout.Resource.DataLayer;
-using PritaNor.Blaise.Layout.Resource.DataLayer.Controls;
 
 namespace PritaNor.Blaise.Layout.Resource
 {

@@ -7,7 +7,6 @@ namespace PritaNor.Blaise.Layout.Resource
     using PritaNor.Blaise.Layout.Shared;
     using System;
     using System.Collections.Generic;
-    using DataLayer = PritaNor.Blaise.Layout.Resource.DataLayer;
     using PritaNor.Blaise.Meta.ValueTypes;
     using System.Runtime.Serialization.Formatters.Binary;
     using System.IO;
@@ -161,7 +160,7 @@ namespace PritaNor.Blaise.Layout.Resource
             }
         }
 
-        private void SuperImpose(StyleableFontDefinition result, StyleableFontDefinition currentableFontDefinition)
+        private static void SuperImpose(StyleableFontDefinition result, StyleableFontDefinition currentableFontDefinition)
         {
             if (currentableFontDefinition != null)
             {

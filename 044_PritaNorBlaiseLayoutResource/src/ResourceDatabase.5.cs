@@ -233,7 +233,7 @@ namespace PritaNor.Blaise.Layout.Resource
 		/// directory, wins over the one inside the folder. An empty result means neither exists,
 		/// and callers then skip the index entry.
 		/// </summary>
-		private static string GetFileName(string path, string fileName)
+		private string GetFileName(string path, string fileName)
 		{
 			if (File.Exists(fileName))
 			{

@@ -81,7 +81,7 @@ namespace PritaNor.Blaise.Layout.Resource
                     {
                         // read the styles meta
                         Blaise.Layout.Resource.Import.StylesMeta1 stylesMeta =
-                            Import.StylesMeta1.DeserializeFromString(System.IO.File.ReadAllText(System.IO.Path.Combine(path, "index.txt")));
+                            Resource.Import.StylesMeta1.DeserializeFromString(System.IO.File.ReadAllText(System.IO.Path.Combine(path, "index.txt")));
                         // first retrieve all the Styles
                         Dictionary<string, Types.Style> resourceStyles = new Dictionary<string, Types.Style>();
 
@@ -566,7 +566,7 @@ namespace PritaNor.Blaise.Layout.Resource
                             {
                                 // read the media meta
                                 Import.MediaMeta1 mediaMeta =
-                                    Import.MediaMeta1.DeserializeFromString(System.IO.File.ReadAllText(System.IO.Path.Combine(folderPath, "index.txt")));
+                                    Resource.Import.MediaMeta1.DeserializeFromString(System.IO.File.ReadAllText(System.IO.Path.Combine(folderPath, "index.txt")));
                                 // go through all media elements
                                 foreach (Import.MediumMeta1 mediumMeta in mediaMeta.Media)
                                 {
@@ -860,7 +860,7 @@ namespace PritaNor.Blaise.Layout.Resource
                             {
                                 // read the templates meta
                                 Import.TemplatesMeta1 templatesMeta =
-                                    Import.TemplatesMeta1.DeserializeFromString(System.IO.File.ReadAllText(System.IO.Path.Combine(folderPath, "index.txt")));
+                                    Resource.Import.TemplatesMeta1.DeserializeFromString(System.IO.File.ReadAllText(System.IO.Path.Combine(folderPath, "index.txt")));
                                 // The counter only advances for named resource sets. Global
                                 // templates from version 1 files all get index 0.
                                 int index = 0;

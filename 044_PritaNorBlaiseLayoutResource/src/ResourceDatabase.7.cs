@@ -1073,7 +1073,7 @@ namespace PritaNor.Blaise.Layout.Resource
                     {
                         // Version 21 and later formats also read RequiredStyle from the index.
                         ResourceSetMeta[] resourceSetMetas = 
-                            ResourceSetsMeta.DeserializeFromString(File.ReadAllText(Path.Combine(path, "index.txt"))).ResourceSets;
+                            ResourceSetsMeta.DeserializeFromString(File.ReadAllText(Path.Combine(path, "index.txt"))).ResourceSets.ToArray();
                         foreach (ResourceSetMeta resourceSetMeta in resourceSetMetas)
                         {
                             string importPath = Path.Combine(path, resourceSetMeta.Name);

@@ -224,6 +224,13 @@ namespace PritaNor.Blaise.Layout.Resource
 
                     _texts = ConvertTexts(resourceDatabase.LoadTexts(_versionInfo.VersionNumber, ""));
 
+                    // The database level templates, one list per TemplateTarget value like the media.
+                    _templates = new Dictionary<TemplateTarget, List<ResourceTemplate>>();
+                    foreach (TemplateTarget templateTarget in Enum.GetValues(typeof(TemplateTarget)))
+                    {
+                        _templates.Add(templateTarget, ConvertTemplates(resourceDatabase.LoadTemplates(_versionInfo.VersionNumber, templateTarget, "")));
+                    }
+
                     _controlStyles = ConvertControlStyles(resourceDatabase.LoadControlStyles(_versionInfo.VersionNumber));
 
                     // Resource sets are loaded last and are also given the version number for

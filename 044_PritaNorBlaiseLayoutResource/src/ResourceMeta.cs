@@ -13,10 +13,7 @@ using PritaNor.Blaise.Layout.Types;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using PritaNor.Blaise.Layout.Shared.Properties;
 using PritaNor.Blaise.Layout.Resource.Import;
-using PritaNor.Blaise.Layout.Resource.RDBModel;
-using PritaNor.Blaise.Resource;
 using PritaNor.Blaise.Layout.ExpressionParser;
 
 namespace PritaNor.Blaise.Layout.Resource

@@ -75,7 +75,7 @@ namespace PritaNor.Blaise.Layout.Resource
 
       _designWidth = 800;
       _designHeight = 600;
-      _resizeMode = ResizeMode.Adjust;
+      _resizeMode = ResizeMode.Auto;
 
       _condition = null;
 

@@ -39,7 +39,7 @@ namespace PritaNor.Blaise.Layout.Resource
 			_description = "";
 			_image = new byte[] { };
 			_id = Guid.NewGuid();
-			_templateTarget = TemplateTarget.Master;
+			_templateTarget = TemplateTarget.MasterPage;
 			_index = 0;
 			Status = ResourceStatus.Current;
 		}

@@ -31,17 +31,17 @@ namespace PritaNor.Blaise.Layout.Resource
 		{
 			switch (templateTarget)
 			{
-				case TemplateTarget.Master:
+				case TemplateTarget.MasterPage:
 					return "Master Page Templates";
-				case TemplateTarget.Intro:
+				case TemplateTarget.IntroPage:
 					return "Intro Page Templates";
-				case TemplateTarget.Receipt:
+				case TemplateTarget.ReceiptPage:
 					return "Receipt Page Templates";
-				case TemplateTarget.Error:
+				case TemplateTarget.ErrorPage:
 					return "Error Page Templates";
 				case TemplateTarget.FieldPane:
 					return "Field Pane Templates";
-				case TemplateTarget.Value:
+				case TemplateTarget.DataValue:
 					return "Data Value Templates";
 				case TemplateTarget.Category:
 					return "Category Templates";
@@ -51,19 +51,19 @@ namespace PritaNor.Blaise.Layout.Resource
 					return "Special Answer Templates";
                 case TemplateTarget.SpecialAnswerColumnHeader:
 					return "Special Answer Column Header Templates";
-				case TemplateTarget.Response:
+				case TemplateTarget.ResponseValue:
 					return "Response Value Templates";
 				case TemplateTarget.Table:
 					return "Table Templates";
 				case TemplateTarget.Row:
 					return "Row Templates";
-				case TemplateTarget.StaticRowHeader:
+				case TemplateTarget.RowHeader:
 					return "Row Header Templates";
 				case TemplateTarget.FieldRowHeader:
 					return "Field Row Header Templates";
 				case TemplateTarget.OtherSpecifyRowHeader:
 					return "Other Specify Row Header Templates";
-				case TemplateTarget.StaticColumnHeader:
+				case TemplateTarget.ColumnHeader:
 					return "Column Header Templates";
 				case TemplateTarget.OtherSpecifyColumnHeader:
 					return "Other Specify Column Header Templates";

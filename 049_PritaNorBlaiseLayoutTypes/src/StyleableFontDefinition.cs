@@ -235,7 +235,7 @@ namespace PritaNor.Blaise.Layout.Types
         /// <summary>
         /// Checks all six properties for any resource kind. resourceInfo is not passed on.
         /// </summary>
-        public bool HasResource(ResourceKind resourceKind, string resourceName, object resourceInfo)
+        public bool HasResource(ResourceKind resourceKind, string resourceName, object resourceInfo = null)
         {
             if (Family.HasResource(resourceKind, resourceName, null)) return true;
             if (Size.HasResource(resourceKind, resourceName, null)) return true;
@@ -247,7 +247,7 @@ namespace PritaNor.Blaise.Layout.Types
             return false;
         }
 
-        public int GetResourceReferenceCount(ResourceKind resourceKind, string resourceName, object resourceInfo)
+        public int GetResourceReferenceCount(ResourceKind resourceKind, string resourceName, object resourceInfo = null)
         {
             int result = 0;
 
@@ -293,7 +293,7 @@ namespace PritaNor.Blaise.Layout.Types
         /// Uses the same kind filter as the reference count, so renames reach the same properties
         /// that are counted.
         /// </summary>
-        public void RenameResource(ResourceKind resourceKind, string oldResourceName, string newResourceName, object resourceInfo)
+        public void RenameResource(ResourceKind resourceKind, string oldResourceName, string newResourceName, object resourceInfo = null)
         {
             if (resourceKind == ResourceKind.StyleElement)
             {
@@ -310,7 +310,7 @@ namespace PritaNor.Blaise.Layout.Types
             }
         }
 
-        public void DeleteResource(ResourceKind resourceKind, string resourceName, object resourceInfo)
+        public void DeleteResource(ResourceKind resourceKind, string resourceName, object resourceInfo = null)
         {
             if (resourceKind == ResourceKind.StyleElement)
             {

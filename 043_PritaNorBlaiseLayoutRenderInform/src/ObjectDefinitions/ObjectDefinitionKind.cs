@@ -19,7 +19,6 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
         Parallel,
         FieldProperty,
         FieldPropertyCategory,
-        Block,
         Loop,
         Grid,
         OpenAnswer,
@@ -36,7 +35,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
         Group = TableGroup, Table = TableGroup, GroupExpressionReference = TableGroup,
         GroupRow = RowGroup, Row = RowGroup, RowGroupExpression = RowGroup,
         GroupOneRow = OtherSpecifyGroup, OtherSpecify = OtherSpecifyGroup, Other = OtherSpecifyGroup, Polymorphism = OtherSpecifyGroup,
-        Section = SectionGroup, ClosedAnswer = Category, ValueSetMemberCategory = Category,
+        Section = SectionGroup, Block = SectionGroup, ClosedAnswer = Category, ValueSetMemberCategory = Category,
         LanguageTemplate = Language, ParallelTemplate = Parallel, BlockProperties = FieldProperty
     }
 }
