@@ -93,7 +93,7 @@ namespace PritaNor.Blaise.Meta.ModelInfo
 			if (result == null)
 			{
 				result = this.ReadPageContent(layoutSetName, 
-						Enum.GetName(typeof(Blaise.Layout.Shared.TemplateTarget), Blaise.Layout.Shared.TemplateTarget.Error),
+						Enum.GetName(typeof(Blaise.Layout.Shared.TemplateTarget), Blaise.Layout.Shared.TemplateTarget.ErrorPage),
               languageName);
 			}
 
