@@ -4,10 +4,8 @@ using System.Xml.Serialization;
 using PritaNor.Blaise.Alien.Shared;
 using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Meta.Model;
-using PritaNor.Blaise.Meta.Runtime.Routing;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Runtime;
-using PritaNor.Blaise.Meta.Runtime.ValueTypes;
 using PritaNor.Blaise.Shared.Collections;
 
 namespace PritaNor.Blaise.Meta.Runtime

@@ -3,7 +3,6 @@ using System.IO.Compression;
 using System.Text;
 using System.Xml;
 using PritaNor.Blaise.Meta.Model;
-using PritaNor.Blaise.Meta.Model.Enums;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Meta.Runtime.Types;

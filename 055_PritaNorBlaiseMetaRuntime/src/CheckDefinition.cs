@@ -1,4 +1,3 @@
-using PritaNor.Blaise.Meta.Model.Enums;
 using System;
 using System.Collections.Generic;
 using System.Xml;

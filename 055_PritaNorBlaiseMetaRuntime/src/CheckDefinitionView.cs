@@ -1,5 +1,4 @@
 using System;
-using PritaNor.Blaise.Meta.Model.Enums;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.Statements;
 using PritaNor.Blaise.Meta.Runtime.Texts;

@@ -1,4 +1,3 @@
-using PritaNor.Blaise.Meta.Model.Enums;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Meta.Runtime.Types;

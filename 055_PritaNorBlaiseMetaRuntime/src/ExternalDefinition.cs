@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using PritaNor.Blaise.Meta.Model.Enums;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Shared.Collections;
 using PritaNor.Blaise.Meta.Model;

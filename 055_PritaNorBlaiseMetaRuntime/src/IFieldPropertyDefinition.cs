@@ -1,6 +1,5 @@
 namespace PritaNor.Blaise.Meta.Runtime
 {
-    using PritaNor.Blaise.Meta.Injection;
     using PritaNor.Blaise.Meta.Runtime.Texts;
     using PritaNor.Blaise.Meta.Runtime.Types;
 

@@ -2,7 +2,6 @@ namespace PritaNor.Blaise.Meta.Runtime
 {
     using System.Collections.Generic;
 
-    using PritaNor.Blaise.Meta.Injection;
 
     /// <summary>
     /// Collection of field property definitions

@@ -1,6 +1,4 @@
 using PritaNor.Blaise.Meta.Runtime.Internal;
-using PritaNor.Blaise.Meta.Runtime.Rules;
-using PritaNor.Blaise.Meta.Runtime.RuleState;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Shared.Collections;
 using Model = PritaNor.Blaise.Meta.Model;

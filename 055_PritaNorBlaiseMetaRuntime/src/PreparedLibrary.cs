@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Meta.Runtime.Types;
-using PritaNor.Blaise.Runtime.UserRolePrefixes;
 
 
 #endregion

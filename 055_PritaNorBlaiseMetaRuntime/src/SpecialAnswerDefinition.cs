@@ -1,12 +1,9 @@
 using System;
 using PritaNor.Blaise.Meta.Runtime.Internal;
 using System.Xml;
-using PritaNor.Blaise.Meta.Runtime.ValueTypes;
 using PritaNor.Blaise.Meta.Runtime.Types;
-using PritaNor.Blaise.Meta.Runtime.Rules;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Meta.Runtime.RoutePaths;
-using PritaNor.Blaise.Meta.Runtime.CompositionLayout;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

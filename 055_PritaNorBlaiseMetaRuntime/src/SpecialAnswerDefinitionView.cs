@@ -1,6 +1,5 @@
 using System;
 using PritaNor.Blaise.Meta.Runtime.Texts;
-using PritaNor.Blaise.Meta.Runtime.CompositionLayout;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

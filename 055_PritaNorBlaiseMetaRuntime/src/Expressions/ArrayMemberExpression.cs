@@ -1,9 +1,7 @@
 using System.Text;
 using PritaNor.Blaise.Meta.Model;
-using PritaNor.Blaise.Meta.Runtime.Objects;
 using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
 using PritaNor.Blaise.Meta.Runtime.Types;
-using PritaNor.Blaise.Meta.Runtime.Validation;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {

@@ -1,5 +1,4 @@
 using PritaNor.Blaise.Meta.Model;
-using PritaNor.Blaise.Meta.Runtime.Objects;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {

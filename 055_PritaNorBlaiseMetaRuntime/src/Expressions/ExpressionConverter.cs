@@ -3,7 +3,6 @@ using System.Linq;
 using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
-using PritaNor.Blaise.Meta.Collections;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {

@@ -1,6 +1,5 @@
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {
-    using PritaNor.Blaise.Meta.Runtime.Checks;
     using PritaNor.Blaise.Meta.Runtime.Types;
 
     /// <summary>

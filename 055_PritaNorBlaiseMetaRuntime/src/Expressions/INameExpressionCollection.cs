@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using PritaNor.Blaise.Meta.Runtime.Entities;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 using PritaNor.Blaise.Meta.Model;
-using PritaNor.Blaise.Meta.Runtime.Fields;
 using PritaNor.Blaise.Meta.ValueTypes;
 using blaise = PritaNor.Blaise.Meta.Model;
 

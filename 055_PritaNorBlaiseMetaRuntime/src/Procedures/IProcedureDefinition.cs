@@ -1,4 +1,3 @@
-using PritaNor.Blaise.Meta.Runtime.Entities;
 using PritaNor.Blaise.Meta.Runtime.Types;
 
 namespace PritaNor.Blaise.Meta.Runtime.Procedures

@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using PritaNor.Blaise.Meta.Runtime.Entities;
 
 namespace PritaNor.Blaise.Meta.Runtime.RoutePaths
 {

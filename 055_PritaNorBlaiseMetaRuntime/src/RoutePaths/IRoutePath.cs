@@ -1,5 +1,4 @@
 using System;
-using PritaNor.Blaise.Meta.Runtime.Entities;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 
 namespace PritaNor.Blaise.Meta.Runtime.RoutePaths

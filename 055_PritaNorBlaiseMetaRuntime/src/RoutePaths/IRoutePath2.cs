@@ -1,4 +1,3 @@
-using PritaNor.Blaise.Meta.Runtime.Entities;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 
 namespace PritaNor.Blaise.Meta.Runtime.RoutePaths

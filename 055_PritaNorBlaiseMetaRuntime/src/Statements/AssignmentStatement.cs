@@ -4,10 +4,8 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using PritaNor.Blaise.Meta.ModelInfo;
-using PritaNor.Blaise.Meta.Runtime.Pools;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
-using PritaNor.Blaise.Meta.Runtime.Conversions;
 #endregion
 
 namespace PritaNor.Blaise.Meta.Runtime.Statements

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using PritaNor.Blaise.Meta.ModelInfo;
-using PritaNor.Blaise.Meta.Runtime.Pools;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 

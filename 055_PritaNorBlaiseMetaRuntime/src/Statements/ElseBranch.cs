@@ -1,6 +1,5 @@
 using System.Xml;
 using PritaNor.Blaise.Meta.ModelInfo;
-using PritaNor.Blaise.Meta.Runtime.Pools;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.Texts;

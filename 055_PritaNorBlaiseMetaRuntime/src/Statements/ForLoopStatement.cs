@@ -2,12 +2,8 @@ using System;
 using System.Xml;
 using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Meta.ModelInfo;
-using PritaNor.Blaise.Meta.Runtime.Pools;
-using PritaNor.Blaise.Meta.Runtime.Rules;
 using PritaNor.Blaise.Meta.Runtime.Types;
-using PritaNor.Blaise.Meta.Runtime.Default;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
-using PritaNor.Blaise.Meta.Runtime.Conversions;
 
 namespace PritaNor.Blaise.Meta.Runtime.Statements
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Xml;
 using PritaNor.Blaise.Meta.ModelInfo;
-using PritaNor.Blaise.Meta.Runtime.Pools;
 using PritaNor.Blaise.Meta.Runtime.Types;
-using PritaNor.Blaise.Meta.Runtime.Conversions;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 
 namespace PritaNor.Blaise.Meta.Runtime.Statements

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml;
 using PritaNor.Blaise.Meta.Model;
-using PritaNor.Blaise.Meta.Runtime.Api;
 using PritaNor.Blaise.Meta.Runtime.Internal;
 using PritaNor.Blaise.Meta.ValueTypes;
 

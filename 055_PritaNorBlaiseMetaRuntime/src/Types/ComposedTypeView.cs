@@ -1,6 +1,5 @@
 using System;
 using PritaNor.Blaise.Meta.Model;
-using PritaNor.Blaise.Meta.Runtime.Api;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types
 {

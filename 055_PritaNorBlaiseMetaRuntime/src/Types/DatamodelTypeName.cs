@@ -1,5 +1,4 @@
 using PritaNor.Blaise.Meta.Model;
-using PritaNor.Blaise.Meta.Runtime.Api;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types
 {

@@ -5,7 +5,6 @@ using System.Xml;
 using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.Internal;
 using PritaNor.Blaise.Meta.ValueTypes;
-using PritaNor.Blaise.Meta.Runtime.Api;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types
 {

@@ -1,5 +1,4 @@
 using PritaNor.Blaise.Meta.Model;
-using PritaNor.Blaise.Meta.Runtime.Api;
 using PritaNor.Blaise.Meta.ValueTypes;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using PritaNor.Blaise.Meta.Model;
-using PritaNor.Blaise.Meta.Runtime.Api;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types
 {

@@ -1,4 +1,3 @@
-using PritaNor.Blaise.Meta.Runtime.Entities;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types
 {

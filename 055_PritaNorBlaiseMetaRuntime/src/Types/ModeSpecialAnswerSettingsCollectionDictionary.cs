@@ -4,10 +4,7 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using PritaNor.Blaise.Interchange;
 using PritaNor.Blaise.Layout.InstrumentGeneration;
-using PritaNor.Blaise.Meta.Runtime.Layout;
-using PritaNor.Blaise.Meta.Runtime.Scripting;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types
 {

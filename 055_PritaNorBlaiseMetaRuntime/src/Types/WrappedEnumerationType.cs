@@ -24,7 +24,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
 		#region IEnumerationType Members
 
 
-		public PritaNor.Blaise.Meta.Runtime.Categories.ICategoryCollection Categories { get { return OriginalEnum.Categories; } }
+		public PritaNor.Blaise.Meta.Runtime.Types.ICategoryCollection Categories { get { return OriginalEnum.Categories; } }
 
 
 		public PritaNor.Blaise.Meta.Runtime.Texts.EnumTextType TextType { get { return OriginalEnum.TextType; } }

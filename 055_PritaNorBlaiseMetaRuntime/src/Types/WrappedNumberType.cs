@@ -1,6 +1,5 @@
 using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.ValueTypes;
-using PritaNor.Blaise.Meta.Runtime.Categories;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types
