@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace PritaNor.Blaise.Meta.ModelInfo
 {
@@ -43,26 +42,4 @@ namespace PritaNor.Blaise.Meta.ModelInfo
         void WriteInfo(ILibraryInfo modelInfo);
     }
 
-}
-namespace PritaNor.Blaise.Meta.ModelInfo
-{
-    public interface ILibraryInfo : IEntityInfo
-    {
-    }
-
-    public interface IDataEntrySettingsInfoCollection : IEnumerable<DataEntrySettingsInfo>
-    {
-    }
-
-    public interface ILanguageInfoCollection : IEnumerable<LanguageInfo>
-    {
-    }
-
-    public interface ILayoutSetGroupInfoCollection : IEnumerable<LayoutSetGroupInfo>
-    {
-    }
-
-    public interface ILayoutSetInfoCollection : IEnumerable<LayoutSetInfo>
-    {
-    }
 }
