@@ -7,6 +7,9 @@ using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Runtime;
 using PritaNor.Blaise.Shared.Collections;
+using IComposedType = PritaNor.Blaise.Meta.Runtime.Types.IComposedType;
+using ISpecialAnswerSettingCollection = PritaNor.Blaise.Meta.Runtime.Types.ISpecialAnswerSettingCollection;
+using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

@@ -7,6 +7,7 @@ using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Shared.Collections;
+using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

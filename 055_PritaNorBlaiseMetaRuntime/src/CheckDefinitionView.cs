@@ -11,7 +11,7 @@ namespace PritaNor.Blaise.Meta.Runtime
 	/// Presents a CheckDefinition within one datamodel view and scope; most members pass straight
 	/// through to the definition.
 	/// </summary>
-	internal class CheckDefinitionView : ICheckDefinition
+	internal class CheckDefinitionView : ICheckDefinition, IIdentifiableObject
 	{
 		private CheckDefinition _definition;
 		private PreparedDatamodelView _datamodelView;
@@ -135,6 +135,12 @@ namespace PritaNor.Blaise.Meta.Runtime
 			{
 				return this.Name;
 			}
+		}
+
+		public void SetKey(string value)
+		{
+			// The key follows from the definition's name.
+			throw new NotSupportedException();
 		}
 
 		internal void UpdateChecksum(Checksum checksum, ChecksumKind kind)

@@ -6,6 +6,8 @@ using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using System.Xml;
+using ConstantExpression = PritaNor.Blaise.Meta.Runtime.Expressions.ConstantExpression;
+using IConstantExpression = PritaNor.Blaise.Meta.Runtime.Expressions.IConstantExpression;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

@@ -10,7 +10,7 @@ namespace PritaNor.Blaise.Meta.Runtime
   /// Data-entry settings copied from the instrument settings; each setting is stored as an XML
   /// attribute on the element named by xmlElementName.
   /// </summary>
-  internal class DataEntrySettings : SerializableObject, IDataEntrySettings
+  internal class DataEntrySettings : SerializableObject, IDataEntrySettings, IIdentifiableObject
   {
     /// <summary>
     /// Element name in xml.

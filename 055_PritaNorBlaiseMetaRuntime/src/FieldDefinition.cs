@@ -7,6 +7,11 @@ using PritaNor.Blaise.Meta.ModelInfo;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
+using IModeRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.IModeRoleTextsCollection;
+using IRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.IRoleTextsCollection;
+using ModeRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.ModeRoleTextsCollection;
+using RoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.RoleTextsCollection;
+using SpecialAnswerCollection = PritaNor.Blaise.Meta.Runtime.Types.SpecialAnswerCollection;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

@@ -4,6 +4,13 @@ using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.RoutePaths;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Meta.Runtime.Statements;
+using IModeRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.IModeRoleTextsCollection;
+using IRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.IRoleTextsCollection;
+using IStatementCollection = PritaNor.Blaise.Meta.Runtime.Statements.IStatementCollection;
+using ModeRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.ModeRoleTextsCollection;
+using RoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.RoleTextsCollection;
+using RoutePathCollection = PritaNor.Blaise.Meta.Runtime.RoutePaths.RoutePathCollection;
+using StatementCollection = PritaNor.Blaise.Meta.Runtime.Statements.StatementCollection;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

@@ -2,6 +2,7 @@ namespace PritaNor.Blaise.Meta.Runtime
 { 
     using PritaNor.Blaise.Meta.Runtime.Texts;
     using PritaNor.Blaise.Meta.Model;
+    using IRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.IRoleTextsCollection;
 
     /// <summary>
 	/// Object information for a field of a datamodel

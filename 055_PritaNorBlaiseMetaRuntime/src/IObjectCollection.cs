@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.Types;
+using ISpecialAnswerSettingCollection = PritaNor.Blaise.Meta.Runtime.Types.ISpecialAnswerSettingCollection;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

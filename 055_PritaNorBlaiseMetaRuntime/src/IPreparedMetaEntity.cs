@@ -3,6 +3,9 @@ namespace PritaNor.Blaise.Meta.Runtime
     using PritaNor.Blaise.Meta.Model;
     using PritaNor.Blaise.Meta.Runtime.Texts;
     using PritaNor.Blaise.Shared.Collections;
+    using ILanguageCollection = PritaNor.Blaise.Meta.Runtime.Texts.ILanguageCollection;
+    using IRoleCollection = PritaNor.Blaise.Meta.Runtime.Texts.IRoleCollection;
+    using ITextCollection = PritaNor.Blaise.Meta.Runtime.Texts.ITextCollection;
 
     /// <summary>
     /// FS-16934: Swapping library over datamodel not possible.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Shared.Collections;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
+using INameExpressionCollection = PritaNor.Blaise.Meta.Runtime.Expressions.INameExpressionCollection;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {
@@ -119,7 +120,7 @@ namespace PritaNor.Blaise.Meta.Runtime
   /// Exposes a key through a datamodel view; field expressions are wrapped lazily on first access
   /// and then reused.
   /// </summary>
-  internal class KeyDefinitionView : IKeyDefinition
+  internal class KeyDefinitionView : IKeyDefinition, IIdentifiableObject
   {
     private KeyDefinition _definition;
     private PreparedDatamodelView _datamodelView;

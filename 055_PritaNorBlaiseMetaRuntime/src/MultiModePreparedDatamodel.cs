@@ -8,6 +8,8 @@ using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Meta.Runtime.RoutePaths;
 using PritaNor.Blaise.Meta.Runtime.Types;
+using IModeRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.IModeRoleTextsCollection;
+using ModeRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.ModeRoleTextsCollection;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

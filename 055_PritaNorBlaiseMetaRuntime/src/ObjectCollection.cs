@@ -10,6 +10,10 @@ using PritaNor.Blaise.Meta.Runtime.Statements;
 using PritaNor.Blaise.Shared.Collections;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using System.Diagnostics.CodeAnalysis;
+using ForLoopStatement = PritaNor.Blaise.Meta.Runtime.Statements.ForLoopStatement;
+using IAtomicNameExpression = PritaNor.Blaise.Meta.Model.IAtomicNameExpression;
+using IProcedureDefinition = PritaNor.Blaise.Meta.Model.IProcedureDefinition;
+using SpecialAnswerSettingCollection = PritaNor.Blaise.Meta.Runtime.Types.SpecialAnswerSettingCollection;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

@@ -4,6 +4,10 @@ using System.Xml;
 using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.Texts;
+using IModeRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.IModeRoleTextsCollection;
+using INameExpression = PritaNor.Blaise.Meta.Runtime.Expressions.INameExpression;
+using IRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.IRoleTextsCollection;
+using NameExpression = PritaNor.Blaise.Meta.Runtime.Expressions.NameExpression;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

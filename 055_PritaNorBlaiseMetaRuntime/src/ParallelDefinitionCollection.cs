@@ -4,6 +4,8 @@ using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Shared.Collections;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.Texts;
+using INameExpression = PritaNor.Blaise.Meta.Runtime.Expressions.INameExpression;
+using IRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.IRoleTextsCollection;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

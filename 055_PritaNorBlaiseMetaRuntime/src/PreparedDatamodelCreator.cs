@@ -83,7 +83,7 @@ namespace PritaNor.Blaise.Meta.Runtime
         /// Same as the two-argument overload, but also passes data entry settings and an instrument
         /// identifier to Init.
         /// </summary>
-        public static IPreparedDatamodel Convert(IDataModel datamodel, IMetaEntityProvider provider, DataEntrySettingsCollection settings, string instrumentId)
+        internal static IPreparedDatamodel Convert(IDataModel datamodel, IMetaEntityProvider provider, DataEntrySettingsCollection settings, string instrumentId)
         {
             CheckDatamodel(datamodel);
             BasePreparedDatamodel preparedDatamodel = null;
@@ -138,7 +138,7 @@ namespace PritaNor.Blaise.Meta.Runtime
         /// Instance variant, so that warnings raised during initialisation reach this object's
         /// Warning event.
         /// </summary>
-        public IPreparedDatamodel ConvertWithWarning(IDataModel datamodel, IMetaEntityProvider provider, DataEntrySettingsCollection settings, string instrumentId)
+        internal IPreparedDatamodel ConvertWithWarning(IDataModel datamodel, IMetaEntityProvider provider, DataEntrySettingsCollection settings, string instrumentId)
         {
             CheckDatamodel(datamodel);
             BasePreparedDatamodel preparedDatamodel = null;

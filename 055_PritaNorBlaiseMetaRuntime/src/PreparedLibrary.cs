@@ -6,6 +6,12 @@ using System.Xml.Serialization;
 using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Meta.Runtime.Types;
+using IRoleCollection = PritaNor.Blaise.Meta.Runtime.Texts.IRoleCollection;
+using ISpecialAnswerSettingCollection = PritaNor.Blaise.Meta.Runtime.Types.ISpecialAnswerSettingCollection;
+using ITextCollection = PritaNor.Blaise.Meta.Runtime.Texts.ITextCollection;
+using RoleCollection = PritaNor.Blaise.Meta.Runtime.Texts.RoleCollection;
+using TextCollection = PritaNor.Blaise.Meta.Runtime.Texts.TextCollection;
+using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
 
 #endregion

@@ -8,6 +8,10 @@ namespace PritaNor.Blaise.Meta.Runtime
     using System;
     using System.Xml;
     using System.Xml.Serialization;
+    using ILanguageCollection = PritaNor.Blaise.Meta.Runtime.Texts.ILanguageCollection;
+    using IRoleCollection = PritaNor.Blaise.Meta.Runtime.Texts.IRoleCollection;
+    using ITextCollection = PritaNor.Blaise.Meta.Runtime.Texts.ITextCollection;
+    using LanguageCollection = PritaNor.Blaise.Meta.Runtime.Texts.LanguageCollection;
     /// <summary>
     /// Base class for prepared meta entities: Primary objects, Library and Datamodel
     /// </summary>

@@ -6,13 +6,14 @@ using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.Model;
 
 using PritaNor.Blaise.Shared.Collections;
+using IArrayType = PritaNor.Blaise.Meta.Runtime.Types.IArrayType;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {
     /// <summary>
     /// Generic Object Definition
     /// </summary>
-    public abstract class ObjectDefinition : MetaEntityItem, IObjectDefinition, IObjectInformation
+    public abstract class ObjectDefinition : MetaEntityItem, IObjectDefinition, IObjectInformation, IIdentifiableObject
     {
         /// <summary>
         /// variable version or the name attribute

@@ -11,7 +11,7 @@ namespace PritaNor.Blaise.Meta.Runtime
     /// A special answer definition with one name and two text sets: plain role texts, and role
     /// texts kept per interview mode.
     /// </summary>
-    internal class SpecialAnswerDefinition : MetaEntityItem, IMultiModeSpecialAnswerDefinition
+    internal class SpecialAnswerDefinition : MetaEntityItem, IMultiModeSpecialAnswerDefinition, Shared.Collections.IIdentifiableObject
     {
         #region Private fields
 

@@ -7,7 +7,7 @@ namespace PritaNor.Blaise.Meta.Runtime
     /// Presents a definition as seen from one mode of a multi-mode datamodel. Its MetaEntity is the
     /// mode view, not the datamodel.
     /// </summary>
-    internal class SpecialAnswerDefinitionView : ISpecialAnswerDefinition
+    internal class SpecialAnswerDefinitionView : ISpecialAnswerDefinition, Shared.Collections.IIdentifiableObject
     {
         #region Private fields
 

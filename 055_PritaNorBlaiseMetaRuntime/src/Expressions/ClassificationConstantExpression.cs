@@ -8,6 +8,8 @@ using PritaNor.Blaise.Meta.Runtime.Types;
 
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Shared.Collections;
+using IClassificationItemCollection = PritaNor.Blaise.Meta.Runtime.Types.IClassificationItemCollection;
+using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {

@@ -5,7 +5,7 @@ using System.Xml;
 using PritaNor.Blaise.Meta.Model;
 
 using BaseTypeName = PritaNor.Blaise.Meta.Runtime.Types.TypeName;
-using IObjectScope = PritaNor.Blaise.Meta.Runtime.Expressions.IObjectScope;
+using IObjectScope = PritaNor.Blaise.Meta.Runtime.IObjectScope;
 using Structure = PritaNor.Blaise.Meta.Model.TypeStructure;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions

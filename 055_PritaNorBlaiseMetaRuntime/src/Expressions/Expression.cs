@@ -3,10 +3,10 @@ using System.Linq;
 using System.Text;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using System.Xml;
-using Alien = PritaNor.Blaise.Meta.Model;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {
+  using Alien = PritaNor.Blaise.Meta.Model;
 	public abstract class Expression : MetaEntityScopeItem, IExpression
 	{
 		private bool _isGenerated;

@@ -3,10 +3,10 @@ using System.Linq;
 using System.Xml;
 using System.Text;
 using PritaNor.Blaise.Shared.Collections;
-using Alien = PritaNor.Blaise.Meta.Model;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {
+  using Alien = PritaNor.Blaise.Meta.Model;
 	public class ExpressionCollection : GenericExpressionCollection<Expression, IExpression>, IExpressionCollection
 	{
 		public ExpressionCollection()

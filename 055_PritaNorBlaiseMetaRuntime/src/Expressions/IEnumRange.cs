@@ -5,7 +5,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
     /// <summary>
     /// A range of enumeration codes.
     /// </summary>
-    public interface IEnumRange : IRange<int>
+    public interface IEnumRange : IRange<int>, IMetaEntityItem
     {
     }
 }

@@ -9,7 +9,8 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
     using PritaNor.Blaise.Meta.Runtime.Texts;
     using PritaNor.Blaise.Meta.Runtime.Types;
     using PritaNor.Blaise.Shared.Collections;
-    using PritaNor.Blaise.Instrument.Settings.Meta;
+    using IStringRangeCollection = PritaNor.Blaise.Meta.Runtime.Types.IStringRangeCollection;
+    using StringRange = PritaNor.Blaise.Meta.Runtime.Types.StringRange;
 
 
 

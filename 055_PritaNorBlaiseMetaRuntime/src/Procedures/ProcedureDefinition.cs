@@ -4,6 +4,8 @@ using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Shared.Collections;
 using PritaNor.Blaise.Meta.Runtime.Statements;
 using PritaNor.Blaise.Meta.Runtime.Types;
+using IStatementCollection = PritaNor.Blaise.Meta.Runtime.Statements.IStatementCollection;
+using StatementCollection = PritaNor.Blaise.Meta.Runtime.Statements.StatementCollection;
 
 namespace PritaNor.Blaise.Meta.Runtime.Procedures
 {
@@ -11,7 +13,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Procedures
   /// Runtime counterpart of a model procedure; serves as object scope for its local objects and
   /// statements, keyed by hierarchical name.
   /// </summary>
-  public class ProcedureDefinition : MetaEntityItem, IProcedureDefinition, IObjectScope
+  public class ProcedureDefinition : MetaEntityItem, IProcedureDefinition, IObjectScope, IIdentifiableObject
   {
     private ObjectCollection _objects;
     private StatementCollection _statements;

@@ -4,6 +4,7 @@ using System.Linq;
 using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
+using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
 namespace PritaNor.Blaise.Meta.Runtime.StandardFunctions
 {

@@ -2,6 +2,7 @@ using System;
 using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.ValueTypes;
+using IAppliedFunctionExpression = PritaNor.Blaise.Meta.Model.IAppliedFunctionExpression;
 
 namespace PritaNor.Blaise.Meta.Runtime.StandardFunctions
 {

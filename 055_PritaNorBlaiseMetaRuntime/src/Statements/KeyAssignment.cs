@@ -10,7 +10,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Statements
   /// Key definition: a key name and the fields that give start values. It is written as a
   /// "KeyDefinition" element.
   /// </summary>
-  internal class KeyAssignment : MetaEntityScopeItem, IKeyAssignment
+  internal class KeyAssignment : MetaEntityScopeItem, IKeyAssignment, IIdentifiableObject
   {
     #region XML
     private const string xmlKeyAssignment = "KeyDefinition";
@@ -136,5 +136,11 @@ namespace PritaNor.Blaise.Meta.Runtime.Statements
     /// Same value as KeyName.
     /// </summary>
     public string Key { get { return KeyName; } }
+
+    public void SetKey(string value)
+    {
+      // The key follows from KeyName.
+      throw new System.NotSupportedException();
+    }
   }
 }

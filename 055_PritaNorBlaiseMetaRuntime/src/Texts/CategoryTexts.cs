@@ -32,7 +32,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
 		}
 
 
-		internal void Init(IBaseCategory oldCategory, EnumTextType textType, IHasGetTextType hasGetTextType)
+		internal void Init(IBaseCategory oldCategory, Types.EnumTextType textType, Types.IHasGetTextType hasGetTextType)
 		{
 			Code = oldCategory.Code;
 			Name = (oldCategory as IName).Name;

@@ -23,7 +23,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
 		}
 
 
-		internal void Init(ICategoryCollection<IBaseCategory> categories, EnumTextType textType, IHasGetTextType hasGetTextType)
+		internal void Init(ICategoryCollection<IBaseCategory> categories, Types.EnumTextType textType, Types.IHasGetTextType hasGetTextType)
 		{
 			foreach (IBaseCategory oldCategory in categories)
 			{

@@ -6,7 +6,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
 	/// <summary>
 	/// Shows a category's texts for the current mode of the datamodel view.
 	/// </summary>
-	internal class CategoryTextsView : ICategoryTexts
+	internal class CategoryTextsView : ICategoryTexts, IIdentifiableObject
 	{
 		private CategoryTexts _categorytexts;
 		private PreparedDatamodelView _datamodelView;
@@ -49,7 +49,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
 		public IObjectScope ObjectScope { get { return _scope; } }
 
 
-		public PritaNor.Blaise.Meta.ValueTypes.IBasePreparedMetaEntity MetaEntity { get { return _datamodelView; } }
+		public PritaNor.Blaise.Meta.Runtime.IBasePreparedMetaEntity MetaEntity { get { return _datamodelView; } }
 
 
 		public string Key { get { return this.Name; } }

@@ -6,6 +6,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
     using PritaNor.Blaise.Meta.Model;
     using PritaNor.Blaise.Meta.Runtime.Types;
     using PritaNor.Blaise.Shared.Collections;
+    using Checksum = PritaNor.Blaise.Meta.Runtime.Checksum;
 
     /// <summary>
     /// The texts of one role, keyed by the role name.

@@ -9,6 +9,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
     using System;
     using PritaNor.Blaise.Meta.Runtime.Types;
     using PritaNor.Blaise.Shared.Collections;
+    using Checksum = PritaNor.Blaise.Meta.Runtime.Checksum;
 
     /// <summary>
     /// Role texts of one owner, keyed by role. The owner decides the default role and whether the

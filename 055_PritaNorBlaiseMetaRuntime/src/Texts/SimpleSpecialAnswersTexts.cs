@@ -7,6 +7,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
     using PritaNor.Blaise.Meta.Model;
     using PritaNor.Blaise.Meta.Runtime.Types;
     using PritaNor.Blaise.Shared.Collections;
+    using IModeCollection = PritaNor.Blaise.Meta.Runtime.IModeCollection;
 
     /// <summary>
     /// Simple texts of one interview mode, keyed by the mode name.

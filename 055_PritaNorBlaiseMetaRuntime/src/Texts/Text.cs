@@ -5,11 +5,12 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
 
 	using PritaNor.Blaise.Meta.Model;
 	using PritaNor.Blaise.Meta.Runtime.Types;
+	using Checksum = PritaNor.Blaise.Meta.Runtime.Checksum;
 
     /// <summary>
     /// Base class for texts.
     /// </summary>
-    internal abstract class Text : MetaEntityScopeItem, IIdentifiableObject, IText
+    internal abstract class Text : MetaEntityScopeItem, Shared.Collections.IIdentifiableObject, IText
     {
 		private string _language;
         private const string xmlText = "Text";

@@ -5,6 +5,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
 	using System.Xml;
 
 	using PritaNor.Blaise.Meta.Model;
+	using Checksum = PritaNor.Blaise.Meta.Runtime.Checksum;
 
     /// <summary>
     /// A collection of texts, one text for each distinct language

@@ -4,6 +4,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
 	using System.Xml;
 
     using PritaNor.Blaise.Meta.Model;
+    using Checksum = PritaNor.Blaise.Meta.Runtime.Checksum;
 
     /// <summary>
     /// Base-class for text elements

@@ -6,6 +6,9 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
     using PritaNor.Blaise.Meta.Model;
     using PritaNor.Blaise.Meta.Runtime.Expressions;
     using PritaNor.Blaise.Meta.Runtime.Types;
+    using Expression = PritaNor.Blaise.Meta.Runtime.Expressions.Expression;
+    using INameExpression = PritaNor.Blaise.Meta.Model.INameExpression;
+    using Checksum = PritaNor.Blaise.Meta.Runtime.Checksum;
 
     /// <summary>
     /// Text element, containing a variable

@@ -5,6 +5,8 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
     using System.Diagnostics.CodeAnalysis;
     using System.Xml;
     using PritaNor.Blaise.Meta.Model;
+    using Checksum = PritaNor.Blaise.Meta.Runtime.Checksum;
+    using ChecksumKind = PritaNor.Blaise.Meta.Runtime.ChecksumKind;
 
     /// <summary>
     /// This type represents the Blaise Array type.

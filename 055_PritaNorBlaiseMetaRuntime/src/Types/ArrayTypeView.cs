@@ -6,6 +6,8 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
     using PritaNor.Blaise.Meta.Runtime.Statements;
     using PritaNor.Blaise.Meta.Runtime.RoutePaths;
     using PritaNor.Blaise.Meta.Model;
+    using Checksum = PritaNor.Blaise.Meta.Runtime.Checksum;
+    using ChecksumKind = PritaNor.Blaise.Meta.Runtime.ChecksumKind;
 
     /// <summary>
     /// This type represents the Blaise Array type.

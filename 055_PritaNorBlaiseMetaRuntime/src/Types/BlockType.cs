@@ -8,6 +8,13 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Xml;
+    using IStatementCollection = PritaNor.Blaise.Meta.Runtime.Statements.IStatementCollection;
+    using ITextCollection = PritaNor.Blaise.Meta.Runtime.Texts.ITextCollection;
+    using RoutePathCollection = PritaNor.Blaise.Meta.Runtime.RoutePaths.RoutePathCollection;
+    using StatementCollection = PritaNor.Blaise.Meta.Runtime.Statements.StatementCollection;
+    using TextCollection = PritaNor.Blaise.Meta.Runtime.Texts.TextCollection;
+    using Checksum = PritaNor.Blaise.Meta.Runtime.Checksum;
+    using ChecksumKind = PritaNor.Blaise.Meta.Runtime.ChecksumKind;
 
     /// <summary>
     /// This class encloses a list of headerdefinitions.

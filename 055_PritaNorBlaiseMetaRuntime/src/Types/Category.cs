@@ -11,7 +11,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types {
   /// Category of an enumeration: an integer code, a name used as its key, and texts that are either
   /// plain or kept per interview mode.
   /// </summary>
-  internal class Category : SerializableObject, IMultiModeCategory, ICategory {
+  internal class Category : SerializableObject, IMultiModeCategory, ICategory, IIdentifiableObject {
     private int _code;
     private string _name;
     private SimpleRoleTextsCollection _roleTexts;

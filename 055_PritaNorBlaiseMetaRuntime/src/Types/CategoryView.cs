@@ -6,7 +6,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types {
   /// <summary>
   /// Category seen through a datamodel view, picking texts for the view's current mode.
   /// </summary>
-  internal class CategoryView: ICategory {
+  internal class CategoryView: ICategory, IIdentifiableObject {
     private Category _category;
     private PreparedDatamodelView _datamodelView;
 

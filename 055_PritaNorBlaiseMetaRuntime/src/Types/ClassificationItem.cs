@@ -9,7 +9,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types {
   /// Node of a classification tree. Its full Code and FullName join the ancestors' parts with the
   /// separators of the levels above.
   /// </summary>
-  internal class ClassificationItem : SerializableObject, IClassificationItem {
+  internal class ClassificationItem : SerializableObject, IClassificationItem, IIdentifiableObject {
     private string _localCode;
     private string _name;
     private string _fullName;

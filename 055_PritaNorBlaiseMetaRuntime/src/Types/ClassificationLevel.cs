@@ -5,7 +5,7 @@ using PritaNor.Blaise.Meta.Runtime.Internal;
 using PritaNor.Blaise.Shared.Collections;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types {
-  internal class ClassificationLevel : SerializableObject, IClassificationLevel {
+  internal class ClassificationLevel : SerializableObject, IClassificationLevel, IIdentifiableObject {
     private string _name;
     private char? _separator;
     private ClassificationItemDataType _dataType;

@@ -136,6 +136,16 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
             return _localtypes.GetTypeDefinition(typeName);
         }
 
+        public IBaseTypeName GetFieldTypeName(IBaseTypeName blockTypeName, string blockChildName)
+        {
+            return _localtypes.GetFieldTypeName(blockTypeName, blockChildName);
+        }
+
+        public void InitStatements()
+        {
+            _localtypes.InitStatements();
+        }
+
         #endregion
     }
 }

@@ -7,7 +7,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
     /// Special-answer settings for one interviewing mode; an empty mode stands for settings shared
     /// by every mode.
     /// </summary>
-    internal class ModeSpecialAnswerSettings : SpecialAnswerSettingCollection, IModeSpecialAnswerSettings
+    internal class ModeSpecialAnswerSettings : SpecialAnswerSettingCollection, IModeSpecialAnswerSettings, Shared.Collections.IIdentifiableObject
     {
         private const string XmlElementName = "ModeSpecialAnswerSettings";
 
@@ -50,6 +50,12 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         public string Key
         {
             get { return Mode; }
+        }
+
+        public void SetKey(string value)
+        {
+            // The key follows from Mode.
+            throw new NotSupportedException();
         }
 
         internal static ModeSpecialAnswerSettings ModeSpecialAnswerSettingsAhead(XmlReader reader)

@@ -4,7 +4,6 @@ using PritaNor.Blaise.Shared.Collections;
 using SM = PritaNor.Blaise.Meta.Model;
 using SI = PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Meta.ValueTypes;
-using SA = PritaNor.Blaise.Meta.Runtime.Properties.Automation;
 using PritaNor.Blaise.Meta.Runtime.Internal;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types

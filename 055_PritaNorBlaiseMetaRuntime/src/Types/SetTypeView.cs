@@ -1,7 +1,6 @@
 using System;
 using PritaNor.Blaise.Meta.ValueTypes;
 using SI = PritaNor.Blaise.Instrument.Settings;
-using SA = PritaNor.Blaise.Meta.Runtime.Properties.Automation;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types
 {

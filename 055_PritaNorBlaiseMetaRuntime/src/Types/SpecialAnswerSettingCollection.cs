@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using PritaNor.Blaise.Meta.Model;
-using ModelInfo = PritaNor.Blaise.Meta.Model;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types
 {
+  using ModelInfo = PritaNor.Blaise.Meta.Model;
   internal class SpecialAnswerSettingCollection : Shared.Collections.IdentifiableSerializableObjectCollection<SpecialAnswerSetting, ISpecialAnswerSetting>, ISpecialAnswerSettingCollection
   {
     internal SpecialAnswerSettingCollection()

@@ -2,10 +2,10 @@ using System;
 using System.Xml;
 using PritaNor.Blaise.Meta.Runtime.Internal;
 using PritaNor.Blaise.Shared.Collections;
-using ModelInfo = PritaNor.Blaise.Meta.Model;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types
 {
+  using ModelInfo = PritaNor.Blaise.Meta.Model;
   internal abstract class StringRange : Range<string>, IStringRange
   {
     public virtual bool IsIndexRange { get { return false;} }

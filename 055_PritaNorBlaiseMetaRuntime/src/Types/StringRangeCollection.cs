@@ -1,9 +1,9 @@
 using System;
-using ModelInfo = PritaNor.Blaise.Meta.Model;
 using System.Xml;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types
 {
+  using ModelInfo = PritaNor.Blaise.Meta.Model;
   internal class StringRangeCollection : RangeCollection<StringRange, string, IStringRange>, IStringRangeCollection
   {
     internal void Init(ModelInfo.IStringRangeCollection ranges)

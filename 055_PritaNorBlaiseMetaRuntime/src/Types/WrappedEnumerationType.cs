@@ -27,7 +27,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
 		public PritaNor.Blaise.Meta.Runtime.Types.ICategoryCollection Categories { get { return OriginalEnum.Categories; } }
 
 
-		public PritaNor.Blaise.Meta.Runtime.Texts.EnumTextType TextType { get { return OriginalEnum.TextType; } }
+		public PritaNor.Blaise.Meta.Runtime.Types.EnumTextType TextType { get { return OriginalEnum.TextType; } }
 
 
 		public int KeyLength { get { return OriginalEnum.KeyLength; } }
@@ -52,7 +52,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
 		/// Falls back to the single TextType when the original has no per-mode texts, whatever mode
 		/// is asked for.
 		/// </summary>
-		public PritaNor.Blaise.Meta.Runtime.Texts.EnumTextType GetTextType(string mode)
+		public PritaNor.Blaise.Meta.Runtime.Types.EnumTextType GetTextType(string mode)
 		{
 			IMultiModeEnumerationType original = OriginalMultiMode;
 			if (original != null)
@@ -64,7 +64,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
 		/// <summary>
 		/// An original without per-mode support never reports a text type.
 		/// </summary>
-		public bool ContainsTextType(Texts.EnumTextType textType)
+		public bool ContainsTextType(Types.EnumTextType textType)
 		{
 			IMultiModeEnumerationType original = OriginalMultiMode;
 			return (original != null && original.ContainsTextType(textType));

@@ -1,0 +1,9 @@
+namespace PritaNor.Blaise.Meta.Runtime.Expressions
+{
+    /// <summary>
+    /// An array constant of numbers.
+    /// </summary>
+    public interface INumberArrayConstantExpression : IArrayConstantExpression, ITypedConstantExpression<decimal[]>
+    {
+    }
+}

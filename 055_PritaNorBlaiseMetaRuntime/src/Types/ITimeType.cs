@@ -1,0 +1,11 @@
+using System;
+
+namespace PritaNor.Blaise.Meta.Runtime.Types
+{
+    /// <summary>
+    /// Defines interface of a Time type
+    /// </summary>
+    public interface ITimeType : IValueType<DateTime>
+    {
+    }
+}
