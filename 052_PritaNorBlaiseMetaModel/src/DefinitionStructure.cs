@@ -16,6 +16,9 @@ namespace PritaNor.Blaise.Meta.Model
         Group = 256,
         File = 512,
         Datamodel = 1024,
-        Constant = 2048
+        Constant = 2048,
+        // Names the prepared (runtime) model converts from.
+        Record = 4096,
+        Archetype = 8192
     }
 }

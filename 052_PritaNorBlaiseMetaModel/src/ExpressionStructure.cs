@@ -13,6 +13,10 @@ namespace PritaNor.Blaise.Meta.Model
         Set = 32,
         Range = 64,
         Reflection = 128,
-        Array = 256
+        Array = 256,
+        // Names the prepared (runtime) model converts from.
+        Simple = 512,
+        SimpleName = 1024,
+        Error = 2048
     }
 }

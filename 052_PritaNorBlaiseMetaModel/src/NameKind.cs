@@ -28,6 +28,14 @@ namespace PritaNor.Blaise.Meta.Model
         DataModel = 131072,
         FieldProperty = 262144,
         FunctionResult = 524288,
-        Constant = 1048576
+        Constant = 1048576,
+        // Names the prepared (runtime) model converts from.
+        ClassificationEnumerationOption = 2097152,
+        PrimitiveSpecialAnswer = 4194304,
+        FunctionParameter = 8388608,
+        Rule = 16777216,
+        Variable = 33554432,
+        ExternalResourceVariable = 67108864,
+        SubConstant = 134217728
     }
 }

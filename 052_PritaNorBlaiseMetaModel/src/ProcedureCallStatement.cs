@@ -213,7 +213,7 @@ namespace PritaNor.Blaise.Meta.Model
 						// being thrown on.
 						_validationErrors.Add(ex.Message);
 					}
-					catch (Runtime.BlaiseTranslatableException btex)
+					catch (PritaNor.Blaise.Runtime.BlaiseTranslatableException btex)
 					{
 						var error = new ValidationError(btex.Message, btex.TextKey, btex.Params);
 						ValidationErrors.Add(error);

@@ -27,6 +27,10 @@ namespace PritaNor.Blaise.Meta.Model
         /// <summary>
         /// 4098 is 4096 | 2, so a bitwise test would also see DeltaTime and Number here.
         /// </summary>
-        Datamodel = 4098
+        Datamodel = 4098,
+        // Names the prepared (runtime) model converts from.
+        Block = 8192,
+        Open = 16384,
+        Unknown = 32768
     }
 }

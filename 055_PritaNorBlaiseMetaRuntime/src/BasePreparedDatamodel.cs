@@ -10,6 +10,9 @@ using PritaNor.Blaise.Shared.Collections;
 using IComposedType = PritaNor.Blaise.Meta.Runtime.Types.IComposedType;
 using ISpecialAnswerSettingCollection = PritaNor.Blaise.Meta.Runtime.Types.ISpecialAnswerSettingCollection;
 using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
+using IArrayType = PritaNor.Blaise.Meta.Runtime.Types.IArrayType;
+using ISetType = PritaNor.Blaise.Meta.Runtime.Types.ISetType;
+using IValueType = PritaNor.Blaise.Meta.Runtime.Types.IValueType;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {
@@ -103,7 +106,7 @@ namespace PritaNor.Blaise.Meta.Runtime
         /// and local types are added before any statements are initialised, because statements may
         /// refer to any of them. Settings may be null, which leaves the data entry settings empty.
         /// </summary>
-        internal virtual void Init(IDataModel datamodel, DataEntrySettingsCollection settings, string instrumentId = null)
+        internal virtual void Init(IDataModel datamodel, Instrument.Settings.DataEntrySettingsCollection settings, string instrumentId = null)
         {
             base.Init(datamodel);
 
@@ -369,9 +372,9 @@ namespace PritaNor.Blaise.Meta.Runtime
                 switch (obtainedType.TypeStructure)
                 {
                     case TypeStructure.Array:
-                        return new Types.WrappedArrayType(obtainedType as IArrayType, null, originalTypeName, this);
+                        return new Types.WrappedArrayType(obtainedType as IArrayType, null, originalTypeName, this, null);
                     case TypeStructure.Set:
-                        return new Types.WrappedSetType(obtainedType as ISetType, null, originalTypeName, this);
+                        return new Types.WrappedSetType(obtainedType as ISetType, null, originalTypeName, this, null);
                 }
             }               
             return obtainedType;

@@ -246,6 +246,23 @@ namespace PritaNor.Blaise.Meta.Runtime
 			get { return ObjectScopeKind.Check; }
 		}
 
+		/// <summary>
+		/// A check holds no objects of its own besides its parameters; the enclosing scope's are
+		/// given, as GetObject falls back to it.
+		/// </summary>
+		public IObjectCollection Objects
+		{
+			get { return ObjectScope.Objects; }
+		}
+
+		/// <summary>
+		/// A check has no statements.
+		/// </summary>
+		public Statements.IStatementCollection Statements
+		{
+			get { return null; }
+		}
+
 		public IObjectDefinition GetObject(ObjectStructure kind, string name)
 		{
 			IObjectDefinition result = null;

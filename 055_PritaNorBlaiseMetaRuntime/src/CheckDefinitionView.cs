@@ -124,6 +124,16 @@ namespace PritaNor.Blaise.Meta.Runtime
 			get { return _definition.Kind; }
 		}
 
+		public IObjectCollection Objects
+		{
+			get { return _definition.Objects; }
+		}
+
+		public IStatementCollection Statements
+		{
+			get { return _definition.Statements; }
+		}
+
 		public IObjectDefinition GetObject(ObjectStructure kind, string name)
 		{
 			return _definition.GetObject(kind, name);

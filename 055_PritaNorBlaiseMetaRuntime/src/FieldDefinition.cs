@@ -12,6 +12,9 @@ using IRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.IRoleTextsCollec
 using ModeRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.ModeRoleTextsCollection;
 using RoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.RoleTextsCollection;
 using SpecialAnswerCollection = PritaNor.Blaise.Meta.Runtime.Types.SpecialAnswerCollection;
+using RoleTextsOwner = PritaNor.Blaise.Meta.Runtime.Texts.RoleTextsOwner;
+using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
+using XmlConvert = System.Xml.XmlConvert;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {
@@ -261,7 +264,7 @@ namespace PritaNor.Blaise.Meta.Runtime
     private void AddCategoryTexts(IBaseTypeName typeName, IBlaiseType oldType)
     {
       // Only local type names are processed; for any other type name no category texts are added.
-      if(typeName.TypeNameStructure == TypeNameStructure.Local)
+      if(typeName.TypeNameStructure == TypeNameStructure.Datamodel)
       {
         Types.IEnumerationType enumerationType;
         switch(typeName.TypeStructure)

@@ -5,6 +5,7 @@ using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Shared.Collections;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
+using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

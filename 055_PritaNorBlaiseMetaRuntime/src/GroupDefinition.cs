@@ -11,6 +11,7 @@ using ModeRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.ModeRoleTexts
 using RoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.RoleTextsCollection;
 using RoutePathCollection = PritaNor.Blaise.Meta.Runtime.RoutePaths.RoutePathCollection;
 using StatementCollection = PritaNor.Blaise.Meta.Runtime.Statements.StatementCollection;
+using RoleTextsOwner = PritaNor.Blaise.Meta.Runtime.Texts.RoleTextsOwner;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

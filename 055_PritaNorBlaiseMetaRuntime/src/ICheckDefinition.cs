@@ -3,7 +3,7 @@ namespace PritaNor.Blaise.Meta.Runtime
     /// <summary>
     /// The definition of a check or signal.
     /// </summary>
-    public interface ICheckDefinition : ITypedObjectDefinition, ICheckInformation
+    public interface ICheckDefinition : ITypedObjectDefinition, ICheckInformation, IObjectScope
     {
     }
 }

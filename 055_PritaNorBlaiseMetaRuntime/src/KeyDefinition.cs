@@ -7,6 +7,7 @@ using PritaNor.Blaise.Shared.Collections;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using INameExpressionCollection = PritaNor.Blaise.Meta.Runtime.Expressions.INameExpressionCollection;
 using NameExpressionCollection = PritaNor.Blaise.Meta.Runtime.Expressions.NameExpressionCollection;
+using AtomicNameExpression = PritaNor.Blaise.Meta.Runtime.Expressions.AtomicNameExpression;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {
@@ -70,7 +71,7 @@ namespace PritaNor.Blaise.Meta.Runtime
     internal void Init(PritaNor.Blaise.Meta.Model.IKeyDefinition oldDefinition)
     {
       Name = oldDefinition.Name;
-      Kind = oldDefinition.KeyStructure;
+      Kind = (KeyKind)oldDefinition.KeyStructure;
       // The field collection needs the entity and scope before Init converts the old key fields,
       // so these assignments must come first.
       _fields.MetaEntity = MetaEntity;

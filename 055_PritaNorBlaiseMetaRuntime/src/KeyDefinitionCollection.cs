@@ -4,6 +4,7 @@ using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Shared.Collections;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using INameExpressionCollection = PritaNor.Blaise.Meta.Runtime.Expressions.INameExpressionCollection;
+using NameExpressionCollection = PritaNor.Blaise.Meta.Runtime.Expressions.NameExpressionCollection;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

@@ -3,6 +3,7 @@ using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Shared.Collections;
+using RoleTextsOwner = PritaNor.Blaise.Meta.Runtime.Texts.RoleTextsOwner;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

@@ -10,6 +10,7 @@ using PritaNor.Blaise.Meta.Runtime.RoutePaths;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using IModeRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.IModeRoleTextsCollection;
 using ModeRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.ModeRoleTextsCollection;
+using RoleTextsOwner = PritaNor.Blaise.Meta.Runtime.Texts.RoleTextsOwner;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {
@@ -70,7 +71,7 @@ namespace PritaNor.Blaise.Meta.Runtime
         /// Modes are loaded before base.Init and checksums are computed after it, because each
         /// mode's view reads the fully initialised base datamodel.
         /// </summary>
-        internal override void Init(IDataModel datamodel, DataEntrySettingsCollection settings, string instrumentId = null)
+        internal override void Init(IDataModel datamodel, Instrument.Settings.DataEntrySettingsCollection settings, string instrumentId = null)
         {
             _modes.Init(datamodel.Modes);
             base.Init(datamodel, settings, instrumentId);

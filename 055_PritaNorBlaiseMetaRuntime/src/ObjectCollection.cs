@@ -14,6 +14,10 @@ using ForLoopStatement = PritaNor.Blaise.Meta.Runtime.Statements.ForLoopStatemen
 using IAtomicNameExpression = PritaNor.Blaise.Meta.Model.IAtomicNameExpression;
 using IProcedureDefinition = PritaNor.Blaise.Meta.Model.IProcedureDefinition;
 using SpecialAnswerSettingCollection = PritaNor.Blaise.Meta.Runtime.Types.SpecialAnswerSettingCollection;
+using ISpecialAnswerSetting = PritaNor.Blaise.Meta.Model.ISpecialAnswerSetting;
+using ITypeDefinition = PritaNor.Blaise.Meta.Model.ITypeDefinition;
+using ProcedureDefinition = PritaNor.Blaise.Meta.Runtime.Procedures.ProcedureDefinition;
+using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {
@@ -378,44 +382,44 @@ namespace PritaNor.Blaise.Meta.Runtime
       {
         switch (definition.DefinitionStructure)
         {
-          case DefinitionStructure.LocalType:
+          case DefinitionStructure.Type:
             GetTypes().Add(definition as ITypeDefinition);
             break;
-          case DefinitionStructure.BlockType:
+          case DefinitionStructure.Block:
             GetTypes().Add(definition as IBlockDefinition);
             break;
           // The field is added before Init. Its type and name are set while it is added, so Init
           // sees a field that can already be found by name.
           case DefinitionStructure.Field:
             FieldDefinition field = new FieldDefinition();
-            Add(definition as IFieldDefinition, field);
-            field.Init(definition as IFieldDefinition);
+            Add(definition as Model.IFieldDefinition, field);
+            field.Init(definition as Model.IFieldDefinition);
             break;
           case DefinitionStructure.Local:
             LocalDefinition local = new LocalDefinition();
-            ILocalDefinition localDef = definition as ILocalDefinition;
+            Model.ILocalDefinition localDef = definition as Model.ILocalDefinition;
             local.IsGenerated = localDef.IsGenerated;
             Add(localDef, local);
             break;
           case DefinitionStructure.Parameter:
             ParameterDefinition parameter = new ParameterDefinition();
             Add(definition as ITypedMetaDefinition, parameter);
-            parameter.Init(definition as IParameterDefinition);
+            parameter.Init(definition as Model.IParameterDefinition);
             break;
           // The check's type is registered under its composed name, and that same name is passed
           // to Init.
           case DefinitionStructure.Check:
-            ICheckDefinition checkDef = definition as ICheckDefinition; 
+            Model.ICheckDefinition checkDef = definition as Model.ICheckDefinition; 
             CheckDefinition check = new CheckDefinition() 
             { 
               Name = definition.Name,
             };
             check.TypeName = GetTypes().AddNonNameType(checkDef.BlaiseType, ComposedName(definition.Name));
             Add(check);
-            check.Init(definition as ICheckDefinition, ComposedName(definition.Name));
+            check.Init(definition as Model.ICheckDefinition, ComposedName(definition.Name));
             break;
           case DefinitionStructure.External:
-            IExternalDefinition externalDef = definition as IExternalDefinition;
+            Model.IExternalDefinition externalDef = definition as Model.IExternalDefinition;
             ExternalDefinition external = new ExternalDefinition();
             external.Init(externalDef);
             Add(external);
@@ -510,7 +514,7 @@ namespace PritaNor.Blaise.Meta.Runtime
         return ParentName + "." + fieldName;
     }
     
-    internal void Add(IFieldDefinition definition, FieldDefinition result)
+    internal void Add(Model.IFieldDefinition definition, FieldDefinition result)
     {
       Model.ISpecialAnswerSettingCollection settings = definition.SpecialAnswerSettings;
       string specialAnswerSetName = (settings as IHasSpecialAnswerSetName) == null ? null : (settings as IHasSpecialAnswerSetName).SpecialAnswerSetName;

@@ -8,6 +8,7 @@ using IModeRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.IModeRoleTex
 using INameExpression = PritaNor.Blaise.Meta.Runtime.Expressions.INameExpression;
 using IRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.IRoleTextsCollection;
 using NameExpression = PritaNor.Blaise.Meta.Runtime.Expressions.NameExpression;
+using Expression = PritaNor.Blaise.Meta.Runtime.Expressions.Expression;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {
@@ -73,11 +74,11 @@ namespace PritaNor.Blaise.Meta.Runtime
     {
       get
       {
-        if ((FieldName != null) && (FieldName.ObjectStructure == ExpressionKind.NameForComplexType))
+        if ((FieldName != null) && (FieldName.ObjectStructure == ObjectStructure.Field))
         {
-          IFieldInformation field = FieldName.Information as IFieldInformation;
-          if (field != null)
-            return field.RoleTexts;
+          IFieldInformation @field = FieldName.Information as IFieldInformation;
+          if (@field != null)
+            return @field.RoleTexts;
         }
         return null;
       }
@@ -160,11 +161,11 @@ namespace PritaNor.Blaise.Meta.Runtime
     {
       get
       {
-        if ((FieldName != null) && (FieldName.ObjectStructure == ExpressionKind.NameForComplexType))
+        if ((FieldName != null) && (FieldName.ObjectStructure == ObjectStructure.Field))
         {
-          IHasModeRoleTexts field = FieldName.Information as IHasModeRoleTexts;
-          if (field != null)
-            return field.ModeRoleTexts;
+          IHasModeRoleTexts @field = FieldName.Information as IHasModeRoleTexts;
+          if (@field != null)
+            return @field.ModeRoleTexts;
         }
         return null;
       }

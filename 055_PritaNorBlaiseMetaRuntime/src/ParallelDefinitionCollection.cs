@@ -6,6 +6,7 @@ using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using INameExpression = PritaNor.Blaise.Meta.Runtime.Expressions.INameExpression;
 using IRoleTextsCollection = PritaNor.Blaise.Meta.Runtime.Texts.IRoleTextsCollection;
+using NameExpression = PritaNor.Blaise.Meta.Runtime.Expressions.NameExpression;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

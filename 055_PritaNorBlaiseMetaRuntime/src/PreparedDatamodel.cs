@@ -33,7 +33,7 @@ namespace PritaNor.Blaise.Meta.Runtime
         /// Checksums are computed only after the base Init has completed, because they read the
         /// filled collections. This model passes itself as the special answer source.
         /// </summary>
-        internal override void Init(IDataModel datamodel, DataEntrySettingsCollection settings, string instrumentId = null)
+        internal override void Init(IDataModel datamodel, Instrument.Settings.DataEntrySettingsCollection settings, string instrumentId = null)
         {
             base.Init(datamodel, settings, instrumentId);
             DataChecksum = ComputeChecksum(ChecksumKind.Data, this);

@@ -83,7 +83,7 @@ namespace PritaNor.Blaise.Meta.Runtime
         /// Same as the two-argument overload, but also passes data entry settings and an instrument
         /// identifier to Init.
         /// </summary>
-        internal static IPreparedDatamodel Convert(IDataModel datamodel, IMetaEntityProvider provider, DataEntrySettingsCollection settings, string instrumentId)
+        public static IPreparedDatamodel Convert(IDataModel datamodel, IMetaEntityProvider provider, Instrument.Settings.DataEntrySettingsCollection settings, string instrumentId)
         {
             CheckDatamodel(datamodel);
             BasePreparedDatamodel preparedDatamodel = null;
@@ -138,7 +138,7 @@ namespace PritaNor.Blaise.Meta.Runtime
         /// Instance variant, so that warnings raised during initialisation reach this object's
         /// Warning event.
         /// </summary>
-        internal IPreparedDatamodel ConvertWithWarning(IDataModel datamodel, IMetaEntityProvider provider, DataEntrySettingsCollection settings, string instrumentId)
+        public IPreparedDatamodel ConvertWithWarning(IDataModel datamodel, IMetaEntityProvider provider, Instrument.Settings.DataEntrySettingsCollection settings, string instrumentId)
         {
             CheckDatamodel(datamodel);
             BasePreparedDatamodel preparedDatamodel = null;
@@ -192,7 +192,7 @@ namespace PritaNor.Blaise.Meta.Runtime
 		
 			switch (entity.EntityStructure)
 			{
-				case MetaEntityStructure.Datamodel:
+				case MetaEntityStructure.DataModel:
 					return Convert(entity as IDataModel);
 				
 				case MetaEntityStructure.Library:
@@ -366,7 +366,7 @@ namespace PritaNor.Blaise.Meta.Runtime
                 managerFactory.BeginWrite();
                 try
                 {
-                    managerFactory.ModelInfoManager.WriteModelInfo(e);
+                    managerFactory.ModelInfoManager.WriteModelInfo(e as IModelInfo);
                     managerFactory.CommitWrite();
                     return newInstrumentId;
                 }

@@ -12,6 +12,10 @@ using ITextCollection = PritaNor.Blaise.Meta.Runtime.Texts.ITextCollection;
 using RoleCollection = PritaNor.Blaise.Meta.Runtime.Texts.RoleCollection;
 using TextCollection = PritaNor.Blaise.Meta.Runtime.Texts.TextCollection;
 using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
+using IArrayType = PritaNor.Blaise.Meta.Runtime.Types.IArrayType;
+using ISetType = PritaNor.Blaise.Meta.Runtime.Types.ISetType;
+using ITypeDefinition = PritaNor.Blaise.Meta.Model.ITypeDefinition;
+using IValueType = PritaNor.Blaise.Meta.Runtime.Types.IValueType;
 
 
 #endregion

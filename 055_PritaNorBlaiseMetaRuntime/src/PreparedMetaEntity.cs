@@ -12,6 +12,7 @@ namespace PritaNor.Blaise.Meta.Runtime
     using IRoleCollection = PritaNor.Blaise.Meta.Runtime.Texts.IRoleCollection;
     using ITextCollection = PritaNor.Blaise.Meta.Runtime.Texts.ITextCollection;
     using LanguageCollection = PritaNor.Blaise.Meta.Runtime.Texts.LanguageCollection;
+    using IEnumerationType = PritaNor.Blaise.Meta.Model.IEnumerationType;
     /// <summary>
     /// Base class for prepared meta entities: Primary objects, Library and Datamodel
     /// </summary>

@@ -7,6 +7,7 @@ using PritaNor.Blaise.Meta.Model;
 
 using PritaNor.Blaise.Shared.Collections;
 using IArrayType = PritaNor.Blaise.Meta.Runtime.Types.IArrayType;
+using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {

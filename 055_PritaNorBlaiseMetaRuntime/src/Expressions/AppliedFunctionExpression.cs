@@ -5,6 +5,9 @@ using PritaNor.Blaise.Meta.Runtime.Procedures;
 using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Shared.Collections;
+using IClassificationType = PritaNor.Blaise.Meta.Runtime.Types.IClassificationType;
+using ISetType = PritaNor.Blaise.Meta.Runtime.Types.ISetType;
+using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {
@@ -196,10 +199,10 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 
 			// Infix form applies only to binary operators; with any other argument count the call
 			// prints as name(args).
-			if (operatorInfo != null && operatorInfo.Kind.HasFlag(FunctionKind.InfixNotation) && Arguments.Count == 2)
+			if (operatorInfo != null && operatorInfo.Kind.HasFlag(FunctionKind.Operator) && Arguments.Count == 2)
 			{
 				// Special case for infix notation operators.
-				bool needBrackets = position != ExpressionPosition.None;
+				bool needBrackets = position != ExpressionPosition.Unspecified;
 				switch (position)
 				{
 					case ExpressionPosition.Left:
@@ -423,7 +426,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		{
 			return argument.ExpressionStructure == PritaNor.Blaise.Meta.Model.ExpressionStructure.Name &&
 				(argument as PritaNor.Blaise.Meta.Model.IAtomicNameExpression).Kind == 
-					PritaNor.Blaise.Meta.Model.AtomicNameExpressionKind.ClassificationStatus;
+					PritaNor.Blaise.Meta.Model.NameKind.ClassificationStatus;
 		}
 
 		/// <summary>

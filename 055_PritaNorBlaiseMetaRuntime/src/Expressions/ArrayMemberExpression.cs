@@ -2,6 +2,7 @@ using System.Text;
 using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
 using PritaNor.Blaise.Meta.Runtime.Types;
+using IArrayType = PritaNor.Blaise.Meta.Runtime.Types.IArrayType;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {

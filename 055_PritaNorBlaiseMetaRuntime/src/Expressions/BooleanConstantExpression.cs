@@ -7,6 +7,7 @@ using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Meta.Runtime.Types;
 
 using PritaNor.Blaise.Meta.ValueTypes;
+using XmlConvert = System.Xml.XmlConvert;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {

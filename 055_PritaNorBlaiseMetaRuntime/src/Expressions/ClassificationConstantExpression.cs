@@ -8,8 +8,9 @@ using PritaNor.Blaise.Meta.Runtime.Types;
 
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Shared.Collections;
-using IClassificationItemCollection = PritaNor.Blaise.Meta.Runtime.Types.IClassificationItemCollection;
+using IClassificationItemCollection = PritaNor.Blaise.Meta.Model.IClassificationItemCollection;
 using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
+using IClassificationType = PritaNor.Blaise.Meta.Model.IClassificationType;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {
@@ -63,18 +64,18 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
         /// After finding the ClassificationItem, set the collection for its children
         /// </remarks>
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", Justification = "Exists in old version.")]
-        internal void Init(IAtomicNameExpression oldNameExpression)
+        internal void Init(Model.IAtomicNameExpression oldNameExpression)
         {
             // Only the first call determines the type and the top-level items; later calls walk
             // nested items.
             if (_items == null)
             {
                 // Throws NullReferenceException if the unfolded type is not a classification type.
-                IClassificationType aType = oldNameExpression.BlaiseType.Unfold() as IClassificationType;
+                IClassificationType aType = TypeUtils.Unfold(oldNameExpression.BlaiseType) as IClassificationType;
                 _items = aType.Items;
 
                 // Only a named classification type is recorded as this constant's type name.
-                if (oldNameExpression.BlaiseType.TypeStructure == Meta.Model.TypeStructure.ClassificationTypeName)
+                if (oldNameExpression.BlaiseType.TypeStructure == Meta.Model.TypeStructure.Classification)
                     ((ISetTypeName)this).SetTypeName(Types.TypeName.Convert(oldNameExpression.BlaiseType as INameType));
             }
 

@@ -45,6 +45,13 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		{
 			return GetNumber(oldConstant.Text, valueType);
 		}
+		/// <summary>
+		/// The number value type converts the text, so its own number format applies.
+		/// </summary>
+		private static decimal GetNumber(string value, ValueType valueType)
+		{
+			return (valueType as IConvertibleValueType<decimal>).TextToValue(value);
+		}
 		internal static ValueType GetValueType(Cm.IConstantExpression oldConstant)
 		{
 			// Assumes the constant's type is a value type; any other type makes the cast null and
@@ -70,21 +77,21 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		{
 			switch (oldConstant.TypeStructure)
 			{
-				case ConstantTypeStructure.ValueString:
+				case ConstantTypeStructure.String:
 					return new StringConstantExpression(oldConstant.Text);
-				case ConstantTypeStructure.ValueNumber:
+				case ConstantTypeStructure.Number:
 					ValueType valueType = GetValueType(oldConstant);
 					switch (valueType.DataType)
 					{
 						case DataType.Real:
 							return new RealConstantExpression(GetNumber(oldConstant, valueType));
-						case DataType.Numeric:
+						case DataType.Integer:
 							// Numeric values stay decimal here; the integer expression receives
 							// the decimal, not a truncated int.
 							return new IntegerConstantExpression(GetNumber(oldConstant, valueType));
 					}
 					break;
-				case ConstantTypeStructure.ValueBool:
+				case ConstantTypeStructure.Boolean:
 					// Boolean.Parse only accepts "True" or "False" in any case and throws on other
 					// text.
 					return new BooleanConstantExpression(Boolean.Parse(oldConstant.Text));
@@ -102,7 +109,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		{
 			switch (oldConstant.ElementStructure)
 			{
-				case ConstantTypeStructure.ValueString:
+				case ConstantTypeStructure.String:
 					StringArrayConstantExpression stringArray
 						= new StringArrayConstantExpression(oldConstant.Values.ToArray());
 					if (!String.IsNullOrEmpty(hierarchicalName))
@@ -111,7 +118,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 							metaEntity.GetTypes().AddNonNameType(oldConstant.BlaiseType, hierarchicalName));
 					}
 					return stringArray;
-				case ConstantTypeStructure.ValueNumber:
+				case ConstantTypeStructure.Number:
 					ValueType valueType = GetValueType(oldConstant);
 					NumberArrayConstantExpression numberArray = null;
 					switch (valueType.DataType)
@@ -119,7 +126,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 						case DataType.Real:
 							numberArray = new RealArrayConstantExpression(GetNumbers(oldConstant, valueType));
 							break;
-						case DataType.Numeric:
+						case DataType.Integer:
 							numberArray = new IntegerArrayConstantExpression(GetNumbers(oldConstant, valueType));
 							break;
 					}

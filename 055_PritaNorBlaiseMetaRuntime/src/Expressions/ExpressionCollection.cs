@@ -60,7 +60,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 				Alien.ExpressionStructure eStruct = expressions[i].ExpressionStructure;
 				// Value constants are converted directly without the parameter usage; other
 				// structures go through the converter with the usage of the matching definition.
-				if (eStruct == Alien.ExpressionStructure.ValueConstant)
+				if (eStruct == Alien.ExpressionStructure.Constant)
 				{
 					
 					expr = ConstantExpression.Convert((expressions[i] as Alien.ISetExpression));

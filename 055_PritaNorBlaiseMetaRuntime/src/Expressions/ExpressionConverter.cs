@@ -18,36 +18,36 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		#endregion
 		
 		#region convert expressions
-		public ConvertedExpression Convert(IExpression expression, BasePreparedMetaEntity metaEntity, IObjectScope scope)
+		public ConvertedExpression Convert(Model.IExpression expression, BasePreparedMetaEntity metaEntity, IObjectScope scope)
 		{
 			return this.Convert(expression, metaEntity, scope, ParameterUsage.Import, true);
 		}
 		
 		public ConvertedExpression Convert(IConstantBaseExpression expression, BasePreparedMetaEntity metaEntity, IObjectScope scope, string hierarchicalName)
 		{
-			return this.Convert((IExpression)expression, metaEntity, scope, ParameterUsage.Import, true, hierarchicalName);
+			return this.Convert((Model.IExpression)expression, metaEntity, scope, ParameterUsage.Import, true, hierarchicalName);
 		}
 
-		public virtual ConvertedExpression Convert(IExpression expression, BasePreparedMetaEntity metaEntity, IObjectScope scope, ParameterUsage usage, bool allowGeneratedParameters, string hierarchicalName = null)
+		public virtual ConvertedExpression Convert(Model.IExpression expression, BasePreparedMetaEntity metaEntity, IObjectScope scope, ParameterUsage usage, bool allowGeneratedParameters, string hierarchicalName = null)
 		{
 			switch (expression.ExpressionStructure)
 			{
-				case Model.ExpressionStructure.FunctionCall:
+				case Model.ExpressionStructure.AppliedFunction:
 				{				
 					AppliedFunctionExpression newExpression = new AppliedFunctionExpression();
 					newExpression.MetaEntity = metaEntity;
 					newExpression.ObjectScope = scope;
-					if (!newExpression.Init(expression as IAppliedFunctionExpression, allowGeneratedParameters))
+					if (!newExpression.Init(expression as Model.IAppliedFunctionExpression, allowGeneratedParameters))
 						return null;									
 					return new ConvertedExpression(newExpression);
 				}
-				case Model.ExpressionStructure.ValueConstant:
+				case Model.ExpressionStructure.Constant:
 				{
-					ConstantExpression newConstant = ConstantExpression.Convert(expression as IConstantExpression, 
+					ConstantExpression newConstant = ConstantExpression.Convert(expression as Model.IConstantExpression, 
 						metaEntity, scope);
 					return new ConvertedExpression(newConstant);
 				}
-				case Model.ExpressionStructure.AtomicName:
+				case Model.ExpressionStructure.Name:
 				case Model.ExpressionStructure.ComposedName:
 				case Model.ExpressionStructure.CollectionMember:
 					return this.Convert(expression as Model.INameExpression, metaEntity, scope, usage, allowGeneratedParameters);				
@@ -62,7 +62,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 					ConstantExpression newConstant = ConstantExpression.Convert(oldSet);
 					return new ConvertedExpression(newConstant);
 				}
-				case Model.ExpressionStructure.ArrayConstant:
+				case Model.ExpressionStructure.Array:
 				{
 					ConstantExpression newExpression = ConstantExpression.Convert(expression as IArrayConstExpression,
 						metaEntity, scope, hierarchicalName);
@@ -106,8 +106,8 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		{
 			switch (oldNameExpression.ExpressionStructure)
 			{
-				case Model.ExpressionStructure.AtomicName:
-					return this.Convert(oldNameExpression as IAtomicNameExpression, metaEntity, scope, usage, localScope, usedDatamodel, allowGeneratedParameters, isChild, convertedPrefix);
+				case Model.ExpressionStructure.Name:
+					return this.Convert(oldNameExpression as Model.IAtomicNameExpression, metaEntity, scope, usage, localScope, usedDatamodel, allowGeneratedParameters, isChild, convertedPrefix);
 	
 				case Model.ExpressionStructure.CollectionMember:
 					return this.Convert(oldNameExpression as ICollectionMember, metaEntity, scope, usage, localScope, usedDatamodel, allowGeneratedParameters, isChild, isParent, convertedPrefix);
@@ -233,10 +233,10 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 								
 								return newConvertedExpression;
 							}
-							else if (oldComposedName.Child is IAtomicNameExpression)
+							else if (oldComposedName.Child is Model.IAtomicNameExpression)
 							{
 								// classification with subName(s)
-								IAtomicNameExpression child = oldComposedName.Child as IAtomicNameExpression;
+								Model.IAtomicNameExpression child = oldComposedName.Child as Model.IAtomicNameExpression;
 								switch(child.Kind)
 								{
 								case NameKind.ClassificationEnumerationOption:
@@ -341,7 +341,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 					}
 					else if (parent.DefinedExpression.ExpressionStructure == ExpressionStructure.ValueConstant)
 					{
-						IAtomicNameExpression child = oldComposedName.Child as IAtomicNameExpression;
+						Model.IAtomicNameExpression child = oldComposedName.Child as Model.IAtomicNameExpression;
 						ClassificationConstantExpression classificationConstant = parent.DefinedExpression as ClassificationConstantExpression;
 						classificationConstant.Init(child);
 						return parent;
@@ -354,13 +354,13 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		}
 		
 
-		internal ConvertedExpression Convert(ILocalNameExpression oldLocalName, BasePreparedMetaEntity metaEntity, IObjectScope scope, 
+		internal ConvertedExpression Convert(Model.ILocalNameExpression oldLocalName, BasePreparedMetaEntity metaEntity, IObjectScope scope, 
 		                                            ParameterUsage usage, IObjectScope localScope,  BasePreparedDatamodel usedDatamodel, bool allowGeneratedParameters, bool isChild, bool isParent, ConvertedExpression convertedPrefix)
 		{
 			switch (oldLocalName.ExpressionStructure)
 			{
-				case Model.ExpressionStructure.AtomicName:
-					return this.Convert(oldLocalName as IAtomicNameExpression, metaEntity, scope, usage, localScope, usedDatamodel, allowGeneratedParameters, isChild, convertedPrefix);
+				case Model.ExpressionStructure.Name:
+					return this.Convert(oldLocalName as Model.IAtomicNameExpression, metaEntity, scope, usage, localScope, usedDatamodel, allowGeneratedParameters, isChild, convertedPrefix);
 
 				case Model.ExpressionStructure.CollectionMember:
 					return this.Convert(oldLocalName as ICollectionMember, metaEntity, scope, 
@@ -500,24 +500,33 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		/// <summary>
 		/// Hook for subclasses to accept extra special answer names; the base accepts none.
 		/// </summary>
-		protected virtual bool IsSpecialAnswer(BasePreparedMetaEntity metaEntity, IAtomicNameExpression oldNameExpression)
+		protected virtual bool IsSpecialAnswer(BasePreparedMetaEntity metaEntity, Model.IAtomicNameExpression oldNameExpression)
 		{
 			return false;
 		}
 
-		internal ConvertedExpression Convert(IAtomicNameExpression oldNameExpression, BasePreparedMetaEntity metaEntity, IObjectScope scope, ParameterUsage usage, IObjectScope localScope, BasePreparedDatamodel usedDatamodel,
+		/// <summary>
+		/// A name of this datamodel in the given local scope, not a child of another name, with
+		/// generated parameters allowed.
+		/// </summary>
+		internal ConvertedExpression Convert(Model.IAtomicNameExpression oldNameExpression, BasePreparedMetaEntity metaEntity, IObjectScope scope, ParameterUsage usage, IObjectScope localScope)
+		{
+			return Convert(oldNameExpression, metaEntity, scope, usage, localScope, null, true, false, null);
+		}
+
+		internal ConvertedExpression Convert(Model.IAtomicNameExpression oldNameExpression, BasePreparedMetaEntity metaEntity, IObjectScope scope, ParameterUsage usage, IObjectScope localScope, BasePreparedDatamodel usedDatamodel,
 		                                            bool allowGeneratedParameters, bool isChild, ConvertedExpression convertedPrefix)
 		{
 			switch(oldNameExpression.Kind)
 			{
-			case NameKind.EnumerationOption:
+			case NameKind.Category:
 			{
 				EnumerationConstantExpression newEnumerationConstant =
 					new EnumerationConstantExpression{MetaEntity = metaEntity, ObjectScope = scope};
 				newEnumerationConstant.Init(oldNameExpression);
 				string ignoredName;
 				IMetaDefinition enumeration = oldNameExpression.DefinitionsContext.GetDefinition(oldNameExpression.Name, 
-				                                                                                 DefinitionKind.TypeName, true,
+				                                                                                 DefinitionKind.Type, true,
 				                                                                                 out ignoredName);
 				
 				ISetTypeName definitionCollectionOwner = newEnumerationConstant;
@@ -528,7 +537,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 				}
 				return new ConvertedExpression(newEnumerationConstant);
 			}
-			case NameKind.ClassificationOption:
+			case NameKind.ClassificationItem:
 			{
 				ClassificationConstantExpression classificationConstantExpression = new ClassificationConstantExpression{MetaEntity = metaEntity, ObjectScope = scope};
 				classificationConstantExpression.Init(oldNameExpression);
@@ -556,7 +565,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 
 				return new ConvertedExpression(primitiveFieldStatusExpression);
 			}
-			case NameKind.ActiveMode:
+			case NameKind.Mode:
 			{
 				AppliedFunctionExpression appliedFunction = new AppliedFunctionExpression();
 				appliedFunction.MetaEntity = metaEntity;
@@ -569,7 +578,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 				AtomicNameExpression newNameExpression = new AtomicNameExpression();
 				newNameExpression.MetaEntity = metaEntity;
 				newNameExpression.ObjectScope = scope;
-				IConstantDefinition constant = oldNameExpression.Definition as IConstantDefinition;
+				Model.IConstantDefinition constant = oldNameExpression.Definition as Model.IConstantDefinition;
 				newNameExpression.Name = constant != null ? constant.HierarchicalName : newNameExpression.Name;
 				newNameExpression.SetObjectStructure(ObjectStructure.Constant);
 				// Usage is not set for a constant

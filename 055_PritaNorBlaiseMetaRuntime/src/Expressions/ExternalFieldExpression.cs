@@ -38,7 +38,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		if (Field != null)
 		{
 			// The index argument is ignored, and the field's own information is returned.
-			return _field.GetInformation();
+			return _field.GetInformation(null);
 		}
 		return null;
 	}

@@ -49,7 +49,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
             // Reading Field builds _fieldView first, so the field is never read before it exists.
             if (Field != null)
             {
-                return _fieldView.GetInformation();
+                return _fieldView.GetInformation(null);
             }
             return null;
         }

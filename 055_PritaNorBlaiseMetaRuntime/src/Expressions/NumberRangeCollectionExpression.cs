@@ -41,7 +41,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
         {
             switch (oldRange.ExpressionStructure)
             {
-                case blaise.ExpressionStructure.ConstantValue:
+                case blaise.ExpressionStructure.Constant:
                     {
                         return new SimpleNumberRange()
                         {

@@ -1,6 +1,7 @@
 using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using blaise = PritaNor.Blaise.Meta.Model;
+using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {

@@ -11,6 +11,8 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
     using PritaNor.Blaise.Shared.Collections;
     using IStringRangeCollection = PritaNor.Blaise.Meta.Runtime.Types.IStringRangeCollection;
     using StringRange = PritaNor.Blaise.Meta.Runtime.Types.StringRange;
+    using IStringRange = PritaNor.Blaise.Meta.Runtime.Types.IStringRange;
+    using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
 
 
@@ -80,9 +82,9 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
         {
             switch (oldRange.ExpressionStructure)
             {
-                case PritaNor.Blaise.Meta.Model.ExpressionStructure.ValueConstant:
+                case PritaNor.Blaise.Meta.Model.ExpressionStructure.Constant:
                     return new SimpleStringRange { Value = ((PritaNor.Blaise.Meta.Model.IConstantExpression)oldRange).Text };
-                case PritaNor.Blaise.Meta.Model.ExpressionStructure.RangeCollection:
+                case PritaNor.Blaise.Meta.Model.ExpressionStructure.Range:
                     // Both bounds are cast to constant expressions, so a non-constant bound throws
                     // InvalidCastException.
                     return new MinMaxStringRange

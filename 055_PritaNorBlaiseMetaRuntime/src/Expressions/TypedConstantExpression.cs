@@ -4,6 +4,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
     using PritaNor.Blaise.Meta.Model;
     using PritaNor.Blaise.Meta.Runtime.Types;
     using System.Xml;
+    using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
 
     /// <summary>

@@ -164,7 +164,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Procedures
     {
       // Relies on InitObjects having stored the model definition; calling this twice fails because
       // the reference is cleared at the end.
-      _statements.Add(_procedureDef);
+      _statements.Add(_procedureDef as IMetaNameScope);
       if (_procedureDef.Alien != null)
       {
         _alienDefinition = AlienDefinition.Create(GetAlienKind(_procedureDef.Alien.Kind));

@@ -3,6 +3,7 @@ using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.ValueTypes;
 using IAppliedFunctionExpression = PritaNor.Blaise.Meta.Model.IAppliedFunctionExpression;
+using ExpressionStructure = PritaNor.Blaise.Meta.Model.ExpressionStructure;
 
 namespace PritaNor.Blaise.Meta.Runtime.StandardFunctions
 {

@@ -4,6 +4,7 @@ using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Shared.Collections;
+using XmlConvert = System.Xml.XmlConvert;
 
 namespace PritaNor.Blaise.Meta.Runtime.Texts
 {
@@ -45,7 +46,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
 				_roleTexts.ObjectScope = this.ObjectScope;
 				// Auto text type, or any existing per-mode texts, stores the texts per mode;
 				// otherwise only the shared role texts are copied.
-				if (textType == EnumTextType.Auto || oldEnumCategory.ModeRoleTextsCollection.Count > 0)
+				if (textType == Types.EnumTextType.Auto || oldEnumCategory.ModeRoleTextsCollection.Count > 0)
 					_modeRoleTexts.Init(oldEnumCategory.ModeRoleTextsCollection, textType, hasGetTextType, oldEnumCategory.RoleTexts);
 				else
 					_roleTexts.Init(oldEnumCategory.RoleTexts, false);

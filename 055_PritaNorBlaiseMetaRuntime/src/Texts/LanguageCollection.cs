@@ -32,7 +32,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
 
         #region Init
 
-        internal void Init(ILanguage oldLanguage)
+        internal void Init(Model.ILanguage oldLanguage)
         {
             Name = oldLanguage.Name;
             Description = oldLanguage.Description;
@@ -116,14 +116,14 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// An empty old collection still yields one default language, with empty name and active,
         /// so the collection is never left empty. A null argument throws.
         /// </summary>
-        internal void Add(ILanguageCollection oldLanguages)
+        internal void Add(Model.ILanguageCollection oldLanguages)
         {
             if (oldLanguages.Count == 0)
             {
                 Add(new Language());
                 return;
             }
-            foreach (ILanguage oldLanguage in oldLanguages)
+            foreach (Model.ILanguage oldLanguage in oldLanguages)
             {
                 Language language = new Language();
                 language.Init(oldLanguage);

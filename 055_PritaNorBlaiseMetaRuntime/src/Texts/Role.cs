@@ -31,7 +31,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// <summary>
         /// Copies the name and description from the old role.
         /// </summary>
-        internal void Init(IRole oldRole)
+        internal void Init(Model.IRole oldRole)
         {
             Name = oldRole.Name;
             Description = oldRole.Description;
@@ -111,9 +111,9 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// <summary>
         /// Copies every old role in order.
         /// </summary>
-        internal void Init(IRoleCollection oldRoles)
+        internal void Init(Model.IRoleCollection oldRoles)
         {
-            foreach (IRole oldRole in oldRoles)
+            foreach (Model.IRole oldRole in oldRoles)
             {
                 Role role = new Role();
                 role.Init(oldRole);

@@ -61,7 +61,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// The text collection needs the entity and scope before Init so that the copied texts get
         /// them too.
         /// </summary>
-        internal void Init(IRoleTexts oldRoleTexts)
+        internal void Init(Model.IRoleTexts oldRoleTexts)
         {
             Role = oldRoleTexts.Role;
 

@@ -67,11 +67,11 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// When onlyNewRoles is set, roles already present are skipped, so existing entries are
         /// never replaced or duplicated.
         /// </summary>
-        internal void Init(IRoleTextsCollection oldRoleTextsCollection, bool onlyNewRoles = false)
+        internal void Init(Model.IRoleTextsCollection oldRoleTextsCollection, bool onlyNewRoles = false)
         {
             if (oldRoleTextsCollection != null)
             {
-                foreach (IRoleTexts oldText in oldRoleTextsCollection)
+                foreach (Model.IRoleTexts oldText in oldRoleTextsCollection)
                 {
                     if (!onlyNewRoles || ! IndexOf(oldText.Role).IsValidIdx())
                     {

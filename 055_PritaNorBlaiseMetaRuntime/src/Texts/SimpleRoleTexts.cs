@@ -60,7 +60,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
             throw new NotImplementedException();
         }
 
-		internal void Init(IRoleTexts oldTexts)
+		internal void Init(Model.IRoleTexts oldTexts)
 		{
 			// The role is set first, then the texts are converted from the old role's texts; this
 			// throws ArgumentException when any of those texts is not constant.

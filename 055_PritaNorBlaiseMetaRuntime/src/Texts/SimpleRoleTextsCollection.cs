@@ -12,7 +12,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
     {
         private const string xmlElement = "SimpleRoleTextsCollection";
 
-        private IRoleTextsCollection _oldRoleTexts;
+        private Model.IRoleTextsCollection _oldRoleTexts;
         private RoleTextsOwner _owner;
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// The old collection is kept so that a later parameterless Init can build the texts from
         /// it.
         /// </summary>
-        internal EnumTextType DetermineEnumTextType(IRoleTextsCollection oldRoleTexts)
+        internal EnumTextType DetermineEnumTextType(Model.IRoleTextsCollection oldRoleTexts)
         {
             _oldRoleTexts = oldRoleTexts;
             EnumTextType result = EnumTextType.None;
@@ -39,9 +39,9 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// Folds over every role and language: the result stays Simple only while all texts are
         /// constant, and one non-constant text makes it Composed.
         /// </summary>
-        internal static void UpdateEnumTextType(IRoleTextsCollection oldRoleTexts, ref EnumTextType result)
+        internal static void UpdateEnumTextType(Model.IRoleTextsCollection oldRoleTexts, ref EnumTextType result)
         {              
-            foreach (IRoleTexts roleText in oldRoleTexts)
+            foreach (Model.IRoleTexts roleText in oldRoleTexts)
             {                
                 SimpleTextCollection.UpdateEnumTextType(roleText, ref result);
             }
@@ -59,9 +59,9 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
             }
         }
 
-        internal void Init(IRoleTextsCollection oldRoleTexts, bool onlyNewRoles = false)
+        internal void Init(Model.IRoleTextsCollection oldRoleTexts, bool onlyNewRoles = false)
         {
-            foreach (IRoleTexts roleText in oldRoleTexts)
+            foreach (Model.IRoleTexts roleText in oldRoleTexts)
             {
                 // With onlyNewRoles, roles already present are kept and the incoming duplicates
                 // are skipped; otherwise every old role is added.
@@ -97,7 +97,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
                 // than appending to them.
                 Clear();
                 SimpleRoleTexts roleTexts = new SimpleRoleTexts();
-                roleTexts.Role = RoleTextsCollection.roleDefault;
+                roleTexts.Role = RoleTextsCollection.GetDefaultRole(_owner, xmlElement);
                 roleTexts.ReadSimpleTextCollection(reader);
                 Add(roleTexts);
                 return true;

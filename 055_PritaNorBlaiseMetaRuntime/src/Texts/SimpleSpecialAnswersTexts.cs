@@ -60,7 +60,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// The mode's own roles are copied first, then only the shared roles it lacks, so
         /// mode-specific texts win.
         /// </summary>
-        internal void Init(IModeRoleTexts oldModeRoleTexts, IRoleTextsCollection oldRoleTextsCollection)
+        internal void Init(Model.IModeRoleTexts oldModeRoleTexts, Model.IRoleTextsCollection oldRoleTextsCollection)
         {
             Mode = oldModeRoleTexts.Mode;
 
@@ -118,8 +118,8 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
     /// </summary>
     internal class SimpleModeRoleTextsCollection : IdentifiableSerializableMetaEntityScopeCollection<SimpleModeRoleTexts, ISimpleModeRoleTexts>, ISimpleModeRoleTextsCollection
     {
-        private IModeRoleTextsCollection _oldModeRoleTexts;
-        private IRoleTextsCollection _oldRoleTexts;
+        private Model.IModeRoleTextsCollection _oldModeRoleTexts;
+        private Model.IRoleTextsCollection _oldRoleTexts;
         private RoleTextsOwner _owner;
 
         internal SimpleModeRoleTextsCollection(RoleTextsOwner owner)
@@ -133,13 +133,13 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// None, and returns the type found from the shared old role texts alone. oldModeRoleTexts
         /// must not be null.
         /// </summary>
-        internal EnumTextType DetermineEnumTextType(IModeRoleTextsCollection oldModeRoleTexts, Dictionary<string,EnumTextType> modeTextTypes, IRoleTextsCollection oldRoleTexts)
+        internal EnumTextType DetermineEnumTextType(Model.IModeRoleTextsCollection oldModeRoleTexts, Dictionary<string,EnumTextType> modeTextTypes, Model.IRoleTextsCollection oldRoleTexts)
         {
             _oldModeRoleTexts = oldModeRoleTexts;
             _oldRoleTexts = oldRoleTexts;
 
             EnumTextType textType = EnumTextType.None;
-            foreach (IModeRoleTexts oldModeRoleText in oldModeRoleTexts)
+            foreach (Model.IModeRoleTexts oldModeRoleText in oldModeRoleTexts)
             {
                 EnumTextType modeTextType = EnumTextType.None;
                 if (modeTextTypes.ContainsKey(oldModeRoleText.Mode))
@@ -170,9 +170,9 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// Copies only the modes marked Simple in modeTextTypes; modes that are not listed are
         /// skipped. textType is not read here.
         /// </summary>
-        internal void Init(IModeRoleTextsCollection oldTexts, EnumTextType textType, Dictionary<string,EnumTextType> modeTextTypes)
+        internal void Init(Model.IModeRoleTextsCollection oldTexts, EnumTextType textType, Dictionary<string,EnumTextType> modeTextTypes)
         {
-            foreach (IModeRoleTexts filledTexts in oldTexts)
+            foreach (Model.IModeRoleTexts filledTexts in oldTexts)
             {
                 if (modeTextTypes.ContainsKey(filledTexts.Mode) && modeTextTypes[filledTexts.Mode] == EnumTextType.Simple)
                 {
@@ -209,9 +209,9 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// <summary>
         /// Copies every old mode without checking its type; oldModeRoleTexts must not be null.
         /// </summary>
-        internal void Init(IModeRoleTextsCollection oldModeRoleTexts, IRoleTextsCollection oldRoleTexts)
+        internal void Init(Model.IModeRoleTextsCollection oldModeRoleTexts, Model.IRoleTextsCollection oldRoleTexts)
         {
-            foreach (IModeRoleTexts oldModeText in oldModeRoleTexts)
+            foreach (Model.IModeRoleTexts oldModeText in oldModeRoleTexts)
             {
                 SimpleModeRoleTexts specialAnswersTexts = new SimpleModeRoleTexts(_owner);
                 specialAnswersTexts.Init(oldModeText, oldRoleTexts);

@@ -15,13 +15,13 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
     {
         private const string xmlElement = "SimpleTextCollection";
 
-        private ITextCollection _oldTexts;
+        private Model.ITextCollection _oldTexts;
 
         /// <summary>
         /// The flag passed to the inner IdentifiableCollection is used as it stands; items are
         /// keyed by language.
         /// </summary>
-        internal SimpleTextCollection() : base(new IdentifiableCollection<SimpleText>(new List<SimpleText>(), true)){}
+        internal SimpleTextCollection() : base(new Shared.Collections.IdentifiableCollection<SimpleText>(new List<SimpleText>(), true)){}
 
         /// <summary>
         /// A three-state merge, None then Simple then Composed: None takes any value, Simple only
@@ -44,7 +44,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
             }                
         }
 
-        internal EnumTextType DetermineEnumTextType(ITextCollection oldTexts)
+        internal EnumTextType DetermineEnumTextType(Model.ITextCollection oldTexts)
         {
             _oldTexts = oldTexts;
             EnumTextType result = EnumTextType.None;
@@ -52,9 +52,9 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
             return result;
         }
 
-        internal static void UpdateEnumTextType(ITextCollection oldTexts, ref EnumTextType result)
+        internal static void UpdateEnumTextType(Model.ITextCollection oldTexts, ref EnumTextType result)
         {
-            foreach (IText text in oldTexts)
+            foreach (Model.IText text in oldTexts)
             {
                 // A name that refers to a constant text definition counts as simple as well as a
                 // literal.
@@ -84,9 +84,9 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// Every text must be constant; the first non-constant one throws, and the texts added
         /// before it remain in the collection.
         /// </summary>
-        internal void Init(ITextCollection oldTexts)
+        internal void Init(Model.ITextCollection oldTexts)
         {
-            foreach (IText text in oldTexts)
+            foreach (Model.IText text in oldTexts)
             {
                 string constantText = TextElementCollection.GetConstantText(text.Expression);
                 if (constantText != null)

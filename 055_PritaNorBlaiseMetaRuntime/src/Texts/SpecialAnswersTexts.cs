@@ -61,7 +61,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// texts that the mode does not already define, so mode-specific texts win over the common
         /// ones.
         /// </summary>
-        internal void Init(IModeRoleTexts oldModeRoleTexts, IRoleTextsCollection oldRoleTexts)
+        internal void Init(Model.IModeRoleTexts oldModeRoleTexts, Model.IRoleTextsCollection oldRoleTexts)
         {
             Mode = oldModeRoleTexts.Mode;
 
@@ -159,11 +159,11 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// <summary>
         /// With no old mode collection nothing is added, not even the missing modes.
         /// </summary>
-        internal void Init(IModeRoleTextsCollection oldModeRoleTextsCollection, IRoleTextsCollection oldRoleTextsCollection)
+        internal void Init(Model.IModeRoleTextsCollection oldModeRoleTextsCollection, Model.IRoleTextsCollection oldRoleTextsCollection)
         {
             if (oldModeRoleTextsCollection != null)
             {
-                foreach (IModeRoleTexts oldModeRoleText in oldModeRoleTextsCollection)
+                foreach (Model.IModeRoleTexts oldModeRoleText in oldModeRoleTextsCollection)
                 {
                    var modeRoleText = new ModeRoleTexts(_owner){ MetaEntity = MetaEntity as PreparedMetaEntity, ObjectScope = ObjectScope };
                    modeRoleText.Init(oldModeRoleText, oldRoleTextsCollection);
@@ -179,7 +179,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// role texts. Does nothing when the shared texts are null or empty or the entity is not a
         /// multi-mode model. Example: with 3 modes and 1 entry, 2 entries are added.
         /// </summary>
-        private void AddMissingModes(IRoleTextsCollection oldRoleTextsCollection)
+        private void AddMissingModes(Model.IRoleTextsCollection oldRoleTextsCollection)
         {
             if (oldRoleTextsCollection != null && oldRoleTextsCollection.Count > 0)
             {
@@ -210,7 +210,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// Composed or because hasGetTextType reports Composed for that mode. Missing modes are
         /// filled only when the whole item is Composed.
         /// </summary>
-        internal void Init(IModeRoleTextsCollection oldModeRoleTextsCollection, EnumTextType textType, IHasGetTextType hasGetTextType, IRoleTextsCollection oldRoleTextsCollection)
+        internal void Init(Model.IModeRoleTextsCollection oldModeRoleTextsCollection, EnumTextType textType, IHasGetTextType hasGetTextType, Model.IRoleTextsCollection oldRoleTextsCollection)
         {
             if (oldModeRoleTextsCollection != null)
             {

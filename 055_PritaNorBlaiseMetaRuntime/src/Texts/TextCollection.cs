@@ -14,11 +14,11 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
     {
         private const string xmlElement = "TextCollection";
 
-        internal TextCollection() : base(new IdentifiableCollection<Text>(new List<Text>(), true)){}
+        internal TextCollection() : base(new Shared.Collections.IdentifiableCollection<Text>(new List<Text>(), true)){}
 
-        internal void Init(ITextCollection oldTexts)
+        internal void Init(Model.ITextCollection oldTexts)
         {
-            foreach (IText text in oldTexts)
+            foreach (Model.IText text in oldTexts)
             {
                 ExpressionStructure structure = text.Expression.ExpressionStructure;
                 // Only literal constants become SimpleText here; named constant texts go through

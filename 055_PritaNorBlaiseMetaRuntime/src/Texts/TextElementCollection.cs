@@ -54,7 +54,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
                     INameExpression nameExpression = oldExpression as INameExpression;
 
                     IConstantExpression constantExpression = null;
-                    if (nameExpression.Kind == AtomicNameKind.ConstantTextName)
+                    if (nameExpression.Kind == NameKind.Constant)
                     {
                         IAtomicNameExpression ane = nameExpression as IAtomicNameExpression;
 

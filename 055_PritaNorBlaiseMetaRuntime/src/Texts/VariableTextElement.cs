@@ -9,6 +9,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
     using Expression = PritaNor.Blaise.Meta.Runtime.Expressions.Expression;
     using INameExpression = PritaNor.Blaise.Meta.Model.INameExpression;
     using Checksum = PritaNor.Blaise.Meta.Runtime.Checksum;
+    using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
     /// <summary>
     /// Text element, containing a variable

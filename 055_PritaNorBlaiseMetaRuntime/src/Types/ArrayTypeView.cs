@@ -50,7 +50,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
             // The cast yields null for an index type that is not a BaseTypeName, and the next line
             // would then throw.
             BaseTypeName indexType = IndexType as BaseTypeName;
-            if (ComposedType.IsLibraryChecksum(kind) || !indexType.IsLocalTypeName(MetaEntity))
+            if (Types.ComposedType.IsLibraryChecksum(kind) || !indexType.IsLocalTypeName(MetaEntity))
             {
                 indexType.UpdateChecksum(checksum, kind, hasSpecialAnswers);
             }

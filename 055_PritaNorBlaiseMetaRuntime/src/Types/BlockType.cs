@@ -65,7 +65,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
 
         internal void InitObjects(IProcedureDefinition procedureDef)
         {
-            _nameScopeDef = procedureDef;
+            _nameScopeDef = procedureDef as IMetaNameScope;
             _objects.SetNoSpecialAnswerSettings();
             _objects.Add(procedureDef.Definitions);
         }

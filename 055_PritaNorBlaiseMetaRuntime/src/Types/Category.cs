@@ -5,6 +5,8 @@ using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Shared.Collections;
+using RoleTextsOwner = PritaNor.Blaise.Meta.Runtime.Texts.RoleTextsOwner;
+using XmlConvert = System.Xml.XmlConvert;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types {
   /// <summary>
@@ -153,7 +155,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types {
       checksum.Next((uint)Code);
       // The name counts only for Dependent and Rules checksums, so renaming a category leaves
       // other checksum kinds unchanged.
-      if (kind == ChecksumKind.Dependent || kind == ChecksumKind.Rules) {
+      if (kind == ChecksumKind.LibraryType || kind == ChecksumKind.Rules) {
         checksum.Next(Name);
       }
     }

@@ -89,7 +89,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types {
     internal void UpdateChecksum(Checksum checksum, ChecksumKind kind) {
       // Categories are fed in sorted key order, not insertion order, so reordering categories
       // leaves the checksum the same.
-      IList<string> keys = GetSortedKeys();
+      IEnumerable<string> keys = GetSortedKeys();
       foreach (string key in keys) {
         int index = IndexOf(key);
         if (index >= 0) {

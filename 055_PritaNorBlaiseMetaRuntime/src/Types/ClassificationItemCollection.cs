@@ -141,7 +141,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types {
     }
 
     internal void UpdateChecksum(Checksum checksum) {
-      IList<string> keys = GetSortedKeys();
+      IEnumerable<string> keys = GetSortedKeys();
       foreach (string key in keys) {
         int index = IndexOf(key);
         if (index >= 0) {

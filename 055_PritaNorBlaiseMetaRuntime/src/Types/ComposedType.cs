@@ -66,7 +66,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         /// </summary>
         internal static Boolean IsLibraryChecksum(ChecksumKind kind)
         {
-            return kind == ChecksumKind.DataBlocks ||
+            return kind == ChecksumKind.LibraryType ||
                 kind == ChecksumKind.LibraryData;
         }
 

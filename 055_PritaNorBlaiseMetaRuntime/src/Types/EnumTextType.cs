@@ -8,6 +8,10 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
     {
         None,
         Simple,
-        Composed
+        Composed,
+        /// <summary>
+        /// The kind of texts differs by mode.
+        /// </summary>
+        Auto
     }
 }

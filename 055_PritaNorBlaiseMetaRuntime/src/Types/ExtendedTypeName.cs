@@ -174,7 +174,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
             this._typeName.UpdateChecksum(checksum, kind, hasSpecialAnswers);
             // Special answer settings add to the checksum only for DataBlocks and Rules. Other
             // kinds hash just the wrapped type name.
-            if (kind == ChecksumKind.DataBlocks || kind == ChecksumKind.Rules)
+            if (kind == ChecksumKind.LibraryType || kind == ChecksumKind.Rules)
             {
                 this._specialAnswerSettings.UpdateChecksum(checksum, kind);
             }

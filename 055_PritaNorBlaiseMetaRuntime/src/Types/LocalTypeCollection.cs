@@ -36,19 +36,19 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         /// settings of each definition it passes through. Library types and unresolved names come
         /// back unchanged.
         /// </summary>
-        static IBlaiseType UnfoldNoLibrary(IBlaiseType blaiseType, IList<ISpecialAnswerSetting> specialAnswerSettings)
+        static IBlaiseType UnfoldNoLibrary(IBlaiseType blaiseType, IList<Model.ISpecialAnswerSetting> specialAnswerSettings)
         {
             Model.TypeStructure typeStructure = blaiseType.TypeStructure;
             switch (typeStructure)
             {
-                case Model.TypeStructure.TypeName:
+                case Model.TypeStructure.Name:
                     INameType nameType = blaiseType as INameType;
                     if (string.IsNullOrEmpty(nameType.Library) && nameType.DefinedType != null)
                     {
                         Model.ITypeDefinition typeDefinition = nameType.Definition as Model.ITypeDefinition;
                         if (typeDefinition != null)
                         {
-                            foreach (ISpecialAnswerSetting specAnswerSetting in typeDefinition.SpecialAnswerSettings)
+                            foreach (Model.ISpecialAnswerSetting specAnswerSetting in typeDefinition.SpecialAnswerSettings)
                                 specialAnswerSettings.Add(specAnswerSetting);
                             // Recursion stops at the first type that is not a local named type, so
                             // a chain of aliases adds the settings of every level in order.
@@ -68,7 +68,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
             string defaultSpecAnsId = hasSpecialAnswerSetName != null ? hasSpecialAnswerSetName.SpecialAnswerSetName : null;
             // The settings are copied into a new list because AddNonNameType and its nested calls
             // receive this list and pass it on.
-            AddNonNameType(definition.BlaiseType, definition.HierarchicalName, false, new List<ISpecialAnswerSetting>(specialAnswerKindProvider), defaultSpecAnsId);
+            AddNonNameType(definition.BlaiseType, definition.HierarchicalName, false, new List<Model.ISpecialAnswerSetting>(specialAnswerKindProvider), defaultSpecAnsId);
         }
 
         public void Add(IBlockDefinition blockdef)
@@ -161,7 +161,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         /// A number type is a plain system type only when it has no ranges, no length and zero or
         /// unset decimals; unset decimals count as the system real type.
         /// </summary>
-        internal static bool IsSystemType(INumberType numberType)
+        internal static bool IsSystemType(Model.INumberType numberType)
         {
             if (numberType == null)
                 return false;
@@ -182,7 +182,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         /// Only a single range with explicit decimals, or a length without ranges, gives a name
         /// that describes the type completely enough to share.
         /// </summary>
-        internal static bool IsShareableType(INumberType numberType)
+        internal static bool IsShareableType(Model.INumberType numberType)
         {
             if (numberType == null)
                 return false;
@@ -194,7 +194,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
 
         }
 
-        static string GetSharedTypeName(INumberType numberType)
+        static string GetSharedTypeName(Model.INumberType numberType)
         {
             string typeName;
 
@@ -238,7 +238,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
 
             }
 
-        static string GetSharedTypeName(IStringType stringType)
+        static string GetSharedTypeName(Model.IStringType stringType)
         {
             // Callers must make sure MaxLength is set; IsShareableType ensures this for strings.
             return "STRING[" + stringType.MaxLength.Value.ToString()+ "]";
@@ -249,11 +249,11 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
             switch (typeStructure)
             {
                 case TypeStructure.String:
-                    return ((blaiseType as IStringType).MaxLength == null);
+                    return ((blaiseType as Model.IStringType).MaxLength == null);
 
                 case TypeStructure.Real:
                 case TypeStructure.Integer:
-                    return IsSystemType(blaiseType as INumberType);
+                    return IsSystemType(blaiseType as Model.INumberType);
 
                 case TypeStructure.Enumeration:
                 case TypeStructure.Classification:
@@ -270,10 +270,10 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
             switch (blaiseType.TypeStructure)
             {
                 case Model.TypeStructure.String:
-                    return ((blaiseType as IStringType).MaxLength == null);
+                    return ((blaiseType as Model.IStringType).MaxLength == null);
 
                 case Model.TypeStructure.Number:
-                    return IsSystemType(blaiseType as INumberType);
+                    return IsSystemType(blaiseType as Model.INumberType);
 
                 case Model.TypeStructure.Date:
                 case Model.TypeStructure.Time:
@@ -286,7 +286,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         /// <summary>
         /// Reports whether the sequence has at least one element without counting them all.
         /// </summary>
-        static bool ContainsSetting(IEnumerable<ISpecialAnswerSetting> settings)
+        static bool ContainsSetting(IEnumerable<Model.ISpecialAnswerSetting> settings)
         {
             if (settings != null)
             {
@@ -302,10 +302,10 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
             switch (blaiseType.TypeStructure)
             {
                 case Model.TypeStructure.String:
-                    return (blaiseType as IStringType).MaxLength != null;
+                    return (blaiseType as Model.IStringType).MaxLength != null;
 
                 case Model.TypeStructure.Number:
-                    return IsShareableType((blaiseType as INumberType));
+                    return IsShareableType((blaiseType as Model.INumberType));
             }
             return false;
         }
@@ -315,10 +315,10 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
             switch (blaiseType.TypeStructure)
             {
                 case Model.TypeStructure.String:
-                    return GetSharedTypeName((blaiseType as IStringType));
+                    return GetSharedTypeName((blaiseType as Model.IStringType));
 
                 case Model.TypeStructure.Number:
-                    return GetSharedTypeName((blaiseType as INumberType));
+                    return GetSharedTypeName((blaiseType as Model.INumberType));
             }
             return null;
         }
@@ -327,12 +327,12 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         /// Each setting adds a leading comma, for example settings A and B give ",A,B"; an empty
         /// list gives an empty string.
         /// </summary>
-        internal static string GetTypeNamePostfix(IList<ISpecialAnswerSetting> settings)
+        internal static string GetTypeNamePostfix(IList<Model.ISpecialAnswerSetting> settings)
         {
             if (settings.Count > 0)
             {
                 StringBuilder sb = new StringBuilder();
-                foreach (ISpecialAnswerSetting setting in settings)
+                foreach (Model.ISpecialAnswerSetting setting in settings)
                 {
                     sb.Append(',');
                     sb.Append(setting.Name);
@@ -344,7 +344,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
 
         internal TypeName AddNonNameType(IBlaiseType blaiseType, string hierarchicalName, bool allowSystemType)
         {
-            return AddNonNameType(blaiseType, hierarchicalName, allowSystemType, new List<ISpecialAnswerSetting>(), null);
+            return AddNonNameType(blaiseType, hierarchicalName, allowSystemType, new List<Model.ISpecialAnswerSetting>(), null);
         }
 
         /// <summary>
@@ -353,14 +353,14 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         /// answer settings, because settings make a type unique to its field. A null type returns
         /// null.
         /// </summary>
-        public TypeName AddNonNameType(IBlaiseType blaiseType, string hierarchicalName, bool allowSystemType, IList<ISpecialAnswerSetting> settings, string specialAnswerSetId = null)
+        public TypeName AddNonNameType(IBlaiseType blaiseType, string hierarchicalName, bool allowSystemType, IList<Model.ISpecialAnswerSetting> settings, string specialAnswerSetId = null)
         {
             if (blaiseType == null)
                 return null;
 
             TypeName typeName;
 
-            if (blaiseType.TypeStructure == Model.TypeStructure.TypeName)
+            if (blaiseType.TypeStructure == Model.TypeStructure.Name)
             {
                 if (allowSystemType && settings.Count == 0 && String.IsNullOrEmpty(specialAnswerSetId))
                     return TypeName.Convert(blaiseType as INameType);
@@ -418,7 +418,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
                             break;
 
                         case TypeStructure.Set:
-                            ISetType setType = blaiseType as ISetType;
+                            Model.ISetType setType = blaiseType as Model.ISetType;
                             (baseType as SetType).MemberType = AddNonNameType(setType.MemberType, hierarchicalName + memberTypeSuffix);
                             (baseType as SetType).Init(setType);
                             (baseType as SetType).Init(settings, specialAnswerSetId);
@@ -426,23 +426,23 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
 
                         case TypeStructure.Real:
                         case TypeStructure.Integer:
-                            (baseType as NumberType).Init(blaiseType as INumberType);
+                            (baseType as NumberType).Init(blaiseType as Model.INumberType);
                             (baseType as NumberType).Init(settings, specialAnswerSetId);
                             break;
 
                         case TypeStructure.Enumeration:
                             IPreparedDatamodel preparedContext = this.MetaEntity as IPreparedDatamodel;
-                            (baseType as EnumerationType).Init(blaiseType as IEnumerationType, preparedContext != null && preparedContext.ModeBehaviour == ModeBehaviour.MultiMode);
+                            (baseType as EnumerationType).Init(blaiseType as Model.IEnumerationType, preparedContext != null && preparedContext.ModeBehaviour == ModeBehaviour.MultiMode);
                             (baseType as EnumerationType).Init(settings, specialAnswerSetId);
                             break;
 
                         case TypeStructure.String:
-                            (baseType as StringType).Init(blaiseType as IStringType);
+                            (baseType as StringType).Init(blaiseType as Model.IStringType);
                             (baseType as StringType).Init(settings, specialAnswerSetId);
                             break;
 
                         case TypeStructure.Classification:
-                            (baseType as ClassificationType).Init(blaiseType as IClassificationType);
+                            (baseType as ClassificationType).Init(blaiseType as Model.IClassificationType);
                             (baseType as ClassificationType).Init(settings, specialAnswerSetId);
                             break;
 
@@ -493,7 +493,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
             {
                 // Block and library names of fields inside an external block are wrapped with the
                 // external block name so they resolve in that datamodel.
-                if (field.TypeName.TypeNameStructure == TypeNameStructure.Block || field.TypeName.TypeNameStructure == TypeNameStructure.Library)
+                if (field.TypeName.TypeNameStructure == TypeNameStructure.Datamodel || field.TypeName.TypeNameStructure == TypeNameStructure.Library)
                     return BasePreparedDatamodel.GetWrappedTypeName(blockTypeName, field.TypeName as IUserTypeName);
             }
             return field.TypeName;

@@ -26,10 +26,10 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         {
             switch (oldRange.MinValue.Kind)
             {
-                case RangeLimitKind.Integer:
+                case RangeLimitKind.Number:
                     switch (oldRange.MaxValue.Kind)
                     {
-                        case RangeLimitKind.Integer: //[x..y]
+                        case RangeLimitKind.Number: //[x..y]
                             decimal minValue = oldRange.MinValue.Value;
                             decimal maxValue = oldRange.MaxValue.Value;
                             if (minValue != maxValue)
@@ -40,12 +40,12 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
                             {
                                 return new SimpleNumberRange() { Value = minValue };
                             }
-                        case RangeLimitKind.Max:
+                        case RangeLimitKind.PositiveInfinity:
                             return new MinValueNumberRange() { MinValue = oldRange.MinValue.Value };
                     }
                     break;
-                case RangeLimitKind.Min:
-                    if (oldRange.MaxValue.Kind == RangeLimitKind.Integer)
+                case RangeLimitKind.NegativeInfinity:
+                    if (oldRange.MaxValue.Kind == RangeLimitKind.Number)
                     {
                         return new MaxValueNumberRange() { MaxValue = oldRange.MaxValue.Value };
                     }

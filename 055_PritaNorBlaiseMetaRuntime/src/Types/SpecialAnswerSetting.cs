@@ -102,7 +102,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         /// </summary>
         internal void UpdateChecksum(Checksum checksum, ChecksumKind kind)
         {
-            if ((kind == ChecksumKind.Datamodel) || (kind == ChecksumKind.Rules))
+            if ((kind == ChecksumKind.Data) || (kind == ChecksumKind.Rules))
             {
                 checksum.Next(Name);
                 checksum.Next((uint)Value);

@@ -53,7 +53,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
     {
       switch (unfoldedType.TypeStructure)
       {
-        case M.TypeStructure.NameType :
+        case M.TypeStructure.Name :
           throw new ArgumentException("Unexpected nametype"); 
         case M.TypeStructure.Number:
           var numberType = unfoldedType as M.INumberType;
@@ -109,7 +109,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
       }
       else
       {
-        if (nameType.Definition.DefinitionStructure == M.DefinitionStructure.TypeDefinition)
+        if (nameType.Definition.DefinitionStructure == M.DefinitionStructure.Type)
         {
           var td = nameType.Definition as M.ITypeDefinition;
           result.Name = td.HierarchicalName;
@@ -117,7 +117,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         }
         // No type definition, or one that still unfolds to a name, is treated as a block reference
         // using the block's hierarchical name.
-        if (unfolded == null || unfolded.TypeStructure == M.TypeStructure.NameType)
+        if (unfolded == null || unfolded.TypeStructure == M.TypeStructure.Name)
         {
           var bd = nameType.BlockType;
           result.Name = bd.HierarchicalName;

@@ -127,7 +127,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
       }
     }
 
-    internal void Init(IEnumerable<ISpecialAnswerSetting> settings, string specialAnswerSetId)
+    internal void Init(IEnumerable<Model.ISpecialAnswerSetting> settings, string specialAnswerSetId)
     {
       // A given set id wins and the settings argument is ignored.
       if (!string.IsNullOrEmpty(specialAnswerSetId))
