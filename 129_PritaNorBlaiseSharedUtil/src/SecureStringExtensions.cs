@@ -1,44 +1,21 @@
-using System;
-using System.Runtime.InteropServices;
 using System.Security;
 
 namespace PritaNor.Blaise.Shared.Util
 {
     /// <summary>
-    /// The same conversions as Security.Security (NormalString, ToSecureString) for callers that
-    /// only use Shared.Util.
+    /// The secure string conversions of Security.Security, under the names that the callers of
+    /// Shared.Util use.
     /// </summary>
     public static class SecureStringExtensions
     {
-        /// <summary>
-        /// The text of a secure string; null for null.
-        /// </summary>
         public static string NormalString(this SecureString secureString)
         {
-            if (secureString == null)
-                return null;
-
-            IntPtr valuePtr = IntPtr.Zero;
-            try
-            {
-                valuePtr = Marshal.SecureStringToGlobalAllocUnicode(secureString);
-                return Marshal.PtrToStringUni(valuePtr);
-            }
-            finally
-            {
-                Marshal.ZeroFreeGlobalAllocUnicode(valuePtr);
-            }
+            return PritaNor.Blaise.Security.Security.NormalString(secureString);
         }
 
         public static SecureString ConvertToSecureString(this string text)
         {
-            var result = new SecureString();
-            if (!string.IsNullOrEmpty(text))
-            {
-                foreach (char c in text)
-                    result.AppendChar(c);
-            }
-            return result;
+            return PritaNor.Blaise.Security.Security.ToSecureString(text);
         }
     }
 }
