@@ -1,0 +1,51 @@
+using System.IO;
+using System.Linq;
+using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
+using PritaNor.Blaise.Shared.AssemblyConfiguration;
+using Xunit;
+
+namespace PritaNor.Blaise.Tests
+{
+    public class Part071_ConfigurationLogicTests
+    {
+        static InstrumentConfiguration Survey(string name, string id)
+        {
+            return new InstrumentConfiguration
+            {
+                InstrumentName = name, InstrumentId = id, ServerParkName = "Park", SurveyRoot = "Surveys/" + name,
+                MetaFileName = name + ".bmix", DataFileName = name + ".bdix", ResourceFileName = name + ".blrd",
+                InitialLayoutSetGroupName = "Default", StartPageFileName = "Start.html"
+            };
+        }
+
+        [Fact]
+        public void KeepsInstrumentConfigurationsInTheConfiguredDatabase()
+        {
+            var reader = new ConfigurationFileReader(typeof(ConfigurationLogic).Assembly);
+            string folder = reader.GetAppSettingsValue("DeployFolder");
+            Directory.CreateDirectory(folder);
+            File.Delete(Path.Combine(folder, reader.GetAppSettingsValue("ConfigurationDatabase")));
+
+            var logic = new ConfigurationLogic();
+            logic.SetInstrumentConfiguration(Survey("Census", "id-census"));
+            logic.SetInstrumentConfiguration(Survey("Labour", "id-labour"));
+            logic.DeactivateInstrument("id-census");
+
+            var fresh = new ConfigurationLogic();
+            Assert.Equal("Inactive", fresh.GetInstrumentConfiguration("id-census").Status);
+            Assert.Equal("id-labour", fresh.GetInstrumentConfigurationByName("Labour").InstrumentId);
+            Assert.Equal(new[] { "Census", "Labour" }, fresh.GetAllInstrumentNames().OrderBy(n => n));
+
+            fresh.DeleteInstrumentConfiguration("id-labour");
+            Assert.Equal(new[] { "Census" }, fresh.GetAllInstrumentNames());
+        }
+
+        [Fact]
+        public void RefusesAConfigurationWithoutItsFiles()
+        {
+            var incomplete = Survey("Census", "id-census");
+            Assert.Throws<System.ArgumentException>(() => incomplete.MetaFileName = "");
+            Assert.Throws<System.ArgumentException>(() => new ConfigurationLogic().SetInstrumentConfiguration(new InstrumentConfiguration { InstrumentId = "x" }));
+        }
+    }
+}
