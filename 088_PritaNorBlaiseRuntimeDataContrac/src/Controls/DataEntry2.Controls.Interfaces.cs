@@ -75,7 +75,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface ICategoryControl : IBaseControl
+    public interface ICategoryControl : IBaseControl, DataContract.DataEntry.IHasGetCategoryReference
     {
     }
 
@@ -335,7 +335,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface IStyleBaseControl : IBaseControl
+    public interface IStyleBaseControl : IBaseControl, IHasControlStyleName
     {
     }
 
@@ -351,7 +351,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface ITextControl : IBaseControl
+    public interface ITextControl : IBaseControl, IHasGetHorizontalTextAlignment
     {
     }
 
@@ -375,7 +375,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface IUriControl : IActionsControl
+    public interface IUriControl : IActionsControl, IHasURI
     {
     }
 
