@@ -4,6 +4,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.Threading;
+using PritaNor.Blaise.Security;
+using PritaNor.Blaise.Security.ClientProxy;
 using PritaNor.Blaise.Shared.ServiceModelEx;
 using Xunit;
 
@@ -16,21 +19,66 @@ namespace PritaNor.Blaise.Tests.Shared.ServiceModelEx
         string Echo(string token);
     }
 
-    /// <summary>Answers with the token it is sent, and refuses any token but "new" the way a service refuses an expired access token.</summary>
+    [ServiceContract(Name = "IEchoService")]
+    public interface IEchoServiceAsync
+    {
+        [OperationContract(AsyncPattern = true), FaultContract(typeof(string))]
+        IAsyncResult BeginEcho(string token, AsyncCallback callback, object asyncState);
+
+        string EndEcho(IAsyncResult result);
+    }
+
+    /// <summary>Answers with the token it is sent, and refuses a token (sent or in the Authorization header) but "new" the way a service refuses an expired access token.</summary>
     public class EchoService : IEchoService
     {
         public string Echo(string token)
         {
-            if (!token.StartsWith("new"))
+            var headers = OperationContext.Current.IncomingMessageHeaders;
+            int index = headers.FindHeader("Authorization", "http://schemas.surveyplatform.example/2016/06/authheader");
+            if (!token.StartsWith("new") || (index >= 0 && headers.GetHeader<string>(index) != "Bearer new"))
                 throw new FaultException<string>("expired", "expired", new FaultCode("access_token_invalid"));
             return token;
         }
+    }
+
+    public class TokenHolder : ITokenClientProxy
+    {
+        public BlaiseTokens CurrentTokens { get; set; }
+        public bool IsAccessTokenExpired() { return false; }
+        public bool IsRefreshTokenExpired() { return false; }
     }
 
     public class EchoClient : ClientBase<IEchoService>
     {
         public EchoClient(Binding binding, string address) : base(binding, new EndpointAddress(address)) { }
         public string Echo(string token) { return Channel.Echo(token); }
+    }
+
+    /// <summary>An async proxy written like the project's: Execute over a ChannelBase channel that calls by operation name.</summary>
+    public class EchoClientAsync : ClientBaseEx<IEchoServiceAsync>
+    {
+        public bool Refreshed;
+        public object[] Results;
+        public Exception Error;
+        public readonly ManualResetEvent Done = new ManualResetEvent(false);
+        public EchoClientAsync(Binding binding, string address) : base(binding, new EndpointAddress(address), new BlaiseTokens("old", "refresh")) { }
+        protected override IEchoServiceAsync CreateChannel() { return new EchoChannel(this); }
+        protected override void RefreshToken() { Refreshed = true; }
+        protected override bool RequestNewTokens(string userName, string password) { return false; }
+
+        public void EchoAsync(string token)
+        {
+            Execute((values, callback, state) => Channel.BeginEcho((string)values[0], callback, state), new object[] { token },
+                    result => { try { return new object[] { Channel.EndEcho(result) }; } finally { Abort(); } },
+                    state => { var e = (InvokeAsyncCompletedEventArgs)state; Results = e.Results; Error = e.Error; Done.Set(); }, null);
+        }
+
+        private class EchoChannel : ChannelBase<IEchoServiceAsync>, IEchoServiceAsync
+        {
+            public EchoChannel(ClientBase<IEchoServiceAsync> client) : base(client) { }
+            public IAsyncResult BeginEcho(string token, AsyncCallback callback, object asyncState) { return BeginInvoke("Echo", new object[] { token }, callback, asyncState); }
+            public string EndEcho(IAsyncResult result) { return (string)EndInvoke("Echo", new object[0], result); }
+        }
     }
 
     public class Part130_ServiceModelExTests : IDisposable
@@ -95,17 +143,37 @@ namespace PritaNor.Blaise.Tests.Shared.ServiceModelEx
             Assert.Equal(new byte[] { 0x1f, 0x8b }, new[] { stream.ToArray()[0], stream.ToArray()[1] });
         }
 
-        /// <summary>A refused access token is refreshed and the call repeated once; without a refresh action the fault reaches the caller and the client is not left open.</summary>
+        /// <summary>A refused access token is refreshed and the call repeated once, carrying the new token in its header; without a refresh action the fault reaches the caller and the client is not left open.</summary>
         [Fact]
         public void Using_RefreshesTokensOnlyWhenTheServiceRefusesThem()
         {
-            string token = "old", result = null;
-            ClientCommunicationAction.Using(new EchoClient(CreateBinding("Large"), _address + "Large"), c => result = c.Echo(token), () => token = "new");
+            string result = null;
+            var proxy = new TokenHolder { CurrentTokens = new BlaiseTokens("old", "refresh") };
+            var refreshed = new EchoClient(CreateBinding("Large"), _address + "Large");
+            refreshed.Endpoint.EndpointBehaviors.Add(new BlaiseClientEndpointBehavior(proxy));
+            ClientCommunicationAction.Using(refreshed, c => result = c.Echo("new"), () => proxy.CurrentTokens.UpdateTokens("new", "refresh"));
             Assert.Equal("new", result);
 
             var client = new EchoClient(CreateBinding("Large"), _address + "Large");
             Assert.ThrowsAny<FaultException>(() => ClientCommunicationAction.Using(client, c => c.Echo("old")));
             Assert.NotEqual(CommunicationState.Opened, client.State);
+        }
+
+        /// <summary>Execute hands the results or the fault to the completed callback, and refreshes the tokens when the access token is refused.</summary>
+        [Theory]
+        [InlineData("new", false)]
+        [InlineData("old", true)]
+        public void Execute_CompletesTheCallAndRefreshesRefusedTokens(string token, bool refused)
+        {
+            var client = new EchoClientAsync(CreateBinding("Zip"), _address + "Zip");
+
+            client.EchoAsync(token);
+
+            Assert.True(client.Done.WaitOne(30000));
+            Assert.Equal(refused, client.Refreshed);
+            Assert.Equal(refused, client.Error is FaultException);
+            if (!refused)
+                Assert.Equal(token, client.Results[0]);
         }
     }
 }
