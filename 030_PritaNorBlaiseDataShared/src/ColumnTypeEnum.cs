@@ -60,6 +60,40 @@ namespace PritaNor.Blaise.Data.Shared
 		SaveStatus,
 		TimeCreated,
 		FormValidationStatus,
-		PropertyName
+		PropertyName,
+
+		// The names the data interface factory (028) uses for the kinds above
+		Datastream = DataStream,
+		Dpt = DPT,
+		Guid = GUID,
+
+		// Kinds the data interface factory (028) tells apart from those above
+		BlaiseFieldColumn = PropertyName + 1,
+		QuestionName,
+		BlaiseProcessInfo,
+		BWHeader,
+		Block,
+		Boolean,
+		CheckDecimalNumber,
+		Comment,
+		DatablockColumn,
+		DefaultTrue,
+		EnumValueOnlyColumn,
+		InputChannel,
+		InstrumentStatus,
+		Integer,
+		IntegerColumn,
+		Key,
+		Mode,
+		Month,
+		RangeFrom,
+		RangeHigh,
+		RangeLow,
+		RangeTo,
+		RealColumn,
+		SerialNumber,
+		State,
+		Trigram,
+		Value
 	}
 }

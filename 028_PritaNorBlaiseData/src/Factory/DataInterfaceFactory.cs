@@ -597,7 +597,7 @@ namespace PritaNor.Blaise.Data.Factory
 
                 // Sequences are added only for databases that generate IDs from sequences. Names
                 // follow "SEQ_DMKey_Survey" and "SEQ_FormID_Survey".
-                if (commandBuilder != null && commandBuilder.IDGenerationType == CommandBuilderBase.IDGenerationTypeEnum.BySequence)
+                if (commandBuilder != null && commandBuilder.IDGenerationType == CommandBuilderBase.IDGenerationTypeEnum.Sequence)
                 {
                     CreateSequence(dataInterface, commandBuilder, schema,
                         string.Format("SEQ_{0}_{1}", "DMKey", preparedDataModel.Name),
@@ -3097,7 +3097,7 @@ namespace PritaNor.Blaise.Data.Factory
         {
             // Only data fields are gathered. Fields of any other kind are skipped, together with
             // everything under them.
-            if (field.Definition.FieldKind == FieldKind.Data)
+            if (field.Definition.FieldKind == FieldKind.DataField)
             {
                 if (field is IDataField)
                 {
@@ -4014,7 +4014,7 @@ namespace PritaNor.Blaise.Data.Factory
 
             // A field property table is made only when some property is stored by the data
             // interface. The data interface version is raised first.
-            if (dataModel.FieldProperties.Any(p => p.DataKind == FieldPropertyDataKind.ByDataInterface))
+            if (dataModel.FieldProperties.Any(p => p.DataKind == FieldPropertyDataKind.Persistent))
             {
                 dataInterface.SetCurrentVersion();
                 
@@ -4491,6 +4491,42 @@ namespace PritaNor.Blaise.Data.Factory
                         var x = field.FullName;
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// Adds a flat block table with the key columns and, when fields are given, a column per
+        /// field (as CreateFlatDataTable). Without fields and data model it is made from the data
+        /// interface alone; its block columns then come from the data model when the database
+        /// objects are made.
+        /// </summary>
+        private static void CreateFlatBlockDataTable(DataInterface dataInterface, CommandBuilderBase commandBuilder,
+            List<IField> dataFields, Schema schema, bool prepareForDataVersioning, ref int fieldIndex, ref int tableIndex,
+            Columns pkColumns, IPreparedDatamodel preparedDataModel)
+        {
+            if (preparedDataModel == null)
+            {
+                preparedDataModel = dataInterface.DataModel;
+            }
+
+            Table table = new Table();
+            table.TableType = Table.TableTypeEnum.FlatBlockData;
+            table.Name = CreateValidTableName(string.Format("{0}_FlatBlock", preparedDataModel.Name), commandBuilder, schema.Tables);
+            schema.Tables.Add(table);
+
+            AddPrimaryKeyColumns(dataInterface, table, pkColumns, commandBuilder, false);
+
+            if (dataFields != null)
+            {
+                for (int index = fieldIndex; index < dataFields.Count; index++)
+                {
+                    IField field = dataFields[index];
+                    if (!IsPrimaryKeyField(field.FullName, pkColumns))
+                    {
+                        table.Columns.Add(new Column(CreateValidColumnName(field.FullName, commandBuilder, table.Columns), field.FullName));
+                    }
+                }
+                fieldIndex = dataFields.Count;
             }
         }
 

@@ -7,6 +7,9 @@ using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.Caching;
+using FieldDefinition = PritaNor.Blaise.Data.Common.FieldDefinition;
+using IKeyDefinition = PritaNor.Blaise.Meta.Model.IKeyDefinition;
+using KeyDefinition = PritaNor.Blaise.Data.Common.KeyDefinition;
 
 namespace PritaNor.Blaise.Data.Factory
 {
@@ -143,7 +146,7 @@ namespace PritaNor.Blaise.Data.Factory
                 {
                     // Only single-field trigram keys count as duplicates; a multi-field trigram
                     // key that includes the field does not block the new key.
-                    if (keydef.KeyStructure == KeyStructure.Trigrams && keydef.FieldNames.Count == 1)
+                    if (keydef.KeyStructure == KeyStructure.Trigram && keydef.FieldNames.Count == 1)
                     {
                         foreach (INameExpression nameexpr in keydef.FieldNames)
                         {
@@ -159,7 +162,7 @@ namespace PritaNor.Blaise.Data.Factory
                     // The key is added before the prepared model is built, so the caller's model
                     // is changed even if the conversion below fails.
                     IKeyDefinition keyDefinition = dataModel.KeyDefinitions.Add(keyName);
-                    keyDefinition.KeyStructure = KeyStructure.Trigrams;
+                    keyDefinition.KeyStructure = KeyStructure.Trigram;
                     keyDefinition.FieldNames.Add(ExpressionUtil.CreateNameExpression(fieldName));
                 }
                 catch (Exception ex)

@@ -289,6 +289,7 @@ namespace PritaNor.Blaise.Data.Factory
         }
     }
 
+#if DATA_FACTORY_UTIL_028 // Data.Factory.Util is built once, from 027 (src/PritaNor/Blaise/Data/Factory/Util.cs); this copy stays out
     /// <summary>
     /// Internal utility functions
     /// </summary>
@@ -303,4 +304,5 @@ namespace PritaNor.Blaise.Data.Factory
             return "INTERNAL_PASSWORD_PLACEHOLDER";
         } 
     }
+#endif
 }

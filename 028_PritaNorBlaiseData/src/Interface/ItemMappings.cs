@@ -4,6 +4,7 @@ using System.Linq;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Data.DataStructure;
 using System.Collections;
+using Convert = System.Convert;
 
 namespace PritaNor.Blaise.Data.Interface
 {

@@ -1,0 +1,17 @@
+namespace PritaNor.Blaise.Data.Interface
+{
+    /// <summary>
+    /// How the data of a data model is spread over the tables of a data interface.
+    /// </summary>
+    public enum DataPartitionTypeEnum
+    {
+        Undefined = 0,
+        Stream = 1,
+        SingleTable = 2,
+        FlatBlocks = 3,
+        InDepth = 4,
+        GenericStream = 5,
+        GenericInDepth = 6,
+        Auxiliary = 7
+    }
+}
