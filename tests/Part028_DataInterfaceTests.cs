@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using PritaNor.Blaise.Data.DAL;
+using PritaNor.Blaise.Data.Factory;
+using PritaNor.Blaise.Data.Interface;
+using PritaNor.Blaise.Data.Shared;
+using Xunit;
+
+namespace PritaNor.Blaise.Tests.Data.Interface
+{
+    public class Part028_DataInterfaceTests : IDisposable
+    {
+        readonly string _dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+
+        public Part028_DataInterfaceTests() { Directory.CreateDirectory(_dir); }
+
+        public void Dispose() { Directory.Delete(_dir, true); }
+
+        static DataInterface CreateFormTableInterface()
+        {
+            var dataInterface = new DataInterface();
+            dataInterface.DataModelFileName = "Survey.bmix";
+            dataInterface.DataPartitionType = DataPartitionTypeEnum.Stream;
+            dataInterface.ConnectionInfo.DataSource = DataSourceTypeEnum.SqLite;
+            var catalog = new Catalog();
+            var schema = new Schema();
+            catalog.Schemas.Add(schema.Name, schema);
+            dataInterface.Catalogs.Add(null, catalog);
+            var table = new Table("Survey_Form", Table.TableTypeEnum.FormInfo);
+            schema.Tables.Add(table);
+            var formID = new Column("FormID", ColumnTypeEnum.FormID) { IsPrimaryKeyColumn = true };
+            table.Columns.Add(formID);
+            table.Columns.Add(new Column("Name", "Name"));
+            var primaryKey = new Index { Name = "PK_Survey_Form", IndexType = Index.IndexTypeEnum.Primary };
+            table.Indexes.Add(primaryKey);
+            primaryKey.ColumnList.Add(formID);
+            schema.Sequences.Add(new Sequence { Name = "SEQ_FormID", SequenceType = Sequence.SequenceTypeEnum.FormID });
+            return dataInterface;
+        }
+
+        [Fact]
+        public void DataInterfaceIsSavedToABdixAndLoadedBack()
+        {
+            string bdix = Path.Combine(_dir, "Survey.bdix");
+            DataInterfaceFactory.SaveToFile(CreateFormTableInterface(), bdix);
+
+            DataInterface loaded = DataInterfaceFactory.LoadFromFile(bdix);
+
+            Table table = loaded.MainTable;
+            Assert.Equal("Survey_Form", table.Name);
+            Assert.Same(table.Columns["formid"], table.GetPrimaryKey().ColumnList[0]);
+            Assert.Equal("Survey_Form.Name", table.Columns.GetBlaiseFieldColumn("NAME").FullyQualifiedName);
+            Assert.Equal("SEQ_FormID", loaded.GetFirstSequenceByType(Sequence.SequenceTypeEnum.FormID).Name);
+            Assert.Equal(PrimaryKeyTypeEnum.FormID, loaded.PrimaryKeyType);
+            Assert.Equal(bdix, loaded.FileName);
+        }
+
+        [Fact]
+        public void OnlyBdixFilesAreLoaded()
+        {
+            Assert.Null(DataInterfaceFactory.LoadFromFile(Path.Combine(_dir, "Survey.xml")));
+            Assert.Throws<FileNotFoundException>(() => DataInterfaceFactory.LoadFromFile(Path.Combine(_dir, "Missing.bdix")));
+        }
+
+        [Fact]
+        public void ACloneWithoutTablesKeepsTheConnectionButNoCatalogs()
+        {
+            DataInterface dataInterface = CreateFormTableInterface();
+
+            DataInterface clone = DataInterface.Clone(dataInterface, false);
+
+            Assert.Equal(0, clone.TableCount);
+            Assert.Equal(DataSourceTypeEnum.SqLite, clone.ConnectionInfo.DataSource);
+            Assert.Equal(1, DataInterface.Clone(dataInterface, true).TableCount);
+        }
+    }
+}
