@@ -19,6 +19,7 @@ namespace PritaNor.Blaise.Data.Interface
         private string _fieldName;
         private bool _isPrimaryKeyColumn;
         private bool _isIdentifierColumn;
+        private string _firstFieldInstanceName;
 
         #endregion Private fields
 
@@ -92,6 +93,20 @@ namespace PritaNor.Blaise.Data.Interface
         }
 
         /// <summary>
+        /// The name of the first field instance (of an array or block) the column stores; when set
+        /// it is used instead of FieldName to find the field in a record.
+        /// </summary>
+        public string FirstFieldInstanceName
+        {
+            get { return _firstFieldInstanceName; }
+            set
+            {
+                _firstFieldInstanceName = value;
+                OnPropertyChanged("FirstFieldInstanceName");
+            }
+        }
+
+        /// <summary>
         /// The table that holds this column; null while the column is in no table.
         /// </summary>
         public Table Table
@@ -133,6 +148,7 @@ namespace PritaNor.Blaise.Data.Interface
             _fieldName = reader.GetAttribute("FieldName");
             _isPrimaryKeyColumn = XmlConvert.ToBoolean(reader.GetAttribute("IsPrimaryKeyColumn"));
             _isIdentifierColumn = XmlConvert.ToBoolean(reader.GetAttribute("IsIdentifierColumn"));
+            _firstFieldInstanceName = reader.GetAttribute("FirstFieldInstanceName");
             reader.ReadStartElement("Column");
             if (!isEmptyElement)
             {
@@ -151,6 +167,10 @@ namespace PritaNor.Blaise.Data.Interface
             }
             writer.WriteAttributeString("IsPrimaryKeyColumn", XmlConvert.ToString(_isPrimaryKeyColumn));
             writer.WriteAttributeString("IsIdentifierColumn", XmlConvert.ToString(_isIdentifierColumn));
+            if (_firstFieldInstanceName != null)
+            {
+                writer.WriteAttributeString("FirstFieldInstanceName", _firstFieldInstanceName);
+            }
             writer.WriteEndElement();
         }
 

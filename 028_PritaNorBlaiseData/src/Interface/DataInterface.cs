@@ -27,7 +27,7 @@ namespace PritaNor.Blaise.Data.Interface
         private string _dataModelFileName;
         private string _librarySearchPath;
         private string _dataModelSearchPath;
-        private string _dataChecksum;
+        private string _dataCheckSum;
         private DataPartitionTypeEnum _dataPartitionType = DataPartitionTypeEnum.Undefined;
         private Catalogs _catalogs;
 
@@ -115,6 +115,14 @@ namespace PritaNor.Blaise.Data.Interface
         }
 
         /// <summary>
+        /// The data checksum of the data model this data interface was made for.
+        /// </summary>
+        public string DataCheckSum
+        {
+            get { return (_dataModel != null) ? _dataModel.DataChecksum : _dataCheckSum; }
+        }
+
+        /// <summary>
         /// The prepared data model; read from DataModelFileName on first use when it exists.
         /// </summary>
         public IPreparedDatamodel DataModel
@@ -125,7 +133,7 @@ namespace PritaNor.Blaise.Data.Interface
                     && File.Exists(GetRootedDataModelFileName()))
                 {
                     _dataModel = DataModelFactory.GetPreparedDataModel(this);
-                    _dataChecksum = _dataModel.DataChecksum;
+                    _dataCheckSum = _dataModel.DataChecksum;
                 }
                 return _dataModel;
             }
@@ -331,7 +339,7 @@ namespace PritaNor.Blaise.Data.Interface
             {
                 return false;
             }
-            return String.IsNullOrEmpty(_dataChecksum) || (string.Compare(_dataChecksum, dataModel.DataChecksum, true) == 0);
+            return String.IsNullOrEmpty(_dataCheckSum) || (string.Compare(_dataCheckSum, dataModel.DataChecksum, true) == 0);
         }
 
         /// <summary>
@@ -506,7 +514,7 @@ namespace PritaNor.Blaise.Data.Interface
             _dataModelFileName = reader.ReadElementContentAsString("DataModelFileName", String.Empty);
             _librarySearchPath = reader.ReadElementContentAsString("LibrarySearchPath", String.Empty);
             _dataPartitionType = (DataPartitionTypeEnum)Enum.Parse(typeof(DataPartitionTypeEnum), reader.ReadElementContentAsString("DataPartitionType", String.Empty), true);
-            _dataChecksum = reader.ReadElementContentAsString("DataChecksum", String.Empty);
+            _dataCheckSum = reader.ReadElementContentAsString("DataChecksum", String.Empty);
             _catalogs.ReadXml(reader);
             _isLoading = false;
             reader.ReadEndElement();
@@ -516,14 +524,14 @@ namespace PritaNor.Blaise.Data.Interface
         {
             if (_dataModel != null)
             {
-                _dataChecksum = _dataModel.DataChecksum;
+                _dataCheckSum = _dataModel.DataChecksum;
             }
             writer.WriteElementString("Version", _version);
             this._connectionInfo.WriteXml(writer);
             writer.WriteElementString("DataModelFileName", _dataModelFileName ?? String.Empty);
             writer.WriteElementString("LibrarySearchPath", _librarySearchPath ?? String.Empty);
             writer.WriteElementString("DataPartitionType", _dataPartitionType.ToString());
-            writer.WriteElementString("DataChecksum", _dataChecksum ?? String.Empty);
+            writer.WriteElementString("DataChecksum", _dataCheckSum ?? String.Empty);
             _catalogs.WriteXml(writer);
             Changed = false;
         }

@@ -38,6 +38,11 @@ namespace PritaNor.Blaise.Data.Interface
         public ItemTypeEnum ItemType { get; set; }
 
         /// <summary>
+        /// The ID of the block instance the item is in, for items stored per block instance.
+        /// </summary>
+        public string BlockInstanceID { get; set; }
+
+        /// <summary>
         /// The columns that store the item, by their fully qualified names.
         /// </summary>
         public Columns Columns

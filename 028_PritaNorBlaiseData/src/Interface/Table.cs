@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
+using PritaNor.Blaise.Data.Shared;
 
 namespace PritaNor.Blaise.Data.Interface
 {
@@ -47,13 +48,25 @@ namespace PritaNor.Blaise.Data.Interface
             Trigram
         }
 
+        /// <summary>
+        /// What the table is in the database.
+        /// </summary>
+        public enum DatabaseObjectTypeEnum
+        {
+            Table = 0,
+            View
+        }
+
         #region Private fields
 
+        private DatabaseObjectTypeEnum _databaseObjectType = DatabaseObjectTypeEnum.Table;
+        private string _baseTableName;
         private TableTypeEnum _tableType = TableTypeEnum.Unknown;
         private BlaiseObjectTypeEnum _blaiseObjectType = BlaiseObjectTypeEnum.Unknown;
         private string _blaiseObjectName;
         private string _specialAnswerFieldNames;
         private string _openFieldNames;
+        private string _blockFieldNames;
         private Columns _columns;
         private Indexes _indexes;
 
@@ -105,6 +118,29 @@ namespace PritaNor.Blaise.Data.Interface
             }
         }
 
+        public DatabaseObjectTypeEnum DatabaseObjectType
+        {
+            get { return _databaseObjectType; }
+            set
+            {
+                _databaseObjectType = value;
+                OnPropertyChanged("DatabaseObjectType");
+            }
+        }
+
+        /// <summary>
+        /// The database table this table (a view or a copy) is based on, if any.
+        /// </summary>
+        public string BaseTableName
+        {
+            get { return _baseTableName; }
+            set
+            {
+                _baseTableName = value;
+                OnPropertyChanged("BaseTableName");
+            }
+        }
+
         /// <summary>
         /// The name of the Blaise object (block, key) the table was made for.
         /// </summary>
@@ -141,6 +177,19 @@ namespace PritaNor.Blaise.Data.Interface
             {
                 _openFieldNames = value;
                 OnPropertyChanged("OpenFieldNames");
+            }
+        }
+
+        /// <summary>
+        /// The block fields (separated by ';') whose rows a flat block table stores.
+        /// </summary>
+        public string BlockFieldNames
+        {
+            get { return _blockFieldNames; }
+            set
+            {
+                _blockFieldNames = value;
+                OnPropertyChanged("BlockFieldNames");
             }
         }
 
@@ -223,6 +272,38 @@ namespace PritaNor.Blaise.Data.Interface
             return null;
         }
 
+        public Index GetFirstIndexByType(Index.IndexTypeEnum indexType)
+        {
+            foreach (Index index in _indexes.Values)
+            {
+                if (index.IndexType == indexType)
+                {
+                    return index;
+                }
+            }
+            return null;
+        }
+
+        public Column GetFirstColumnByType(ColumnTypeEnum columnType)
+        {
+            return _columns.GetFirstColumnByType(columnType);
+        }
+
+        /// <summary>
+        /// The first column that stores the named field, ignoring case.
+        /// </summary>
+        public Column GetFirstColumnByFieldName(string fieldName)
+        {
+            foreach (Column column in _columns.Values)
+            {
+                if (string.Compare(column.FieldName, fieldName, true) == 0)
+                {
+                    return column;
+                }
+            }
+            return null;
+        }
+
         #endregion Methods
 
         #region IXmlSerializable Members
@@ -239,8 +320,11 @@ namespace PritaNor.Blaise.Data.Interface
             _tableType = (TableTypeEnum)Enum.Parse(typeof(TableTypeEnum), reader.GetAttribute("TableType"), true);
             _blaiseObjectType = (BlaiseObjectTypeEnum)Enum.Parse(typeof(BlaiseObjectTypeEnum), reader.GetAttribute("BlaiseObjectType"), true);
             _blaiseObjectName = reader.GetAttribute("BlaiseObjectName");
+            _databaseObjectType = (DatabaseObjectTypeEnum)Enum.Parse(typeof(DatabaseObjectTypeEnum), reader.GetAttribute("DatabaseObjectType") ?? "Table", true);
+            _baseTableName = reader.GetAttribute("BaseTableName");
             _specialAnswerFieldNames = reader.GetAttribute("SpecialAnswerFieldNames");
             _openFieldNames = reader.GetAttribute("OpenFieldNames");
+            _blockFieldNames = reader.GetAttribute("BlockFieldNames");
             reader.ReadStartElement("Table");
             _columns.ReadXml(reader);
             _indexes.ReadXml(reader);
@@ -253,6 +337,11 @@ namespace PritaNor.Blaise.Data.Interface
             writer.WriteAttributeString("Name", Name);
             writer.WriteAttributeString("TableType", _tableType.ToString());
             writer.WriteAttributeString("BlaiseObjectType", _blaiseObjectType.ToString());
+            writer.WriteAttributeString("DatabaseObjectType", _databaseObjectType.ToString());
+            if (_baseTableName != null)
+            {
+                writer.WriteAttributeString("BaseTableName", _baseTableName);
+            }
             if (_blaiseObjectName != null)
             {
                 writer.WriteAttributeString("BlaiseObjectName", _blaiseObjectName);
@@ -264,6 +353,10 @@ namespace PritaNor.Blaise.Data.Interface
             if (_openFieldNames != null)
             {
                 writer.WriteAttributeString("OpenFieldNames", _openFieldNames);
+            }
+            if (_blockFieldNames != null)
+            {
+                writer.WriteAttributeString("BlockFieldNames", _blockFieldNames);
             }
             _columns.WriteXml(writer);
             _indexes.WriteXml(writer);
