@@ -36,19 +36,6 @@ namespace PritaNor.Blaise.Data.Interface
             get { return _values.AsReadOnly(); }
         }
 
-        public IList<TKey> Keys
-        {
-            get
-            {
-                List<TKey> keys = new List<TKey>(_keys.Count);
-                for (int i = 0; i < _keys.Count; i++)
-                {
-                    keys.Add(GetKey(i));
-                }
-                return keys.AsReadOnly();
-            }
-        }
-
         public TValue this[int index]
         {
             get { return _values[index]; }

@@ -65,14 +65,8 @@ namespace PritaNor.Blaise.Data.Interface
             get { return _dataModelFileName; }
             set
             {
-                if (value != _dataModelFileName)
-                {
-                    _dataModelFileName = value;
-                    _dataModel = null;
-                    _dataRecord = null;
-                    _itemMappings = null;
-                    this.OnPropertyChanged("DataModelFileName");
-                }
+                _dataModelFileName = value;
+                this.OnPropertyChanged("DataModelFileName");
             }
         }
 

@@ -56,14 +56,6 @@ namespace PritaNor.Blaise.Data.Interface
             }
         }
 
-        /// <summary>
-        /// The object (or collection) that holds this object.
-        /// </summary>
-        public object Parent
-        {
-            get { return _parent; }
-        }
-
         #endregion Properties
 
         #region Methods
