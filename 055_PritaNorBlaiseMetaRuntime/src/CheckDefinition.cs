@@ -1,4 +1,3 @@
-using PritaNor.Blaise.Meta.Model.Enums;
 using System;
 using System.Collections.Generic;
 using System.Xml;
@@ -245,6 +244,23 @@ namespace PritaNor.Blaise.Meta.Runtime
 		public ObjectScopeKind Kind
 		{
 			get { return ObjectScopeKind.Check; }
+		}
+
+		/// <summary>
+		/// A check holds no objects of its own besides its parameters; the enclosing scope's are
+		/// given, as GetObject falls back to it.
+		/// </summary>
+		public IObjectCollection Objects
+		{
+			get { return ObjectScope.Objects; }
+		}
+
+		/// <summary>
+		/// A check has no statements.
+		/// </summary>
+		public Statements.IStatementCollection Statements
+		{
+			get { return null; }
 		}
 
 		public IObjectDefinition GetObject(ObjectStructure kind, string name)
