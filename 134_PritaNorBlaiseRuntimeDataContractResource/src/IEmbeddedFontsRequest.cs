@@ -1,0 +1,6 @@
+namespace PritaNor.Blaise.Runtime.DataContract.Resource
+{
+    public interface IEmbeddedFontsRequest
+    {
+    }
+}

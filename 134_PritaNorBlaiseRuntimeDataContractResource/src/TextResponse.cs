@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace PritaNor.Blaise.Runtime.DataContract.Resource
+{
+    [DataContract(Namespace = "http://www.blaise.com/resource/2013/03")]
+    public class TextResponse
+    {
+        [DataMember]
+        public Dictionary<string, TextResourceElement> Items { get; set; }
+    }
+}
