@@ -65,7 +65,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
 		public void GetChildItemsAsync(RenderState state, DataField field, ClassificationPseudoType clasType, object clasControl)
 		{
 			var classificationCode = String.Empty;
-			if ((field.DataValue.AnswerStatus == Data.DataValues.AnswerStatus.WithValue) &&
+			if ((field.DataValue.AnswerStatus == Data.DataValues.AnswerStatus.Response) &&
 				(field.DataValue.DataType == DataType.Classification))
 			{
 				// Only a classification value that has an answer is read; any other status or data

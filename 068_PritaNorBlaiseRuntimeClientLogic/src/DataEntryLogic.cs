@@ -31,7 +31,7 @@ using ResizeMode = PritaNor.Blaise.Runtime.DataContract.Common.LayoutSet.ResizeM
 using RouteStatus = PritaNor.Blaise.Data.DataValues.RouteStatus;
 using NumberRange = PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues.NumberRange;
 using PritaNor.Blaise.Constants;
-using PritaNor.Blaise.Constants.WebDataEntryClients;
+using static PritaNor.Blaise.Constants.WebDataEntryClients;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Layout.Actions;
@@ -62,6 +62,10 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefiniti
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.LocalRules;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Shortcuts;
+using ShortcutDefinition = PritaNor.Blaise.Layout.Actions.ShortcutDefinition;
+using ShortcutKind = PritaNor.Blaise.Layout.Actions.ShortcutKind;
+using FieldAssignment = PritaNor.Blaise.Layout.Rules.FieldAssignment;
+using ConditionalRule = PritaNor.Blaise.Layout.Rules.ConditionalRule;
 using PritaNor.Blaise.Runtime.DataContract.Rules;
 using PritaNor.Blaise.Runtime.DataConversion;
 using PritaNor.Blaise.Runtime.RenderInformation.Shared;
@@ -619,7 +623,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
             IEnumerable<IShortcutDefinition> iShortcuts = null;
             ICollection<ShortcutDefinition> shortcuts = null;
             string instrumentURL = null;
-            WebDataEntryClient webDataEntryClient = WebDataEntryClient.Generic;
+            WebDataEntryClient webDataEntryClient = WebDataEntryClient.AspForms;
 
             // error starts as the transport exception. FillNewState replaces it with an
             // ArgumentException when the server reports failure.
@@ -638,7 +642,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                     {
                         if (!Enum.TryParse(hasURL.WebDataEntryClient, out webDataEntryClient))
                         {
-                            webDataEntryClient = WebDataEntryClient.Generic;
+                            webDataEntryClient = WebDataEntryClient.AspForms;
                         }
                     }
                 }
@@ -1548,7 +1552,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
 
             Exception error = exception;
             string instrumentURL = null;
-            WebDataEntryClient webDataEntryClient = WebDataEntryClient.Generic;
+            WebDataEntryClient webDataEntryClient = WebDataEntryClient.AspForms;
             if (exception == null && !cancelled)
             {
                 // userState must be a RenderState or null; any other type makes this cast throw.
@@ -1562,7 +1566,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                     {
                         if (!Enum.TryParse(hasURL.WebDataEntryClient, out webDataEntryClient))
                         {
-                            webDataEntryClient = WebDataEntryClient.Generic;
+                            webDataEntryClient = WebDataEntryClient.AspForms;
                         }
                     }
                 }
@@ -1836,9 +1840,9 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                 // route status. Other fields are filtered below.
                 switch (field.RouteStatus)
                 {
-                    case RouteStatus.Hidden:
-                    case RouteStatus.Inactive:
-                    case RouteStatus.Required:
+                    case RouteStatus.Keep:
+                    case RouteStatus.OffRoute:
+                    case RouteStatus.Ask:
                         {
                             // These fields should pass the status property, even when not otherwise needed (let server decide).
                             send = true;
@@ -1855,7 +1859,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                                 // These fields should pass the answer state, but only if they are needed (to reduce size of HTTP-request).
                                 // So we pass controls with answers, or controls that were visited (it doesn't matter if the field gets passed back
                                 // with or without answer - it's just for commit-logic, so the last one has prio).
-                                send = (field.AnswerStatus != AnswerStatus.NoAnswer) || field.IsVisited;
+                                send = (field.AnswerStatus != AnswerStatus.Empty) || field.IsVisited;
                             }
                             break;
                         }

@@ -3,7 +3,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
   using System;
   using System.ComponentModel;
 
-  using Blaise.Constants.WebDataEntryClients;
+  using static Blaise.Constants.WebDataEntryClients;
   using Blaise.Data.DataValues;
   using Blaise.Data.Shared;
   using Blaise.Layout.RenderInformation;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Shortcuts;
+using ShortcutDefinition = PritaNor.Blaise.Layout.Actions.ShortcutDefinition;
 
 namespace PritaNor.Blaise.Runtime.ClientLogic
 {

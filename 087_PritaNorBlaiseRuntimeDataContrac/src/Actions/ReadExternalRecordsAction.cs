@@ -34,6 +34,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions
         public int MaxResults { get; set; }
 
         [DataMember]
-        public int StartIndex { get; set; }
+        public int? StartIndex { get; set; }
     }
 }

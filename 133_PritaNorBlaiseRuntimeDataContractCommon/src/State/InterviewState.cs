@@ -31,7 +31,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.State
         public SessionMode SessionMode { get; set; }
 
         [DataMember]
-        public int FormID { get; set; }
+        public int? FormID { get; set; }
 
         [DataMember]
         public string CurrentFieldName { get; set; }
