@@ -11,8 +11,9 @@ using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
-using Color = iTextSharp.text.Color;
+using Color = iTextSharp.text.BaseColor;
 using Rectangle = iTextSharp.text.Rectangle;
+using PdfPage = PritaNor.Blaise.Layout.ControlsPdf.Output.PdfPage;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf
 {

@@ -33,7 +33,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
         public override void RenderBackground()
         {
             DrawPath();
-            Content.SetColorFill(iTextSharp.text.Color.WHITE);
+            Content.SetColorFill(iTextSharp.text.BaseColor.White);
             Content.Fill();
         }
 

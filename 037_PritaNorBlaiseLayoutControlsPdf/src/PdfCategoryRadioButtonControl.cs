@@ -35,7 +35,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             DrawPath();
             // The selected state also changes the background, so it shows even though this stage
             // runs before user values.
-            Content.SetColorFill(IsSelected ? ColorAdapter.WpfLightGray : iTextSharp.text.Color.WHITE);
+            Content.SetColorFill(IsSelected ? ColorAdapter.WpfLightGray : iTextSharp.text.BaseColor.White);
             Content.Fill();
         }
 
@@ -54,8 +54,8 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             {
                 Content.Ellipse(BoundingBox.Left + CircleMargin, BoundingBox.Bottom + CircleMargin, BoundingBox.Right - CircleMargin, BoundingBox.Top - CircleMargin);
                 Content.SetLineWidth(1f);
-                Content.SetColorStroke(iTextSharp.text.Color.BLACK);
-                Content.SetColorFill(iTextSharp.text.Color.BLACK);
+                Content.SetColorStroke(iTextSharp.text.BaseColor.Black);
+                Content.SetColorFill(iTextSharp.text.BaseColor.Black);
                 Content.FillStroke();
                 return true;
             }

@@ -5,7 +5,6 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Enumerations;
 
 using PritaNor.Blaise.Layout.ControlsPdf.Output;
 using PritaNor.Blaise.Layout.ControlsPdf.Interfaces;

@@ -7,8 +7,6 @@ using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Layout.ControlsPdf.Adapters;
 using PritaNor.Blaise.Layout.ControlsPdf.Events;
 using PritaNor.Blaise.Layout.ControlsPdf.Extensions;
-using PritaNor.Blaise.Layout.ControlsPdf.FormatInfo;
-using PritaNor.Blaise.Layout.ControlsPdf.Formatters;
 using PritaNor.Blaise.Layout.ControlsPdf.Interfaces;
 using PritaNor.Blaise.Layout.ControlsPdf.Output;
 using PritaNor.Blaise.Layout.Measurement;
@@ -18,6 +16,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using SizeF = System.Drawing.SizeF;
+using Rectangle = iTextSharp.text.Rectangle;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf
 {

@@ -2,8 +2,6 @@ using System.Drawing;
 using iTextSharp.text;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Layout.ControlsPdf.Adapters;
-using PritaNor.Blaise.Layout.ControlsPdf.FormatInfo;
-using PritaNor.Blaise.Layout.ControlsPdf.Formatters;
 using PritaNor.Blaise.Layout.ControlsPdf.Output;
 using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Layout.RenderInformation;

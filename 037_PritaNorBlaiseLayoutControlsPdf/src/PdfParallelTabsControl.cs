@@ -5,6 +5,7 @@ using PritaNor.Blaise.Layout.ControlsPdf.Output;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using SizeF = System.Drawing.SizeF;
+using Rectangle = iTextSharp.text.Rectangle;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf
 {

@@ -51,7 +51,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
         public override void RenderBackground()
         {
             DrawPath();
-            Content.SetColorFill(Color.WHITE);
+            Content.SetColorFill(Color.White);
             Content.Fill();
         }
 

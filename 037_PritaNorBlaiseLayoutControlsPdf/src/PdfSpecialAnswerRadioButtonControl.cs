@@ -48,7 +48,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
         {
             DrawPath();
             // The selected state also tints the background light gray, in addition to the dot.
-            Content.SetColorFill(IsSelected ? ColorAdapter.WpfLightGray : Color.WHITE);
+            Content.SetColorFill(IsSelected ? ColorAdapter.WpfLightGray : Color.White);
             Content.Fill();
         }
 
@@ -69,8 +69,8 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             {
                 Content.Ellipse(BoundingBox.Left + CircleMargin, BoundingBox.Bottom + CircleMargin, BoundingBox.Right - CircleMargin, BoundingBox.Top - CircleMargin);
                 Content.SetLineWidth(1);
-                Content.SetColorStroke(Color.BLACK);
-                Content.SetColorFill(Color.BLACK);
+                Content.SetColorStroke(Color.Black);
+                Content.SetColorFill(Color.Black);
                 Content.FillStroke();
 
                 return true;

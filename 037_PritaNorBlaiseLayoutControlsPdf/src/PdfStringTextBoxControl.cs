@@ -7,14 +7,12 @@ using iTextSharp.text.pdf.draw;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Layout.ControlsPdf.Adapters;
 using PritaNor.Blaise.Layout.ControlsPdf.Extensions;
-using PritaNor.Blaise.Layout.ControlsPdf.Options;
 using PritaNor.Blaise.Layout.ControlsPdf.Output;
 using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Query;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf

@@ -11,13 +11,12 @@ using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Data.DataValues;
-using PritaNor.Blaise.Layout.Resources;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Drawing;
 
-using ColorExtended = iTextSharp.text.Color;
+using ColorExtended = iTextSharp.text.BaseColor;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf

@@ -56,7 +56,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         TimePicker,
         [EnumMember]
-        TextBoxes
+        TextBoxes,
+        TextInput = TextBox, Timepicker = TimePicker, ThreeParts = TextBoxes, Measure = DropDownLists
     }
 
     /// <summary>
@@ -72,7 +73,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         TextBox,
         [EnumMember]
-        DropDownLists
+        DropDownLists,
+        DefaultValueText = TextBox, DatePickerIcon = DatePicker, Watermark = TextBoxes, DatePickerIconWatermark = DropDownLists
     }
 
     /// <summary>
@@ -172,7 +174,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Bottom,
         [EnumMember]
-        Stretch
+        Stretch,
+        Middle = Center
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -212,7 +215,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Both,
         [EnumMember]
-        Unspecified
+        Unspecified,
+        NoLines = None, RowsLines = Horizontal, ColumnsLines = Vertical, ColumnsRowsLines = Both
     }
 
     /// <summary>

@@ -3,6 +3,8 @@ using iTextSharp.text;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+using HorizontalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.HorizontalAlignment;
+using VerticalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.VerticalAlignment;
 using PritaNor.Blaise.Layout.ControlsPdf;
 using PritaNor.Blaise.Layout.ControlsPdf.Extensions;
 using PritaNor.Blaise.Layout.ControlsPdf.Events;

@@ -3,7 +3,7 @@ using iTextSharp.text;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
-using Color = iTextSharp.text.Color;
+using Color = iTextSharp.text.BaseColor;
 using Rectangle = iTextSharp.text.Rectangle;
 using iTextSharp.text.pdf;
 using PritaNor.Blaise.Layout.ControlsPdf.Extensions;
@@ -79,7 +79,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Adapters
 
 			// A null brush becomes white, and so does any brush ConvertBrush cannot cast to
 			// ISolidColorBrush.
-			return Color.WHITE;
+			return Color.White;
 		}
 
 		/// <summary>
@@ -163,7 +163,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Adapters
 		{
 			// Transparent colors are replaced by white because the axial shading has no alpha.
 			// Each call paints the shading over the whole current clip.
-			var sh = PdfShading.SimpleAxial(writer, line.StartX, line.StartY, line.EndX, line.EndY, fromColor.IsTransparent() ? (Color)iTextSharp.text.Color.WHITE : fromColor, toColor.IsTransparent() ? (Color)iTextSharp.text.Color.WHITE : toColor, extendStart, extendEnd);
+			var sh = PdfShading.SimpleAxial(writer, line.StartX, line.StartY, line.EndX, line.EndY, fromColor.IsTransparent() ? (Color)iTextSharp.text.BaseColor.White : fromColor, toColor.IsTransparent() ? (Color)iTextSharp.text.BaseColor.White : toColor, extendStart, extendEnd);
 			cb.PaintShading(sh);
 		}
 	}

@@ -6,7 +6,7 @@ using System.Linq;
 using iTextSharp.text.pdf;
 using Font = iTextSharp.text.Font;
 using FontSelector = iTextSharp.text.pdf.FontSelector;
-using Color = iTextSharp.text.Color;
+using Color = iTextSharp.text.BaseColor;
 using iTextSharp.text;
 using PritaNor.Blaise.Layout.ControlsPdf.ControlResources;
 using System.Diagnostics;
@@ -66,7 +66,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Adapters
 			}
 
 			var color = font.GetColor();
-			Color iColor = Color.BLACK;
+			Color iColor = Color.Black;
 
 			if (color != null)
 			{

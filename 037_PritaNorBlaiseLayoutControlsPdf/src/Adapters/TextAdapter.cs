@@ -9,6 +9,8 @@ using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+using HorizontalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.HorizontalAlignment;
+using VerticalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.VerticalAlignment;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Rectangle = iTextSharp.text.Rectangle;

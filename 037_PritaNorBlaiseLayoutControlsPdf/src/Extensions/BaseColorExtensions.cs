@@ -1,5 +1,6 @@
 using iTextSharp.text;
 using PritaNor.Blaise.Layout.RenderInformation;
+using Color = iTextSharp.text.BaseColor;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf.Extensions
 {

@@ -6,7 +6,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Data.DataValues;
 using System;
 
-using ColorExtended = iTextSharp.text.Color;
+using ColorExtended = iTextSharp.text.BaseColor;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf.TextMarkup
 {
