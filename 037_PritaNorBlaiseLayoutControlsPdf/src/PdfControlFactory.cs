@@ -93,6 +93,14 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             return new PdfErrorTextControl(errorTextControl, field, _creator);
         }
 
+        /// <summary>
+        /// A table cell's error text has no DataField; the control gets null in its place.
+        /// </summary>
+        protected override object NativeControl(IErrorTextControl errorTextControl, FieldProperty field, IHasGridLinesDefined parentGrid)
+        {
+            return new PdfErrorTextControl(errorTextControl, null, _creator);
+        }
+
         protected override object NativeControl(IGrid grid, IHasGridLinesDefined parentGrid)
         {
             return new PdfGridControl(grid, _creator);

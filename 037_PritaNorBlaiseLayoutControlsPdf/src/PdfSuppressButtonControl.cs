@@ -3,6 +3,7 @@ using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Layout.RenderInformation;
+using PritaNor.Blaise.Layout.ControlsPdf.Output;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf
 {
