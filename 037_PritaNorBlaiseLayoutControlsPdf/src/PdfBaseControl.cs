@@ -400,7 +400,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                 if (Control is IHasVerticalTextAlignmentDefined)
                 {
                     // When no vertical alignment is defined, Center is used.
-                    if (!(Control as IHasVerticalTextAlignmentDefined).VerticalTextAlignmentDefined(ref vAlignment))
+                    if (!(Control as IHasVerticalTextAlignmentDefined).VerticalTextAlignmentDefined(out vAlignment))
                         vAlignment = VerticalAlignment.Center;
                     // Input controls never align text to the top; Top becomes Middle.
                     if (Control is IInputControl && vAlignment == VerticalAlignment.Top)

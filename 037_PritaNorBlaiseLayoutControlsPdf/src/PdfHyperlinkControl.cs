@@ -67,7 +67,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             {
                 // When the control reports no vertical alignment, any value written through the
                 // ref parameter is discarded in favour of centre.
-                if (!(Control as IHasVerticalTextAlignmentDefined).VerticalTextAlignmentDefined(ref verticalAlignment))
+                if (!(Control as IHasVerticalTextAlignmentDefined).VerticalTextAlignmentDefined(out verticalAlignment))
                 {
                     verticalAlignment = VerticalAlignment.Center;
                 }

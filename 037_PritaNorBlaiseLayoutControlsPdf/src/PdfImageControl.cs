@@ -5,6 +5,7 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+using Stretch = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Stretch;
 
 using PritaNor.Blaise.Layout.ControlsPdf.Output;
 using PritaNor.Blaise.Layout.ControlsPdf.Adapters;

@@ -8,6 +8,7 @@ using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using iTextSharp.text;
 
 using System.Drawing;
+using Rectangle = iTextSharp.text.Rectangle;
 using PritaNor.Blaise.Layout.Measurement;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf

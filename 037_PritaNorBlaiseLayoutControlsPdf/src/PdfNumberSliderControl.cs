@@ -149,6 +149,21 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             }
         }
 
+        /// <summary>
+        /// The answered number, read as the number text box reads it; without an answer the thumb
+        /// sits at MinValue.
+        /// </summary>
+        public virtual float SelectedValue
+        {
+            get
+            {
+                var dataValue = DataValueObject != null ? DataValueObject.DataValue as IDataValue<decimal> : null;
+                if (dataValue != null && dataValue.AnswerStatus == AnswerStatus.Response)
+                    return (float)dataValue.Value;
+                return MinValue;
+            }
+        }
+
         #region Methods
         /// <summary>
         /// The track outline is stroked first, then the ticks, so the ticks are drawn over the

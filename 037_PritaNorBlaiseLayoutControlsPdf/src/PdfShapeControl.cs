@@ -34,7 +34,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                 Content.SetLineWidth(lineWidth);
 
                 LineStyle style = default(LineStyle);
-                if (Control.StrokeStyleDefined(ref style))
+                if (Control.StrokeStyleDefined(out style))
                 {
                     switch (style)
                     {

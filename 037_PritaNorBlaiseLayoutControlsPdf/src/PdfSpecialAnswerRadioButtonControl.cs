@@ -4,6 +4,7 @@ using PritaNor.Blaise.Layout.ControlsPdf.Output;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using SizeF = System.Drawing.SizeF;
+using Color = iTextSharp.text.BaseColor;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf
 {

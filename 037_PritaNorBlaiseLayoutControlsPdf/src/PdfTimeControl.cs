@@ -18,6 +18,7 @@ using System.Drawing;
 
 using ColorExtended = iTextSharp.text.BaseColor;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
+using DateTimeValue = PritaNor.Blaise.Data.DataValues.TimeValue;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf
 {

@@ -148,7 +148,13 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Fit,
         [EnumMember]
-        Fill
+        Fill,
+        [EnumMember]
+        None,
+        [EnumMember]
+        Uniform,
+        [EnumMember]
+        UniformToFill
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -161,7 +167,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Both,
         [EnumMember]
-        None
+        None,
+        Left = TopLeft
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]

@@ -4,6 +4,8 @@ using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using Color = iTextSharp.text.BaseColor;
+using BrushType = PritaNor.Blaise.Runtime.DataContract.Layout.Types.BrushType;
+using GradientStop = PritaNor.Blaise.Runtime.DataContract.Layout.Types.GradientStop;
 using Rectangle = iTextSharp.text.Rectangle;
 using iTextSharp.text.pdf;
 using PritaNor.Blaise.Layout.ControlsPdf.Extensions;

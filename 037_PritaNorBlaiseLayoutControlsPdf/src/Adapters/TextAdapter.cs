@@ -106,7 +106,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Adapters
                                     {
                                         // Unknown element types are written into the PDF as their
                                         // type name in angle brackets, so they stay visible.
-                                        runPhrase.Add(" <<" + runElement.GetType() + ">> ");
+                                        runPhrase.Add(new Chunk(" <<" + runElement.GetType() + ">> ", runPhrase.Font));
                                     }
                                 }
                             }
@@ -117,7 +117,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Adapters
 
                     // Every paragraph ends with a newline, including the last one, so text gains a
                     // trailing empty line.
-                    container.Add("\n");
+                    container.Add(new Chunk("\n", container.Font));
                 }
             }
 

@@ -6,6 +6,7 @@ using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+using Stretch = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Stretch;
 using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Runtime.DataEntry.Shared.Controller;
 
