@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Text;
+using iTextSharp.text.pdf;
+using PritaNor.Blaise.Layout.ControlsPdf.Exceptions;
+using PritaNor.Blaise.Layout.ControlsPdf.Output;
+using PritaNor.Blaise.Runtime.DataContract.Common.State;
+using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
+using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
+using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
+using Xunit;
+
+namespace PritaNor.Blaise.Tests.ControlsPdf
+{
+    public class Part037_ControlsPdfTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "part037-" + Guid.NewGuid().ToString("N"));
+
+        public Part037_ControlsPdfTests()
+        {
+            Directory.CreateDirectory(_folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        /// <summary>
+        /// A page response as the data entry service sends it: one text control on the page.
+        /// </summary>
+        private static string PageXml(string text)
+        {
+            var page = new PageResponse7
+            {
+                InterviewState = new InterviewState { InstrumentId = Guid.NewGuid(), LanguageName = "ENG" },
+                Page = new InterviewPage7
+                {
+                    Control = new TextControl7
+                    {
+                        ID = "Question",
+                        Text = new RichText7 { TextElements = new List<RichTextElement3> { new Paragraph7 { Runs = new List<Run7> { new Run7 { Elements = new List<RunElement7> { new TextElement7 { Text = text } } } } } } },
+                    }
+                }
+            };
+            var stream = new MemoryStream();
+            new DataContractSerializer(typeof(PageResponse7)).WriteObject(stream, page);
+            return Encoding.UTF8.GetString(stream.ToArray());
+        }
+
+        private static string PageContent(byte[] pdf, int page)
+        {
+            return Encoding.ASCII.GetString(new PdfReader(pdf).GetPageContent(page));
+        }
+
+        [Fact]
+        public void AddPageXml_ThenSaveToFile_WritesAPdfWithThePageText()
+        {
+            var path = Path.Combine(_folder, "page.pdf");
+            using (var creator = new PdfCreator())
+            {
+                creator.AddPageXml<PageResponse7>(PageXml("What is your age?"));
+                creator.CreateDocument();
+                creator.SaveToFile(path);
+            }
+
+            Assert.Contains("What is your age?", PageContent(File.ReadAllBytes(path), 1));
+        }
+
+        [Fact]
+        public void Start_RendersEveryXmlFileOfTheFolderIntoOnePdf()
+        {
+            File.WriteAllText(Path.Combine(_folder, "1.xml"), PageXml("First page"));
+            File.WriteAllText(Path.Combine(_folder, "2.xml"), PageXml("Second page"));
+            var output = Path.Combine(_folder, "out.pdf");
+
+            Start.Main(new[] { _folder, output });
+
+            var pdf = File.ReadAllBytes(output);
+            Assert.Equal(2, new PdfReader(pdf).NumberOfPages);
+            Assert.Contains("Second page", PageContent(pdf, 2));
+        }
+
+        [Fact]
+        public void CreatingOrSavingBeforeThereIsAnythingToWrite_Throws()
+        {
+            using (var creator = new PdfCreator())
+            {
+                Assert.Throws<NullReferenceException>(() => creator.SaveToStream());
+                Assert.Throws<PdfRenderException>(() => creator.CreateDocument());
+            }
+        }
+
+        [Theory]
+        [InlineData("page.xml")]
+        [InlineData("out.pdf")]
+        public void Start_WithoutAnInputOrAnOutputFile_Throws(string onlyArgument)
+        {
+            Assert.Throws<ArgumentException>(() => Start.Main(new[] { Path.Combine(_folder, onlyArgument) }));
+        }
+    }
+}
