@@ -3,11 +3,11 @@ using System.IO.Compression;
 using System.Text;
 using System.Xml;
 using PritaNor.Blaise.Meta.Model;
-using PritaNor.Blaise.Meta.Model.Enums;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Shared.Collections;
+using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {
