@@ -11,6 +11,10 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataEntry.Shared.Controller;
 using PritaNor.Blaise.Runtime.DataConversion;
 using PritaNor.Blaise.Runtime.RenderInformation.Shared;
+using Category = PritaNor.Blaise.Layout.RenderInformation.Category;
+using ParallelInfo = PritaNor.Blaise.Layout.RenderInformation.ParallelInfo;
+using IActionsControl = PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IActionsControl;
+using IHasFieldName = PritaNor.Blaise.Runtime.DataContract.DataEntry.IHasFieldName;
 
 
 namespace PritaNor.Blaise.Runtime.DataEntry.Shared

@@ -5,6 +5,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
     using PritaNor.Blaise.Layout.Controls.Common;
     using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
     using PritaNor.Blaise.Runtime.DataEntry.Shared.Controller;
+    using IActionsControl = PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IActionsControl;
 
     /// <summary>
     /// Event data for an actions control that carries its definition, its parent grid and the

@@ -29,6 +29,9 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.RenderInformation.Shared;
 using PritaNor.Blaise.Security;
 using Action = PritaNor.Blaise.Layout.Actions.Action;
+using EventHandler = System.EventHandler;
+using MediumType = PritaNor.Blaise.Layout.Shared.MediumType;
+using ControlStyle = PritaNor.Blaise.Runtime.DataContract.Resource.ControlStyle;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
 {

@@ -5,7 +5,7 @@ using PritaNor.Blaise.Layout.Controls.Common;
 using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Layout.RenderInformation;
-using PritaNor.Blaise.Constants.WebDataEntryClients;
+using static PritaNor.Blaise.Constants.WebDataEntryClients;
 using System.Collections.Generic;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller

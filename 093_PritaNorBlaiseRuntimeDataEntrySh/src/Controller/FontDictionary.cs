@@ -4,6 +4,7 @@ using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using System;
 using System.Collections.Generic;
+using IHasGetCustomProperties = PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasGetCustomProperties;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
 {

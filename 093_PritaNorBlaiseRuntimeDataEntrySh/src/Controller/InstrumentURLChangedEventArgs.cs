@@ -1,4 +1,4 @@
-using PritaNor.Blaise.Constants.WebDataEntryClients;
+using static PritaNor.Blaise.Constants.WebDataEntryClients;
 using System;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller

@@ -11,6 +11,7 @@ using ElementKind201606 = PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
+using IHasGetBackground = PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.IHasGetBackground;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
 {

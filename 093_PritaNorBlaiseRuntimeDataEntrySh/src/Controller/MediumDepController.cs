@@ -7,31 +7,27 @@ using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Security.Shared;
-using PritaNor.Blaise.Security.Shared.Errors;
 using PritaNor.Blaise.Data.DataValues;
-using PritaNor.Blaise.Layout.RenderInformation.Events;
-using PritaNor.Blaise.Layout.Shared.Events;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
-using PritaNor.Blaise.Runtime.DataContract.Common.ResponseProcessing.Navigation;
-using PritaNor.Blaise.Runtime.DataContract.Common.ResponseProcessing.Validation;
 using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
 using PritaNor.Blaise.Runtime.DataContract.Common.Expressions;
-using PritaNor.Blaise.Runtime.DataContract.Common.ExternalContentItems;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.PropertyValues;
 using PritaNor.Blaise.Runtime.DataConversion;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
-using PritaNor.Blaise.Runtime.DataContract.Common.FormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Administer.DataContract.Deploy;
-using PritaNor.Blaise.Layout.Controls.Common.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
 
 using PritaNor.Blaise.Runtime.ClientLogic;
 using PritaNor.Blaise.Layout.Controls.Common;
 using PritaNor.Blaise.Layout.Expressions;
+using ControlStyle = PritaNor.Blaise.Runtime.DataContract.Resource.ControlStyle;
+using SetControlPropertyAction = PritaNor.Blaise.Layout.Actions.SetControlPropertyAction;
+using GotoFieldAction = PritaNor.Blaise.Layout.Actions.GotoFieldAction;
+using CustomAction = PritaNor.Blaise.Layout.Actions.CustomAction;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
 {
