@@ -510,15 +510,15 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
         ControlKind201606 controlKind = GetControlKind(control);
         switch (controlKind)
         {
-          case (ControlKind201606.CATEGORYCHECKBOX):
+          case (ControlKind201606.CategoryCheckBox):
             var checkbox = control as ICategoryCheckBox;
             createdControl = NativeControl(checkbox, category, parentGrid);
             break;
-          case (ControlKind201606.CATEGORYRADIOBUTTON):
+          case (ControlKind201606.CategoryRadioButton):
             var radioButton = control as ICategoryRadioButton;
             createdControl = NativeControl(radioButton, category, parentGrid);
             break;
-          case (ControlKind201606.CATEGORYBUTTON):
+          case (ControlKind201606.CategoryButton):
             var categoryButton = control as ICategoryButton;
             createdControl = NativeControl(categoryButton, category, parentGrid);
             break;
@@ -570,17 +570,17 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
       ControlKind201606 controlKind = GetControlKind(control);
       switch (controlKind)
       {
-        case (ControlKind201606.SPECIALANSWERCHECKBOX):
+        case (ControlKind201606.SpecialAnswerCheckBox):
           var checkbox = control as ISpecialAnswerCheckBox;
           createdControl = NativeControl(checkbox, specialAnswer, parentGrid);
           break;
 
-        case (ControlKind201606.SPECIALANSWERRADIOBUTTON):
+        case (ControlKind201606.SpecialAnswerRadioButton):
           var radioButton = control as ISpecialAnswerRadioButton;
           createdControl = NativeControl(radioButton, specialAnswer, parentGrid);
           break;
 
-        case (ControlKind201606.SPECIALANSWERBUTTON):
+        case (ControlKind201606.SpecialAnswerButton):
           var specialAnswerButton = control as ISpecialAnswerButton;
           createdControl = NativeControl(specialAnswerButton, specialAnswer, parentGrid);
           break;
@@ -620,7 +620,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
       object createdControl = null;
       if (reference != null && reference.GetObjectKind() == ObjectKind4.FieldPropertyEditable)
       {
-        if (GetControlKind(control) == ControlKind201606.ERRORTEXTCONTROL)
+        if (GetControlKind(control) == ControlKind201606.ErrorText)
         {
           FieldProperty property = GetFieldProperty(reference as IHasFieldPropertyName);
           createdControl = NativeControl(control as IErrorTextControl, property, parentGrid);
@@ -641,11 +641,11 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
         ControlKind201606 controlKind = GetControlKind(control);
         switch (controlKind)
         {
-          case (ControlKind201606.ERRORTEXTCONTROL):
+          case (ControlKind201606.ErrorText):
             createdControl = NativeControl(control as IErrorTextControl, field, parentGrid);
             break;
 
-          case (ControlKind201606.SUPPRESSBUTTON):
+          case (ControlKind201606.SuppressButton):
             createdControl = NativeControl(control as ISuppressButton, field, parentGrid);
             break;
 
@@ -708,15 +708,15 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
       ControlKind201606 controlKind = GetControlKind(control);
       switch (controlKind)
       {
-        case (ControlKind201606.BUTTON):
+        case (ControlKind201606.Button):
           createdControl = NativeControl(control as IButton, actions, parentGrid);
           break;
 
-        case (ControlKind201606.HYPERLINK):
+        case (ControlKind201606.HyperLink):
           createdControl = NativeControl(control as IHyperLink, actions, parentGrid);
           break;
 
-        case (ControlKind201606.IMAGE):
+        case (ControlKind201606.ImageControl):
           createdControl = NativeControl(control as IImageControl, actions, parentGrid);
           break;
 
@@ -763,28 +763,28 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
 
       switch (GetControlKind(control))
       {
-        case (ControlKind201606.DATECONTROL):
+        case (ControlKind201606.DateControl):
           return NativeControl(control as IDateControl, fieldProperty, parentGrid);
 
-        case (ControlKind201606.DROPDOWNLIST):
+        case (ControlKind201606.DropDownList):
           return NativeControl(control as IDropDownList, fieldProperty, parentGrid);
 
-        case (ControlKind201606.ENUMERATIONTEXTBOX):
+        case (ControlKind201606.EnumerationTextBox):
           return NativeControl(control as IEnumerationTextBox, fieldProperty, parentGrid);
 
-        case (ControlKind201606.NUMBERSLIDER):
+        case (ControlKind201606.NumberSlider):
           return NativeControl(control as INumberSlider, fieldProperty, parentGrid);
 
-        case (ControlKind201606.NUMBERTEXTBOX):
+        case (ControlKind201606.NumberTextBox):
           return NativeControl(control as INumberTextBox, fieldProperty, parentGrid);
 
-        case (ControlKind201606.SETTEXTBOX):
+        case (ControlKind201606.SetTextBox):
           return NativeControl(control as ISetTextBox, fieldProperty, parentGrid);
 
-        case (ControlKind201606.STRINGTEXTBOX):
+        case (ControlKind201606.StringTextBox):
           return NativeControl(control as IStringTextBox, fieldProperty, parentGrid);
 
-        case (ControlKind201606.TIMECONTROL):
+        case (ControlKind201606.TimeControl):
           return NativeControl(control as ITimeControl, fieldProperty, parentGrid);
 
         default:
@@ -826,13 +826,13 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
 
       switch (GetControlKind(control))
       {
-        case (ControlKind201606.CATEGORYRADIOBUTTON):
+        case (ControlKind201606.CategoryRadioButton):
           return NativeControl(control as ICategoryRadioButton, category, parentGrid);
 
-        case (ControlKind201606.CATEGORYCHECKBOX):
+        case (ControlKind201606.CategoryCheckBox):
           return NativeControl(control as ICategoryCheckBox, category, parentGrid);
 
-        case (ControlKind201606.CATEGORYBUTTON):
+        case (ControlKind201606.CategoryButton):
           return NativeControl(control as ICategoryButton, category, parentGrid);
 
         default:
@@ -877,57 +877,57 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
         ControlKind201606 controlKind = GetControlKind(control);
         switch (controlKind)
         {
-          case (ControlKind201606.CLASSIFICATIONCONTROL):
+          case (ControlKind201606.ClassificationControl):
             var classControl = control as IClassificationControl;
             createdControl = NativeControl(classControl, field, parentGrid);
             break;
 
-          case (ControlKind201606.DATECONTROL):
+          case (ControlKind201606.DateControl):
             var dateControl = control as IDateControl;
             createdControl = NativeControl(dateControl, field, parentGrid);
             break;
 
-          case (ControlKind201606.DROPDOWNLIST):
+          case (ControlKind201606.DropDownList):
             var dropdownlist = control as IDropDownList;
             createdControl = NativeControl(dropdownlist, field, parentGrid);
             break;
 
-          case (ControlKind201606.LOOKUPCONTROL):
+          case (ControlKind201606.LookupControl):
             var lookupControl = control as ILookupControl;
             createdControl = NativeControl(lookupControl, field, parentGrid);
             break;
 
-          case (ControlKind201606.NUMBERTEXTBOX):
+          case (ControlKind201606.NumberTextBox):
             var numberTextBox = control as INumberTextBox;
             createdControl = NativeControl(numberTextBox, field, parentGrid);
             break;
 
-          case (ControlKind201606.STRINGTEXTBOX):
+          case (ControlKind201606.StringTextBox):
             var stringTextbox = control as IStringTextBox;
             createdControl = NativeControl(stringTextbox, field, parentGrid);
             break;
 
-          case (ControlKind201606.TIMECONTROL):
+          case (ControlKind201606.TimeControl):
             var timeControl = control as ITimeControl;
             createdControl = NativeControl(timeControl, field, parentGrid);
             break;
 
-          case (ControlKind201606.SETTEXTBOX):
+          case (ControlKind201606.SetTextBox):
             var setTextBox = control as ISetTextBox;
             createdControl = NativeControl(setTextBox, field, parentGrid);
             break;
 
-          case (ControlKind201606.ENUMERATIONTEXTBOX):
+          case (ControlKind201606.EnumerationTextBox):
             var enumerationTextBox = control as IEnumerationTextBox;
             createdControl = NativeControl(enumerationTextBox, field, parentGrid);
             break;
 
-          case (ControlKind201606.NUMBERSLIDER):
+          case (ControlKind201606.NumberSlider):
             var numberSlider = control as INumberSlider;
             createdControl = NativeControl(numberSlider, field, parentGrid);
             break;
 
-          case (ControlKind201606.LOOKUPTEXTBOX):
+          case (ControlKind201606.LookupTextBox):
             var lookupTextBox = control as ILookupTextBox;
             createdControl = NativeControl(lookupTextBox, field, parentGrid);
             break;
@@ -987,67 +987,67 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
       ControlKind201606 controlKind = GetControlKind(control);
       switch (controlKind)
       {
-        case (ControlKind201606.ELLIPSE):
+        case (ControlKind201606.Ellipse):
           createdControl = NativeControl(control as IEllipse, parentGrid);
           break;
 
-        case (ControlKind201606.GRID):
+        case (ControlKind201606.Grid):
           createdControl = NativeControl(control as IGrid, parentGrid);
           break;
 
-        case (ControlKind201606.LANGUAGESELECTOR):
+        case (ControlKind201606.LanguageSelector):
           createdControl = NativeControl(control as ILanguageSelector, parentGrid);
           break;
 
-        case (ControlKind201606.LINE):
+        case (ControlKind201606.Line):
           createdControl = NativeControl(control as ILine, parentGrid);
           break;
 
-        case (ControlKind201606.PANEL):
+        case (ControlKind201606.Panel):
           createdControl = NativeControl(control as IPanel, parentGrid);
           break;
 
-        case (ControlKind201606.PARALLELTABS):
+        case (ControlKind201606.ParallelTabs):
           createdControl = NativeControl(control as IParallelTabs, parentGrid);
           break;
 
-        case (ControlKind201606.RECTANGLE):
+        case (ControlKind201606.Rectangle):
           createdControl = NativeControl(control as IRectangle, parentGrid);
           break;
 
-        case (ControlKind201606.RESPONSECONTROL):
+        case (ControlKind201606.Response):
           IResponseControl responseControl = control as IResponseControl;
           // Responses are resolved through the field reference. A missing field passes null to
           // NativeControl rather than stopping creation.
           createdControl = NativeControl(responseControl, GetField(responseControl.Reference), parentGrid);
           break;
 
-        case (ControlKind201606.INDEXCONTROL):
+        case (ControlKind201606.IndexControl):
           IIndexControl indexControl = control as IIndexControl;
           createdControl = NativeControl(indexControl, parentGrid);
           break;
 
-        case (ControlKind201606.LANGUAGEBUTTON):
+        case (ControlKind201606.LanguageButton):
           ILanguageButton languageButton = control as ILanguageButton;
           createdControl = NativeControl(languageButton, GetLanguage(languageButton.Reference), parentGrid);
           break;
 
-        case (ControlKind201606.PARALLELBUTTON):
+        case (ControlKind201606.ParallelButton):
           IParallelButton parallelButton = control as IParallelButton;
           createdControl = NativeControl(parallelButton, GetParallel(parallelButton.Reference), parentGrid);
           break;
 
-        case (ControlKind201606.INDEXITEMBUTTON):
+        case (ControlKind201606.IndexItemButton):
           IIndexItemButton indexItemButton = control as IIndexItemButton;
           createdControl = NativeControl(indexItemButton, GetSection(indexItemButton.Reference), parentGrid);
           break;
 
-        case (ControlKind201606.GROUPERRORTEXT):
+        case (ControlKind201606.GroupErrorText):
           IGroupErrorText groupErrorTextControl = control as IGroupErrorText;
           createdControl = NativeControl(groupErrorTextControl, GetGroup(groupErrorTextControl.Reference), parentGrid);
           break;
 
-        case (ControlKind201606.PAGEERRORTEXT):
+        case (ControlKind201606.PageErrorText):
           IPageErrorText pageErrorTextControl = control as IPageErrorText;
           // Page-level error texts, suppress buttons and involved-fields controls bind to the
           // current page in RenderState, not to a reference. Here RenderState must be set, or
@@ -1055,51 +1055,51 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
           createdControl = NativeControl(pageErrorTextControl, this.RenderState.Page, parentGrid);
           break;
 
-        case (ControlKind201606.GROUPSUPPRESSBUTTON):
+        case (ControlKind201606.GroupSuppressButton):
           IGroupSuppressButton groupSuppressButton = control as IGroupSuppressButton;
           createdControl = NativeControl(groupSuppressButton, GetGroup(groupSuppressButton.Reference), parentGrid);
           break;
 
-        case (ControlKind201606.PAGESUPPRESSBUTTON):
+        case (ControlKind201606.PageSuppressButton):
           IPageSuppressButton pageSuppressButton = control as IPageSuppressButton;
           createdControl = NativeControl(pageSuppressButton, this.RenderState.Page, parentGrid);
           break;
 
-        case (ControlKind201606.AUDIOCONTROL):
+        case (ControlKind201606.AudioControl):
           IAudioControl audioControl = control as IAudioControl;
           createdControl = NativeControl(audioControl, parentGrid);
           break;
 
-        case (ControlKind201606.VIDEOCONTROL):
+        case (ControlKind201606.VideoControl):
           IVideoControl videoControl = control as IVideoControl;
           createdControl = NativeControl(videoControl, parentGrid);
           break;
 
-        case ControlKind201606.TABLECONTROL:
+        case ControlKind201606.TableControl:
           ITableControl tableControl = control as ITableControl;
           createdControl = NativeControl(tableControl);
           break;
 
-        case ControlKind201606.TABLEROWCONTROL:
+        case ControlKind201606.TableRowControl:
           ITableRowControl tableRowControl = control as ITableRowControl;
           // The parent grid is passed cast to ITableControl. A parent that is not a table arrives
           // as null.
           createdControl= NativeControl(tableRowControl, parentGrid as ITableControl);
           break;
 
-        case ControlKind201606.INVOLVEDFIELDS:
+        case ControlKind201606.InvolvedFieldsControl:
           IInvolvedFieldsControl involvedFieldsControl = control as IInvolvedFieldsControl;
           var involvedRefField = GetField(involvedFieldsControl.Reference);
           createdControl = NativeControl(involvedFieldsControl, involvedRefField, parentGrid);
           break;
 
-        case ControlKind201606.GROUPINVOLVEDFIELDS:
+        case ControlKind201606.GroupInvolvedFieldsControl:
           IGroupInvolvedFieldsControl groupInvolvedFieldsControl = control as IGroupInvolvedFieldsControl;
           var involvedRefGroup = GetGroup(groupInvolvedFieldsControl.Reference);
           createdControl = NativeControl(groupInvolvedFieldsControl, involvedRefGroup, parentGrid);
           break;
 
-        case ControlKind201606.PAGEINVOLVEDFIELDS:
+        case ControlKind201606.PageInvolvedFieldsControl:
           IPageInvolvedFieldsControl pageInvolvedFieldsControl = control as IPageInvolvedFieldsControl;
           createdControl = NativeControl(pageInvolvedFieldsControl, RenderState.Page, parentGrid);
           break;
