@@ -11,8 +11,9 @@ using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
-using Color = iTextSharp.text.Color;
+using Color = iTextSharp.text.BaseColor;
 using Rectangle = iTextSharp.text.Rectangle;
+using PdfPage = PritaNor.Blaise.Layout.ControlsPdf.Output.PdfPage;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf
 {
@@ -399,7 +400,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                 if (Control is IHasVerticalTextAlignmentDefined)
                 {
                     // When no vertical alignment is defined, Center is used.
-                    if (!(Control as IHasVerticalTextAlignmentDefined).VerticalTextAlignmentDefined(ref vAlignment))
+                    if (!(Control as IHasVerticalTextAlignmentDefined).VerticalTextAlignmentDefined(out vAlignment))
                         vAlignment = VerticalAlignment.Center;
                     // Input controls never align text to the top; Top becomes Middle.
                     if (Control is IInputControl && vAlignment == VerticalAlignment.Top)

@@ -4,6 +4,7 @@ using PritaNor.Blaise.Layout.ControlsPdf.Output;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using SizeF = System.Drawing.SizeF;
+using Color = iTextSharp.text.BaseColor;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf
 {
@@ -48,7 +49,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
         {
             DrawPath();
             // The selected state also tints the background light gray, in addition to the dot.
-            Content.SetColorFill(IsSelected ? ColorAdapter.WpfLightGray : Color.WHITE);
+            Content.SetColorFill(IsSelected ? ColorAdapter.WpfLightGray : Color.White);
             Content.Fill();
         }
 
@@ -69,8 +70,8 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             {
                 Content.Ellipse(BoundingBox.Left + CircleMargin, BoundingBox.Bottom + CircleMargin, BoundingBox.Right - CircleMargin, BoundingBox.Top - CircleMargin);
                 Content.SetLineWidth(1);
-                Content.SetColorStroke(Color.BLACK);
-                Content.SetColorFill(Color.BLACK);
+                Content.SetColorStroke(Color.Black);
+                Content.SetColorFill(Color.Black);
                 Content.FillStroke();
 
                 return true;

@@ -1,6 +1,5 @@
 using System.Xml;
 using PritaNor.Blaise.Meta.ModelInfo;
-using PritaNor.Blaise.Meta.Runtime.Pools;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Shared.Collections;
@@ -11,7 +10,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Statements
   /// Key definition: a key name and the fields that give start values. It is written as a
   /// "KeyDefinition" element.
   /// </summary>
-  internal class KeyAssignment : MetaEntityScopeItem, IKeyAssignment
+  internal class KeyAssignment : MetaEntityScopeItem, IKeyAssignment, IIdentifiableObject
   {
     #region XML
     private const string xmlKeyAssignment = "KeyDefinition";
@@ -137,5 +136,11 @@ namespace PritaNor.Blaise.Meta.Runtime.Statements
     /// Same value as KeyName.
     /// </summary>
     public string Key { get { return KeyName; } }
+
+    public void SetKey(string value)
+    {
+      // The key follows from KeyName.
+      throw new System.NotSupportedException();
+    }
   }
 }
