@@ -1,6 +1,8 @@
 using System.IO;
 using System.Xml.Serialization;
+using PritaNor.Blaise.Layout.Controls;
 using PritaNor.Blaise.Layout.Expressions;
+using PritaNor.Blaise.Layout.InstrumentDefinition;
 using PritaNor.Blaise.Layout.InstrumentDefinition.PropertyDefinitions;
 using PritaNor.Blaise.Layout.Types;
 using ConditionalPropertyValue = PritaNor.Blaise.Layout.InstrumentDefinition.PropertyDefinitions.ConditionalPropertyValue;
@@ -65,6 +67,33 @@ namespace PritaNor.Blaise.Tests.Layout.InstrumentDefinition
 
             Assert.Equal("Color", value.TypeName);
             Assert.Equal(new Color(255, 255, 0, 0), value.Value);
+        }
+
+        [Fact]
+        public void PageDefinition_ReadFromXml_FindsItsComputableControlByPositionOrId()
+        {
+            var grid = new Grid();
+            grid.Name.SetTypedExplicit("root");
+            var first = new Button();
+            first.Name.SetTypedExplicit("previous");
+            var second = new Button();
+            second.Name.SetTypedExplicit("next");
+            grid.Children.Add(first);
+            grid.Children.Add(second);
+            var page = new PageDefinition { Control = grid };
+            // The stored position points at the first button; the ID names the second.
+            page.ComputablePropertyDefinitions.Add(new ComputablePropertyDefinition(second.ID, new[] { 0 }, "Visibility",
+                new ExpressionPropertyValue { TypeName = "Visibility", ExpressionText = "'Collapsed'" }));
+            var serializer = new XmlSerializer(typeof(PageDefinition));
+            var writer = new StringWriter();
+            serializer.Serialize(writer, page);
+
+            var read = (PageDefinition)serializer.Deserialize(new StringReader(writer.ToString()));
+            var definition = Assert.Single(read.ComputablePropertyDefinitions);
+            definition.SetValue(read.Control, new Context());
+
+            Assert.Equal("0", definition.ControlPositionString);
+            Assert.Same(((Grid)read.Control).Children[1], definition.Control);
         }
     }
 }
