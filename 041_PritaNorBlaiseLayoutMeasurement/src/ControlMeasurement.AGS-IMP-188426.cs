@@ -1,8 +1,6 @@
-using PritaNor.Blaise.Layout.RenderInformation.Controls;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
-using PritaNor.Blaise.Runtime.DataContract.Layout.Resources;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using System;
 using System.Drawing;
@@ -483,6 +481,61 @@ namespace PritaNor.Blaise.Layout.Measurement
             // The extra width and height are added before the minimums are applied, so the minimum
             // sizes bound the final result including those extras.
             var hasSizeConstraints = calculatesSize.HasSizeConstraints;
+            if (hasSizeConstraints != null)
+            {
+                measuredHeight += hasSizeConstraints.AddToCalculatedHeight;
+                measuredWidth += hasSizeConstraints.AddToCalculatedWidth;
+
+                measuredHeight = Math.Max(hasSizeConstraints.MinimalNativeHeight, measuredHeight);
+                measuredWidth = Math.Max(hasSizeConstraints.MinimalNativeWidth, measuredWidth);
+            }
+            return new SizeF(measuredWidth, measuredHeight);
+        }
+
+        /// <summary>
+        /// Sizes text boxes, lists and date and time controls as one line of text in the control's
+        /// font: the value as text, padded to DefaultTextLength characters when shorter. Star fills
+        /// the room minus margins and Pixel uses the set value, as in CalculateControlSize; Auto
+        /// takes the text size, at most the room offered.
+        /// </summary>
+        private static SizeF CalculateTextBoxSize(ICalculatesSize calculatesSize, float availableWidth, float availableHeight)
+        {
+            var measuredControl = calculatesSize.MeasuredControl;
+            var hasSizeConstraints = calculatesSize.HasSizeConstraints;
+
+            float calculatedWidth = Math.Max(availableWidth - measuredControl.Margin.Left - measuredControl.Margin.Right, 0);
+            float calculatedHeight = Math.Max(availableHeight - measuredControl.Margin.Top - measuredControl.Margin.Bottom, 0);
+
+            string text = string.Empty;
+            var dataValueObject = calculatesSize.HasGetDataValueObject != null ? calculatesSize.HasGetDataValueObject.GetDataValueObject() : null;
+            if (dataValueObject != null)
+                text = dataValueObject.ValueAsText;
+            if (hasSizeConstraints != null && text.Length < hasSizeConstraints.DefaultTextLength)
+                text = text.PadRight(hasSizeConstraints.DefaultTextLength, 'X');
+
+            var font = (calculatesSize.HasFontInfo != null && calculatesSize.HasFontInfo.Font != null) ? calculatesSize.HasFontInfo.Font : GetBaseFontInfo(measuredControl);
+            SizeF textSize = calculatesSize.CalculatesTextSize.GetTextSize(text, font);
+
+            float measuredWidth = (calculatedWidth > 0) ? Math.Min(textSize.Width, calculatedWidth) : textSize.Width;
+            float measuredHeight = textSize.Height;
+            switch (measuredControl.Width.UnitType)
+            {
+                case UnitType.Star:
+                    measuredWidth = calculatedWidth;
+                    break;
+                case UnitType.Pixel:
+                    measuredWidth = measuredControl.Width.Value;
+                    break;
+            }
+            switch (measuredControl.Height.UnitType)
+            {
+                case UnitType.Star:
+                    measuredHeight = calculatedHeight;
+                    break;
+                case UnitType.Pixel:
+                    measuredHeight = measuredControl.Height.Value;
+                    break;
+            }
             if (hasSizeConstraints != null)
             {
                 measuredHeight += hasSizeConstraints.AddToCalculatedHeight;

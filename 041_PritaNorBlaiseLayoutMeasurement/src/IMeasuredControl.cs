@@ -10,7 +10,7 @@ namespace PritaNor.Blaise.Layout.Measurement
     /// <summary>
     /// Base IMeasuredControl interface. This interface defines the properties a use control should implement to use platform independent measurement.
     /// </summary>
-    public interface IMeasuredControl : IBaseControlExplicit, IBaseControl, IHasBackgroundDefined, IHasGetBackground
+    public interface IMeasuredControl : IBaseControlExplicit, IBaseControl, IHasBackgroundDefined, Runtime.DataContract.DataEntry2.Controls.IHasGetBackground
     {
         //
         // Datacontract interface methods

@@ -1,6 +1,6 @@
 using System;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
-using PritaNor.Blaise.Runtime.DataEntry.Shared;
+using PritaNor.Blaise.Data.Common.Pooling;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
@@ -390,7 +390,7 @@ namespace PritaNor.Blaise.Layout.Measurement {
 				if(hasBorderColorEx != null)
 				{
 					PritaNor.Blaise.Runtime.DataContract.Layout.Types.Color color = null;
-					if(hasBorderColorEx.BorderColorDefined(ref color))
+					if(hasBorderColorEx.BorderColorDefined(out color))
 					{
 						_borderColor = color;
 					}
@@ -412,7 +412,7 @@ namespace PritaNor.Blaise.Layout.Measurement {
 				if(hasBorderWidthEx != null)
 				{
 					PritaNor.Blaise.Runtime.DataContract.Layout.Types.Thickness thickness = null;
-					if(hasBorderWidthEx.BorderWidthDefined(ref thickness))
+					if(hasBorderWidthEx.BorderWidthDefined(out thickness))
 					{
 						_borderWidth = thickness;
 					}
@@ -441,7 +441,7 @@ namespace PritaNor.Blaise.Layout.Measurement {
 				{
 					// The Defined form wins; when it returns false the radius stays null.
 					CornerRadius cornerRadius = default(CornerRadius);
-					if(hasCornerRadiusEx.CornerRadiusDefined(ref cornerRadius))
+					if(hasCornerRadiusEx.CornerRadiusDefined(out cornerRadius))
 					{
 						_cornerRadius = cornerRadius;
 					}
@@ -474,7 +474,7 @@ namespace PritaNor.Blaise.Layout.Measurement {
 				if(hasTextMarginEx != null)
 				{
 					PritaNor.Blaise.Runtime.DataContract.Layout.Types.Thickness thickness = null;
-					hasTextMarginEx.TextMarginDefined(ref thickness);
+					hasTextMarginEx.TextMarginDefined(out thickness);
 					_textMargin = thickness;
 				}
 				else

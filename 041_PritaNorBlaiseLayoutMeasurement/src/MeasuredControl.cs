@@ -258,6 +258,7 @@ namespace PritaNor.Blaise.Layout.Measurement
         public IBrush Background
         {
             get { return base.Background; }
+            set { base.Background = value; }
         }
 
         public new string ID
@@ -1051,7 +1052,7 @@ namespace PritaNor.Blaise.Layout.Measurement
 
                     if (parentControl.BlaiseBaseControl is IHasScrollBarVisibilityDefined)
                     {
-                        if ((parentControl.BlaiseBaseControl as IHasScrollBarVisibilityDefined).HorizontalScrollBarDefined(ref visibility))
+                        if ((parentControl.BlaiseBaseControl as IHasScrollBarVisibilityDefined).HorizontalScrollBarDefined(out visibility))
                         {
                             result = visibility == ScrollBarVisibility.Required ||
                                      visibility == ScrollBarVisibility.Auto;
@@ -1099,7 +1100,7 @@ namespace PritaNor.Blaise.Layout.Measurement
 
                     if (parentControl.BlaiseBaseControl is IHasScrollBarVisibilityDefined)
                     {
-                        if ((parentControl.BlaiseBaseControl as IHasScrollBarVisibilityDefined).VerticalScrollBarDefined(ref visibility))
+                        if ((parentControl.BlaiseBaseControl as IHasScrollBarVisibilityDefined).VerticalScrollBarDefined(out visibility))
                         {
                             result = visibility == ScrollBarVisibility.Required ||
                                      visibility == ScrollBarVisibility.Auto;

@@ -1,7 +1,7 @@
 using System;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
-using PritaNor.Blaise.Runtime.DataEntry.Shared;
+using PritaNor.Blaise.Data.Common.Pooling;
 
 namespace PritaNor.Blaise.Layout.Measurement
 {

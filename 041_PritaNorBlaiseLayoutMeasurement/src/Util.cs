@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using PritaNor.Blaise.Meta.ValueTypes;
-using PritaNor.Blaise.Meta.ValueTypes.Series0;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;

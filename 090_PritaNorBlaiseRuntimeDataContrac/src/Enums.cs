@@ -14,7 +14,12 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Pixel,
         [EnumMember]
-        Stretch
+        Stretch,
+        [EnumMember]
+        Percentage,
+
+        // The names 036 and 041 use for the units above
+        Pixels = Pixel, Absolute = Pixel, Star = Stretch
     }
 
     /// <summary>
@@ -89,7 +94,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Percentage,
         [EnumMember]
-        Star
+        Star,
+
+        // The names 041 uses for the units above
+        Pixels = Pixel, Absolute = Pixel, AbsoluteStar = Pixel
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -129,7 +137,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Both,
         [EnumMember]
-        Auto
+        Auto,
+
+        // The name 041 uses
+        Automatic = Auto
     }
 
     /// <summary>
@@ -194,7 +205,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Visible,
         [EnumMember]
-        Auto
+        Auto,
+
+        // The name 036 and 041 use
+        Required = Visible
     }
 
     /// <summary>

@@ -61,6 +61,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup
         /// <summary>
         /// The kind of a <see cref="VideoElement"/>.
         /// </summary>
-        [EnumMember] VideoControl
+        [EnumMember] VideoControl,
+        BreakElement,
+
+        // The names 041 uses for the kinds above
+        TextElement = Text, ImageElement = Image, AudioElement = AudioControl, VideoElement = VideoControl
     }
 }
