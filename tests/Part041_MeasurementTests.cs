@@ -1,0 +1,53 @@
+using System.Drawing;
+using PritaNor.Blaise.Data.Common.Pooling;
+using PritaNor.Blaise.Layout.Measurement;
+using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
+using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+using Xunit;
+
+namespace PritaNor.Blaise.Tests.Layout.Measurement
+{
+    public class Part041_MeasurementTests
+    {
+        /// <summary>The platform side of a measured control, as the Android controls give it.</summary>
+        private class View : ICalculatesSize
+        {
+            public IMeasuredControl MeasuredControl { get; set; }
+            public SizeF GetIntrinsicSize(float availableWidth, float availableHeight) { return ControlMeasurement.CalculateSize(this, availableWidth, availableHeight); }
+            public ICalculatesTextSize CalculatesTextSize { get { return null; } }
+            public IHasGetDataValueObject HasGetDataValueObject { get { return null; } }
+            public IHasFontInfo HasFontInfo { get { return null; } }
+            public IHasSizeConstraints HasSizeConstraints { get { return null; } }
+            public IContainsRichText ContainsRichText { get { return null; } }
+        }
+
+        private static GridUnit Unit(GridUnitType type, int value) { return new GridUnit { UnitType = type, Value = value }; }
+
+        [Fact]
+        public void Grid_WithASlider_MeasuresAndArrangesItsColumns()
+        {
+            var columns = new Pool<MeasuredColumn>(8, p => new MeasuredColumn(p), LoadingMode.Lazy, AccessMode.FIFO);
+            var rows = new Pool<MeasuredRow>(8, p => new MeasuredRow(p), LoadingMode.Lazy, AccessMode.FIFO);
+            var gridControl = new Grid201606 { Columns = new[] { Unit(GridUnitType.Auto, 0), Unit(GridUnitType.Star, 1) }, Rows = new[] { Unit(GridUnitType.Auto, 0) } };
+            var grid = new MeasuredGrid(gridControl, null, columns, rows);
+            grid.Width = new Unit { UnitType = UnitType.Pixel, Value = 400 };
+
+            var view = new View();
+            var slider = new MeasuredControl(view, new NumberSlider201606 { ColSpan = 1, RowSpan = 1 });
+            view.MeasuredControl = slider;
+            slider.Width = new Unit { UnitType = UnitType.Pixel, Value = 120 };
+            slider.Height = new Unit { UnitType = UnitType.Pixel, Value = 30 };
+            grid.Cells[0, 0] = new MeasuredGridCell();
+            grid.Cells[0, 0].Controls.Add(slider);
+            slider.Parent = grid;
+
+            grid.Measure(400, 300);
+            grid.Arrange(400, 300, true);
+
+            Assert.Equal(120, grid.Columns[0].ActualWidth);
+            Assert.Equal(280, grid.Columns[1].ActualWidth);
+            Assert.Equal(30, grid.Rows[0].ActualHeight);
+        }
+    }
+}
