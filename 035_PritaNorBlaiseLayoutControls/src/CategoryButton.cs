@@ -35,8 +35,8 @@ namespace PritaNor.Blaise.Layout.Controls
 		{
 			base.InitProperties();
 
-			AddProperty(HorizontalTextAlignmentName, new Property<HorizontalAlignment>(HorizontalAlignment.Center));
-			AddProperty(VerticalTextAlignmentName, new Property<VerticalAlignment>(VerticalAlignment.Middle));
+			AddProperty(HorizontalTextAlignmentName, new Property<HorizontalAlignment>(Types.HorizontalAlignment.Center));
+			AddProperty(VerticalTextAlignmentName, new Property<VerticalAlignment>(Types.VerticalAlignment.Middle));
 			AddProperty(TextMarginName, new Property<Thickness>());
 			AddProperty(BorderWidthName, new Property<Thickness>(new Thickness(1)));
 			AddProperty(BorderColorName, new Property<Color>(Colors.Black));
@@ -44,7 +44,7 @@ namespace PritaNor.Blaise.Layout.Controls
 			AddProperty(FontNameName, new FontNameProperty());
 			AddProperty(TextName, new RichTextProperty());
 			AddProperty(TextSourceName, new Property<CategoryTextSource>(CategoryTextSource.FromRoleTextOrText) { IsStyleable = false, IsConditionalValueAllowed = false});
-			AddProperty(RoleNameName, new Property<string>("Category") { IsStyleable = false, IsEmptyAllowed = true, IsConditionalValueAllowed = false, PropertyEditor = PropertyEditor.LookupList });
+			AddProperty(RoleNameName, new Property<string>("Category") { IsStyleable = false, IsEmptyAllowed = true, IsConditionalValueAllowed = false, PropertyEditor = PropertyEditor.RoleName });
 
 			Text.ShowInPropertyGrid = false;
 			ScreenReaderRoleName.SetTypedExplicit("Category");

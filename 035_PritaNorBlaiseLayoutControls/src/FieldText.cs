@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Text;
 using System.Xml.Serialization;
-using PritaNor.Blaise.Constants.Enums;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Layout.RenderDefinition;
 using PritaNor.Blaise.Layout.RenderInformation;
@@ -625,9 +624,9 @@ namespace PritaNor.Blaise.Layout.Controls
 			{
 				switch (field.DataValue.AnswerStatus)
 				{
-					case AnswerStatus.Non:
+					case AnswerStatus.Empty:
 						break;
-					case AnswerStatus.Valid:
+					case AnswerStatus.Response:
 						CategoryField categoryField = field as CategoryField;
 						if (categoryField != null)
 						{
@@ -653,7 +652,7 @@ namespace PritaNor.Blaise.Layout.Controls
 			{
 				case DataType.Enumeration:
 					return GetValueDisplayString((field.DataValue as IDataValue<int>).Value, field.Categories);
-				case DataType.MultipleSelectChecked:
+				case DataType.Set:
 					StringBuilder builder = new StringBuilder();
 					bool isFirstRow = true;
 					foreach (int i in ((field.DataValue as IDataValue<int[]>).Value))
@@ -684,7 +683,7 @@ namespace PritaNor.Blaise.Layout.Controls
 			{
 				switch (value.DataType)
 				{
-					case DataType.Character:
+					case DataType.Text:
 					case DataType.String:
 						return (value as IDataValue<string>).Value;
 					case DataType.Date:
@@ -694,7 +693,7 @@ namespace PritaNor.Blaise.Layout.Controls
 					case DataType.Integer:
 					case DataType.Real:
 						return (value as IDataValue<decimal>).Value.ToString();
-					case DataType.MultipleSelectChecked:
+					case DataType.Set:
 						int[] result = (value as IDataValue<int[]>).Value;
 						StringBuilder builder = new StringBuilder();
 						SetType setType = valueType as SetType;

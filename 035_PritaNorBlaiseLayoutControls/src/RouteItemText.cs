@@ -106,13 +106,13 @@ namespace PritaNor.Blaise.Layout.Controls
             if (routeItem != null)
             {
                 RouteStatus status = routeItem.RouteStatus;
-                if (status == RouteStatus.Field || status == RouteStatus.OnRoute)
+                if (status == RouteStatus.Ask || status == RouteStatus.Show)
                 {
-                    return Visibility.Visible;
+                    return Types.Visibility.Visible;
                 }
             }
 
-            return Visibility.Collapsed;
+            return Types.Visibility.Collapsed;
         }
 
         /// <summary>

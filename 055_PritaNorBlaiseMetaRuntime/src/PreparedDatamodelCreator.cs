@@ -6,11 +6,7 @@ using System.Text;
 using System.Xml;
 using System.Linq;
 using PritaNor.Blaise.Meta.Model;
-using PritaNor.Blaise.Meta.Model.Types;
-using PritaNor.Blaise.Meta.Model.RoutePaths;
 using PritaNor.Blaise.Meta.Model.Statements;
-using PritaNor.Blaise.Meta.Model.Texts;
-using PritaNor.Blaise.Runtime.UserRolePrefixes;
 using System.IO.Compression;
 using PritaNor.Blaise.Meta.ModelInfo;
 using PritaNor.Blaise.Meta.Runtime.Types;
@@ -87,7 +83,7 @@ namespace PritaNor.Blaise.Meta.Runtime
         /// Same as the two-argument overload, but also passes data entry settings and an instrument
         /// identifier to Init.
         /// </summary>
-        public static IPreparedDatamodel Convert(IDataModel datamodel, IMetaEntityProvider provider, DataEntrySettingsCollection settings, string instrumentId)
+        public static IPreparedDatamodel Convert(IDataModel datamodel, IMetaEntityProvider provider, Instrument.Settings.DataEntrySettingsCollection settings, string instrumentId)
         {
             CheckDatamodel(datamodel);
             BasePreparedDatamodel preparedDatamodel = null;
@@ -142,7 +138,7 @@ namespace PritaNor.Blaise.Meta.Runtime
         /// Instance variant, so that warnings raised during initialisation reach this object's
         /// Warning event.
         /// </summary>
-        public IPreparedDatamodel ConvertWithWarning(IDataModel datamodel, IMetaEntityProvider provider, DataEntrySettingsCollection settings, string instrumentId)
+        public IPreparedDatamodel ConvertWithWarning(IDataModel datamodel, IMetaEntityProvider provider, Instrument.Settings.DataEntrySettingsCollection settings, string instrumentId)
         {
             CheckDatamodel(datamodel);
             BasePreparedDatamodel preparedDatamodel = null;
@@ -196,7 +192,7 @@ namespace PritaNor.Blaise.Meta.Runtime
 		
 			switch (entity.EntityStructure)
 			{
-				case MetaEntityStructure.Datamodel:
+				case MetaEntityStructure.DataModel:
 					return Convert(entity as IDataModel);
 				
 				case MetaEntityStructure.Library:
@@ -370,7 +366,7 @@ namespace PritaNor.Blaise.Meta.Runtime
                 managerFactory.BeginWrite();
                 try
                 {
-                    managerFactory.ModelInfoManager.WriteModelInfo(e);
+                    managerFactory.ModelInfoManager.WriteModelInfo(e as IModelInfo);
                     managerFactory.CommitWrite();
                     return newInstrumentId;
                 }

@@ -61,7 +61,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         TimePicker,
         [EnumMember]
-        TextBoxes
+        TextBoxes,
+        TextInput = TextBox, Timepicker = TimePicker, ThreeParts = TextBoxes, Measure = DropDownLists
     }
 
     /// <summary>
@@ -77,7 +78,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         TextBox,
         [EnumMember]
-        DropDownLists
+        DropDownLists,
+        DefaultValueText = TextBox, DatePickerIcon = DatePicker, Watermark = TextBoxes, DatePickerIconWatermark = DropDownLists
     }
 
     /// <summary>
@@ -157,7 +159,13 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Fit,
         [EnumMember]
-        Fill
+        Fill,
+        [EnumMember]
+        None,
+        [EnumMember]
+        Uniform,
+        [EnumMember]
+        UniformToFill
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -170,7 +178,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Both,
         [EnumMember]
-        None
+        None,
+        Left = TopLeft
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -183,7 +192,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Bottom,
         [EnumMember]
-        Stretch
+        Stretch,
+        Middle = Center
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -226,7 +236,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Both,
         [EnumMember]
-        Unspecified
+        Unspecified,
+        NoLines = None, RowsLines = Horizontal, ColumnsLines = Vertical, ColumnsRowsLines = Both
     }
 
     /// <summary>

@@ -9,6 +9,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
     using System;
     using PritaNor.Blaise.Meta.Runtime.Types;
     using PritaNor.Blaise.Shared.Collections;
+    using Checksum = PritaNor.Blaise.Meta.Runtime.Checksum;
 
     /// <summary>
     /// Role texts of one owner, keyed by role. The owner decides the default role and whether the
@@ -66,11 +67,11 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         /// When onlyNewRoles is set, roles already present are skipped, so existing entries are
         /// never replaced or duplicated.
         /// </summary>
-        internal void Init(IRoleTextsCollection oldRoleTextsCollection, bool onlyNewRoles = false)
+        internal void Init(Model.IRoleTextsCollection oldRoleTextsCollection, bool onlyNewRoles = false)
         {
             if (oldRoleTextsCollection != null)
             {
-                foreach (IRoleTexts oldText in oldRoleTextsCollection)
+                foreach (Model.IRoleTexts oldText in oldRoleTextsCollection)
                 {
                     if (!onlyNewRoles || ! IndexOf(oldText.Role).IsValidIdx())
                     {
