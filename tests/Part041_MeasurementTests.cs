@@ -1,5 +1,5 @@
 using System.Drawing;
-using PritaNor.Blaise.Data.Common.Pooling;
+using PritaNor.Blaise.Runtime.DataEntry.Shared;
 using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
@@ -27,8 +27,8 @@ namespace PritaNor.Blaise.Tests.Layout.Measurement
         [Fact]
         public void Grid_WithASlider_MeasuresAndArrangesItsColumns()
         {
-            var columns = new Pool<MeasuredColumn>(8, p => new MeasuredColumn(p), LoadingMode.Lazy, AccessMode.FIFO);
-            var rows = new Pool<MeasuredRow>(8, p => new MeasuredRow(p), LoadingMode.Lazy, AccessMode.FIFO);
+            var columns = new Pool<MeasuredColumn>(8, p => new MeasuredColumn(p));
+            var rows = new Pool<MeasuredRow>(8, p => new MeasuredRow(p));
             var gridControl = new Grid201606 { Columns = new[] { Unit(GridUnitType.Auto, 0), Unit(GridUnitType.Star, 1) }, Rows = new[] { Unit(GridUnitType.Auto, 0) } };
             var grid = new MeasuredGrid(gridControl, null, columns, rows);
             grid.Width = new Unit { UnitType = UnitType.Pixel, Value = 400 };

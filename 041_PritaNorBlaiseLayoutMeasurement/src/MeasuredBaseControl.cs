@@ -1,6 +1,6 @@
 using System;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
-using PritaNor.Blaise.Data.Common.Pooling;
+using PritaNor.Blaise.Runtime.DataEntry.Shared;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;

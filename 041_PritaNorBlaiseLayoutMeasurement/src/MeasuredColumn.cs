@@ -1,5 +1,5 @@
 using System;
-using PritaNor.Blaise.Data.Common.Pooling;
+using PritaNor.Blaise.Runtime.DataEntry.Shared;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 

@@ -6,7 +6,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
-using PritaNor.Blaise.Data.Common.Pooling;
+using PritaNor.Blaise.Runtime.DataEntry.Shared;
 using Visibility = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Visibility;
 
 namespace PritaNor.Blaise.Layout.Measurement

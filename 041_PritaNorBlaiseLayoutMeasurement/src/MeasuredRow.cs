@@ -1,7 +1,7 @@
 using System;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
-using PritaNor.Blaise.Data.Common.Pooling;
+using PritaNor.Blaise.Runtime.DataEntry.Shared;
 
 namespace PritaNor.Blaise.Layout.Measurement
 {
