@@ -10,6 +10,8 @@ namespace PritaNor.Blaise.Data.Shared
 	{
 		Default = 0,
 		Lookup = 0x01,
-		Classify = 0x02
+		Classify = 0x02,
+		ShowDefault = 0x04,
+		StartDefault = 0x08
 	}
 }

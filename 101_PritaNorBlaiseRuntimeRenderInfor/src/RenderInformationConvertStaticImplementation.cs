@@ -15,6 +15,8 @@ using PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues;
 using PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement;
 using PritaNor.Blaise.Runtime.DataContract.Common.Classification;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
+using IHasRoleTexts = PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement.IHasRoleTexts;
+using InvolvedField = PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement.InvolvedField;
 
 namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
 {
@@ -186,7 +188,7 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
 
             if (retVal != null)
             {
-                retVal.RouteStatus = isQuestion ? Data.DataValues.RouteStatus.Question : Data.DataValues.RouteStatus.RouteAndSkip;
+                retVal.RouteStatus = isQuestion ? Data.DataValues.RouteStatus.Ask : Data.DataValues.RouteStatus.Show;
             }
 
             return retVal;
@@ -327,17 +329,17 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
                         {
                             switch (classificationField.RequiredDepth.Kind)
                             {
-                                case Runtime.DataContract.Common.Classification.ClassificationDepthKind.ExactDisplayValueLength:
-                                    retVal.RequiredDepth.Kind = Meta.ValueTypes.ClassificationDepthKind.ExactDisplayValueLength;
+                                case Runtime.DataContract.Common.Classification.ClassificationDepthKind.Complete:
+                                    retVal.RequiredDepth.Kind = Meta.ValueTypes.ClassificationDepthKind.Complete;
                                     break;
                                 // Only the exact level kind copies a numeric value; the other
                                 // kinds keep the kind alone.
-                                case Runtime.DataContract.Common.Classification.ClassificationDepthKind.ExactClassificationLevel:
-                                    retVal.RequiredDepth.Kind = Meta.ValueTypes.ClassificationDepthKind.ExactClassificationLevel;
+                                case Runtime.DataContract.Common.Classification.ClassificationDepthKind.Minimum:
+                                    retVal.RequiredDepth.Kind = Meta.ValueTypes.ClassificationDepthKind.Minimum;
                                     retVal.RequiredDepth.Value = classificationField.RequiredDepth.Value;
                                     break;
-                                case Runtime.DataContract.Common.Classification.ClassificationDepthKind.MinimumClassificationLevel:
-                                    retVal.RequiredDepth.Kind = Meta.ValueTypes.ClassificationDepthKind.MinimumClassificationLevel;
+                                case Runtime.DataContract.Common.Classification.ClassificationDepthKind.Any:
+                                    retVal.RequiredDepth.Kind = Meta.ValueTypes.ClassificationDepthKind.Any;
                                     break;
                             }
                         }
@@ -495,7 +497,7 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
         /// </summary>
         public Data.Shared.EditMode Convert(Runtime.DataContract.Common.BasicFieldDefinition.EditMode value)
         {
-            Data.Shared.EditMode editMode = Data.Shared.EditMode.None;
+            Data.Shared.EditMode editMode = Data.Shared.EditMode.Default;
 
             // Each flag is tested with a mask so both can be set together.
             if ((Runtime.DataContract.Common.BasicFieldDefinition.EditMode.ShowDefault & value) == Runtime.DataContract.Common.BasicFieldDefinition.EditMode.ShowDefault)

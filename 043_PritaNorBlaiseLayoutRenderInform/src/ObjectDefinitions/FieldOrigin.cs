@@ -11,7 +11,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
         /// </summary>
         Route, Reference,
 
-        // The name 093 uses
-        LayoutModel = Reference
+        // The names 093 and 101 use
+        LayoutModel = Reference, Original = Route
     }
 }

@@ -15,6 +15,14 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine
         IEnumerable<KeyAssignment> KeyAssignments { get; set; }
     }
 
+    /// <summary>
+    /// Lookup information that also names the fields to read from the found records.
+    /// </summary>
+    public interface IHasFieldFilter
+    {
+        IEnumerable<string> FieldFilter { get; }
+    }
+
     public interface IHasGetLookupInformation
     {
         ILookupInformation GetLookupInformation();
@@ -63,7 +71,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine
     /// Adds the fields a lookup may filter on.
     /// </summary>
     [DataContract(Namespace = "http://www.blaise.com/common/2016/06")]
-    public class LookupInformation201606 : ILookupInformation
+    public class LookupInformation201606 : ILookupInformation, IHasFieldFilter
     {
         [DataMember]
         public string UsedDatamodelFileName { get; set; }

@@ -12,6 +12,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition
     {
         [EnumMember] None = 0,
         [EnumMember] DontClearAnswersOnChange = 1,
-        [EnumMember] RerunRuleOnRevisit = 2
+        [EnumMember] RerunRuleOnRevisit = 2,
+        [EnumMember] ShowDefault = 4,
+        [EnumMember] StartDefault = 8
     }
 }

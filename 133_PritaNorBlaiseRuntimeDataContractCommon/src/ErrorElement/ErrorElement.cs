@@ -90,7 +90,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement
         public override KindOfError KindOfError { get { return KindOfError.Range; } }
 
         [DataMember]
-        public string OutOfRangeValue { get; set; }
+        public Values.ObjectValues.BaseObjectValue OutOfRangeValue { get; set; }
     }
 
     /// <summary>
@@ -141,6 +141,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement
         public override KindOfError KindOfError { get { return KindOfError.Range; } }
 
         [DataMember]
-        public string OutOfRangeValue { get; set; }
+        public Values.ObjectValues.BaseObjectValue OutOfRangeValue { get; set; }
     }
 }
