@@ -49,5 +49,6 @@ namespace PritaNor.Blaise.Layout.Actions
         AssignFieldProperty,
         GotoParallelEnd,
         SetActiveParallel = SetParallel, GoToNextPage = NextPage, GoToPreviousPage = PreviousPage, GoToFirstPage = FirstPage, GoToEndPage = LastPage,
+        ConditionalAction = Conditional,
     }
 }

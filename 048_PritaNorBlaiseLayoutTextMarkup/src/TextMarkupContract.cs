@@ -21,6 +21,7 @@ namespace PritaNor.Blaise.Layout.TextMarkup
 		Audio,
 		Video,
 		Bold, Italic, Group, LineBreak, LineBreakElement, Paragraphelement, Span, VariableDescription,
+		TextValue,
 		ButtonElement = Button, EllipseElement = Ellipse, HyperlinkElement = Hyperlink, ImageElement = Image, LineElement = Line, RectangleElement = Rectangle, TextElement = Literal, Text = Literal, SystemText = System,
 	}
 

@@ -33,7 +33,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         LinearGradient,
         [EnumMember]
-        Image
+        Image,
+
+        // The names 092 uses
+        SolidColorBrush = SolidColor, LinearGradientBrush = LinearGradient, ImageBrush = Image
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -79,7 +82,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         TextBox,
         [EnumMember]
         DropDownLists,
-        DefaultValueText = TextBox, DatePickerIcon = DatePicker, Watermark = TextBoxes, DatePickerIconWatermark = DropDownLists
+        DefaultValueText = TextBox, DatePickerIcon = DatePicker, Watermark = TextBoxes, DatePickerIconWatermark = DropDownLists,
+        // The names 092 converts the layout's appearances to
+        Standard = TextBoxes, Calendar = DatePicker, MonthNameDropdown = DropDownLists, MonthNumberDropdown = DropDownLists
     }
 
     /// <summary>
@@ -304,5 +309,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 	/// This enum is also not serialized; each concrete custom property class returns exactly one
 	/// member.
 	/// </summary>
-	public enum CustomPropertyType{Boolean, Brush, Color, CornerRadius, Double, GridType, HorizontalAlignment, Int, LineStyle, Orientation, ScrollBarVisibility, String, Thickness, TickPlacement, Unit, VerticalAlignment, Visibility}
+	public enum CustomPropertyType{Boolean, Brush, Color, CornerRadius, Double, GridType, HorizontalAlignment, Int, LineStyle, Orientation, ScrollBarVisibility, String, Thickness, TickPlacement, Unit, VerticalAlignment, Visibility,
+		// The names 092 uses
+		CustomString = String, CustomBoolean = Boolean, CustomBrush = Brush, CustomColor = Color, CustomCornerRadius = CornerRadius, CustomDouble = Double}
 }

@@ -1,9 +1,10 @@
 using System;
-using Data = PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
 using Types = PritaNor.Blaise.Layout.Types;
 
 namespace PritaNor.Blaise.Runtime.DataConversion
 {
+    using Data = PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
+
     /// <summary>
     /// Methods for converting between layout property values and property value contract values.
     /// </summary>

@@ -5,6 +5,7 @@ using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using Brush = PritaNor.Blaise.Layout.Types.Brush;
+using CustomPropertyKind = PritaNor.Blaise.Layout.Shared.CustomPropertyKind;
 using ImageBrush = PritaNor.Blaise.Layout.Types.ImageBrush;
 using LinearGradientBrush = PritaNor.Blaise.Layout.Types.LinearGradientBrush;
 using LineStyle = PritaNor.Blaise.Layout.Types.LineStyle;

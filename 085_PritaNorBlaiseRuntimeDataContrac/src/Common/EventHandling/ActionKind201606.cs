@@ -221,6 +221,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.EventHandling
         /// Only applicable on mobile Cati devices.
         /// </remarks>
         [EnumMember]
-        DialNumber
+        DialNumber,
+
+        // The names 092 uses
+        AssignFieldValue = AssignField, AssignFieldPropertyValue = AssignFieldProperty, ConditionalAction = Conditional
     }
 }
