@@ -78,7 +78,7 @@ namespace PritaNor.Blaise.Runtime.Services.Shared
                         case DataType.Status:
                             (target as IDataValue<string>).Value = (value as StringAnswerValue).AnswerValue.Value;
                             break;
-                        case DataType.Decimal:
+                        case DataType.Real:
                         case DataType.Percentage:
                             (target as IDataValue<decimal>).Value = (value as DecimalAnswerValue).AnswerValue.Value;
                             break;
@@ -86,12 +86,12 @@ namespace PritaNor.Blaise.Runtime.Services.Shared
                             (target as IDataValue<DateTime>).Value = (value as DateAnswerValue).AnswerValue.Value;
                             break;
                         case DataType.Integer:
-                            (target as IDataValue<int>).Value = (value as IntegerAnswerValue).AnswerValue.Value;
+                            (target as IDataValue<decimal>).Value = (value as IntegerAnswerValue).AnswerValue.Value;
                             break;
                         case DataType.Time:
                             (target as IDataValue<DateTime>).Value = new DateTime((value as TimeAnswerValue).AnswerValue.Value.Ticks);
                             break;
-                        case DataType.IntegerArray:
+                        case DataType.Set:
                             // The incoming list is copied into a new array, so the target never
                             // shares the service list. An empty list gives a zero-length array.
                             var tempValue = new System.Collections.Generic.List<int>();
@@ -175,7 +175,7 @@ namespace PritaNor.Blaise.Runtime.Services.Shared
                     }
                     answerValue = stringAnswerValue;
                     break;
-                case DataType.Decimal:
+                case DataType.Real:
                 case DataType.Percentage:
                     var decimalAnswerValue = new DecimalAnswerValue();
                     if (((ICoreDataValue)value).AnswerStatus == Data.DataValues.AnswerStatus.Valid)
@@ -217,12 +217,12 @@ namespace PritaNor.Blaise.Runtime.Services.Shared
                     {
                         integerAnswerValue.AnswerValue = new IntegerObjectValue
                         {
-                            Value = (value as IDataValue<int>).Value
+                            Value = (int)(value as IDataValue<decimal>).Value
                         };
                     }
                     answerValue = integerAnswerValue;
                     break;
-                case DataType.IntegerArray:
+                case DataType.Set:
                     var integerArrayAnswerValue = new ListOfIntegersAnswerValue();
                     if (((ICoreDataValue)value).AnswerStatus == Data.DataValues.AnswerStatus.Valid)
                     {

@@ -26,7 +26,7 @@ namespace PritaNor.Blaise.Data.DataValues
         [EnumMember]
         SpecialAnswer = 2,
 
-        // The names 029, 035, 043, 061, 093, 094, 098 and 106 use for the same states
-        Answered = Response, Special = SpecialAnswer, SpecialValue = SpecialAnswer
+        // The names 003, 029, 035, 043, 061, 093, 094, 098 and 106 use for the same states
+        Answered = Response, Special = SpecialAnswer, SpecialValue = SpecialAnswer, Valid = Response
     }
 }

@@ -321,6 +321,8 @@ namespace PritaNor.Blaise.Layout.Shared
 		/// </summary>
 		Document,
 		Internet, Other, Screen,
+		// The presentation media 003 converts to and from the resource contract
+		Default, Text, Speech, Braille,
 	}
 
 	/// <summary>

@@ -68,6 +68,11 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         /// No data type is assigned yet.
         /// </summary>
         [EnumMember]
-        Undefined = 0
+        Undefined = 0,
+
+        // The types 003 converts besides the ones above
+        Status = 512,
+        Percentage = 1024,
+        ExternalObject = 2048
     }
 }
