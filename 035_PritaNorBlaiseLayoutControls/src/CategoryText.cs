@@ -91,7 +91,7 @@ namespace PritaNor.Blaise.Layout.Controls
                 // Only field-property category references carry data. Any other reference gives
                 // None.
                 if (Reference is FieldPropertyCategoryReference)
-                    return DataKind.BaseCategory;
+                    return DataKind.FieldPropertyCategory;
                 return DataKind.None;
             }
         }

@@ -40,7 +40,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
         public DataKind DataKind
         {
-            get { return DataKind.RenderStateDefinition; }
+            get { return DataKind.RenderState; }
         }
 
         public virtual IDataObject DataObject
@@ -49,7 +49,7 @@ namespace PritaNor.Blaise.Layout.Controls
             {
                 // Any other data object, or null, hides the bar by collapsing it and leaves the
                 // stored state unchanged.
-                if (value != null && value.Kind == DataKind.RenderStateDefinition)
+                if (value != null && value.Kind == DataKind.RenderState)
                 {
                     State = value as RenderState;
                 }

@@ -16,6 +16,6 @@ namespace PritaNor.Blaise.Layout.Controls
         /// Binds the reference to datamodel expression definitions.
         /// </summary>
         public DatamodelExpressionReference()
-            : base(DataKind.DatamodelExpressionDefinition) { }
+            : base(DataKind.Datamodel) { }
     }
 }

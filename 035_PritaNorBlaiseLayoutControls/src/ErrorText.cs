@@ -126,7 +126,7 @@ namespace PritaNor.Blaise.Layout.Controls
         {
           return DataKind.FieldProperty;
         }
-        return DataKind.DataField;
+        return DataKind.Field;
       }
     }
 
@@ -352,7 +352,7 @@ namespace PritaNor.Blaise.Layout.Controls
         if (value != null && value.Kind == DataKind)
         {
           _dataValueObject = value as IDataValueObject;
-          if (value.Kind == DataKind.DataField)
+          if (value.Kind == DataKind.Field)
           {
             // A configured route text replaces only the first route error's message, before the
             // relevant error is picked, so that error shows this text.

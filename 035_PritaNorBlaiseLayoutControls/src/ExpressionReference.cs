@@ -43,7 +43,7 @@ namespace PritaNor.Blaise.Layout.Controls
     {
       switch (datakind)
       {
-        case DataKind.DataValue:
+        case DataKind.LayoutModelState:
           return new StateExpressionReference();
         case DataKind.Page:
           return new PageExpressionReference();

@@ -269,7 +269,7 @@ namespace PritaNor.Blaise.Layout.Controls {
         
         public override PritaNor.Blaise.Layout.RenderInformation.DataKind DataKind {
             get {
-                return PritaNor.Blaise.Layout.RenderInformation.DataKind.Route;
+                return PritaNor.Blaise.Layout.RenderInformation.DataKind.Page;
             }
         }
         

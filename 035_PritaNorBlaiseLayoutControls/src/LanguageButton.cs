@@ -315,7 +315,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
         public override DataKind DataKind
         {
-            get { return DataKind.Language; }
+            get { return DataKind.LanguageInfo; }
         }
 
         /// <summary>

@@ -72,7 +72,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
         public DataKind DataKind
         {
-            get { return DataKind.Common ; }
+            get { return DataKind.LayoutModelState ; }
         }
 
         public override void InitializeDefinition()

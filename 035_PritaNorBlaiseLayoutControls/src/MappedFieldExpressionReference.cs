@@ -15,7 +15,7 @@ namespace PritaNor.Blaise.Layout.Controls
         private string _referenceName;
 
         public MappedFieldExpressionReference()
-            : base(DataKind.MappedField)
+            : base(DataKind.Field)
         {
         }
 

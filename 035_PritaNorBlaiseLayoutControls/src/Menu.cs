@@ -68,7 +68,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
 		public DataKind DataKind
 		{
-			get { return DataKind.Options; }
+			get { return DataKind.LayoutModelState; }
 		}
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
         public override DataKind DataKind
         {
-            get { return DataKind.Parallel; }
+            get { return DataKind.ParallelInfo; }
         }
 
         public override bool Supports(ObjectDefinitionKind kind)

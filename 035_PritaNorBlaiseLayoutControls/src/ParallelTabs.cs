@@ -659,7 +659,7 @@ namespace PritaNor.Blaise.Layout.Controls
 		/// </summary>
 		public override DataKind DataKind
 		{
-			get { return DataKind.Composite; }
+			get { return DataKind.LayoutModelState; }
 		}
 
 		/// <summary>

@@ -10,7 +10,7 @@ namespace PritaNor.Blaise.Layout.Controls
 	public class SectionExpressionReference : DefinitionExpressionReference
 	{
 		public SectionExpressionReference()
-			: base(ObjectDefinitionKind.Section, DataKind.Generic)
+			: base(ObjectDefinitionKind.Section, DataKind.Section)
 		{
 		}
 

@@ -20,7 +20,7 @@ namespace PritaNor.Blaise.Layout.Controls
         /// <summary>
         /// Initializes a new instance of the <see cref="StateExpressionReference">StateExpressionReference</see> class.
         /// </summary>
-        public StateExpressionReference() : base(DataKind.State) { }
+        public StateExpressionReference() : base(DataKind.LayoutModelState) { }
 
         /// <summary>
         /// Gets a the name of the expression value that is referenced.

@@ -206,15 +206,15 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         // _category is null.
         if (null != _category)
         {
-          return DataKind.Data;
+          return DataKind.Field;
         }
         else if (_dataValueObject is FieldProperty)
         {
-          return DataKind.SubFieldProperty;
+          return DataKind.FieldProperty;
         }
         else
         {
-          return DataKind.Data;
+          return DataKind.Field;
         }
       }
     }

@@ -388,7 +388,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
     {
       get
       {
-        return DataKind.Data;
+        return DataKind.Field;
       }
     }
 

@@ -93,7 +93,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
         #region IBindToDataObject
 
-        public virtual DataKind DataKind { get { return DataKind.Answer; } }
+        public virtual DataKind DataKind { get { return DataKind.Field; } }
 
         public virtual IDataObject DataObject
         {

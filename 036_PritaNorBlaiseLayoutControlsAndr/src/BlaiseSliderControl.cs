@@ -268,7 +268,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
     /// Always binds as a question, whatever object is assigned.
     /// </summary>
     public DataKind DataKind {
-      get { return DataKind.Question; }
+      get { return DataKind.Field; }
     }
 
     public IDataObject DataObject {

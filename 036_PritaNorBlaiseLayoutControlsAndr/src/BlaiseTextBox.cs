@@ -770,7 +770,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         {
             get
             {
-                return DataKind.DataField;
+                return DataKind.Field;
             }
         }
 

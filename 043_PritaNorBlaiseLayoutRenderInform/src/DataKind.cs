@@ -28,13 +28,6 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         Array,
         Direction,
         Result,
-        Role,
-
-        // The names 035, 036, 093 and 094 use for the kinds above
-        DataField = Field, Data = Field, Question = Field, Answer = Field, MappedField = Field,
-        SubFieldProperty = FieldProperty, BaseCategory = FieldPropertyCategory,
-        State = LayoutModelState, DataValue = LayoutModelState, Common = LayoutModelState, Options = LayoutModelState, Composite = LayoutModelState,
-        Parallel = ParallelInfo, Language = LanguageInfo, Route = Page, RenderStateDefinition = RenderState,
-        DatamodelExpressionDefinition = Datamodel, Generic = Section
+        Role
     }
 }

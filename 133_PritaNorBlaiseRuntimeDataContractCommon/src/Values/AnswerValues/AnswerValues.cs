@@ -16,7 +16,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues
 
         NoAnswer = Empty,
         Valid = Normal, Answered = Normal, Available = Normal, Filled = Normal,
-        SpecialValue = SpecialAnswer
+        SpecialValue = SpecialAnswer,
+
+        // The names of Data.DataValues.AnswerStatus, which 106 maps onto these by name
+        Response = Normal, Special = SpecialAnswer
     }
 
     /// <summary>
