@@ -1,25 +1,51 @@
+using System.Collections.Generic;
 using System.Drawing;
+using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataEntry.Shared;
 using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using Xunit;
+using ControlKind = PritaNor.Blaise.Layout.Measurement.ControlKind;
 
 namespace PritaNor.Blaise.Tests.Layout.Measurement
 {
     public class Part041_MeasurementTests
     {
         /// <summary>The platform side of a measured control, as the Android controls give it.</summary>
-        private class View : ICalculatesSize
+        private class View : ICalculatesSize, ICalculatesTextSize
         {
             public IMeasuredControl MeasuredControl { get; set; }
             public SizeF GetIntrinsicSize(float availableWidth, float availableHeight) { return ControlMeasurement.CalculateSize(this, availableWidth, availableHeight); }
-            public ICalculatesTextSize CalculatesTextSize { get { return null; } }
+            public ICalculatesTextSize CalculatesTextSize { get { return this; } }
+            public SizeF GetTextSize(string s, FontInfo fontInfo) { return new SizeF(s.Length * 10, 16); }
+            public bool CalculatesControlDimensions { get { return false; } }
+            public bool ContainsImages { get { return false; } }
+            public SizeF CalculateDimensions(string s, float availableWidth, float availableHeight, bool multiLine = false, FontInfo fontInfo = null) { return SizeF.Empty; }
             public IHasGetDataValueObject HasGetDataValueObject { get { return null; } }
             public IHasFontInfo HasFontInfo { get { return null; } }
             public IHasSizeConstraints HasSizeConstraints { get { return null; } }
             public IContainsRichText ContainsRichText { get { return null; } }
+        }
+
+        [Theory]
+        [InlineData(UnitType.Auto, 16)]
+        [InlineData(UnitType.Stretch, 48)]
+        public void Text_WiderThanTheRoom_IsClippedAndWrapsOnlyForAStarHeight(UnitType height, float expectedHeight)
+        {
+            var view = new View();
+            var text = new MeasuredControl { View = view, ControlKind = ControlKind.Text, Margin = new Thickness(), Height = new Unit { UnitType = height }, Width = new Unit { UnitType = UnitType.Stretch } };
+            view.MeasuredControl = text;
+            text.Text = new RichText6
+            {
+                IsSimpleText = true,
+                TextElements = new List<RichTextElement2> { new Paragraph6 { Runs = new List<Run6> { new Run6 { Elements = new List<RunElement6> { new TextElement6 { Text = new string('x', 50) } } } } } }
+            };
+
+            SizeF size = ControlMeasurement.CalculateSize(view, 270, 400);
+
+            Assert.Equal(new SizeF(270, expectedHeight), size);
         }
 
         private static GridUnit Unit(GridUnitType type, int value) { return new GridUnit { UnitType = type, Value = value }; }
