@@ -544,22 +544,22 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 #pragma warning disable 612,618
             switch (fieldDataType)
             {
-                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.StringField:
+                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.String:
                     return VDataValues.DataType.String;
-                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.RealField:
+                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.Real:
                     return VDataValues.DataType.Real;
-                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.TimeField:
+                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.Time:
                     return VDataValues.DataType.Time;
-                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.DateField:
+                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.Date:
                     return VDataValues.DataType.Date;
-                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.IntegerField:
+                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.Integer:
                     return VDataValues.DataType.Int;
-                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.BooleanField:
+                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.Boolean:
                     // Boolean fields are stored as BString values.
                     return VDataValues.DataType.BString;
-                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.IntegerArrayField:
+                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.Set:
                     return VDataValues.DataType.IntArray;
-                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.EnumField:
+                case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.Enumeration:
                     return VDataValues.DataType.Enum;
                 default:
                     throw new InvalidOperationException("Unknown FieldDefinitionType");

@@ -8,13 +8,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry.ValueTypes
     [System.Runtime.Serialization.DataContractAttribute(Namespace = "http://www.blaise.com/dataentry/2016/03")]
     public class StringType : ValueType
     {
-        /// <summary>
-        /// The string kind is reported through the enum member named _String, a name that stands as
-        /// it is in the shared enum.
-        /// </summary>
         public override Common.BasicFieldDefinition.FieldDefinitionType FieldType
         {
-            get { return Common.BasicFieldDefinition.FieldDefinitionType._String; }
+            get { return Common.BasicFieldDefinition.FieldDefinitionType.String; }
         }
 
         /// <summary>

@@ -24,23 +24,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition
         [EnumMember] ExternalObject,
         [EnumMember] YearMonthDay,
         [EnumMember] YearsMonthsDays,
-        [EnumMember] ULong,
-
-        // The name the value-type contracts use for String.
-        _String = String,
-
-        // The first names, kept for older callers; they travel as the member they stand for.
-        [Obsolete] StringField = String,
-        [Obsolete] RealField = Real,
-        [Obsolete] DateField = Date,
-        [Obsolete] TimeField = Time,
-        [Obsolete] EnumField = Enumeration,
-        [Obsolete] EnumerationField = Enumeration,
-        [Obsolete] ClassificationField = Classification,
-        [Obsolete] SetField = Set,
-        [Obsolete] IntegerArrayField = Set,
-        [Obsolete] IntegerField = Integer,
-        [Obsolete] DoubleField = Double,
-        [Obsolete] BooleanField = Boolean
+        [EnumMember] ULong
     }
 }

@@ -663,28 +663,28 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
 
             switch (data.BasicFieldDefinition.FieldType)
             {
-                case FieldDefinitionType.ClassificationField:
+                case FieldDefinitionType.Classification:
                     field = new ClassificationField() { Answer = data.Answer as StringAnswerValue };
                     break;
-                case FieldDefinitionType.DateField:
+                case FieldDefinitionType.Date:
                     field = new DateField() { Answer = data.Answer as DateAnswerValue };
                     break;
-                case FieldDefinitionType.DoubleField:
+                case FieldDefinitionType.Double:
                     field = new DoubleField() { Answer = data.Answer as DecimalAnswerValue };
                     break;
-                case FieldDefinitionType.EnumerationField:
+                case FieldDefinitionType.Enumeration:
                     field = new EnumerationField() { Answer = data.Answer as IntegerAnswerValue };
                     break;
-                case FieldDefinitionType.IntegerField:
+                case FieldDefinitionType.Integer:
                     field = new IntegerField() { Answer = data.Answer as DecimalAnswerValue };
                     break;
-                case FieldDefinitionType.SetField:
+                case FieldDefinitionType.Set:
                     field = new SetField() { Answer = data.Answer as ListOfIntegersAnswerValue };
                     break;
-                case FieldDefinitionType.StringField:
+                case FieldDefinitionType.String:
                     field = new StringField() { Answer = data.Answer as StringAnswerValue };
                     break;
-                case FieldDefinitionType.TimeField:
+                case FieldDefinitionType.Time:
                     field = new TimeField() { Answer = data.Answer as TimeAnswerValue };
                     break;
                 default:
