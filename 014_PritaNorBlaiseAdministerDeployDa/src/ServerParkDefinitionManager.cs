@@ -784,10 +784,10 @@ namespace PritaNor.Blaise.Administer.Deploy.DataLayer
             destination.SetServers(source.GetServers());
             (destination as IHasLoadBalancer).IfThenDo(nav => nav.LoadBalancer = (source as IHasLoadBalancer).IfThenTrue(x => x.LoadBalancer, string.Empty));
             (destination as IHasMasterAddress).IfThenDo(nav => nav.MasterAddress = (source as IHasMasterAddress).IfThenTrue(x => x.MasterAddress, string.Empty));
-            (destination as IHasRunMode).IfThenDo(nav => nav.RunMode = (source as IHasRunMode).IfThenTrue(x => x.RunMode, RunMode.Multiuser));
+            (destination as IHasRunMode).IfThenDo(nav => nav.RunMode = (source as IHasRunMode).IfThenTrue(x => x.RunMode, RunMode.ThinClient));
             (destination as IHasIsPublic).IfThenDo(nav => nav.IsPublic = (source as IHasIsPublic).IfThenTrue(x => x.IsPublic, true));
-            (destination as IHasSessionMode).IfThenDo(nav => nav.SessionMode = (source as IHasSessionMode).IfThenTrue(x => x.SessionMode, SessionMode.Keep));
-            (destination as IHasAuditTrailMode).IfThenDo(nav => nav.AuditTrailMode = (source as IHasAuditTrailMode).IfThenTrue(x => x.AuditTrailMode, AuditTrailMode.Enabled));
+            (destination as IHasSessionMode).IfThenDo(nav => nav.SessionMode = (source as IHasSessionMode).IfThenTrue(x => x.SessionMode, SessionMode.Server));
+            (destination as IHasAuditTrailMode).IfThenDo(nav => nav.AuditTrailMode = (source as IHasAuditTrailMode).IfThenTrue(x => x.AuditTrailMode, AuditTrailMode.Server));
             (destination as IHasDeleteDataAfterUpload).IfThenDo(nav => nav.DeleteDataAfterUpload = (source as IHasDeleteDataAfterUpload).IfThenTrue(x => x.DeleteDataAfterUpload, false));
             (destination as IHasSyncDataWhenConnected).IfThenDo(nav => nav.SyncDataWhenConnected = (source as IHasSyncDataWhenConnected).IfThenTrue(x => x.SyncDataWhenConnected, false));
             (destination as IHasSyncSurveysWhenConnected).IfThenDo(nav => nav.SyncSurveysWhenConnected = (source as IHasSyncSurveysWhenConnected).IfThenTrue(x => x.SyncSurveysWhenConnected, false));
@@ -1160,8 +1160,8 @@ namespace PritaNor.Blaise.Administer.Deploy.DataLayer
                                                                 Loadbalancer = (save as IHasLoadBalancer).IfThenTrue(x => x.LoadBalancer, string.Empty),
                                                                 MasterAddress = (save as IHasMasterAddress).IfThenTrue(x => x.MasterAddress, string.Empty),
                                                                 IsPublic = (save as IHasIsPublic).IfThenTrue(x => x.IsPublic, true),
-                                                                SessionMode = (save as IHasSessionMode).IfThenTrue(x => (int)x.SessionMode, (int)SessionMode.Keep),
-                                                                AuditTrailMode = (save as IHasAuditTrailMode).IfThenTrue(x => (int)x.AuditTrailMode, (int)AuditTrailMode.Enabled),
+                                                                SessionMode = (save as IHasSessionMode).IfThenTrue(x => (int)x.SessionMode, (int)SessionMode.Server),
+                                                                AuditTrailMode = (save as IHasAuditTrailMode).IfThenTrue(x => (int)x.AuditTrailMode, (int)AuditTrailMode.Server),
                                                                 DeleteDataAfterUpload = (save as IHasDeleteDataAfterUpload).IfThenTrue(x => x.DeleteDataAfterUpload, false),
                                                                 SyncDataWhenConnected = (save as IHasSyncDataWhenConnected).IfThenTrue(x => x.SyncDataWhenConnected, false),
                                                                 SyncSurveysWhenConnected = (save as IHasSyncSurveysWhenConnected).IfThenTrue(x => x.SyncSurveysWhenConnected, false)
@@ -1263,8 +1263,8 @@ namespace PritaNor.Blaise.Administer.Deploy.DataLayer
                                                                                   Loadbalancer = (save as IHasLoadBalancer).IfThenTrue(x => x.LoadBalancer, string.Empty),
                                                                                   MasterAddress = (save as IHasMasterAddress).IfThenTrue(x => x.MasterAddress, string.Empty),
                                                                                   IsPublic = (save as IHasIsPublic).IfThenTrue(x => x.IsPublic, true),
-                                                                                  SessionMode = (save as IHasSessionMode).IfThenTrue(x => (int)x.SessionMode, (int)SessionMode.Keep),
-                                                                                  AuditTrailMode = (save as IHasAuditTrailMode).IfThenTrue(x => (int)x.AuditTrailMode, (int)AuditTrailMode.Enabled),
+                                                                                  SessionMode = (save as IHasSessionMode).IfThenTrue(x => (int)x.SessionMode, (int)SessionMode.Server),
+                                                                                  AuditTrailMode = (save as IHasAuditTrailMode).IfThenTrue(x => (int)x.AuditTrailMode, (int)AuditTrailMode.Server),
                                                                                   DeleteDataAfterUpload = (save as IHasDeleteDataAfterUpload).IfThenTrue(x => x.DeleteDataAfterUpload, false),
                                                                                   SyncDataWhenConnected = (save as IHasSyncDataWhenConnected).IfThenTrue(x => x.SyncDataWhenConnected, false),
                                                                                   SyncSurveysWhenConnected = (save as IHasSyncSurveysWhenConnected).IfThenTrue(x => x.SyncSurveysWhenConnected, false),

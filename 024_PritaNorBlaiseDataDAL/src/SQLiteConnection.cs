@@ -128,7 +128,8 @@ namespace PritaNor.Blaise.Data.DAL
 
 		/// <summary>
 		/// Rewrites nvarchar2 column types, as written by older versions, to nvarchar in the
-		/// stored table definitions. Returns whether a table was changed.
+		/// stored table definitions. Returns whether a table was changed. RESET makes this connection
+		/// read the changed definitions, which a later ALTER TABLE on it builds on.
 		/// </summary>
 		public bool RepairNVarchar2Columns()
 		{
@@ -150,7 +151,7 @@ namespace PritaNor.Blaise.Data.DAL
 					update.Parameters.Add(new SqliteParameter("name", row["tbl_name"]));
 					ExecuteNonQuery(update, false);
 					update.Parameters.Clear();
-					update.CommandText = "PRAGMA writable_schema=0";
+					update.CommandText = "PRAGMA writable_schema=RESET";
 					ExecuteNonQuery(update, false);
 					result = true;
 				}

@@ -44,7 +44,7 @@ namespace PritaNor.Blaise.Administer.Deploy.DataLayer.ORM
             var command = Connection.CommandBuilder.CreateSelect();
 
             command.From.Add(tableName);
-            command.Select.Add(new Function(FunctionTypeEnum.Count), "Id");
+            command.Select.Add(new Function(FunctionTypeEnum.COUNT), "Id");
 
             // The cast unboxes, so the scalar must come back as a boxed long. Any other numeric
             // type throws InvalidCastException.

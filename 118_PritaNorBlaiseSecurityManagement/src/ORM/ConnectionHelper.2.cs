@@ -158,7 +158,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 					insertStatement.Values.Add(new Identifier("LastActivity"), new PritaNor.Blaise.Data.DAL.Constant(user.LastActivity.Value.ToUniversalTime()));
 				}
 
-				conn.ExecuteNonQuery(insertStatement, throwException: false);
+				conn.ExecuteNonQuery(insertStatement, false);
 				
 				ConditionEqual conditionEqual;
 
@@ -240,7 +240,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 				}
 				updateStatement.Where.And(new ConditionEqual("Id", new PritaNor.Blaise.Data.DAL.Constant(user.Id)));
 				
-				conn.ExecuteNonQuery(updateStatement, throwException: false);
+				conn.ExecuteNonQuery(updateStatement, false);
 
 				List<Member> members;
 				
@@ -313,7 +313,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 			updateStatement.Set.Add(new Identifier("Password"), new PritaNor.Blaise.Data.DAL.Constant(user.Password));
 			updateStatement.Set.Add(new Identifier("Salt"), new PritaNor.Blaise.Data.DAL.Constant(user.Salt));
 			updateStatement.Where.And(new ConditionEqual("Id", new PritaNor.Blaise.Data.DAL.Constant(user.Id)));
-			conn.ExecuteNonQuery(updateStatement, throwException: false);
+			conn.ExecuteNonQuery(updateStatement, false);
 		}
 
 		/// <summary>
@@ -326,7 +326,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 			deleteStatement = conn.CommandBuilder.CreateDelete();
 			deleteStatement.TableName = "User";
 			deleteStatement.Where.And(new ConditionEqual("Id", new PritaNor.Blaise.Data.DAL.Constant(user.Id)));
-			conn.ExecuteNonQuery(deleteStatement, throwException: false);
+			conn.ExecuteNonQuery(deleteStatement, false);
 		}
 
 		#region Park
@@ -342,7 +342,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 			insertStatement = conn.CommandBuilder.CreateInsert();
 			insertStatement.TableName = "Park";
 			insertStatement.Values.Add(new Identifier("Name"), new PritaNor.Blaise.Data.DAL.Constant(park.Name));
-			conn.ExecuteNonQuery(insertStatement, throwException: false);
+			conn.ExecuteNonQuery(insertStatement, false);
 			
 			ConditionEqual conditionEqual;
 			
@@ -370,7 +370,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 			insertStatement.TableName = "Member";
 			insertStatement.Values.Add(new Identifier("UserId"), new PritaNor.Blaise.Data.DAL.Constant(member.UserId));
 			insertStatement.Values.Add(new Identifier("ParkId"), new PritaNor.Blaise.Data.DAL.Constant(member.ParkId));
-			conn.ExecuteNonQuery(insertStatement, throwException: false);
+			conn.ExecuteNonQuery(insertStatement, false);
 			
 			ConditionEqual conditionEqual;
 			
@@ -399,7 +399,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 			deleteStatement = conn.CommandBuilder.CreateDelete();
 			deleteStatement.TableName = "Member";
 			deleteStatement.Where.And(new ConditionEqual("Id", new PritaNor.Blaise.Data.DAL.Constant(member.Id)));
-			conn.ExecuteNonQuery(deleteStatement, throwException: false);
+			conn.ExecuteNonQuery(deleteStatement, false);
 		}
 
 		#endregion Member
@@ -418,7 +418,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 			insertStatement.TableName = nameof(GenericClaim);
 			insertStatement.Values.Add(new Identifier(nameof(GenericClaim.ClaimType)), new PritaNor.Blaise.Data.DAL.Constant(claim.ClaimType));
 			insertStatement.Values.Add(new Identifier(nameof(GenericClaim.Definition)), new PritaNor.Blaise.Data.DAL.Constant(claim.Definition));
-			conn.ExecuteNonQuery(insertStatement, throwException: false);
+			conn.ExecuteNonQuery(insertStatement, false);
 			
 			ConditionEqual conditionEqual;
 			
@@ -438,7 +438,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 			updateStatement.TableName = nameof(GenericClaim);
 			updateStatement.Set.Add(new Identifier(nameof(GenericClaim.Definition)), new PritaNor.Blaise.Data.DAL.Constant(claim.Definition));
 			updateStatement.Where.And(new ConditionEqual(nameof(GenericClaim.ClaimType), new PritaNor.Blaise.Data.DAL.Constant(claim.ClaimType)));
-			conn.ExecuteNonQuery(updateStatement, throwException: false);
+			conn.ExecuteNonQuery(updateStatement, false);
 
 			ConditionEqual conditionEqual;
 
@@ -473,7 +473,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 			// Matches on the case-sensitive Name column only. An unknown name updates no row. Only
 			// LastActivity changes.
 			updateStatement.Where.And(new ConditionEqual(nameof(User.Name), new PritaNor.Blaise.Data.DAL.Constant(userName)));
-			conn.ExecuteNonQuery(updateStatement, throwException: false);
+			conn.ExecuteNonQuery(updateStatement, false);
 		}
 
 		/// <summary>
@@ -490,7 +490,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 			updateStatement.Set.Add(new Identifier(nameof(User.LastLogin)), new PritaNor.Blaise.Data.DAL.Constant(GetPersistentUtc()));
 			// Only LastLogin changes, for the row whose Name equals userName exactly.
 			updateStatement.Where.And(new ConditionEqual(nameof(User.Name), new PritaNor.Blaise.Data.DAL.Constant(userName)));
-			conn.ExecuteNonQuery(updateStatement, throwException: false);
+			conn.ExecuteNonQuery(updateStatement, false);
 		}
 
 		/// <summary>
@@ -507,7 +507,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 			updateStatement.Set.Add(new Identifier(nameof(User.LastLogout)), new PritaNor.Blaise.Data.DAL.Constant(GetPersistentUtc()));
 			// Only LastLogout changes, for the row whose Name equals userName exactly.
 			updateStatement.Where.And(new ConditionEqual(nameof(User.Name), new PritaNor.Blaise.Data.DAL.Constant(userName)));
-			conn.ExecuteNonQuery(updateStatement, throwException: false);
+			conn.ExecuteNonQuery(updateStatement, false);
 		}
 
 		/// <summary>
@@ -565,7 +565,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 				deleteStatement = conn.CommandBuilder.CreateDelete();
 				deleteStatement.TableName = ("UserPermission");
 				deleteStatement.Where.And(new ConditionEqual(new Identifier(nameof(UserPermission.UserId)), new PritaNor.Blaise.Data.DAL.Constant(userId)));
-				conn.ExecuteNonQuery(deleteStatement, throwException: false);
+				conn.ExecuteNonQuery(deleteStatement, false);
 				conn.CommitTransaction();
 			}
 			catch (Exception ex)
@@ -595,7 +595,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 				insertStatement.TableName = (nameof(Role));
 				insertStatement.Values.Add(new Identifier(nameof(Role.Name)), new PritaNor.Blaise.Data.DAL.Constant(role.Name));
 				insertStatement.Values.Add(new Identifier(nameof(Role.Description)), new PritaNor.Blaise.Data.DAL.Constant(role.Description));
-				conn.ExecuteNonQuery(insertStatement, throwException: false);
+				conn.ExecuteNonQuery(insertStatement, false);
 
 				ConditionEqual conditionEqual;
 
@@ -633,14 +633,14 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 				updateStatement.Set.Add(new Identifier(nameof(Role.Name)), new PritaNor.Blaise.Data.DAL.Constant(role.Name));
 				updateStatement.Set.Add(new Identifier(nameof(Role.Description)), new PritaNor.Blaise.Data.DAL.Constant(role.Description));
 				updateStatement.Where.And(new ConditionEqual(new Identifier(nameof(Role.Id)), new PritaNor.Blaise.Data.DAL.Constant(role.Id)));
-				conn.ExecuteNonQuery(updateStatement, throwException: false);
+				conn.ExecuteNonQuery(updateStatement, false);
 
 				DeleteStatementBase deleteStatement;
 
 				deleteStatement = conn.CommandBuilder.CreateDelete();
 				deleteStatement.TableName = (nameof(RolePermission));
 				deleteStatement.Where.And(new ConditionEqual(new Identifier(nameof(RolePermission.RoleId)), new PritaNor.Blaise.Data.DAL.Constant(role.Id)));
-				conn.ExecuteNonQuery(deleteStatement, throwException: false);
+				conn.ExecuteNonQuery(deleteStatement, false);
 
 				foreach (RolePermission rolePermission in rolePermissions)
 				{
@@ -651,7 +651,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 					insertStatement.Values.Add(new Identifier(nameof(RolePermission.RoleId)), new PritaNor.Blaise.Data.DAL.Constant(rolePermission.RoleId));
 					insertStatement.Values.Add(new Identifier(nameof(RolePermission.Action)), new PritaNor.Blaise.Data.DAL.Constant(rolePermission.Action));
 					insertStatement.Values.Add(new Identifier(nameof(RolePermission.Permission)), new PritaNor.Blaise.Data.DAL.Constant(rolePermission.Permission));
-					conn.ExecuteNonQuery(insertStatement, throwException: false);
+					conn.ExecuteNonQuery(insertStatement, false);
 				}
 
 				conn.CommitTransaction();
@@ -681,7 +681,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 				deleteStatement = conn.CommandBuilder.CreateDelete();
 				deleteStatement.TableName = (nameof(RolePermission));
 				deleteStatement.Where.And(new ConditionEqual(new Identifier(nameof(RolePermission.RoleId)), new PritaNor.Blaise.Data.DAL.Constant(roleId)));
-				conn.ExecuteNonQuery(deleteStatement, throwException: false);
+				conn.ExecuteNonQuery(deleteStatement, false);
 	
 				foreach (RolePermission rolePermission in rolePermissions)
 				{
@@ -692,7 +692,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 					insertStatement.Values.Add(new Identifier(nameof(RolePermission.RoleId)), new PritaNor.Blaise.Data.DAL.Constant(roleId));
 					insertStatement.Values.Add(new Identifier(nameof(RolePermission.Action)), new PritaNor.Blaise.Data.DAL.Constant(rolePermission.Action));
 					insertStatement.Values.Add(new Identifier(nameof(RolePermission.Permission)), new PritaNor.Blaise.Data.DAL.Constant(rolePermission.Permission));
-					conn.ExecuteNonQuery(insertStatement, throwException: false);
+					conn.ExecuteNonQuery(insertStatement, false);
 				}
 
 				conn.CommitTransaction();
@@ -720,19 +720,19 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 			updateStatement.TableName = nameof(User);
 			updateStatement.Set.Add(new Identifier(nameof(User.RoleId)), new PritaNor.Blaise.Data.DAL.Constant(null));
 			updateStatement.Where.And(new ConditionEqual(new Identifier(nameof(User.RoleId)), new PritaNor.Blaise.Data.DAL.Constant(roleId)));
-			conn.ExecuteNonQuery(updateStatement, throwException: false);
+			conn.ExecuteNonQuery(updateStatement, false);
 
 			DeleteStatementBase deleteStatement;
 
 			deleteStatement = conn.CommandBuilder.CreateDelete();
 			deleteStatement.TableName = nameof(RolePermission);
 			deleteStatement.Where.And(new ConditionEqual(new Identifier(nameof(RolePermission.RoleId)), new PritaNor.Blaise.Data.DAL.Constant(roleId)));
-			conn.ExecuteNonQuery(deleteStatement, throwException: false);
+			conn.ExecuteNonQuery(deleteStatement, false);
 
 			deleteStatement = conn.CommandBuilder.CreateDelete();
 			deleteStatement.TableName = nameof(Role);
 			deleteStatement.Where.And(new ConditionEqual(new Identifier(nameof(Role.Id)), new PritaNor.Blaise.Data.DAL.Constant(roleId)));
-			conn.ExecuteNonQuery(deleteStatement, throwException: false);
+			conn.ExecuteNonQuery(deleteStatement, false);
 		}
 
 		/// <summary>
@@ -750,7 +750,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 				deleteStatement = conn.CommandBuilder.CreateDelete();
 				deleteStatement.TableName = "UserPermission";
 				deleteStatement.Where.And(new ConditionEqual(new Identifier(nameof(UserPermission.UserId)), new PritaNor.Blaise.Data.DAL.Constant(userId)));
-				conn.ExecuteNonQuery(deleteStatement, throwException: false);
+				conn.ExecuteNonQuery(deleteStatement, false);
 
 				foreach (UserPermission userPermission in userPermissions)
 				{
@@ -761,7 +761,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 					insertStatement.Values.Add(new Identifier(nameof(UserPermission.UserId)), new PritaNor.Blaise.Data.DAL.Constant(userId));
 					insertStatement.Values.Add(new Identifier(nameof(UserPermission.Action)), new PritaNor.Blaise.Data.DAL.Constant(userPermission.Action));
 					insertStatement.Values.Add(new Identifier(nameof(UserPermission.Permission)), new PritaNor.Blaise.Data.DAL.Constant(userPermission.Permission));
-					conn.ExecuteNonQuery(insertStatement, throwException: false);
+					conn.ExecuteNonQuery(insertStatement, false);
 				}
 
 				conn.CommitTransaction();

@@ -109,7 +109,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
             SelectStatementBase select = conn.CommandBuilder.CreateSelect();
 
             select.From.Add(typeof(T).Name);
-            select.Select.Add(new Function(FunctionTypeEnum.Count_All), "Id");
+            select.Select.Add(new Function(FunctionTypeEnum.COUNT), "Id");
 
             // The count is cast straight to Int64, so the provider must return a long for COUNT.
             return (Int64)conn.ExecuteScalar(select, false);
