@@ -77,7 +77,7 @@ namespace PritaNor.Blaise.Administer.Deploy.BusinessLogic
 
     public virtual IDeployManagerFactory CreateManagerFactory(bool allowModify = true)
     {
-      return new DeployManagerFactory(this.GetDataBaseFile(), allowModify: allowModify);
+      return new DeployManagerFactory(this.GetDataBaseFile(), allowModify);
     }
 
     /// <summary>
