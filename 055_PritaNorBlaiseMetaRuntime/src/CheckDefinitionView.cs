@@ -1,5 +1,4 @@
 using System;
-using PritaNor.Blaise.Meta.Model.Enums;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.Statements;
 using PritaNor.Blaise.Meta.Runtime.Texts;
@@ -12,7 +11,7 @@ namespace PritaNor.Blaise.Meta.Runtime
 	/// Presents a CheckDefinition within one datamodel view and scope; most members pass straight
 	/// through to the definition.
 	/// </summary>
-	internal class CheckDefinitionView : ICheckDefinition
+	internal class CheckDefinitionView : ICheckDefinition, IIdentifiableObject
 	{
 		private CheckDefinition _definition;
 		private PreparedDatamodelView _datamodelView;
@@ -125,6 +124,16 @@ namespace PritaNor.Blaise.Meta.Runtime
 			get { return _definition.Kind; }
 		}
 
+		public IObjectCollection Objects
+		{
+			get { return _definition.Objects; }
+		}
+
+		public IStatementCollection Statements
+		{
+			get { return _definition.Statements; }
+		}
+
 		public IObjectDefinition GetObject(ObjectStructure kind, string name)
 		{
 			return _definition.GetObject(kind, name);
@@ -136,6 +145,12 @@ namespace PritaNor.Blaise.Meta.Runtime
 			{
 				return this.Name;
 			}
+		}
+
+		public void SetKey(string value)
+		{
+			// The key follows from the definition's name.
+			throw new NotSupportedException();
 		}
 
 		internal void UpdateChecksum(Checksum checksum, ChecksumKind kind)

@@ -1,12 +1,9 @@
 using System;
 using PritaNor.Blaise.Meta.Runtime.Internal;
 using System.Xml;
-using PritaNor.Blaise.Meta.Runtime.ValueTypes;
 using PritaNor.Blaise.Meta.Runtime.Types;
-using PritaNor.Blaise.Meta.Runtime.Rules;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Meta.Runtime.RoutePaths;
-using PritaNor.Blaise.Meta.Runtime.CompositionLayout;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {
@@ -14,7 +11,7 @@ namespace PritaNor.Blaise.Meta.Runtime
     /// A special answer definition with one name and two text sets: plain role texts, and role
     /// texts kept per interview mode.
     /// </summary>
-    internal class SpecialAnswerDefinition : MetaEntityItem, IMultiModeSpecialAnswerDefinition
+    internal class SpecialAnswerDefinition : MetaEntityItem, IMultiModeSpecialAnswerDefinition, Shared.Collections.IIdentifiableObject
     {
         #region Private fields
 

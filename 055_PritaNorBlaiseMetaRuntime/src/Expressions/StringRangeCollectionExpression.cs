@@ -9,7 +9,10 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
     using PritaNor.Blaise.Meta.Runtime.Texts;
     using PritaNor.Blaise.Meta.Runtime.Types;
     using PritaNor.Blaise.Shared.Collections;
-    using PritaNor.Blaise.Instrument.Settings.Meta;
+    using IStringRangeCollection = PritaNor.Blaise.Meta.Runtime.Types.IStringRangeCollection;
+    using StringRange = PritaNor.Blaise.Meta.Runtime.Types.StringRange;
+    using IStringRange = PritaNor.Blaise.Meta.Runtime.Types.IStringRange;
+    using TypeStructure = PritaNor.Blaise.Meta.Runtime.Types.TypeStructure;
 
 
 
@@ -79,9 +82,9 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
         {
             switch (oldRange.ExpressionStructure)
             {
-                case PritaNor.Blaise.Meta.Model.ExpressionStructure.ValueConstant:
+                case PritaNor.Blaise.Meta.Model.ExpressionStructure.Constant:
                     return new SimpleStringRange { Value = ((PritaNor.Blaise.Meta.Model.IConstantExpression)oldRange).Text };
-                case PritaNor.Blaise.Meta.Model.ExpressionStructure.RangeCollection:
+                case PritaNor.Blaise.Meta.Model.ExpressionStructure.Range:
                     // Both bounds are cast to constant expressions, so a non-constant bound throws
                     // InvalidCastException.
                     return new MinMaxStringRange
