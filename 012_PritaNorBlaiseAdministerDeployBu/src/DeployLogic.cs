@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using File = System.IO.File;
 using System.ServiceModel;
 using System.Diagnostics;
 

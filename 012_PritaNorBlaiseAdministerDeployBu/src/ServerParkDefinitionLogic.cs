@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using PritaNor.Blaise.Administer.Deploy.DataLayer;
 using PritaNor.Blaise.Administer.Deploy.Shared;
 using System.IO;
+using File = System.IO.File;
 using PritaNor.Blaise.Constants;
 using System.Text.RegularExpressions;
 using PritaNor.Blaise.Shared.Util;
