@@ -4,6 +4,7 @@ using PritaNor.Blaise.Layout.ControlsPdf.Output;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using SizeF = System.Drawing.SizeF;
+using Color = iTextSharp.text.BaseColor;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf
 {
@@ -51,7 +52,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
         public override void RenderBackground()
         {
             DrawPath();
-            Content.SetColorFill(Color.WHITE);
+            Content.SetColorFill(Color.White);
             Content.Fill();
         }
 
