@@ -4,6 +4,7 @@ using System.Linq;
 using PritaNor.Blaise.Administer.DataContract.Deploy;
 using PritaNor.Blaise.Administer.Deploy.DataLayer;
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
+using PritaNor.Blaise.Shared.AssemblyConfiguration;
 using Xunit;
 
 namespace PritaNor.Blaise.Tests.Administer
@@ -82,6 +83,7 @@ namespace PritaNor.Blaise.Tests.Administer
             InstrumentDeployPackageManager.RootFolder["PACKAGEPARK"] = Tuple.Create(root, 1);
             string upload = Path.GetTempFileName();
             File.WriteAllBytes(upload, new byte[] { 1, 2, 3 });
+            Directory.CreateDirectory(new ConfigurationFileReader(typeof(ConfigurationLogic).Assembly).GetAppSettingsValue("DeployFolder"));
             new ConfigurationLogic().SetInstrumentConfiguration(new InstrumentConfiguration
             {
                 InstrumentName = "Census", InstrumentId = "id-package", ServerParkName = "PackagePark", SurveyRoot = "Census",
