@@ -330,7 +330,7 @@ namespace PritaNor.Blaise.Runtime.InstrumentDefinition.ClientProxy
         /// </summary>
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.Legacy;
+            return ServicePortKind.External;
         }
     }
 }

@@ -1067,7 +1067,7 @@ namespace PritaNor.Blaise.Administer.Deploy.ClientProxy
         /// </summary>
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.Administration;
+            return ServicePortKind.Management;
         }
     }
 }

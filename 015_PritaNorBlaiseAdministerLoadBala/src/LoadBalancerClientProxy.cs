@@ -236,7 +236,7 @@ namespace PritaNor.Blaise.Administer.LoadBalancer.ClientProxy
         /// </summary>
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.Https;
+            return ServicePortKind.External;
         }
     }
 }

@@ -119,7 +119,7 @@ namespace PritaNor.Blaise.Administer.Notify.ClientProxy
         /// </summary>
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.NotifyService;
+            return ServicePortKind.Management;
         }
     }
 }

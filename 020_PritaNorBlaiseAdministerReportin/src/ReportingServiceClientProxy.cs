@@ -68,7 +68,7 @@ namespace PritaNor.Blaise.Administer.Reporting.ClientProxy
 
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.Secure;
+            return ServicePortKind.Management;
         }
     }
 }

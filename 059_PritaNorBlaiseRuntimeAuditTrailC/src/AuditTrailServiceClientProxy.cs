@@ -37,7 +37,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.ClientProxy
         /// </summary>
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.WCFServices4;
+            return ServicePortKind.External;
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.ClientProxy
         /// </summary>
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.WCFServices4;
+            return ServicePortKind.External;
         }
 
         /// <summary>

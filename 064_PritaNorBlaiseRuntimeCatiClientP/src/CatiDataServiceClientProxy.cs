@@ -49,7 +49,7 @@ namespace PritaNor.Blaise.Runtime.Cati.ClientProxy
 
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.RuntimeService;
+            return ServicePortKind.External;
         }
 
         public ActionResponse GetActionResponse(ActionResponseAction action)

@@ -74,7 +74,7 @@ namespace PritaNor.Blaise.Runtime.Cati.ClientProxy
             // This proxy reports the shared port kind. The base class uses that value when it
             // resolves the service configuration, so changing it changes which port the CATI
             // client talks to.
-            return ServicePortKind.Shared;
+            return ServicePortKind.Management;
         }
 
         #endregion TokenClientProxy members

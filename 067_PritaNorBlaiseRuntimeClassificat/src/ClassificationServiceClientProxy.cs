@@ -78,7 +78,7 @@ namespace PritaNor.Blaise.Runtime.Classification.ClientProxy
         /// </summary>
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.NoSsl;
+            return ServicePortKind.External;
         }
     }
 }

@@ -40,7 +40,7 @@ namespace PritaNor.Blaise.Runtime.Configuration.ClientProxy
         /// server port to use when getting Configuration proxy from the BlaiseConfiguration object
         /// </summary>
         public override ServicePortKind ServiceConfigurationPortKind()
-        { return ServicePortKind.Configuration; }
+        { return ServicePortKind.Management; }
 
         /// <summary>
         /// Create a message binding which is used by the channel factory to create WCF channel (client).

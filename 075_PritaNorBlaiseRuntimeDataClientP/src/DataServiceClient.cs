@@ -271,7 +271,7 @@ namespace PritaNor.Blaise.Runtime.Data.ClientProxy
         /// </summary>
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.Default;
+            return ServicePortKind.External;
         }
 
         /// <summary>

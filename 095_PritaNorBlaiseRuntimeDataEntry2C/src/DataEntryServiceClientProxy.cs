@@ -45,7 +45,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy
         /// </summary>
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.InternalPort;
+            return ServicePortKind.External;
         }
 
         /// <summary>

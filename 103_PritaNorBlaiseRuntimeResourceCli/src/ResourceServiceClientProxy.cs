@@ -244,7 +244,7 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy
         /// </summary>
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.DisabledSecurity;
+            return ServicePortKind.External;
         }
     }
 }

@@ -45,7 +45,7 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
         public override ServicePortKind ServiceConfigurationPortKind()
         {
             {
-                return ServicePortKind.StatServicePORT;
+                return ServicePortKind.External;
             }
         }
         /// <summary>

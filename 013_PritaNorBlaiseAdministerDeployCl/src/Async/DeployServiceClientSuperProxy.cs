@@ -1108,7 +1108,7 @@ namespace PritaNor.Blaise.Administer.Deploy.ClientProxy.Async
         /// </summary>
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.Deploy;
+            return ServicePortKind.Management;
         }
 
         #endregion

@@ -326,7 +326,7 @@ namespace PritaNor.Blaise.Administer.LoadBalancer.ClientProxy.Async {
 
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.WindowsOnly;
+            return ServicePortKind.External;
         }
         /// <summary>
         /// This is the only channel this proxy creates. It implements both ILoadBalancerService and

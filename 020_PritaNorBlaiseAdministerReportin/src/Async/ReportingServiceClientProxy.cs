@@ -239,7 +239,7 @@ namespace PritaNor.Blaise.Administer.Reporting.ClientProxy.Async
 
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.Secure;
+            return ServicePortKind.Management;
         }
     }
 }

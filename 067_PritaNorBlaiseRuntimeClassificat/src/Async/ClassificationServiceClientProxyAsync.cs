@@ -281,7 +281,7 @@ namespace PritaNor.Blaise.Runtime.Classification.ClientProxy.Async
         /// </summary>
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.NoSsl;
+            return ServicePortKind.External;
         }
     }
 }

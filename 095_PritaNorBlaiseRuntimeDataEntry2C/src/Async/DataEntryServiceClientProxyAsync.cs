@@ -2778,7 +2778,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
         /// </summary>
         public override ServicePortKind ServiceConfigurationPortKind()
         {
-            return ServicePortKind.Async;
+            return ServicePortKind.External;
         }
 
         /// <summary>

@@ -796,7 +796,7 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy.Async
 		/// </summary>
 		public override ServicePortKind ServiceConfigurationPortKind()
 		{
-			return ServicePortKind.Http;
+			return ServicePortKind.External;
 		}
 
 		/// <summary>
