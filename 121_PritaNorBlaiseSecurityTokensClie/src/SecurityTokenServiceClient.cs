@@ -1,6 +1,7 @@
 #pragma warning disable 1591
 
 namespace PritaNor.Blaise.Security.Tokens.ClientProxy {
+    using PritaNor.Blaise.Shared.ServiceModelEx;
     
     
     public class SecurityTokenServiceClient : System.ServiceModel.ClientBase<PritaNor.Blaise.Security.Tokens.IServiceContract.ISecurityTokenService>, PritaNor.Blaise.Security.Tokens.IServiceContract.ISecurityTokenService {

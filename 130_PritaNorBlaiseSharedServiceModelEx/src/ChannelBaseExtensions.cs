@@ -1,11 +1,11 @@
-namespace PritaNor.Blaise.Security.Tokens.ClientProxy {
+namespace PritaNor.Blaise.Shared.ServiceModelEx {
 	using System;
 	using System.Reflection;
 	using System.Runtime.ExceptionServices;
 	using System.ServiceModel;
 	
 	/// <summary>
-	/// The client channels call an operation by name with Invoke, a protected method of Mono's
+	/// The client channels (121, 013, 075, 110) call an operation by name with Invoke, a protected method of Mono's
 	/// ChannelBase; the .NET Framework reference assemblies show only BeginInvoke and EndInvoke.
 	/// ChannelBase is a protected class, so this extends the IClientChannel it implements. It
 	/// reaches whichever method the runtime has and hands on the call's own exception, so a fault
