@@ -17,7 +17,7 @@ namespace PritaNor.Blaise.Administer.Deploy.ClientProxy
     /// object can serve callers bound to any of them. Each operation opens a fresh authenticated
     /// client, makes one service call and returns what the service answered.
     /// </summary>
-    public class DeployServiceClientProxy : TokenClientProxy, IDeployService, IDeployService201506
+    public partial class DeployServiceClientProxy : TokenClientProxy, IDeployService, IDeployService201506
             , IDeployServiceDecember2
             , IDeployServiceSeptember2, IDeployServiceDecember, IDeployServiceSeptember, IDeployServiceJune, IDeployServiceMarch
     {
@@ -194,7 +194,7 @@ namespace PritaNor.Blaise.Administer.Deploy.ClientProxy
         {
             // Stand_alone is returned only if the call gives no value; it is not a reading from
             // the server.
-            var result = ServerType.Stand_alone;
+            var result = ServerType.Unknown;
 
             ClientCommunicationAction.Using<DeployServiceClient>(CreateProxy(), client =>
             {
@@ -206,7 +206,7 @@ namespace PritaNor.Blaise.Administer.Deploy.ClientProxy
 
         public ServerType GetRemoteServerType(string remoteServer, int remotePort)
         {
-            var result = ServerType.Stand_alone;
+            var result = ServerType.Unknown;
 
             ClientCommunicationAction.Using<DeployServiceClient>(CreateProxy(), client =>
             {

@@ -13,7 +13,11 @@ namespace PritaNor.Blaise.Shared.ServiceModelEx {
 	/// </summary>
 	internal static class ChannelBaseExtensions {
 		public static object Invoke (this IClientChannel channel, string methodName, object[] args) {
+			// From ChannelBase itself: a channel class may have an Invoke of its own that forwards here.
 			var type = channel.GetType();
+			while (type.BaseType != null && !(type.IsGenericType && type.GetGenericTypeDefinition().Name == "ChannelBase`1")) {
+				type = type.BaseType;
+			}
 			var flags = BindingFlags.Instance | BindingFlags.NonPublic;
 			try {
 				var invoke = type.GetMethod("Invoke", flags, null, new[] { typeof(string), typeof(object[]) }, null);
