@@ -1,9 +1,8 @@
 using System.Text;
 using PritaNor.Blaise.Meta.Model;
-using PritaNor.Blaise.Meta.Runtime.Objects;
 using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
 using PritaNor.Blaise.Meta.Runtime.Types;
-using PritaNor.Blaise.Meta.Runtime.Validation;
+using IArrayType = PritaNor.Blaise.Meta.Runtime.Types.IArrayType;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {
