@@ -1,4 +1,4 @@
-using ServiceModelEx;
+using PritaNor.Blaise.Shared.ServiceModelEx;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using PritaNor.Blaise.Runtime.DataEntry2.IServiceContract;

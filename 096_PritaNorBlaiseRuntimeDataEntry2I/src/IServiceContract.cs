@@ -22,7 +22,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.IServiceContract
     /// operation. New operations carry a suffix because operation names must be unique across the
     /// whole inherited contract.
     /// </summary>
-    [ServiceContract(Namespace = "http://www.dataentry.example/dataentry/2016/06", Name = "IDataEntryService")]
+    [ServiceContract(Namespace = "http://www.surveyvendor.example/dataentry/2016/06", Name = "IDataEntryService")]
     public interface IDataEntryService : IDataEntryService201603
     {
         [OperationContract]
@@ -39,7 +39,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.IServiceContract
         void SendVoidResponse201606(VoidResponseAction201606 action);
     }
 
-    [ServiceContract(Namespace = "http://www.dataentry.example/dataentry/2016/03", Name = "IDataEntryService")]
+    [ServiceContract(Namespace = "http://www.surveyvendor.example/dataentry/2016/03", Name = "IDataEntryService")]
     public interface IDataEntryService201603 : IDataEntryServiceNovember2015
     {
         [OperationContract]
@@ -52,7 +52,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.IServiceContract
         PageResponse201603 GetPageResponse201603(PageResponseAction201603 action);
     }
 
-    [ServiceContract(Namespace = "http://www.dataentry.example/dataentry/2015/11", Name = "IDataEntryService")]
+    [ServiceContract(Namespace = "http://www.surveyvendor.example/dataentry/2015/11", Name = "IDataEntryService")]
     public interface IDataEntryServiceNovember2015 : IDataEntryServiceJune2015
     {
         [OperationContract]
@@ -65,7 +65,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.IServiceContract
         PageResponse201511 GetPageResponse201511(PageResponseAction201511 action);
     }
 
-    [ServiceContract(Namespace = "http://www.dataentry.example/dataentry/2015/06", Name = "IDataEntryService")]
+    [ServiceContract(Namespace = "http://www.surveyvendor.example/dataentry/2015/06", Name = "IDataEntryService")]
     public interface IDataEntryServiceJune2015 : IDataEntryServiceDecember2014
     {
         [OperationContract]
@@ -78,7 +78,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.IServiceContract
         PageResponse8 GetPageResponse8(PageResponseAction7 action);
     }
 
-    [ServiceContract(Namespace = "http://www.dataentry.example/dataentry/2014/12", Name = "IDataEntryService")]
+    [ServiceContract(Namespace = "http://www.surveyvendor.example/dataentry/2014/12", Name = "IDataEntryService")]
     public interface IDataEntryServiceDecember2014 : IDataEntryServiceSeptember2014, IDataEntryServiceJune2014
     {
         [OperationContract]
@@ -88,7 +88,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.IServiceContract
         PageResponse7 GetPageResponse7(PageResponseAction6 action);
     }
 
-    [ServiceContract(Namespace = "http://www.dataentry.example/dataentry/2014/06", Name = "IDataEntryService")]
+    [ServiceContract(Namespace = "http://www.surveyvendor.example/dataentry/2014/06", Name = "IDataEntryService")]
     public interface IDataEntryServiceJune2014 : IDataEntryServiceMarch2014
     {
         [OperationContract]
@@ -98,7 +98,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.IServiceContract
         PageResponse5 GetStartResponse5(GoToStartPageAction action);
     }
 
-    [ServiceContract(Namespace = "http://www.dataentry.example/dataentry/2014/03", Name = "IDataEntryService")]
+    [ServiceContract(Namespace = "http://www.surveyvendor.example/dataentry/2014/03", Name = "IDataEntryService")]
     public interface IDataEntryServiceMarch2014 : IDataEntryServiceDecember2013
     {
         [OperationContract]
@@ -108,7 +108,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.IServiceContract
         PageResponse4 GetStartResponse4(GoToStartPageAction action);
     }
 
-    [ServiceContract(Namespace = "http://www.dataentry.example/dataentry/2013/12", Name = "IDataEntryService")]
+    [ServiceContract(Namespace = "http://www.surveyvendor.example/dataentry/2013/12", Name = "IDataEntryService")]
     public interface IDataEntryServiceDecember2013 : IDataEntryServiceSeptember2013, IDataEntryServiceMarch2013
     {
         [OperationContract]
@@ -118,7 +118,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.IServiceContract
         PageResponse3 GetStartResponse3(GoToStartPageAction action);
     }
 
-    [ServiceContract(Namespace = "http://www.dataentry.example/dataentry/2013/03", Name = "IDataEntryService")]
+    [ServiceContract(Namespace = "http://www.surveyvendor.example/dataentry/2013/03", Name = "IDataEntryService")]
     public interface IDataEntryServiceMarch2013
     {
         [OperationContract]

@@ -2,7 +2,6 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
-using PritaNor.Blaise.Runtime.DataEntry2.IServiceContract;
 using PritaNor.Blaise.Security;
 using PritaNor.Blaise.Security.ClientProxy;
 using System;
