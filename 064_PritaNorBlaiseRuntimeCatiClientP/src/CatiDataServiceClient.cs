@@ -85,7 +85,7 @@ namespace PritaNor.Blaise.Runtime.Cati.ClientProxy
         /// </summary>
         protected static EndpointAddress CreateEndpoint(string binding, string machineName, int port)
         {
-            string URL = string.Format(Constants.ServiceNames.CatiDataAddress, machineName, port);
+            string URL = string.Format(Blaise.Constants.ServiceNames.CatiDataAddress, machineName, port);
             if (InvariantCultureIgnoreCase.Equals(binding, "net.tcp"))
             {
                 URL = URL.Replace("http://", "net.tcp://");

@@ -20,12 +20,12 @@ namespace PritaNor.Blaise.Runtime.Cati.ClientProxy
     public class CatiDataServiceClientProxy : ServerParkTokenClientProxy, ICatiDataService, ICatiDataService201603, ICatiDataService2015
     {
         public CatiDataServiceClientProxy(string serverPark, BlaiseTokens tokens, bool useDeployService)
-            : base(serverPark, "CATI", Constants.ServiceNames.CatiDataAddress, useDeployService, tokens, true)
+            : base(serverPark, "CATI", Blaise.Constants.ServiceNames.CatiDataAddress, useDeployService, tokens, true)
         {
         }
 
         public CatiDataServiceClientProxy(string binding, string serverName, int port, BlaiseTokens tokens)
-            : base(binding, serverName, port, Constants.ServiceNames.CatiDataAddress, tokens)
+            : base(binding, serverName, port, Blaise.Constants.ServiceNames.CatiDataAddress, tokens)
         {
         }
 

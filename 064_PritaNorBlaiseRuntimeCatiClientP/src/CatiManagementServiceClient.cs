@@ -147,7 +147,7 @@ namespace PritaNor.Blaise.Runtime.Cati.ClientProxy
 
         protected static EndpointAddress CreateEndpoint(string binding, string machineName, int port)
         {
-            string URL = string.Format(Constants.ServiceNames.CatiManagementAddress, machineName, port);
+            string URL = string.Format(Blaise.Constants.ServiceNames.CatiManagementAddress, machineName, port);
             if (InvariantCultureIgnoreCase.Equals(binding, "net.tcp"))
             {
                 URL = URL.Replace("http://", "net.tcp://");

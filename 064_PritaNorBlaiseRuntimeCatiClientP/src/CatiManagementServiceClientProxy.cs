@@ -30,7 +30,7 @@ namespace PritaNor.Blaise.Runtime.Cati.ClientProxy
         /// <param name="serverPark">The Blaise server park name for which the CATI management service is hosted.</param>
         /// <param name="tokens">The authentication tokens to be used for authenticating with the service.</param>
         public CatiManagementServiceClientProxy(string serverPark, BlaiseTokens tokens)
-            : base(serverPark, "CATI", Constants.ServiceNames.CatiManagementAddress, true, tokens, false)
+            : base(serverPark, "CATI", Blaise.Constants.ServiceNames.CatiManagementAddress, true, tokens, false)
         {
         }
 

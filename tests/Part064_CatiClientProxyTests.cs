@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using PritaNor.Blaise.Constants;
+using PritaNor.Blaise.Runtime.Cati.ClientProxy;
+using PritaNor.Blaise.Runtime.Cati.IServiceContract;
+using PritaNor.Blaise.Runtime.DataContract.Common.State;
+using Xunit;
+
+namespace PritaNor.Blaise.Tests.Runtime
+{
+    public class Part064_CatiClientProxyTests
+    {
+        [Fact]
+        public void Clients_ReadTheVersionOfTheDataAndManagementServices()
+        {
+            var version = new Dictionary<string, Func<object[], object>>
+            {
+                { "GetVersionResponse", args => new VersionResponse { CurrentVersion = new VersionInfo { Year = 2016, Month = 6 } } }
+            };
+            int dataPort, managementPort;
+            using (ServiceHosting.Open<ICatiDataService>(ServiceStub.For<ICatiDataService>(version), ServiceNames.CatiDataAddress, out dataPort))
+            using (ServiceHosting.Open<ICatiManagementService>(ServiceStub.For<ICatiManagementService>(version), ServiceNames.CatiManagementAddress, out managementPort))
+            {
+                var dataClient = new CatiDataServiceClient("http", "localhost", dataPort);
+                var managementClient = new CatiManagementServiceClient("http", "localhost", managementPort);
+
+                Assert.Equal(CatiServerVersion.June2016, VersionHelper.GetServerVersion(dataClient.GetVersionResponse()));
+                Assert.Equal(CatiServerVersion.June2016, VersionHelper.GetServerVersion(managementClient.GetVersionResponse()));
+            }
+        }
+
+        [Theory]
+        [InlineData(2016, 3, CatiServerVersion.March2016)]
+        [InlineData(2015, 11, CatiServerVersion.Unknown)]
+        public void GetServerVersion_TellsMarchFromOlderServers(int year, int month, CatiServerVersion expected)
+        {
+            var response = new VersionResponse { CurrentVersion = new VersionInfo { Year = year, Month = month } };
+
+            Assert.Equal(expected, VersionHelper.GetServerVersion(response));
+        }
+    }
+}
