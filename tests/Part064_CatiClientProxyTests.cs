@@ -4,6 +4,7 @@ using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Runtime.Cati.ClientProxy;
 using PritaNor.Blaise.Runtime.Cati.IServiceContract;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
+using PritaNor.Blaise.Security;
 using Xunit;
 
 namespace PritaNor.Blaise.Tests.Runtime
@@ -11,7 +12,7 @@ namespace PritaNor.Blaise.Tests.Runtime
     public class Part064_CatiClientProxyTests
     {
         [Fact]
-        public void Clients_ReadTheVersionOfTheDataAndManagementServices()
+        public void Proxies_ReadTheVersionOfTheDataAndManagementServices()
         {
             var version = new Dictionary<string, Func<object[], object>>
             {
@@ -20,12 +21,14 @@ namespace PritaNor.Blaise.Tests.Runtime
             int dataPort, managementPort;
             using (ServiceHosting.Open<ICatiDataService>(ServiceStub.For<ICatiDataService>(version), ServiceNames.CatiDataAddress, out dataPort))
             using (ServiceHosting.Open<ICatiManagementService>(ServiceStub.For<ICatiManagementService>(version), ServiceNames.CatiManagementAddress, out managementPort))
+            using (ServerParkHosting.Open("Park1", managementPort, "CATI"))
             {
-                var dataClient = new CatiDataServiceClient("http", "localhost", dataPort);
-                var managementClient = new CatiManagementServiceClient("http", "localhost", managementPort);
+                var tokens = new BlaiseTokens(string.Empty, string.Empty);
+                var dataProxy = new CatiDataServiceClientProxy("http", "localhost", dataPort, tokens);
+                var managementProxy = new CatiManagementServiceClientProxy("Park1", tokens);
 
-                Assert.Equal(CatiServerVersion.June2016, VersionHelper.GetServerVersion(dataClient.GetVersionResponse()));
-                Assert.Equal(CatiServerVersion.June2016, VersionHelper.GetServerVersion(managementClient.GetVersionResponse()));
+                Assert.Equal(CatiServerVersion.June2016, VersionHelper.GetServerVersion(dataProxy.GetVersionResponse()));
+                Assert.Equal(CatiServerVersion.June2016, VersionHelper.GetServerVersion(managementProxy.GetVersionResponse()));
             }
         }
 

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.ServiceModel;
 using PritaNor.Blaise.Constants;
+using PritaNor.Blaise.Security;
 using PritaNor.Blaise.Security.DataContract.Management;
 using PritaNor.Blaise.Security.Management.ClientProxy;
 using PritaNor.Blaise.Security.Management.IServiceContract;
@@ -13,7 +13,7 @@ namespace PritaNor.Blaise.Tests.Security
     public class Part117_SecurityManagementClientProxyTests
     {
         [Fact]
-        public void Client_GetsTheRolesFromTheService()
+        public void Proxy_GetsTheRolesFromTheService()
         {
             var service = ServiceStub.For<ISecurityManagementService>(new Dictionary<string, Func<object[], object>>
             {
@@ -22,10 +22,9 @@ namespace PritaNor.Blaise.Tests.Security
             int port;
             using (ServiceHosting.Open<ISecurityManagementService>(service, ServiceNames.SecurityManagementAddress, out port))
             {
-                var client = new SecurityManagementServiceClient(new BasicHttpBinding(),
-                    new EndpointAddress(string.Format(ServiceNames.SecurityManagementAddress, "localhost", port)));
+                var proxy = new SecurityManagementServiceClientProxy("localhost", port, new BlaiseTokens(string.Empty, string.Empty));
 
-                Assert.Equal("Interviewer", client.GetRoles().Single().Name);
+                Assert.Equal("Interviewer", proxy.GetRoles().Single().Name);
             }
         }
     }
