@@ -5,6 +5,7 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using PritaNor.Blaise.Runtime.DataContract.Session;
 using PritaNor.Blaise.Runtime.Session.IServiceContract;
+using PritaNor.Blaise.Shared.ServiceModelEx;
 
 namespace PritaNor.Blaise.Runtime.Session.ClientProxy
 {
@@ -270,7 +271,7 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
                 // The operation name string must equal the contract's operation name exactly; a
                 // misspelling still compiles and fails only when the call is made. Unboxing a null
                 // reply to Guid throws rather than returning Guid.Empty.
-                var _result = base.Invoke("AddSession", _args);
+                var _result = this.Invoke("AddSession", _args);
                 return ((Guid)(_result));
             }
 
@@ -278,28 +279,28 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
             {
                 object[] _args = new object[1];
                 _args[0] = session;
-                base.Invoke("UpdateInfo", _args);
+                this.Invoke("UpdateInfo", _args);
             }
 
             public void Remove(System.Guid sessionId)
             {
                 object[] _args = new object[1];
                 _args[0] = sessionId;
-                base.Invoke("Remove", _args);
+                this.Invoke("Remove", _args);
             }
 
             public void RemoveInstrument(string instrumentId)
             {
                 object[] _args = new object[1];
                 _args[0] = instrumentId;
-                base.Invoke("RemoveInstrument", _args);
+                this.Invoke("RemoveInstrument", _args);
             }
 
             public SessionInfo GetInfoById(Guid sessionId)
             {
                 object[] _args = new object[1];
                 _args[0] = sessionId;
-                object _result = base.Invoke("GetInfoById", _args);
+                object _result = this.Invoke("GetInfoById", _args);
                 // A null reply passes through a reference cast, so this returns null instead of
                 // throwing.
                 return (SessionInfo)_result;
@@ -310,7 +311,7 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
                 object[] _args = new object[2];
                 _args[0] = instrumentId;
                 _args[1] = primaryKeyValue;
-                var _result = base.Invoke("GetInfoByKeyValue", _args);
+                var _result = this.Invoke("GetInfoByKeyValue", _args);
                 return ((SessionInfo)(_result));
             }
 
@@ -323,7 +324,7 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
                 _args[0] = instrumentId;
                 _args[1] = sessionId;
                 _args[2] = primaryKeyValue;
-                var _result = base.Invoke("UpdateByKeyValue", _args);
+                var _result = this.Invoke("UpdateByKeyValue", _args);
                 return ((Guid)(_result));
             }
 
@@ -331,21 +332,21 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
             {
                 object[] _args = new object[1];
                 _args[0] = sessionId;
-                base.Invoke("CloseSession", _args);
+                this.Invoke("CloseSession", _args);
             }
 
             public void Save(SessionInfo session)
             {
                 object[] _args = new object[1];
                 _args[0] = session;
-                base.Invoke("Save", _args);
+                this.Invoke("Save", _args);
             }
 
             public SessionInfo[] GetAll(string instrumentId)
             {
                 object[] _args = new object[1];
                 _args[0] = instrumentId;
-                var _result = base.Invoke("GetAll", _args);
+                var _result = this.Invoke("GetAll", _args);
                 // The reply is cast as a whole array; an empty or null array from the service
                 // passes through unchanged.
                 return ((SessionInfo[])(_result));
@@ -358,14 +359,14 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
             {
                 object[] _args = new object[1];
                 _args[0] = session;
-                base.Invoke("UpdateInfo2", _args);
+                this.Invoke("UpdateInfo2", _args);
             }
 
             public SessionInfo2 GetInfoById2(Guid sessionId)
             {
                 object[] _args = new object[1];
                 _args[0] = sessionId;
-                object _result = base.Invoke("GetInfoById2", _args);
+                object _result = this.Invoke("GetInfoById2", _args);
                 return (SessionInfo2)_result;
             }
 
@@ -374,7 +375,7 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
                 object[] _args = new object[2];
                 _args[0] = instrumentId;
                 _args[1] = primaryKeyValue;
-                var _result = base.Invoke("GetInfoByKeyValue2", _args);
+                var _result = this.Invoke("GetInfoByKeyValue2", _args);
                 return ((SessionInfo2)(_result));
             }
 
@@ -384,21 +385,21 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
                 _args[0] = sessionId;
                 // The status enum is boxed into the argument array and sent as it stands.
                 _args[1] = status;
-                base.Invoke("CloseSession2", _args);
+                this.Invoke("CloseSession2", _args);
             }
 
             public void Save2(SessionInfo2 session)
             {
                 object[] _args = new object[1];
                 _args[0] = session;
-                base.Invoke("Save2", _args);
+                this.Invoke("Save2", _args);
             }
 
             public SessionInfo2[] GetAll2(string instrumentId)
             {
                 object[] _args = new object[1];
                 _args[0] = instrumentId;
-                var _result = base.Invoke("GetAll2", _args);
+                var _result = this.Invoke("GetAll2", _args);
                 return ((SessionInfo2[])(_result));
             }
 
@@ -406,7 +407,7 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
             {
                 // An operation without parameters still gets an array, empty rather than null.
                 object[] _args = new object[0];
-                PritaNor.Blaise.Runtime.DataContract.Common.State.VersionResponse _result = (PritaNor.Blaise.Runtime.DataContract.Common.State.VersionResponse)base.Invoke("GetVersionResponse", _args);
+                PritaNor.Blaise.Runtime.DataContract.Common.State.VersionResponse _result = (PritaNor.Blaise.Runtime.DataContract.Common.State.VersionResponse)this.Invoke("GetVersionResponse", _args);
                 return ((PritaNor.Blaise.Runtime.DataContract.Common.State.VersionResponse)(_result));
             }
 
@@ -422,7 +423,7 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
                 // maxResults is sent as given, with no range check on this side, so zero or
                 // negative values are left to the service.
                 _args[2] = maxResults;
-                var _result = base.Invoke("GetSessions", _args);
+                var _result = this.Invoke("GetSessions", _args);
                 return ((SessionInfo2[])(_result));
             }
 
@@ -433,7 +434,7 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
                 // it, the reverse of the older instrument-scoped calls.
                 _args[0] = sessionId;
                 _args[1] = instrumentId;
-                object _result = base.Invoke("GetInfoById3", _args);
+                object _result = this.Invoke("GetInfoById3", _args);
                 return (SessionInfo2)_result;
             }
 
@@ -442,7 +443,7 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
                 object[] _args = new object[2];
                 _args[0] = sessionId;
                 _args[1] = instrumentId;
-                base.Invoke("Remove2", _args);
+                this.Invoke("Remove2", _args);
             }
 
             public void CloseSession3(Guid sessionId, SessionStatus status, string instrumentId)
@@ -453,7 +454,7 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
                 // instrument in the status slot.
                 _args[1] = status;
                 _args[2] = instrumentId;
-                base.Invoke("CloseSession3", _args);
+                this.Invoke("CloseSession3", _args);
             }
 
             public void Copy(string newDataInterfaceFileName, string instrumentId)
@@ -462,7 +463,7 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
                 // The new file name goes first and the instrument second.
                 _args[0] = newDataInterfaceFileName;
                 _args[1] = instrumentId;
-                base.Invoke("Copy", _args);
+                this.Invoke("Copy", _args);
             }
 
             #endregion
