@@ -1,5 +1,5 @@
-using System.ServiceModel;
 using System;
+using System.ServiceModel;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.Session;
 

@@ -1,5 +1,5 @@
-using System.ServiceModel;
 using System;
+using System.ServiceModel;
 using PritaNor.Blaise.Runtime.DataContract.AuditTrail;
 
 namespace PritaNor.Blaise.Runtime.AuditTrail.IServiceContract
