@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.ServiceModel;
+using System.Threading;
 using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Runtime.AuditTrail.ClientProxy;
+using PritaNor.Blaise.Runtime.AuditTrail.ClientProxy.Async;
 using PritaNor.Blaise.Runtime.AuditTrail.IServiceContract;
 using PritaNor.Blaise.Security;
 using Xunit;
@@ -19,6 +22,7 @@ namespace PritaNor.Blaise.Tests.Runtime
             return ServiceStub.For<IAuditTrailService>(new Dictionary<string, Func<object[], object>>
             {
                 { "SpecifyKeyValue201606", args => { keyValues.Add((string)args[2]); return null; } },
+                { "SpecifyKeyValue", args => { keyValues.Add((string)args[2]); return null; } },
                 { "GetKeyValues", args => keyValues.ToArray() }
             });
         }
@@ -34,6 +38,27 @@ namespace PritaNor.Blaise.Tests.Runtime
                 proxy.SpecifyKeyValue201606(Guid.NewGuid(), Guid.NewGuid(), "1001");
 
                 Assert.Equal(new[] { "1001" }, proxy.GetKeyValues(Guid.NewGuid()));
+            }
+        }
+
+        [Fact]
+        public void AsyncProxy_StoresTheKeyValueAndReportsItsCompletion()
+        {
+            int port;
+            using (ServiceHosting.Open<IAuditTrailService>(AuditTrailService(), ServiceNames.AuditTrailAddress, out port))
+            {
+                var tokens = new BlaiseTokens(string.Empty, string.Empty);
+                var asyncProxy = new AuditTrailServiceClientProxyAsync(new BasicHttpBinding(),
+                    new EndpointAddress(string.Format(ServiceNames.AuditTrailAddress, "localhost", port)), tokens);
+                var done = new ManualResetEvent(false);
+                Exception error = new Exception("not completed");
+                asyncProxy.SpecifyKeyValueCompleted += (sender, e) => { error = e.Error; done.Set(); };
+
+                asyncProxy.SpecifyKeyValueAsync(Guid.NewGuid(), Guid.NewGuid(), "3003");
+
+                Assert.True(done.WaitOne(10000));
+                Assert.Null(error);
+                Assert.Equal(new[] { "3003" }, new AuditTrailServiceClientProxy("localhost", port, tokens).GetKeyValues(Guid.NewGuid()));
             }
         }
 
