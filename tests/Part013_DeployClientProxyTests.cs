@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading;
@@ -14,22 +16,15 @@ namespace PritaNor.Blaise.Tests.Administer
     public class Part013_DeployClientProxyTests
     {
         /// <summary>
-        /// A minimal deploy service: the proxy's own class implements every deploy contract, and
-        /// the two operations the tests call answer here instead of calling out.
+        /// A minimal deploy service: one instrument, and this server is the master.
         /// </summary>
-        private class DeployService : DeployServiceClientProxy
+        private static object DeployService()
         {
-            public DeployService() : base("unused", 0, new BlaiseTokens(string.Empty, string.Empty)) { }
-
-            public override InstrumentMeta[] GetListOfInstruments()
+            return ServiceStub.For<IDeployService>(new Dictionary<string, Func<object[], object>>
             {
-                return new[] { new InstrumentMeta { InstrumentName = "Survey1" } };
-            }
-
-            public override ServerType GetServerType()
-            {
-                return ServerType.Master;
-            }
+                { "GetListOfInstruments", args => new[] { new InstrumentMeta { InstrumentName = "Survey1" } } },
+                { "GetServerType", args => ServerType.Master }
+            });
         }
 
         private static readonly BlaiseTokens NoTokens = new BlaiseTokens(string.Empty, string.Empty);
@@ -38,7 +33,7 @@ namespace PritaNor.Blaise.Tests.Administer
         public void Proxies_ListTheInstrumentsAndReadTheServerType()
         {
             int port;
-            using (ServiceHosting.Open<IDeployService>(new DeployService(), ServiceNames.DeployAddress, out port))
+            using (ServiceHosting.Open<IDeployService>(DeployService(), ServiceNames.DeployAddress, out port))
             {
                 var proxy = new DeployServiceClientProxy("localhost", port, NoTokens);
                 var asyncProxy = new DeployServiceClientSuperProxy(new BasicHttpBinding(), string.Format(ServiceNames.DeployAddress, "localhost", port), NoTokens);
@@ -59,7 +54,7 @@ namespace PritaNor.Blaise.Tests.Administer
         public void SetupTcp_CallsTheServiceOverNetTcp()
         {
             int port = TestPorts.Free();
-            using (var host = new ServiceHost(new DeployService()))
+            using (var host = new ServiceHost(DeployService()))
             {
                 host.Description.Behaviors.Find<ServiceBehaviorAttribute>().InstanceContextMode = InstanceContextMode.Single;
                 host.AddServiceEndpoint(typeof(IDeployService), new NetTcpBinding(SecurityMode.None),
