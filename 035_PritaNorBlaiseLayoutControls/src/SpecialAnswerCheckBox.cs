@@ -7,7 +7,6 @@ using IO = System.IO;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.TextMarkup;
 
-using PropertyNames = PritaNor.Blaise.Layout.Controls.CheckBox;
 using PritaNor.Blaise.Layout.Shared;
 
 namespace PritaNor.Blaise.Layout.Controls
@@ -46,7 +45,7 @@ namespace PritaNor.Blaise.Layout.Controls
     /// </summary>
     public static StyleableFontDefinition GetDefaultControlStyleableFontDefinition()
     {
-      return new StyleableFontDefinition(hasHtmlTagSupport: false);
+      return new StyleableFontDefinition(false);
     }
   }
 }

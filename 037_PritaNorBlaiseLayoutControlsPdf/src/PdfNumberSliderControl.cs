@@ -7,8 +7,6 @@ using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Layout.ControlsPdf.Adapters;
 using PritaNor.Blaise.Layout.ControlsPdf.Events;
 using PritaNor.Blaise.Layout.ControlsPdf.Extensions;
-using PritaNor.Blaise.Layout.ControlsPdf.FormatInfo;
-using PritaNor.Blaise.Layout.ControlsPdf.Formatters;
 using PritaNor.Blaise.Layout.ControlsPdf.Interfaces;
 using PritaNor.Blaise.Layout.ControlsPdf.Output;
 using PritaNor.Blaise.Layout.Measurement;
@@ -18,6 +16,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using SizeF = System.Drawing.SizeF;
+using Rectangle = iTextSharp.text.Rectangle;
 
 namespace PritaNor.Blaise.Layout.ControlsPdf
 {
@@ -147,6 +146,21 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                 else if (DataType == DataType.Integer)
                     return (float)IntegerType.MaxValue.Value;
                 return 0;
+            }
+        }
+
+        /// <summary>
+        /// The answered number, read as the number text box reads it; without an answer the thumb
+        /// sits at MinValue.
+        /// </summary>
+        public virtual float SelectedValue
+        {
+            get
+            {
+                var dataValue = DataValueObject != null ? DataValueObject.DataValue as IDataValue<decimal> : null;
+                if (dataValue != null && dataValue.AnswerStatus == AnswerStatus.Response)
+                    return (float)dataValue.Value;
+                return MinValue;
             }
         }
 
