@@ -3,7 +3,6 @@ using System.Threading;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Runtime.Serialization;
-using PritaNor.Blaise.Runtime.Resource.IServiceContract;
 using PritaNor.Blaise.Runtime.Resource.IServiceContract.Async;
 using ServiceModelEx = PritaNor.Blaise.Shared.ServiceModelEx;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
