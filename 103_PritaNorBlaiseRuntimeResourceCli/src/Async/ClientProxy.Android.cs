@@ -3,7 +3,6 @@ using System.Threading;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Runtime.Serialization;
-using PritaNor.Blaise.Runtime.Resource.IServiceContract;
 using PritaNor.Blaise.Runtime.Resource.IServiceContract.Async;
 using ServiceModelEx = PritaNor.Blaise.Shared.ServiceModelEx;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
@@ -796,7 +795,7 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy.Async
 		/// </summary>
 		public override ServicePortKind ServiceConfigurationPortKind()
 		{
-			return ServicePortKind.Http;
+			return ServicePortKind.External;
 		}
 
 		/// <summary>
