@@ -6,7 +6,6 @@ using PritaNor.Blaise.Shared.AssemblyConfiguration;
 using System.Reflection;
 using PritaNor.Blaise.Shared.Util;
 using ConfigurationManager = PritaNor.Blaise.Shared.Util.ConfigurationManager;
-using SysConfig = PritaNor.Blaise.Runtime.Configuration.BusinessLogic.Configuration;
 
 namespace PritaNor.Blaise.Runtime.AuditTrail.BusinessLogic
 {

@@ -177,7 +177,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.DataLayer
             catch (Exception ex)
             {
                 success = false;
-                messages.Add(new ValidationMessage(InvolvedItemType.Undefined, MessageType.Error, ex.Message));
+                messages.Add(new ValidationMessage(InvolvedItemType.Unknown, MessageType.Error, ex.Message));
             }
             return success;
         }

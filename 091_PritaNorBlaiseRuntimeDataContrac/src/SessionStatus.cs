@@ -14,6 +14,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Session
         [EnumMember] Active,
         [EnumMember] Closed,
         [EnumMember] Expired,
-        [EnumMember] Evicted
+        [EnumMember] Evicted,
+        [EnumMember] Completed,
+        [EnumMember] Incomplete,
+        [EnumMember] Suspended
     }
 }

@@ -2,6 +2,7 @@ using PritaNor.Blaise.Runtime.DataContract.Session;
 using PritaNor.Blaise.Runtime.Session.DataLayer.DataObjects;
 using PritaNor.Blaise.Runtime.Session.DataLayer.ManagerObjects;
 using PritaNor.Blaise.Shared.Util;
+using SessionInfo = PritaNor.Blaise.Runtime.Session.DataLayer.DataObjects.SessionInfo;
 using System;
 using System.Collections.Generic;
 using System.Threading;

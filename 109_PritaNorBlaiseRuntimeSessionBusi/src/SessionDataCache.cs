@@ -147,7 +147,7 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
             return _instrumentDatabaseUpdaters;
         }
 
-        internal DatabaseUpdater GetDatabaseUpdater(string instrumentID, bool allowAlternative = true)
+        internal DatabaseUpdater GetDatabaseUpdater(string instrumentID = null, bool allowAlternative = true)
         {
             if (String.IsNullOrEmpty(instrumentID))
                 return DatabaseUpdater.Instance;
@@ -360,6 +360,19 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
                 }
                 catch { }
             }
+            return result;
+        }
+
+        /// <summary>
+        /// As the data file's manager: cached sessions whose key is at or after primaryKeyValue, in
+        /// key order, at most maxResults (zero or less: all).
+        /// </summary>
+        public List<SessionInfo> GetSessions(string instrumentId, string primaryKeyValue, int maxResults)
+        {
+            var result = GetAll(instrumentId).FindAll(s => String.IsNullOrEmpty(primaryKeyValue) || String.Compare(primaryKeyValue, s.PrimaryKeyValue) <= 0);
+            result.Sort(SessionInfoComparer.Instance);
+            if (maxResults > 0 && result.Count > maxResults)
+                result.RemoveRange(maxResults, result.Count - maxResults);
             return result;
         }
 

@@ -73,7 +73,7 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
                 Id = Guid.NewGuid(),
                 Creation = DateTime.Now,
                 LastModification = DateTime.Now,
-                Status = Enum.GetName(typeof(SessionStatus), SessionStatus.OPEN)
+                Status = Enum.GetName(typeof(SessionStatus), SessionStatus.Active)
             };
             return manager.Add(info);
         }
@@ -285,7 +285,7 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
         /// </summary>
         /// <param name="sessionId">sessionid</param>
         /// <param name="status">session status</param>
-        public virtual void CloseSession(Guid sessionId, SessionStatus status = SessionStatus.CLOSED, string instrumentName = null)
+        public virtual void CloseSession(Guid sessionId, SessionStatus status = SessionStatus.Closed, string instrumentName = null)
         {
             // For a cached session the status is set on the cached info itself. It is queued as a
             // full update only when the session has a primary key value. A cached session without

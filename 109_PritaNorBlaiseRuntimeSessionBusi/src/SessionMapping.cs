@@ -38,7 +38,7 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
             result.DataEntryState = value.DataEntryState;
 
             IHasStatus hasStatus = value as IHasStatus;
-            if (hasStatus != null && hasStatus.Status != SessionStatus.NONE)
+            if (hasStatus != null && hasStatus.Status != SessionStatus.Unknown)
             {
                 DataObjects.SessionInfo3 info = result as DataObjects.SessionInfo3;
                 if (info != null)

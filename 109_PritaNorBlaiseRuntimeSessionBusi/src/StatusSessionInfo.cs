@@ -30,9 +30,9 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
             {
                 switch (Status)
                 {
-                    case SessionStatus.CLOSED:
-                    case SessionStatus.COMPLETE:
-                    case SessionStatus.INCOMPLETE:
+                    case SessionStatus.Closed:
+                    case SessionStatus.Completed:
+                    case SessionStatus.Incomplete:
                         return true;
                     default:
                         return false;

@@ -217,7 +217,7 @@ namespace PritaNor.Blaise.Runtime.Session.DataLayer
                     }
                     else
                     {
-                        if (!CheckAllColumnsExist(tableName, tableSchema, messages))
+                        if (!CheckAllColumnsExist(tableName, connection.GetSchema(ConnectionBase.SchemaTypeEnum.Columns), messages))
                         {
                             returnValue = false;
                         }
@@ -239,7 +239,7 @@ namespace PritaNor.Blaise.Runtime.Session.DataLayer
                 // propagating, so Validate never throws for them; a null messages list would still
                 // throw here.
                 returnValue = false;
-                messages.Add(new ValidationMessage(InvolvedItemType.Database, MessageType.Error, exception.Message, null));
+                messages.Add(new ValidationMessage(InvolvedItemType.Connection, MessageType.Error, exception.Message, null));
             }
 
             return returnValue;
