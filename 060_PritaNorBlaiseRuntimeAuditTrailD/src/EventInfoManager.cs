@@ -184,14 +184,10 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.DataLayer
         {
             if (simple != null)
             {
-                if (lPar)
-                    where.AddLPar();
                 if (add)
-                    where.And(simple);
+                    where.And(simple, lPar, rPar);
                 else
-                    where.Or(simple, false, false);
-                if (rPar)
-                    where.AddRPar();
+                    where.Or(simple, lPar, rPar);
             }
         }
         /// <summary>
