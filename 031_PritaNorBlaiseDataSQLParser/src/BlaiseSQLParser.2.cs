@@ -537,7 +537,7 @@ using System.Diagnostics;
                     	// A parenthesised query recurses into the full queryExpression, so unions
                     	// and ORDER BY may nest inside parentheses. The inner result replaces this
                     	// level unchanged, with no wrapper node.
-                    	queryExpression5 = queryExpression();
+                    	queryExpression5 = this.queryExpression();
 
                     	PopFollow();
                     	if (state.failed) return queryExpression;

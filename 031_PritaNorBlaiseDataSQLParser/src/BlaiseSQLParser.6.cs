@@ -191,6 +191,16 @@ public partial class BlaiseSQLParser : Parser {
 		public override void Error(NoViableAltException nvae)
 		{
 		}
+
+		// The state tables above are empty, so the decision is taken as its description reads: the
+		// syntactic predicates in order, else the last alternative.
+		public override int Predict(IIntStream input)
+		{
+			BlaiseSQLParser parser = (BlaiseSQLParser)recognizer;
+			if (parser.EvaluatePredicate(parser.synpred3_BlaiseSQL_fragment)) return 1;
+			if (parser.EvaluatePredicate(parser.synpred4_BlaiseSQL_fragment)) return 2;
+			return 3;
+		}
 	}
 }
 }

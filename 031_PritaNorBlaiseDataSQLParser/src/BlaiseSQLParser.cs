@@ -4,45 +4,11 @@ using System;
 using Antlr.Runtime;
 using IList 		= System.Collections.IList;
 using ArrayList 	= System.Collections.ArrayList;
-using Stack 		= Antlr.Runtime.Collections.StackList;
 
 using IDictionary	= System.Collections.IDictionary;
 using Hashtable 	= System.Collections.Hashtable;
 
-using PritaNor.Blaise.API.DataRecord;
 
-using PritaNor.Blaise.Data.DataRecordAdapter;
-using PritaNor.Blaise.Data.SQLJoin;
-using PritaNor.Blaise.Data.SQLJoin.Enumerations;
-using PritaNor.Blaise.Data.SQLJoin.UpdateQuery;
-using PritaNor.Blaise.Data.SQLModel.Enumerations;
-using PritaNor.Blaise.Data.SQLParser.Adapters;
-using PritaNor.Blaise.Data.SQLQuery.DeleteQuery;
-using PritaNor.Blaise.Data.SQLQuery.Enumerations;
-using PritaNor.Blaise.Data.SQLQuery.InsertQuery;
-using PritaNor.Blaise.Data.SQLQuery.SelectQuery;
-using PritaNor.Blaise.Data.SQLQuery.UpdateQuery;
-using IDataModel = PritaNor.Blaise.API.DataRecord.IDataModel;
-using IBlockModel = PritaNor.Blaise.API.DataRecord.IBlockModel;
-using ISchemaModel = PritaNor.Blaise.API.DataRecord.ISchemaModel;
-using IFieldModel = PritaNor.Blaise.API.DataRecord.IFieldModel;
-using IAnyTypeField = PritaNor.Blaise.API.DataRecord.IAnyTypeField;
-using IBinaryTypeField = PritaNor.Blaise.API.DataRecord.IBinaryTypeField;
-using IBooleanTypeField = PritaNor.Blaise.API.DataRecord.IBooleanTypeField;
-using IDateTypeField = PritaNor.Blaise.API.DataRecord.IDateTypeField;
-using IDateTimeTypeField = PritaNor.Blaise.API.DataRecord.IDateTimeTypeField;
-using IDecimalTypeField = PritaNor.Blaise.API.DataRecord.IDecimalTypeField;
-using IEnumerableTypeField = PritaNor.Blaise.API.DataRecord.IEnumerableTypeField;
-using IExternalTypeField = PritaNor.Blaise.API.DataRecord.IExternalTypeField;
-using IIntegerTypeField = PritaNor.Blaise.API.DataRecord.IIntegerTypeField;
-using ILongstringTypeField = PritaNor.Blaise.API.DataRecord.ILongstringTypeField;
-using IMemoTypeField = PritaNor.Blaise.API.DataRecord.IMemoTypeField;
-using IRoutedTypeField = PritaNor.Blaise.API.DataRecord.IRoutedTypeField;
-using IStringTypeField = PritaNor.Blaise.API.DataRecord.IStringTypeField;
-using ITimeTypeField = PritaNor.Blaise.API.DataRecord.ITimeTypeField;
-using IUnknownTypeField = PritaNor.Blaise.API.DataRecord.IUnknownTypeField;
-using IYearMonthTypeField = PritaNor.Blaise.API.DataRecord.IYearMonthTypeField;
-using IYearTypeField = PritaNor.Blaise.API.DataRecord.IYearTypeField;
 
 public partial class BlaiseSQLParser : Parser
 {
@@ -564,7 +530,7 @@ public partial class BlaiseSQLParser : Parser
 		        case 1 :
 		            {
 		            	PushFollow(Follow._expression_in_predicate1545);
-		            	e = expression();
+		            	e = this.expression();
 		            	PopFollow();
 		            	if (state.failed) return expression;
 		            	int alt290 = 3;
@@ -640,7 +606,7 @@ public partial class BlaiseSQLParser : Parser
 		            	        	    case 1 :
 		            	        	        {
 		            	        	        	PushFollow(Follow._expression_in_predicate1584);
-		            	        	        	c = expression();
+		            	        	        	c = this.expression();
 		            	        	        	PopFollow();
 		            	        	        	if (state.failed) return expression;
 		            	        	        	if ( state.backtracking == 0 )
@@ -779,7 +745,7 @@ public partial class BlaiseSQLParser : Parser
 		            	        	        {
 		            	        	        	Match(input,LIKE,Follow._LIKE_in_predicate1672); if (state.failed) return expression;
 		            	        	        	PushFollow(Follow._expression_in_predicate1678);
-		            	        	        	pat = expression();
+		            	        	        	pat = this.expression();
 		            	        	        	PopFollow();
 		            	        	        	if (state.failed) return expression;
 		            	        	        	if ( state.backtracking == 0 )
@@ -805,7 +771,7 @@ public partial class BlaiseSQLParser : Parser
 		            	        	        	        {
 		            	        	        	        	Match(input,ESCAPE,Follow._ESCAPE_in_predicate1693); if (state.failed) return expression;
 		            	        	        	        	PushFollow(Follow._expression_in_predicate1699);
-		            	        	        	        	esc = expression();
+		            	        	        	        	esc = this.expression();
 		            	        	        	        	PopFollow();
 		            	        	        	        	if (state.failed) return expression;
 		            	        	        	        	if ( state.backtracking == 0 )
@@ -838,12 +804,12 @@ public partial class BlaiseSQLParser : Parser
 		            	        	        {
 		            	        	        	Match(input,BETWEEN,Follow._BETWEEN_in_predicate1717); if (state.failed) return expression;
 		            	        	        	PushFollow(Follow._expression_in_predicate1723);
-		            	        	        	lw = expression();
+		            	        	        	lw = this.expression();
 		            	        	        	PopFollow();
 		            	        	        	if (state.failed) return expression;
 		            	        	        	Match(input,AND,Follow._AND_in_predicate1725); if (state.failed) return expression;
 		            	        	        	PushFollow(Follow._expression_in_predicate1731);
-		            	        	        	up = expression();
+		            	        	        	up = this.expression();
 		            	        	        	PopFollow();
 		            	        	        	if (state.failed) return expression;
 		            	        	        	if ( state.backtracking == 0 )
@@ -935,7 +901,7 @@ public partial class BlaiseSQLParser : Parser
 		            	        	        	    case 2 :
 		            	        	        	        {
 		            	        	        	        	PushFollow(Follow._expression_in_predicate1781);
-		            	        	        	        	l = expression();
+		            	        	        	        	l = this.expression();
 		            	        	        	        	PopFollow();
 		            	        	        	        	if (state.failed) return expression;
 		            	        	        	        	if ( state.backtracking == 0 )
@@ -964,7 +930,7 @@ public partial class BlaiseSQLParser : Parser
 		            	        	        	        			    {
 		            	        	        	        			    	Match(input,COMMA,Follow._COMMA_in_predicate1792); if (state.failed) return expression;
 		            	        	        	        			    	PushFollow(Follow._expression_in_predicate1798);
-		            	        	        	        			    	rl = expression();
+		            	        	        	        			    	rl = this.expression();
 		            	        	        	        			    	PopFollow();
 		            	        	        	        			    	if (state.failed) return expression;
 		            	        	        	        			    	if ( state.backtracking == 0 )

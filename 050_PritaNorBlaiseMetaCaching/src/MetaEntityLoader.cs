@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using PritaNor.Blaise.Meta.Runtime;
-using PritaNor.Blaise.Meta.Runtime.IO;
 
 namespace PritaNor.Blaise.Meta.Caching
 {
