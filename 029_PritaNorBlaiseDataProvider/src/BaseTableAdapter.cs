@@ -4,7 +4,6 @@ using System.Data;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Data.Interface;
-using PritaNor.Blaise.Data.Provider.SqlClient;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;

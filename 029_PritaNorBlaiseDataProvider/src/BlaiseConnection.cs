@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 using System.IO;
 using PritaNor.Blaise.Data.Common;
-using PritaNor.Blaise.Data.Common.Exceptions;
 using PritaNor.Blaise.Data.Common.Pooling;
 using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Data.DataStructure;

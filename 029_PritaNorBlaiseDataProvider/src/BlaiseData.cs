@@ -1,7 +1,6 @@
 using System;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.SQLParser;
-using PritaNor.Blaise.Data.Common.Exceptions;
 using PritaNor.Blaise.Data.Common;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Data.Shared;

@@ -15,6 +15,7 @@ using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Meta.Runtime;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -6,6 +6,7 @@ using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.ValueTypes;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -8,6 +8,7 @@ using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.ValueTypes;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -9,6 +9,7 @@ using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Caching;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -18,6 +18,7 @@ namespace PritaNor.Blaise.Data.Provider
     using PritaNor.Blaise.Meta.Runtime.Types;
 
     using DateTime = System.DateTime;
+    using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
     /// <summary>Internal class used when opening a dataset in rapid mode (only high-levels). Used for inserting, updating
     ///     and deleting rapid data records in the lowest level tables.</summary>

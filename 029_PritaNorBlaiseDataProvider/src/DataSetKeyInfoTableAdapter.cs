@@ -9,6 +9,7 @@ namespace PritaNor.Blaise.Data.Provider
     using PritaNor.Blaise.Data.DataStructure;
     using PritaNor.Blaise.Data.Interface;
     using PritaNor.Blaise.Data.Shared;
+    using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
     /// <summary>Internal class used when opening a dataset in rapid mode (only high-levels). Used for inserting, updating
     ///     and deleting rapid data records in the highest level tables.</summary>

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Meta.Runtime;
-using PritaNor.Blaise.Meta.Runtime.Associations;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -10,7 +10,7 @@ using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Data.Shared;
 
 using PritaNor.Blaise.Meta.Runtime;
-using PritaNor.Blaise.Meta.Runtime.Associations;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -7,6 +7,7 @@ using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Runtime;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 
 namespace PritaNor.Blaise.Data.Provider

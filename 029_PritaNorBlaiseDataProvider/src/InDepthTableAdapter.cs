@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using PritaNor.Blaise.Data.Common.DataProcessing;
-using PritaNor.Blaise.Data.Common.Guids;
 using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.Factory;
@@ -11,10 +9,10 @@ using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Caching;
 using PritaNor.Blaise.Meta.Runtime;
-using PritaNor.Blaise.Meta.Runtime.Interview;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Shared.Util;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 namespace PritaNor.Blaise.Data.Provider
 {

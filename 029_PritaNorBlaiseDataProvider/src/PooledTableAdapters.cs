@@ -1,6 +1,4 @@
 using System;
-using PritaNor.Blaise.Data.Common.DataProcessing;
-using PritaNor.Blaise.Data.Common.Guids;
 using PritaNor.Blaise.Data.Common.Pooling;
 using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Data.DataStructure;

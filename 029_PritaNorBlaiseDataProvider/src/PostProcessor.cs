@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Data.DataStructure;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PritaNor.Blaise.Data.Common.Exceptions;
 
 namespace PritaNor.Blaise.Data.Provider
 {

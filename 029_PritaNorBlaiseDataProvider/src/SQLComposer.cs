@@ -16,6 +16,7 @@ using PritaNor.Blaise.Shared.Util;
 using Table = PritaNor.Blaise.Data.Interface.Table;
 using FunctionTypeEnum = PritaNor.Blaise.Data.Shared.FunctionTypeEnum;
 using Identifier = PritaNor.Blaise.Data.DAL.Identifier;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 
 

@@ -8,7 +8,6 @@ using PritaNor.Blaise.Data.GeneralDataInterface;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Data.SQLParser;
 using PritaNor.Blaise.Meta.Runtime;
-using PritaNor.Blaise.Meta.Runtime.ValueTypes;
 using PritaNor.Blaise.Shared.Collections;
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -5,6 +5,7 @@ using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Data.Shared;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -10,8 +10,6 @@ using System.IO;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Data.Common;
 using PritaNor.Blaise.Data.Interface;
-using PritaNor.Blaise.Data.Interface.Field;
-using PritaNor.Blaise.Data.Interface.Field.Base;
 using PritaNor.Blaise.Data.Interface.Table;
 using PritaNor.Blaise.Data.GeneralDataInterface;
 using PritaNor.Blaise.Data.SQLParser;
@@ -19,6 +17,7 @@ using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.TextFileUtils;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 namespace PritaNor.Blaise.Data.Provider
 {

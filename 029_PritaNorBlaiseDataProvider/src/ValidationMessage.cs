@@ -1,10 +1,7 @@
 using System.Xml.Serialization;
 
 using PritaNor.Blaise.Data.Shared;
-using PritaNor.Blaise.Data.Shared.Events;
 using PritaNor.Blaise.Data.Interface;
-using PritaNor.Blaise.Data.Interface.Field;
-using PritaNor.Blaise.Data.Interface.DataStack;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -10,6 +10,8 @@ using PritaNor.Blaise.Data.Common;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
+using IEnumerationType = PritaNor.Blaise.Meta.Runtime.Types.IEnumerationType;
+using IRealType = PritaNor.Blaise.Meta.Runtime.Types.IRealType;
 
 namespace PritaNor.Blaise.Data.TextFileUtils
     {

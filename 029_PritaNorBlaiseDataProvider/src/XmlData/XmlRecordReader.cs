@@ -12,7 +12,6 @@ using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
-using PritaNor.Blaise.Shared.DataProvider;
 
 namespace PritaNor.Blaise.Data.Provider.XmlData
 {

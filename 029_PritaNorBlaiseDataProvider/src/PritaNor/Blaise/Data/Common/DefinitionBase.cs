@@ -2,7 +2,6 @@ namespace PritaNor.Blaise.Data.Common
 {
     #region Using Directives
     using System.Diagnostics.CodeAnalysis;
-    using global::Data.SQLParser.Shared;
     using PritaNor.Blaise.Data.Shared;
     using PritaNor.Blaise.Meta.ValueTypes;
     using Path = System.IO.Path;

@@ -2,7 +2,6 @@ namespace PritaNor.Blaise.Data.Factory
 {
     using System;
 
-    using PritaNor.Blaise.Shared.DataProvider;
 
     using Convert = System.Convert;
     using FileMode = PritaNor.Blaise.Data.Common.FileMode;
