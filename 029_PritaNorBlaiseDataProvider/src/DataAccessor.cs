@@ -16,6 +16,8 @@ using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Meta.Runtime;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Expression = PritaNor.Blaise.Data.SQLParser.Expression;
+using FunctionTypeEnum = PritaNor.Blaise.Data.Shared.FunctionTypeEnum;
 
 namespace PritaNor.Blaise.Data.Provider
 {
@@ -223,15 +225,15 @@ namespace PritaNor.Blaise.Data.Provider
                             // Blaise internal meta data
                             case "[FORMID]":																	
 								AddToSelectedItems(
-									selectedItems, "FormID", name, FunctionTypeEnum.none);
+									selectedItems, "FormID", name, FunctionTypeEnum.None);
 								rowFilter.Append(String.Format(" {0} ", "FormID"));
                                 break;
 							case "[VALIDATIONSTATUS]":
-									AddToSelectedItems(selectedItems, "ValidationStatus", AdditionalCommandText.ValidationStatus, FunctionTypeEnum.none);
+									AddToSelectedItems(selectedItems, "ValidationStatus", AdditionalCommandText.ValidationStatus, FunctionTypeEnum.None);
 									rowFilter.Append(String.Format(" {0} ", "ValidationStatus"));
 							    break;
 							case "[KEYVALUE]":
-									AddToSelectedItems(selectedItems, "KeyValue", name, FunctionTypeEnum.none);
+									AddToSelectedItems(selectedItems, "KeyValue", name, FunctionTypeEnum.None);
 									rowFilter.Append(String.Format(" {0} ", "KeyValue"));
 							    break;
 						}
@@ -240,7 +242,7 @@ namespace PritaNor.Blaise.Data.Provider
 					}
 					else
 					{
-						AddToSelectedItems(selectedItems, identifier, identifier, FunctionTypeEnum.none);
+						AddToSelectedItems(selectedItems, identifier, identifier, FunctionTypeEnum.None);
 						rowFilter.Append(String.Format(" {0} ", identifier));
 					}
 					break;
@@ -253,7 +255,7 @@ namespace PritaNor.Blaise.Data.Provider
 						identifier = identifier.Replace("`", null);
 					}
 
-					AddToSelectedItems(selectedItems, identifier, identifier, FunctionTypeEnum.none);
+					AddToSelectedItems(selectedItems, identifier, identifier, FunctionTypeEnum.None);
 
 					// Sort columns are comma-separated; a comma is only added when something is
 					// already in the sort order.
@@ -269,7 +271,7 @@ namespace PritaNor.Blaise.Data.Provider
 		/// <summary>
 		/// Adds fieldnames to the collection of items that needs to be returned for the execution query. The added fieldnames refer to the database objects (columns in this case). If the caller of this method has knowledge of the field types and their mapping to the corresponding columns, the is a possibility to pass theis informtion to the method and prevent 'exhausive' scanning for the column name match.
 		/// </summary>
-		protected void AddToSelectedItems(Dictionary<string, string> selectedItems, IBlockField blockField, FunctionTypeEnum functionType = FunctionTypeEnum.none)
+		protected void AddToSelectedItems(Dictionary<string, string> selectedItems, IBlockField blockField, FunctionTypeEnum functionType = FunctionTypeEnum.None)
 		{
 			foreach (IField item in blockField.Fields)
 			{
@@ -290,7 +292,7 @@ namespace PritaNor.Blaise.Data.Provider
 			}
 		}
 
-		protected void AddToSelectedItems(Dictionary<string, string> selectedItems, string key, string value, FunctionTypeEnum functionType = FunctionTypeEnum.none)
+		protected void AddToSelectedItems(Dictionary<string, string> selectedItems, string key, string value, FunctionTypeEnum functionType = FunctionTypeEnum.None)
 		{
 			// Keys are upper-cased before the lookup, so a name requested twice with different
 			// case is added once and the first value wins.
@@ -784,7 +786,7 @@ namespace PritaNor.Blaise.Data.Provider
                                         AddToSelectedItems(
                                             selectedItems,
                                             field as IBlockField,
-                                            FunctionTypeEnum.none);
+                                            FunctionTypeEnum.None);
                                     }
                                     else
                                     {
@@ -792,7 +794,7 @@ namespace PritaNor.Blaise.Data.Provider
                                             selectedItems,
                                             field.FullName,
                                             field.FullName,
-                                            FunctionTypeEnum.none);
+                                            FunctionTypeEnum.None);
                                     }
                                 }
 
@@ -841,7 +843,7 @@ namespace PritaNor.Blaise.Data.Provider
 								selectedItems, 
 								String.Format("{0}_{1}", name, functionName), 
 								String.Format("{0};{1}", functionName, name),
-								FunctionTypeEnum.none);
+								FunctionTypeEnum.None);
 							aliasedItem = aliasedItem.Next;
 						}
 						else
@@ -880,7 +882,7 @@ namespace PritaNor.Blaise.Data.Provider
                                             {
                                                 case ColumnTypeEnum.Field:
                                                     AddToSelectedItems(
-														selectedItems, column.FieldName, column.FieldName, FunctionTypeEnum.none);
+														selectedItems, column.FieldName, column.FieldName, FunctionTypeEnum.None);
 
 													// For this data source, a field that has special
 													// answer settings also gets its status column, keyed
@@ -895,24 +897,24 @@ namespace PritaNor.Blaise.Data.Provider
 															String.Format(
 															"{0}_{1}", column.FieldName, "status"), 
 															String.Format("{0};{1}", "status", column.FieldName),
-															FunctionTypeEnum.none);
+															FunctionTypeEnum.None);
 													}
 
                                                     break;
 
                                                 case ColumnTypeEnum.FormID:
                                                     AddToSelectedItems(
-														selectedItems, "FormID", AdditionalCommandText.FormID, FunctionTypeEnum.none);
+														selectedItems, "FormID", AdditionalCommandText.FormID, FunctionTypeEnum.None);
                                                     break;
 
                                                 case ColumnTypeEnum.ValidationStatus:
                                                     AddToSelectedItems(
-														selectedItems, "ValidationStatus", AdditionalCommandText.ValidationStatus, FunctionTypeEnum.none);
+														selectedItems, "ValidationStatus", AdditionalCommandText.ValidationStatus, FunctionTypeEnum.None);
                                                     break;
 
                                                 case ColumnTypeEnum.DataStream:
                                                     AddToSelectedItems(
-														selectedItems, "DataStream", AdditionalCommandText.DataStream, FunctionTypeEnum.none);
+														selectedItems, "DataStream", AdditionalCommandText.DataStream, FunctionTypeEnum.None);
                                                     break;
 
                                                 case ColumnTypeEnum.Primary:
@@ -931,16 +933,16 @@ namespace PritaNor.Blaise.Data.Provider
 
                                     case AdditionalCommandText.BlaiseMetaDataStreamStructure:
 										AddToSelectedItems(
-											selectedItems, "FormID", AdditionalCommandText.FormID, FunctionTypeEnum.none);
+											selectedItems, "FormID", AdditionalCommandText.FormID, FunctionTypeEnum.None);
 										AddToSelectedItems(
-											selectedItems, "KeyValue", AdditionalCommandText.KeyValue, FunctionTypeEnum.none);
+											selectedItems, "KeyValue", AdditionalCommandText.KeyValue, FunctionTypeEnum.None);
 										AddToSelectedItems(
-											selectedItems, "DataStream", AdditionalCommandText.DataStream, FunctionTypeEnum.none);
+											selectedItems, "DataStream", AdditionalCommandText.DataStream, FunctionTypeEnum.None);
                                         break;
 
                                     case AdditionalCommandText.FormID:
 										AddToSelectedItems(
-											selectedItems, "FormID", identifier, FunctionTypeEnum.none);
+											selectedItems, "FormID", identifier, FunctionTypeEnum.None);
 										// Only an explicit FormID in the select list turns FormID
 										// inclusion on; ExecuteReader resets it to false at the
 										// start of every call.
@@ -952,22 +954,22 @@ namespace PritaNor.Blaise.Data.Provider
 										// item rather than a ValidationStatus column.
 										AddToSelectedItems(
 											selectedItems, "DataStream",
-											AdditionalCommandText.DataStream, FunctionTypeEnum.none);
+											AdditionalCommandText.DataStream, FunctionTypeEnum.None);
                                         break;
 
                                     case AdditionalCommandText.KeyValue:
                                         AddToSelectedItems(
-											selectedItems, "KeyValue", identifier, FunctionTypeEnum.none);
+											selectedItems, "KeyValue", identifier, FunctionTypeEnum.None);
                                         break;
 
                                     case AdditionalCommandText.DataStream:
                                         AddToSelectedItems(
-											selectedItems, "DataStream", identifier, FunctionTypeEnum.none);
+											selectedItems, "DataStream", identifier, FunctionTypeEnum.None);
                                         break;
 
                                     case AdditionalCommandText.Count:
                                         AddToSelectedItems(
-											selectedItems, AdditionalCommandText.Count, identifier, FunctionTypeEnum.none);
+											selectedItems, AdditionalCommandText.Count, identifier, FunctionTypeEnum.None);
                                         // A count item makes FillData produce the count, which
                                         // AddCount2Resultset writes into row 0 of the [COUNT]
                                         // column.
@@ -988,7 +990,7 @@ namespace PritaNor.Blaise.Data.Provider
 								}
 
 								AddToSelectedItems(
-									selectedItems, word, word, FunctionTypeEnum.none);
+									selectedItems, word, word, FunctionTypeEnum.None);
 							}
 							aliasedItem = aliasedItem.Next;
 						}
@@ -1245,7 +1247,7 @@ namespace PritaNor.Blaise.Data.Provider
 						{
 							case "status":
 								type = typeof(string);
-								FillColumn(resultset, nIdx, name, name, type, ColumnTypeEnum.Status, -1, schemaTable, FunctionTypeEnum.status);
+								FillColumn(resultset, nIdx, name, name, type, ColumnTypeEnum.Status, -1, schemaTable, FunctionTypeEnum.Status);
 								break;
 
                             case "codename":
@@ -1274,7 +1276,7 @@ namespace PritaNor.Blaise.Data.Provider
 			}
 		}
 
-        protected virtual void FillColumn(Resultset resultset, int nIdx, string name, string columnName, Type type, ColumnTypeEnum columnType, int maxSize, SchemaTable schemaTable, FunctionTypeEnum functionType = FunctionTypeEnum.none)
+        protected virtual void FillColumn(Resultset resultset, int nIdx, string name, string columnName, Type type, ColumnTypeEnum columnType, int maxSize, SchemaTable schemaTable, FunctionTypeEnum functionType = FunctionTypeEnum.None)
         {
 			string alias = GetColumnAlias(columnName, schemaTable, functionType);
 
@@ -1346,7 +1348,7 @@ namespace PritaNor.Blaise.Data.Provider
 
 			// make sure there's no other field with the same name exists
 			int idx = 0;
-			if (functionType != FunctionTypeEnum.none)
+			if (functionType != FunctionTypeEnum.None)
 			{
 				// A function column gets the function name as suffix, e.g. "B_status".
 				columnName = String.Format("{0}_{1}", columnName, functionType.ToString());

@@ -31,8 +31,15 @@ namespace PritaNor.Blaise.Data.Provider
         protected DataInterface _dataInterface;
         protected DataTable _dataTable;
 
-        internal abstract void Update(long formID, IEnumerable<IFieldData> pkFields, Guid guid, DateTime beginstamp, DateTime oldBeginstamp, IDataRecord dataRecord,
-             bool useVersioning, BlaiseDataAdapter.UpdateKindEnum updateKind, DataRow mainDataRow);
+        internal virtual void Update(long formID, IEnumerable<IFieldData> pkFields, Guid guid, DateTime beginstamp, DateTime oldBeginstamp, IDataRecord dataRecord,
+             bool useVersioning, BlaiseDataAdapter.UpdateKindEnum updateKind, DataRow mainDataRow)
+        {
+        }
+
+        /// <summary>Updates the current row from the cached data record; adapters with such rows override it.</summary>
+        internal virtual void Update()
+        {
+        }
         #endregion
 
         #region constructors

@@ -3501,6 +3501,41 @@ namespace PritaNor.Blaise.Data.Provider
             return retVal;
         }
 
+        public DataRow ReadRecord(IExpressionValueCollection keyValues, string keyName, IDataRecord dataRecord, bool exact = true)
+        {
+            // As the read by key value texts below, with the key fields taking the expression values.
+            if (keyValues != null && dataRecord != null)
+            {
+                CheckState();
+                int keyIndex = dataRecord.Keys.IndexOf(keyName);
+                if (keyIndex < 0)
+                {
+                    throw new BlaiseDataProviderException(string.Format("Cannot read according key {0}. Key not found", keyName));
+                }
+                IKey key = dataRecord.Keys[keyIndex];
+
+                int i = 0;
+                foreach (IDataField field in key.Fields)
+                {
+                    field.Value.Assign(((IConvertToDataValue)keyValues[i]).ToDataValue());
+                    ++i;
+                }
+
+                DataRow parentRow = GetParentRow(key.Fields, keyName, exact);
+                if (parentRow != null)
+                {
+                    SetNavigationTable();
+                    keyIndex = _navigationTable.Rows.IndexOf(parentRow);
+                    if (keyIndex > -1)
+                    {
+                        _rowIndexes[keyName] = keyIndex;
+                    }
+                }
+                return parentRow;
+            }
+            return null;
+        }
+
         public DataRow ReadRecord(IList<string> fieldNames, IExpressionValueCollection fieldValues, IDataRecord dataRecord, bool exact = true)
         {
             return null;

@@ -9,6 +9,7 @@ namespace PritaNor.Blaise.Data.Provider
   using PritaNor.Blaise.Data.Interface;
   using PritaNor.Blaise.Data.SQLParser;
   using PritaNor.Blaise.Data.Shared;
+  using Table = PritaNor.Blaise.Data.Interface.Table;
 
   /// <summary>
   /// AdapterClasses Overview:

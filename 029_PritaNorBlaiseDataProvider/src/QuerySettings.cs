@@ -12,6 +12,7 @@ using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Data.SQLParser;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
+using Table = PritaNor.Blaise.Data.Interface.Table;
 
 	#endregion
 

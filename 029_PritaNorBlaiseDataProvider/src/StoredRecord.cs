@@ -45,7 +45,7 @@ namespace PritaNor.Blaise.Data.Provider
         /// <summary>
         /// createwithoutmeta is ignored; fields are never created here.
         /// </summary>
-        protected override IField GetField(string name, bool createwithoutmeta, bool mustExist)
+        protected internal override IField GetField(string name, bool createwithoutmeta, bool mustExist)
         {
             // With mustExist, the lookup goes to GetField on the wrapped record, so any
             // missing-field behaviour comes from there. Otherwise TryGetField leaves the result

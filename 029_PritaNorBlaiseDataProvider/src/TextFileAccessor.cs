@@ -10,7 +10,6 @@ using System.IO;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Data.Common;
 using PritaNor.Blaise.Data.Interface;
-using PritaNor.Blaise.Data.Interface.Table;
 using PritaNor.Blaise.Data.GeneralDataInterface;
 using PritaNor.Blaise.Data.SQLParser;
 using PritaNor.Blaise.Meta.ValueTypes;
@@ -18,6 +17,8 @@ using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.TextFileUtils;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Expression = PritaNor.Blaise.Data.SQLParser.Expression;
+using FunctionTypeEnum = PritaNor.Blaise.Data.Shared.FunctionTypeEnum;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -12,6 +12,7 @@ using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
+using IEnumerationType = PritaNor.Blaise.Meta.Runtime.Types.IEnumerationType;
 
 namespace PritaNor.Blaise.Data.Provider.XmlData
 {

@@ -14,6 +14,9 @@ namespace PritaNor.Blaise.Data.Provider {
     using PritaNor.Blaise.Meta.Runtime.Types;
     using PritaNor.Blaise.Meta.ValueTypes;
     using System.IO;
+    using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+    using IEnumerationType = PritaNor.Blaise.Meta.Runtime.Types.IEnumerationType;
+    using FunctionTypeEnum = PritaNor.Blaise.Data.Shared.FunctionTypeEnum;
 
     internal static partial class DataRecordHelper {
         internal const int MAX_NUMBER_SIZE = 18;
