@@ -48,7 +48,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                     DataModel.IPreparedDatamodel prepDMOwner = _field.Definition.MetaEntity as DataModel.IPreparedDatamodel;
                     // With field-specific mode behaviour, the allowed answers of every mode are
                     // gathered; otherwise only the field's own settings are used.
-                    if (prepDMOwner != null && prepDMOwner.ModeBehaviour == DataModel.ModeBehaviour.FieldsSpecific)
+                    if (prepDMOwner != null && prepDMOwner.ModeBehaviour == DataModel.ModeBehaviour.MultiMode)
                     {
                         DataModel.IHasGetSpecialAnswerSettings GetSASettings = _field.Definition as PritaNor.Blaise.Meta.Runtime.IHasGetSpecialAnswerSettings;
                         if (GetSASettings != null)

@@ -12,6 +12,10 @@ using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
 using IEnumerationType = PritaNor.Blaise.Meta.Runtime.Types.IEnumerationType;
 using IRealType = PritaNor.Blaise.Meta.Runtime.Types.IRealType;
+using ISetType = PritaNor.Blaise.Meta.Runtime.Types.ISetType;
+using IStringType = PritaNor.Blaise.Meta.Runtime.Types.IStringType;
+using INumberType = PritaNor.Blaise.Meta.Runtime.Types.INumberType;
+using RouteStatus = PritaNor.Blaise.Data.DataStructure.RouteStatus;
 
 namespace PritaNor.Blaise.Data.TextFileUtils
     {
@@ -98,7 +102,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                         if (!string.IsNullOrEmpty(settings.DontKnowChar))
                             {
                             retVal = settings.DontKnowChar;
-                            if (settings.FileFormat == TextFileFormat.FIXED)
+                            if (settings.FileFormat == TextFileFormat.FixedColumnWidths)
                                 {
                                 // A configured character is padded with spaces to the normal field
                                 // length, not to the widened special-answer length that the
@@ -122,7 +126,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                         if (!string.IsNullOrEmpty(settings.RefusalChar))
                             {
                             retVal = settings.RefusalChar;
-                            if (settings.FileFormat == TextFileFormat.FIXED)
+                            if (settings.FileFormat == TextFileFormat.FixedColumnWidths)
                                 {
                                 retVal = retVal.PadLeft(GetFieldLength_Blaise4Compatible(field.Definition));
                                 }
@@ -262,7 +266,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
             if (null != field)
                 {
                 IPreparedDatamodel preparedDataModel = field.MetaEntity as IPreparedDatamodel;
-                if (null != preparedDataModel && preparedDataModel.ModeBehaviour == ModeBehaviour.SpecialAnswersEnabled)
+                if (null != preparedDataModel && preparedDataModel.ModeBehaviour == ModeBehaviour.MultiMode)
                     {
                     IHasGetSpecialAnswerSettings fieldInformation = field as IHasGetSpecialAnswerSettings;
                     if (null != fieldInformation)
@@ -307,7 +311,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
             if (null != field)
                 {
                 IPreparedDatamodel preparedDataModel = field.MetaEntity as IPreparedDatamodel;
-                if (null != preparedDataModel && preparedDataModel.ModeBehaviour == ModeBehaviour.SpecialAnswersEnabled)
+                if (null != preparedDataModel && preparedDataModel.ModeBehaviour == ModeBehaviour.MultiMode)
                     {
                     IHasGetSpecialAnswerSettings fieldInformation = field as IHasGetSpecialAnswerSettings;
                     if (null != fieldInformation)
@@ -343,8 +347,8 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                 case TypeStructure.Time:
                     length = 8;
                     break;
-                case TypeStructure.Number:
-                case TypeStructure.RealNumber:
+                case TypeStructure.Integer:
+                case TypeStructure.Real:
                     Meta.Runtime.Types.INumberType number = (field.MetaEntity.GetType(field.TypeName) as Meta.Runtime.Types.INumberType);
                     // A ranged number can clash with the nines codes, so the allowed special
                     // answers decide whether a digit is added.
@@ -358,7 +362,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                         if (number.MaxLength.HasValue)
                             {
                             length = number.MaxLength.Value;
-                            if (TypeStructure.RealNumber == field.TypeName.TypeStructure)
+                            if (TypeStructure.Real == field.TypeName.TypeStructure)
                                 {
                                 IRealType real = number as IRealType;
                                 if (!real.Decimals.HasValue || (0 == real.Decimals.Value))
@@ -394,7 +398,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                     length = GetSpecialAnswerLength_Blaise4Compatible((field.MetaEntity.GetType(set.MemberType) as IEnumerationType),
                                                                       field, mode);
                     break;
-                case TypeStructure.Block:
+                case TypeStructure.BlockName:
                     // A block recurses into its item information, so the width is that of the
                     // block's item.
                     length = GetSpecialAnswerLength_Blaise4Compatible(field.GetItemInformation() as IFieldInformation, mode);
@@ -497,8 +501,8 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                 case TypeStructure.Time:
                     length = 8;
                     break;
-                case TypeStructure.Number:
-                case TypeStructure.RealNumber:
+                case TypeStructure.Integer:
+                case TypeStructure.Real:
                     PritaNor.Blaise.Meta.Runtime.Types.INumberType number = (field.MetaEntity.GetType(field.TypeName) as PritaNor.Blaise.Meta.Runtime.Types.INumberType);
                     if (number.Ranges.Count > 0)
                         {
@@ -527,7 +531,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                     ISetType set = field.MetaEntity.GetType(field.TypeName) as ISetType;
                     length = GetFieldLength_Blaise4Compatible((field.MetaEntity.GetType(set.MemberType) as IEnumerationType));
                     break;
-                case TypeStructure.Block:
+                case TypeStructure.BlockName:
                     length = GetFieldLength_Blaise4Compatible(field.GetItemInformation() as IFieldInformation);
                     break;
                 case TypeStructure.String:
@@ -653,7 +657,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
 
         private static void RemoveTrailingSpaces(StringBuilder stringBuilder, TextFileSettings settings)
             {
-            if (null != stringBuilder && settings.FileFormat == TextFileFormat.FIXED && !settings.TrailingSpaces)
+            if (null != stringBuilder && settings.FileFormat == TextFileFormat.FixedColumnWidths && !settings.TrailingSpaces)
                 {
                 stringBuilder.TrimEnd();
                 }
@@ -668,7 +672,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
             {
             foreach (IField iField in fields)
                 {
-                if (PritaNor.Blaise.Meta.Runtime.FieldKind.Data == iField.Definition.FieldKind)
+                if (PritaNor.Blaise.Meta.Runtime.FieldKind.DataField == iField.Definition.FieldKind)
                     {
                     if (iField is BlockField)
                         {
@@ -682,7 +686,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                         {
                         // Generated fields are written only in fixed files, where every column has
                         // to be present for the positions to line up.
-                        if (TextFileFormat.FIXED == settings.FileFormat || (!iField.Definition.IsGenerated))
+                        if (TextFileFormat.FixedColumnWidths == settings.FileFormat || (!iField.Definition.IsGenerated))
                             {
                             AddFieldData((IDataField)iField, stringBuilder, settings, writeHeader, mode, ref atBeginOfRecord);
                             }
@@ -710,7 +714,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                     WriteData(((BlockField)field).Fields, stringBuilder, settings, writeHeader, mode, ref atBeginOfRecord);
                     }
                 else if (field is IDataField &&
-                        Meta.Runtime.FieldKind.Data == field.Definition.FieldKind)
+                        Meta.Runtime.FieldKind.DataField == field.Definition.FieldKind)
                     {
                     AddFieldData((IDataField)field, stringBuilder, settings, writeHeader, mode, ref atBeginOfRecord);
                     }
@@ -754,7 +758,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                     // element except the very first column of the record.
                     if ((!atBeginOfRecord) || (i > 1))
                         {
-                        if (TextFileFormat.FIXED == settings.FileFormat)
+                        if (TextFileFormat.FixedColumnWidths == settings.FileFormat)
                             {
                             // Compatible header rows always use a comma between names, even in
                             // fixed files.
@@ -777,7 +781,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                     {
                     if (!atBeginOfRecord)
                         {
-                        if (TextFileFormat.FIXED == settings.FileFormat)
+                        if (TextFileFormat.FixedColumnWidths == settings.FileFormat)
                             {
                             sb.Append(",");
                             }
@@ -893,7 +897,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                 }
             else
                 {
-                if (TextFileFormat.CSV == settings.FileFormat)
+                if (TextFileFormat.Separated == settings.FileFormat)
                     {
                     // Header paths add their own separators, so here only data rows get one.
                     if (!writeHeader)
@@ -913,7 +917,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                     }
                 else
                     {
-                    if (TextFileFormat.CSV == settings.FileFormat)
+                    if (TextFileFormat.Separated == settings.FileFormat)
                         {
                         // In the non-compatible CSV header, the separator depends on the builder
                         // already holding text. The builder must therefore hold only the current
@@ -948,7 +952,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                     newValue = dataField.Value.SpecialAnswer;
                     }
                 }
-            else if (AnswerStatus.Known == dataField.Value.AnswerStatus)
+            else if (AnswerStatus.Response == dataField.Value.AnswerStatus)
                 {
                 DataType type = dataField.Value.DataType;
                 switch (type)
@@ -960,13 +964,13 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                         newValue = newValue.Replace("\n", null);
                         newValue = newValue.Replace("\r", null);
 
-                        if ((TextFileFormat.FIXED == settings.FileFormat)
-                         || (FieldFormat.FIX == settings.FieldFormat))
+                        if ((TextFileFormat.FixedColumnWidths == settings.FileFormat)
+                         || (FieldFormat.FixedField == settings.FieldFormat))
                             {
                             newValue = newValue.PadRight(GetFixedColumnWidth(dataField, settings.Blaise4Compatible, mode), ' ');
                             }
 
-                        if (TextFileFormat.CSV == settings.FileFormat)
+                        if (TextFileFormat.Separated == settings.FileFormat)
                             {
                             if (settings.Delimiter == "\"")
                                 {
@@ -979,7 +983,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
 
                         break;
                         }
-                    case DataType.Number:
+                    case DataType.Integer:
                         {
                         IDataValue<decimal> dataValue = dataField.Value as IDataValue<decimal>;
                         newValue = dataValue.Value.ToString();
@@ -1029,7 +1033,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                             }
                         // Dates and times are wrapped in their delimiters only in the
                         // non-compatible CSV layout.
-                        if ((TextFileFormat.CSV == settings.FileFormat) && (!settings.Blaise4Compatible))
+                        if ((TextFileFormat.Separated == settings.FileFormat) && (!settings.Blaise4Compatible))
                             {
                             newValue = string.Format("{0}{1}{0}", settings.DateDelimiter, newValue);
                             }
@@ -1046,14 +1050,14 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                             {
                             newValue = dataValue.Value.ToString(settings.TimeFormat);
                             }
-                        if ((TextFileFormat.CSV == settings.FileFormat) && (!settings.Blaise4Compatible))
+                        if ((TextFileFormat.Separated == settings.FileFormat) && (!settings.Blaise4Compatible))
                             {
                             newValue = string.Format("{0}{1}{0}", settings.TimeDelimiter, newValue);
                             }
 
                         break;
                         }
-                    case DataType.Enumerated:
+                    case DataType.Enumeration:
                         {
                         newValue = ((IDataValue<int>)dataField.Value).Value.ToString();
                         break;
@@ -1072,7 +1076,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                             // Every set element is padded to the special-answer width so that the
                             // codes and the element values share the same width.
                             int specialMaxLength = -1;
-                            if (TextFileFormat.FIXED == settings.FileFormat)
+                            if (TextFileFormat.FixedColumnWidths == settings.FileFormat)
                                 {
                                 ISetType set = dataField.Definition.MetaEntity.GetType(dataField.Definition.TypeName) as ISetType;
                                 specialMaxLength = GetSpecialAnswerLength_Blaise4Compatible((dataField.Definition.MetaEntity.GetType(set.MemberType) as IEnumerationType),
@@ -1109,7 +1113,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                                         formattedValues[i] = String.Empty;
                                         }
                                     }
-                                if (TextFileFormat.FIXED == settings.FileFormat)
+                                if (TextFileFormat.FixedColumnWidths == settings.FileFormat)
                                     {
                                     formattedValues[i] = formattedValues[i].PadLeft(specialMaxLength, ' ');
                                     }
@@ -1158,7 +1162,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
 
                     specialChar = newValue;
 
-                    if (TextFileFormat.CSV == settings.FileFormat)
+                    if (TextFileFormat.Separated == settings.FileFormat)
                         {
                         DataType type = dataField.Value.DataType;
                         if (DataType.String == type)
@@ -1181,7 +1185,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
 
             // Sets, strings and text are left-aligned and padded on the right; every other type is
             // right-aligned.
-            if ((TextFileFormat.FIXED == settings.FileFormat) || (FieldFormat.FIX == settings.FieldFormat))
+            if ((TextFileFormat.FixedColumnWidths == settings.FileFormat) || (FieldFormat.FixedField == settings.FieldFormat))
                 {
                 DataType type = dataField.Value.DataType;
                 if ((DataType.Set == type) || (DataType.String == type) || (DataType.Text == type))
@@ -1201,12 +1205,12 @@ namespace PritaNor.Blaise.Data.TextFileUtils
             string retVal = val;
             if (settings.LeadingZeros)
                 {
-                if ((dataField != null) && AnswerStatus.Known == dataField.Value.AnswerStatus)
+                if ((dataField != null) && AnswerStatus.Response == dataField.Value.AnswerStatus)
                     {
                     DataType type = dataField.Value.DataType;
                     switch (type)
                         {
-                        case DataType.Number:
+                        case DataType.Integer:
                         case DataType.Real:
                             {
                             INumberType number = dataField.Definition.MetaEntity.GetType(dataField.Definition.TypeName) as INumberType;
@@ -1224,7 +1228,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                                 }
                             break;
                             }
-                        case DataType.Enumerated:
+                        case DataType.Enumeration:
                             {
                             IEnumerationType enumerationType = dataField.Definition.MetaEntity.GetType(dataField.Definition.TypeName) as IEnumerationType;
 
@@ -1422,8 +1426,8 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                         foreach (IFieldProperty prop in dataField.FieldProperties)
                             {
                             // Convert only predefined properties.
-                            if (AnswerStatus.Known == prop.Value.AnswerStatus &&
-                                Meta.Runtime.FieldPropertyDataKind.Predefined == prop.Definition.DataKind)
+                            if (AnswerStatus.Response == prop.Value.AnswerStatus &&
+                                Meta.Runtime.FieldPropertyDataKind.Persistent == prop.Definition.DataKind)
                                 {
                                 sb.Append(keyValue);
                                 sb.Append(seperator);
@@ -1451,7 +1455,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                     retVal = retVal.Replace("\r", null);
                     retVal = string.Format("{0}{1}{0}", settings.Delimiter, retVal);
                     break;
-                case DataType.Number:
+                case DataType.Integer:
                 case DataType.Real:
                     {
                     IDataValue<decimal> dataValue = prop.Value as IDataValue<decimal>;
@@ -1502,7 +1506,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                     retVal = string.Format("{0}{1}{0}", settings.TimeDelimiter, retVal);
                     break;
                     }
-                case DataType.Enumerated:
+                case DataType.Enumeration:
                     {
                     retVal = ((IDataValue<int>)prop.Value).Value.ToString();
                     break;
@@ -1551,7 +1555,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
             {
             foreach (IField iField in fields)
                 {
-                if (PritaNor.Blaise.Meta.Runtime.FieldKind.Data == iField.Definition.FieldKind)
+                if (PritaNor.Blaise.Meta.Runtime.FieldKind.DataField == iField.Definition.FieldKind)
                     {
                     if (iField is BlockField)
                         {
@@ -1585,7 +1589,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                     WriteOpenFields_Blaise4Compatible(((BlockField)field).Fields, stringBuilder, recNumber, keyValue);
                     }
                 else if (field is IDataField &&
-                        Meta.Runtime.FieldKind.Data == field.Definition.FieldKind)
+                        Meta.Runtime.FieldKind.DataField == field.Definition.FieldKind)
                     {
                     AddOpenFieldData_Blaise4Compatible((IDataField)field, stringBuilder, recNumber, keyValue);
                     }
@@ -1604,7 +1608,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
             // Each answered open field is written as a block: 78 dashes, the key or record number,
             // the field name, then the text or the "<DK>" or "<RF>" marker. Unanswered open fields
             // write nothing.
-            if (IsOpenField(dataField) && AnswerStatus.None != dataField.Value.AnswerStatus)
+            if (IsOpenField(dataField) && AnswerStatus.Empty != dataField.Value.AnswerStatus)
                 {
                 stringBuilder.AppendLine(string.Empty.PadRight(78, '-'));
 
@@ -1635,7 +1639,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                             break;
                         }
                     }
-                else if (AnswerStatus.Known == dataField.Value.AnswerStatus)
+                else if (AnswerStatus.Response == dataField.Value.AnswerStatus)
                     {
                     stringBuilder.AppendLine(((IDataValue<string>)dataField.Value).Value);
                     }
