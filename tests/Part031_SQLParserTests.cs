@@ -32,6 +32,7 @@ namespace PritaNor.Blaise.Tests
             Assert.Equal("[Survey]", ((DbObject)((Table)query.From.Item).Source).Identifier.ID);
 
             var where = (Expression)query.Where;
+            Assert.True(where.IsComposed);
             Assert.Equal("AND", where.Operator.Value);
             var age = (Expression)where.Left;
             Assert.Equal(">=", age.Operator.Value);

@@ -7,6 +7,7 @@ using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Parameter = PritaNor.Blaise.Data.DAL.Parameter;
 namespace PritaNor.Blaise.Data.Provider
 {
   /// <summary>

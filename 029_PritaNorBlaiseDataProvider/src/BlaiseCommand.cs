@@ -14,6 +14,9 @@ using PritaNor.Blaise.Data.SQLParser;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Runtime.DataContract.Common;
 using Util = PritaNor.Blaise.Data.Common.Util;
+using Convert = System.Convert;
+using Identifier = PritaNor.Blaise.Data.DAL.Identifier;
+using Table = PritaNor.Blaise.Data.Interface.Table;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -17,6 +17,7 @@ using PritaNor.Blaise.Data.TextFileUtils;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Runtime.RulesEngine;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Constants = PritaNor.Blaise.Data.Common.Constants;
 
 namespace PritaNor.Blaise.Data.Provider
 {

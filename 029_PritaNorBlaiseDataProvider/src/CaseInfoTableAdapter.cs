@@ -11,6 +11,8 @@ using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Data.Common;
 
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Convert = System.Convert;
+using Parameter = PritaNor.Blaise.Data.DAL.Parameter;
 
 #endregion Using Directives
 

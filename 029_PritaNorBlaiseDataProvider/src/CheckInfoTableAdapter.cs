@@ -10,6 +10,8 @@ using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Data.Shared;
 
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Convert = System.Convert;
+using Parameter = PritaNor.Blaise.Data.DAL.Parameter;
 
 #endregion Using Directives
 

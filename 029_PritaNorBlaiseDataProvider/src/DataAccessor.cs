@@ -18,6 +18,9 @@ using PritaNor.Blaise.Meta.Runtime;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 using Expression = PritaNor.Blaise.Data.SQLParser.Expression;
 using FunctionTypeEnum = PritaNor.Blaise.Data.Shared.FunctionTypeEnum;
+using Convert = System.Convert;
+using IntegerValue = PritaNor.Blaise.Data.SQLParser.IntegerValue;
+using StringValue = PritaNor.Blaise.Data.SQLParser.StringValue;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -17,6 +17,20 @@ namespace PritaNor.Blaise.Data.Provider {
     using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
     using IEnumerationType = PritaNor.Blaise.Meta.Runtime.Types.IEnumerationType;
     using FunctionTypeEnum = PritaNor.Blaise.Data.Shared.FunctionTypeEnum;
+    using Convert = System.Convert;
+    using ClassificationValue = PritaNor.Blaise.Data.DataValues.ClassificationValue;
+    using DateValue = PritaNor.Blaise.Data.DataValues.DateValue;
+    using EnumerationValue = PritaNor.Blaise.Data.DataValues.EnumerationValue;
+    using IntegerValue = PritaNor.Blaise.Data.DataValues.IntegerValue;
+    using RealValue = PritaNor.Blaise.Data.DataValues.RealValue;
+    using SetValue = PritaNor.Blaise.Data.DataValues.SetValue;
+    using StringValue = PritaNor.Blaise.Data.DataValues.StringValue;
+    using TimeValue = PritaNor.Blaise.Data.DataValues.TimeValue;
+    using ICategory = PritaNor.Blaise.Meta.Runtime.Types.ICategory;
+    using IIntegerType = PritaNor.Blaise.Meta.Runtime.Types.IIntegerType;
+    using IRealType = PritaNor.Blaise.Meta.Runtime.Types.IRealType;
+    using ISetType = PritaNor.Blaise.Meta.Runtime.Types.ISetType;
+    using IStringType = PritaNor.Blaise.Meta.Runtime.Types.IStringType;
 
     internal static partial class DataRecordHelper {
         internal const int MAX_NUMBER_SIZE = 18;
@@ -943,9 +957,9 @@ namespace PritaNor.Blaise.Data.Provider {
                     return "-1";
                 default:
                     switch (functionType) {
-                        case FunctionTypeEnum.Function:
+                        case FunctionTypeEnum.Status:
                             return commandBuilder.GetDelimitedString("-1");
-                        case FunctionTypeEnum.DataLink:
+                        case FunctionTypeEnum.CodeName:
                             if (codeName)
                                 return commandBuilder.GetDelimitedString("*");
                             else

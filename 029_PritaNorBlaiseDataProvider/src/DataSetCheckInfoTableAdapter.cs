@@ -6,6 +6,7 @@ using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Data.Common;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Convert = System.Convert;
 
 namespace PritaNor.Blaise.Data.Provider
 {

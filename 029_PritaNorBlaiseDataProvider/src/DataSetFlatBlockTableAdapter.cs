@@ -7,6 +7,7 @@ using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.ValueTypes;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Convert = System.Convert;
 
 namespace PritaNor.Blaise.Data.Provider
 {

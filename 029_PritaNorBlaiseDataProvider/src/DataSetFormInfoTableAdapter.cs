@@ -10,6 +10,7 @@ using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Caching;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Constants = PritaNor.Blaise.Data.Common.Constants;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -19,6 +19,7 @@ namespace PritaNor.Blaise.Data.Provider
 
     using DateTime = System.DateTime;
     using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+    using Convert = System.Convert;
 
     /// <summary>Internal class used when opening a dataset in rapid mode (only high-levels). Used for inserting, updating
     ///     and deleting rapid data records in the lowest level tables.</summary>

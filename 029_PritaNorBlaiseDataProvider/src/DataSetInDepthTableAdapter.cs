@@ -12,6 +12,7 @@ namespace PritaNor.Blaise.Data.Provider
     using PritaNor.Blaise.Meta.Runtime;
     using PritaNor.Blaise.Meta.Runtime.Types;
     using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+    using Convert = System.Convert;
 
     /// <summary>Internal class used when opening a dataset in in-depth mode. Used for inserting, updating and deleting
     ///     data records.</summary>

@@ -8,6 +8,7 @@ using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Runtime;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Convert = System.Convert;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -19,6 +19,7 @@ using System.Xml.Serialization;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using Model = PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
+using Convert = System.Convert;
 
 
 namespace PritaNor.Blaise.Data.Provider

@@ -9,6 +9,7 @@ namespace PritaNor.Blaise.Data.Provider
   using PritaNor.Blaise.Data.Shared;
   using PritaNor.Blaise.Meta.Runtime;
   using Table = PritaNor.Blaise.Data.Interface.Table;
+  using Parameter = PritaNor.Blaise.Data.DAL.Parameter;
 
   /// <summary>
   /// Writes one row per answered value-kind property of each Field-kind data field, after clearing

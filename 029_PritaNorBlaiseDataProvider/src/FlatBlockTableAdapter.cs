@@ -8,6 +8,7 @@ namespace PritaNor.Blaise.Data.Provider
   using PritaNor.Blaise.Meta.Runtime;
   using System;
   using System.Collections.Generic;
+  using Parameter = PritaNor.Blaise.Data.DAL.Parameter;
 
   /// <summary>
   /// Writes one row per block listed in the table's BlockFieldNames, after clearing every row of

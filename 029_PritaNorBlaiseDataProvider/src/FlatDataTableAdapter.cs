@@ -10,6 +10,8 @@ namespace PritaNor.Blaise.Data.Provider
   using PritaNor.Blaise.Data.SQLParser;
   using PritaNor.Blaise.Data.Shared;
   using Table = PritaNor.Blaise.Data.Interface.Table;
+  using Identifier = PritaNor.Blaise.Data.DAL.Identifier;
+  using Parameter = PritaNor.Blaise.Data.DAL.Parameter;
 
   /// <summary>
   /// AdapterClasses Overview:

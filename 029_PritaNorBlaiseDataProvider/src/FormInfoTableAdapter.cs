@@ -9,6 +9,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Convert = System.Convert;
+using Parameter = PritaNor.Blaise.Data.DAL.Parameter;
+using Constants = PritaNor.Blaise.Data.Common.Constants;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -13,6 +13,9 @@ using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Shared.Util;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Convert = System.Convert;
+using IStringType = PritaNor.Blaise.Meta.Runtime.Types.IStringType;
+using Parameter = PritaNor.Blaise.Data.DAL.Parameter;
 
 namespace PritaNor.Blaise.Data.Provider
 {

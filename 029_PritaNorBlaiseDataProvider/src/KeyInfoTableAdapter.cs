@@ -13,6 +13,7 @@ using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Parameter = PritaNor.Blaise.Data.DAL.Parameter;
 
 namespace PritaNor.Blaise.Data.Provider
 {

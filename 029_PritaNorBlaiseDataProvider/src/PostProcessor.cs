@@ -114,7 +114,7 @@ namespace PritaNor.Blaise.Data.Provider
             dataField = dataRecord.GetField(col.FieldName) as IDataField;
             switch (col.FunctionType)
             {
-              case FunctionTypeEnum.Name:
+              case FunctionTypeEnum.CodeName:
                 type = DataRecordHelper.GetColumnDataType(dataField.Definition.TypeName, true);
                 break;
               default:
@@ -227,7 +227,7 @@ namespace PritaNor.Blaise.Data.Provider
                 }
               }
               break;
-            case FunctionTypeEnum.Name:
+            case FunctionTypeEnum.CodeName:
               position = (int)schemaTable.GetColumnIndex(item.Name, ColumnTypeEnum.Reference, item.FunctionType);
               if (position < streamColumnIndex)
               {

@@ -14,6 +14,7 @@ using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.ValueTypes;
 using Convert = System.Convert;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Constants = PritaNor.Blaise.Data.Common.Constants;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -17,6 +17,10 @@ using Table = PritaNor.Blaise.Data.Interface.Table;
 using FunctionTypeEnum = PritaNor.Blaise.Data.Shared.FunctionTypeEnum;
 using Identifier = PritaNor.Blaise.Data.DAL.Identifier;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Convert = System.Convert;
+using IntegerValue = PritaNor.Blaise.Data.SQLParser.IntegerValue;
+using StringValue = PritaNor.Blaise.Data.SQLParser.StringValue;
+using Join = PritaNor.Blaise.Data.DAL.Join;
 
 
 
@@ -752,7 +756,7 @@ namespace PritaNor.Blaise.Data.Provider
                         throw new ArgumentException(string.Format("Could not status column for item {0}", name));
                     }
                     break;
-                case FunctionTypeEnum.Enum:
+                case FunctionTypeEnum.CodeName:
                     bestColumn = this._dataInterface.FindBestColumn(name, PritaNor.Blaise.Data.Shared.ColumnTypeEnum.DataStream, ref itemMapping);
                     break;
                 default:
@@ -780,7 +784,7 @@ namespace PritaNor.Blaise.Data.Provider
             }
             // codename requires an enumerated field. Any failure while checking, including a
             // missing field, is reported as the same "not an enumeration" error.
-            if (functionType == PritaNor.Blaise.Data.Shared.FunctionTypeEnum.Enum)
+            if (functionType == PritaNor.Blaise.Data.Shared.FunctionTypeEnum.CodeName)
             {
                 try
                 {
@@ -808,9 +812,9 @@ namespace PritaNor.Blaise.Data.Provider
                     {
                         item.FunctionType = FunctionTypeEnum.Status;
                     }
-                    else if (functionType == FunctionTypeEnum.Enum)
+                    else if (functionType == FunctionTypeEnum.CodeName)
                     {
-                        item.FunctionType = FunctionTypeEnum.Enum;
+                        item.FunctionType = FunctionTypeEnum.CodeName;
                     }
                     postQuerySettings.SelectClausePostQueryItems.Add(item);
                     isPostQueryItem = true;
@@ -866,7 +870,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                 // field's DB type, named with a unique alias. The
                                                 // real value is filled in after the query. The
                                                 // schema entry records which field fills it.
-                                                dbType = DataRecordHelper.GetDbType(dataRecord.GetField(name) as IDataField, (functionType == FunctionTypeEnum.Enum));
+                                                dbType = DataRecordHelper.GetDbType(dataRecord.GetField(name) as IDataField, (functionType == FunctionTypeEnum.CodeName));
 
                                                 switch (functionType)
                                                 {
@@ -880,7 +884,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                             columnInfo.ColumnType = PritaNor.Blaise.Data.Shared.ColumnTypeEnum.ScalarStatus;
                                                             break;
                                                         }
-                                                    case FunctionTypeEnum.Enum:
+                                                    case FunctionTypeEnum.CodeName:
                                                         {
                                                             text = this.GetColumnAlias(name, null, schemaTable, functionType);
                                                             select.Select.Add(new Literal(DataRecordHelper.GetDefaultValueString(dbType, this._blaiseConnection.CommandBuilder, functionType, false)), text);
@@ -981,9 +985,9 @@ namespace PritaNor.Blaise.Data.Provider
                             {
                                 if (isPostQueryItem)
                                 {
-                                    DbType dbType = DataRecordHelper.GetDbType(dataRecord.GetField(name) as IDataField, (functionType == FunctionTypeEnum.Enum));
+                                    DbType dbType = DataRecordHelper.GetDbType(dataRecord.GetField(name) as IDataField, (functionType == FunctionTypeEnum.CodeName));
                                     text = this.GetColumnAlias(name, null, schemaTable, functionType);
-                                    select.Select.Add(new Literal(DataRecordHelper.GetDefaultValueString(dbType, this._blaiseConnection.CommandBuilder, functionType, (functionType == FunctionTypeEnum.Enum))), text);
+                                    select.Select.Add(new Literal(DataRecordHelper.GetDefaultValueString(dbType, this._blaiseConnection.CommandBuilder, functionType, (functionType == FunctionTypeEnum.CodeName))), text);
                                     if (functionType == FunctionTypeEnum.Status)
                                     {
                                         columnInfo = new ColumnInfo();
@@ -1151,7 +1155,7 @@ namespace PritaNor.Blaise.Data.Provider
                     {
                         break;
                     }
-                case FunctionTypeEnum.Enum:
+                case FunctionTypeEnum.CodeName:
                     {
                         break;
                     }
@@ -1380,7 +1384,7 @@ namespace PritaNor.Blaise.Data.Provider
                                     functionType = FunctionTypeEnum.Status;
                                     break;
                                 case "codename":
-                                    functionType = FunctionTypeEnum.Enum;
+                                    functionType = FunctionTypeEnum.CodeName;
                                     break;
                                 default:
                                     throw new NotImplementedException(string.Format("{0} function has not been implemented yet", functionName));

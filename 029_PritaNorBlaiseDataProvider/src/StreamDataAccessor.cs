@@ -9,6 +9,9 @@ using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Data.SQLParser;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Shared.Collections;
+using Convert = System.Convert;
+using Expression = PritaNor.Blaise.Data.SQLParser.Expression;
+using FunctionTypeEnum = PritaNor.Blaise.Data.Shared.FunctionTypeEnum;
 namespace PritaNor.Blaise.Data.Provider
 {
   /// <summary>

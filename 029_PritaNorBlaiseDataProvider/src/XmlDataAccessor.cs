@@ -12,6 +12,7 @@ using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.Provider.XmlData;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Convert = System.Convert;
 
 namespace PritaNor.Blaise.Data.Provider
 {

@@ -68,6 +68,18 @@ namespace PritaNor.Blaise.Data.SQLParser
 			}
 		}
 
+		/// <summary>
+		/// True when the expression joins two search conditions with AND or OR; its operands are
+		/// then conditions themselves.
+		/// </summary>
+		public bool IsComposed
+		{
+			get
+			{
+				return m_operator == ExpressionOperator.And || m_operator == ExpressionOperator.Or;
+			}
+		}
+
 		public Expression(INode left, ExpressionOperator op, INode right)
 		{
 			m_left = left;

@@ -13,6 +13,7 @@ using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
 using IEnumerationType = PritaNor.Blaise.Meta.Runtime.Types.IEnumerationType;
+using ISetType = PritaNor.Blaise.Meta.Runtime.Types.ISetType;
 
 namespace PritaNor.Blaise.Data.Provider.XmlData
 {
