@@ -35,7 +35,8 @@ namespace PritaNor.Blaise.Data.DAL
         public enum IDGenerationTypeEnum
         {
             AutoNumberColumn,
-            Sequence
+            Sequence,
+            UseSequence = Sequence // the name 063's daybatch file uses
         }
 
         #endregion

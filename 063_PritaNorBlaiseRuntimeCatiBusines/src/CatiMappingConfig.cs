@@ -22,6 +22,9 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic
             {
                 if (!_initialized)
                 {
+                    // The static Mapper takes its maps in one Initialize call; the lambda's
+                    // parameter keeps the name Mapper, so the CreateMap lines below go to it.
+                    Mapper.Initialize(Mapper => {
                     // The three contract versions of the specification all map to and from the
                     // same internal Specification.CatiSpecification, so each version needs its own
                     // pair of maps.
@@ -63,7 +66,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic
                     // The reverse direction builds a JulianDate from the contract's int through
                     // JulianDateConvert, because the int has no member that could map to the
                     // object by name.
-                    Mapper.CreateMap<SurveyDay, Specification.SurveyDay>().ForMember(dest => dest.Date, opt => opt.ResolveUsing<JulianDateConvert>().FromMember(src => src.Date)).IgnoreAllNonExisting();
+                    Mapper.CreateMap<SurveyDay, Specification.SurveyDay>().ForMember(dest => dest.Date, opt => opt.MapFrom<JulianDateConvert, int>(src => src.Date)).IgnoreAllNonExisting();
                     Mapper.CreateMap<SurveyDaysCollection, Specification.SurveyDaysCollection>().IgnoreAllNonExisting();
                     Mapper.CreateMap<Specification.SurveyDaysCollection, SurveyDaysCollection>().IgnoreAllNonExisting();
                     Mapper.CreateMap<DataContract.Cati.SurveyTreatment, Specification.SurveyTreatment>().IgnoreAllNonExisting();
@@ -85,6 +88,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic
                     // Lets AutoMapper turn a bare int into a JulianDate wherever one is expected,
                     // by copying the int into JulianNumber.
                     Mapper.CreateMap<int, Timing.JulianDate>().ForMember(des => des.JulianNumber, opt => opt.MapFrom(src => src)).IgnoreAllNonExisting();
+                    });
 
                     // Runs while still inside the lock and before the flag is set. If any map
                     // leaves a destination member unmapped this throws, _initialized stays false,
@@ -99,20 +103,10 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic
         public static IMappingExpression<TSource, TDestination> IgnoreAllNonExisting<TSource, TDestination>
         (this IMappingExpression<TSource, TDestination> expression)
         {
-            var sourceType = typeof(TSource);
-            var destinationType = typeof(TDestination);
-            // Finds the type map that the preceding CreateMap just registered for this exact
-            // source and destination pair. First throws if no such map exists, so this extension
-            // must only be chained directly after CreateMap on the same types.
-            var existingMaps = Mapper.GetAllTypeMaps().First(x => x.SourceType.Equals(sourceType)
-                                                     && x.DestinationType.Equals(destinationType));
-            // Each destination member that AutoMapper could not match by name is marked ignored,
-            // so AssertConfigurationIsValid does not fail on properties that exist on only one
-            // side.
-            foreach (var property in existingMaps.GetUnmappedPropertyNames())
-            {
-                expression.ForMember(property, opt => opt.Ignore());
-            }
+            // Destination members that AutoMapper cannot match by name are left out of the
+            // check, so AssertConfigurationIsValid does not fail on properties that exist on
+            // only one side.
+            expression.ValidateMemberList(MemberList.None);
             return expression;
         }
         private static object _lockObject = new object();
@@ -121,10 +115,10 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic
         /// Resolver that wraps a contract day number in a JulianDate. For example, 5 becomes new
         /// JulianDate(5).
         /// </summary>
-        public class JulianDateConvert : ValueResolver<int, JulianDate>
+        public class JulianDateConvert : IMemberValueResolver<object, object, int, JulianDate>
         {
 
-            protected override JulianDate ResolveCore(int source)
+            public JulianDate Resolve(object sourceObject, object destination, int source, JulianDate destMember, ResolutionContext context)
             {
                 return new JulianDate(source);
             }

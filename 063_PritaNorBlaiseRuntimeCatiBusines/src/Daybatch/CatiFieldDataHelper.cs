@@ -9,6 +9,10 @@ using PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.Enums;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
+using ICatiSpecification = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.ICatiSpecification;
+using FieldSelectionItem = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.FieldSelectionItem;
+using SelectField = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.SelectField;
+using SortField = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.SortField;
 
 namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
 {

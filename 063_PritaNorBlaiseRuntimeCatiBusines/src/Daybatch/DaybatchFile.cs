@@ -15,7 +15,6 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
     using PritaNor.Blaise.Meta.Model;
     using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Enums;
     using PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks;
-    using PritaNor.Blaise.Runtime.Cati.BusinessLogic.RestrictedModel;
     using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Timing;
 
     /// <summary>
@@ -2825,7 +2824,7 @@ private static readonly object _cacheLock = new object();
             // there counts as missing.
             using (var cn = DataInterfaceBase.CreateConnection(connectionInfo))
             {
-                var columnSchema = cn.GetSchema(ConnectionBase.SchemaTypeEnum.Column, null);
+                var columnSchema = cn.GetSchema(ConnectionBase.SchemaTypeEnum.Columns, null);
 
                 if (!this.CheckTableExists("Daybatch", columnSchema))
                 {

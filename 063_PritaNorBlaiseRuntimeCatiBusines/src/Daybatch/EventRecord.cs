@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
 
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification;
+using ICatiSpecification = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.ICatiSpecification;
 
 
   [Serializable]

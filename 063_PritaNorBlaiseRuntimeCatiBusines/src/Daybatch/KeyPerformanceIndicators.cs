@@ -9,7 +9,6 @@ using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Shared.AssemblyConfiguration;
 using PritaNor.Blaise.Runtime.Session;
 using PritaNor.Blaise.Runtime.Services.Shared;
-using PritaNor.Blaise.Data.Dal;
 
 
 /// <summary>

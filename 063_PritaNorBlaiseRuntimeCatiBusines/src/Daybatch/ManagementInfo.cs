@@ -1,10 +1,7 @@
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Enums;
-using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Group;
-using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Personnel;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Scheduler.Enums;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.Enums;
-using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Tax;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -455,7 +452,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                             {
                                 // Active and NotActive are counted by the future status code,
                                 // excluding entries whose current status is None or NoNeedToday.
-                                return (dbe.StatusCode != EntryStatusCode.None
+                                return (dbe.StatusCode != EntryStatusCode.BeingTreated
                                         && dbe.StatusCode != EntryStatusCode.NoNeedToday
                                         && dbe.FutureStatusCode == (EntryStatusCode)statusCode)
                                     && (dbe.StartTime.TimeOfDay >= startTime.TimeOfDay && dbe.StartTime.TimeOfDay < endTime.TimeOfDay);
@@ -793,7 +790,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
 
         public static bool IncludeSchedulerAppTypeInDictionary(SchedulerAppType schedulerAppType)
         {
-            return schedulerAppType != SchedulerAppType.None;
+            return schedulerAppType != SchedulerAppType.NoApp;
         }
 
             #endregion Summary Martix

@@ -15,6 +15,7 @@ using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Runtime.Data.ClientProxy;
 using PritaNor.Blaise.Runtime.Data.IServiceContract;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
+using ICatiSpecification = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.ICatiSpecification;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
@@ -361,6 +362,20 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions
                 if (!string.IsNullOrEmpty(eventsMessage) && this.DaybatchFile != null && this.DaybatchFile.DaybatchPresent())
                 {
                     this.DaybatchFile.AddEventsRecord(EventType.ActionStart, this.GetEventsPrimaryKey(), null, null, this.GetEventsUser(), this.GetEventsActionName(), true, eventsMessage);
+                }
+            }
+        }
+
+        public virtual void AfterAction(S response)
+        {
+            // Closes the ActionStart event of BeforeAction; the response tells whether the action succeeded.
+            if (this.LogToEvents())
+            {
+                string eventsMessage = this.GetEventsMessage(EventType.ActionEnd);
+
+                if (!string.IsNullOrEmpty(eventsMessage) && this.DaybatchFile != null && this.DaybatchFile.DaybatchPresent())
+                {
+                    this.DaybatchFile.AddEventsRecord(EventType.ActionEnd, this.GetEventsPrimaryKey(), null, null, this.GetEventsUser(), this.GetEventsActionName(), response.GetResult().IsSucceeded, eventsMessage);
                 }
             }
         }

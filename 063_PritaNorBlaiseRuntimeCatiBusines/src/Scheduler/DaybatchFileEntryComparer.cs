@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Identity;
-using PritaNor.Blaise.Runtime.Cati.DataContract.Scheduler;
-using PritaNor.Blaise.Runtime.Cati.BusinessLogic.LifeCycle;
 using PritaNor.Blaise.Constants;
 
 namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Scheduler

@@ -4,7 +4,6 @@ using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Timing;
 using PritaNor.Blaise.Runtime.Cati.IServiceContract;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
-using PritaNor.Blaise.Runtime.DataContract.Cati.Queries;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 using PritaNor.Blaise.Shared.AssemblyConfiguration;
 

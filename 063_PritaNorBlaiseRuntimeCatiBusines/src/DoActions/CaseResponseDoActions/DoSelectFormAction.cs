@@ -33,7 +33,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.CaseResponseDoAct
     /// <summary>
     /// Class used to process an action received from the proxy
     /// </summary>
-    [DoAction(CatiActionType.SelectForm)]
+    [DoAction(ActionResponseActionKind.SelectForm)]
     internal class DoSelectFormAction : DoActionResponseAction<ISelectFormAction>
     {
         public JulianDate DayForDaybatch { get; set; }

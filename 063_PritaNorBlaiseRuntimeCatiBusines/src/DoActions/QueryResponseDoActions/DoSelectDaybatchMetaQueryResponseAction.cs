@@ -1,5 +1,4 @@
 using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
-using PritaNor.Blaise.Runtime.DataContract.Cati.Actions.Extended201606;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 using System;
 

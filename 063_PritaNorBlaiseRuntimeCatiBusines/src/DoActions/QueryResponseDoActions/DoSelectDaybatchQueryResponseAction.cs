@@ -1,7 +1,6 @@
 using System;
 using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
-using PritaNor.Blaise.Runtime.DataContract.Cati.Actions.Extended201606;
 
 namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.QueryResponseDoActions
 {

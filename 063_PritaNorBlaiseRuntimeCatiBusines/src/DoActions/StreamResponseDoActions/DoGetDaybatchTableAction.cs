@@ -1,4 +1,3 @@
-using PritaNor.Blaise.Constants.General;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
 using System;
@@ -9,7 +8,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Timing;
-using PritaNor.Blaise.Runtime.DataContract.Cati.Actions.Extended201305;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Enums;
 
 namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.StreamResponseDoActions

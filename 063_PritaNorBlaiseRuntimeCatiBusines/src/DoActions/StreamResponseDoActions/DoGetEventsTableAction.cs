@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
-using PritaNor.Blaise.Runtime.DataContract.Cati.Actions.Extended201305;
+using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Timing;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Enums;

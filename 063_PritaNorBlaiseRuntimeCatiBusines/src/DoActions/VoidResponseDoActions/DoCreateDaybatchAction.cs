@@ -5,7 +5,6 @@ using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Timing;
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
-using PritaNor.Blaise.Runtime.DataContract.Cati.VoidResponseList;
 using System;
 using System.Linq;
 using System.Collections.Generic;
