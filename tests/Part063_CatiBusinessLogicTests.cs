@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Linq;
+using AutoMapper;
+using PritaNor.Blaise.Runtime.Cati.BusinessLogic;
+using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch;
+using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Enums;
+using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.IO;
+using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.IO.Registry;
+using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Timing;
+using Xunit;
+using Contract = PritaNor.Blaise.Runtime.DataContract.Cati;
+using Spec = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification;
+
+namespace PritaNor.Blaise.Tests.Runtime.Cati
+{
+    public class Part063_CatiBusinessLogicTests
+    {
+        static readonly int Today = new JulianDate(DateTime.UtcNow).JulianNumber;
+
+        static DaybatchFile NewDaybatchFile(Guid instrumentId)
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            CatiDataFileHelper.DeployPath = folder;
+            return new DaybatchFile(folder, instrumentId, Today, new UtcClock(), new TimeZoneHelper());
+        }
+
+        [Fact]
+        public void DaybatchFileKeepsItsEntriesAndDialHistory()
+        {
+            var instrumentId = Guid.NewGuid();
+            var daybatch = NewDaybatchFile(instrumentId);
+            Assert.True(daybatch.CreateFile(Today, false));
+            Assert.False(daybatch.CreateFile(Today, false)); // present: kept unless overwriting is allowed
+
+            daybatch.AddDaybatchRecord(new DaybatchFileEntry { PrimaryKey = "17", StatusCode = EntryStatusCode.HardAppoint, FutureStatusCode = EntryStatusCode.HardAppoint, InterviewerName = "anna" });
+            daybatch.AddDaybatchRecord(new DaybatchFileEntry { PrimaryKey = "18", StatusCode = EntryStatusCode.Default, FutureStatusCode = EntryStatusCode.Default });
+            Assert.Equal(new[] { "17", "18" }, daybatch.GetEntries().Select(e => e.PrimaryKey).OrderBy(k => k));
+            Assert.Equal(EntryStatusCode.HardAppoint, daybatch.GetEntry("17").StatusCode);
+
+            Assert.True(daybatch.AddDialHistoryRecord(instrumentId, "17", 1, 1, 0, "anna", "Busy", "UTC"));
+            Assert.True(daybatch.DialHistoryRecordExists("17", 1, 1, 0));
+            Assert.False(daybatch.DialHistoryRecordExists("17", 2, 1, 0));
+
+            daybatch.RemoveDaybatchRecord("18");
+            Assert.Equal(new[] { "17" }, daybatch.GetEntries().Select(e => e.PrimaryKey));
+        }
+
+        [Fact]
+        public void SpecificationFromTheContractIsStoredAsXmlAndSentBack()
+        {
+            CatiMappingConfig.Config();
+            var sent = new Contract.CatiSpecification201606
+            {
+                DaybatchParameters = new Contract.DaybatchParameters { DaybatchSize = 40, MaxNumberOfCalls = 6 },
+                SurveyDaysCollection = new Contract.SurveyDaysCollection { SurveyDays = new List<Contract.SurveyDay> { new Contract.SurveyDay { Date = Today, Active = true } } }
+            };
+            var specification = Mapper.Map<Contract.CatiSpecification201606, Spec.CatiSpecification>(sent);
+            Assert.Equal(Today, specification.SurveyDaysCollection.SurveyDays.Single().Date.JulianNumber);
+
+            var fileName = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".bcs");
+            SpecificationXmlSerializer.SerializeXmlFile(fileName, specification);
+            var read = SpecificationXmlSerializer.DeserializeXmlFile(fileName, false);
+            var back = Mapper.Map<Spec.CatiSpecification, Contract.CatiSpecification201606>(read);
+            Assert.Equal(40, back.DaybatchParameters.DaybatchSize);
+            Assert.Equal(6, back.DaybatchParameters.MaxNumberOfCalls);
+            Assert.Equal(Today, back.SurveyDaysCollection.SurveyDays.Single().Date);
+        }
+
+        [Fact]
+        public void RegisterReadsBackItsSortedKeysAndValues()
+        {
+            var register = new Register("");
+            register.OpenKey("\\Survey\\Daybatch", true);
+            register.WriteInteger("Size", 40);
+            register.WriteString("Name", "first");
+            register.WriteString("name", "second"); // names differ only in case: the same value
+            register.OpenKey("\\Survey\\Appointments", true);
+            register.CloseKey();
+            var stream = new MemoryStream();
+            register.SaveToStream(stream);
+
+            var read = new Register("");
+            read.LoadFromStream(new MemoryStream(stream.ToArray()));
+            Assert.Equal(new[] { "Appointments", "Daybatch" }, read.GetKeyNames("\\Survey"));
+            Assert.True(read.OpenKey("\\Survey\\Daybatch", false));
+            Assert.Equal(40, read.ReadInteger("Size"));
+            Assert.Equal("second", read.ReadString("Name"));
+            Assert.False(read.OpenKey("\\Survey\\Treatments", false));
+        }
+    }
+}
