@@ -6,7 +6,7 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
     /// <summary>
     /// A named check entry inside an update record. The name doubles as its key.
     /// </summary>
-    internal class UpdateCheck : ICheckData
+    internal class UpdateCheck : ICheckData, IIdentifiableObject
     {
         private string _name;
         private ICheckValue _value;
@@ -46,6 +46,11 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
         public string Key
         {
             get { return this.Name; }
+        }
+
+        public void SetKey(string value)
+        {
+            this.Name = value;
         }
 
         #endregion

@@ -1,3 +1,4 @@
+using System;
 using PritaNor.Blaise.Data.Shared;
 
 namespace PritaNor.Blaise.Runtime.RulesEngine
@@ -22,6 +23,20 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
             {
                 Add(value.Name, value.Value.DataType).Value.Assign(value.Value);
             }
+        }
+
+        /// <summary>
+        /// The field must have been added with its data type; the text is read in the form the
+        /// field writes (ValueAsString). An unknown name is an ArgumentException.
+        /// </summary>
+        public void SetUntypedValue(string fieldName, string untypedValue)
+        {
+            FieldData field = GetField(fieldName) as FieldData;
+            if (field == null)
+            {
+                throw new ArgumentException("Unknown field " + fieldName, "fieldName");
+            }
+            field.SetValueAsString(untypedValue);
         }
 
         #endregion
