@@ -3,10 +3,8 @@ using System.Xml.Serialization;
 using PritaNor.Blaise.Alien.Shared;
 using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Meta.Model;
-using PritaNor.Blaise.Meta.Runtime.Routing;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Runtime;
-using PritaNor.Blaise.Meta.Runtime.ValueTypes;
 
 namespace PritaNor.Blaise.Meta.Runtime
 {
@@ -35,7 +33,7 @@ namespace PritaNor.Blaise.Meta.Runtime
         /// Checksums are computed only after the base Init has completed, because they read the
         /// filled collections. This model passes itself as the special answer source.
         /// </summary>
-        internal override void Init(IDataModel datamodel, DataEntrySettingsCollection settings, string instrumentId = null)
+        internal override void Init(IDataModel datamodel, Instrument.Settings.DataEntrySettingsCollection settings, string instrumentId = null)
         {
             base.Init(datamodel, settings, instrumentId);
             DataChecksum = ComputeChecksum(ChecksumKind.Data, this);

@@ -6,6 +6,8 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
     using PritaNor.Blaise.Meta.Runtime.Statements;
     using PritaNor.Blaise.Meta.Runtime.RoutePaths;
     using PritaNor.Blaise.Meta.Model;
+    using Checksum = PritaNor.Blaise.Meta.Runtime.Checksum;
+    using ChecksumKind = PritaNor.Blaise.Meta.Runtime.ChecksumKind;
 
     /// <summary>
     /// This type represents the Blaise Array type.
@@ -48,7 +50,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
             // The cast yields null for an index type that is not a BaseTypeName, and the next line
             // would then throw.
             BaseTypeName indexType = IndexType as BaseTypeName;
-            if (ComposedType.IsLibraryChecksum(kind) || !indexType.IsLocalTypeName(MetaEntity))
+            if (Types.ComposedType.IsLibraryChecksum(kind) || !indexType.IsLocalTypeName(MetaEntity))
             {
                 indexType.UpdateChecksum(checksum, kind, hasSpecialAnswers);
             }
