@@ -8,6 +8,7 @@ namespace PritaNor.Blaise.Data.Shared
 		New,
 		Old,
 		Changed,
-		GetKey
+		GetKey,
+		RouteNotCompleted
 	}
 }

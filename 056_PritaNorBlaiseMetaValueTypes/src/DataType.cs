@@ -56,6 +56,12 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         /// The data type is the INTEGER data type.
         /// </summary>
         [EnumMember]
-        Integer = 256
+        Integer = 256,
+
+        // Types the rules engine (108) and the data provider (029) tell apart from the ones
+        // above; no value class is made for them
+        Datetime = 512,
+        Money = 1024,
+        Boolean = 2048
     }
 }

@@ -23,9 +23,9 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
         {
             StringComparer comparer = StringComparer.OrdinalIgnoreCase;
             if (string.IsNullOrWhiteSpace(status)
-            || comparer.Equals(status, UnprocessedName)) return AnswerStatus.Unprocessed;
+            || comparer.Equals(status, UnprocessedName)) return AnswerStatus.Empty;
             if (comparer.Equals(status, ResponseName)) return AnswerStatus.Response;
-            return AnswerStatus.SpecialValue;
+            return AnswerStatus.SpecialAnswer;
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
             if (comparer.Equals(value, "Date")) return DataType.Date;
             if (comparer.Equals(value, "Enumeration")) return DataType.Enumeration;
             if (comparer.Equals(value, "Integer")) return DataType.Integer;
-            if (comparer.Equals(value, "Number")) return DataType.Number;
+            if (comparer.Equals(value, "Number") || comparer.Equals(value, "Real")) return DataType.Real;
             if (comparer.Equals(value, "Set")) return DataType.Set;
             if (comparer.Equals(value, "String")) return DataType.String;
             if (comparer.Equals(value, "Time")) return DataType.Time;
@@ -55,7 +55,7 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
             switch (value.AnswerStatus)
             {
                 case AnswerStatus.Response: return ResponseName;
-                case AnswerStatus.SpecialValue: return value.SpecialAnswer;
+                case AnswerStatus.SpecialAnswer: return value.SpecialAnswer;
                 default: return UnprocessedName;
             }
         }
@@ -66,9 +66,9 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
         public static RouteStatus ToRouteStatus(string value)
         {
             StringComparer comparer = StringComparer.InvariantCultureIgnoreCase;
-            if (comparer.Equals(value, "AskField")) return RouteStatus.AskField;
-            if (comparer.Equals(value, "ShowField")) return RouteStatus.ShowField;
-            if (comparer.Equals(value, "KeepField")) return RouteStatus.KeepField;
+            if (comparer.Equals(value, "AskField")) return RouteStatus.Ask;
+            if (comparer.Equals(value, "ShowField")) return RouteStatus.Show;
+            if (comparer.Equals(value, "KeepField")) return RouteStatus.Keep;
             if (comparer.Equals(value, "OffRoute")) return RouteStatus.OffRoute;
             throw new ArgumentException("Invalid RouteStatus");
         }
@@ -81,7 +81,7 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
             StringComparer comparer = StringComparer.InvariantCultureIgnoreCase;
             if (comparer.Equals(value, "Classify")) return EditMode.Classify;
             if (comparer.Equals(value, "Lookup")) return EditMode.Lookup;
-            return EditMode.Edit;
+            return EditMode.Default;
         }
 
         /// <summary>

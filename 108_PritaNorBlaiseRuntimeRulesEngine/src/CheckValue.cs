@@ -39,7 +39,7 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
             internal set
             {
                 _kind = value;
-                if (value == CheckKind.Automatic)
+                if (value == CheckKind.Check)
                 {
                     _isSuppressed = false;
                 }
@@ -50,7 +50,7 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
         {
             // The stored flag is kept but hidden unless the check is user-defined and false. For
             // example, a user-defined check that now passes reads as not suppressed.
-            get { return _isSuppressed && Kind == CheckKind.UserDefined && Value == false; }
+            get { return _isSuppressed && Kind == CheckKind.Signal && Value == false; }
             set { _isSuppressed = value; }
         }
 

@@ -1,6 +1,8 @@
 using System;
 using System.Xml.Serialization;
 using System.Globalization;
+using PritaNor.Blaise.Data.DataValues;
+using PritaNor.Blaise.Meta.ValueTypes;
 
 namespace PritaNor.Blaise.Runtime.RulesEngine
 {
@@ -170,6 +172,44 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
         public static int[] ToClassification(string value)
         {
             return ToIntArray(value, classificationSeparator);
+        }
+
+        /// <summary>
+        /// The value's text in the forms above, chosen by its data type; a type without a form
+        /// gives the empty string.
+        /// </summary>
+        public static string ToValueString(IDataValue value)
+        {
+            switch (value.DataType)
+            {
+                case DataType.Date: return DateToString((value as IDataValue<DateTime>).Value);
+                case DataType.Time: return TimeToString((value as IDataValue<DateTime>).Value);
+                case DataType.Integer:
+                case DataType.Real: return ToString((value as IDataValue<decimal>).Value);
+                case DataType.Enumeration: return ToString((value as IDataValue<int>).Value);
+                case DataType.Set: return SetToString((value as IDataValue<int[]>).Value);
+                case DataType.Classification:
+                case DataType.String: return (value as IDataValue<string>).Value;
+                default: return String.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Reads text written by ToValueString into the value; a type without a form is left as it is.
+        /// </summary>
+        public static void SetValueAsString(IDataValue value, string text)
+        {
+            switch (value.DataType)
+            {
+                case DataType.Date: (value as IDataValue<DateTime>).Value = ToDate(text); break;
+                case DataType.Time: (value as IDataValue<DateTime>).Value = ToTime(text); break;
+                case DataType.Integer: (value as IDataValue<decimal>).Value = ToNumber(text, false); break;
+                case DataType.Real: (value as IDataValue<decimal>).Value = ToNumber(text, true); break;
+                case DataType.Enumeration: (value as IDataValue<int>).Value = ToInteger(text); break;
+                case DataType.Set: (value as IDataValue<int[]>).Value = ToSet(text); break;
+                case DataType.Classification:
+                case DataType.String: (value as IDataValue<string>).Value = text; break;
+            }
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Xml.Schema;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.ValueTypes;
+using XmlConvert = System.Xml.XmlConvert;
 
 namespace PritaNor.Blaise.Runtime.RulesEngine
 {
@@ -108,11 +109,11 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
 						case AnswerStatus.Response:
 							DataConvert.SetValueAsString(_answer, reader.GetAttribute(xmlTextName));
 							break;
-						case AnswerStatus.SpecialValue:
+						case AnswerStatus.SpecialAnswer:
 							((CoreDataValue)_answer).SpecialAnswer = statusString;
 							break;
 						default: // AnswerStatus.NoAnswer
-							((CoreDataValue)_answer).AnswerStatus = AnswerStatus.NoAnswer;
+							((CoreDataValue)_answer).AnswerStatus = AnswerStatus.Empty;
 							break;
 					}
 					break;
@@ -127,7 +128,7 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
 						case AnswerStatus.Response:
 							SetValueAsString(reader.GetAttribute(xmlValueName));
 							break;
-						case AnswerStatus.SpecialValue:
+						case AnswerStatus.SpecialAnswer:
 							((CoreDataValue)_answer).SpecialAnswer = reader.GetAttribute(xmlSpecialAnswerName);
 							break;
 					}
@@ -147,6 +148,7 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
 			switch (format)
 			{
 				case XmlDataFormat.BlaiseApiService:
+					writer.WriteAttributeString("DataType", _answer.DataType.ToString());
 					writer.WriteAttributeString(xmlStatusName, BlaiseXmlConvert.ToStatusString(_answer));
 					writer.WriteAttributeString(xmlTextName, DataConvert.ToValueString(_answer));
 					break;
@@ -158,7 +160,7 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
 						case AnswerStatus.Response:
 							writer.WriteAttributeString(xmlValueName, ValueAsString);
 							break;
-						case AnswerStatus.SpecialValue:
+						case AnswerStatus.SpecialAnswer:
 							writer.WriteAttributeString(xmlSpecialAnswerName, ((CoreDataValue)_answer).SpecialAnswer);
 							break;
 					}
@@ -195,14 +197,14 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
 						// Unspecified mode writes and reads the DateTime without any time-zone
 						// conversion.
 						return XmlConvert.ToString(((_answer as DataValue<DateTime>).Value), XmlDateTimeSerializationMode.Unspecified);
-					case DataType.Long:
+					case DataType.Integer:
 						return XmlConvert.ToString(((_answer as DataValue<int>).Value));
 					case DataType.Real:
 					case DataType.Money:
 						return XmlConvert.ToString(((_answer as DataValue<decimal>).Value));
 					case DataType.Boolean:
 						return ((_answer as DataValue<string>).Value);
-					case DataType.Code:
+					case DataType.Classification:
 						return (_answer as IDataValue<string>).Value;
 					case DataType.Time:
 						// This separator must stay the same as the one SetValueAsString passes to
@@ -235,7 +237,7 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
 				case DataType.Datetime:
 					(_answer as IDataValue<DateTime>).Value = XmlConvert.ToDateTime(value, XmlDateTimeSerializationMode.Unspecified);
 					break;
-				case DataType.Long:
+				case DataType.Integer:
 					(_answer as IDataValue<int>).Value = XmlConvert.ToInt32(value);
 					break;
 				case DataType.Real:
@@ -245,7 +247,7 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
 				case DataType.Boolean:
 					(_answer as IDataValue<string>).Value = value; // Just storing the text by opposed to setting value 1 or 0
 					break;
-				case DataType.Code:
+				case DataType.Classification:
 					(_answer as IDataValue<string>).Value = value;
 					break;
 				case DataType.Time:

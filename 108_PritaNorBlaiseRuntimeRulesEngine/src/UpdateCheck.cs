@@ -22,7 +22,7 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
         /// suppressed.
         /// </summary>
         internal UpdateCheck(string name)
-            : this(name, CheckKind.UserDefined, false, true)
+            : this(name, CheckKind.Signal, false, true)
         {
         }
 

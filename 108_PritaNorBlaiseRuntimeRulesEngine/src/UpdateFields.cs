@@ -26,8 +26,8 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
         }
 
         /// <summary>
-        /// The field must have been added with its data type; the text is read in the form the
-        /// field writes (ValueAsString). An unknown name is an ArgumentException.
+        /// The field must have been added with its data type; the text is read as an untyped
+        /// value (empty clears, DontKnow/Refusal are special answers). An unknown name is an ArgumentException.
         /// </summary>
         public void SetUntypedValue(string fieldName, string untypedValue)
         {
@@ -36,7 +36,7 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
             {
                 throw new ArgumentException("Unknown field " + fieldName, "fieldName");
             }
-            field.SetValueAsString(untypedValue);
+            field.Value.Assign(untypedValue);
         }
 
         #endregion
