@@ -15,7 +15,7 @@ namespace PritaNor.Blaise.Data.DataStructure
   /// The Checks property gives access to an enumerable collection of
   /// checks.
   /// </summary>
-  public class ArrayCheck : Check, IArrayCheck
+  public class ArrayCheck : Check, IArrayCheck, ICreateCheck
   {
     private IIndexType _indexType;
     private HierarchicalCheckCollection _checks;

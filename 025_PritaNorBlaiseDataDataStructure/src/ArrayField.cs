@@ -15,7 +15,7 @@ namespace PritaNor.Blaise.Data.DataStructure
   /// (individual fields).
   /// Indices for the individual fields run from MinIndex up.
   /// </summary>
-  public class ArrayField : Field, IArrayField
+  public class ArrayField : Field, IArrayField, ICreateField, ISupportAssign, ISupportKeep, ISupportEquals
   {
     private IIntegerType _indexType;
     private IBaseType _memberType;

@@ -5,7 +5,7 @@ namespace PritaNor.Blaise.Data.DataStructure
   using PritaNor.Blaise.Meta.Runtime;
   using PritaNor.Blaise.Meta.Runtime.Types;
 
-  internal class ArrayLocal : Local, IArrayLocal
+  internal class ArrayLocal : Local, IArrayLocal, ISupportAssign, ISupportEquals
   {
     private IIndexType _indexType;
     private IBaseType _memberType;

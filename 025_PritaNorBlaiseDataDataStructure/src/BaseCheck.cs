@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Data.Shared;
-using PritaNor.Blaise.Meta.Runtime.Rules;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Xml.Schema;

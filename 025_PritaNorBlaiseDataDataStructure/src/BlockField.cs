@@ -6,8 +6,8 @@ using PritaNor.Blaise.Instrument.Settings;
 using System.Xml;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Data.Shared;
+using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Shared.Collections;
-using PritaNor.Blaise.Meta.Runtime.FieldTypes;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 
@@ -20,7 +20,7 @@ namespace PritaNor.Blaise.Data.DataStructure
     /// Note that a TYPE does not technically produces objects in the Data Model, but e.g. block fields in types do.
     /// The term blockfield is used to denote a RECORD, DATARECORD, MAIN block as well as block fields in TYPE definitions
     /// </remarks>
-    public class BlockField : Field, IBlockField
+    public class BlockField : Field, IBlockField, IDataBlockOwner, ISupportAssign, ISupportKeep, ISupportEquals
     {
         private IBlockType _blockDefinition;
         private DataBlock _datablock;

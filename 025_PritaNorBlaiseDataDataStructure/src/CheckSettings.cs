@@ -4,10 +4,8 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Data.Shared;
-using PritaNor.Blaise.Alien.FormatUtils;
 using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Meta.Runtime;
-using PritaNor.Blaise.Meta.Runtime.SystemFields;
 using PritaNor.Blaise.Meta.Runtime.Texts;
 
 namespace PritaNor.Blaise.Data.DataStructure

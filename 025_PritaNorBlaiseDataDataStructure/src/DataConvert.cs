@@ -7,6 +7,7 @@ using System.Xml;
 
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
+using IRealType = PritaNor.Blaise.Meta.Runtime.Types.IRealType;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Data.Shared;
@@ -14,6 +15,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
+using BaseEngine = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using AnswerStatus = PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues.AnswerStatus;
 
 namespace PritaNor.Blaise.Data.DataStructure
@@ -33,9 +35,9 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// <param name="value"></param>
         /// <param name="valueType"> used for string conversion, by limiting the length of stringvalues</param>
         /// <returns></returns>
-        public static FieldData ToFieldData(string fieldName, IExpressionValue value, IValueType valueType)
+        public static BaseEngine.FieldData ToFieldData(string fieldName, IExpressionValue value, IValueType valueType)
         {
-            return new FieldData()
+            return new BaseEngine.FieldData()
             {
                 BasicFieldDefinition = new BasicFieldDefinition() { Name = fieldName, FieldType = ToFieldDefinitionType(value.ExpressionType) },
                 Answer = ToBaseAnswerValue(value, valueType)
@@ -47,7 +49,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// </summary>
         /// <param name="target"></param>
         /// <param name="value"></param>
-        public static void SetValue(IDataValue target, FieldData value)
+        public static void SetValue(IDataValue target, BaseEngine.FieldData value)
         {
             if (target == null)
             {

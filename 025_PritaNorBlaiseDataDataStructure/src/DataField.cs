@@ -19,7 +19,7 @@ namespace PritaNor.Blaise.Data.DataStructure
     /// mode, lookup details and field properties, and writes itself as XML according to route and
     /// answer status.
     /// </summary>
-    public class DataField : Field, IDataField
+    public class DataField : Field, IDataField, IDataValueOwner, ISupportAssign, ISupportKeep, ISupportEquals
     {
         private NotifyOutOfRangeDataValue _value;
         private FailedCheckCollection _failedChecks;

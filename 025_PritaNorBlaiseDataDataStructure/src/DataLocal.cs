@@ -17,7 +17,7 @@ namespace PritaNor.Blaise.Data.DataStructure
     /// A local variable of the rules that holds one value, with no route status or failed checks,
     /// and is written only when answered.
     /// </summary>
-    internal class DataLocal : Local, IDataValueOwner
+    internal class DataLocal : Local, IDataValueOwner, ISupportAssign, ISupportEquals
     {
         private IDataValue _value;
 

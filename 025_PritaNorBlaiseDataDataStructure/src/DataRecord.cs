@@ -8,7 +8,6 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Data.Shared;
-using PritaNor.Blaise.Data.Utilities;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Runtime;

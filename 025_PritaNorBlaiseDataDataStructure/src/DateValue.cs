@@ -2,6 +2,7 @@ using System;
 
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
+using IDateType = PritaNor.Blaise.Meta.Runtime.Types.IDateType;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Data.DataValues;
 

@@ -4,6 +4,7 @@ using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
+using IEnumerationType = PritaNor.Blaise.Meta.Runtime.Types.IEnumerationType;
 
 namespace PritaNor.Blaise.Data.DataStructure
 {

@@ -13,6 +13,8 @@ using PritaNor.Blaise.Runtime.DataContract.Data;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.Common.DataKey;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
+using BaseEngine = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
+using ILookupInformation = PritaNor.Blaise.Data.Shared.ILookupInformation;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values;
 using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
 using PritaNor.Blaise.Runtime.Data.IServiceContract;
@@ -41,7 +43,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         DataSource _dataSource = DataStructure.DataSource.None;
         IExternalDefinition _definition;
         DataBlock _block;
-        IEnumerable<FieldData> _readFields;
+        IEnumerable<BaseEngine.FieldData> _readFields;
         /// <summary>
         /// Starts as failed, so Read does nothing until a Search or Open succeeds.
         /// </summary>
@@ -273,7 +275,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                                 {
                                     // Each argument is paired with the primary key field at the
                                     // same position.
-                                    List<FieldData> keys = new List<FieldData>();
+                                    List<BaseEngine.FieldData> keys = new List<BaseEngine.FieldData>();
                                     for (int index=0; index < arguments.Count; index++)
                                     {
                                         keys.Add(DataConvert.ToFieldData(keyDefinition.Fields[index].ToString(), arguments[index], DataConvert.GetKeyValueType(index, PrimaryKey)));
@@ -467,13 +469,13 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// skipped and mark the result failed. The record is cleared first, so fields missing from
         /// the input do not keep old values. Null input or no record gives failed.
         /// </summary>
-        private int CopyFields(IEnumerable<FieldData> fields)
+        private int CopyFields(IEnumerable<BaseEngine.FieldData> fields)
         {
             if (DataRecord != null && fields != null)
             {
                 int result = 0;
                 ((IDataRecord)DataRecord).Clear();
-                foreach (FieldData keyField in fields)
+                foreach (BaseEngine.FieldData keyField in fields)
                 {
                     IDataField target = GetField(keyField.BasicFieldDefinition.Name) as IDataField;
                     if (target != null)

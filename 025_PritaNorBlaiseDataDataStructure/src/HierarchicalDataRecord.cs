@@ -18,7 +18,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 	// =========================================================================
 
 	/// <summary> Class representing a Blaise hierarchical record. </summary>
-	public class HierarchicalDataRecord : DataRecord, IHierarchicalRecord
+	public class HierarchicalDataRecord : DataRecord, IHierarchicalRecord, IDataBlockOwner
 	{
 		private DataBlock            _datablock;
 		private CheckSettings        _checkSettings;

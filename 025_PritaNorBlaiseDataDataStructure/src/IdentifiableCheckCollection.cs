@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.ComponentModel;
 using PritaNor.Blaise.Meta.Runtime;
-using PritaNor.Blaise.Runtime.DataContract.Data;
 using PritaNor.Blaise.Shared.Collections;
 
 namespace PritaNor.Blaise.Data.DataStructure

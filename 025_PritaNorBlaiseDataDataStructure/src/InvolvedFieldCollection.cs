@@ -1,5 +1,4 @@
 using System;
-using State = PritaNor.Blaise.Runtime.DataContract.Common.State.DataObject;
 using PritaNor.Blaise.Runtime;
 using System.Xml;
 

@@ -15,7 +15,7 @@ namespace PritaNor.Blaise.Data.DataStructure
   /// A named record key whose value is the concatenation of its fields' fixed-width key strings, in
   /// the order the key definition lists them.
   /// </summary>
-  internal class Key : IKey
+  internal class Key : IKey, IIdentifiableObject
   {
     private IKeyDefinition _definition;
 
@@ -57,6 +57,14 @@ namespace PritaNor.Blaise.Data.DataStructure
     string IIdentifiableObject.Key
     {
       get { return this.Name; }
+    }
+
+    /// <summary>
+    /// Always throws; the key is the name of the key definition.
+    /// </summary>
+    void IIdentifiableObject.SetKey(string value)
+    {
+      throw new NotImplementedException();
     }
 
     /// <summary>

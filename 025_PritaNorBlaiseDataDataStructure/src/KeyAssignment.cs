@@ -4,11 +4,12 @@ namespace PritaNor.Blaise.Data.DataStructure
     using System.Collections.Generic;
     using System.Xml;
     using PritaNor.Blaise.Data.Shared;
+    using PritaNor.Blaise.Shared.Collections;
 
     /// <summary>
     /// A lookup key name together with the start values used for it; Key is the key name.
     /// </summary>
-    internal class KeyAssignment : IKeyAssignment
+    internal class KeyAssignment : IKeyAssignment, IIdentifiableObject
     {
         #region Static
 

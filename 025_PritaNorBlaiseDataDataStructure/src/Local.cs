@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Shared.Collections;
-using State = PritaNor.Blaise.Runtime.DataContract.Common.State.DataObject;
 
 namespace PritaNor.Blaise.Data.DataStructure
 {

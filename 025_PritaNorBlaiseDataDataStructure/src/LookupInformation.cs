@@ -1,4 +1,3 @@
-using State = PritaNor.Blaise.Runtime.DataContract.Common.State.DataObject;
 using PritaNor.Blaise.Runtime;
 using System.Xml;
 using PritaNor.Blaise.Meta.Runtime;

@@ -4,6 +4,7 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Data.DataValues;
+using PritaNor.Blaise.Meta.ValueTypes;
 
 namespace PritaNor.Blaise.Data.DataStructure
 {

@@ -1,5 +1,6 @@
 using System;
 using PritaNor.Blaise.Data.DataValues;
+using PritaNor.Blaise.Meta.Runtime;
 
 namespace PritaNor.Blaise.Data.DataStructure
 {

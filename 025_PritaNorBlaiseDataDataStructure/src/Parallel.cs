@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using PritaNor.Blaise.Data.Resources;
 using PritaNor.Blaise.Data.Shared;
 
 using PritaNor.Blaise.Meta.Runtime;

@@ -6,7 +6,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 	using Meta = PritaNor.Blaise.Meta.Runtime;
 
 	using Base = PritaNor.Blaise.Meta.Runtime;
-	using Query = PritaNor.Blaise.Meta.Runtime.Expressions;
+	using Query = PritaNor.Blaise.Data.DataStructure;
 
 	abstract class StandardProcedure : IProcedure
 	{

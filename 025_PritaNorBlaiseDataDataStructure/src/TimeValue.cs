@@ -4,6 +4,7 @@ using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
+using ITimeType = PritaNor.Blaise.Meta.Runtime.Types.ITimeType;
 
 namespace PritaNor.Blaise.Data.DataStructure
 {

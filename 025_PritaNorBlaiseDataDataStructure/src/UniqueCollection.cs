@@ -23,7 +23,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         }
     }
 
-    public class UniqueDataFieldCollection : UniqueCollection<IDataField>, Shared.IDataFieldCollection
+    public class UniqueDataFieldCollection : UniqueCollection<IDataField>, IDataFieldCollection
     {
         internal UniqueDataFieldCollection()
         {

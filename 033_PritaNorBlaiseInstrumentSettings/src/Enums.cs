@@ -27,6 +27,12 @@ namespace PritaNor.Blaise.Instrument.Settings
         CheckedEditing, 
         FreeInterviewing, 
         StrictInterviewing, 
+
+        // The behaviours the data record (025) is created with: web interviewing, a record opened
+        // for editing first, and a record a check command runs on
+        Cawi,
+        AllowEditFirstMode,
+        CheckCommand,
     }
 
 

@@ -1,7 +1,7 @@
 namespace PritaNor.Blaise.Runtime.RulesEngine
 {
     using System.Collections.Generic;
-    using Data.Shared;
+    using PritaNor.Blaise.Data.Shared;
     using PritaNor.Blaise.Instrument.Settings;
 
     /// <summary>

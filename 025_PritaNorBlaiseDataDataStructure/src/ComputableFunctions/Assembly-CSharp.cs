@@ -1,4 +1,3 @@
-using PritaNor.Blaise.Data.DataStructure.BlockArguments;
 using PritaNor.Blaise.Data.DataStructure.DataBlockItems;
 
 namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
@@ -24,8 +23,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class DateToStrFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public DateToStrFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             System.DateTime date = Convert.ToDate(arguments[0]);
             // An absent or empty second argument falls back to the day-month-year pattern;
             // formatting uses the invariant culture so the output does not depend on device
@@ -42,8 +41,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class DayFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public DayFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             return new IntegerExpressionValue(Convert.ToDate(arguments[0]).Day);
         }
         public override PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier ID {
@@ -55,8 +54,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class DeltaDateFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public DeltaDateFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             return new DeltaDateExpressionValue(new DeltaDate {
                 Years = Convert.ToInt(arguments[0]),
                 Months = Convert.ToInt(arguments[1]),
@@ -72,8 +71,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class DeltaTimeFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public DeltaTimeFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             System.TimeSpan span;
             // With three arguments they are hours, minutes and seconds; with any other count only
             // the first one is used, as a number of seconds, e.g. 90 gives 1 minute 30 seconds.
@@ -93,8 +92,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class DepthFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public DepthFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             int depth = 0;
             string classification = Convert.ToClassification(arguments[0]);
             if (!string.IsNullOrWhiteSpace(classification)) {
@@ -113,8 +112,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     public class DivFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public DivFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             // Div gives the integer part of a real division, truncated toward zero, e.g. 7 / 2
             // gives 3 and -7 / 2 gives -3. A zero denominator reports a computation error and
             // returns an Erroneous integer default rather than throwing.
@@ -137,8 +136,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     public class DivisionReal
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public DivisionReal() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             // A zero denominator reports a computation error and returns an Erroneous real default
             // instead of throwing.
             decimal denominator = Convert.ToReal(arguments[1]);
@@ -157,8 +156,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class EndsWithFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public EndsWithFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             bool result = false;
             string text = Convert.ToString(arguments[0]);
             string suffix = Convert.ToString(arguments[1]);
@@ -177,8 +176,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class EqualBlockFieldFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.BlockFunction {
         public EqualBlockFieldFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Data.DataStructure.BlockArguments.IExpressionCollection arguments, PritaNor.Blaise.Instrument.Settings.ICheckSettings settings) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionCollection arguments, PritaNor.Blaise.Data.DataStructure.ICheckSettings settings) {
             ISupportEquals left = arguments[0] as ISupportEquals;
             IExpression right = arguments[1];
             switch (right.ExpressionKind) {
@@ -207,11 +206,11 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     public class EqualDataFieldFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.DataFieldFunction {
         public EqualDataFieldFunction() { }
-        internal static bool IsNamedDataValueOwner(PritaNor.Blaise.Data.DataStructure.BlockArguments.IExpression expr) {
+        internal static bool IsNamedDataValueOwner(PritaNor.Blaise.Data.DataStructure.IExpression expr) {
             return expr is IDataField || expr is IFieldProperty;
         }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Data.DataStructure.BlockArguments.IExpressionCollection arguments, PritaNor.Blaise.Instrument.Settings.ICheckSettings settings) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionCollection arguments, PritaNor.Blaise.Data.DataStructure.ICheckSettings settings) {
             IExpression owner = null;
             IExpression other = null;
             // Either side may hold the field, so the owner is whichever argument carries a named
@@ -292,8 +291,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
                 return PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier.Equal;
             }
         }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             // Equality is delegated to the value types' own Equals.
             return new BoolExpressionValue(arguments[0].Equals(arguments[1]));
         }
@@ -301,8 +300,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class ErrorFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public ErrorFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             // Error always evaluates to false.
             return new BoolExpressionValue(false);
         }
@@ -315,8 +314,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class ExpFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public ExpFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             // The value goes through double for Math.Exp and back to decimal, so a large argument
             // can give a result outside the decimal range.
             return new RealExpressionValue((decimal)System.Math.Exp((double)Convert.ToReal(arguments[0])));
@@ -330,8 +329,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal abstract class ExternalFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ComputableFunction {
         protected ExternalFunction() { }
-        public abstract PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.External.External external, PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments);
+        public abstract PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.External external, PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments);
     }
     internal class ExternalFunctionCollection
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ComputableFunctionCollection {
@@ -345,8 +344,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class ExtractArrayMemberFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ExtractNamePartFunction {
         public ExtractArrayMemberFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.DataBlockItems.IDataObject
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Types.IArrayType arrayType, PritaNor.Blaise.Instrument.Settings.ICheckSettings settings, PritaNor.Blaise.Data.DataStructure.DataBlockItems.INamedDataArray array, PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IDataObject
+            Evaluate(PritaNor.Blaise.Meta.Runtime.Types.IArrayType arrayType, PritaNor.Blaise.Data.DataStructure.ICheckSettings settings, PritaNor.Blaise.Data.DataStructure.INamedDataArray array, PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             int depth = Convert.ToInt(arguments[0]);
             int index = Convert.ToInt(arguments[1]);
             IDataObject member = null;
@@ -406,8 +405,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
                 return PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier.ExtractBlockChild;
             }
         }
-        public override PritaNor.Blaise.Data.DataStructure.DataBlockItems.IDataObject
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Types.IArrayType arrayType, PritaNor.Blaise.Instrument.Settings.ICheckSettings settings, PritaNor.Blaise.Data.DataStructure.DataBlockItems.INamedDataArray array, PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IDataObject
+            Evaluate(PritaNor.Blaise.Meta.Runtime.Types.IArrayType arrayType, PritaNor.Blaise.Data.DataStructure.ICheckSettings settings, PritaNor.Blaise.Data.DataStructure.INamedDataArray array, PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             string childName = Convert.ToString(arguments[0]);
             IDataObject child = null;
             if (array != null && arrayType != null) {
@@ -424,8 +423,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal abstract class ExtractNamePartFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ComputableFunction {
         protected ExtractNamePartFunction() { }
-        public abstract PritaNor.Blaise.Data.DataStructure.DataBlockItems.IDataObject
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Types.IArrayType arrayType, PritaNor.Blaise.Instrument.Settings.ICheckSettings settings, PritaNor.Blaise.Data.DataStructure.DataBlockItems.INamedDataArray array, PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments);
+        public abstract PritaNor.Blaise.Data.DataStructure.IDataObject
+            Evaluate(PritaNor.Blaise.Meta.Runtime.Types.IArrayType arrayType, PritaNor.Blaise.Data.DataStructure.ICheckSettings settings, PritaNor.Blaise.Data.DataStructure.INamedDataArray array, PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments);
     }
     internal class ExtractNamePartFunctionCollection
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ComputableFunctionCollection {
@@ -444,8 +443,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
                 return PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier.Fill;
             }
         }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             string text = Convert.ToString(arguments[0]);
             int count = Convert.ToInt(arguments[1]);
             // A count of zero gives an empty string; a negative count makes Repeat throw.
@@ -460,8 +459,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
                 return PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier.FormStatus;
             }
         }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Data.DataStructure.DataBlockItems.IDataRecord record) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IDataRecord record) {
             if (record != null) {
                 // Form status values are shifted up by one so that 0 can stand for a missing
                 // record.
@@ -473,8 +472,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class FracFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public FracFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             decimal number = Convert.ToReal(arguments[0]);
             // The fraction keeps the sign of the input because Truncate rounds toward zero, e.g.
             // -2.75 gives -0.75.
@@ -489,8 +488,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class GreaterEqualFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public GreaterEqualFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             return new BoolExpressionValue((arguments[0] as IDataExpressionValue).GreaterEqual(arguments[1] as IDataExpressionValue));
         }
         public override PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier ID {
@@ -502,8 +501,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class GreaterFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public GreaterFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             return new BoolExpressionValue((arguments[0] as IDataExpressionValue).Greater(arguments[1] as IDataExpressionValue));
         }
         public override PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier ID {
@@ -515,8 +514,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class HourFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public HourFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             return new IntegerExpressionValue(Convert.ToTime(arguments[0]).Hour);
         }
         public override PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier ID {
@@ -528,8 +527,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class InEnumRangeFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.RangeFunction {
         public InEnumRangeFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue value, PritaNor.Blaise.Meta.Runtime.Types.IRangeCollection rangeCollection) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValue value, PritaNor.Blaise.Meta.Runtime.Types.IRangeCollection rangeCollection) {
             // The range collection is assumed to be an enumeration range collection; any other
             // kind fails on the cast.
             return new BoolExpressionValue((rangeCollection as PritaNor.Blaise.Meta.Runtime.Expressions.IEnumRangeCollection).Contains(Convert.ToEnumeration(value)));
@@ -543,6 +542,11 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class InNumberRangeFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.RangeFunction {
         public InNumberRangeFunction() { }
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValue value, PritaNor.Blaise.Meta.Runtime.Types.IRangeCollection rangeCollection) {
+            // As InEnumRange: the range collection is taken to be of the matching kind.
+            return new BoolExpressionValue((rangeCollection as PritaNor.Blaise.Meta.Runtime.Types.INumberRangeCollection).Contains(Convert.ToReal(value)));
+        }
         public override PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier ID {
             get {
                 return PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier.InNumberRange;
@@ -552,8 +556,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class InSetFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public InSetFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             int element = Convert.ToEnumeration(arguments[0]);
             // Membership uses the enumeration's integer value.
             return new BoolExpressionValue(System.Linq.Enumerable.Contains<int>(Convert.ToSet(arguments[1]), element));
@@ -567,6 +571,11 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class InStringRangeFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.RangeFunction {
         public InStringRangeFunction() { }
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValue value, PritaNor.Blaise.Meta.Runtime.Types.IRangeCollection rangeCollection) {
+            // As InEnumRange: the range collection is taken to be of the matching kind.
+            return new BoolExpressionValue((rangeCollection as PritaNor.Blaise.Meta.Runtime.Types.IStringRangeCollection).Contains(Convert.ToString(value)));
+        }
         public override PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier ID {
             get {
                 return PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier.InStringRange;
@@ -576,8 +585,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class IntFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public IntFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             // Truncates toward zero and keeps the result as a real, e.g. -2.7 gives -2.0.
             return new RealExpressionValue(System.Math.Truncate(Convert.ToReal(arguments[0])));
         }
@@ -590,8 +599,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class IsIncompleteFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.DataFieldFunction {
         public IsIncompleteFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Data.DataStructure.BlockArguments.IExpressionCollection arguments, PritaNor.Blaise.Instrument.Settings.ICheckSettings settings) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionCollection arguments, PritaNor.Blaise.Data.DataStructure.ICheckSettings settings) {
             PritaNor.Blaise.Data.DataValues.IDataValue value = (arguments[0] as IDataValueOwner).GetValue(settings);
             // A response counts as incomplete when its code is not in the classification, or when
             // the item still has sub-items; only a leaf code is complete.
@@ -617,8 +626,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class JulianFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public JulianFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             System.DateTime start = new System.DateTime(1, 1, 1);
             // Day number counted from 1 January of year 1, which is day 1, e.g. 2 January of year
             // 1 gives 2.
@@ -638,12 +647,12 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
         /// erroneous or unknown value never matches.
         /// </summary>
         protected internal static bool
-            HasCorrectValue(PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue value, bool expected) { return Convert.IsCorrect(value) && Convert.ToBoolean(value) == expected; }
+            HasCorrectValue(PritaNor.Blaise.Data.DataStructure.IExpressionValue value, bool expected) { return Convert.IsCorrect(value) && Convert.ToBoolean(value) == expected; }
         /// <summary>
         /// The combined status is the lower of the two argument statuses.
         /// </summary>
-        protected internal static PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ExpressionStatus
-            GetMinimum(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) { return Convert.Minimum(arguments[0].ExpressionStatus, arguments[1].ExpressionStatus); }
+        protected internal static PritaNor.Blaise.Data.DataStructure.ExpressionStatus
+            GetMinimum(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) { return Convert.Minimum(arguments[0].ExpressionStatus, arguments[1].ExpressionStatus); }
         /// <summary>
         /// Marks the function as one whose later arguments may be skipped once the result is known.
         /// </summary>
@@ -652,8 +661,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class LenFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public LenFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             int length = 0;
             string text = Convert.ToString(arguments[0]);
             // A null or empty text both give length 0.
@@ -671,8 +680,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     public class LessEqualFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public LessEqualFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             return new BoolExpressionValue((arguments[0] as IDataExpressionValue).LessEqual(arguments[1] as IDataExpressionValue));
         }
         public override PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier ID {
@@ -684,8 +693,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class LessFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public LessFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             return new BoolExpressionValue((arguments[0] as IDataExpressionValue).Less(arguments[1] as IDataExpressionValue));
         }
         public override PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier ID {
@@ -697,8 +706,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     public class LnFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public LnFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             decimal number = Convert.ToReal(arguments[0]);
             // Ln is defined only for positive numbers; zero or a negative input gives an Erroneous
             // real default after the error is reported.
@@ -717,8 +726,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class LowerCaseFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public LowerCaseFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             // ToLower uses the current culture, unlike the invariant formatting in DateToStr.
             return new StringExpressionValue(Convert.ToString(arguments[0]).ToLower());
         }
@@ -731,8 +740,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class MaxIntFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public MaxIntFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             return new IntegerExpressionValue(System.Math.Max(Convert.ToInteger(arguments[0]), Convert.ToInteger(arguments[1])));
         }
         public override PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier ID {
@@ -744,8 +753,8 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
     internal class MaxRealFunction
         : PritaNor.Blaise.Data.DataStructure.ComputableFunctions.ValueFunction {
         public MaxRealFunction() { }
-        public override PritaNor.Blaise.Data.DataStructure.ComputableFunctions.IExpressionValue
-            Evaluate(PritaNor.Blaise.Meta.Runtime.Expressions.IExpressionValueCollection arguments) {
+        public override PritaNor.Blaise.Data.DataStructure.IExpressionValue
+            Evaluate(PritaNor.Blaise.Data.DataStructure.IExpressionValueCollection arguments) {
             return new RealExpressionValue(System.Math.Max(Convert.ToReal(arguments[0]), Convert.ToReal(arguments[1])));
         }
         public override PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier ID {

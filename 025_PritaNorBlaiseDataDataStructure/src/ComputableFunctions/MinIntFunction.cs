@@ -1,6 +1,5 @@
 using System;
 using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
-using PritaNor.Blaise.Shared.CheckDependencies;
 
 namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 {

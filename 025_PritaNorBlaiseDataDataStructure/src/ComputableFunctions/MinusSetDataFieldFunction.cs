@@ -2,7 +2,6 @@ using System;
 using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
-using PritaNor.Blaise.Shared.CheckDependencies;
 
 namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 {

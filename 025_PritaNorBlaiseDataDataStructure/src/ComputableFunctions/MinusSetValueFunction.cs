@@ -1,6 +1,5 @@
 using System.Linq;
 using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
-using PritaNor.Blaise.Shared.CheckDependencies;
 
 namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 {

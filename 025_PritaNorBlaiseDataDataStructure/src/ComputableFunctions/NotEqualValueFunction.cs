@@ -1,7 +1,5 @@
 using System;
 using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
-using PritaNor.Blaise.Shared.CheckDependencies;
-using RoutingExpressionContext = PritaNor.Blaise.Meta.Runtime.Expressions.FieldExpressionRouting.FieldExpressionRoutingContext;
 
 namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
+using BaseEngine = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 
 namespace PritaNor.Blaise.Data.DataStructure.DataRecordItems
 {
@@ -9,14 +10,14 @@ namespace PritaNor.Blaise.Data.DataStructure.DataRecordItems
     /// </summary>
     class ExternalDataCache
     {
-        private Dictionary<string, IEnumerable<FieldData>> _externalDataCache;
+        private Dictionary<string, IEnumerable<BaseEngine.FieldData>> _externalDataCache;
 
         private static ExternalDataCache _instance = new ExternalDataCache();
 
         private ExternalDataCache()
         {
             //key: InstrumentID + "," + FileName + "," + KeyValue
-            _externalDataCache = new Dictionary<string, IEnumerable<FieldData>>();
+            _externalDataCache = new Dictionary<string, IEnumerable<BaseEngine.FieldData>>();
         }
 
         public static ExternalDataCache Instance { get { return _instance; } }
@@ -30,7 +31,7 @@ namespace PritaNor.Blaise.Data.DataStructure.DataRecordItems
             return string.Format("{0},{1},{2}", instrumentID, fileName, keyValue);
         }
 
-        public IEnumerable<FieldData> GetExternalData(string instrumentID, string fileName, string keyValue)
+        public IEnumerable<BaseEngine.FieldData> GetExternalData(string instrumentID, string fileName, string keyValue)
         {
             string key = GetKey(instrumentID, fileName, keyValue);
             if (_externalDataCache.ContainsKey(key))
@@ -41,7 +42,7 @@ namespace PritaNor.Blaise.Data.DataStructure.DataRecordItems
             return null;
         }
 
-        public void StoreExternalData(string instrumentID, string fileName, string keyValue, IEnumerable<FieldData> data)
+        public void StoreExternalData(string instrumentID, string fileName, string keyValue, IEnumerable<BaseEngine.FieldData> data)
         {
             // Add throws if the same triple is stored twice; callers must check first.
             _externalDataCache.Add(GetKey(instrumentID, fileName, keyValue), data);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
+using BaseEngine = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 
 namespace PritaNor.Blaise.Data.DataStructure.DataRecordItems
 {
@@ -9,14 +10,14 @@ namespace PritaNor.Blaise.Data.DataStructure.DataRecordItems
     /// </summary>
     class ExternalDataCollection
     {
-        private Dictionary<string, Dictionary<string,IEnumerable<FieldData>>> _dictionary;    // Filename-> Dictionary<KeyValue, Data>
+        private Dictionary<string, Dictionary<string,IEnumerable<BaseEngine.FieldData>>> _dictionary;    // Filename-> Dictionary<KeyValue, Data>
         
         internal ExternalDataCollection()
         {
-            _dictionary = new Dictionary<string, Dictionary<string, IEnumerable<FieldData>>>(System.StringComparer.OrdinalIgnoreCase);
+            _dictionary = new Dictionary<string, Dictionary<string, IEnumerable<BaseEngine.FieldData>>>(System.StringComparer.OrdinalIgnoreCase);
         }
 
-        public IEnumerable<FieldData> GetExternalData( string fileName, string keyValue )
+        public IEnumerable<BaseEngine.FieldData> GetExternalData( string fileName, string keyValue )
         {
             var fileData = GetFileData( fileName, false );
 
@@ -29,15 +30,15 @@ namespace PritaNor.Blaise.Data.DataStructure.DataRecordItems
             return null;
         }
 
-        public void StoreExternalData( string fileName, string keyValue, IEnumerable<FieldData> data )
+        public void StoreExternalData( string fileName, string keyValue, IEnumerable<BaseEngine.FieldData> data )
         {
             // Assignment overwrites existing data for the same key instead of throwing.
             GetFileData(fileName,true)[keyValue] = data;
         }
 
-        private Dictionary<string, IEnumerable<FieldData>> GetFileData(string fileName, bool allowCreate)
+        private Dictionary<string, IEnumerable<BaseEngine.FieldData>> GetFileData(string fileName, bool allowCreate)
         {
-            Dictionary<string, IEnumerable<FieldData>> fileData = null;
+            Dictionary<string, IEnumerable<BaseEngine.FieldData>> fileData = null;
 
             if (_dictionary.ContainsKey(fileName))
             {
@@ -45,7 +46,7 @@ namespace PritaNor.Blaise.Data.DataStructure.DataRecordItems
             }
             else if (allowCreate) // create it
             {
-                fileData = new Dictionary<string, IEnumerable<FieldData>>(System.StringComparer.OrdinalIgnoreCase);
+                fileData = new Dictionary<string, IEnumerable<BaseEngine.FieldData>>(System.StringComparer.OrdinalIgnoreCase);
 
                 _dictionary[fileName] = fileData;
             }
