@@ -172,7 +172,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             // route status was on-route, because Blaise doesn't keep any
             // fine-grained knowledge of explicit off-route settings, i.e., they
             // are not recorded on the branch's children.
-            if (GetLocalRouteStatus(RouteInformationSource.Transient, true) == RouteStatus.OffRoute)
+            if (GetLocalRouteStatus(RouteInformationSource.RuntimeRouteStatus, true) == RouteStatus.OffRoute)
             {
                 if (PreviousStatus != RouteStatus.OffRoute)
                 {
@@ -295,7 +295,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// <returns>The check with the specified name or null if not found</returns>
         public ICheck GetCheck(string name)
         {
-            return _datablock.GetObject(ObjectStructure.CheckModel, name) as ICheck;
+            return _datablock.GetObject(ObjectStructure.Check, name) as ICheck;
         }
 
         #endregion
@@ -486,9 +486,9 @@ namespace PritaNor.Blaise.Data.DataStructure
                 {
                     //have our own object assign, in client qdatamodels nested objects are of another type...
                     ok &= (GetField(sourceField.LocalName) as ISupportAssign).Assign(sourceField, settings,
-                                                                applyKeep == KeepUsage.Recursively ? applyKeep : KeepUsage.NotApplicable);
+                                                                applyKeep == KeepUsage.Recursively ? applyKeep : KeepUsage.None);
                 }
-                if (applyKeep != KeepUsage.NotApplicable)
+                if (applyKeep != KeepUsage.None)
                 {
                     (this as ISupportKeep).Keep(settings);
                 }
@@ -552,7 +552,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// <returns>The answer status of this field. That is, whether it is missing, valid or invalid</returns>
         public override AnswerStatus GetAnswerStatus(ICheckSettings settings)
         {
-            AnswerStatus fieldstatus = AnswerStatus.None;
+            AnswerStatus fieldstatus = AnswerStatus.Response;
             if (this.HasChildren)
             {
                 foreach (IField child in this.Fields)
@@ -567,8 +567,8 @@ namespace PritaNor.Blaise.Data.DataStructure
                             return AnswerStatus.Invalid;
 
                         //With Missing, we can continue, if any field is invalid, we return Invalid
-                        case AnswerStatus.Missing:
-                            fieldstatus = AnswerStatus.Missing;
+                        case AnswerStatus.Empty:
+                            fieldstatus = AnswerStatus.Empty;
                             break;
                     }
                 }
@@ -599,7 +599,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// <remarks>May be used if GetCheck(string fullname) raises exceptions or other, when depending reasons/clients in system requires it</remarks>
         public ICheck GetCheckByID(string id)
         {
-            return _datablock.GetObjectByID(ObjectStructure.CheckModel, id) as ICheck;
+            return _datablock.GetObjectByID(ObjectStructure.Check, id) as ICheck;
         }
 
 

@@ -51,13 +51,13 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// <param name="record"></param>
         protected internal CheckSettings(HierarchicalDataRecord record)
         {
-            ActiveCheckKind = CheckKind.Rule; // default
-            _expressionRouteInformationSource = RouteInformationSource.RuleStatus; // default
-            _expressionEvaluationBehaviour = ExpressionEvaluationBehaviour.EvaluateExpressions; // default
+            ActiveCheckKind = CheckKind.Check; // default
+            _expressionRouteInformationSource = RouteInformationSource.RuntimeRouteStatus; // default
+            _expressionEvaluationBehaviour = ExpressionEvaluationBehaviour.UseResultStatus; // default
             _activeLanguageIndex = 0; // default
             _activeParallelName = String.Empty; // default
-            _reachabilityRouteInformationSource = RouteInformationSource.RuleStatus;
-            _compareEvaluationBehaviour = CompareEvaluationBehaviour.ForceRules;
+            _reachabilityRouteInformationSource = RouteInformationSource.RuntimeRouteStatus;
+            _compareEvaluationBehaviour = CompareEvaluationBehaviour.Strict;
             _isCati = false; //default
             _isCawi = false; // default
 
@@ -76,7 +76,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                     if (_hasKeyParallel) // data model with a keyseries
                     { // Primary parallel is active as default
                         _activeParallelName = "PRIMARY";
-                        record.FormStatus = FormStatus.NonRouted; // The standard status for a newly opened case
+                        record.FormStatus = FormStatus.RouteNotCompleted; // The standard status for a newly opened case
                     }
 
                     // The first data-entry settings entry is selected by default.
@@ -93,7 +93,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
         internal void InitializeForCheck()
         {
-            ActiveCheckKind = CheckKind.Rule;
+            ActiveCheckKind = CheckKind.Check;
         }
 
         internal CheckKind ActiveCheckKind { get; set; }
@@ -115,9 +115,9 @@ namespace PritaNor.Blaise.Data.DataStructure
                 // values leave reachability alone.
                 bool isChanged = value != _expressionRouteInformationSource;
                 _expressionRouteInformationSource = value;
-                if (isChanged && value == RouteInformationSource.RuleStatus)
+                if (isChanged && value == RouteInformationSource.RuntimeRouteStatus)
                 { // change also reachability value
-                    _reachabilityRouteInformationSource = RouteInformationSource.RuleStatus;
+                    _reachabilityRouteInformationSource = RouteInformationSource.RuntimeRouteStatus;
                 }
                 NotifyChangeIfNeeded(isChanged, xmlExpressionRouteInformationSource);
             }
@@ -141,9 +141,9 @@ namespace PritaNor.Blaise.Data.DataStructure
                 // mirror of the expression setter's rule.
                 bool isChanged = value != _reachabilityRouteInformationSource;
                 _reachabilityRouteInformationSource = value;
-                if (isChanged && value == RouteInformationSource.CheckStatus)
+                if (isChanged && value == RouteInformationSource.DatamodelDefinition)
                 { // change also expression route status
-                    _expressionRouteInformationSource = RouteInformationSource.CheckStatus;
+                    _expressionRouteInformationSource = RouteInformationSource.DatamodelDefinition;
                 }
                 NotifyChangeIfNeeded(isChanged, xmlReachabilityRouteInformationSource);
             }

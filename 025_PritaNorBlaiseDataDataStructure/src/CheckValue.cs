@@ -51,7 +51,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                 // set.
                 _kind = value;
                 // this check has no suppression functionality
-                if (value == CheckKind.crHard)
+                if (value == CheckKind.Check)
                 {
                     _isSuppressed = false;
                 }
@@ -67,7 +67,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         {
             // Suppression only counts for a failed soft check; the stored flag is kept but ignored
             // when the kind or value differs.
-            get { return _isSuppressed && Kind == CheckKind.crSoft && !Value; }
+            get { return _isSuppressed && Kind == CheckKind.Signal && !Value; }
             set
             {
                 // The effective value is compared, not the stored flag, so a change is only
@@ -96,7 +96,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             Kind = (CheckKind)Enum.Parse(typeof(CheckKind), reader.GetAttribute(xmlKind), true);
             Value = XmlConvert.ToBoolean(reader.GetAttribute(xmlValue));
             // For other kinds the stored flag is left as it was.
-            if (Kind == CheckKind.crSoft)
+            if (Kind == CheckKind.Signal)
             {
                 string suppressionValue = reader.GetAttribute(xmlIsSuppressed);
                 // A missing or empty attribute means not suppressed.
@@ -117,7 +117,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             writer.WriteAttributeString(xmlValue, XmlConvert.ToString(Value));
             // The effective value is written, so a passed soft check writes false even if its
             // stored flag is set.
-            if (Kind == CheckKind.crSoft)
+            if (Kind == CheckKind.Signal)
             {
                 // suppression only pertains to soft checks
                 writer.WriteAttributeString(xmlIsSuppressed, XmlConvert.ToString(IsSuppressed));

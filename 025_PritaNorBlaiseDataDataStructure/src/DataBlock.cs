@@ -195,7 +195,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 			// state.
 			if (_checkmode != CheckMode.Checking)
 			{
-				_blockStatus = ValidationStatus.Undetermined;
+				_blockStatus = ValidationStatus.NotChecked;
 				_checkmode = CheckMode.None;
 				
 				// HasChildren is tested so that forgetting does not create collections through the
@@ -258,7 +258,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 					this.Groups.WriteXml(writer);
 				}
 
-				this.Fields.WriteXml(writer, XmlRecordWriteMode.HierarchicalRecord, DataObjectKind.Field, FieldKind.Info | FieldKind.Schedule | FieldKind.TimeRef | FieldKind.TimeStamp);
+				this.Fields.WriteXml(writer, XmlRecordWriteMode.HierarchicalRecord, DataObjectKind.Field, FieldKind.DataField | FieldKind.AuxField);
 				this.Checks.WriteXml(writer, XmlRecordWriteMode.HierarchicalRecord);
 				if (_childStatus == ChildStatus.All)
 				{
@@ -425,7 +425,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                     // Check changes bubble up as a Child change of this block.
                     checks.Changed += new EventHandler<System.ComponentModel.PropertyChangedEventArgs>(checks_Changed);
                     return checks;
-				case ObjectStructure.DataLocal:
+				case ObjectStructure.Local:
                     return new IdentifiableLocalCollection(this);
 				case ObjectStructure.Parameter:
                     return new IdentifiableParameterCollection();
@@ -534,7 +534,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 					// felder werden immer erzeugt, falls noch leer
 					if (wasEmpty) newChildren = this.GetChildCollection(objectStructure, true);
 					break;
-				case ObjectStructure.DataLocal:
+				case ObjectStructure.Local:
 				case ObjectStructure.Parameter:
 				case ObjectStructure.External:
 				case ObjectStructure.File:
@@ -1000,7 +1000,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 									// passed in.
 									if (defaultvalue != null) (defaultvalue as Expression).ExpressionStatus = ExpressionStatus.Unknown;	// weil default nicht erst evaluiert wird in EvalExpression
 									return defaultvalue;
-								case AnswerStatus.Value : 
+								case AnswerStatus.Response : 
 									return ExpressionContext.ToExpressionValue(dataValue);
 							}
 						}
@@ -1040,19 +1040,19 @@ namespace PritaNor.Blaise.Data.DataStructure
 			{
 				switch (expression.ExpressionStructure)
 				{
-					case ExpressionStructure.ConstantExpression :
+					case ExpressionStructure.ValueConstant :
 						return EvalExpression(expression as IConstantExpression);
-					case ExpressionStructure.FieldStatusExpression :
+					case ExpressionStructure.FieldStatus :
 						// FieldStatus is mapped to AnswerStatus by member name. Enum.Parse throws
 						// ArgumentException if a FieldStatus name has no AnswerStatus counterpart.
 						return new AnswerStatusExpression((AnswerStatus) Enum.Parse(typeof(AnswerStatus), Enum.GetName(typeof(FieldStatus), (expression as IFieldStatusExpression).Status)));
-					case ExpressionStructure.SpecialAnswerExpression :
+					case ExpressionStructure.SpecialAnswer :
 						return new SpecialAnswerExpression((expression as ISpecialAnswerExpression).SpecialAnswer);
-					case ExpressionStructure.RangeCollectionExpression :
+					case ExpressionStructure.RangeCollection :
 						return new RangeCollectionExpression((expression as IRangeCollectionExpression).GetRangeCollection());
-					case ExpressionStructure.NameExpression :
+					case ExpressionStructure.Name :
 						return this.EvalExpression(expression as INameExpression, checkSettings, involvedfields);
-					case ExpressionStructure.AppliedFunctionExpression :
+					case ExpressionStructure.AppliedFunction :
 						return this.EvalExpression(expression as IAppliedFunctionExpression, checkSettings, involvedfields);
 				}
 			}
@@ -1162,7 +1162,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 							{
 								return (int)value;
 							}
-							else if (checkSettings.ExpressionEvaluationBehaviour == ExpressionEvaluationBehaviour.Correct)
+							else if (checkSettings.ExpressionEvaluationBehaviour == ExpressionEvaluationBehaviour.PretendResultsAreAlwaysCorrect)
 							{
 								if (value < targetArray.MinIndex)
 								{
@@ -1201,7 +1201,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 		private int? EvalIndexExpression(MetaExpressions.IExpression expression, ICheckSettings checkSettings, InvolvedFieldCollection involvedfields, INamedDataArray targetArray)
 		{
 			// An empty index falls back to the General default value.
-			IExpressionValue result = this.ToExpressionValue(this.EvalExpression(expression, checkSettings, involvedfields), checkSettings, ExpressionContext.GetDefaultValue(DataType.General), involvedfields);
+			IExpressionValue result = this.ToExpressionValue(this.EvalExpression(expression, checkSettings, involvedfields), checkSettings, ExpressionContext.GetDefaultValue(DataType.Integer), involvedfields);
 
 			return this.ExtractCorrectIndex(result, checkSettings, targetArray);
 		}
@@ -1238,7 +1238,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 			INameExpression inameExpression = name;
 			switch (name.NameStructure)
 			{
-				case NameStructure.ObjectName :
+				case NameStructure.Atomic :
 					IAtomicNameExpression namedEntityName = inameExpression as IAtomicNameExpression;
 					return this.GetChild(name.ObjectStructure, namedEntityName.Name);
 				case NameStructure.ArrayMember :
@@ -1317,7 +1317,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 			// properties are not handled and give null.
 			switch (name.NameStructure)
 			{
-				case NameStructure.ObjectName:
+				case NameStructure.Atomic:
 					IAtomicNameExpression namedEntityName = name as IAtomicNameExpression;
 					return namedEntityName.Name;
 				case NameStructure.ArrayMember:
@@ -1359,7 +1359,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
 		private void InitBlockStatus()
 		{
-			this._blockStatus = ValidationStatus.Undetermined;
+			this._blockStatus = ValidationStatus.NotChecked;
 		}
 
 		internal bool IsChecking
@@ -1532,7 +1532,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 				for (int i = 0; i < actualParameters.Count; i++)
 				{
 					this.Parameters[i].SetValue(actualParameters[i], settings);
-					if (this.Parameters[i].Definition.Usage == ParameterUsage.Output) 
+					if (this.Parameters[i].Definition.Usage == ParameterUsage.Export) 
 					{
 						// An output parameter is set like the others and then cleared, so the
 						// rules start with it empty.
@@ -1609,7 +1609,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 		{
 			// Rules rerun when the block changed, was never validated, or any actual parameter
 			// differs from the stored one.
-			return this.IsJustChanged || this.BlockStatus == ValidationStatus.Undetermined || this.HaveParametersChanged(settings, actualParameters);
+			return this.IsJustChanged || this.BlockStatus == ValidationStatus.NotChecked || this.HaveParametersChanged(settings, actualParameters);
 		}
 		
 		protected internal TraceRules GetTraceRules(ICheckSettings settings)
@@ -1707,11 +1707,11 @@ namespace PritaNor.Blaise.Data.DataStructure
 			{
 				// When reachability route information is Off, off-route fields do not affect the
 				// status.
-				this.UpdateBlockStatus(this.Fields, settings.ReachabilityRouteInformationSource == RouteInformationSource.Off);
+				this.UpdateBlockStatus(this.Fields, settings.ReachabilityRouteInformationSource == RouteInformationSource.DatamodelDefinition);
 			}
 			// Nothing raised the status during the run or from the fields, so the block reports
 			// ValidationDisabled rather than Undetermined.
-			if (this._blockStatus == ValidationStatus.Undetermined) this._blockStatus = ValidationStatus.ValidationDisabled;
+			if (this._blockStatus == ValidationStatus.NotChecked) this._blockStatus = ValidationStatus.NotChecked;
 		}
 
 		protected internal void ExecuteRules(CheckSettings settings, IStatementCollection statements, RouteStatus statusInBlock)
@@ -1729,28 +1729,28 @@ namespace PritaNor.Blaise.Data.DataStructure
 		{
 			switch (statement.StatementStructure)
 			{
-				case StatementStructure.RouteStatement :
+				case StatementStructure.Route :
 					this.ExecuteStatement(settings, statement as IRouteStatement, statusInBlock);
 					break;
-				case StatementStructure.ForLoopStatement :
+				case StatementStructure.ForLoop :
 					this.ExecuteStatement(settings, statement as IForLoopStatement, statusInBlock);
 					break;
-				case StatementStructure.AssignmentStatement :
+				case StatementStructure.Assignment :
 					this.ExecuteStatement(settings, statement as IAssignmentStatement);
 					break;
-				case StatementStructure.IfThenElseStatement :
+				case StatementStructure.IfThenElse :
 					this.ExecuteStatement(settings, statement as IIfThenElseStatement, statusInBlock);
 					break;
-				case StatementStructure.CheckStatement :
+				case StatementStructure.Check :
 					this.ExecuteStatement(settings, statement as ICheckStatement);
 					break;
-				case StatementStructure.ProcedureCallStatement :
+				case StatementStructure.ProcedureCall :
 					this.ExecuteStatement(settings, statement as IProcedureCallStatement);
 					break;
-				case StatementStructure.LookupStatement :
+				case StatementStructure.Lookup :
 					this.ExecuteStatement(settings, statement as ILookupStatement);
 					break;
-				case StatementStructure.PipingStatement :
+				case StatementStructure.Piping :
 					this.ExecuteStatement(settings, statement as IPipingStatement, statusInBlock);
 					break;
 				default :
@@ -1820,11 +1820,11 @@ namespace PritaNor.Blaise.Data.DataStructure
 							// stays null and the field is cleared below.
 							if (checkValue.Value) targetValue = enumType.Categories[(int)EditValue.FieldOk].Code;
 							else
-								if (checkValue.Kind == CheckKind.Hard) targetValue = enumType.Categories[(int)EditValue.HardError].Code;
+								if (checkValue.Kind == CheckKind.Check) targetValue = enumType.Categories[(int)EditValue.HardError].Code;
 							else
 								if (!checkValue.IsSuppressed) targetValue = enumType.Categories[(int)EditValue.SoftError].Code;
 							else
-								if (target.MainField.TypeName.TypeNameStructure == TypeNameStructure.StandardTypeName) targetValue = enumType.Categories[(int)EditValue.Suppressed].Code;
+								if (target.MainField.TypeName.TypeNameStructure == TypeNameStructure.System) targetValue = enumType.Categories[(int)EditValue.Suppressed].Code;
 
 							IDataValue oldValue = dataValueOwner.GetValue(settings);
 
@@ -1832,7 +1832,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 							// empty, special, or holds the code of one of the first three
 							// categories. Any other stored code is left untouched.
 							bool isValidTarget = oldValue.DataType == DataType.Enumeration;
-							if (isValidTarget && oldValue.AnswerStatus == AnswerStatus.Value)
+							if (isValidTarget && oldValue.AnswerStatus == AnswerStatus.Response)
 							{
 								IEnumerationValue isValidTargetDataValue = oldValue as IEnumerationValue;
 								isValidTarget = false;
@@ -1868,7 +1868,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 		{
 			switch (statement.SourceAction.StatementStructure)
 			{
-				case StatementStructure.CheckStatement :	
+				case StatementStructure.Check :	
 					this.ExecuteStatement(settings, statement.SourceAction, statusInBlock);
 					ICheckStatement sourceCheckStatement = statement.SourceAction as ICheckStatement;
 					// The check runs first so its value exists. The target is then routed with it,
@@ -1880,7 +1880,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
 					break;
 					
-				case StatementStructure.LookupStatement:
+				case StatementStructure.Lookup:
 					// The external filled by the lookup is handed to the routed target.
 					External pipedExternal = this.ExecuteStatement(settings, statement.SourceAction as ILookupStatement);
 					this.ExecuteStatement(settings, statement.TargetAction , pipedExternal, null, statusInBlock);
@@ -1915,8 +1915,8 @@ namespace PritaNor.Blaise.Data.DataStructure
 			{
 				ILocalNameExpression mainField = statement.MainField;
 				isCheckingEditField = mainField != null && mainField.TypeName != null
-					&& mainField.TypeName.TypeNameStructure != TypeNameStructure.StandardTypeName
-					&& check.RouteStatus == RouteStatus.Ask && check.Value != null && check.Value.Kind == CheckKind.Soft;
+					&& mainField.TypeName.TypeNameStructure != TypeNameStructure.System
+					&& check.RouteStatus == RouteStatus.Ask && check.Value != null && check.Value.Kind == CheckKind.Signal;
 				// With a source check the method becomes Keep. The statement's own method applies
 				// only when the target is a field of non-standard type and the check is asked,
 				// soft and suppressed. check.Value is read here only when isCheckingEditField is
@@ -1999,7 +1999,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 					ParameterUsage usage = identifiableParameterCollection[i].Definition.Usage;
 					// Only output and var-output parameters bound to a field mark that field as
 					// kept, as far up as GetKeepUsage allows.
-					if (usage == ParameterUsage.Output || usage == ParameterUsage.VarOutput)
+					if (usage == ParameterUsage.Export || usage == ParameterUsage.Transit)
 					{
 						INamedDataObject actualParameter = actualParameters[i] as INamedDataObject;
 						if (actualParameter != null && actualParameter.ObjectKind == NamedDataObjectKind.Field)
@@ -2039,7 +2039,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 			DataLocal indexVar = this.GetObject(statement.IndexVariable, settings) as DataLocal;
 			// The loop runs only for an index local of data type General. For any other type the
 			// statement does nothing.
-			if (indexVar != null && indexVar.Value.DataType == DataType.General)
+			if (indexVar != null && indexVar.Value.DataType == DataType.Integer)
 			{
 				IDataValue<decimal> intValue = indexVar.Value as IDataValue<decimal>;
 
@@ -2184,7 +2184,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 				foreach (Field field in fields)
 				{
 					// EditError cannot be raised further, so the remaining fields are not visited.
-					if (this.BlockStatus == ValidationStatus.EditError) break;
+					if (this.BlockStatus == ValidationStatus.Dirty) break;
 					
 					this.UpdateBlockStatus(field, ignoreOffRouteFields);
 				}
@@ -2197,7 +2197,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 			{
 				IEnumerator<IField> it = arrayField.GetCreatedItems();
 				it.Reset();
-				while (it.MoveNext() && this.BlockStatus != ValidationStatus.EditError)
+				while (it.MoveNext() && this.BlockStatus != ValidationStatus.Dirty)
 				{
 					this.UpdateBlockStatus(it.Current as Field, ignoreOffRouteFields);
 				}
@@ -2206,7 +2206,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
 		private void UpdateBlockStatus(Field field, bool ignoreOffRouteFields)
 		{
-			if (this.BlockStatus != ValidationStatus.EditError)
+			if (this.BlockStatus != ValidationStatus.Dirty)
 			{
 				DataField dataField = field as DataField;
 				if (dataField != null)
@@ -2216,7 +2216,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 					// off-route fields are ignored.
 					if ((!ignoreOffRouteFields || field.RouteStatus != RouteStatus.OffRoute) && (dataField.OutOfRangeValue != null || dataField.HasRouteError()))
 					{
-						this._blockStatus = ValidationStatus.EditError;
+						this._blockStatus = ValidationStatus.Dirty;
 						return;
 					}
 				}
@@ -2256,7 +2256,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
 		private void UpdateBlockStatus(BaseCheck check)
 		{
-			if (this.BlockStatus != ValidationStatus.EditError)
+			if (this.BlockStatus != ValidationStatus.Dirty)
 			{
 				ICheckValue checkValue = check.Value;
 				// Only a failed check with at least one involved field changes the status. Hard
@@ -2265,11 +2265,11 @@ namespace PritaNor.Blaise.Data.DataStructure
 				{
 					switch (checkValue.Kind)
 					{
-						case CheckKind.Hard :
-							this._blockStatus = ValidationStatus.EditError;
+						case CheckKind.Check :
+							this._blockStatus = ValidationStatus.Dirty;
 							break;
-						case CheckKind.Soft :
-							this._blockStatus = ValidationStatus.Warning;
+						case CheckKind.Signal :
+							this._blockStatus = ValidationStatus.Suspect;
 							break;
 					}
 				}
@@ -2300,10 +2300,10 @@ namespace PritaNor.Blaise.Data.DataStructure
 			IProcedure procedure = null;
 			switch (statement.Procedure.ProcedureNameStructure)
 			{
-				case ProcedureNameStructure.SystemProcedureName :
+				case ProcedureNameStructure.System :
 					procedure = ExpressionContext.StandardProcedures.GetItem((statement.Procedure as ISystemProcedureName).Identifier);
 					break;
-				case ProcedureNameStructure.DatamodelProcedureName :
+				case ProcedureNameStructure.Datamodel :
 					procedure = this.GetUserDefinedProcedure((statement.Procedure as IDatamodelProcedureName).Name);
 					break;
 			}
@@ -2376,7 +2376,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 					IProcedureDefinition definition = udp.Definition as IProcedureDefinition; 
 					// A WCF alien procedure goes through CallWcfAlienProcedure instead of being
 					// evaluated here.
-					if (definition.Alien != null && definition.Alien.Kind == AlienKind.Wcf)
+					if (definition.Alien != null && definition.Alien.Kind == AlienKind.WcfService)
 					{
 						this.CallWcfAlienProcedure(definition, arguments, settings);
 					}
@@ -2449,7 +2449,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 		{
 			switch (desiredType)
 			{
-				case TypeStructure.CharacterString :
+				case TypeStructure.String :
 					if (value is string) return new StringValue(value as string);
 					break;
 				case TypeStructure.Integer :
@@ -2496,7 +2496,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 		protected internal virtual IExpression EvalExpression(IAppliedFunctionExpression expression, ICheckSettings checkSettings, InvolvedFieldCollection involvedFields)
 		{
 			ExpressionStatus status = ExpressionStatus.Erroneous;
-            if (expression.FunctionName.FunctionNameStructure == FunctionNameStructure.StandardFunctionName)
+            if (expression.FunctionName.FunctionNameStructure == FunctionNameStructure.System)
 			{
 				ComputableFunction function = ExpressionContext.GetFunction(expression);
 				if (function != null)
@@ -2639,7 +2639,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                     AnswerStatus status2 = result.AnswerStatus;
                     // Only a result with a value is returned. An empty or special result falls
                     // through to the default with status Erroneous.
-                    if (status2 == AnswerStatus.Value)
+                    if (status2 == AnswerStatus.Response)
                     {
                         return ExpressionContext.ToExpressionValue(result);
                     }
@@ -2818,14 +2818,14 @@ namespace PritaNor.Blaise.Data.DataStructure
 										{
 											switch (rhs.AnswerStatus)
 											{
-												case AnswerStatus.Special :
+												case AnswerStatus.SpecialAnswer :
 													trace.WriteItem("specialAnswer", rhs.SpecialAnswer);
 													break;
 												case AnswerStatus.Empty :
 													isValid = false;
 													trace.WriteItem("status", "empty");
 													break;
-												case AnswerStatus.Value :
+												case AnswerStatus.Response :
 													trace.WriteItem("value", DataValues.Convert.ToXml(rhs as IDataValue));
 													break;
 											}
@@ -2870,7 +2870,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 		{
 			if (expression != null)
 			{
-				if (settings.ExpressionEvaluationBehaviour == ExpressionEvaluationBehaviour.Normal)
+				if (settings.ExpressionEvaluationBehaviour == ExpressionEvaluationBehaviour.UseResultStatus)
 				{
 					return expression.ExpressionStatus == ExpressionStatus.Correct;
 				}
@@ -2881,7 +2881,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
 		private static bool AreValid(ICheckSettings settings, IExpressionCollection expressions)
 		{
-			if (settings.ExpressionEvaluationBehaviour == ExpressionEvaluationBehaviour.Normal)
+			if (settings.ExpressionEvaluationBehaviour == ExpressionEvaluationBehaviour.UseResultStatus)
 			{
 				return expressions.ExpressionStatus == ExpressionStatus.Correct;
 			}
@@ -2890,7 +2890,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
 		private static bool IsValid(ICheckSettings settings, ExpressionStatus status)
 		{
-			if (settings.ExpressionEvaluationBehaviour == ExpressionEvaluationBehaviour.Normal)
+			if (settings.ExpressionEvaluationBehaviour == ExpressionEvaluationBehaviour.UseResultStatus)
 			{
 				return status == ExpressionStatus.Correct;
 			}
@@ -3007,7 +3007,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 				else
 				{
 					ArrayField arrayField = field as ArrayField;
-					if (arrayField != null && arrayField.MemberType.TypeStructure == TypeStructure.Block)
+					if (arrayField != null && arrayField.MemberType.TypeStructure == TypeStructure.BlockName)
 					{
 						// Arrays without an upper bound are not expanded.
 						if (arrayField.MaxIndex != null)
@@ -3073,7 +3073,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 			get 
 			{ 
 				this.GuaranteeChildren(ChildStatus.All);
-				return this.GetChildCollection(ObjectStructure.DataLocal, false) as IdentifiableLocalCollection; 
+				return this.GetChildCollection(ObjectStructure.Local, false) as IdentifiableLocalCollection; 
 			}
 		}
 

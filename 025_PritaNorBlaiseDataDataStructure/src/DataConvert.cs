@@ -77,7 +77,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             // ArgumentException.
             switch (value.Status)
             {
-                case AnswerStatus.Response:
+                case AnswerStatus.Normal:
                     switch (target.DataType)
                     {
                         case DataType.String:
@@ -85,7 +85,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                             (target as IDataValue<String>).Value = (value as StringAnswerValue).AnswerValue.Value;
                             break;
 
-                        case DataType.Decimal:
+                        case DataType.Real:
                         case DataType.Integer:
                             (target as IDataValue<Decimal>).Value = (value as DecimalAnswerValue).AnswerValue.Value;
                             break;
@@ -101,13 +101,13 @@ namespace PritaNor.Blaise.Data.DataStructure
                         // Time answers hold a time of day as a span. Turning the ticks into a
                         // DateTime gives that time on day one of year one, which is the form the
                         // data value stores.
-                        case DataType.TimeSpan: // if the datavalue is a time, the value needs to be converted into a DateTime.
+                        case DataType.Time: // if the datavalue is a time, the value needs to be converted into a DateTime.
                             (target as IDataValue<DateTime>).Value = new DateTime((value as TimeAnswerValue).AnswerValue.Value.Ticks);
                             break;
 
                         // The answer list is copied into a new int array, so the data value does
                         // not share the list held by the answer.
-                        case DataType.IntegerSet:
+                        case DataType.Set:
                             List<int> listOfIntegers = new List<int>();
                             foreach (var v in (value as ListOfIntegersAnswerValue).AnswerValue.Value)
                             {
@@ -122,11 +122,11 @@ namespace PritaNor.Blaise.Data.DataStructure
                     break;
                 // For a don't-know or refusal only the special answer code is set. Any value
                 // already held by the target is not touched here.
-                case AnswerStatus.DontKnowOrRefusal:
+                case AnswerStatus.SpecialAnswer:
                     ((ICoreDataValue)target).SpecialAnswer = value.SpecialAnswer;
                     break;
                 // Statuses not listed here leave the target as it was.
-                case AnswerStatus.Unprocessed:
+                case AnswerStatus.Empty:
                     target.Clear();
                     break;
             }
@@ -252,10 +252,10 @@ namespace PritaNor.Blaise.Data.DataStructure
                     switch (value.ExpressionStatus)
                     {
                         case (ExpressionStatus.Correct):
-                            result.Status = AnswerStatus.Response;
+                            result.Status = AnswerStatus.Normal;
                             break;
                         default:
-                            result.Status = AnswerStatus.Unprocessed;
+                            result.Status = AnswerStatus.Empty;
                             break;
                     }
                 }
@@ -272,7 +272,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             // Real is the only name that differs between the two enums. Every other field type
             // must have a DataType member of the same name, or Parse throws an ArgumentException.
             if (fieldtype == FieldDefinitionType.Real){
-                return DataType.Decimal;
+                return DataType.Real;
             }
 
             return (DataType)DataType.Parse(typeof(DataType), Enum.GetName(typeof(FieldDefinitionType), fieldtype));
@@ -304,11 +304,11 @@ namespace PritaNor.Blaise.Data.DataStructure
             }
             else if (comp.Equals(value, "Unprocessed"))
             {
-                return DataValues.AnswerStatus.Unprocessed;
+                return DataValues.AnswerStatus.Empty;
             }
             else if (comp.Equals(value, "DontKnow") || comp.Equals(value, "Refusal"))
             {
-                return DataValues.AnswerStatus.DontKnowOrRefusal;
+                return DataValues.AnswerStatus.SpecialAnswer;
             }
 
             throw new ArgumentException("Invalid FieldStatus " + value);
@@ -518,7 +518,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
             // When onlyWhenNotEmpty is set, unprocessed values write no element at all. ReadXml
             // with isOptional handles that missing element by clearing.
-            if (!(onlyWhenNotEmpty && ((ICoreDataValue)dataValue).AnswerStatus == DataValues.AnswerStatus.Unprocessed)) {
+            if (!(onlyWhenNotEmpty && ((ICoreDataValue)dataValue).AnswerStatus == DataValues.AnswerStatus.Empty)) {
 
                 writer.WriteStartElement(xmlElementName);
 
@@ -536,7 +536,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                     case DataValues.AnswerStatus.Response:
                         writer.WriteAttributeString(xmlValueName, DataValues.Convert.ToXml(dataValue));
                         break;
-                    case DataValues.AnswerStatus.DontKnowOrRefusal:
+                    case DataValues.AnswerStatus.SpecialAnswer:
                         writer.WriteAttributeString(xmlSpecialAnswer, ((ICoreDataValue)dataValue).SpecialAnswer);
                         break;
                 }
@@ -601,7 +601,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                         DataValues.Convert.SetXmlValue(dataValue, reader.GetAttribute(xmlValueName));
                         break;
 
-                    case DataValues.AnswerStatus.DontKnowOrRefusal:
+                    case DataValues.AnswerStatus.SpecialAnswer:
                         ((ICoreDataValue)dataValue).SpecialAnswer = reader.GetAttribute(xmlSpecialAnswer);
                         break;
 

@@ -34,7 +34,7 @@ namespace PritaNor.Blaise.Data.DataStructure {
 		/// </summary>
 		internal static NotifyOutOfRangeDataValue CreateNotifyChangeDataValue(Meta.ValueTypes.DataType typeStructure) {
 			switch (typeStructure) {
-				case Meta.ValueTypes.DataType.DateTime:
+				case Meta.ValueTypes.DataType.Date:
 					return new DateValue();
 				case Meta.ValueTypes.DataType.Time:
 					return new TimeValue();
@@ -46,7 +46,7 @@ namespace PritaNor.Blaise.Data.DataStructure {
 					return new SetValue();
 				case Meta.ValueTypes.DataType.Classification:
 					return new ClassificationValue();
-				case Meta.ValueTypes.DataType.Text:
+				case Meta.ValueTypes.DataType.String:
 					return new StringValue();
 				case Meta.ValueTypes.DataType.Real:
 					return new RealValue();
@@ -79,7 +79,7 @@ namespace PritaNor.Blaise.Data.DataStructure {
 			if (valueType == null) 
 				throw new ArgumentException("Invalid type");
 			switch (valueType.TypeStructure) {
-				case TypeStructure.DateTime:
+				case TypeStructure.Date:
 					return new DateValue(valueType as IDateType, checkValue, allowedSpecialAnswers);
 				case TypeStructure.Time:
 					return new TimeValue(valueType as ITimeType, checkValue, allowedSpecialAnswers);
@@ -93,7 +93,7 @@ namespace PritaNor.Blaise.Data.DataStructure {
 					return new SetValue(valueType as ISetType, checkValue, allowedSpecialAnswers);
 				case TypeStructure.Classification:
 					return new ClassificationValue(valueType as IClassificationType, checkValue, allowedSpecialAnswers);
-				case TypeStructure.Text:
+				case TypeStructure.String:
 					return new StringValue(valueType as IStringType, checkValue, allowedSpecialAnswers);
 				default:
 					throw new ArgumentException("Invalid type");
@@ -126,16 +126,16 @@ namespace PritaNor.Blaise.Data.DataStructure {
 			if (type == null)
 				return null;
 			switch (type.TypeStructure) {
-				case TypeStructure.Text:
+				case TypeStructure.String:
 				case TypeStructure.Real:
 				case TypeStructure.Integer:
-				case TypeStructure.DateTime:
+				case TypeStructure.Date:
 				case TypeStructure.Time:
 				case TypeStructure.Enumeration:
 				case TypeStructure.Classification:
 				case TypeStructure.Set:
 					return new DataField(parentName, definition, type as IValueType, atomicName);
-				case TypeStructure.Block:
+				case TypeStructure.BlockName:
 					var blockType = type as IBlockType;
 					return new BlockField(parentName, definition, blockType, atomicName);
 				case TypeStructure.Array:
@@ -159,10 +159,10 @@ namespace PritaNor.Blaise.Data.DataStructure {
 			if (type == null)
 				return null;
 			switch (type.TypeStructure) {
-				case TypeStructure.Text:
+				case TypeStructure.String:
 				case TypeStructure.Real:
 				case TypeStructure.Integer:
-				case TypeStructure.DateTime:
+				case TypeStructure.Date:
 				case TypeStructure.Time:
 				case TypeStructure.Enumeration:
 				case TypeStructure.Classification:

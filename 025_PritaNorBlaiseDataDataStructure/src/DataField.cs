@@ -173,7 +173,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         {            
             base.InitExecuteRules();
 
-            _editMode = EditMode.Normal;
+            _editMode = EditMode.Default;
             _lookupInformation = null;
         }
 
@@ -273,7 +273,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                 string editMode = reader.GetAttribute(xmlEditMode);
 
                 if( string.IsNullOrEmpty(editMode))
-                    _editMode = EditMode.Normal;
+                    _editMode = EditMode.Default;
                 else
                     _editMode = (EditMode)XmlConvert.ToInt32(editMode);
             }
@@ -296,7 +296,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
                 // Lookup information is only read when the edit mode read from the attributes has
                 // the LookUp bit, so attributes must be read first.
-                if((EditMode & EditMode.LookUp) == EditMode.LookUp)
+                if((EditMode & EditMode.Lookup) == EditMode.Lookup)
                 {
                     _lookupInformation = new LookupInformation(this);
                     _lookupInformation.ReadXml(reader);
@@ -322,7 +322,7 @@ namespace PritaNor.Blaise.Data.DataStructure
           } 
           else
           {
-            if (_editMode != EditMode.Normal)
+            if (_editMode != EditMode.Default)
               writer.WriteAttributeString(xmlEditMode, XmlConvert.ToString((int)_editMode));
           }
 
@@ -343,7 +343,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
                 // The LookUp bit can be set while the lookup information is null, so both are
                 // tested before writing.
-                if ((EditMode & EditMode.LookUp) == EditMode.LookUp && LookupInformation != null)
+                if ((EditMode & EditMode.Lookup) == EditMode.Lookup && LookupInformation != null)
                     _lookupInformation.WriteXml(writer);
             }
         }
@@ -356,7 +356,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         {
           get
           {
-            RouteStatus routeStatus = GetLocalRouteStatus(RouteInformationSource.DirectLocal, true);
+            RouteStatus routeStatus = GetLocalRouteStatus(RouteInformationSource.RuntimeRouteStatus, true);
 
             return (routeStatus == RouteStatus.OffRoute || routeStatus == RouteStatus.Unspecified) && Value.AnswerStatus == AnswerStatus.Empty;
           }
@@ -411,7 +411,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
         public void WriteXml(XmlWriter writer)
         {
-            WriteXml(writer, XmlRecordWriteMode.AllData, DataObjectKind.Field, FieldKind.InputFields | FieldKind.NoAnswer);
+            WriteXml(writer, XmlRecordWriteMode.AllData, DataObjectKind.Field, FieldKind.DataField | FieldKind.AuxField);
         }
 
      
@@ -553,7 +553,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                 _lookupInformation = value as LookupInformation;
 
                 if (value != null)
-                    _editMode = _editMode | EditMode.LookUp;
+                    _editMode = _editMode | EditMode.Lookup;
             }
         }
 

@@ -76,7 +76,7 @@ namespace PritaNor.Blaise.Data.DataStructure {
         /// </summary>
         protected internal DataRecord(IPreparedDatamodel datamodel) {
             _datamodel = datamodel;
-            _formStatus = FormStatus.NotChecked;
+            _formStatus = FormStatus.New;
             var modes = Modes;
             if (modes != null && modes.Count > 0)
                 _activeMode = modes[0].Name;
@@ -280,7 +280,7 @@ namespace PritaNor.Blaise.Data.DataStructure {
         public void WriteCompressedData(Stream targetStream) {
             using (var gzip = new GZipStream(targetStream, CompressionMode.Compress)) {
                 using (var xmlwriter = XmlWriter.Create(gzip, GetXmlWriterSettings())) {
-                    WriteXml(xmlwriter, StreamMode, Meta.Runtime.FieldKind.Modifiable);
+                    WriteXml(xmlwriter, StreamMode, Meta.Runtime.FieldKind.DataField | Meta.Runtime.FieldKind.AuxField);
                 }
             }
         }
@@ -365,7 +365,7 @@ namespace PritaNor.Blaise.Data.DataStructure {
             var sessionstatus = reader.GetAttribute(xmlFormStatus);
             if (!string.IsNullOrEmpty(sessionstatus)) {
                 FormStatus = (FormStatus) Enum.Parse(typeof (FormStatus), sessionstatus);
-            } else FormStatus = FormStatus.NotChecked;
+            } else FormStatus = FormStatus.New;
             var versionstr = reader.GetAttribute(xmlVersion);
             // Version is mandatory only for validated records. When present it must be 2 to 4, or
             // the read is rejected.
@@ -420,7 +420,7 @@ namespace PritaNor.Blaise.Data.DataStructure {
         }
 
         public void WriteXml(XmlWriter writer, XmlRecordWriteMode mode) {
-            WriteXml(writer, mode, Meta.Runtime.FieldKind.Result);
+            WriteXml(writer, mode, Meta.Runtime.FieldKind.DataField | Meta.Runtime.FieldKind.AuxField);
         }
 
         public virtual void WriteXml(XmlWriter writer, XmlRecordWriteMode mode, FieldKind fieldKindFilter) {

@@ -179,14 +179,14 @@ namespace PritaNor.Blaise.Data.DataStructure
       {
         switch (value.AnswerStatus)
         {
-          case AnswerStatus.Value:
+          case AnswerStatus.Response:
             IDataValue typedvalue = value as IDataValue;
             if (HasCorrectDataType(typedvalue))
             {
               return (!_checkValue || _valueType.IsValid(GetValue(typedvalue)));
             }
             break;
-          case AnswerStatus.Unknown:
+          case AnswerStatus.Empty:
             return true;
           case AnswerStatus.SpecialAnswer:
             return (_allowedSpecialAnswers == null || _allowedSpecialAnswers.IndexOf(value.SpecialAnswer) >= 0);
@@ -236,7 +236,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
           switch (AnswerStatus)
           {
-            case AnswerStatus.Value:
+            case AnswerStatus.Response:
               this.SetValue(Value, true, false);
               break;
             case AnswerStatus.SpecialAnswer:
@@ -279,7 +279,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
           switch (AnswerStatus)
           {
-            case AnswerStatus.Value:
+            case AnswerStatus.Response:
               this.SetValue(Value, true, false);
               break;
             case AnswerStatus.SpecialAnswer:
@@ -330,7 +330,7 @@ namespace PritaNor.Blaise.Data.DataStructure
     {
       get
       {
-        if (AnswerStatus == AnswerStatus.Value)
+        if (AnswerStatus == AnswerStatus.Response)
         {
           return ToKeyValue(Value);
         }

@@ -31,7 +31,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             {
                 // Any status other than Valid (empty, refusal, don't know) falls through to a
                 // typed default with Erroneous status instead of reading the stored value.
-                if (value.AnswerStatus == AnswerStatus.Valid)
+                if (value.AnswerStatus == AnswerStatus.Response)
                 {
                     // Each cast below assumes the data value's generic type matches its DataType;
                     // a mismatch throws InvalidCastException.

@@ -675,13 +675,13 @@ namespace PritaNor.Blaise.Data.DataStructure
         {
             // Management properties apply to management fields; every other data kind is treated
             // as belonging to coded fields.
-            if (dataKind == FieldPropertyDataKind.Management)
+            if (dataKind == FieldPropertyDataKind.Persistent)
             {
-                return FieldKind.ManagementField;
+                return FieldKind.AuxField;
             } 
             else
             {
-                return FieldKind.CodedField;
+                return FieldKind.DataField;
             }
         }
 
@@ -689,7 +689,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         internal bool CanBeSkipped(FieldKind fieldKindFilter)
         {
             // Only values with a Filled answer status are written; any other status is skipped.
-            bool result = (Value.AnswerStatus != DataValues.AnswerStatus.Filled);
+            bool result = (Value.AnswerStatus != DataValues.AnswerStatus.Response);
             if (!result)
             {
                 FieldKind fieldKind = ToFieldKind(Definition.DataKind);

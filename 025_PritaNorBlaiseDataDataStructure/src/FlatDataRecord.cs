@@ -210,7 +210,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                 throw new ArgumentNullException("t");
             }
 
-            if (t.TypeStructure == TypeStructure.Block)
+            if (t.TypeStructure == TypeStructure.BlockName)
             {
                 return t as IBlockType;
             }

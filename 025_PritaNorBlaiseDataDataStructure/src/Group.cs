@@ -91,7 +91,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             // The route method is applied first, so the local route status read next reflects it
             // before the rules run.
             ApplyRouteMethod(method, statusInBlock);
-            RouteStatus status = GetLocalRouteStatus(RouteInformationSource.ControlModel
+            RouteStatus status = GetLocalRouteStatus(RouteInformationSource.RuntimeRouteStatus
                                                       , true);
             Parent.ExecuteRules(settings as CheckSettings
                                  , Definition.Statements

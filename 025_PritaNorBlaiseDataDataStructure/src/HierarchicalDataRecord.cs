@@ -179,9 +179,9 @@ namespace PritaNor.Blaise.Data.DataStructure
 		/// </summary>
 		private void _datablock_Changed( object sender, FieldChangedEventArgs e )
 		{
-			if ( this.FormStatus == Data.FormStatus.Cleared )
+			if ( this.FormStatus == Data.FormStatus.New )
 			{
-				this.FormStatus = Data.FormStatus.Dirty;
+				this.FormStatus = Data.FormStatus.Changed;
 			}
 		}
 
@@ -293,7 +293,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 			case Expr.NameStructure.Compound :
 				Expr.IArrayMemberExpression arrayMember = name as Expr.IArrayMemberExpression;
 				
-				if ( arrayMember.Index.ExpressionStructure == Expr.ExpressionStructure.IntegerConstant )
+				if ( arrayMember.Index.ExpressionStructure == Expr.ExpressionStructure.ValueConstant )
 				{
 					Expr.IIntegerConstantExpression indexConstant = arrayMember.Index as Expr.IIntegerConstantExpression;
 					ArrayField arrayField = GetField( arrayMember.Array ) as ArrayField;
@@ -438,7 +438,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 				// status.
 				if ( _datablock.IsJustChanged )
 				{
-					return Data.ValidationStatus.Untouched;
+					return Data.ValidationStatus.NotChecked;
 				}
 				
 				return _datablock.BlockStatus;
@@ -512,7 +512,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 			base.WriteXmlAttributes( writer, mode, fieldKindFilter );
 
 			// The name is written only for records that are not Untouched.
-			if ( ( mode != XmlRecordWriteMode.HierarchicalRecord ) && ( ValidationStatus != Data.ValidationStatus.Untouched ) )
+			if ( ( mode != XmlRecordWriteMode.HierarchicalRecord ) && ( ValidationStatus != Data.ValidationStatus.NotChecked ) )
 			{
 				writer.WriteAttributeString( xmlDataEntrySettingsName, this.CheckSettings.DataEntrySettingsName );
 			}
@@ -548,7 +548,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 		{
 			get
 			{
-				if ( this.CheckSettings.ReachabilityRouteInformationSource == Instr.RouteInformationSource.OnRouteData )
+				if ( this.CheckSettings.ReachabilityRouteInformationSource == Instr.RouteInformationSource.RuntimeRouteStatus )
 				{
 					return XmlRecordWriteMode.OnRouteData;
 				}

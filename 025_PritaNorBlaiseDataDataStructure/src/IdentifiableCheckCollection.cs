@@ -116,7 +116,7 @@ namespace PritaNor.Blaise.Data.DataStructure
       // add to notification chain
       check.Changed += new EventHandler<System.ComponentModel.PropertyChangedEventArgs>(check_Changed);
 
-      if (mode != CheckMode.NoCheck)
+      if (mode != CheckMode.None)
       {
         check.InitCheck();
       }

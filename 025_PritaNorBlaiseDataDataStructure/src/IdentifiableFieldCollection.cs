@@ -228,7 +228,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             // fields are read. Missing or other fields are skipped with ReadToNextField. With an
             // unchanged checksum every element is read into its field.
             var field = ParentBlock.GetLocalObject(ObjectStructure.Field, identifier, !rulesChecksumChanged) as Field;
-            if (!rulesChecksumChanged || (field != null && field.Definition.FieldKind == FieldKind.Data))
+            if (!rulesChecksumChanged || (field != null && field.Definition.FieldKind == FieldKind.DataField))
             {
               field.ReadXml(reader, true, rulesChecksumChanged);
             }

@@ -128,7 +128,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                   field.Value.Assign(inputvalue);
                   break;
 
-                case Meta.ValueTypes.DataType.DateTime:
+                case Meta.ValueTypes.DataType.Time:
                   fieldvaluelength = (field.Value as DataValue<DateTime>).GetKeyValue(true).Length;
                   inputvalue = value.Substring(pos, fieldvaluelength);
                   field.Value.Assign(inputvalue);
@@ -164,7 +164,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                   field.Value.Assign(inputvalue);
                   break;
 
-                case Meta.ValueTypes.DataType.Ascii:
+                case Meta.ValueTypes.DataType.String:
                   fieldvaluelength = (field.Value as DataValue<string>).GetKeyValue(true).Length;
                   // Trailing padding added for Ascii keys is trimmed before assigning, so the
                   // stored text has no trailing blanks.
@@ -200,7 +200,7 @@ namespace PritaNor.Blaise.Data.DataStructure
       {
         case PritaNor.Blaise.Meta.ValueTypes.DataType.Date:
           return (valueType as ValueTypes.IDateType).ToKeyValue(DataValues.Convert.ToDate(value));
-        case PritaNor.Blaise.Meta.ValueTypes.DataType.DateTime:
+        case PritaNor.Blaise.Meta.ValueTypes.DataType.Time:
           return (valueType as ValueTypes.ITimeType).ToKeyValue(DataValues.Convert.ToTime(value));
         case PritaNor.Blaise.Meta.ValueTypes.DataType.Real:
           return (valueType as ValueTypes.IRealType).ToKeyValue(DataValues.Convert.ToReal(value));
@@ -212,7 +212,7 @@ namespace PritaNor.Blaise.Data.DataStructure
           return DataValues.Convert.ToEnumeration(value).ToString().PadLeft((valueType as ValueTypes.IEnumerationType).KeyLength);
         case PritaNor.Blaise.Meta.ValueTypes.DataType.Classification:
           return DataValues.Convert.ToClassification(value).PadLeft((valueType as ValueTypes.IClassificationType).KeyLength);
-        case PritaNor.Blaise.Meta.ValueTypes.DataType.Ascii:
+        case PritaNor.Blaise.Meta.ValueTypes.DataType.String:
           ValueTypes.IStringType stringType = valueType as ValueTypes.IStringType;
 
           // Ascii keys are made exactly MaxLength wide: shorter text is padded on the right and

@@ -314,7 +314,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             {
                 // Only objects inside a static-scope block sit one level deeper than their owning
                 // block field. Every other parent counts as the root, level 0.
-                if (Parent.Definition.Kind == ObjectScopeKind.Static)
+                if (Parent.Definition.Kind == ObjectScopeKind.Block)
                 {
                     var parentBlockField = (Parent.Owner as BlockField);
                     return 1 + parentBlockField.Level;
@@ -502,7 +502,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             var result = _routeStatus;
             // A planned status comes from the route paths alone and ignores what the check set. No
             // path means Keep; otherwise Ask or Show depending on askability.
-            if (routeSource == RouteInformationSource.Planned)
+            if (routeSource == RouteInformationSource.DatamodelDefinition)
             {
                 var routePath = this.RoutePath;
                 if (routePath == null)
@@ -526,7 +526,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         {
             // Only objects within a static-scope block inherit the limits of their parent field.
             // The root has no parent and never inherits.
-            return (Parent != null) && (Parent.Definition.Kind == ObjectScopeKind.Static);
+            return (Parent != null) && (Parent.Definition.Kind == ObjectScopeKind.Block);
         }
 
         /// <summary>
@@ -554,7 +554,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// </summary>
         public bool IsAskable
         {
-            get { return GetRouteStatus(RouteInformationSource.Planned, false) == RouteStatus.Ask; }
+            get { return GetRouteStatus(RouteInformationSource.DatamodelDefinition, false) == RouteStatus.Ask; }
         }
 
         /// <summary>
@@ -562,7 +562,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// </summary>
         public RouteStatus RouteStatus
         {
-            get { return GetRouteStatus(RouteInformationSource.Actual, false); }
+            get { return GetRouteStatus(RouteInformationSource.RuntimeRouteStatus, false); }
         }
 
         /// <summary>

@@ -162,7 +162,7 @@ namespace PritaNor.Blaise.Data.DataStructure
       // The constructor throws ArgumentException if the record has no PRIMARY key; call
       // HasPrimaryKeyParallel first.
       int i = record.Keys.IndexOf("PRIMARY");
-      _status = Shared.ValidationStatus.Unchecked;
+      _status = Shared.ValidationStatus.NotChecked;
       _fields = new List<DataField>();
 
       if (i >= 0)
@@ -192,15 +192,15 @@ namespace PritaNor.Blaise.Data.DataStructure
 
     protected internal override void ExecuteRules(ICheckSettings settings)
     {
-      _status = ValidationStatus.Checked;
+      _status = ValidationStatus.Clean;
 
       foreach (IDataField field in Fields)
       {
         // An unknown value, an empty field or a special answer in any key field marks the parallel
         // as having problems.
-        if (field.Value.AnswerStatus != Data.DataValues.AnswerStatus.Value)
+        if (field.Value.AnswerStatus != Data.DataValues.AnswerStatus.Response)
         {
-          _status = ValidationStatus.Problems;
+          _status = ValidationStatus.Dirty;
         }
       }
     }
@@ -217,12 +217,12 @@ namespace PritaNor.Blaise.Data.DataStructure
 
     protected internal virtual void ForgetCheckInformation()
     {
-      _status = ValidationStatus.Unchecked;
+      _status = ValidationStatus.NotChecked;
     }
 
     public override bool IsExecuteRulesNeeded(ICheckSettings settings)
     {
-      return (this.Status == ValidationStatus.Unchecked);
+      return (this.Status == ValidationStatus.NotChecked);
     }
 
     public override ParallelKind Kind

@@ -48,13 +48,13 @@ namespace PritaNor.Blaise.Data.DataStructure
             if (typeOfValue != null)
             {
                 var parameterUsage = definition.Usage;
-                if ((parameterUsage == ParameterUsage.In) || (parameterUsage == ParameterUsage.InOut))
+                if ((parameterUsage == ParameterUsage.Import) || (parameterUsage == ParameterUsage.Transit))
                 {
                     _initialValue = ParameterValue.Create(typeOfValue);
                 }
 
                 parameterUsage = definition.Usage;
-                if ((parameterUsage == ParameterUsage.Out) || (parameterUsage == ParameterUsage.InOut))
+                if ((parameterUsage == ParameterUsage.Export) || (parameterUsage == ParameterUsage.Transit))
                 {
                     _returnedValue = ParameterValue.Create(typeOfValue);
                 }
@@ -76,7 +76,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             }
 
             // out parameters
-            return _definition.Usage != ParameterUsage.Out;
+            return _definition.Usage != ParameterUsage.Export;
         }
 
         internal void ClearValue()
@@ -144,7 +144,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
             if (addValue)
             {
-                if (_value != null && _value.ExpressionKind == ExpressionKind.Value)
+                if (_value != null && _value.ExpressionKind == ExpressionKind.ExpressionValue)
                 {
                     // The as-cast yields null if a value expression is not an IDataObject, and the
                     // switch would then throw.

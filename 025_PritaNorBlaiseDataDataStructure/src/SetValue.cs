@@ -58,7 +58,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         int lowerBound = 0;
         // Only an answer with status Ok has a usable array; in any other state the new set starts
         // empty.
-        if (AnswerStatus == AnswerStatus.Ok)
+        if (AnswerStatus == AnswerStatus.Response)
         {
           originalLength = Value.Length;
           // The lower bound is honoured, so arrays that do not start at zero are copied correctly.

@@ -20,7 +20,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 	{
 		public override Meta.Procedures.ProcedureIdentifier ID
 		{
-			get { return Meta.Procedures.ProcedureIdentifier.signal; }
+			get { return Meta.Procedures.ProcedureIdentifier.Signal; }
 		}
 
 		/// <summary>
@@ -48,7 +48,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 	{
 		public override Meta.Procedures.ProcedureIdentifier ID
 		{
-			get { return Meta.Procedures.ProcedureIdentifier.delete; }
+			get { return Meta.Procedures.ProcedureIdentifier.Delete; }
 		}
 
 		public override void Evaluate( CheckSettings checksettings, ArrayField array, Query.IExpressionValueCollection arguments )
@@ -67,7 +67,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 	{
 		public override Meta.Procedures.ProcedureIdentifier ID
 		{
-			get { return Meta.Procedures.ProcedureIdentifier.insert; }
+			get { return Meta.Procedures.ProcedureIdentifier.Insert; }
 		}
 
 		public override void Evaluate( CheckSettings checksettings, ArrayField array, Query.IExpressionValueCollection arguments )
@@ -84,7 +84,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 	{
 		public override Meta.Procedures.ProcedureIdentifier ID
 		{
-			get { return Meta.Procedures.ProcedureIdentifier.exchange; }
+			get { return Meta.Procedures.ProcedureIdentifier.Exchange; }
 		}
 
 		public override void Evaluate( CheckSettings checksettings, ArrayField array, Query.IExpressionValueCollection arguments )
@@ -107,7 +107,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 	{
 		public override Meta.Procedures.ProcedureIdentifier ID
 		{
-			get { return Meta.Procedures.ProcedureIdentifier.open; }
+			get { return Meta.Procedures.ProcedureIdentifier.Open; }
 		}
 
 		public override void Evaluate( CheckSettings checksettings, External external, Query.IExpressionValueCollection arguments )
@@ -125,7 +125,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 	{
 		public override Meta.Procedures.ProcedureIdentifier ID
 		{
-			get { return Meta.Procedures.ProcedureIdentifier.read; }
+			get { return Meta.Procedures.ProcedureIdentifier.Read; }
 		}
 
 		public override void Evaluate( CheckSettings checksettings, External external, Query.IExpressionValueCollection arguments )
@@ -140,7 +140,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
 		public override Meta.Procedures.ProcedureIdentifier ID
 		{
-			get { return Meta.Procedures.ProcedureIdentifier.setrandomseed; }
+			get { return Meta.Procedures.ProcedureIdentifier.SetRandomSeed; }
 		}
 		public override void Evaluate(CheckSettings checksettings, Query.IExpressionValueCollection arguments)
 		{
@@ -162,7 +162,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 	{
 		public override Meta.Procedures.ProcedureIdentifier ID
 		{
-			get { return Meta.Procedures.ProcedureIdentifier.check; }
+			get { return Meta.Procedures.ProcedureIdentifier.Check; }
 		}
 
 		public override void Evaluate( CheckSettings checksettings, Query.IExpressionValueCollection arguments )
@@ -179,7 +179,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 	{
 		public override Meta.Procedures.ProcedureIdentifier ID
 		{
-			get { return Meta.Procedures.ProcedureIdentifier.setlanguage; }
+			get { return Meta.Procedures.ProcedureIdentifier.SetLanguage; }
 		}
 
 		public override void Evaluate( CheckSettings checksettings, Query.IExpressionValueCollection arguments )

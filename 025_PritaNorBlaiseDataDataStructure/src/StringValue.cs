@@ -40,7 +40,7 @@ namespace PritaNor.Blaise.Data.DataStructure
     {
       // A valid Ok value is stored directly, so being over length does not trigger the
       // out-of-range event.
-      if (IsValid(value) && value.AnswerStatus == AnswerStatus.Ok)
+      if (IsValid(value) && value.AnswerStatus == AnswerStatus.Response)
       {
         //cutoff any string longer than MaxLength without out of range trigger action
         SetValue(GetValue(value as IDataValue), true, true);

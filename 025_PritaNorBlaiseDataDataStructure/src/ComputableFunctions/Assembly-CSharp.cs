@@ -195,7 +195,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
         }
         public override PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier ID {
             get {
-                return PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier.EqualBlockField;
+                return PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier.EqualBlock;
             }
         }
     }
@@ -264,7 +264,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
             // values, goes on to a value comparison; an empty or special answer otherwise keeps
             // the false result built above.
             if (value.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Response
-                || settings.CompareEvaluationBehaviour == PritaNor.Blaise.Instrument.Settings.CompareEvaluationBehaviour.AlwaysCompareValues && value.DataType != PritaNor.Blaise.Meta.ValueTypes.DataType.Open) {
+                || settings.CompareEvaluationBehaviour == PritaNor.Blaise.Instrument.Settings.CompareEvaluationBehaviour.Blaise4Compatible && value.DataType != PritaNor.Blaise.Meta.ValueTypes.DataType.String) {
                 if (otherValue != null) {
                     return ExpressionContext.ValueFunctions[PritaNor.Blaise.Meta.Runtime.StandardFunctions.FunctionIdentifier.Equal].Evaluate(ToExpressionValueCollection(owner as IDataValueOwner, otherValue, settings));
                 }
@@ -272,7 +272,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
             // Under the Default evaluation behaviour an empty answer gives false with status
             // Unknown instead of a plain false, so the caller can tell "not answered" apart from
             // "answered and different".
-            if (settings.ExpressionEvaluationBehaviour == PritaNor.Blaise.Instrument.Settings.ExpressionEvaluationBehaviour.Default && value.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Empty) {
+            if (settings.ExpressionEvaluationBehaviour == PritaNor.Blaise.Instrument.Settings.ExpressionEvaluationBehaviour.UseResultStatus && value.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Empty) {
                 result.ExpressionStatus = ExpressionStatus.Unknown;
             }
             return result;
@@ -352,7 +352,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions {
             // Only the Lenient behaviour clamps the index into the declared index range, e.g. with
             // range 1..5 an index of 0 becomes 1 and 9 becomes 5. In other modes an out-of-range
             // index goes through as is.
-            if (settings.ExpressionEvaluationBehaviour == PritaNor.Blaise.Instrument.Settings.ExpressionEvaluationBehaviour.Lenient) {
+            if (settings.ExpressionEvaluationBehaviour == PritaNor.Blaise.Instrument.Settings.ExpressionEvaluationBehaviour.PretendResultsAreAlwaysCorrect) {
                 PritaNor.Blaise.Meta.Runtime.Types.IIndexType indexType = GetIndexType(arrayType, depth);
                 if (indexType != null) {
                     // The upper bound is checked only when the index is not below the minimum and

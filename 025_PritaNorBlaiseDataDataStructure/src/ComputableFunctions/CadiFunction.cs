@@ -10,7 +10,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 		public override IExpressionValue Evaluate(ICheckSettings checkSettings, IExpressionValueCollection arguments)
 		{
 			// No null check on settings here, unlike ActiveLanguageFunction.
-			return new BoolExpressionValue(checkSettings.ReachabilityRouteInformationSource == RouteInformationSource.Cadi);
+			return new BoolExpressionValue(checkSettings.ReachabilityRouteInformationSource == RouteInformationSource.DatamodelDefinition);
 		}
 
 		public override FunctionIdentifier ID

@@ -10,7 +10,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 		public override IExpressionValue Evaluate(ICheckSettings checkSettings, IExpressionValueCollection arguments)
 		{
 			// True only when the route information source is Capi.
-			return new BoolExpressionValue(checkSettings.ReachabilityRouteInformationSource == RouteInformationSource.Capi);
+			return new BoolExpressionValue(checkSettings.ReachabilityRouteInformationSource == RouteInformationSource.RuntimeRouteStatus);
 		}
 
 		public override FunctionIdentifier ID

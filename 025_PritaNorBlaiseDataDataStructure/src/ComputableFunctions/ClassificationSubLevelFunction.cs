@@ -14,7 +14,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 			// The first argument must be a value owner, and for a valid answer it must also be a
 			// DataField holding a string value.
 			IDataValue value = (arguments[0] as IDataValueOwner).GetValue(settings);
-			if (value.AnswerStatus == AnswerStatus.Valid)
+			if (value.AnswerStatus == AnswerStatus.Response)
 			{
 				DataField dataField = arguments[0] as DataField;
 				IClassificationType classificationType = dataField.Definition.MetaEntity.GetType(dataField.Definition.TypeName) as IClassificationType;
@@ -35,7 +35,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 
 		public override FunctionIdentifier ID
 		{
-			get { return FunctionIdentifier.ClassificationSubLevel; }
+			get { return FunctionIdentifier.ClassSubLevel; }
 		}
 	}
 }

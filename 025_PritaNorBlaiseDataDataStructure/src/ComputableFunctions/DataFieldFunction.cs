@@ -26,7 +26,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 		internal static ExpressionStatus ToExpressionStatus(AnswerStatus status)
 		{
 			// Every answer status other than Unknown maps to Erroneous.
-			return status == AnswerStatus.Unknown ? ExpressionStatus.Unknown : ExpressionStatus.Erroneous;
+			return status == AnswerStatus.Empty ? ExpressionStatus.Unknown : ExpressionStatus.Erroneous;
 		}
 	}
 }

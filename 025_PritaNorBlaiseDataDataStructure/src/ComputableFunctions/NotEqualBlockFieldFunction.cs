@@ -30,7 +30,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
         {
             get
             {
-                return FunctionIdentifier.NotEqualBlockField;
+                return FunctionIdentifier.NotEqualBlock;
             }
         }
     }

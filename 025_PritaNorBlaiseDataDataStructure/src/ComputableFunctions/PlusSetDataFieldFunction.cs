@@ -25,23 +25,23 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
             SetExpressionValue set = null;
             // Strict mode starts out erroneous. Other modes start out valid, and an unanswered
             // field can then lower the status.
-            ExpressionStatus status = (settings.ExpressionEvaluationBehaviour == ExpressionEvaluationBehaviour.Strict)
+            ExpressionStatus status = (settings.ExpressionEvaluationBehaviour == ExpressionEvaluationBehaviour.UseResultStatus)
                                 ? ExpressionStatus.Erroneous
-                                : ExpressionStatus.Valid;
+                                : ExpressionStatus.Correct;
 
             // An unanswered set field gives an empty set. Outside strict mode its answer status
             // becomes the result status.
             if (arguments[0] is IDataValueOwner)  // {[{?}]++...}
             {
                 PritaNor.Blaise.Data.DataValues.IDataValue dataValue = ((IDataValueOwner)arguments[0]).GetValue(settings);
-                if (dataValue.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Existing)
+                if (dataValue.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Response)
                 {
                     set = new SetExpressionValue(((PritaNor.Blaise.Data.DataValues.IDataValue<int[]>) dataValue).Value);
                 }
                 else
                 {
                     set = new SetExpressionValue(new int[0]);
-                    if (settings.ExpressionEvaluationBehaviour != ExpressionEvaluationBehaviour.Strict)
+                    if (settings.ExpressionEvaluationBehaviour != ExpressionEvaluationBehaviour.UseResultStatus)
                     {
                         status = ToExpressionStatus(dataValue.AnswerStatus);
                     }
@@ -75,11 +75,11 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
             if (arguments[1] is IDataValueOwner) // ...++[{?}]}
             {
                 PritaNor.Blaise.Data.DataValues.IDataValue dataValue = ((IDataValueOwner)arguments[1]).GetValue(settings);
-                if (dataValue.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Existing)
+                if (dataValue.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Response)
                 {
                     element = new EnumerationExpressionValue(((PritaNor.Blaise.Data.DataValues.IDataValue<int>) dataValue).Value);
                 }
-                else if (IsValid(status) && (settings.ExpressionEvaluationBehaviour != ExpressionEvaluationBehaviour.Strict))
+                else if (IsValid(status) && (settings.ExpressionEvaluationBehaviour != ExpressionEvaluationBehaviour.UseResultStatus))
                 {
                     status = ToExpressionStatus(dataValue.AnswerStatus);
                 }

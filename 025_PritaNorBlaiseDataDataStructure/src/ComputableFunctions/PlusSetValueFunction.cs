@@ -42,7 +42,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 		{
 			get
 			{
-				return FunctionIdentifier.PlusSetValue;
+				return FunctionIdentifier.PlusSet;
 			}
 		}
 	}

@@ -10,7 +10,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
         {
             get
             {
-                return FunctionIdentifier.Regexrep;
+                return FunctionIdentifier.RegexReplace;
             }
         }
 

@@ -13,7 +13,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 		{
 			get
 			{
-				return FunctionIdentifier.Element;
+				return FunctionIdentifier.SetElement;
 			}
 		}
 
@@ -33,7 +33,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 
 			// Only an answered set is indexed; any other status falls through to a 0 element
 			// carrying that status.
-			if (valueSet.AnswerStatus == AnswerStatus.Ok)
+			if (valueSet.AnswerStatus == AnswerStatus.Response)
 			{
 				IExpression index = arguments[1];
 
@@ -42,7 +42,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 				{
 					// The index may be a field value or a literal value; any other expression kind
 					// leaves it null and gives 0.
-					case ExpressionKind.Value:
+					case ExpressionKind.NamedDataObject:
 						indexValue = ExpressionContext.ToExpressionValue(((IDataValueOwner)index).GetValue(settings));
 						break;
 

@@ -41,7 +41,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
         /// <see cref="ComputableFunction.ID"/>
         public override FunctionIdentifier ID
         {
-            get { return FunctionIdentifier.TOTIME; }
+            get { return FunctionIdentifier.ToTime; }
         }
     }
 
@@ -50,7 +50,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
     {
         public override FunctionIdentifier ID
         {
-            get { return FunctionIdentifier.TRIM; }
+            get { return FunctionIdentifier.Trim; }
         }
 
         public override IExpressionValue Evaluate( IExpressionValueCollection arguments )
@@ -71,7 +71,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
         /// <see cref="ComputableFunction.ID"/>
         public override FunctionIdentifier ID
         {
-            get { return FunctionIdentifier.TRUNC; }
+            get { return FunctionIdentifier.Trunc; }
         }
     }
 
@@ -84,7 +84,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
         /// <see cref="ComputableFunction.ID"/>
         public override FunctionIdentifier ID
         {
-            get { return FunctionIdentifier.UPLUSINT; }
+            get { return FunctionIdentifier.UnaryPlusInt; }
         }
     }
 
@@ -97,7 +97,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
         /// <see cref="ComputableFunction.ID"/>
         public override FunctionIdentifier ID
         {
-            get { return FunctionIdentifier.UPLUSREAL; }
+            get { return FunctionIdentifier.UnaryPlusReal; }
         }
     }
 
@@ -110,7 +110,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
         /// <see cref="ComputableFunction.ID"/>
         public override FunctionIdentifier ID
         {
-            get { return FunctionIdentifier.UPPERCASE; }
+            get { return FunctionIdentifier.UpperCase; }
         }
     }
 
@@ -144,7 +144,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
         /// <see cref="ComputableFunction.ID"/>
         public override FunctionIdentifier ID
         {
-            get { return FunctionIdentifier.VAL; }
+            get { return FunctionIdentifier.Val; }
         }
     }
 }

@@ -14,7 +14,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
     /// <see cref="ComputableFunction.ID"/>
     public override FunctionIdentifier ID
     {
-      get { return FunctionIdentifier.WEEKDAY; }
+      get { return FunctionIdentifier.WeekDay; }
     }
   }
 }

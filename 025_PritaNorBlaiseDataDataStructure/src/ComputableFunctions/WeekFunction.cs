@@ -16,7 +16,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
         /// <see cref="ComputableFunction.ID"/>
         public override FunctionIdentifier ID
         {
-            get { return FunctionIdentifier.WEEK; }
+            get { return FunctionIdentifier.Week; }
         }
 
         public static bool IsLeapYear(int yyyy)

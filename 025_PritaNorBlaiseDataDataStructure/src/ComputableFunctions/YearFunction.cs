@@ -15,7 +15,7 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
     /// <see cref="ComputableFunction.ID"/>
     public override FunctionIdentifier ID
     {
-      get { return FunctionIdentifier.YEAR; }
+      get { return FunctionIdentifier.Year; }
     }
     #endregion
   }

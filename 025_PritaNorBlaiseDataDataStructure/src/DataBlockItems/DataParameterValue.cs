@@ -72,7 +72,7 @@ namespace PritaNor.Blaise.Data.DataStructure.DataBlockItems
 		public override void CopyTo(IExpression target, KeepUsage keepUsage)
 		{
 			// Only assignable, named targets receive the value. Unnamed data objects are skipped.
-			if (target != null && target.ExpressionKind == ExpressionKind.Assigable && (target as INamedDataObject).ObjectKind != NamedDataObjectKind.Unnamed)
+			if (target != null && target.ExpressionKind == ExpressionKind.NamedDataObject && (target as INamedDataObject).ObjectKind != NamedDataObjectKind.Dummy)
 			{
 				IDataValueOwner field = target as IDataValueOwner;
 				if (field != null)
@@ -121,7 +121,7 @@ namespace PritaNor.Blaise.Data.DataStructure.DataBlockItems
 		{
 			// Unknown values are not written at all, and a missing element reads back as a cleared
 			// value.
-			if (_value.AnswerStatus != AnswerStatus.Unknown)
+			if (_value.AnswerStatus != AnswerStatus.Empty)
 			{
 				writer.WriteStartElement(ParameterValue.xmlElementName);
 				WriteIndex(writer);

@@ -71,7 +71,7 @@ namespace PritaNor.Blaise.Data.DataStructure.DataBlockItems
 		{
 			switch (memberType.TypeStructure)
 			{
-				case TypeStructure.Block:
+				case TypeStructure.BlockName:
 					return new DirectBlockChildCollection(array, fieldName, memberType as IBlockType);
 
 				case TypeStructure.Array:

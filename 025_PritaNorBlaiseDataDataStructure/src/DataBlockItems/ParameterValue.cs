@@ -50,7 +50,7 @@ namespace PritaNor.Blaise.Data.DataStructure.DataBlockItems
 						// Nested arrays recurse until a non-array member type is reached.
 						return ParameterValue.CanBeParameterValue(arrayType.MetaEntity.GetType(arrayType.MemberType));
 
-					case TypeStructure.Block:
+					case TypeStructure.BlockName:
 					case TypeStructure.Table:
 					case TypeStructure.Classification:
 					case TypeStructure.Set:
@@ -74,7 +74,7 @@ namespace PritaNor.Blaise.Data.DataStructure.DataBlockItems
 							return new ArrayParameterValue(arrayType);
 						}
 						return null;
-					case TypeStructure.Block:
+					case TypeStructure.BlockName:
 					case TypeStructure.Table:
 					case TypeStructure.Classification:
 					case TypeStructure.Set:
