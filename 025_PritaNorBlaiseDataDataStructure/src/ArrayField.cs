@@ -422,7 +422,7 @@ namespace PritaNor.Blaise.Data.DataStructure
       createdItemsEnumerator.Reset();
       // The last non-empty child status wins, but scanning stops as soon as Error is seen; with no
       // created children the result is Empty.
-      while((createdItemsEnumerator.MoveNext()) && (result != AnswerStatus.Error))
+      while((createdItemsEnumerator.MoveNext()) && (result != AnswerStatus.Invalid))
       {
         AnswerStatus tmp = (createdItemsEnumerator.Current as Field).GetAnswerStatus(settings);
         if(tmp != AnswerStatus.Empty)

@@ -26,7 +26,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         private InvolvedFieldCollection _involvedFields;
         private bool _involvedFieldsChanged;
         private string _customEditFieldName;
-        private IExpression _expression;
+        private Meta.Runtime.Expressions.IExpression _expression;
         private INameExpressionCollection _involving;
 
         #region Serialize
@@ -204,7 +204,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// <summary>
         /// Gets the Condition Expression, with XCurrentindex expressions substituted
         /// </summary>
-        public IExpression Expression
+        public Meta.Runtime.Expressions.IExpression Expression
         {
             get
             {

@@ -10,7 +10,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         private DataBlock _parentBlock;
         private InvolvedFieldCollection _involvedFields;
         private bool? _value;
-        private IExpression _expression;
+        private Meta.Runtime.Expressions.IExpression _expression;
         private INameExpressionCollection _involving;
 
         /// <param name="definition">The underlying condition technology.</param>
@@ -27,7 +27,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             _parentBlock = parentBlock;
         }
 
-        protected internal Condition(IExpression expression, INameExpressionCollection involving, DataBlock parentBlock)
+        protected internal Condition(Meta.Runtime.Expressions.IExpression expression, INameExpressionCollection involving, DataBlock parentBlock)
         {
             _expression = expression;
             _involving = involving;
@@ -49,7 +49,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             return _value;
         }
 
-        internal IExpression Expression
+        internal Meta.Runtime.Expressions.IExpression Expression
         {
             get { return _expression; }
         }

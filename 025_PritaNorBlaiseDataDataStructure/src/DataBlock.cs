@@ -16,6 +16,8 @@ namespace PritaNor.Blaise.Data.DataStructure
 	using PritaNor.Blaise.Data.DataStructure.ComputableFunctions;
 	using PritaNor.Blaise.Data.DataValues;
 	using MetaExpressions = PritaNor.Blaise.Meta.Runtime.Expressions;
+	using IKeyAssignment = PritaNor.Blaise.Meta.Runtime.Statements.IKeyAssignment;
+	using IEnumerationType = PritaNor.Blaise.Meta.Runtime.Types.IEnumerationType;
 
     public partial class DataBlock : INotifyFieldChange
 	{
@@ -973,6 +975,40 @@ namespace PritaNor.Blaise.Data.DataStructure
 		}
 
 		/// <summary>
+		/// A name is evaluated to the data object it names; rootContext is the block whose rules
+		/// evaluate the index expressions on the way.
+		/// </summary>
+		private IExpression EvalExpression(INameExpression nameExpression, ICheckSettings checkSettings, InvolvedFieldCollection involvedfields, DataBlock rootContext)
+		{
+			return this.GetObject(nameExpression, checkSettings, involvedfields, rootContext);
+		}
+
+		/// <summary>
+		/// A constant becomes the expression value of its type; a constant of any other type gives null.
+		/// </summary>
+		private static IExpression EvalExpression(IConstantExpression expression)
+		{
+			switch (expression.TypeStructure)
+			{
+				case TypeStructure.Integer :
+					return new IntegerExpressionValue((expression as ITypedConstantExpression<decimal>).Value);
+				case TypeStructure.Real :
+					return new RealExpressionValue((expression as ITypedConstantExpression<decimal>).Value);
+				case TypeStructure.String :
+					return new StringExpressionValue((expression as ITypedConstantExpression<string>).Value);
+				case TypeStructure.Classification :
+					return new ClassificationExpressionValue((expression as ITypedConstantExpression<string>).Value);
+				case TypeStructure.Enumeration :
+					return new EnumerationExpressionValue((expression as ITypedConstantExpression<int>).Value);
+				case TypeStructure.Set :
+					return new SetExpressionValue((expression as ITypedConstantExpression<int[]>).Value);
+				case TypeStructure.Boolean :
+					return new BoolExpressionValue((expression as ITypedConstantExpression<bool>).Value);
+			}
+			return null;
+		}
+
+		/// <summary>
 		/// Converts any expression to a typed expression value.
 		/// </summary>
 		/// <param name="expression">The expression to be converted to an expression value.</param>
@@ -1806,7 +1842,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 				IDataValueOwner dataValueOwner = value as IDataValueOwner;
 				if (check != null)
 				{
-					if (check.RouteStatus == RouteStatus.Ask)
+					if (check.RouteStatus == DataStructure.CheckStatus.Relevant)
 					{
 						IEnumerationType enumType = (target.MainField as IMetaEntityItem).MetaEntity.GetType(target.MainField.TypeName) as IEnumerationType;
 						if (enumType != null)
@@ -1916,7 +1952,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 				ILocalNameExpression mainField = statement.MainField;
 				isCheckingEditField = mainField != null && mainField.TypeName != null
 					&& mainField.TypeName.TypeNameStructure != TypeNameStructure.System
-					&& check.RouteStatus == RouteStatus.Ask && check.Value != null && check.Value.Kind == CheckKind.Signal;
+					&& check.RouteStatus == DataStructure.CheckStatus.Relevant && check.Value != null && check.Value.Kind == CheckKind.Signal;
 				// With a source check the method becomes Keep. The statement's own method applies
 				// only when the target is a field of non-standard type and the check is asked,
 				// soft and suppressed. check.Value is read here only when isCheckingEditField is
@@ -2407,7 +2443,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 		protected internal virtual void CallWcfAlienProcedure(IProcedureDefinition procDef, MetaExpressions.IExpressionCollection arguments, CheckSettings settings, IExpressionCollection evaluatedArguments = null, INamedDataObject namedTarget = null, bool reThrow = false)
 		{
 			#region Parsing Alien Setttings
-			AlienSettings   alien       = procDef.Alien;
+			IAlienDefinition   alien       = procDef.Alien;
 			#endregion
 			
 			#region Parsing Arguments
@@ -2426,7 +2462,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 			else 
 			{
 				MetaExpressions.IExpression namedTargetExpression = arguments[argumentsCount];
-				TypeName nameTypeName = namedTargetExpression.TypeName;
+				IBaseTypeName nameTypeName = namedTargetExpression.TypeName;
 
 				namedTarget = EvalExpression(namedTargetExpression, settings) as INamedDataObject;
 			}
@@ -2450,13 +2486,13 @@ namespace PritaNor.Blaise.Data.DataStructure
 			switch (desiredType)
 			{
 				case TypeStructure.String :
-					if (value is string) return new StringValue(value as string);
+					if (value is string) return new DataValues.StringValue(value as string);
 					break;
 				case TypeStructure.Integer :
-					if (value is decimal) return new IntegerValue((decimal)value);
+					if (value is decimal) return new DataValues.IntegerValue((decimal)value);
 					break;
 				case TypeStructure.Real :
-					if (value is decimal) return new RealValue((decimal)value);
+					if (value is decimal) return new DataValues.RealValue((decimal)value);
 					break;
 			}
 			return null;

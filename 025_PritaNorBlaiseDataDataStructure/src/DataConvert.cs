@@ -8,6 +8,7 @@ using System.Xml;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using IRealType = PritaNor.Blaise.Meta.Runtime.Types.IRealType;
+using IStringType = PritaNor.Blaise.Meta.Runtime.Types.IStringType;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Data.Shared;

@@ -7,6 +7,7 @@ using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Statements;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
+using XmlConvert = System.Xml.XmlConvert;
 
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Instrument.Settings;

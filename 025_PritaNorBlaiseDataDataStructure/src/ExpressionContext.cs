@@ -213,7 +213,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             return value;
         }
 
-        internal static IExpressionValue GetDefaultValue(IExpression expression)
+        internal static IExpressionValue GetDefaultValue(Meta.Runtime.Expressions.IExpression expression)
         {
             return ExpressionContext.GetDefaultValue(expression, ExpressionStatus.Erroneous);
         }
@@ -222,7 +222,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// Returns null when the expression or its type name is null, or when the type structure
         /// has no case below (for example Block or Array).
         /// </summary>
-        internal static IExpressionValue GetDefaultValue(IExpression expression, ExpressionStatus status)
+        internal static IExpressionValue GetDefaultValue(Meta.Runtime.Expressions.IExpression expression, ExpressionStatus status)
         {
             if ((expression != null) && (expression.TypeName != null))
             {
@@ -285,7 +285,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// </summary>
         /// <param name="expression"> Expression to be checked.</param>
         /// <returns> True if the expression refers to a field.</returns>
-        internal static bool CanBeDataValueOwner(IExpression expression)
+        internal static bool CanBeDataValueOwner(Meta.Runtime.Expressions.IExpression expression)
         {
             var nameExpression = expression as INameExpression;
             if (nameExpression != null)

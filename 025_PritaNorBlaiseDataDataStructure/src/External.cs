@@ -20,6 +20,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
 using PritaNor.Blaise.Runtime.Data.IServiceContract;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.ValueTypes;
+using XmlConvert = System.Xml.XmlConvert;
 using PritaNor.Blaise.Data.DataStructure.DataRecordItems;
 
 namespace PritaNor.Blaise.Data.DataStructure

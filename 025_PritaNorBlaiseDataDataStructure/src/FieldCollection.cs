@@ -1182,7 +1182,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             {
                 throw new ArgumentException("Datafield should have a value type");
             }
-            _value = DataFactory.CreateNotifyChangeDataValue(valueType, true, new SpecialAnswerCollection());
+            _value = DataFactory.CreateNotifyChangeDataValue(valueType, true, new Meta.Runtime.Types.SpecialAnswerCollection());
         }
 
         #endregion

@@ -5,6 +5,7 @@ using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.RoutePaths;
 using PritaNor.Blaise.Meta.Runtime.Statements;
 using PritaNor.Blaise.Shared;
+using PritaNor.Blaise.Shared.Collections;
 using PritaNor.Blaise.Instrument.Settings;
 
 namespace PritaNor.Blaise.Data.DataStructure

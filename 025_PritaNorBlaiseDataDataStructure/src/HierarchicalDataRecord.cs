@@ -290,7 +290,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 				
 				return GetField( atomicName.Name ) as Field;
 
-			case Expr.NameStructure.Compound :
+			case Expr.NameStructure.ArrayMember :
 				Expr.IArrayMemberExpression arrayMember = name as Expr.IArrayMemberExpression;
 				
 				if ( arrayMember.Index.ExpressionStructure == Expr.ExpressionStructure.ValueConstant )

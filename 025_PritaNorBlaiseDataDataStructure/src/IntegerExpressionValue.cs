@@ -74,7 +74,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// </remarks>
         public override IDataValue ToDataValue()
         {
-            return new IntegerValue(this.Value);
+            return new DataValues.IntegerValue(this.Value);
         }
 
         /// <publicRef>

@@ -78,9 +78,9 @@ namespace PritaNor.Blaise.Data.DataStructure
         StringBuilder sb = new StringBuilder();
         bool AllFieldsFilled = true;
 
-        foreach (IDataField field in Fields)
+        foreach (IDataField @field in Fields)
         {
-          string keyvalue = GetKeyValue(field);
+          string keyvalue = GetKeyValue(@field);
 
           if (!string.IsNullOrEmpty(keyvalue))
           {
@@ -109,7 +109,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         if (!string.IsNullOrEmpty(value))
         {
           int pos = 0;
-          foreach (IDataField field in Fields)
+          foreach (IDataField @field in Fields)
           {
             // Once the input is used up, the remaining fields are left untouched rather than
             // cleared.
@@ -118,58 +118,58 @@ namespace PritaNor.Blaise.Data.DataStructure
               string inputvalue = null;
               int fieldvaluelength = 0;
 
-              switch (field.Value.DataType)
+              switch (@field.Value.DataType)
               {
                 case Meta.ValueTypes.DataType.Date:
-                  fieldvaluelength = (field.Value as DataValue<DateTime>).GetKeyValue(true).Length;
+                  fieldvaluelength = (@field.Value as DataValue<DateTime>).GetKeyValue(true).Length;
                   // The width comes from the field's current padded key value, so the input must
                   // hold exactly that many characters for this field or Substring throws.
                   inputvalue = value.Substring(pos, fieldvaluelength);
-                  field.Value.Assign(inputvalue);
+                  @field.Value.Assign(inputvalue);
                   break;
 
                 case Meta.ValueTypes.DataType.Time:
-                  fieldvaluelength = (field.Value as DataValue<DateTime>).GetKeyValue(true).Length;
+                  fieldvaluelength = (@field.Value as DataValue<DateTime>).GetKeyValue(true).Length;
                   inputvalue = value.Substring(pos, fieldvaluelength);
-                  field.Value.Assign(inputvalue);
+                  @field.Value.Assign(inputvalue);
                   break;
 
                 case Meta.ValueTypes.DataType.Integer:
-                  fieldvaluelength = (field.Value as DataValue<decimal>).GetKeyValue(true).Length;
+                  fieldvaluelength = (@field.Value as DataValue<decimal>).GetKeyValue(true).Length;
                   inputvalue = value.Substring(pos, fieldvaluelength);
-                  field.Value.Assign(inputvalue);
+                  @field.Value.Assign(inputvalue);
                   break;
 
                 case Meta.ValueTypes.DataType.Real:
-                  fieldvaluelength = (field.Value as DataValue<decimal>).GetKeyValue(true).Length;
+                  fieldvaluelength = (@field.Value as DataValue<decimal>).GetKeyValue(true).Length;
                   inputvalue = value.Substring(pos, fieldvaluelength);
-                  field.Value.Assign(inputvalue);
+                  @field.Value.Assign(inputvalue);
                   break;
 
                 case Meta.ValueTypes.DataType.Enumeration:
-                  fieldvaluelength = (field.Value as DataValue<int>).GetKeyValue(true).Length;
+                  fieldvaluelength = (@field.Value as DataValue<int>).GetKeyValue(true).Length;
                   inputvalue = value.Substring(pos, fieldvaluelength);
-                  field.Value.Assign(inputvalue);
+                  @field.Value.Assign(inputvalue);
                   break;
 
                 case Meta.ValueTypes.DataType.Set:
-                  fieldvaluelength = (field.Value as DataValue<int[]>).GetKeyValue(true).Length;
+                  fieldvaluelength = (@field.Value as DataValue<int[]>).GetKeyValue(true).Length;
                   inputvalue = value.Substring(pos, fieldvaluelength);
-                  field.Value.Assign(inputvalue);
+                  @field.Value.Assign(inputvalue);
                   break;
 
                 case Meta.ValueTypes.DataType.Classification:
-                  fieldvaluelength = (field.Value as DataValue<string>).GetKeyValue(true).Length;
+                  fieldvaluelength = (@field.Value as DataValue<string>).GetKeyValue(true).Length;
                   inputvalue = value.Substring(pos, fieldvaluelength);
-                  field.Value.Assign(inputvalue);
+                  @field.Value.Assign(inputvalue);
                   break;
 
                 case Meta.ValueTypes.DataType.String:
-                  fieldvaluelength = (field.Value as DataValue<string>).GetKeyValue(true).Length;
+                  fieldvaluelength = (@field.Value as DataValue<string>).GetKeyValue(true).Length;
                   // Trailing padding added for Ascii keys is trimmed before assigning, so the
                   // stored text has no trailing blanks.
                   inputvalue = value.Substring(pos, fieldvaluelength).TrimEnd();
-                  field.Value.Assign(inputvalue);
+                  @field.Value.Assign(inputvalue);
                   break;
               }
               // Fields of a type not handled above advance by zero and so consume none of the
@@ -199,19 +199,19 @@ namespace PritaNor.Blaise.Data.DataStructure
       switch (typeName)
       {
         case PritaNor.Blaise.Meta.ValueTypes.DataType.Date:
-          return (valueType as ValueTypes.IDateType).ToKeyValue(DataValues.Convert.ToDate(value));
+          return (valueType as ValueTypes.IDateType).ToKeyValue(Convert.ToDate(value));
         case PritaNor.Blaise.Meta.ValueTypes.DataType.Time:
-          return (valueType as ValueTypes.ITimeType).ToKeyValue(DataValues.Convert.ToTime(value));
+          return (valueType as ValueTypes.ITimeType).ToKeyValue(Convert.ToTime(value));
         case PritaNor.Blaise.Meta.ValueTypes.DataType.Real:
-          return (valueType as ValueTypes.IRealType).ToKeyValue(DataValues.Convert.ToReal(value));
+          return (valueType as ValueTypes.IRealType).ToKeyValue(Convert.ToReal(value));
         case PritaNor.Blaise.Meta.ValueTypes.DataType.Integer:
-          return (valueType as ValueTypes.IIntegerType).ToKeyValue(DataValues.Convert.ToInteger(value));
+          return (valueType as ValueTypes.IIntegerType).ToKeyValue(Convert.ToInteger(value));
         case PritaNor.Blaise.Meta.ValueTypes.DataType.Enumeration:
           // Enumeration and classification keys are right-aligned to the type's key length; for
           // example, category 7 with key length 3 gives "  7".
-          return DataValues.Convert.ToEnumeration(value).ToString().PadLeft((valueType as ValueTypes.IEnumerationType).KeyLength);
+          return Convert.ToEnumeration(value).ToString().PadLeft((valueType as ValueTypes.IEnumerationType).KeyLength);
         case PritaNor.Blaise.Meta.ValueTypes.DataType.Classification:
-          return DataValues.Convert.ToClassification(value).PadLeft((valueType as ValueTypes.IClassificationType).KeyLength);
+          return Convert.ToClassification(value).PadLeft((valueType as ValueTypes.IClassificationType).KeyLength);
         case PritaNor.Blaise.Meta.ValueTypes.DataType.String:
           ValueTypes.IStringType stringType = valueType as ValueTypes.IStringType;
 
@@ -219,7 +219,7 @@ namespace PritaNor.Blaise.Data.DataStructure
           // longer text is cut off. For example, "AB" with length 4 gives "AB  ".
           if (stringType.MaxLength.HasValue)
           {
-            string stringValue = DataValues.Convert.ToString(value);
+            string stringValue = Convert.ToString(value);
             int stringtypeLength = stringType.MaxLength.Value;
 
             if (stringValue.Length < stringtypeLength)

@@ -16,9 +16,9 @@ namespace PritaNor.Blaise.Data.DataStructure
         private InvolvedFieldCollection _involvedFields;
         private List<IExpressionValue> _values;
         private ExpressionStatus _expressionStatus;
-        private IExpressionCollection _arguments;
+        private Meta.Runtime.Expressions.IExpressionCollection _arguments;
 
-        internal LazyExpressionValueCollection(DataBlock dataBlock, ICheckSettings checkSettings, InvolvedFieldCollection involvedFields, IExpressionCollection arguments)
+        internal LazyExpressionValueCollection(DataBlock dataBlock, ICheckSettings checkSettings, InvolvedFieldCollection involvedFields, Meta.Runtime.Expressions.IExpressionCollection arguments)
         {
             this._arguments = arguments;
             this._dataBlock = dataBlock;
@@ -34,7 +34,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         {
             get { return _arguments.Count; }
         }
-        private IExpressionValue GetValue(IExpression expression)
+        private IExpressionValue GetValue(Meta.Runtime.Expressions.IExpression expression)
         {
             // Each argument's own default value is passed as the fallback for when evaluation
             // fails.

@@ -74,7 +74,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// </remarks>
         public override IDataValue ToDataValue()
         {
-            return new RealValue(this.Value);
+            return new DataValues.RealValue(this.Value);
         }
 
         /// <publicRef>

@@ -63,7 +63,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// </remarks>
         public override IDataValue ToDataValue()
         {
-            return new SetValue(this.Value);
+            return new DataValues.SetValue(this.Value);
         }
 
         /// <publicRef>
@@ -83,7 +83,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// </p></remarks></publicRef>
         public override bool Equals(IExpressionValue value)
         {
-            return SetValue.IsSameIntArray(this.Value, Convert.ToSet(value));
+            return DataValues.SetValue.IsSameIntArray(this.Value, Convert.ToSet(value));
         }
 
         /// <publicRef>

@@ -5,7 +5,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 {
 	using Meta = PritaNor.Blaise.Meta.Runtime;
 
-	using Base = PritaNor.Blaise.Meta.Runtime;
+	using Base = PritaNor.Blaise.Data.DataStructure;
 	using Query = PritaNor.Blaise.Data.DataStructure;
 
 	abstract class StandardProcedure : IProcedure

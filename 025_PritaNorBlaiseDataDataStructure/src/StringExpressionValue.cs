@@ -71,7 +71,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// </remarks>
         public override IDataValue ToDataValue()
         {
-            return new StringValue(this.Value);
+            return new DataValues.StringValue(this.Value);
         }
 
         /// <publicRef>

@@ -41,7 +41,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// </publicRef>
         public override IDataValue ToDataValue()
         {
-            return new TimeValue(this.Value);
+            return new DataValues.TimeValue(this.Value);
         }
 
         /// <publicRef>

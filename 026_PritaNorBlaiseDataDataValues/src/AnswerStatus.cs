@@ -24,6 +24,11 @@ namespace PritaNor.Blaise.Data.DataValues
         /// A special answer is present.
         /// </summary>
         [EnumMember]
-        SpecialAnswer = 2
+        SpecialAnswer = 2,
+
+        /// <summary>
+        /// A block holds an invalid answer (the data record's block status; no value reports it).
+        /// </summary>
+        Invalid = 3
     }
 }

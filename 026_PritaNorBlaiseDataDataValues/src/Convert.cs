@@ -26,7 +26,7 @@ namespace PritaNor.Blaise.Data.DataValues
     /// <summary>
     /// Rounds halves away from zero: 2.5 gives 3 and -2.5 gives -3.
     /// </summary>
-    public static decimal ToInteger(decimal value) {
+    public static decimal ToInteger(this decimal value) {
       return decimal.Round(value, MidpointRounding.AwayFromZero);
     }
 
@@ -34,7 +34,7 @@ namespace PritaNor.Blaise.Data.DataValues
     /// Rounds first, then checks the range, so 2147483647.4 is accepted but 2147483647.5 rounds out
     /// of range and throws.
     /// </summary>
-    public static int ToInt(decimal value) {
+    public static int ToInt(this decimal value) {
       var normal = ToInteger(value);
       if ((new decimal(int.MinValue) <= normal) && (normal <= new decimal(int.MaxValue)))
         return (int)normal;
@@ -46,7 +46,7 @@ namespace PritaNor.Blaise.Data.DataValues
     /// The range check uses the rounded value, but the fractional seconds are still added, so 90.6
     /// gives 00:01:30.6 on 1 January of year 1.
     /// </summary>
-    public static DateTime ToTime(decimal value) {
+    public static DateTime ToTime(this decimal value) {
       var normal = ToInteger(value);
       if ((0 <= normal) && (normal <= int.MaxValue)) {
         var result = new DateTime();
@@ -61,7 +61,7 @@ namespace PritaNor.Blaise.Data.DataValues
     /// Counts whole days from 1 January of year 1: 0 gives that day and 31 gives 1 February of year
     /// 1.
     /// </summary>
-    public static DateTime ToDate(decimal value) {
+    public static DateTime ToDate(this decimal value) {
       var normal = ToInteger(value);
       if ((0 <= normal) && (normal <= int.MaxValue)) {
         var result = new DateTime();

@@ -10,6 +10,7 @@ namespace PritaNor.Blaise.Data.Shared
 	{
 		Default = 0,
 		Lookup = 0x01,
-		Classify = 0x02
+		Classify = 0x02,
+		RequestValue = 0x04
 	}
 }

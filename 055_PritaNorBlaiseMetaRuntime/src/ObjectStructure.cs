@@ -33,6 +33,9 @@ namespace PritaNor.Blaise.Meta.Runtime
         /// The last member. New members should be appended after it so existing values stay the
         /// same.
         /// </summary>
-        Constant
+        Constant,
+
+        // The data record (025) evaluates a quantifier name as it does a field
+        Quantifier
     }
 }

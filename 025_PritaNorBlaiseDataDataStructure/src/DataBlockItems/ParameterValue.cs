@@ -5,6 +5,7 @@ using System.Xml.Schema;
 
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
+using XmlConvert = System.Xml.XmlConvert;
 using PritaNor.Blaise.Meta.Runtime;
 
 namespace PritaNor.Blaise.Data.DataStructure.DataBlockItems

@@ -33,7 +33,20 @@ namespace PritaNor.Blaise.Meta.Runtime.Statements
         /// <summary>
         /// Perform a Lookup on the field
         /// </summary>
-        Lookup = 16
+        Lookup = 16,
+
+        // Methods the data record (025) applies besides the statement ones above
+        Must = 32,
+
+        Mandatory = 64,
+
+        Design = 128,
+
+        Execute = 256,
+
+        FillCalculatedField = 512,
+
+        FillSomething = 1024
     }
     #endregion
 }

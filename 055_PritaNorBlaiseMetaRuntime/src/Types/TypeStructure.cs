@@ -22,6 +22,10 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
     DeltaDate = 0x400,
     DeltaTime = 0x800,
     BlockName = 0x1000,
-    DatamodelName = 0x2000
+    DatamodelName = 0x2000,
+
+    // Kinds the data record (025) handles apart from the ones above
+    ExternalFunction = 0x4000,
+    Table = 0x8000
   }
 }
