@@ -29,6 +29,9 @@ namespace PritaNor.Blaise.Data.DataValues
         /// <summary>
         /// A block holds an invalid answer (the data record's block status; no value reports it).
         /// </summary>
-        Invalid = 3
+        Invalid = 3,
+
+        // The names 029, 035, 043, 061, 093, 094, 098 and 106 use for the same states
+        Answered = Response, Special = SpecialAnswer, SpecialValue = SpecialAnswer
     }
 }

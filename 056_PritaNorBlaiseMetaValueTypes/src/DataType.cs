@@ -58,6 +58,18 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         [EnumMember]
         Integer = 256,
 
+        /// <summary>
+        /// The data type is the TEXT data type.
+        /// </summary>
+        [EnumMember]
+        Text = 64,
+
+        /// <summary>
+        /// No data type is assigned yet.
+        /// </summary>
+        [EnumMember]
+        Undefined = 0,
+
         // Types the rules engine (108) and the data provider (029) tell apart from the ones
         // above; no value class is made for them
         Datetime = 512,
