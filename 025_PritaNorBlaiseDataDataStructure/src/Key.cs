@@ -78,9 +78,9 @@ namespace PritaNor.Blaise.Data.DataStructure
         StringBuilder sb = new StringBuilder();
         bool AllFieldsFilled = true;
 
-        foreach (IDataField @field in Fields)
+        foreach (IDataField field in Fields)
         {
-          string keyvalue = GetKeyValue(@field);
+          string keyvalue = GetKeyValue(field);
 
           if (!string.IsNullOrEmpty(keyvalue))
           {
@@ -109,7 +109,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         if (!string.IsNullOrEmpty(value))
         {
           int pos = 0;
-          foreach (IDataField @field in Fields)
+          foreach (IDataField field in Fields)
           {
             // Once the input is used up, the remaining fields are left untouched rather than
             // cleared.
@@ -118,58 +118,58 @@ namespace PritaNor.Blaise.Data.DataStructure
               string inputvalue = null;
               int fieldvaluelength = 0;
 
-              switch (@field.Value.DataType)
+              switch (field.Value.DataType)
               {
                 case Meta.ValueTypes.DataType.Date:
-                  fieldvaluelength = (@field.Value as DataValue<DateTime>).GetKeyValue(true).Length;
+                  fieldvaluelength = (field.Value as DataValue<DateTime>).GetKeyValue(true).Length;
                   // The width comes from the field's current padded key value, so the input must
                   // hold exactly that many characters for this field or Substring throws.
                   inputvalue = value.Substring(pos, fieldvaluelength);
-                  @field.Value.Assign(inputvalue);
+                  field.Value.Assign(inputvalue);
                   break;
 
                 case Meta.ValueTypes.DataType.Time:
-                  fieldvaluelength = (@field.Value as DataValue<DateTime>).GetKeyValue(true).Length;
+                  fieldvaluelength = (field.Value as DataValue<DateTime>).GetKeyValue(true).Length;
                   inputvalue = value.Substring(pos, fieldvaluelength);
-                  @field.Value.Assign(inputvalue);
+                  field.Value.Assign(inputvalue);
                   break;
 
                 case Meta.ValueTypes.DataType.Integer:
-                  fieldvaluelength = (@field.Value as DataValue<decimal>).GetKeyValue(true).Length;
+                  fieldvaluelength = (field.Value as DataValue<decimal>).GetKeyValue(true).Length;
                   inputvalue = value.Substring(pos, fieldvaluelength);
-                  @field.Value.Assign(inputvalue);
+                  field.Value.Assign(inputvalue);
                   break;
 
                 case Meta.ValueTypes.DataType.Real:
-                  fieldvaluelength = (@field.Value as DataValue<decimal>).GetKeyValue(true).Length;
+                  fieldvaluelength = (field.Value as DataValue<decimal>).GetKeyValue(true).Length;
                   inputvalue = value.Substring(pos, fieldvaluelength);
-                  @field.Value.Assign(inputvalue);
+                  field.Value.Assign(inputvalue);
                   break;
 
                 case Meta.ValueTypes.DataType.Enumeration:
-                  fieldvaluelength = (@field.Value as DataValue<int>).GetKeyValue(true).Length;
+                  fieldvaluelength = (field.Value as DataValue<int>).GetKeyValue(true).Length;
                   inputvalue = value.Substring(pos, fieldvaluelength);
-                  @field.Value.Assign(inputvalue);
+                  field.Value.Assign(inputvalue);
                   break;
 
                 case Meta.ValueTypes.DataType.Set:
-                  fieldvaluelength = (@field.Value as DataValue<int[]>).GetKeyValue(true).Length;
+                  fieldvaluelength = (field.Value as DataValue<int[]>).GetKeyValue(true).Length;
                   inputvalue = value.Substring(pos, fieldvaluelength);
-                  @field.Value.Assign(inputvalue);
+                  field.Value.Assign(inputvalue);
                   break;
 
                 case Meta.ValueTypes.DataType.Classification:
-                  fieldvaluelength = (@field.Value as DataValue<string>).GetKeyValue(true).Length;
+                  fieldvaluelength = (field.Value as DataValue<string>).GetKeyValue(true).Length;
                   inputvalue = value.Substring(pos, fieldvaluelength);
-                  @field.Value.Assign(inputvalue);
+                  field.Value.Assign(inputvalue);
                   break;
 
                 case Meta.ValueTypes.DataType.String:
-                  fieldvaluelength = (@field.Value as DataValue<string>).GetKeyValue(true).Length;
+                  fieldvaluelength = (field.Value as DataValue<string>).GetKeyValue(true).Length;
                   // Trailing padding added for Ascii keys is trimmed before assigning, so the
                   // stored text has no trailing blanks.
                   inputvalue = value.Substring(pos, fieldvaluelength).TrimEnd();
-                  @field.Value.Assign(inputvalue);
+                  field.Value.Assign(inputvalue);
                   break;
               }
               // Fields of a type not handled above advance by zero and so consume none of the

@@ -1,0 +1,101 @@
+using System;
+using System.IO;
+using System.Xml;
+using PritaNor.Blaise.Data.DataStructure;
+using PritaNor.Blaise.Data.DataStructure.ComputableFunctions;
+using PritaNor.Blaise.Data.DataValues;
+using PritaNor.Blaise.Meta.Runtime;
+using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
+using Xunit;
+using M = PritaNor.Blaise.Meta.Model;
+using RouteStatus = PritaNor.Blaise.Data.DataStructure.RouteStatus;
+
+namespace PritaNor.Blaise.Tests
+{
+    public class Part025_DataStructureTests
+    {
+        private static M.IAtomicNameExpression Name(M.IDataModel model, string name)
+        {
+            var result = (M.IAtomicNameExpression)model.Definitions.CreateExpression(M.ExpressionStructure.Name);
+            result.Name = name;
+            return result;
+        }
+
+        // A small survey: Age (0..120) is asked, Name only when Age > 17.
+        private static IPreparedDatamodel CreateSurvey()
+        {
+            M.IDataModel model = M.MetaFactory.CreateDataModel();
+            model.Name = "Survey";
+            ((M.IFieldDefinition)model.Definitions.Add("Name", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
+            ((M.IFieldDefinition)model.Definitions.Add("Age", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateRangeType(0, 120);
+            M.IStatementCollection statements = model.GetStatements(true);
+            ((M.IRouteStatement)statements.Add(M.StatementStructure.Route)).MainField = Name(model, "Age");
+            var adult = (M.IIfThenElseStatement)statements.Add(M.StatementStructure.IfThenElse);
+            var greater = (M.IAppliedFunctionExpression)model.Definitions.CreateExpression(M.ExpressionStructure.AppliedFunction);
+            greater.FunctionName.Name = ">";
+            greater.Arguments.Add(Name(model, "Age"));
+            var seventeen = (M.IConstantExpression)model.Definitions.CreateExpression(M.ExpressionStructure.Constant);
+            seventeen.Text = "17";
+            seventeen.TypeStructure = M.ConstantTypeStructure.Number;
+            greater.Arguments.Add(seventeen);
+            adult.Condition.Expression = greater;
+            ((M.IRouteStatement)adult.ThenBranch.Add(M.StatementStructure.Route)).MainField = Name(model, "Name");
+            return (IPreparedDatamodel)PreparedDatamodelCreator.Convert(model);
+        }
+
+        private static IHierarchicalRecord CreateRecord(string age, string name)
+        {
+            var record = (IHierarchicalRecord)DataFactory.GetDataRecord(CreateSurvey());
+            ((IDataField)record.GetField("Age")).Value.Assign(age);
+            ((IDataField)record.GetField("Name")).Value.Assign(name);
+            record.ExecuteRules();
+            return record;
+        }
+
+        [Theory]
+        [InlineData("30", RouteStatus.Ask)]
+        [InlineData("17", RouteStatus.OffRoute)]
+        [InlineData("", RouteStatus.OffRoute)]
+        public void Rules_AskNameOnlyOfAnAdult(string age, RouteStatus expected)
+        {
+            IHierarchicalRecord record = CreateRecord(age, "'Ann'");
+
+            Assert.Equal(RouteStatus.Ask, record.GetField("Age").RouteStatus);
+            Assert.Equal(expected, record.GetField("Name").RouteStatus);
+        }
+
+        [Fact]
+        public void Record_TravelsAsCompressedXml()
+        {
+            var stream = new MemoryStream();
+            CreateRecord("30", "'Ann'").WriteCompressedData(stream);
+
+            IDataRecord read = DataFactory.GetDataRecord(CreateSurvey());
+            read.ReadCompressedData(new MemoryStream(stream.ToArray()));
+
+            Assert.Equal(30m, ((IDataValue<decimal>)((IDataField)read.GetField("Age")).Value).Value);
+            Assert.Equal("Ann", ((IDataValue<string>)((IDataField)read.GetField("Name")).Value).Value);
+        }
+
+        public static TheoryData<FunctionIdentifier, IExpressionValue[], object> Functions = new TheoryData<FunctionIdentifier, IExpressionValue[], object>
+        {
+            // Born on 29 February: a year older only from 1 March in a non-leap year
+            { FunctionIdentifier.Age, new IExpressionValue[] { new DateExpressionValue(new DateTime(2000, 2, 29)), new DateExpressionValue(new DateTime(2001, 2, 28)) }, 0m },
+            { FunctionIdentifier.Age, new IExpressionValue[] { new DateExpressionValue(new DateTime(2000, 2, 29)), new DateExpressionValue(new DateTime(2001, 3, 1)) }, 1m },
+            { FunctionIdentifier.SubString, new IExpressionValue[] { new StringExpressionValue("abcdef"), new IntegerExpressionValue(5), new IntegerExpressionValue(9) }, "ef" },
+            { FunctionIdentifier.Greater, new IExpressionValue[] { new IntegerExpressionValue(18), new IntegerExpressionValue(17) }, true },
+        };
+
+        [Theory]
+        [MemberData(nameof(Functions))]
+        public void StandardFunction_Evaluates(FunctionIdentifier id, IExpressionValue[] arguments, object expected)
+        {
+            var values = new ExpressionValueCollection();
+            values.AddRange(arguments);
+
+            IExpressionValue result = new ValueFunctionCollection()[id].Evaluate(values);
+
+            Assert.Equal(expected, result.UntypedValue);
+        }
+    }
+}
