@@ -18,6 +18,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using BaseEngine = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using AnswerStatus = PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues.AnswerStatus;
+using ValidationStatus = PritaNor.Blaise.Data.Shared.ValidationStatus;
 
 namespace PritaNor.Blaise.Data.DataStructure
 {
