@@ -5,7 +5,6 @@ using PritaNor.Blaise.Meta.Runtime.Texts;
 
 using Meta = PritaNor.Blaise.Meta.Runtime;
 using Texts = PritaNor.Blaise.Meta.Runtime.Texts;
-using Computed = PritaNor.Blaise.Runtime.Computed;
 
 namespace PritaNor.Blaise.Runtime.Routing
 {

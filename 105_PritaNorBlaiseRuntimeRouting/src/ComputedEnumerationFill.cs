@@ -50,7 +50,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// records the file of the used datamodel that defines it. If that datamodel is not listed,
         /// FileName is left as it was.
         /// </summary>
-        private void SetTypeName(Data.DataStructure.IDataField dataField)
+        private void SetTypeName(Blaise.Data.DataStructure.IDataField dataField)
         {
             if (dataField != null)
             {
@@ -73,7 +73,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// then recorded. Field-texted enumerations also copy the category's own text fills. In
         /// every other case the text fills are cleared.
         /// </summary>
-        internal override void Assign(Data.DataValues.IDataValue value, Data.DataStructure.IDataField dataField)
+        internal override void Assign(Blaise.Data.DataValues.IDataValue value, Blaise.Data.DataStructure.IDataField dataField)
         {
             base.Assign(value, dataField);
             // For an enumeration we have to get IndexedValue which refers to the fulltext, to name
@@ -115,7 +115,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 
         #region IComputedEnumerationFill Members
 
-        public override Data.Shared.FillType FillType
+        public override Blaise.Data.Shared.FillType FillType
         {
             get { return Data.Shared.FillType.Enumeration; }
         }

@@ -7,13 +7,11 @@ using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
 
-using PritaNor.Blaise.Runtime.Computed;
 
 using PritaNor.Blaise.Runtime.Data;
 
 using Blaise = PritaNor.Blaise;
 using Shared = PritaNor.Blaise.Shared;
-using Computed = PritaNor.Blaise.Runtime.Computed;
 using Routing = PritaNor.Blaise.Runtime.Routing;
 using Data = PritaNor.Blaise.Data;
 using Meta = PritaNor.Blaise.Meta.Runtime;
@@ -80,7 +78,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// For a classification, the stored text is the item's FullName when it can be found, and
         /// otherwise the raw classification value. All other data types are copied as they are.
         /// </summary>
-        internal virtual void Assign(DataValues.IDataValue value, Data.DataStructure.IDataField dataField)
+        internal virtual void Assign(DataValues.IDataValue value, Blaise.Data.DataStructure.IDataField dataField)
         {
             if (value.DataType == DataType.Classification)
             {
@@ -144,7 +142,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 
         #region abstract IComputedFill Members
 
-        public abstract Data.Shared.FillType FillType
+        public abstract Blaise.Data.Shared.FillType FillType
         {
             get;
         }

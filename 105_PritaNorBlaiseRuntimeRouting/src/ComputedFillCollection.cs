@@ -9,12 +9,11 @@ using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 
 using Routing = PritaNor.Blaise.Runtime.Routing;
-using Computed = PritaNor.Blaise.Runtime.Computed;
 using DataStructure = PritaNor.Blaise.Data.DataStructure;
 using Data = PritaNor.Blaise.Data;
 using Meta = PritaNor.Blaise.Meta.Runtime;
 using Types = PritaNor.Blaise.Meta.Runtime.Types;
-using ValueTypes = Blaise.Meta.ValueTypes;
+using ValueTypes = PritaNor.Blaise.Meta.ValueTypes;
 
 namespace PritaNor.Blaise.Runtime.Routing
 {

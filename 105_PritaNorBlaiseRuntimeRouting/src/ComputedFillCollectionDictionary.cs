@@ -12,7 +12,7 @@ namespace PritaNor.Blaise.Runtime.Routing
     /// their string key.
     /// </summary>
     internal class ComputedFillCollectionDictionary :
-        Shared.InterfaceCollection<
+        Shared.Collections.InterfaceCollection<
                    IdentifiableFillCollection, 
                    IComputedFillCollection>,
         IComputedFillCollectionDictionary

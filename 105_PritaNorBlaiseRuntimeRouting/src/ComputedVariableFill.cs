@@ -3,7 +3,6 @@ using PritaNor.Blaise.Meta.Runtime;
 using Blaise = PritaNor.Blaise;
 using Data = PritaNor.Blaise.Data;
 using Meta = PritaNor.Blaise.Meta.Runtime;
-using Computed = PritaNor.Blaise.Runtime.Computed;
 using Routing = PritaNor.Blaise.Runtime.Routing;
 
 using DataValues = PritaNor.Blaise.Data.DataValues;
@@ -16,13 +15,13 @@ namespace PritaNor.Blaise.Runtime.Routing
     internal class ComputedVariableFill :
         ComputedFill
     {
-        internal ComputedVariableFill(Meta.Expressions.IExpression definition, string variableName) : base(definition, variableName)
+        internal ComputedVariableFill(Meta.Runtime.Expressions.IExpression definition, string variableName) : base(definition, variableName)
         {
         }
 
         #region IComputedFill Members
 
-        public override Data.Shared.FillType FillType
+        public override Blaise.Data.Shared.FillType FillType
         {
             get { return Data.Shared.FillType.Variable; }
         }

@@ -1,6 +1,5 @@
 using System;
 
-using Computed = PritaNor.Blaise.Runtime.Computed;
 using Meta = PritaNor.Blaise.Meta.Runtime;
 using Shared = PritaNor.Blaise.Shared.Collections;
 using Routing = PritaNor.Blaise.Runtime.Routing;
@@ -14,18 +13,18 @@ namespace PritaNor.Blaise.Runtime.Routing
     /// </summary>
     internal class FieldFillCollection : RoleTextsFillCollection
     {
-        internal FieldFillCollection(Meta.IFieldInformation fieldInformation) 
+        internal FieldFillCollection(Meta.Runtime.IFieldInformation fieldInformation) 
             : this(fieldInformation, true)
         {
         }
 
-        internal FieldFillCollection(Meta.IFieldInformation fieldInformation, bool includeRoleTexts)
+        internal FieldFillCollection(Meta.Runtime.IFieldInformation fieldInformation, bool includeRoleTexts)
             : base(fieldInformation.RoleTexts)
         {
             AddFills(fieldInformation.MetaEntity.GetType(fieldInformation.TypeName), fieldInformation.CategoryTexts);
         }
 
-        private void AddFills(Meta.Types.IBaseType type, Meta.Texts.ICategoryTextsCollection categoryTexts)
+        private void AddFills(Meta.Runtime.Types.IBaseType type, Meta.Runtime.Texts.ICategoryTextsCollection categoryTexts)
         {
             if (type != null)
             {
@@ -55,7 +54,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             }
         }
 
-        private void AddFills(Meta.Texts.ICategoryTexts categoryText)
+        private void AddFills(Meta.Runtime.Texts.ICategoryTexts categoryText)
         {
             foreach (Meta.Texts.IRoleTexts roleTexts in categoryText.RoleTexts)
             {
@@ -73,7 +72,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// <summary>
         /// True as soon as any text in the collection is composed. A null collection gives false.
         /// </summary>
-        internal static bool ContainsFills(Meta.Texts.ITextCollection texts)
+        internal static bool ContainsFills(Meta.Runtime.Texts.ITextCollection texts)
         {
             bool result = false;
             if (texts != null)

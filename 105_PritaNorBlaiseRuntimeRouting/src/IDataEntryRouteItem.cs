@@ -1,6 +1,7 @@
 using System;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Data.DataStructure;
+using RouteStatus = PritaNor.Blaise.Data.DataValues.RouteStatus;
 
 namespace PritaNor.Blaise.Runtime.Routing
     {

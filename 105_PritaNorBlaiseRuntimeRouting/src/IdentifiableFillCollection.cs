@@ -13,7 +13,7 @@ namespace PritaNor.Blaise.Runtime.Routing
     /// key, and the key cannot be set.
     /// </summary>
     internal abstract class IdentifiableFillCollection : ComputedFillCollection,
-        Shared.IIdentifiableObject
+        Shared.Collections.IIdentifiableObject
     {
         protected internal IdentifiableFillCollection()
             : base()

@@ -10,7 +10,7 @@ namespace PritaNor.Blaise.Runtime.Routing
     /// A keyed store of role and category fill collections, looked up by their Key.
     /// </summary>
     internal class IdentifiableFillCollectionCollection:
-        Shared.IdentifiableCollection<Routing.IdentifiableFillCollection>
+        Shared.Collections.IdentifiableCollection<Routing.IdentifiableFillCollection>
     {
         #region internal methods
         internal IdentifiableFillCollectionCollection() : base()

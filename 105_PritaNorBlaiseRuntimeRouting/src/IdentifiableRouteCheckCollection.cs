@@ -20,7 +20,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// </summary>
         /// <param name="definition">Definition of the basecheck</param>
         /// <returns>BaseCheck that is add</returns>
-        protected override BaseCheck  CreateBaseCheck(ICheckDefinition definition)
+        protected internal override BaseCheck  CreateBaseCheck(ICheckDefinition definition)
         {
             // The running BaseCheckCount is passed as the count of preceding base checks, so
             // checks must be created in definition order for the numbering to be consistent.
@@ -33,7 +33,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// </summary>
         /// <param name="definition">Definition of the arraycheck</param>
         /// <returns>ArrayCheck that can is created</returns>
-        protected override ArrayCheck CreateArrayCheck(ICheckDefinition definition)
+        protected internal override ArrayCheck CreateArrayCheck(ICheckDefinition definition)
         {
             // Array checks get the same preceding count, so their items are numbered after the
             // base checks already created.

@@ -8,7 +8,6 @@ using PritaNor.Blaise.Meta.Runtime.Expressions;
 
 using Blaise = PritaNor.Blaise;
 using Shared = PritaNor.Blaise.Shared.Collections;
-using Computed = PritaNor.Blaise.Runtime.Computed;
 using Routing = PritaNor.Blaise.Runtime.Routing;
 using DataStructure = PritaNor.Blaise.Data.DataStructure;
 using Data = PritaNor.Blaise.Data;
@@ -44,7 +43,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             return _fillsDictionary;
         }
 
-        internal RoleTextsFillCollection(Texts.IRoleTextsCollection roleTexts, System.Collections.Generic.IList<Data.DataStructure.IndexVariable> localIndexes)
+        internal RoleTextsFillCollection(Texts.IRoleTextsCollection roleTexts, System.Collections.Generic.IList<Blaise.Data.DataStructure.IndexVariable> localIndexes)
         {
             _allFills = new ComputedFillCollection();
             _fillsDictionary = new ComputedFillCollectionDictionary();

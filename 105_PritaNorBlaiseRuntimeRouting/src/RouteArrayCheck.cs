@@ -1,6 +1,5 @@
 using System;
 using PritaNor.Blaise.Data.Shared;
-using PritaNor.Blaise.Meta.Language;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Data.DataStructure;
@@ -20,7 +19,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         {
         }
 
-        protected override Check CreateCheck()
+        protected internal override Check CreateCheck()
         {
             // The item information is cast without a null check, so an array check definition must
             // always describe check items.

@@ -1,4 +1,3 @@
-using PritaNor.Blaise.Meta.Language;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Data.DataStructure;
@@ -20,7 +19,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         { 
         }
         
-        protected override Field CreateField()
+        protected internal override Field CreateField()
         {
             // Items reuse the parent's ParentName with this array's LocalName as atomic name, and
             // are built through DataFactory so item types can be arrays, blocks or values.

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using PritaNor.Blaise.Meta.Language;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Runtime;
-using PritaNor.Blaise.Meta.Runtime.Types.Fills;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Shared.Collections;
 
@@ -80,7 +78,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             }
         }
 
-        protected override void ReadXmlElements(XmlReader reader, bool isValidated, bool rulesChecksumChanged)
+        protected internal override void ReadXmlElements(XmlReader reader, bool isValidated, bool rulesChecksumChanged)
         {
             base.ReadXmlElements(reader, isValidated, rulesChecksumChanged);
 
@@ -97,7 +95,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             }
         }
 
-        protected override void WriteXmlElements(XmlWriter writer, XmlRecordWriteMode mode)
+        protected internal override void WriteXmlElements(XmlWriter writer, XmlRecordWriteMode mode)
         {
             base.WriteXmlElements(writer, mode);
 

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Xml;
-using PritaNor.Blaise.Meta.Language;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
-using PritaNor.Blaise.Meta.Runtime.Types.Fills;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Shared.Collections;
@@ -72,7 +70,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 
         #endregion
 
-        protected override void UpdateDefinition(IFieldInformation definition, IBaseType baseType)
+        protected internal override void UpdateDefinition(IFieldInformation definition, IBaseType baseType)
         {
             base.UpdateDefinition(definition, baseType);
             _computedFills = null;
@@ -167,7 +165,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         #endregion
 
  
-        protected override void ReadXmlElements(XmlReader reader, bool isValidated, bool rulesChecksumChanged)
+        protected internal override void ReadXmlElements(XmlReader reader, bool isValidated, bool rulesChecksumChanged)
         {
             base.ReadXmlElements(reader, isValidated, rulesChecksumChanged);
 
@@ -187,7 +185,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             }
         }
 
-        protected override void WriteXmlElements(XmlWriter writer, XmlRecordWriteMode mode, DataObjectKind kind, FieldKind fieldKindFilter)
+        protected internal override void WriteXmlElements(XmlWriter writer, XmlRecordWriteMode mode, DataObjectKind kind, FieldKind fieldKindFilter)
         {
             base.WriteXmlElements(writer, mode, kind, fieldKindFilter);
 

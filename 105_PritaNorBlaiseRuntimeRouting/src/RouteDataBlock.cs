@@ -10,6 +10,7 @@ using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.RoutePaths;
 using PritaNor.Blaise.Meta.Runtime.Statements;
 using PritaNor.Blaise.Meta.Runtime.Types;
+using RouteStatus = PritaNor.Blaise.Data.DataStructure.RouteStatus;
 
 namespace PritaNor.Blaise.Runtime.Routing
 {
@@ -20,17 +21,17 @@ namespace PritaNor.Blaise.Runtime.Routing
 		{
 		}
 
-		protected override IdentifiableFieldCollection CreateFieldCollection()
+		protected internal override IdentifiableFieldCollection CreateFieldCollection()
 		{
 			return new IdentifiableRouteFieldCollection(this);
 		}
 
-		protected override IdentifiableCheckCollection CreateCheckCollection()
+		protected internal override IdentifiableCheckCollection CreateCheckCollection()
 		{
 			return new IdentifiableRouteCheckCollection(this);
 		}
 
-		protected override IdentifiableGroupCollection CreateGroupCollection()
+		protected internal override IdentifiableGroupCollection CreateGroupCollection()
 		{
 			return new IdentifiableRouteGroupCollection(this);
 		}

@@ -129,7 +129,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// Reads the XML elements
         /// </summary>
         /// <param name="reader">The reader</param>
-        protected override void ReadXmlElements(XmlReader reader, bool isValidated, bool rulesChecksumChanged)
+        protected internal override void ReadXmlElements(XmlReader reader, bool isValidated, bool rulesChecksumChanged)
         {
             // The base elements must be read first; the computed fills element follows them in the
             // stream.
@@ -156,7 +156,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 		/// Derived from <see cref="RouteItem"/>
 		/// </summary>
 		/// <param name="writer">The XML writer</param>
-		protected override void WriteXmlElements(XmlWriter writer, XmlRecordWriteMode mode, DataObjectKind kind, FieldKind fieldKindFilter)
+		protected internal override void WriteXmlElements(XmlWriter writer, XmlRecordWriteMode mode, DataObjectKind kind, FieldKind fieldKindFilter)
 		{
 			base.WriteXmlElements(writer, mode, kind, fieldKindFilter);
 			// Only the UserTabSheet mode carries computed fills. The null test keeps the lazy
@@ -235,7 +235,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// </summary>
         /// <param name="definition">The type to take over to this data field</param>
         /// <param name="baseType">The base type of this data field (usually the type this data field had before the update)</param>
-        protected override void UpdateDefinition(IFieldInformation definition, IBaseType baseType)
+        protected internal override void UpdateDefinition(IFieldInformation definition, IBaseType baseType)
         {
             base.UpdateDefinition(definition, baseType);
             // The stored fills were built from the old definition; clearing them makes the next
@@ -246,7 +246,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// <summary>
         /// Initialize all necessary status information that is required to execute assignment and check rules
         /// </summary>
-        protected override void InitExecuteRules()
+        protected internal override void InitExecuteRules()
         {
             base.InitExecuteRules();
         }

@@ -73,7 +73,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// create the check settings object
         /// </summary>
         /// <returns>Specific check settings</returns>
-        protected override CheckSettings CreateCheckSettings(DataEntryBehaviour deb = DataEntryBehaviour.DataEntryApplication)
+        protected internal override CheckSettings CreateCheckSettings(DataEntryBehaviour deb = DataEntryBehaviour.DataEntryApplication)
         {
             return new RouteSettings(this, deb);
         }
@@ -92,7 +92,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// create route primary key parallel
         /// </summary>
         /// <returns>a new parallel</returns>
-        protected override PrimaryKeyParallel CreatePrimaryKeyParallel()
+        protected internal override PrimaryKeyParallel CreatePrimaryKeyParallel()
         {
             return new RoutePrimaryKeyParallel(this);
         }
@@ -101,7 +101,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// create route main parallel
         /// </summary>
         /// <returns>a new parallel</returns>
-        protected override MainParallel CreateMainParallel()
+        protected internal override MainParallel CreateMainParallel()
         {
             return new RouteMainParallel(this);
         }
@@ -118,7 +118,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// <param name="reader">The XmlReader</param>
         /// <param name="isHierarchicalRecord">True if this is a hierarchical record</param>
         /// <returns>Whether the next element is a start element</returns>
-        protected override bool IsStartElement(XmlReader reader, out bool isHierarchicalRecord)
+        protected internal override bool IsStartElement(XmlReader reader, out bool isHierarchicalRecord)
         {
             // The UserTabSheet element name is recognised here so that records written in that
             // mode (see ElementName) can be read back as hierarchical records.
@@ -415,7 +415,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// Writes the xml elements
         /// </summary>
         /// <param name="writer"></param>
-        protected override void WriteXmlElements(XmlWriter writer, XmlRecordWriteMode mode, FieldKind fieldKindFilter)
+        protected internal override void WriteXmlElements(XmlWriter writer, XmlRecordWriteMode mode, FieldKind fieldKindFilter)
         {
             base.WriteXmlElements(writer, mode, fieldKindFilter);
             // The role fills are written only when they were created, so a record that has no role
@@ -430,7 +430,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// Reads the Xml elements
         /// </summary>
         /// <param name="reader">The reader</param>
-        protected override void ReadXmlElements(XmlReader reader, bool isValidatedRecord, bool rulesChecksumChanged)
+        protected internal override void ReadXmlElements(XmlReader reader, bool isValidatedRecord, bool rulesChecksumChanged)
         {
             base.ReadXmlElements(reader, isValidatedRecord, rulesChecksumChanged);
             // Fills are stored only for validated records, so the reader looks for them only then.

@@ -166,7 +166,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// Refreshes <see cref="Definition"/> in case of update actions on the data model definition.
         /// </summary>
         /// <param name="definition">The definition of the specified name</param>
-        protected override void UpdateDefinition(IGroupDefinition definition)
+        protected internal override void UpdateDefinition(IGroupDefinition definition)
         {
             base.UpdateDefinition(definition);
             // Stale fills built from the old definition are dropped; the next access rebuilds them

@@ -66,7 +66,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             set { SetRouteFilter(value, true); }
         }
 
-        protected override void WriteXmlAttributes(XmlWriter writer)
+        protected internal override void WriteXmlAttributes(XmlWriter writer)
             {
             base.WriteXmlAttributes(writer);
 
@@ -78,7 +78,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             writer.WriteAttributeString(xmlErrorsReachabilityInfluence, Enum.GetName(typeof(ErrorsReachabilityInfluence), ErrorsReachabilityInfluence));
             }
 
-        protected override void ReadXmlAttributes(XmlReader reader)
+        protected internal override void ReadXmlAttributes(XmlReader reader)
             {
             base.ReadXmlAttributes(reader);
 

@@ -13,7 +13,7 @@ namespace PritaNor.Blaise.Runtime.Routing.Parallels
             {
             }
 
-        protected override BlockParallel CreateParallel(BlockField field)
+        protected internal override BlockParallel CreateParallel(BlockField field)
             {
             // A field that is not a RouteBlockField arrives as null.
             return new RouteBlockParallel(field as RouteBlockField);

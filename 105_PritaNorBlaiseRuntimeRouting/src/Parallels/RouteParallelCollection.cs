@@ -15,12 +15,12 @@ namespace PritaNor.Blaise.Runtime.Routing.Parallels
             {
             }
 
-        protected override DefinedBlockParallel CreateBlockParallel(IParallelDefinition definition, BlockField field)
+        protected internal override DefinedBlockParallel CreateBlockParallel(IParallelDefinition definition, BlockField field)
             {
             return new DefinedRouteBlockParallel(definition, field as RouteBlockField);
             }
 
-        protected override ArrayParallel CreateArrayParallel(IParallelDefinition definition, ArrayField field)
+        protected internal override ArrayParallel CreateArrayParallel(IParallelDefinition definition, ArrayField field)
             {
             return new RouteArrayParallel(definition, field as RouteArrayField);
             }
