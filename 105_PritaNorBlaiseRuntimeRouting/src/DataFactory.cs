@@ -101,7 +101,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         public virtual IRouteDataRecord CreateRecord(IPreparedDatamodel datamodel)
         {
             // Without an explicit behaviour a record is always created for Interviewing.
-            return new RouteDataRecord(datamodel, DataEntryBehaviour.Interviewing);
+            return new RouteDataRecord(datamodel, DataEntryBehaviour.StrictInterviewing);
         }
 
         public virtual IRouteDataRecord CreateRecord(IPreparedDatamodel datamodel, DataEntryBehaviour dataEntryBehaviour)

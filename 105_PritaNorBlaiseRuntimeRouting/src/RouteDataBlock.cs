@@ -11,6 +11,8 @@ using PritaNor.Blaise.Meta.Runtime.RoutePaths;
 using PritaNor.Blaise.Meta.Runtime.Statements;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using RouteStatus = PritaNor.Blaise.Data.DataStructure.RouteStatus;
+using IExpressionCollection = PritaNor.Blaise.Data.DataStructure.IExpressionCollection;
+using Condition = PritaNor.Blaise.Data.DataStructure.Condition;
 
 namespace PritaNor.Blaise.Runtime.Routing
 {
@@ -36,14 +38,14 @@ namespace PritaNor.Blaise.Runtime.Routing
 			return new IdentifiableRouteGroupCollection(this);
 		}
 
-		protected override void CheckField(ICheckSettings settings, RouteMethod method, DataField routeField, RouteStatus statusInBlock)
+		protected internal override void CheckField(ICheckSettings settings, RouteMethod method, DataField routeField, RouteStatus statusInBlock)
 		{
 			base.CheckField(settings, method, routeField, statusInBlock);
 			if (method != RouteMethod.Frequency)
 				this.ComputeFills(settings, (routeField as RouteDataField).AllFills);
 		}
 
-		protected override void CheckField(ICheckSettings settings, RouteMethod method, BlockField routeField, IExpressionCollection actualParameters, RouteStatus statusInBlock)
+		protected internal override void CheckField(ICheckSettings settings, RouteMethod method, BlockField routeField, IExpressionCollection actualParameters, RouteStatus statusInBlock)
 		{
 			base.CheckField(settings, method, routeField, actualParameters, statusInBlock);
 			// For frequency runs, fills of block fields are still computed when the block is
@@ -52,14 +54,14 @@ namespace PritaNor.Blaise.Runtime.Routing
 				this.ComputeFills(settings, (routeField as RouteBlockField).AllFills);
 		}
 
-		protected override void CheckGroup(ICheckSettings settings, RouteMethod method, Group group, RouteStatus statusInBlock)
+		protected internal override void CheckGroup(ICheckSettings settings, RouteMethod method, Group group, RouteStatus statusInBlock)
 		{
 			base.CheckGroup(settings, method, group, statusInBlock);
 			if (method != RouteMethod.Frequency)
 				this.ComputeFills(settings, (group as RouteGroup).AllFills);
 		}
 
-		protected override void CheckBaseCheck(CheckSettings settings, BaseCheck check, Condition evaluatedCheck)
+		protected internal override void CheckBaseCheck(CheckSettings settings, BaseCheck check, Condition evaluatedCheck)
 		{
 			base.CheckBaseCheck(settings, check, evaluatedCheck);
 			// Fills of a check are recomputed after every check evaluation, whatever the route

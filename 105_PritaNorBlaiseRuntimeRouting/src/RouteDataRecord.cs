@@ -62,7 +62,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// </summary>
         /// <param name="datamodel">The datamodel to create a data record for</param>
         /// <param name="deb">Serialization related</param>
-        protected internal RouteDataRecord(IPreparedDatamodel datamodel, DataEntryBehaviour deb = DataEntryBehaviour.DataEntryApplication)
+        protected internal RouteDataRecord(IPreparedDatamodel datamodel, DataEntryBehaviour deb = DataEntryBehaviour.CheckedEditing)
             : base(datamodel, deb)
         {
         }
@@ -73,7 +73,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// create the check settings object
         /// </summary>
         /// <returns>Specific check settings</returns>
-        protected internal override CheckSettings CreateCheckSettings(DataEntryBehaviour deb = DataEntryBehaviour.DataEntryApplication)
+        protected internal override CheckSettings CreateCheckSettings(DataEntryBehaviour deb = DataEntryBehaviour.CheckedEditing)
         {
             return new RouteSettings(this, deb);
         }

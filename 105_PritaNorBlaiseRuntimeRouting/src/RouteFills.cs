@@ -11,7 +11,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 {
     #region Implementations
 
-    internal class BaseComputedFill : IComputedEnumerationFill
+    internal class BaseComputedFill : IComputedEnumerationFill, IIdentifiableObject
     {
         private string _variableName;
         private FillType _fillType;

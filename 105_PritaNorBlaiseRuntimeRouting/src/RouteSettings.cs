@@ -35,10 +35,10 @@ namespace PritaNor.Blaise.Runtime.Routing
             // editing defaults.
             switch (dataEntryBehaviour)
                 {
-                case DataEntryBehaviour.Free:
+                case DataEntryBehaviour.FreeInterviewing:
                     SetDefaultFreeInterviewingValues();
                     break;
-                case DataEntryBehaviour.Strict:
+                case DataEntryBehaviour.StrictInterviewing:
                     SetDefaultStrictInterviewingValues();
                     break;
                 default:
@@ -50,7 +50,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// <summary>
         /// Constructor for disconnected mode.
         /// </summary>
-        internal RouteSettings(RouteDataRecord record) : this(record, DataEntryBehaviour.Strict) { }
+        internal RouteSettings(RouteDataRecord record) : this(record, DataEntryBehaviour.StrictInterviewing) { }
 
         public RouteFilter RouteFilter
         {
