@@ -11,6 +11,8 @@ namespace PritaNor.Blaise.Data.Shared
 		Default = 0,
 		Lookup = 0x01,
 		Classify = 0x02,
-		RequestValue = 0x04
+		ShowDefault = 0x04,
+		StartDefault = 0x08,
+		RequestValue = 0x10
 	}
 }

@@ -70,10 +70,15 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         [EnumMember]
         Undefined = 0,
 
+        // The types 003 converts besides the ones above
+        Status = 512,
+        Percentage = 1024,
+        ExternalObject = 2048,
+
         // Types the rules engine (108) and the data provider (029) tell apart from the ones
         // above; no value class is made for them
-        Datetime = 512,
-        Money = 1024,
-        Boolean = 2048
+        Datetime = 4096,
+        Money = 8192,
+        Boolean = 16384
     }
 }
