@@ -14,7 +14,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 	/// <summary>
 	/// Context of an IRouteHierarchicalRecord in a data block or data object collection(derived ifrom <see cref="IRouteDataRecord"/>)
 	/// </summary>
-	public class RouteDataRecord : HierarchicalDataRecord, IRouteDataRecord
+	public class RouteDataRecord : HierarchicalDataRecord, IRouteDataRecord, PritaNor.Blaise.Runtime.Data.IServiceContract.IHasDataServiceProvider
 	{
         /// <summary>
         /// Stays null until needed. WriteXmlElements writes the role fills only when this is
