@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Data.Shared;
-using PritaNor.Blaise.Meta.Runtime.Rules;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Xml.Schema;
@@ -27,7 +26,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         private InvolvedFieldCollection _involvedFields;
         private bool _involvedFieldsChanged;
         private string _customEditFieldName;
-        private IExpression _expression;
+        private Meta.Runtime.Expressions.IExpression _expression;
         private INameExpressionCollection _involving;
 
         #region Serialize
@@ -205,7 +204,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// <summary>
         /// Gets the Condition Expression, with XCurrentindex expressions substituted
         /// </summary>
-        public IExpression Expression
+        public Meta.Runtime.Expressions.IExpression Expression
         {
             get
             {

@@ -5,6 +5,7 @@ using System.Xml.Schema;
 
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
+using XmlConvert = System.Xml.XmlConvert;
 using PritaNor.Blaise.Meta.Runtime;
 
 namespace PritaNor.Blaise.Data.DataStructure.DataBlockItems
@@ -50,7 +51,7 @@ namespace PritaNor.Blaise.Data.DataStructure.DataBlockItems
 						// Nested arrays recurse until a non-array member type is reached.
 						return ParameterValue.CanBeParameterValue(arrayType.MetaEntity.GetType(arrayType.MemberType));
 
-					case TypeStructure.Block:
+					case TypeStructure.BlockName:
 					case TypeStructure.Table:
 					case TypeStructure.Classification:
 					case TypeStructure.Set:
@@ -74,7 +75,7 @@ namespace PritaNor.Blaise.Data.DataStructure.DataBlockItems
 							return new ArrayParameterValue(arrayType);
 						}
 						return null;
-					case TypeStructure.Block:
+					case TypeStructure.BlockName:
 					case TypeStructure.Table:
 					case TypeStructure.Classification:
 					case TypeStructure.Set:
