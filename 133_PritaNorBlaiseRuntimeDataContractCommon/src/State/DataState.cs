@@ -7,23 +7,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.State
     /// The part of the interview state the data service needs: which record of which instrument.
     /// </summary>
     [DataContract(Namespace = "http://www.blaise.com/common/2013/03")]
-    public class DataState
+    public class DataState : BaseState
     {
-        [DataMember]
-        public Guid InstrumentId { get; set; }
-
-        [DataMember]
-        public string InstrumentName { get; set; }
-
-        [DataMember]
-        public string ServerPark { get; set; }
-
-        [DataMember]
-        public string LanguageName { get; set; }
-
-        [DataMember]
-        public string ParallelName { get; set; }
-
         [DataMember]
         public string RuleSessionId { get; set; }
 

@@ -7,23 +7,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.State
     /// The part of the interview state the rules service needs.
     /// </summary>
     [DataContract(Namespace = "http://www.blaise.com/common/2013/03")]
-    public class RulesState
+    public class RulesState : BaseState
     {
-        [DataMember]
-        public Guid InstrumentId { get; set; }
-
-        [DataMember]
-        public string InstrumentName { get; set; }
-
-        [DataMember]
-        public string ServerPark { get; set; }
-
-        [DataMember]
-        public string LanguageName { get; set; }
-
-        [DataMember]
-        public string ParallelName { get; set; }
-
         [DataMember]
         public string RuleSessionId { get; set; }
 
@@ -32,11 +17,5 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.State
 
         [DataMember]
         public string DataEntrySettingsName { get; set; }
-
-        [DataMember]
-        public bool IsCati { get; set; }
-
-        [DataMember]
-        public bool IsCawi { get; set; }
     }
 }

@@ -1,0 +1,34 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace PritaNor.Blaise.Runtime.DataContract.Common.State
+{
+    /// <summary>
+    /// What every service state names: the instrument on its server park, the language and
+    /// parallel in use and the interviewing kind.
+    /// </summary>
+    [DataContract(Namespace = "http://www.blaise.com/common/2013/03")]
+    public class BaseState
+    {
+        [DataMember]
+        public Guid InstrumentId { get; set; }
+
+        [DataMember]
+        public string InstrumentName { get; set; }
+
+        [DataMember]
+        public string ServerPark { get; set; }
+
+        [DataMember]
+        public string LanguageName { get; set; }
+
+        [DataMember]
+        public string ParallelName { get; set; }
+
+        [DataMember]
+        public bool IsCati { get; set; }
+
+        [DataMember]
+        public bool IsCawi { get; set; }
+    }
+}
