@@ -22,6 +22,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.DataKey
         FormID,
 
         [EnumMember]
-        KeyValue
+        KeyValue,
+        // Other names the data service uses for the same two kinds.
+        FormIDKey = FormID, DataKeyFormID = FormID, KeyValueKey = KeyValue, DataKeyKeyValue = KeyValue
     }
 }

@@ -37,6 +37,11 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules
 
         [DataMember]
         public LookupInformation LookupInformation { get; set; }
+
+        public ILookupInformation GetLookupInformation()
+        {
+            return LookupInformation;
+        }
     }
 
     [DataContract(Namespace = "http://www.blaise.com/rules/2014/03")]
@@ -68,6 +73,11 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules
 
         [DataMember]
         public LookupInformation LookupInformation { get; set; }
+
+        public ILookupInformation GetLookupInformation()
+        {
+            return LookupInformation;
+        }
     }
 
     [DataContract(Namespace = "http://www.blaise.com/rules/2016/06")]
@@ -99,6 +109,11 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules
 
         [DataMember]
         public LookupInformation201606 LookupInformation { get; set; }
+
+        public ILookupInformation GetLookupInformation()
+        {
+            return LookupInformation;
+        }
     }
 
     /// <summary>

@@ -151,7 +151,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface IHyperLink : IUriControl
+    public interface IHyperLink : IUriControl, Common.TextMarkup.IHasGetText, IHasFont
     {
     }
 
@@ -199,7 +199,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface ILanguageSelector : IBaseControl
+    public interface ILanguageSelector : IBaseControl, IHasFont
     {
     }
 

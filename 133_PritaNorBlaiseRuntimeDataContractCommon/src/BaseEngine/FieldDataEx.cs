@@ -35,5 +35,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine
     {
         [DataMember]
         public List<FieldDataEx> FieldData { get; set; }
+
+        public bool ContainsData
+        {
+            get { return FieldData != null && FieldData.Count > 0; }
+        }
     }
 }

@@ -1,4 +1,6 @@
+using System;
 using System.Runtime.Serialization;
+using PritaNor.Blaise.Meta.ValueTypes;
 
 namespace PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition
 {
@@ -16,6 +18,14 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition
         {
             Name = name;
             FieldType = fieldType;
+        }
+
+        /// <summary>
+        /// A field of the engine's data type; the field type is the one of the same name.
+        /// </summary>
+        public BasicFieldDefinition(string name, DataType dataType)
+            : this(name, (FieldDefinitionType)Enum.Parse(typeof(FieldDefinitionType), Enum.GetName(typeof(DataType), dataType)))
+        {
         }
 
         [DataMember]

@@ -8,6 +8,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.LayoutSetGroup
     {
         string Name { get; set; }
         IEnumerable<ILayoutSet> GetLayoutSets();
+        ILayoutSet GetActualLayoutSet();
     }
 
     /// <summary>
@@ -29,6 +30,11 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.LayoutSetGroup
         {
             return LayoutSets;
         }
+
+        public ILayoutSet GetActualLayoutSet()
+        {
+            return ActualLayoutSet;
+        }
     }
 
     /// <summary>
@@ -49,6 +55,11 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.LayoutSetGroup
         public IEnumerable<ILayoutSet> GetLayoutSets()
         {
             return LayoutSets;
+        }
+
+        public ILayoutSet GetActualLayoutSet()
+        {
+            return ActualLayoutSet;
         }
     }
 

@@ -71,7 +71,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces
     /// A field as the rules engine validated it: its answer, route state, edit mode, fills and
     /// property answers.
     /// </summary>
-    public interface IValidatedField : IHasRoleTextFills
+    public interface IValidatedField : IHasRoleTextFills, IHasGetLookupInformation
     {
         BasicFieldDefinition FieldDefinition { get; set; }
         new IEnumerable<RoleTextFills> Fills { get; set; }

@@ -12,7 +12,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules.ValidationErrors
     {
         [EnumMember] Unresolved,
         [EnumMember] Check,
-        [EnumMember] FieldOutOfRange
+        [EnumMember] FieldOutOfRange,
+        // Other names the data entry logic uses for the route and range errors.
+        Route = Unresolved, Range = FieldOutOfRange
     }
 
     /// <summary>
@@ -98,6 +100,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules.ValidationErrors
     public class RangeValidationError2 : ValidationError2
     {
         public override KindOfValidationError KindOfError => KindOfValidationError.FieldOutOfRange;
+
+        [DataMember]
+        public string OutOfRangeValue { get; set; }
     }
 
     /// <summary>
