@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces;
 
 namespace PritaNor.Blaise.Runtime.DataContract.Rules
@@ -9,10 +8,5 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules
     public interface IFieldNameResponse : IRulesServiceResponse
     {
         string FieldName { get; set; }
-    }
-
-    public interface IHasParallels2
-    {
-        List<ValidatedParallel2> Parallels { get; set; }
     }
 }

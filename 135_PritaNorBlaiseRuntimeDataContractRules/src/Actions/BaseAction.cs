@@ -11,17 +11,13 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules.Actions
     /// </summary>
     [DataContract(Namespace = "http://www.blaise.com/rules/2013/03")]
     [KnownType(typeof(RouteAction))]
-    [KnownType(typeof(NextFieldOnRouteAction))]
-    [KnownType(typeof(PreviousFieldOnRouteAction))]
     [KnownType(typeof(FirstFieldOnRouteAction))]
-    [KnownType(typeof(LastFieldOnRouteAction))]
-    [KnownType(typeof(GoToFieldAction))]
-    [KnownType(typeof(SuppressSignalAction))]
     [KnownType(typeof(SelectRecordAction))]
-    [KnownType(typeof(EndSessionAction))]
     [KnownType(typeof(DeleteInstrumentSessionsAction))]
-    [KnownType(typeof(ValidateRecordAction))]
     [KnownType(typeof(ValidateRecordAction2))]
+    [KnownType(typeof(GoToFieldAction3))]
+    [KnownType(typeof(PreviousFieldOnRouteAction3))]
+    [KnownType(typeof(LastFieldOnRouteAction3))]
     [KnownType(typeof(GetPrimaryKeyValueAction3))]
     [KnownType(typeof(VoidResponseAction2))]
     [KnownType(typeof(EndSessionAction2))]
@@ -57,57 +53,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules.Actions
     }
 
     [DataContract(Namespace = "http://www.blaise.com/rules/2013/03")]
-    public class NextFieldOnRouteAction : RouteAction, INextFieldOnRouteAction
-    {
-        [DataMember]
-        public string CurrentFieldName { get; set; }
-
-        public override ActionType ActionType => ActionType.NextFieldOnRoute;
-    }
-
-    [DataContract(Namespace = "http://www.blaise.com/rules/2013/03")]
-    public class PreviousFieldOnRouteAction : RouteAction, IPreviousFieldOnRouteAction
-    {
-        [DataMember]
-        public string CurrentFieldName { get; set; }
-
-        public override ActionType ActionType => ActionType.PreviousFieldOnRoute;
-    }
-
-    [DataContract(Namespace = "http://www.blaise.com/rules/2013/03")]
     public class FirstFieldOnRouteAction : RouteAction, IFirstFieldOnRouteAction
     {
         public override ActionType ActionType => ActionType.FirstFieldOnRoute;
-    }
-
-    [DataContract(Namespace = "http://www.blaise.com/rules/2013/03")]
-    public class LastFieldOnRouteAction : RouteAction, ILastFieldOnRouteAction
-    {
-        public override ActionType ActionType => ActionType.LastFieldOnRoute;
-    }
-
-    [DataContract(Namespace = "http://www.blaise.com/rules/2013/03")]
-    public class GoToFieldAction : RouteAction, IGoToFieldAction
-    {
-        [DataMember]
-        public string CurrentFieldName { get; set; }
-
-        [DataMember]
-        public string TargetFieldName { get; set; }
-
-        public override ActionType ActionType => ActionType.GoToField;
-    }
-
-    [DataContract(Namespace = "http://www.blaise.com/rules/2013/03")]
-    public class SuppressSignalAction : RouteAction, ISuppressSignalAction
-    {
-        [DataMember]
-        public string CurrentFieldName { get; set; }
-
-        [DataMember]
-        public string CheckName { get; set; }
-
-        public override ActionType ActionType => ActionType.SuppressSignal;
     }
 
     /// <summary>
@@ -125,12 +73,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules.Actions
         public override ActionType ActionType => ActionType.SelectRecord;
     }
 
-    [DataContract(Namespace = "http://www.blaise.com/rules/2013/03")]
-    public class EndSessionAction : BaseAction, IEndSessionAction
-    {
-        public override ActionType ActionType => ActionType.EndSession;
-    }
-
     /// <summary>
     /// Removes all stored rules sessions of the instrument.
     /// </summary>
@@ -138,31 +80,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules.Actions
     public class DeleteInstrumentSessionsAction : BaseAction, IDeleteInstrumentSessionsAction
     {
         public override ActionType ActionType => ActionType.DeleteInstrumentSessions;
-    }
-
-    /// <summary>
-    /// Asks the validated fields of the record, the route state of block fields and groups
-    /// given by name.
-    /// </summary>
-    [DataContract(Namespace = "http://www.blaise.com/rules/2013/03")]
-    public class ValidateRecordAction : BaseAction, IValidateRecordAction, IHasRouteItemNames
-    {
-        [DataMember]
-        public IEnumerable<BasicFieldDefinition> FieldDefinitions { get; set; }
-
-        [DataMember]
-        public bool IncludeChecks { get; set; }
-
-        [DataMember]
-        public DataFormat DataFormat { get; set; }
-
-        [DataMember]
-        public IEnumerable<string> BlockFieldNames { get; set; }
-
-        [DataMember]
-        public IEnumerable<string> GroupNames { get; set; }
-
-        public override ActionType ActionType => ActionType.ValidateRecord;
     }
 
     /// <summary>

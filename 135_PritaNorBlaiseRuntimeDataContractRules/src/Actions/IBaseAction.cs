@@ -34,17 +34,14 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules.Actions
         byte[] CompressedData { get; set; }
     }
 
-    public interface IHasCurrentFieldName
+    public interface INextFieldOnRouteAction : IRouteAction
     {
         string CurrentFieldName { get; set; }
     }
 
-    public interface INextFieldOnRouteAction : IRouteAction, IHasCurrentFieldName
+    public interface IPreviousFieldOnRouteAction : IRouteAction
     {
-    }
-
-    public interface IPreviousFieldOnRouteAction : IRouteAction, IHasCurrentFieldName
-    {
+        string CurrentFieldName { get; set; }
     }
 
     public interface IFirstFieldOnRouteAction : IRouteAction
@@ -55,23 +52,27 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules.Actions
     {
     }
 
-    public interface IGoToFieldAction : IRouteAction, IHasCurrentFieldName
+    public interface IGoToFieldAction : IRouteAction
     {
+        string CurrentFieldName { get; set; }
         string TargetFieldName { get; set; }
     }
 
-    public interface ISuppressSignalAction : IRouteAction, IHasCurrentFieldName
+    public interface ISuppressSignalAction : IRouteAction
     {
+        string CurrentFieldName { get; set; }
         string CheckName { get; set; }
     }
 
-    public interface IGotoGroupChildAction : IRouteAction, IHasCurrentFieldName
+    public interface IGotoGroupChildAction : IRouteAction
     {
+        string CurrentFieldName { get; set; }
         string GroupName { get; set; }
     }
 
-    public interface IGotoBlockFieldChildAction : IRouteAction, IHasCurrentFieldName
+    public interface IGotoBlockFieldChildAction : IRouteAction
     {
+        string CurrentFieldName { get; set; }
         string BlockFieldName { get; set; }
     }
 

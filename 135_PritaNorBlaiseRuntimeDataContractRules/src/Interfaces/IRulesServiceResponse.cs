@@ -47,6 +47,11 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces
         IEnumerable<RoleTextFills> TextFills { get; set; }
     }
 
+    public interface IHasParallels2
+    {
+        List<ValidatedParallel2> Parallels { get; set; }
+    }
+
     public interface IHasValidatedRouteItems
     {
         List<ValidatedRouteItem> BlockFields { get; set; }
