@@ -32,6 +32,8 @@ namespace PritaNor.Blaise.Data.DataValues
         Invalid = 3,
 
         // The names 003, 029, 035, 043, 061, 093, 094, 098 and 106 use for the same states
-        Answered = Response, Special = SpecialAnswer, SpecialValue = SpecialAnswer, Valid = Response
+        Answered = Response, Special = SpecialAnswer, SpecialValue = SpecialAnswer, Valid = Response,
+        // and the names 063 uses
+        Ok = Response, HasAnswer = Response, Regular = Response, Known = Response, SpecialAnswerSet = SpecialAnswer
     }
 }

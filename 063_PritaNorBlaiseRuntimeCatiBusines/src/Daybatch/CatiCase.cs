@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.DataValues;
+using DateValue = PritaNor.Blaise.Data.DataValues.DateValue;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Enums;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Extensions;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Identity;
@@ -419,13 +420,13 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                     // the date is included as well.
                     appType = CatiMana.CatiAppoint.TimeStart == CatiConstants.MinDbDate
                         ? AppointmentType.OnlyPeriod
-                        : AppointmentType.DateAndPeriod;
+                        : AppointmentType.PeriodAndDaypart;
                     break;
                 case AppointType.DayOfWeek:
                     // A weekday appointment without a start time only carries the weekday.
                     appType = CatiMana.CatiAppoint.TimeStart == CatiConstants.MinDbDate
-                        ? AppointmentType.OnlyWeekDay
-                        : AppointmentType.DateAndWeekDay;
+                        ? AppointmentType.OnlyWeekday
+                        : AppointmentType.WeekdayAndDaypart;
                     break;
                 // Empty keeps the NoAppoint default.
                 case AppointType.Empty:

@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.DataValues;
+using Convert = PritaNor.Blaise.Data.DataValues.Convert;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.Enums;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
+using SurveyTreatment = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.SurveyTreatment;
 using ICatiSpecification = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.ICatiSpecification;
 using FieldSelectionItem = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.FieldSelectionItem;
 using SelectField = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.SelectField;
@@ -343,12 +345,12 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                                     {
                                         // Fallback path: the raw value is shown when the base type
                                         // is not an enumeration or the category cannot be found.
-                                        fieldValue.Value = dataField.Value.ToUntypedString();
+                                        fieldValue.Value = Convert.ToUntypedString(dataField.Value);
                                     }
                                 }
                                 else
                                 {
-                                    fieldValue.Value = dataField.Value.ToUntypedString();
+                                    fieldValue.Value = Convert.ToUntypedString(dataField.Value);
                                 }
                             }
                             else if (dataField.Value.AnswerStatus == AnswerStatus.Special)

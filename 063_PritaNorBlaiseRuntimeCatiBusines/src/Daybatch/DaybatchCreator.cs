@@ -265,7 +265,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                     }
                     
                     var filterResult = IncludeInDaybatch(Filters); ;
-                    if (filterResult == DaybatchFilterResult.Include)
+                    if (filterResult == DaybatchFilterResult.Inclusion)
                     {
                         if (Specification.FieldSelection != null && Specification.FieldSelection.Any(item => item.Function == Runtime.Cati.BusinessLogic.Specification.Enums.FieldSelectionFunction.ToWhom))
                         {
@@ -397,7 +397,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                             to = from.AddMinutes(Math.Max(15, Specification.AppointmentParameters.AppointmentInterval));
                         }
                         //fill other fields
-                        if (filterResult == DaybatchFilterResult.Include)
+                        if (filterResult == DaybatchFilterResult.Inclusion)
                         {
                             if (sortRecord.AppointmentType != AppointmentType.NoAppoint)
                             {
@@ -448,7 +448,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                             }
                         }
                         
-                        if (filterResult == DaybatchFilterResult.Include)
+                        if (filterResult == DaybatchFilterResult.Inclusion)
                         {
                             DaybatchWriter.AddRecord(sortRecord);
                         }
@@ -508,7 +508,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
             foreach (var filter in filters)
             {
                 result = filter.ApplyFilter(CurrentCase);
-                if (result != DaybatchFilterResult.Include)
+                if (result != DaybatchFilterResult.Inclusion)
                 {
                     return result;
                 }

@@ -15,6 +15,7 @@ using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Runtime.Data.ClientProxy;
 using PritaNor.Blaise.Runtime.Data.IServiceContract;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
+using CatiSpecification = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.CatiSpecification;
 using ICatiSpecification = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.ICatiSpecification;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Identity;
+using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Enums;
 using PritaNor.Blaise.Constants;
 
 namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Scheduler
@@ -202,7 +203,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Scheduler
 						// EndTime - CurrentTime on both sides shares the same CurrentTime, so this
 						// orders by EndTime alone. For example, ends at 10:20 versus 10:45 with
 						// now at 10:00 gives 20 < 45 minutes, and the 10:20 case wins.
-						if ((entry.StatusCode >= StatusCode.AppointmentMade && entry.StatusCode <= StatusCode.Respondent_Busy) && currentBestEntry.EndTime - CurrentTime > entry.EndTime - CurrentTime)
+						if ((entry.StatusCode >= EntryStatusCode.SoftAppoint && entry.StatusCode <= EntryStatusCode.BusyMediumAppoint) && currentBestEntry.EndTime - CurrentTime > entry.EndTime - CurrentTime)
 						{
 							selectionPath += string.Format("\nFound better case {0} (more urgent because it is a (non-hard) appointment and there is less time left ({1} < {2}) and it hasn't been dialed yet).", 
 																entry.PrimaryKey, 
@@ -213,7 +214,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Scheduler
 						// With zero dials, a status at or above RingbackAppointmentMade is ranked
 						// by the earlier start time. This check only runs when the end-time check
 						// above did not pick the entry.
-						if (entry.StatusCode >= StatusCode.RingbackAppointmentMade && currentBestEntry.StartTime > entry.StartTime)
+						if (entry.StatusCode >= EntryStatusCode.HardAppoint && currentBestEntry.StartTime > entry.StartTime)
 						{
 							selectionPath += string.Format("\nFound better case {0} (more urgent because it is a hard appointment and the start time ({1} < {2}) is earlier and it hasn't been dialed yet).", 
 																entry.PrimaryKey, 
@@ -227,7 +228,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Scheduler
 						// Once dialled, any status outside the AppointmentMade..Respondent_Busy
 						// range is ranked by the earlier start time. Statuses inside that range
 						// are ranked by the remaining time to their end time, checked next.
-						if ((entry.StatusCode < StatusCode.AppointmentMade || entry.StatusCode > StatusCode.Respondent_Busy) && currentBestEntry.StartTime > entry.StartTime)
+						if ((entry.StatusCode < EntryStatusCode.SoftAppoint || entry.StatusCode > EntryStatusCode.BusyMediumAppoint) && currentBestEntry.StartTime > entry.StartTime)
 						{
 							// Not a (non-hard) appointment but still has an earlier start time, so it had to wait less time (e.g. the case came in sooner)
 							selectionPath += string.Format("\nFound better case {0} (more urgent because its start time ({1} < {2}) is earlier).", 
@@ -236,7 +237,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Scheduler
 																currentBestEntry.StartTime.ToShortTimeString());
 							return true;
 						}
-						if ((entry.StatusCode >= StatusCode.AppointmentMade && entry.StatusCode <= StatusCode.Respondent_Busy) && currentBestEntry.EndTime - CurrentTime > entry.EndTime - CurrentTime)
+						if ((entry.StatusCode >= EntryStatusCode.SoftAppoint && entry.StatusCode <= EntryStatusCode.BusyMediumAppoint) && currentBestEntry.EndTime - CurrentTime > entry.EndTime - CurrentTime)
 						{
 							// A (non-hard) appointment with less time left
 							selectionPath += string.Format("\nFound better case {0} (more uregent because it is a (non-hard) appointment and there is less time left ({1} < {2})).", 

@@ -71,7 +71,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Scheduler
             {
                 // Written only when the list has been idle for 60 minutes or more, leaving a
                 // record of why scheduling stopped.
-                daybatchFile.AddEventsRecord(Enums.EventType.Information, string.Empty, _instrumentId, null, null, string.Empty, "Scheduler", true, "Scheduler going to sleep.");
+                daybatchFile.AddEventsRecord(BusinessLogic.Enums.EventType.Information, string.Empty, _instrumentId, null, null, string.Empty, "Scheduler", true, "Scheduler going to sleep.");
             }
 
             _busy = false;

@@ -1,5 +1,6 @@
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.DataValues;
+using Convert = PritaNor.Blaise.Data.DataValues.Convert;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Enums;
 using PritaNor.Blaise.Meta.Model;
@@ -33,7 +34,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch.Filtering
                     IField field = null;
                     // Fields that are missing, null or not data fields are skipped, so they
                     // neither include nor exclude the case.
-                    if (!catiCase.DataRecord.TryGetField(selectField.Name, ref field)) continue;
+                    if (!catiCase.DataRecord.TryGetField(selectField.Name, out field)) continue;
                     if (field == null) continue;
                     if (!(field is IDataField)) continue;
                     

@@ -214,8 +214,8 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch.Sorting
                     DataType fieldType = field.Value.DataType;
                     switch (fieldType)
                     {
+                        case DataType.String:
                         case DataType.Text:
-                        case DataType.MemoText:
                             // Ordinal comparison compares character codes, so "Z" sorts before "a"
                             // and the result does not depend on the culture.
                             result = string.Compare(xValue, yValue, StringComparison.Ordinal);
@@ -225,7 +225,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch.Sorting
                             var yDate = Convert.XmlToDate(yValue);
                             result = Comparer<DateTime>.Default.Compare(xDate, yDate);
                             break;
-                        case DataType.Enumerable:
+                        case DataType.Enumeration:
                             result = Comparer<int>.Default.Compare(Convert.ToEnumeration(xValue), Convert.ToEnumeration(yValue)); 
                             break;
                         case DataType.Integer:
@@ -239,14 +239,14 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch.Sorting
                             var yTime = Convert.XmlToTime(yValue);
                             result = Comparer<DateTime>.Default.Compare(xTime, yTime);
                             break;
-                        case DataType.Unknown:
+                        case DataType.Undefined:
                         case DataType.Boolean:
-                        case DataType.Revision:
-                        case DataType.Array:
-                        case DataType.Block:
-                        case DataType.Class:
-                        case DataType.ArrayBlock:
-                        case DataType.ArrayClass:
+                        // case DataType.Revision: (056's DataType has no revision, array, block or class; default does the same)
+                        case DataType.Set:
+                        // case DataType.Block:
+                        case DataType.Classification:
+                        // case DataType.ArrayBlock:
+                        // case DataType.ArrayClass:
                         // Fields of these types cannot be compared; they count as equal, so the
                         // next field decides.
                         default:

@@ -14,6 +14,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
 	using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.Enums;
 
 	using DataContractCati = global::PritaNor.Blaise.Runtime.DataContract.Cati;
+	using Convert = global::PritaNor.Blaise.Data.DataValues.Convert;
 
 	/// <summary>
 	/// Base for response actions that answer with an IActionResponse; adds treatment lookup,

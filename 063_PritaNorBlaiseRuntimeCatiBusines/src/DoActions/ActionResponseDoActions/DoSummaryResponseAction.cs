@@ -4,6 +4,7 @@ using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Timing;
 using PritaNor.Blaise.Runtime.Cati.IServiceContract;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
+using SummaryInfo = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch.SummaryInfo;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 using PritaNor.Blaise.Shared.AssemblyConfiguration;
 

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.DataValues;
+using Convert = PritaNor.Blaise.Data.DataValues.Convert;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Caching;
 using PritaNor.Blaise.Meta.Runtime;
@@ -24,6 +25,8 @@ using FieldMapping = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.Fi
 using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Enums;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
+using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
+using FieldData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FieldData;
 using PritaNor.Blaise.Runtime.DataContract.Common.DataKey;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.Data.Actions;
@@ -778,9 +781,9 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 var prevCallParts = prevCallInfo.Split(new[] { ';' });
                 if (prevCallParts.Length == 3)
                 {
-                    entry.NrOfCalls = Convert.ToInt32(prevCallParts[0]);
-                    entry.NrOfDials = Convert.ToInt32(prevCallParts[1]);
-                    entry.NrOfBusyDials = Convert.ToInt32(prevCallParts[2]);
+                    entry.NrOfCalls = System.Convert.ToInt32(prevCallParts[0]);
+                    entry.NrOfDials = System.Convert.ToInt32(prevCallParts[1]);
+                    entry.NrOfBusyDials = System.Convert.ToInt32(prevCallParts[2]);
                 }
             }
 
@@ -792,7 +795,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
             var dbEntry = DaybatchFile.GetEntry(primaryKey);
             // Only entries in Transfer status are reset. Any other status, or a missing entry,
             // leaves the daybatch and dial history untouched.
-            if (dbEntry != null && dbEntry.StatusCode == EntryStatusCode.Transfer)
+            if (dbEntry != null && dbEntry.StatusCode == EntryStatusCode.BeingTreated)
             {
                 var prevStatusCode = dbEntry.StatusCode;
                 dbEntry.StatusCode = dbEntry.FutureStatusCode;

@@ -17,6 +17,7 @@ using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Timing;
 using PritaNor.Blaise.Runtime.Cati.IServiceContract;
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
+using SurveyTreatment = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.SurveyTreatment;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Enums;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;

@@ -121,16 +121,16 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.QueryResponseDoAc
                                 if (i == 0)
                                 {
                                     orGrouping.AddLPar();
-                                    orGrouping.Add(new ConditionCompare(new Literal(tempLiteral), parsedFilter[1], new Literal(parsedFilter[2])), addNewLine: false, lineContinue: false);
+                                    orGrouping.Add(new ConditionCompare(new Literal(tempLiteral), parsedFilter[1], new Literal(parsedFilter[2])));
                                 }
                                 else if(i == querySettings.OrFilters.Count() - 1)
                                 {
-                                    orGrouping.Or(new ConditionCompare(new Literal(tempLiteral), parsedFilter[1], new Literal(parsedFilter[2])), addNewLine: false, lineContinue: false);
+                                    orGrouping.Or(new ConditionCompare(new Literal(tempLiteral), parsedFilter[1], new Literal(parsedFilter[2])));
                                     orGrouping.AddRPar();
                                 }
                                 else
                                 {
-                                    orGrouping.Or(new ConditionCompare(new Literal(tempLiteral), parsedFilter[1], new Literal(parsedFilter[2])), addNewLine: false, lineContinue: false);
+                                    orGrouping.Or(new ConditionCompare(new Literal(tempLiteral), parsedFilter[1], new Literal(parsedFilter[2])));
                                 }
                             }
                             i++;
@@ -200,16 +200,16 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.QueryResponseDoAc
                 if (i == 0)
                 {
                     baseCondition.AddLPar();
-                    baseCondition.Add(new ConditionCompare(new Literal(columnName), "=", new Literal(values[i].ToString())), addNewLine: false, lineContinue: false);
+                    baseCondition.Add(new ConditionCompare(new Literal(columnName), "=", new Literal(values[i].ToString())));
                 }
                 else if (i == values.Count - 1)
                 {
-                    baseCondition.Or(new ConditionCompare(new Literal(columnName), "=", new Literal(values[i].ToString())), addNewLine: false, lineContinue: false);
+                    baseCondition.Or(new ConditionCompare(new Literal(columnName), "=", new Literal(values[i].ToString())));
                     baseCondition.AddRPar();
                 }
                 else
                 {
-                    baseCondition.Or(new ConditionCompare(new Literal(columnName), "=", new Literal(values[i].ToString())), addNewLine: false, lineContinue: false);
+                    baseCondition.Or(new ConditionCompare(new Literal(columnName), "=", new Literal(values[i].ToString())));
                 }
                 i++;
             }

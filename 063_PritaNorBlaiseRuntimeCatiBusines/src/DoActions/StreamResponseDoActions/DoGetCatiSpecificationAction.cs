@@ -2,6 +2,7 @@ using AutoMapper;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Enums;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
+using CatiSpecification = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.CatiSpecification;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 using System;

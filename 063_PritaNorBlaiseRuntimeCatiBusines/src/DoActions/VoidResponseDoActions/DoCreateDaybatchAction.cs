@@ -12,6 +12,9 @@ using System.Text;
 using PritaNor.Blaise.Runtime.Routing;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
+using SurveyTreatment = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.SurveyTreatment;
+using SortField = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.SortField;
+using SelectField = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.SelectField;
 
 namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.VoidResponseDoActions
 {
@@ -84,10 +87,10 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.VoidResponseDoAct
                 // Only non-Ok filter results are reported, grouped by reason with the most
                 // frequent first. With 4 Ok, 3 of reason A and 1 of reason B, the lines read "3
                 // ... 'A'" then "1 ... 'B'".
-                if (DaybatchCreator.FilterResults.Where(res => res != DaybatchFilterResult.Ok).Count() > 0)
+                if (DaybatchCreator.FilterResults.Where(res => res != DaybatchFilterResult.Inclusion).Count() > 0)
                 {
                     // Specify exact per-reason numbers of cases excluded from daybatch.
-                    foreach (var group in DaybatchCreator.FilterResults.Where(res => res != DaybatchFilterResult.Ok).GroupBy(fr => fr).OrderByDescending(g => g.Count()).ToList())
+                    foreach (var group in DaybatchCreator.FilterResults.Where(res => res != DaybatchFilterResult.Inclusion).GroupBy(fr => fr).OrderByDescending(g => g.Count()).ToList())
                     {
                         error += $"- {group.Count()} cases were excluded with reason: '{group.Key}'.\n";
                     }
@@ -108,7 +111,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.VoidResponseDoAct
             // message.
             response.Result = new ActionResult
             {
-                Result = (createResult == CreateDaybatchResult.Ok) ? ResultCode.Ok : ResultCode.Error,
+                Result = (createResult == CreateDaybatchResult.Success) ? ResultCode.Ok : ResultCode.Error,
                 ErrorMessage = error
             };
         }

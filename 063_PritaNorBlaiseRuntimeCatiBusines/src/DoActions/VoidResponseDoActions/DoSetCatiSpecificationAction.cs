@@ -72,7 +72,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.VoidResponseDoAct
                 {
                     // The mapping configuration is applied before every Map call so that the
                     // mapping below is registered.
-                    this.CatiMappingConfig.Config();
+                    CatiMappingConfig.Config();
                     // Mapping, comparison and saving all sit inside the try, so any exception from
                     // them becomes a "Could not set CATI specification." failure. The error is
                     // traced and the current specification is not replaced.

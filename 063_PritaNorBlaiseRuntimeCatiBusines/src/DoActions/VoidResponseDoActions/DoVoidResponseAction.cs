@@ -43,7 +43,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.VoidResponseDoAct
                     // format.
                     foreach (IKeyDefinition keyDefinition in MainDataModel.Keys)
                     {
-                        if (keyDefinition.Kind == KeyKind.PrimaryKey)
+                        if (keyDefinition.Kind == KeyKind.Primary)
                         {
                             formattedValue = DataConvert.GetFormattedKeyValue(primaryKeyValue, keyDefinition);
                         }

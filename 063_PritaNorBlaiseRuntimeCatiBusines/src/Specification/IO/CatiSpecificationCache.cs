@@ -59,7 +59,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.IO
                     // An empty file name means the instrument has no CATI specification, and this
                     // gives a distinct error id.
                     if (string.IsNullOrEmpty(config.CatiSpecificationFileName))
-                        throw new CatiException("Instrument is not a CATI instrument", e, CatiException.CatiErrorId.InstrumentNotCati);
+                        throw new CatiException("Instrument is not a CATI instrument", e, CatiException.NoCatiInstrument);
 
                     throw new CatiException("Error while reading CATI specification", e);
                 }
