@@ -90,5 +90,27 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
             Assert.Equal("second", read.ReadString("Name"));
             Assert.False(read.OpenKey("\\Survey\\Treatments", false));
         }
+
+        [Fact]
+        public void SummaryShowsWhoTreatsWhichCase()
+        {
+            var instrumentId = Guid.NewGuid();
+            var daybatch = NewDaybatchFile(instrumentId);
+            daybatch.CreateFile(Today, false);
+            daybatch.AddDaybatchRecord(new DaybatchFileEntry { PrimaryKey = "17", StatusCode = EntryStatusCode.Default });
+            daybatch.AddDaybatchRecord(new DaybatchFileEntry { PrimaryKey = "18", StatusCode = EntryStatusCode.Default });
+            var entry = daybatch.GetEntry("17");
+            entry.StatusCode = EntryStatusCode.BeingTreated;
+            entry.IssuedTo = "anna";
+            entry.IssuedAt = DateTime.UtcNow;
+            daybatch.UpdateDaybatchRecord(entry, true);
+
+            var specification = new Spec.CatiSpecification();
+            specification.SurveyTreatments.Add(new Spec.SurveyTreatment(Spec.Enums.Treatment.Questionnaire) { InstrumentId = instrumentId });
+            var summary = new ManagementInfo(specification, daybatch).GetSummaryInfo(true, "ActivePrimaryKeys");
+            Assert.Equal("anna", summary.ActivePrimaryKeys.Single(k => k.Key == "17").Value);
+            Assert.Single(summary.ActivePrimaryKeys);
+            Assert.Single(SummaryInfo.Convert201606(summary).SummaryInfo);
+        }
     }
 }
