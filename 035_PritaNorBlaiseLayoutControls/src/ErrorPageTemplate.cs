@@ -4,7 +4,6 @@ using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
-using PritaNor.Blaise.Layout.Types.Debug;
 using System.Resources;
 
 namespace PritaNor.Blaise.Layout.Controls
@@ -91,7 +90,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
         public override TemplateTarget AppliesTo
         {
-            get { return TemplateTarget.Error; }
+            get { return TemplateTarget.ErrorPage; }
         }
 
         protected override int DefaultCount

@@ -10,7 +10,6 @@ using System.Xml.Serialization;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.RenderInformation.TextDefinitions;
-using PritaNor.Blaise.Layout.RenderInformation.ValueTypes;
 using PritaNor.Blaise.Layout.TextMarkup;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Shared.Collections;
@@ -127,7 +126,7 @@ namespace PritaNor.Blaise.Layout.Controls
         {
           return DataKind.FieldProperty;
         }
-        return DataKind.DataField;
+        return DataKind.Field;
       }
     }
 
@@ -353,7 +352,7 @@ namespace PritaNor.Blaise.Layout.Controls
         if (value != null && value.Kind == DataKind)
         {
           _dataValueObject = value as IDataValueObject;
-          if (value.Kind == DataKind.DataField)
+          if (value.Kind == DataKind.Field)
           {
             // A configured route text replaces only the first route error's message, before the
             // relevant error is picked, so that error shows this text.

@@ -1,11 +1,8 @@
 using System;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Layout.RenderInformation;
-using PritaNor.Blaise.Layout.RenderInformation.DefaultValues;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
-using PritaNor.Blaise.Layout.RenderInformation.Rules;
 using PritaNor.Blaise.Layout.RenderInformation.TextDefinitions;
-using PritaNor.Blaise.Layout.RenderInformation.TextDefinitions.SystemTexts;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Layout.TextMarkup;
 using PritaNor.Blaise.Meta;
@@ -76,7 +73,6 @@ namespace PritaNor.Blaise.Layout.Controls
 			switch (kind)
 			{
 			case ObjectDefinitionKind.Section:
-			case ObjectDefinitionKind.Block:
 			case ObjectDefinitionKind.Page:
 			case ObjectDefinitionKind.Group:
 				return true;

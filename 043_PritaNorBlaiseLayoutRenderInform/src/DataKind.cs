@@ -23,6 +23,11 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         Page,
         Section,
         ServerVariables,
-        InvolvedField
+        InvolvedField,
+        None,
+        Array,
+        Direction,
+        Result,
+        Role
     }
 }

@@ -14,7 +14,12 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Pixel,
         [EnumMember]
-        Stretch
+        Stretch,
+        [EnumMember]
+        Percentage,
+
+        // The names 036 and 041 use for the units above
+        Pixels = Pixel, Absolute = Pixel, Star = Stretch
     }
 
     /// <summary>
@@ -28,7 +33,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         LinearGradient,
         [EnumMember]
-        Image
+        Image,
+
+        // The names 092 uses
+        SolidColorBrush = SolidColor, LinearGradientBrush = LinearGradient, ImageBrush = Image
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -74,7 +82,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         TextBox,
         [EnumMember]
         DropDownLists,
-        DefaultValueText = TextBox, DatePickerIcon = DatePicker, Watermark = TextBoxes, DatePickerIconWatermark = DropDownLists
+        DefaultValueText = TextBox, DatePickerIcon = DatePicker, Watermark = TextBoxes, DatePickerIconWatermark = DropDownLists,
+        // The names 092 converts the layout's appearances to
+        Standard = TextBoxes, Calendar = DatePicker, MonthNameDropdown = DropDownLists, MonthNumberDropdown = DropDownLists
     }
 
     /// <summary>
@@ -91,7 +101,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Percentage,
         [EnumMember]
-        Star
+        Star,
+
+        // The names 041 uses for the units above
+        Pixels = Pixel, Absolute = Pixel, AbsoluteStar = Pixel
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -131,7 +144,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Both,
         [EnumMember]
-        Auto
+        Auto,
+
+        // The name 041 uses
+        Automatic = Auto
     }
 
     /// <summary>
@@ -204,7 +220,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Visible,
         [EnumMember]
-        Auto
+        Auto,
+
+        // The name 036 and 041 use
+        Required = Visible
     }
 
     /// <summary>
@@ -290,5 +309,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 	/// This enum is also not serialized; each concrete custom property class returns exactly one
 	/// member.
 	/// </summary>
-	public enum CustomPropertyType{Boolean, Brush, Color, CornerRadius, Double, GridType, HorizontalAlignment, Int, LineStyle, Orientation, ScrollBarVisibility, String, Thickness, TickPlacement, Unit, VerticalAlignment, Visibility}
+	public enum CustomPropertyType{Boolean, Brush, Color, CornerRadius, Double, GridType, HorizontalAlignment, Int, LineStyle, Orientation, ScrollBarVisibility, String, Thickness, TickPlacement, Unit, VerticalAlignment, Visibility,
+		// The names 092 uses
+		CustomString = String, CustomBoolean = Boolean, CustomBrush = Brush, CustomColor = Color, CustomCornerRadius = CornerRadius, CustomDouble = Double}
 }
