@@ -13,6 +13,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.State
         public string RuleSessionId { get; set; }
 
         [DataMember]
-        public int FormID { get; set; }
+        public int? FormID { get; set; }
     }
 }
