@@ -11,6 +11,7 @@ using PritaNor.Blaise.Data.Factory;
 using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Data.SQLParser;
+using PritaNor.Blaise.Shared.Parsing;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Runtime.DataContract.Common;
 using Util = PritaNor.Blaise.Data.Common.Util;

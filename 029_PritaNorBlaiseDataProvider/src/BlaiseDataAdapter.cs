@@ -17,10 +17,10 @@ using PritaNor.Blaise.Data.TextFileUtils;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Runtime.RulesEngine;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
-using Constants = PritaNor.Blaise.Data.Common.Constants;
 
 namespace PritaNor.Blaise.Data.Provider
 {
+    using Constants = PritaNor.Blaise.Data.Common.Constants; // the namespace PritaNor.Blaise.Constants (022) would be found first
     /// <summary>
     /// Data adapter that reads and writes Blaise data.
     /// </summary>

@@ -10,10 +10,10 @@ using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Caching;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
-using Constants = PritaNor.Blaise.Data.Common.Constants;
 
 namespace PritaNor.Blaise.Data.Provider
 {
+	using Constants = PritaNor.Blaise.Data.Common.Constants; // the namespace PritaNor.Blaise.Constants (022) would be found first
 	/// <summary>
 	/// DataSet and DataTable related methods form Tacp specific stuff
 	/// </summary>

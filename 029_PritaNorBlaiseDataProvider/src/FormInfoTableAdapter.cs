@@ -11,10 +11,10 @@ using System.Linq;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 using Convert = System.Convert;
 using Parameter = PritaNor.Blaise.Data.DAL.Parameter;
-using Constants = PritaNor.Blaise.Data.Common.Constants;
 
 namespace PritaNor.Blaise.Data.Provider
 {
+    using Constants = PritaNor.Blaise.Data.Common.Constants; // the namespace PritaNor.Blaise.Constants (022) would be found first
     /// <summary>
     /// This class is the base table adapter class for generic forms.
     /// </summary>

@@ -14,10 +14,10 @@ using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.ValueTypes;
 using Convert = System.Convert;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
-using Constants = PritaNor.Blaise.Data.Common.Constants;
 
 namespace PritaNor.Blaise.Data.Provider
 {
+    using Constants = PritaNor.Blaise.Data.Common.Constants; // the namespace PritaNor.Blaise.Constants (022) would be found first
     public class RecordAccessor : IDataProvider
     {
 
