@@ -7,6 +7,7 @@ namespace PritaNor.Blaise.Administer.DataContract.Deploy
 	{
 		Unknown,
 		Master,
-		Slave
+		Slave,
+		Standby
 	}
 }

@@ -110,7 +110,7 @@ namespace PritaNor.Blaise.Administer.Deploy.BusinessLogic
                 // pass, and a false result returns DataIsInCompatible after the temp file is
                 // deleted.
                 if ((manifest.DeploymentConfiguration.OverwriteDataFile == DataOverwriteMode.Always) ||
-                    (manifest.DeploymentConfiguration.OverwriteDataFile == DataOverwriteMode.Prompt) ||
+                    (manifest.DeploymentConfiguration.OverwriteDataFile == DataOverwriteMode.IncompatibleData) ||
                     IsCompatible(manifest))
                 {
                     #region Check if instrument exists in other park or surveyroot

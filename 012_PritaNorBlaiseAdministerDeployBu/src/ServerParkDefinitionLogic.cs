@@ -197,7 +197,7 @@ namespace PritaNor.Blaise.Administer.Deploy.BusinessLogic
       if (definition is IHasRunMode)
       {
         RunMode hosting = (definition as IHasRunMode).RunMode;
-        if (hosting == RunMode.Hosted || hosting == RunMode.Hosted2)
+        if (hosting == RunMode.ThinClient || hosting == RunMode.ThickClientWithFallback)
         {
           if (definition is IHasLoadBalancer)
           {

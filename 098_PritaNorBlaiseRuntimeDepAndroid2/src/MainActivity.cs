@@ -741,13 +741,13 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                         AdminLogic.ServerManager.Connect(ConfigurationManager.ExternalBinding, ConfigurationManager.HostAddress,
                             ConfigurationManager.ExternalCommunicationPort, Globals.UserName, Globals.Password))
                     {
-                        case ServerManagerComponent.ConnectionResult.Succesful:
+                        case ServerManagerComponent.ConnectionResult.Success:
 
                             ActiveToast.Display(GetString(Resource.String.connectedToServerManager), ToastLength.Long);
                             AdminLogic.Instance.Load(ConfigurationManager.HostAddress, ConfigurationManager.ExternalCommunicationPort,
                                 ConfigurationManager.ManagementCommunicationPort, ConfigurationManager.ConnectionTimeout);
                             break;
-                        case ServerManagerComponent.ConnectionResult.NotSuccesful:
+                        case ServerManagerComponent.ConnectionResult.Failure:
                             ActiveToast.Display(GetString(Resource.String.exceptionCannotReachServerManager), ToastLength.Short);
                             _isConnecting = false;
                             break;

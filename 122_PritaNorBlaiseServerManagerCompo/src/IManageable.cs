@@ -8,6 +8,7 @@ using PritaNor.Blaise.Runtime.DataContract.Configuration;
 using PritaNor.Blaise.Security.DataContract.Management;
 using User = PritaNor.Blaise.Security.DataContract.Management.User;
 using User2 = PritaNor.Blaise.Security.DataContract.Management.User2;
+using Role = PritaNor.Blaise.Security.DataContract.Management.Role;
 using InstrumentConfiguration = PritaNor.Blaise.Runtime.DataContract.Configuration.InstrumentConfiguration;
 using InstrumentConfiguration3 = PritaNor.Blaise.Runtime.DataContract.Configuration.InstrumentConfiguration3;
 using ServerParkInstrumentConfiguration = PritaNor.Blaise.Runtime.DataContract.Configuration.ServerParkInstrumentConfiguration;
@@ -33,7 +34,12 @@ namespace PritaNor.Blaise.ServerManagerComponent
         /// <summary>
         /// Cannot connect my mode. E.g. server manager is in server park mode but supplier is in logical roots mode.
         /// </summary>
-        NotAllowed
+        NotAllowed,
+
+        /// <summary>
+        /// The server was reached but refused the login.
+        /// </summary>
+        LoginFailed
     }
 
     /// <summary>

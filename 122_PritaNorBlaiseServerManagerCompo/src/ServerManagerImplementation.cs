@@ -38,6 +38,7 @@ namespace PritaNor.Blaise.ServerManagerComponent
     using PritaNor.Blaise.Shared.ServiceModelEx;
 
     using Role = PritaNor.Blaise.Security.DataContract.Management.Role;
+    using File = System.IO.File;
 
     public class ServerManagerImplementation : IManageable
     {

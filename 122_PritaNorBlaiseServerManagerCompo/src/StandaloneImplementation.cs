@@ -4,6 +4,7 @@ using PritaNor.Blaise.Administer.Deploy.BusinessLogic;
 using PritaNor.Blaise.Administer.Deploy.DataLayer;
 using PritaNor.Blaise.Administer.Notify.BusinessLogic;
 using PritaNor.Blaise.Administer.Package;
+using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Runtime.Configuration.IServiceContract;
 using PritaNor.Blaise.Runtime.DataContract.Configuration;
@@ -23,6 +24,9 @@ using System.IO;
 using System.Linq;
 using System.Security;
 using System.Security.Claims;
+using InstrumentConfiguration = PritaNor.Blaise.Runtime.Configuration.BusinessLogic.InstrumentConfiguration;
+using IInstrumentConfiguration = PritaNor.Blaise.Runtime.Configuration.BusinessLogic.IInstrumentConfiguration;
+using Role = PritaNor.Blaise.Security.DataContract.Management.Role;
 
 namespace PritaNor.Blaise.ServerManagerComponent
 {
@@ -88,11 +92,11 @@ namespace PritaNor.Blaise.ServerManagerComponent
         {
             ServerDefinition2 webrole = null;
             if (park != null && park.Servers != null)
-                webrole = park.Servers.Where(x => x.Roles.Contains(Role.Web)).FirstOrDefault();
+                webrole = park.Servers.Where(x => x.Roles.Contains(ServerParkRoles.WebRole)).FirstOrDefault();
             if (webrole == null)
             {
                 // Nothing really bad. Just a dev environment without webroles so an installed survey is not accessible thru web
-                webrole = new ServerDefinition2() { Name = "localhost", Port = 80, Roles = new string[] { Role.Web } };
+                webrole = new ServerDefinition2() { Name = "localhost", Port = 80, Roles = new string[] { ServerParkRoles.WebRole } };
             }
             return webrole;
         }
@@ -105,9 +109,9 @@ namespace PritaNor.Blaise.ServerManagerComponent
                 // Nothing really bad. Just a dev environment without admin update websites
                 return null;
             }
-            var admin = park.Servers.Where(x => x.Name.Equals(web.Name) && x.Roles.Contains(Role.Admin)).FirstOrDefault();
+            var admin = park.Servers.Where(x => x.Name.Equals(web.Name) && x.Roles.Contains(ServerParkRoles.AdminRole)).FirstOrDefault();
             if (admin == null)
-                admin = park.Servers.Where(x => x.Roles.Contains(Role.Admin)).FirstOrDefault();
+                admin = park.Servers.Where(x => x.Roles.Contains(ServerParkRoles.AdminRole)).FirstOrDefault();
             return admin;
         }
 
@@ -284,7 +288,7 @@ namespace PritaNor.Blaise.ServerManagerComponent
 
         #region Instrument configuration related methods
 
-        public virtual InstrumentConfiguration ReadInstrumentConfigurationSettings(InstrumentMeta instrument)
+        public virtual PritaNor.Blaise.Runtime.DataContract.Configuration.InstrumentConfiguration ReadInstrumentConfigurationSettings(InstrumentMeta instrument)
         {
             return GetConfigurationService().GetInstrumentConfiguration(instrument.InstrumentId);
         }
@@ -312,7 +316,7 @@ namespace PritaNor.Blaise.ServerManagerComponent
                 Configuration = new InstrumentConfigurationStringDictionary()
             };
 
-            foreach (var server in ReadServerGroup(results.ServerParkName).Servers.Where(x => x.Roles.Contains(Role.Admin))) {
+            foreach (var server in ReadServerGroup(results.ServerParkName).Servers.Where(x => x.Roles.Contains(ServerParkRoles.AdminRole))) {
                 results.Configuration[server.Name] = ReadInstrumentConfigurationSettings(instrument);
                 if (!IsLocalMachine(server.Name))
                 {
@@ -331,7 +335,7 @@ namespace PritaNor.Blaise.ServerManagerComponent
                 Configuration = new PritaNor.Blaise.Runtime.DataContract.Configuration.InstrumentConfigurationStringDictionary3()
             };
 
-            foreach (var server in ReadServerGroup(results.ServerParkName).Servers.Where(x => x.Roles.Contains(Role.Admin))) {
+            foreach (var server in ReadServerGroup(results.ServerParkName).Servers.Where(x => x.Roles.Contains(ServerParkRoles.AdminRole))) {
                 results.Configuration[server.Name] = ReadInstrumentConfigurationSettings3(instrument);
                 if (!IsLocalMachine(server.Name))
                 {
@@ -350,7 +354,7 @@ namespace PritaNor.Blaise.ServerManagerComponent
                 Configuration = new InstrumentConfigurationStringDictionary201603()
             };
 
-            foreach (var server in ReadServerGroup(results.ServerParkName).Servers.Where(x => x.Roles.Contains(Role.Admin))) {
+            foreach (var server in ReadServerGroup(results.ServerParkName).Servers.Where(x => x.Roles.Contains(ServerParkRoles.AdminRole))) {
                 results.Configuration[server.Name] = ReadInstrumentConfigurationSettings201603(instrument);
                 if (!IsLocalMachine(server.Name))
                 {
@@ -369,7 +373,7 @@ namespace PritaNor.Blaise.ServerManagerComponent
                 Configuration = new InstrumentConfigurationStringDictionary201606()
             };
 
-            foreach (var server in ReadServerGroup(results.ServerParkName).Servers.Where(x => x.Roles.Contains(Role.Admin)))
+            foreach (var server in ReadServerGroup(results.ServerParkName).Servers.Where(x => x.Roles.Contains(ServerParkRoles.AdminRole)))
             {
                 results.Configuration[server.Name] = ReadInstrumentConfigurationSettings201606(instrument);
                 if (!IsLocalMachine(server.Name))
@@ -389,7 +393,7 @@ namespace PritaNor.Blaise.ServerManagerComponent
                 Configuration = new Dictionary<string, InstrumentConfigurationMarch>()
             };
 
-            foreach (var server in ReadServerGroup(results.ServerParkName).Servers.Where(x => x.Roles.Contains(Role.Admin)))
+            foreach (var server in ReadServerGroup(results.ServerParkName).Servers.Where(x => x.Roles.Contains(ServerParkRoles.AdminRole)))
             {
                 results.Configuration[server.Name] = (InstrumentConfigurationMarch) ReadInstrumentConfigurationSettings(instrument);
                 if (!IsLocalMachine(server.Name))
@@ -615,7 +619,7 @@ namespace PritaNor.Blaise.ServerManagerComponent
         {
             var result = -1;
             var logic = GetServerParkDefinitionLogic();
-            var localmachine = logic.ReadServerParkDefinition(serverpark).GetServers().FirstOrDefault(x => x.Roles.Contains(Role.Admin) /* There should always be an admin */
+            var localmachine = logic.ReadServerParkDefinition(serverpark).GetServers().FirstOrDefault(x => x.Roles.Contains(ServerParkRoles.AdminRole) /* There should always be an admin */
                                         && Network.IsLocalmachine(x.Name));
 
             if (localmachine != null && localmachine is IHasLogicalRoot)
@@ -630,7 +634,7 @@ namespace PritaNor.Blaise.ServerManagerComponent
 
         public virtual void ReinstallSurvey(string server, string survey, string park)
         {
-            var sd = ReadServerGroup(park).Servers.Where(x => StringComparer.OrdinalIgnoreCase.Equals(x.Name, server) && x.Roles.Contains(Role.Admin)).FirstOrDefault();
+            var sd = ReadServerGroup(park).Servers.Where(x => StringComparer.OrdinalIgnoreCase.Equals(x.Name, server) && x.Roles.Contains(ServerParkRoles.AdminRole)).FirstOrDefault();
             var instance = ReadInstruments().Where(x => StringComparer.OrdinalIgnoreCase.Equals(x.InstrumentId, survey) || StringComparer.OrdinalIgnoreCase.Equals(x.InstrumentName, survey)).FirstOrDefault();
             GetDeployLogic().DeployInstrument(instance, sd);
         }
@@ -714,7 +718,7 @@ namespace PritaNor.Blaise.ServerManagerComponent
             string[] actionClaims = new string[] { };
             if (ClaimsPrincipal != null)
             {
-                var claims = ClaimsPrincipal.Claims.Where(cl => cl.Type == ClaimTypes.Action).ToList();
+                var claims = ClaimsPrincipal.Claims.Where(cl => cl.Type == BlaiseClaim.Action).ToList();
                 if (claims.Any())
                 {
                     actionClaims = claims.Select(cl => cl.Value).ToArray();

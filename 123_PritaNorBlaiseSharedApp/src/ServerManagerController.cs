@@ -134,15 +134,15 @@ namespace PritaNor.Blaise.Shared.App
             var proxy = _serverManager.CreateDeployProxy();
             // The supported contract version decides which definition call the service can answer.
             SupportVersion version = ServerManagerImplementation.GetDeployVersion(proxy);
-            if (version == SupportVersion.VERSION_201206)
+            if (version == SupportVersion.September2014)
             {
                 ServerParks = proxy.GetAllServerParkDefinitions3();
             }
-            else if (version == SupportVersion.VERSION_201208 || version == SupportVersion.VERSION_201209 || version == SupportVersion.VERSION_201305_MULTIVOLUME)
+            else if (version == SupportVersion.December2014 || version == SupportVersion.June2015 || version == SupportVersion.November2015)
             {
                 ServerParks = proxy.GetAllServerParkDefinitions4();
             }
-            else if (version >= SupportVersion.VERSION_UPTO_201603)
+            else if (version >= SupportVersion.March201603)
             {
                 ServerParks = proxy.GetAllServerParkDefinitions201603();
             }
@@ -284,7 +284,7 @@ namespace PritaNor.Blaise.Shared.App
                 if (File.Exists(name))
                     File.Delete(name);
             }
-            if (result.Initialize(instrumentName) == ConnectionResult.SUCCESS)
+            if (result.Initialize(instrumentName) == ConnectionResult.Success)
             {
                 return result;
             }

@@ -11,6 +11,7 @@ using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Shared.AssemblyConfiguration;
 using PritaNor.Blaise.Shared.Util;
+using File = System.IO.File;
 
 namespace PritaNor.Blaise.Administer.Notify.BusinessLogic
 {
@@ -324,7 +325,7 @@ namespace PritaNor.Blaise.Administer.Notify.BusinessLogic
                                 compatible = IsDatabaseCompatible(existingDataInterface, interfaceFromPackage);
 
                                 if (!compatible &&
-                                    manifest.DeploymentConfiguration.OverwriteDataFile == DataOverwriteMode.None)
+                                    manifest.DeploymentConfiguration.OverwriteDataFile == DataOverwriteMode.Never)
                                 {
                                     config.StatusInfo =
                                         "Data interface is incompatible with existing data. Please remove existing survey first or allow overwrite of datafile.";
