@@ -27,6 +27,8 @@ namespace PritaNor.Blaise.Data.DataValues
         SpecialAnswer = 2,
 
         // The names 003, 029, 035, 043, 061, 093, 094, 098 and 106 use for the same states
-        Answered = Response, Special = SpecialAnswer, SpecialValue = SpecialAnswer, Valid = Response
+        Answered = Response, Special = SpecialAnswer, SpecialValue = SpecialAnswer, Valid = Response,
+        // The names 036 uses
+        Answer = Response, AnsweredByUser = Response, Input = Response, NoAnswer = Empty, NoAnswered = Empty, Clear = Empty
     }
 }

@@ -35,7 +35,23 @@ using Android.Views;
 using Android.Widget;
 using Color = Android.Graphics.Color;
 using Orientation = Android.Graphics.Drawables.GradientDrawable.Orientation;
-using PritaNor.Blaise.Data.Shared.Dictionary;
+using Bitmap = Android.Graphics.Bitmap;
+using GridUnit = PritaNor.Blaise.Runtime.DataContract.Layout.Types.GridUnit;
+using HorizontalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.HorizontalAlignment;
+using VerticalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.VerticalAlignment;
+using TableRow = Android.Widget.TableRow;
+using Thickness = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Thickness;
+using Unit = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Unit;
+using Button = Android.Widget.Button;
+using ActionsEventHandler = PritaNor.Blaise.Layout.Actions.ActionsEventHandler;
+using BrushType = PritaNor.Blaise.Runtime.DataContract.Layout.Types.BrushType;
+using ControlKind = PritaNor.Blaise.Layout.Measurement.ControlKind;
+using Convert = System.Convert;
+using CornerRadius = PritaNor.Blaise.Runtime.DataContract.Layout.Types.CornerRadius;
+using GotoUriAction = PritaNor.Blaise.Layout.Actions.GotoUriAction;
+using IAction = PritaNor.Blaise.Runtime.DataContract.Common.EventHandling.IAction;
+using UnitType = PritaNor.Blaise.Runtime.DataContract.Layout.Types.UnitType;
+using Visibility = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Visibility;
 
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
@@ -826,7 +842,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             if (layoutParms == null)
                 return null;
             Thickness thickness = null;
-            if (baseControl.MarginDefined(ref thickness))
+            if (baseControl.MarginDefined(out thickness))
             {
                 layoutParms.BottomMargin = thickness.Bottom;
                 layoutParms.TopMargin = thickness.Top;
@@ -842,7 +858,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             if (layoutParms == null)
                 return null;
             Thickness thickness = null;
-            if (baseControl.MarginDefined(ref thickness))
+            if (baseControl.MarginDefined(out thickness))
             {
                 layoutParms.BottomMargin = thickness.Bottom;
                 layoutParms.TopMargin = thickness.Top;
@@ -1689,7 +1705,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             // so these defaults are never removed.
             GravityFlags gravity = GravityFlags.CenterVertical | GravityFlags.Left;
 
-            if (baseControl.HorizontalAlignmentDefined(ref hAlign))
+            if (baseControl.HorizontalAlignmentDefined(out hAlign))
             {
                 switch (hAlign)
                 {
@@ -1705,7 +1721,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 }
             }
 
-            if (baseControl.VerticalAlignmentDefined(ref vAlign))
+            if (baseControl.VerticalAlignmentDefined(out vAlign))
             {
                 switch (vAlign)
                 {
@@ -1747,7 +1763,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             int height = ViewGroup.LayoutParams.WrapContent;
 
             Unit controlWidth = null;
-            if (baseControl.WidthDefined(ref controlWidth))
+            if (baseControl.WidthDefined(out controlWidth))
             {
                 switch (controlWidth.UnitType)
                 {
@@ -1764,7 +1780,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             }
 
             Unit controlHeight = null;
-            if (baseControl.HeightDefined(ref controlHeight))
+            if (baseControl.HeightDefined(out controlHeight))
             {
                 switch (controlHeight.UnitType)
                 {
@@ -1783,7 +1799,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             var layoutParms = new LinearLayout.LayoutParams(width, height);
             // Gravity starts at 0, and Left alignment deliberately adds nothing to it.
             layoutParms.Gravity = 0;
-            if (baseControl.HorizontalAlignmentDefined(ref hAlign))
+            if (baseControl.HorizontalAlignmentDefined(out hAlign))
             {
                 switch (hAlign)
                 {
@@ -1799,7 +1815,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             }
 
             VerticalAlignment vAlign = default(VerticalAlignment);
-            if (baseControl.VerticalAlignmentDefined(ref vAlign))
+            if (baseControl.VerticalAlignmentDefined(out vAlign))
             {
                 switch (vAlign)
                 {
@@ -1816,7 +1832,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             }
 
             Thickness thickness = null;
-            if (baseControl.MarginDefined(ref thickness))
+            if (baseControl.MarginDefined(out thickness))
             {
                 // Margins are passed in raw units without density scaling.
                 layoutParms.SetMargins(thickness.Left, thickness.Top, thickness.Right, thickness.Bottom);

@@ -12,7 +12,7 @@ using Android.Widget;
 using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
-using PritaNor.Blaise.Shared.Util.App;
+using IActionsControl = PritaNor.Blaise.Layout.Actions.IActionsControl;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {
@@ -96,7 +96,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
     public string ID
     {
-      get { return BaseControl.ID; }
+      get { return _measuredControl.BaseControl.ID; }
     }
 
     #endregion

@@ -15,6 +15,7 @@ using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Runtime.DataEntry.Shared;
+using ControlKind = PritaNor.Blaise.Layout.Measurement.ControlKind;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {
@@ -22,7 +23,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
     /// Audio control built on the platform MediaController; it owns one BlaiseMediaPlayer and
     /// reports its size through the shared measured control.
     /// </summary>
-    public class BlaiseAudioControl : MediaController, IHasMeasuredControl
+    public class BlaiseAudioControl : MediaController, IHasMeasuredControl, ICalculatesSize, IHasSizeConstraints
     {
         protected IMeasuredControl _measuredControl;
         protected Dictionary<int, MediaElement> _media;

@@ -5,7 +5,6 @@ using Android.Content;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
-using PritaNor.Blaise.Runtime.DataContract.Layout.Controls;
 using PritaNor.Blaise.Security.Shared;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid

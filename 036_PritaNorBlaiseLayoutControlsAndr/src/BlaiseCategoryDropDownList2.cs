@@ -227,6 +227,18 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
     #region IHasFontInfo Members
 
+    public PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.FontInfo Font
+    {
+      get
+      {
+        if (_measuredControl.BaseControl is PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasFont)
+        {
+          return (_measuredControl.BaseControl as PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasFont).Font;
+        }
+        return null;
+      }
+    }
+
     public PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.FontInfo WatermarkFont
     {
       get
@@ -256,6 +268,14 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
     public bool CalculatesControlDimensions
     {
       get { return false; }
+    }
+
+    /// <summary>
+    /// Not called: the control is measured by its text size (CalculatesControlDimensions is false).
+    /// </summary>
+    public SizeF CalculateDimensions(string s, float availableWidth, float availableHeight, bool multiLine = false, FontInfo fontInfo = null)
+    {
+      return new SizeF();
     }
 
     public bool ContainsImages

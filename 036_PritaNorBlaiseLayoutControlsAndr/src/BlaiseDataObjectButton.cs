@@ -5,7 +5,6 @@ using System.Linq;
 using PritaNor.Blaise.Shared.Util;
 using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Layout.RenderInformation;
-using PritaNor.Blaise.Layout.ControlsAndroid.Resources;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
@@ -18,7 +17,6 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Security.Shared;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Meta.ValueTypes;
-using PritaNor.Blaise.Layout.RenderInformation.Validation;
 using PritaNor.Blaise.Data.Shared;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid

@@ -14,13 +14,10 @@ using PritaNor.Blaise.Shared.App;
 
 
 using PritaNor.Blaise.Data.DataValues;
-using PritaNor.Blaise.Layout.RenderInformation.Validation;
-using PritaNor.Blaise.Layout.ControlsAndroid.Resources;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Layout.ControlsAndroid;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout;
-using PritaNor.Blaise.Shared.App.Paths;
 using Android.Text;
 using Android.Text.Method;
 
@@ -36,6 +33,22 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         protected Boolean _changed;
         private Boolean _autoEnter = false;
         public event BlaiseControlRoutedEventHandler ValueComplete;
+
+        public BlaiseDatePicker(Context context, DataField field)
+            : base(context)
+        {
+            _field = field;
+        }
+
+        /// <summary>
+        /// A date picked marks the control changed.
+        /// </summary>
+        public void OnDateChanged(DatePicker view, int year, int monthOfYear, int dayOfMonth)
+        {
+            _changed = true;
+        }
+
+        public DataKind DataKind { get { return DataKind.Field; } }
 
         public Boolean AutoEnter { get { return _autoEnter; } }
         public DataField Field { get { return _field; } }

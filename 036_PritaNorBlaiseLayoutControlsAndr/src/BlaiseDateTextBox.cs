@@ -5,7 +5,6 @@ using Android.Text.Method;
 using Android.Views;
 using Android.Views.InputMethods;
 using PritaNor.Blaise.Layout.RenderInformation;
-using PritaNor.Blaise.Shared.App.Paths;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 

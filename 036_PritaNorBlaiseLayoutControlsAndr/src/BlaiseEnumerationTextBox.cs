@@ -6,7 +6,6 @@ using Android.Graphics;
 using Android.Text;
 using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Layout.RenderInformation;
-using PritaNor.Blaise.Layout.RenderInformation.Validation;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Meta.ValueTypes;
 

@@ -120,6 +120,11 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             get { return this as PritaNor.Blaise.Layout.Measurement.IHasDataField; }
         }
 
+        public PritaNor.Blaise.Layout.Measurement.IHasGetDataValueObject HasGetDataValueObject
+        {
+            get { return this as PritaNor.Blaise.Layout.Measurement.IHasGetDataValueObject; }
+        }
+
         public PritaNor.Blaise.Layout.Measurement.IHasFontInfo HasFontInfo
         {
             get { return this as PritaNor.Blaise.Layout.Measurement.IHasFontInfo; }

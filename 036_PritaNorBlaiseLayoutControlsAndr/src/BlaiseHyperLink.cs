@@ -5,6 +5,8 @@ using Android.Text;
 using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
+using IActionsControl = PritaNor.Blaise.Layout.Actions.IActionsControl;
+using EventHandler = System.EventHandler;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {

@@ -8,6 +8,8 @@ using Android.Widget;
 using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
+using IActionsControl = PritaNor.Blaise.Layout.Actions.IActionsControl;
+using EventHandler = System.EventHandler;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {
@@ -168,6 +170,11 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         public PritaNor.Blaise.Layout.Measurement.IHasDataField HasDataField
         {
             get { return this as PritaNor.Blaise.Layout.Measurement.IHasDataField; }
+        }
+
+        public PritaNor.Blaise.Layout.Measurement.IHasGetDataValueObject HasGetDataValueObject
+        {
+            get { return this as PritaNor.Blaise.Layout.Measurement.IHasGetDataValueObject; }
         }
 
         public PritaNor.Blaise.Layout.Measurement.IHasFontInfo HasFontInfo

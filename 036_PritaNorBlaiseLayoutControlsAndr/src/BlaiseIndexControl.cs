@@ -111,7 +111,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
       grid.Margin.Left = 0;
       grid.Margin.Right = 0;
 
-      grid.Visibility = Visibility.Visible;
+      grid.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
 
       // The ID is the control ID followed by the row index, so "Idx" gives "Idx0" to "Idx9".
       grid.ID = string.Format("{0}{1}", MeasuredControl.BaseControl.ID, rowIndex);
@@ -324,7 +324,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.StylableProperties = propertyStyles.ToArray();
 
         newButton.Font = (MeasuredControl.BaseControl as IndexControl201606).Font;
-        newButton.Visibility = Visibility.Visible;
+        newButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
         // The ID is the control ID followed by the section name, so it is unique per section as
         // long as section names are unique.
         newButton.ID = string.Format("{0}{1}", MeasuredControl.BaseControl.ID, section.Name);
@@ -385,7 +385,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
         // The font comes straight from the index control, so every tab uses the same font.
         newButton.Font = (MeasuredControl.BaseControl as IndexControl201603).Font;
-        newButton.Visibility = Visibility.Visible;
+        newButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
         newButton.ID = string.Format("{0}{1}", MeasuredControl.BaseControl.ID, section.Name);
 
         // The display name must be RichText201603 for this branch, or the text ends up null.
@@ -441,7 +441,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.Margin.Right = 2;
 
         newButton.Font = (MeasuredControl.BaseControl as IndexControl201511).Font;
-        newButton.Visibility = Visibility.Visible;
+        newButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
         newButton.ID = string.Format("{0}{1}", MeasuredControl.BaseControl.ID, section.Name);
 
         if (_displayNames.ContainsKey(section.Name))
@@ -495,7 +495,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.Margin.Right = 2;
 
         newButton.Font = (MeasuredControl.BaseControl as IndexControl8).Font;
-        newButton.Visibility = Visibility.Visible;
+        newButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
         newButton.ID = string.Format("{0}{1}", MeasuredControl.BaseControl.ID, section.Name);
 
         if (_displayNames.ContainsKey(section.Name))
@@ -550,7 +550,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.Margin.Right = 2;
 
         newButton.Font = (MeasuredControl.BaseControl as IndexControl7).Font;
-        newButton.Visibility = Visibility.Visible;
+        newButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
         newButton.ID = string.Format("{0}{1}", MeasuredControl.BaseControl.ID, section.Name);
 
         if (_displayNames.ContainsKey(section.Name))

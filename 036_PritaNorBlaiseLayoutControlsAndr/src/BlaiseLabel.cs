@@ -16,6 +16,7 @@ using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Runtime.DataEntry.Shared;
+using ControlKind = PritaNor.Blaise.Layout.Measurement.ControlKind;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {
@@ -23,7 +24,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
     /// Text label that can hold rich text with inline media, measured from its formatted text when
     /// present.
     /// </summary>
-    public class BlaiseLabel : TextView, IHasMeasuredControl, ICalculatesTextSize, IContainsRichText, IMediaControl
+    public class BlaiseLabel : TextView, IHasMeasuredControl, ICalculatesSize, IHasSizeConstraints, ICalculatesTextSize, IContainsRichText, IMediaControl
     {
         protected IMeasuredControl _measuredControl;
         protected Dictionary<int, MediaElement> _media;

@@ -8,7 +8,6 @@ using Android.Widget;
 using PritaNor.Blaise.Runtime.DataConversion;
 using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
-using PritaNor.Blaise.Runtime.DataContract.Common.Resources;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Layout.RenderInformation;
@@ -21,7 +20,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
     /// choices that change the language.
     /// </summary>
     public class BlaiseLanguageSelector : Spinner, IHasMeasuredControl, IHasFontInfo, IHasDataField,
-       IHasGetDataValueObject, ICalculatesTextSize
+       IHasGetDataValueObject, ICalculatesTextSize, ICalculatesSize, IHasSizeConstraints
     {
         private LanguageInfo _lastselected;
 

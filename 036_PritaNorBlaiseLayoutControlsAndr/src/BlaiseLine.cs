@@ -7,6 +7,7 @@ using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using Orientation = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Orientation;
+using Color = Android.Graphics.Color;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {

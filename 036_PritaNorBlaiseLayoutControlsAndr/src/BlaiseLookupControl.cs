@@ -11,6 +11,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Shared.App;
+using Button = Android.Widget.Button;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {

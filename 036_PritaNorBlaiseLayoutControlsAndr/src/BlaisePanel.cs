@@ -8,10 +8,7 @@ using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Layout.Types;
-using PritaNor.Blaise.Meta.Language;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
-using PritaNor.Blaise.Runtime.DataContract.Layout.Actions;
-using PritaNor.Blaise.Runtime.DataContract.Layout.Description;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Runtime.DataEntry.Shared;
 

@@ -202,7 +202,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             _tGrid.Margin = new Thickness();
             _tGrid.Margin.Left = 0;
             _tGrid.Margin.Right = 0;
-            _tGrid.Visibility = Visibility.Visible;
+            _tGrid.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
             // The ID is the owning control's ID followed by the row index. Example: "Tabs" and row
             // 3 give "Tabs3".
             _tGrid.ID = string.Format("{0}{1}", this.MeasuredControl.BaseControl.ID, rowIndex);
@@ -298,7 +298,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
                 // The font is taken from the owning tabs control, so every tab uses the same font.
                 _tButton.Font = (this.MeasuredControl.BaseControl as ParallelTabs201606).Font;
-                _tButton.Visibility = Visibility.Visible;
+                _tButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
                 // The ID is the owning control's ID followed by the path name. Example: "Tabs" and
                 // path "B" give "TabsB".
                 _tButton.ID = string.Format("{0}{1}", this.MeasuredControl.BaseControl.ID, parInfo.Name);
@@ -357,7 +357,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 (_tParallelButton as ParallelButton201603).Margin.Right = 2;
                 (_tParallelButton as ParallelButton201603).Font = (this.MeasuredControl.BaseControl as ParallelTabs201603).Font;
                 // Visibility and ID use the same rules as the newer branch above.
-                _tParallelButton.Visibility = Visibility.Visible;
+                _tParallelButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
                 _tParallelButton.ID = string.Format("{0}{1}", this.MeasuredControl.BaseControl.ID, parInfo.Name);
                 ParallelTabs201603 _tParTabs = (this.MeasuredControl.BaseControl as ParallelTabs201603);
                 if (_tParTabs != null)
@@ -408,7 +408,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 (_tParallelButton as ParallelButton201511).Margin.Left = 2;
                 (_tParallelButton as ParallelButton201511).Margin.Right = 2;
                 (_tParallelButton as ParallelButton201511).Font = (this.MeasuredControl.BaseControl as ParallelTabs201511).Font;
-                _tParallelButton.Visibility = Visibility.Visible;
+                _tParallelButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
                 _tParallelButton.ID = string.Format("{0}{1}", this.MeasuredControl.BaseControl.ID, parInfo.Name);
                 ParallelTabs201511 _tParTabs = (this.MeasuredControl.BaseControl as ParallelTabs201511);
                 if (_tParTabs != null)
@@ -457,7 +457,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 (_tParallelButton as ParallelButton8).Margin.Left = 2;
                 (_tParallelButton as ParallelButton8).Margin.Right = 2;
                 (_tParallelButton as ParallelButton8).Font = (this.MeasuredControl.BaseControl as ParallelTabs8).Font;
-                _tParallelButton.Visibility = Visibility.Visible;
+                _tParallelButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
                 _tParallelButton.ID = string.Format("{0}{1}", this.MeasuredControl.BaseControl.ID, parInfo.Name);
                 ParallelTabs8 _tParTabs = (this.MeasuredControl.BaseControl as ParallelTabs8);
                 if (_tParTabs != null)
@@ -506,7 +506,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 (_tParallelButton as ParallelButton7).Margin.Left = 2;
                 (_tParallelButton as ParallelButton7).Margin.Right = 2;
                 (_tParallelButton as ParallelButton7).Font = (this.MeasuredControl.BaseControl as ParallelTabs7).Font;
-                _tParallelButton.Visibility = Visibility.Visible;
+                _tParallelButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
                 _tParallelButton.ID = string.Format("{0}{1}", this.MeasuredControl.BaseControl.ID, parInfo.Name);
                 ParallelTabs7 _tParTabs = (this.MeasuredControl.BaseControl as ParallelTabs7);
                 if (_tParTabs != null)
@@ -556,7 +556,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 (_tParallelButton as ParallelButton6).Margin = new Thickness();
                 (_tParallelButton as ParallelButton6).Margin.Left = 2;
                 (_tParallelButton as ParallelButton6).Margin.Right = 2;
-                _tParallelButton.Visibility = Visibility.Visible;
+                _tParallelButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
                 _tParallelButton.ID= string.Format("{0}{1}", this.MeasuredControl.BaseControl.ID, parInfo.Name);
                 foreach (RichTextItem6 _tRchTxItem in (this.MeasuredControl.BaseControl as ParallelTabs6).RichTextItems)
                 {
@@ -602,7 +602,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 (_tParallelButton as ParallelButton5).Margin.Left = 2;
                 (_tParallelButton as ParallelButton5).Margin.Right = 2;
                 // As with the type above, this branch sets no font.
-                _tParallelButton.Visibility = Visibility.Visible;
+                _tParallelButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
                 _tParallelButton.ID = string.Format("{0}{1}", this.MeasuredControl.BaseControl.ID, parInfo.Name);
                 foreach (RichTextItem5 _tRchTxItem in (this.MeasuredControl.BaseControl as ParallelTabs5).RichTextItems)
                 {

@@ -8,6 +8,7 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using EventHandler = System.EventHandler;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {

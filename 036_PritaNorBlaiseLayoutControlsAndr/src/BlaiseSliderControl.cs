@@ -14,6 +14,14 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Shared.App;
+using GridUnit = PritaNor.Blaise.Runtime.DataContract.Layout.Types.GridUnit;
+using GridUnitType = PritaNor.Blaise.Runtime.DataContract.Layout.Types.GridUnitType;
+using HorizontalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.HorizontalAlignment;
+using Thickness = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Thickness;
+using TickPlacement = PritaNor.Blaise.Runtime.DataContract.Layout.Types.TickPlacement;
+using Unit = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Unit;
+using UnitType = PritaNor.Blaise.Runtime.DataContract.Layout.Types.UnitType;
+using VerticalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.VerticalAlignment;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {
@@ -238,7 +246,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
       grid.Margin = new Thickness();
       grid.Margin.Left = 0;
       grid.Margin.Right = 0;
-      grid.Visibility = Visibility.Visible;
+      grid.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
       grid.ID =string.Format("{0}{1}",MeasuredControl.BaseControl.ID,rowIndex );
 
       return grid;
@@ -301,7 +309,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
       textControl.Margin = new Thickness();
       textControl.Margin.Left = 2;
       textControl.Margin.Right = 2;
-      textControl.Visibility = Visibility.Visible;
+      textControl.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
       textControl.ID = string.Format("{0}{1}",_base.ID,valueType.ToString());
       
       textControl.Text = Helper.CreateRichTextForString(text, font) as RichText6;

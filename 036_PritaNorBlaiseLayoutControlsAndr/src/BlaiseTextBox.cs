@@ -26,6 +26,7 @@ using PritaNor.Blaise.Meta.ValueTypes;
 
 using ValueType = PritaNor.Blaise.Meta.ValueTypes.ValueType;
 using PritaNor.Blaise.Shared.Util;
+using EventHandler = System.EventHandler;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {
@@ -824,6 +825,26 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         public SizeF GetIntrinsicSize(float availableWidth, float availableHeight)
         {
             return ControlMeasurement.CalculateSize(this, availableWidth, availableHeight);
+        }
+
+        public FontInfo Font
+        {
+            get
+            {
+                if (_measuredControl.BaseControl is PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasFont)
+                {
+                    return (_measuredControl.BaseControl as PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasFont).Font;
+                }
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// A text box holds plain text, never inline media.
+        /// </summary>
+        public bool ContainsImages
+        {
+            get { return false; }
         }
 
         public FontInfo WatermarkFont

@@ -16,6 +16,7 @@ using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Runtime.DataEntry.Shared;
+using ControlKind = PritaNor.Blaise.Layout.Measurement.ControlKind;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {
@@ -23,7 +24,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
     /// Video control on a VideoView with its own MediaController; sized through the shared measured
     /// control like the other controls.
     /// </summary>
-    public class BlaiseVideoControl : VideoView, IHasMeasuredControl
+    public class BlaiseVideoControl : VideoView, IHasMeasuredControl, ICalculatesSize, IHasSizeConstraints
     {
         protected IMeasuredControl _measuredControl;
         protected Dictionary<int, MediaElement> _media;

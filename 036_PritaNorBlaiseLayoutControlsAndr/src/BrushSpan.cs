@@ -12,6 +12,8 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using Color = Android.Graphics.Color;
 using SColor = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Color;
+using IHasGetBackground = PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.IHasGetBackground;
+using UnitType = PritaNor.Blaise.Runtime.DataContract.Layout.Types.UnitType;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {

@@ -6,7 +6,6 @@ using Java.Lang;
 using Android.Views;
 using Android.Graphics;
 using Android.Util;
-using PritaNor.Blaise.Layout.ControlsAndroid.Styles;
 using PritaNor.Blaise.Shared.App;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid

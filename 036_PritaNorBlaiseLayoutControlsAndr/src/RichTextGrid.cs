@@ -5,6 +5,7 @@ using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataEntry.Shared;
 using System.Collections.Generic;
+using IActionsControl = PritaNor.Blaise.Layout.Actions.IActionsControl;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {

@@ -10,6 +10,16 @@ using PritaNor.Blaise.Runtime.DataEntry.Shared;
 using PritaNor.Blaise.Layout.Types;
 using Android.Graphics;
 using PritaNor.Blaise.Layout.Actions;
+using Color = Android.Graphics.Color;
+using GridType = PritaNor.Blaise.Runtime.DataContract.Layout.Types.GridType;
+using HorizontalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.HorizontalAlignment;
+using VerticalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.VerticalAlignment;
+using Thickness = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Thickness;
+using IActionsControl = PritaNor.Blaise.Layout.Actions.IActionsControl;
+using GridUnit = PritaNor.Blaise.Runtime.DataContract.Layout.Types.GridUnit;
+using GridUnitType = PritaNor.Blaise.Runtime.DataContract.Layout.Types.GridUnitType;
+using Unit = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Unit;
+using UnitType = PritaNor.Blaise.Runtime.DataContract.Layout.Types.UnitType;
 
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
@@ -84,7 +94,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             _base.Width = new Unit { UnitType = UnitType.Auto };    //the size of the table is determined by the size of the control in which the table is located
             _base.Height = new Unit { UnitType = UnitType.Auto };   //the size of the table is determined by the size of the control in which the table is located
 
-            _base.Visibility = Visibility.Visible; //From inspection of Blaise 4.8 CaptionStyle::RichText::Table
+            _base.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible; //From inspection of Blaise 4.8 CaptionStyle::RichText::Table
 
             //create cells, which are in the cells of the table grid
             //cells which have a ColSpan or RowSpan are accounted for in the other cells, those cells may not be added separately
@@ -116,7 +126,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             _base.ColSpan = cell.ColSpan;
             _base.RowSpan = cell.RowSpan;
             _base.Background = cell.GetBackground();
-            _base.Visibility = Visibility.Visible; //From inspection of Blaise 4.8 CaptionStyle::RichText::TextBox
+            _base.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible; //From inspection of Blaise 4.8 CaptionStyle::RichText::TextBox
 
             _base.Margin = new Thickness();
             if (cell.Margin != null)

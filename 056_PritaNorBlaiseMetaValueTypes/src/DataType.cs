@@ -73,6 +73,9 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         // The types 003 converts besides the ones above
         Status = 512,
         Percentage = 1024,
-        ExternalObject = 2048
+        ExternalObject = 2048,
+        // The names 036 uses for the types above, and the fixed-point and date-time types its text box
+        // keeps apart from them (no value type of this model has these two)
+        Int = Integer, Double = Real, AbsTime = Time, DateLib = Date, Fixed = 4096, DateTime = 8192
     }
 }

@@ -24,6 +24,8 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         /// Indicates a limit is positive infinity
         /// </summary>
         [EnumMember]
-        PositiveInfinity = 4
+        PositiveInfinity = 4,
+        // The names 036 uses for a limit that is a number (the bound itself is allowed)
+        Inclusive = Number, Defined = Number
     }
 }

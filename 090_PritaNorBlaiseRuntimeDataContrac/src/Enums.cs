@@ -19,7 +19,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Percentage,
 
         // The names 036 and 041 use for the units above
-        Pixels = Pixel, Absolute = Pixel, Star = Stretch
+        Pixels = Pixel, Absolute = Pixel, Star = Stretch,
+        // The names 036 uses: sizes in units, sizes to the content, a share of the room
+        Unit = Pixel, Length = Pixel, Fixed = Pixel, Content = Auto, Fit = Auto, Trim = Auto, Relative = Stretch
     }
 
     /// <summary>
@@ -36,7 +38,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Image,
 
         // The names 092 uses
-        SolidColorBrush = SolidColor, LinearGradientBrush = LinearGradient, ImageBrush = Image
+        SolidColorBrush = SolidColor, LinearGradientBrush = LinearGradient, ImageBrush = Image,
+        // The name 036 uses
+        Solid = SolidColor
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -65,7 +69,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         TimePicker,
         [EnumMember]
         TextBoxes,
-        TextInput = TextBox, Timepicker = TimePicker, ThreeParts = TextBoxes, Measure = DropDownLists
+        TextInput = TextBox, Timepicker = TimePicker, ThreeParts = TextBoxes, Measure = DropDownLists,
+        // The names 036 uses: the time only from the picker, the time from lists
+        Value = TimePicker, Angular = DropDownLists
     }
 
     /// <summary>
@@ -84,7 +90,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         DropDownLists,
         DefaultValueText = TextBox, DatePickerIcon = DatePicker, Watermark = TextBoxes, DatePickerIconWatermark = DropDownLists,
         // The names 092 converts the layout's appearances to
-        Standard = TextBoxes, Calendar = DatePicker, MonthNameDropdown = DropDownLists, MonthNumberDropdown = DropDownLists
+        Standard = TextBoxes, Calendar = DatePicker, MonthNameDropdown = DropDownLists, MonthNumberDropdown = DropDownLists,
+        // The names 036 uses: typed only, the date only from the picker
+        Text = TextBox, DropDown = DatePicker
     }
 
     /// <summary>
@@ -104,7 +112,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Star,
 
         // The names 041 uses for the units above
-        Pixels = Pixel, Absolute = Pixel, AbsoluteStar = Pixel
+        Pixels = Pixel, Absolute = Pixel, AbsoluteStar = Pixel,
+        // The name 036 uses
+        Relative = Star
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -184,7 +194,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Both,
         [EnumMember]
         None,
-        Left = TopLeft
+        Left = TopLeft, Top = TopLeft, Bottom = BottomRight
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]

@@ -58,6 +58,9 @@ namespace Android.App
 
         public Intent Intent { get; set; }
         public bool IsFinishing { get; private set; }
+
+        /// <summary>Window features asked for before the content is set; the stand-in has no title bar to drop.</summary>
+        public bool RequestWindowFeature(WindowFeatures featureId) { return true; }
         public bool IsDestroyed { get; private set; }
         public Window Window { get { return _window ?? (_window = new Window(this)); } }
         public IWindowManager WindowManager { get { return (IWindowManager)GetSystemService(WindowService); } }

@@ -105,6 +105,22 @@ namespace Android.Text
         public abstract Java.Lang.ICharSequence FilterFormatted(Java.Lang.ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend);
     }
 
+    /// <summary>Keeps the text at most Max characters long: typing beyond it is cut off.</summary>
+    public class InputFilterLengthFilter : Java.Lang.Object, IInputFilter
+    {
+        public InputFilterLengthFilter(int max) { Max = max; }
+
+        public int Max { get; private set; }
+
+        public Java.Lang.ICharSequence FilterFormatted(Java.Lang.ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend)
+        {
+            int keep = Max - (dest.Length() - (dend - dstart));
+            if (keep <= 0) return new Java.Lang.String(string.Empty);
+            if (keep >= end - start) return null;
+            return source.SubSequenceFormatted(start, start + keep);
+        }
+    }
+
     public class TextPaint : Paint
     {
         public TextPaint() { }
@@ -216,6 +232,14 @@ namespace Android.Text.Method
         }
 
         public static DigitsKeyListener GetInstance(string accepted) { return new DigitsKeyListener(accepted, InputTypes.ClassNumber); }
+    }
+
+    /// <summary>Accepts any text.</summary>
+    public class TextKeyListener : Java.Lang.Object, IKeyListener
+    {
+        public static TextKeyListener Instance { get; } = new TextKeyListener();
+
+        public InputTypes InputType { get { return InputTypes.ClassText; } }
     }
 
     public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod

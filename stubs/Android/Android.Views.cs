@@ -15,6 +15,11 @@ using Android.Util;
 
 namespace Android.Views
 {
+    public enum WindowFeatures
+    {
+        NoTitle = 1,
+    }
+
     public enum ViewStates
     {
         Visible = 0,
@@ -309,6 +314,12 @@ namespace Android.Views
     }
 
     /// <summary>A view that holds children, in order.</summary>
+    /// <summary>An invisible view that takes no room until it is inflated; the app uses it only to hold a place.</summary>
+    public sealed class ViewStub : View
+    {
+        public ViewStub(Context context) : base(context) { }
+    }
+
     public class ViewGroup : View, IViewParent, IViewManager
     {
         private readonly List<View> _children = new List<View>();

@@ -65,6 +65,12 @@ namespace Android.Widget
         public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public TextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
+        /// <summary>The paddings plus room for compound drawables; the stand-in draws none, so the paddings.</summary>
+        public int CompoundPaddingLeft { get { return PaddingLeft; } }
+        public int CompoundPaddingTop { get { return PaddingTop; } }
+        public int CompoundPaddingRight { get { return PaddingRight; } }
+        public int CompoundPaddingBottom { get { return PaddingBottom; } }
+
         public string Text
         {
             get { return _text; }
@@ -494,7 +500,10 @@ namespace Android.Widget
         public int Duration { get { return 0; } }
         public int CurrentPosition { get; private set; }
 
-        public void SetVideoURI(Android.Net.Uri uri) { VideoUri = uri; }
+        /// <summary>Raised once a source is set: the stand-in has nothing to load.</summary>
+        public event EventHandler Prepared;
+
+        public void SetVideoURI(Android.Net.Uri uri) { VideoUri = uri; Prepared?.Invoke(this, EventArgs.Empty); }
         public void SetMediaController(MediaController controller) { }
         public virtual void Start() { IsPlaying = true; }
         public virtual void Pause() { IsPlaying = false; }

@@ -65,6 +65,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup
         BreakElement,
 
         // The names 041 uses for the kinds above
-        TextElement = Text, ImageElement = Image, AudioElement = AudioControl, VideoElement = VideoControl
+        TextElement = Text, ImageElement = Image, AudioElement = AudioControl, VideoElement = VideoControl,
+        // The name 036 uses
+        LineBreak = BreakElement
     }
 }

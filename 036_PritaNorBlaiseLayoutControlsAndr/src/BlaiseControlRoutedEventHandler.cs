@@ -1,0 +1,4 @@
+namespace PritaNor.Blaise.Layout.ControlsAndroid
+{
+    public delegate void BlaiseControlRoutedEventHandler(object sender, BlaiseControlRoutedEventArgs e);
+}
