@@ -1038,7 +1038,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                         break;
                     default:
                         MultiPageAction resultMP = new MultiPageAction();
-                        resultMP.Actions = new Runtime.DataContract.Common.EventHandling.Action[]{ ActionDataContractConvert.Convert(action)};
+                        resultMP.Actions = new Runtime.DataContract.Common.EventHandling.Action[]{ ActionDataContractConvert.Convert(action, null, null)};
                         if (features != null)
                         {
                             resultMP.Features = features.ToDictionary();
@@ -1086,7 +1086,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                         break;
                     default:
                         MultiPageAction2 resultMP = new MultiPageAction2();
-                        resultMP.Actions = new Action2[] { ActionDataContractConvert.Convert2(action) };
+                        resultMP.Actions = new Action2[] { ActionDataContractConvert.Convert2(action, null, null) };
                         if (features != null)
                         {
                             resultMP.Features = features.ToDictionary();
@@ -1132,7 +1132,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                         break;
                     default:
                         MultiPageAction3 resultMP = new MultiPageAction3();
-                        resultMP.Actions = new Action3[] { ActionDataContractConvert.Convert3(action) };
+                        resultMP.Actions = new Action3[] { ActionDataContractConvert.Convert3(action, null, null) };
                         if (features != null)
                         {
                             resultMP.Features = features.ToDictionary();
@@ -1178,7 +1178,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                         break;
                     default:
                         MultiPageAction4 resultMP = new MultiPageAction4();
-                        resultMP.Actions = new Action4[] { ActionDataContractConvert.Convert4(action) };
+                        resultMP.Actions = new Action4[] { ActionDataContractConvert.Convert4(action, null, null) };
                         if (features != null)
                         {
                             resultMP.Features = features.ToDictionary();
@@ -1228,7 +1228,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                     default:
                         MultiPageAction5 resultMP = new MultiPageAction5();
                         // Version 5 reuses the version 4 action converter.
-                        resultMP.Actions = new Action4[] { ActionDataContractConvert.Convert4(action) };
+                        resultMP.Actions = new Action4[] { ActionDataContractConvert.Convert4(action, null, null) };
                         if (features != null)
                         {
                             resultMP.Features = features.ToDictionary();
@@ -1281,7 +1281,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                         MultiPageAction6 resultMP = new MultiPageAction6();
                         // Version 6 pairs with the Action5 converter; the contract and converter
                         // numbers differ by one from here on.
-                        resultMP.Actions = new Action5[] { ActionDataContractConvert.Convert5(action) };
+                        resultMP.Actions = new Action5[] { ActionDataContractConvert.Convert5(action, null, null) };
                         if (features != null)
                         {
                             resultMP.Features = features.ToDictionary();
@@ -1329,7 +1329,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                         break;
                     default:
                         MultiPageAction7 resultMP = new MultiPageAction7();
-                        resultMP.Actions = new Action6[] { ActionDataContractConvert.Convert6(action) };
+                        resultMP.Actions = new Action6[] { ActionDataContractConvert.Convert6(action, null, null) };
                         if (features != null)
                         {
                             resultMP.Features = features.ToDictionary();
@@ -1375,7 +1375,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                         break;
                     default:
                         MultiPageAction201511 resultMP = new MultiPageAction201511();
-                        resultMP.Actions = new Action201511[] { ActionDataContractConvert.Convert201511(action) };
+                        resultMP.Actions = new Action201511[] { ActionDataContractConvert.Convert201511(action, null, null) };
                         if (features != null)
                         {
                             resultMP.Features = features.ToDictionary();
@@ -1421,7 +1421,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                         break;
                     default:
                         MultiPageAction201603 resultMP = new MultiPageAction201603();
-                        resultMP.Actions = new Action201603[] { ActionDataContractConvert.Convert201603(action) };
+                        resultMP.Actions = new Action201603[] { ActionDataContractConvert.Convert201603(action, null, null) };
                         if (features != null)
                         {
                             resultMP.Features = features.ToDictionary();
@@ -1467,7 +1467,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                         break;
                     default:
                         MultiPageAction201606 resultMP = new MultiPageAction201606();
-                        resultMP.Actions = new Action201606[] { ActionDataContractConvert.Convert201606(action) };
+                        resultMP.Actions = new Action201606[] { ActionDataContractConvert.Convert201606(action, null, null) };
                         if (features != null)
                         {
                             resultMP.Features = features.ToDictionary();
@@ -1925,7 +1925,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
             List<Runtime.DataContract.Common.EventHandling.Action> runtimeActions = new List<Runtime.DataContract.Common.EventHandling.Action>();
             foreach(Action action in actions)
             {
-                Runtime.DataContract.Common.EventHandling.Action runtimeAction = ActionDataContractConvert.Convert(action);
+                Runtime.DataContract.Common.EventHandling.Action runtimeAction = ActionDataContractConvert.Convert(action, null, null);
                 // Actions the converter cannot map are skipped; in this oldest overload they are
                 // never sent as null.
                 if (runtimeAction != null)
@@ -1956,7 +1956,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                 return CreatePageResponseAction2(renderState, actions[0], inputControlFields, features);
             }
 
-            MultiPageAction2 result = new MultiPageAction2 { Actions = ActionDataContractConvert.Convert2(actions) };
+            MultiPageAction2 result = new MultiPageAction2 { Actions = ActionDataContractConvert.Convert2(actions, null, null) };
             result.InterviewData = CreateInterviewData(renderState, inputControlFields);
             result.State = CreateInterviewState(renderState);
             if (features != null)
@@ -1978,7 +1978,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                 return CreatePageResponseAction3(renderState, actions[0], inputControlFields, features);
             }
 
-            MultiPageAction3 result = new MultiPageAction3 { Actions = ActionDataContractConvert.Convert3(actions) };
+            MultiPageAction3 result = new MultiPageAction3 { Actions = ActionDataContractConvert.Convert3(actions, null, null) };
             result.InterviewData = CreateInterviewData(renderState, inputControlFields);
             result.State = CreateInterviewState(renderState);
             if (features != null)
@@ -2000,7 +2000,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                 return CreatePageResponseAction4(renderState, actions[0], inputControlFields, features, controlID);
             }
 
-            MultiPageAction4 result = new MultiPageAction4 { Actions = ActionDataContractConvert.Convert4(actions) };
+            MultiPageAction4 result = new MultiPageAction4 { Actions = ActionDataContractConvert.Convert4(actions, null, null) };
             result.InterviewData = CreateInterviewData(renderState, inputControlFields);
             result.State = CreateInterviewState(renderState);
             result.ControlID = controlID;
@@ -2023,7 +2023,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                 return CreatePageResponseAction5(renderState, actions[0], inputControlFields, features, controlID, lockID, preserveRecordLock);
             }
 
-            MultiPageAction5 result = new MultiPageAction5 { Actions = ActionDataContractConvert.Convert4(actions) };
+            MultiPageAction5 result = new MultiPageAction5 { Actions = ActionDataContractConvert.Convert4(actions, null, null) };
             result.InterviewData = CreateInterviewData(renderState, inputControlFields);
             result.State = CreateInterviewState(renderState);
             result.ControlID = controlID;
@@ -2048,7 +2048,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                 return CreatePageResponseAction6(renderState, actions[0], inputControlFields, features, controlID, lockID, preserveRecordLock);
             }
 
-            MultiPageAction6 result = new MultiPageAction6 { Actions = ActionDataContractConvert.Convert5(actions) };
+            MultiPageAction6 result = new MultiPageAction6 { Actions = ActionDataContractConvert.Convert5(actions, null, null) };
             result.InterviewData = CreateInterviewData(renderState, inputControlFields);
             result.State = CreateInterviewState(renderState);
             result.ControlID = controlID;
@@ -2073,7 +2073,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                 return CreatePageResponseAction7(renderState, actions[0], inputControlFields, features, controlID, lockID, preserveRecordLock);
             }
 
-            MultiPageAction7 result = new MultiPageAction7 { Actions = ActionDataContractConvert.Convert6(actions) };
+            MultiPageAction7 result = new MultiPageAction7 { Actions = ActionDataContractConvert.Convert6(actions, null, null) };
             result.InterviewData = CreateInterviewData(renderState, inputControlFields);
             result.State = CreateInterviewState(renderState);
             result.ControlID = controlID;
@@ -2098,7 +2098,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                 return CreatePageResponseAction201511(renderState, actions[0], inputControlFields, features, controlID, lockID, preserveRecordLock);
             }
 
-            MultiPageAction201511 result = new MultiPageAction201511 { Actions = ActionDataContractConvert.Convert201511(actions) };
+            MultiPageAction201511 result = new MultiPageAction201511 { Actions = ActionDataContractConvert.Convert201511(actions, null, null) };
             result.InterviewData = CreateInterviewData(renderState, inputControlFields);
             result.State = CreateInterviewState(renderState);
             result.ControlID = controlID;
@@ -2123,7 +2123,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                 return CreatePageResponseAction201603(renderState, actions[0], inputControlFields, features, controlID, lockID, preserveRecordLock);
             }
 
-            MultiPageAction201603 result = new MultiPageAction201603 { Actions = ActionDataContractConvert.Convert201603(actions) };
+            MultiPageAction201603 result = new MultiPageAction201603 { Actions = ActionDataContractConvert.Convert201603(actions, null, null) };
             result.InterviewData = CreateInterviewData(renderState, inputControlFields);
             result.State = CreateInterviewState(renderState);
             result.ControlID = controlID;
@@ -2148,7 +2148,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                 return CreatePageResponseAction201606(renderState, actions[0], inputControlFields, features, controlID, lockID, preserveRecordLock);
             }
 
-            MultiPageAction201606 result = new MultiPageAction201606 { Actions = ActionDataContractConvert.Convert201606(actions) };
+            MultiPageAction201606 result = new MultiPageAction201606 { Actions = ActionDataContractConvert.Convert201606(actions, null, null) };
             result.InterviewData = CreateInterviewData(renderState, inputControlFields);
             result.State = CreateInterviewState(renderState);
             result.ControlID = controlID;
