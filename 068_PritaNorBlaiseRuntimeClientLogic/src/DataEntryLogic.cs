@@ -77,6 +77,8 @@ using RealType = PritaNor.Blaise.Runtime.DataContract.DataEntry.ValueTypes.RealT
 using SetType = PritaNor.Blaise.Runtime.DataContract.DataEntry.ValueTypes.SetType;
 using StringType = PritaNor.Blaise.Runtime.DataContract.DataEntry.ValueTypes.StringType;
 using ValueType = PritaNor.Blaise.Runtime.DataContract.DataEntry.ValueTypes.ValueType;
+using VoidResponse = PritaNor.Blaise.Runtime.DataContract.DataEntry2.VoidResponse;
+using IHasParallels2 = PritaNor.Blaise.Runtime.DataContract.DataEntry2.IHasParallels2;
 
 namespace PritaNor.Blaise.Runtime.ClientLogic
 {

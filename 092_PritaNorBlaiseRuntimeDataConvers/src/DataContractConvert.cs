@@ -8,6 +8,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Common.ColumnInfo;
 using PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues;
+using AnswerStatus = PritaNor.Blaise.Data.DataValues.AnswerStatus;
 
 
 namespace PritaNor.Blaise.Runtime.DataConversion
@@ -125,7 +126,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
                         // The status is only set to Normal when the engine status is Normal and
                         // the value has the expected generic type; otherwise it keeps the contract
                         // default, with AnswerValue possibly left null.
-                        if (value.AnswerStatus == AnswerStatus.Normal)
+                        if (value.AnswerStatus == AnswerStatus.Response)
                         {
                             typedRet.AnswerValue = new DataContract.Common.Values.ObjectValues.StringObjectValue();
                             // If the engine value holds a different type than the field type
@@ -145,7 +146,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
                 case FieldDefinitionType.YearsMonthsDays:
                     {
                         DecimalAnswerValue typedRet = new DecimalAnswerValue();
-                        if (value.AnswerStatus == AnswerStatus.Normal)
+                        if (value.AnswerStatus == AnswerStatus.Response)
                         {
                             typedRet.AnswerValue = new DataContract.Common.Values.ObjectValues.DecimalObjectValue();
                             var typedValue = value as IDataValue<decimal>;
@@ -162,7 +163,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
                 case FieldDefinitionType.Date:
                     {
                         DateAnswerValue typedRet = new DateAnswerValue();
-                        if (value.AnswerStatus == AnswerStatus.Normal)
+                        if (value.AnswerStatus == AnswerStatus.Response)
                         {
                             typedRet.AnswerValue = new DataContract.Common.Values.ObjectValues.DateObjectValue();
                             var typedValue = value as IDataValue<DateTime>;
@@ -179,7 +180,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
                 case FieldDefinitionType.Time:
                     {
                         TimeAnswerValue typedRet = new TimeAnswerValue();
-                        if (value.AnswerStatus == AnswerStatus.Normal)
+                        if (value.AnswerStatus == AnswerStatus.Response)
                         {
                             typedRet.AnswerValue = new DataContract.Common.Values.ObjectValues.TimeObjectValue();
                             var typedValue = value as IDataValue<DateTime>;
@@ -199,7 +200,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
                 case FieldDefinitionType.Integer:
                     {
                         IntegerAnswerValue typedRet = new IntegerAnswerValue();
-                        if (value.AnswerStatus == AnswerStatus.Normal)
+                        if (value.AnswerStatus == AnswerStatus.Response)
                         {
                             typedRet.AnswerValue = new DataContract.Common.Values.ObjectValues.IntegerObjectValue();
                             var typedValue = value as IDataValue<int>;
@@ -216,7 +217,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
                 case FieldDefinitionType.Enumeration:
                     {
                         ListOfIntegersAnswerValue typedRet = new ListOfIntegersAnswerValue();
-                        if (value.AnswerStatus == AnswerStatus.Normal)
+                        if (value.AnswerStatus == AnswerStatus.Response)
                         {
                             typedRet.AnswerValue = new DataContract.Common.Values.ObjectValues.ListOfIntegersObjectValue();
                             // An enumeration answer is an int array, so one field can hold several
@@ -321,7 +322,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
         {
             switch (dataType)
             {
-                case DataType.Double:
+                case DataType.Real:
                     // Double has no same-named field type, so it is sent to Decimal before the
                     // name-based mapping.
                     return DataContract.Common.BasicFieldDefinition.FieldDefinitionType.Decimal;
