@@ -203,10 +203,10 @@ namespace PritaNor.Blaise.Runtime.DataConversion
                         if (value.AnswerStatus == AnswerStatus.Response)
                         {
                             typedRet.AnswerValue = new DataContract.Common.Values.ObjectValues.IntegerObjectValue();
-                            var typedValue = value as IDataValue<int>;
+                            var typedValue = value as IDataValue<decimal>;
                             if (typedValue != null)
                             {
-                                typedRet.AnswerValue.Value = typedValue.Value;
+                                typedRet.AnswerValue.Value = (int)typedValue.Value;
                                 typedRet.Status = DataContract.Common.Values.AnswerValues.AnswerStatus.Normal;
                             }
                         }
