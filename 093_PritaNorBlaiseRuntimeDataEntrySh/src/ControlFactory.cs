@@ -15,6 +15,9 @@ using Category = PritaNor.Blaise.Layout.RenderInformation.Category;
 using ParallelInfo = PritaNor.Blaise.Layout.RenderInformation.ParallelInfo;
 using IActionsControl = PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IActionsControl;
 using IHasFieldName = PritaNor.Blaise.Runtime.DataContract.DataEntry.IHasFieldName;
+using IAction = PritaNor.Blaise.Runtime.DataContract.Common.EventHandling.IAction;
+using GotoUriAction = PritaNor.Blaise.Layout.Actions.GotoUriAction;
+using ActionsEventHandler = PritaNor.Blaise.Runtime.DataContract.Common.EventHandling.ActionsEventHandler;
 
 
 namespace PritaNor.Blaise.Runtime.DataEntry.Shared
@@ -616,9 +619,9 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
     /// </summary>
     private object CreateErrorControl(IErrorControl control, IHasGridLinesDefined parentGrid)
     {
-      IDataValueReference reference = control.GetDataValueReference();
+      IDataValueReference reference = (control as IHasGetDataValueReference).GetDataValueReference();
       object createdControl = null;
-      if (reference != null && reference.GetObjectKind() == ObjectKind4.FieldPropertyEditable)
+      if (reference != null && reference.GetObjectKind() == ObjectKind4.FieldProperty)
       {
         if (GetControlKind(control) == ControlKind201606.ErrorText)
         {
@@ -856,9 +859,9 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
     /// </summary>
     private object CreateInputControl(IInputControl control, IHasGridLinesDefined parentGrid)
     {
-      IDataValueReference reference = control.GetDataValueReference();
+      IDataValueReference reference = (control as IHasGetDataValueReference).GetDataValueReference();
       object createdControl = null;
-      if (reference != null && reference.GetObjectKind() == ObjectKind4.FieldPropertyEditable)
+      if (reference != null && reference.GetObjectKind() == ObjectKind4.FieldProperty)
       {
         createdControl = CreateFieldPropertyControl(control, parentGrid);
       }
@@ -1019,7 +1022,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
           IResponseControl responseControl = control as IResponseControl;
           // Responses are resolved through the field reference. A missing field passes null to
           // NativeControl rather than stopping creation.
-          createdControl = NativeControl(responseControl, GetField(responseControl.Reference), parentGrid);
+          createdControl = NativeControl(responseControl, GetField(responseControl.Reference as IHasFieldName), parentGrid);
           break;
 
         case (ControlKind201606.IndexControl):
@@ -1089,7 +1092,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
 
         case ControlKind201606.InvolvedFieldsControl:
           IInvolvedFieldsControl involvedFieldsControl = control as IInvolvedFieldsControl;
-          var involvedRefField = GetField(involvedFieldsControl.Reference);
+          var involvedRefField = GetField(involvedFieldsControl.Reference as IHasFieldName);
           createdControl = NativeControl(involvedFieldsControl, involvedRefField, parentGrid);
           break;
 
@@ -1258,7 +1261,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
       if (reference != null)
       {
         ObjectKind4 kind = reference.GetObjectKind();
-        if (kind == ObjectKind4.FieldPropertyEditable)
+        if (kind == ObjectKind4.FieldProperty)
           return GetFieldProperty(reference as IFieldPropertyReference);
         else
           return GetField(reference);
@@ -1336,6 +1339,13 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
         }
       }
       return null;
+    }
+
+    /// <summary>The field property the control's definition binds to, or null.</summary>
+    protected IHasFieldPropertyName GetHasFieldPropertyName(IBaseControl control)
+    {
+      IHasGetDataValueReference referenceProvider = control as IHasGetDataValueReference;
+      return referenceProvider != null ? referenceProvider.GetDataValueReference() as IHasFieldPropertyName : null;
     }
 
     protected PritaNor.Blaise.Layout.RenderInformation.DataField GetField(IDataValueReference reference)

@@ -9,6 +9,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
     using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
     using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
     using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+    using Color = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Color;
+    using IHasGetBackground = PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.IHasGetBackground;
     using PritaNor.Blaise.Runtime.DataEntry.Shared.Controller;
 
     /// <summary>
@@ -45,13 +47,13 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
                                 case ElementKind201606.Text:
                                     //do nothing, just keep processing it
                                     break;
-                                case ElementKind201606.Bar:
-                                case ElementKind201606.Checkbox:
-                                case ElementKind201606.Radio:
+                                case ElementKind201606.Line:
+                                case ElementKind201606.Rectangle:
+                                case ElementKind201606.Ellipse:
                                 case ElementKind201606.Image:
                                 case ElementKind201606.Button:
-                                case ElementKind201606.Signature:
-                                case ElementKind201606.Audio:
+                                case ElementKind201606.Hyperlink:
+                                case ElementKind201606.AudioControl:
                                     return false;
                             }
                         }
@@ -157,7 +159,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
                                         switch (ControlFactory.GetElementKind(runElement))
                                         {
                                             case ElementKind201606.Text:
-                                            case ElementKind201606.LineBreak:
+                                            case ElementKind201606.BreakElement:
 
                                                 if (textControl == null)
                                                 {
@@ -326,13 +328,13 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
             };
 
             VerticalAlignment verticalAlignment = default(VerticalAlignment);
-            if (baseControl.VerticalAlignmentDefined(ref verticalAlignment))
+            if (baseControl.VerticalAlignmentDefined(out verticalAlignment))
             {
                 grid.VerticalAlignment = verticalAlignment;
             }
 
             HorizontalAlignment horizontalAlignment = default(HorizontalAlignment);
-            if (baseControl.HorizontalAlignmentDefined(ref horizontalAlignment))
+            if (baseControl.HorizontalAlignmentDefined(out horizontalAlignment))
             {
                 grid.HorizontalAlignment = horizontalAlignment;
             }

@@ -32,6 +32,9 @@ using Action = PritaNor.Blaise.Layout.Actions.Action;
 using EventHandler = System.EventHandler;
 using MediumType = PritaNor.Blaise.Layout.Shared.MediumType;
 using ControlStyle = PritaNor.Blaise.Runtime.DataContract.Resource.ControlStyle;
+using SetDeviceFeaturesAction = PritaNor.Blaise.Layout.Actions.SetDeviceFeaturesAction;
+using AssignFieldAction = PritaNor.Blaise.Layout.Actions.AssignFieldAction;
+using FieldOrigin = PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions.FieldOrigin;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
 {
@@ -278,7 +281,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
         {
             LoadBalancerLogic loadBalancerLogic = this.CreateLoadBalancerLogic(tokens);
             loadBalancerLogic.GetServerParkLogicManagerCompleted += new EventHandler <GetServerParkLogicManagerCompletedEventArgs> (_loadBalancerLogic_GetServerParkLogicManagerCompleted);
-            loadBalancerLogic.GetServerParkLogicManagerAsync(serverpark);
+            loadBalancerLogic.GetServerParkLogicManagerAsync(serverpark, null);
         }
 
         /// <summary>
@@ -320,8 +323,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
         public void GetSurveyInfo(string serverPark = "LocalDevelopment")
         {
             LoadBalancerLogic loadBalancerLogic = this.CreateLoadBalancerLogic();
-            loadBalancerLogic.GetSurveyInfoCompleted += new EventHandler<GetSurveyInfoCompletedEventArgs>(loadBalancerLogic_GetSurveyInfoCompleted);
-            loadBalancerLogic.GetSurveyInfoAsync(serverPark);
+            loadBalancerLogic.GetSurveyInfoCompleted += new EventHandler<PritaNor.Blaise.Runtime.ClientLogic.GetSurveyInfoCompletedEventArgs>(loadBalancerLogic_GetSurveyInfoCompleted);
+            loadBalancerLogic.GetSurveyInfoAsync(serverPark, null);
         }
 
         /// <summary>
@@ -1089,7 +1092,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void loadBalancerLogic_GetSurveyInfoCompleted(object sender , GetSurveyInfoCompletedEventArgs e)
+        private void loadBalancerLogic_GetSurveyInfoCompleted(object sender , PritaNor.Blaise.Runtime.ClientLogic.GetSurveyInfoCompletedEventArgs e)
         {
             if (!e.Cancelled && e.Error == null)
             {
@@ -1354,7 +1357,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
         {
             // Only fields of the destination datamodel that are on the route are marked.
             if (field != null && 
-                field.Origin == FieldOrigin.DestinationDatamodel
+                field.Origin == FieldOrigin.Route
                 && IsAsked(field))
             {
                 field.SetIsVisited (true, notify);
@@ -1419,11 +1422,11 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
             switch (kind)
             {
                 case ActionKind.CurrentPage:
-                case ActionKind.Next:
+                case ActionKind.NextPage:
                 case ActionKind.StartSurvey:
                 case ActionKind.ShowCustomPage:
-                case ActionKind.ChangeLanguage:
-                case ActionKind.ChangeLayoutSet:
+                case ActionKind.SetLanguage:
+                case ActionKind.SetLayoutSet:
                     return true;
 
                 default:
@@ -1452,7 +1455,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
             switch (action.Kind)
             {
                 case ActionKind.CurrentPage:
-                case ActionKind.GotoPage:
+                case ActionKind.GotoGroup:
                     // When ApplyUpdateVisitedFields is true, every asked field on the page is
                     // marked. Otherwise only the active field is marked.
                     if (ApplyUpdateVisitedFields)
@@ -1474,8 +1477,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         }
                     }
                     break;
-                case ActionKind.Next:
-                case ActionKind.PageNext:
+                case ActionKind.NextField:
+                case ActionKind.NextPage:
                 case ActionKind.GotoField:
                     if (!string.IsNullOrEmpty(this.RenderState.LayoutModelState.ActiveFieldName) && this.RenderState.Fields.Count > 0)
                     {
@@ -1484,7 +1487,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                     }
                     break;
 
-                case ActionKind.Previous:
+                case ActionKind.PreviousField:
                 case ActionKind.PreviousPage:
                     if (!string.IsNullOrEmpty(this.RenderState.LayoutModelState.ActiveFieldName) && this.RenderState.Fields.Count > 0)
                     {
@@ -1567,7 +1570,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
 
         protected virtual bool IsAsked(DataField field)
         {
-            return field.RouteStatus == RouteStatus.Unspecified;
+            return field.RouteStatus == RouteStatus.Ask;
         }
 
         protected virtual IEnumerable<string> GetAskedFieldNames()
@@ -1659,9 +1662,9 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
 
                     // A stream request is used only when it is the sole server action. Inside a
                     // batch it goes with the page request.
-                    if (serverActions.Count == 1 && serverActions[0].Kind == ActionKind.Stream)
+                    if (serverActions.Count == 1 && serverActions[0].Kind == ActionKind.Print)
                     {
-                        GetDataEntryLogic().GetStreamResponseAsync(RenderState, serverActions[0], GetAskedFieldNames());
+                        GetDataEntryLogic().GetStreamResponseAsync(RenderState, serverActions[0], GetAskedFieldNames(), null);
                     }
                     else if (serverActions.Count == 1 && serverActions[0].Kind == ActionKind.SetDeviceFeatures)
                     {
@@ -1672,7 +1675,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                     }
                     else
                     {
-                        GetDataEntryLogic().GetPageResponseAsync(RenderState, serverActions, GetAskedFieldNames(), features, controlID: controlID, lockID: GetLockIDIfNeeded(), lockContinuationNeeded: lcn);
+                        GetDataEntryLogic().GetPageResponseAsync(RenderState, serverActions, GetAskedFieldNames(), features, controlID: controlID, lockID: GetLockIDIfNeeded(), preserveRecordLock: lcn);
                     }
 
                     // The lock timer restarts only when a continuation was actually requested, so

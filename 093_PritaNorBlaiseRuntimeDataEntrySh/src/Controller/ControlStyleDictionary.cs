@@ -67,7 +67,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         }
                         break;
 
-                    case ControlKind201606.TableRow:
+                    case ControlKind201606.TableRowControl:
                         children = ((ITableRowControl)control).GetChildren();
                         if (children != null)
                         {
@@ -118,7 +118,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         }
                         break;
 
-                    case ControlKind201606.TableRow:
+                    case ControlKind201606.TableRowControl:
                         children = ((ITableRowControl)control).GetChildren();
                         if (children != null)
                         {

@@ -16,6 +16,8 @@ using PritaNor.Blaise.Runtime.ClientLogic;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using IInputControl = PritaNor.Blaise.Layout.Controls.Common.IInputControl;
+using IActionsControl = PritaNor.Blaise.Layout.Actions.IActionsControl;
+using FieldOrigin = PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions.FieldOrigin;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
 {
@@ -330,6 +332,13 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                 : null;
         }
 
+        protected bool HasFieldReference(PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IInputControl control, DataField field)
+        {
+            IHasFieldReference referenceProvider = control as IHasFieldReference;
+            return referenceProvider != null && referenceProvider.Reference != null &&
+                   String.Equals(referenceProvider.Reference.FieldName, field.Name, StringComparison.OrdinalIgnoreCase);
+        }
+
         protected IFieldPropertyCategoryReference BindsToFieldPropertyCategory(IBaseControl control)
         {
             IHasGetCategoryReference referenceProvider = control as IHasGetCategoryReference;
@@ -382,7 +391,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         createdControl = this.ProcessGrid(gridControl, parentControl, parentGrid);
                         break;
 
-                    case ControlKind201606.InformationPoint:
+                    case ControlKind201606.ClassificationControl:
                     case ControlKind201606.EnumerationTextBox:
                     case ControlKind201606.SetTextBox:
                         createdControl = this.CreateControl(control, parentGrid);
@@ -407,17 +416,17 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         }
                         break;
 
-                    case ControlKind201606.AnswerField:
-                    case ControlKind201606.AnswerOption:
-                    case ControlKind201606.SpecialAnswer:
-                    case ControlKind201606.NumericTextBox:
-                    case ControlKind201606.TextBox:
-                    case ControlKind201606.CheckBox:
-                    case ControlKind201606.ComboBox:
-                    case ControlKind201606.MultiLineTextBox:
-                    case ControlKind201606.OpenCloseButton:
-                    case ControlKind201606.ProgressBar:
-                    case ControlKind201606.Slider:
+                    case ControlKind201606.Response:
+                    case ControlKind201606.CategoryRadioButton:
+                    case ControlKind201606.SpecialAnswerCheckBox:
+                    case ControlKind201606.NumberTextBox:
+                    case ControlKind201606.StringTextBox:
+                    case ControlKind201606.CategoryCheckBox:
+                    case ControlKind201606.DropDownList:
+                    case ControlKind201606.TimeControl:
+                    case ControlKind201606.CategoryButton:
+                    case ControlKind201606.SpecialAnswerRadioButton:
+                    case ControlKind201606.NumberSlider:
                         createdControl = this.CreateControl(control, parentGrid);
                         var fieldPropertyReference = this.BindsToFieldProperty(control);
                         if (fieldPropertyReference == null)
@@ -438,9 +447,9 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         break;
 
                     case ControlKind201606.LookupTextBox:
-                    case ControlKind201606.GeoMapTextBox:
-                    case ControlKind201606.DateTextBox:
-                    case ControlKind201606.ImageLink:
+                    case ControlKind201606.LookupControl:
+                    case ControlKind201606.DateControl:
+                    case ControlKind201606.ImageControl:
                         createdControl = this.CreateControl(control, parentGrid);
                         this.AddInputControl(control, this.ExtractActualControl(createdControl));
                         break;
@@ -457,7 +466,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         }
                         break;
 
-                    case ControlKind201606.Table:
+                    case ControlKind201606.TableControl:
                         createdControl = this.CreateControl(control, parentGrid);
                         var containerParentForRows = this.GetParentControl(createdControl);
                         ITableControl tableControl = control as ITableControl;
@@ -474,7 +483,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         }
                         break;
 
-                    case ControlKind201606.Row:          // only child of a Table block (ControlKind201606.Table)
+                    case ControlKind201606.TableRowControl:          // only child of a Table block (ControlKind201606.Table)
                         createdControl = this.CreateControl(control, parentGrid);
                         var containerParentForColumns = this.GetParentControl(createdControl);
                         var rowChildren = (control as ITableRowControl).GetChildren();
@@ -639,7 +648,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                 {
                     switch (field.DataValue.AnswerStatus)
                     {
-                        case AnswerStatus.Data:
+                        case AnswerStatus.Response:
                             if (field.DataType == DataType.Enumeration)
                             {
                                 var enumerationValue = field.DataValue as EnumerationValue;
@@ -712,7 +721,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                 // later matches replace earlier ones. Past that index it stops at the first match.
                 for (int index = 0; (focusControl == null || index <= activeFieldIndex) && index < this.RenderState.Fields.Count; index++)
                 {
-                    if (this.RenderState.Fields[index].RouteStatus == RouteStatus.Asked)
+                    if (this.RenderState.Fields[index].RouteStatus == RouteStatus.Ask)
                     {
                         object inputControl = this.FindInputControl(this.RenderState.Fields[index].Name);
                         if (inputControl != null)
@@ -757,7 +766,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
         protected override bool IsAsked(DataField field)
         {
             return this.HasOnlyCustomControls
-                ? field.RouteStatus == Data.DataValues.RouteStatus.Asked
+                ? field.RouteStatus == Data.DataValues.RouteStatus.Ask
                 : this._inputControls.ContainsField(field.Name);
         }
 
@@ -1093,12 +1102,12 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                 // target, so it becomes active right away. For other fields, focus and the active
                 // control are set by the local page update.
                 if (newDataValueObject.Kind == DataKind.FieldProperty ||
-                    newField != null && newField.Origin == FieldOrigin.CategoryList)
+                    newField != null && newField.Origin == FieldOrigin.Reference)
                 {
                     this._activeControl = control;
                 }
 
-                if (currentFieldHasRangeError || newField != null && newField.Origin == FieldOrigin.Virtual)
+                if (currentFieldHasRangeError || newField != null && newField.Origin == FieldOrigin.Reference)
                 {
                     // last field has range error or this field is virtual: don't go to field:
                     // set focus again on last field
@@ -1572,7 +1581,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
             while (pos >= 0 && ((pos + 1) < this.RenderState.Fields.Count && !fieldIsFound))
             {
                 pos++;
-                if (this.RenderState.Fields[pos].RouteStatus == Data.DataValues.RouteStatus.Asked)
+                if (this.RenderState.Fields[pos].RouteStatus == Data.DataValues.RouteStatus.Ask)
                 {
                     string fieldName = this.RenderState.Fields[pos].Name;
                     focusControl = this.FindInputControl(fieldName);

@@ -69,7 +69,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         }
                     }
                     break;
-                case ControlKind201606.Table:
+                case ControlKind201606.TableControl:
                     IEnumerable<ITableRowControl> rows = (control as ITableControl).GetChildren();
                     if (rows != null)
                     {
@@ -81,7 +81,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         }
                     }
                     break;
-                case ControlKind201606.TableRow:
+                case ControlKind201606.TableRowControl:
                     children = (control as ITableRowControl).GetChildren();
                     if (children != null)
                     {

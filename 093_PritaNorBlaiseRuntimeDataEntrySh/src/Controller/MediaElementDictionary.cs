@@ -12,6 +12,8 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefiniti
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
 using IHasGetBackground = PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.IHasGetBackground;
+using BrushType = PritaNor.Blaise.Runtime.DataContract.Layout.Types.BrushType;
+using IHasGetCustomProperties = PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasGetCustomProperties;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
 {
@@ -97,11 +99,11 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
             switch(ControlFactory.GetControlKind(control))
             {
                 case ControlKind201606.Button:
-                case ControlKind201606.RadioButton:
-                case ControlKind201606.CheckBox:
+                case ControlKind201606.CategoryRadioButton:
+                case ControlKind201606.CategoryCheckBox:
                     AddMissingItems(ControlFactory.GetText(control), result);
                     break;
-                case ControlKind201606.Image:
+                case ControlKind201606.ImageControl:
                     // Only the image source is collected here; a null or empty source is skipped
                     // in AddMediaItem.
                     var imageControl = control as IImageControl;
@@ -124,7 +126,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         }
                     }
                     break;
-                case ControlKind201606.Table:
+                case ControlKind201606.TableControl:
                     // Table rows are walked through the TableRow case, which collects their cells.
                     IEnumerable<ITableRowControl> table = (control as ITableControl).GetChildren();
                     if(table == null) break;
@@ -134,7 +136,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         AddMissingItems(item, result);
                     }
                     break;
-                case ControlKind201606.TableRow:
+                case ControlKind201606.TableRowControl:
                     children = (control as ITableRowControl).GetChildren();
 
                     if(children == null) break;
@@ -144,8 +146,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         AddMissingItems(item, result);
                     }
                     break;
-                case ControlKind201606.Link:
-                case ControlKind201606.Label:
+                case ControlKind201606.HyperLink:
+                case ControlKind201606.CategoryButton:
                 case ControlKind201606.Text:
                     AddMissingItems(ControlFactory.GetText(control), result);
                     break;
@@ -321,14 +323,14 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                                 if(!Contains(img.Source) && !result.ContainsKey(img.Source)) result.Add(img.Source, new MediaItem { Id = img.Source, MediumType = MediumType.Image });
                             }
                             break;
-                        case ElementKind201606.Video:
+                        case ElementKind201606.VideoControl:
                             var video = el as IVideoElement;
                             if(!String.IsNullOrEmpty(video.Source))
                             {
                                 if(!Contains(video.Source) && !result.ContainsKey(video.Source)) result.Add(video.Source, new MediaItem { Id = video.Source, MediumType = MediumType.Video });
                             }
                             break;
-                        case ElementKind201606.Audio:
+                        case ElementKind201606.AudioControl:
                             var audio = el as IAudioElement;
                             if(!String.IsNullOrEmpty(audio.Source))
                             {

@@ -28,6 +28,8 @@ using ControlStyle = PritaNor.Blaise.Runtime.DataContract.Resource.ControlStyle;
 using SetControlPropertyAction = PritaNor.Blaise.Layout.Actions.SetControlPropertyAction;
 using GotoFieldAction = PritaNor.Blaise.Layout.Actions.GotoFieldAction;
 using CustomAction = PritaNor.Blaise.Layout.Actions.CustomAction;
+using ActionKind = PritaNor.Blaise.Layout.Actions.ActionKind;
+using Expression = PritaNor.Blaise.Layout.Expressions.Expression;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
 {
@@ -316,7 +318,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         // A conditional value is resolved to its chosen branch first, recursing
                         // through nested conditionals. Kinds other than Constant and Expression
                         // are ignored.
-                        if (propertyValue.Kind == PropertyValueKind.Conditional)
+                        if (propertyValue.Kind == PropertyValueKind.Condition)
                         {
                             IConditionalPropertyValue condition = propertyValue as IConditionalPropertyValue;
                             if (condition != null)
@@ -361,7 +363,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
         {
             // If we're currently executing local actions, and the current action is Goto, but no server actions
             // have happened yet, then handle the goto locally if the field being jumped to is asked and an input control.
-            if (action.Kind == ActionKind.Goto && serverActions.Count == 0)
+            if (action.Kind == ActionKind.GotoField && serverActions.Count == 0)
             {
                 bool handleLocal = false;
                 GotoFieldAction gotoAction = action as GotoFieldAction;
@@ -404,7 +406,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
             {
                 List<PritaNor.Blaise.Layout.Actions.Action> matchingActions = localActions.FindAll(delegate(PritaNor.Blaise.Layout.Actions.Action a)
                 {
-                    return a.Kind == ActionKind.Goto;
+                    return a.Kind == ActionKind.GotoField;
                 });
                 if (matchingActions.Count > 0)
                 {
