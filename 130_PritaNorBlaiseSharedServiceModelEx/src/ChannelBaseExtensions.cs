@@ -1,11 +1,11 @@
-namespace PritaNor.Blaise.Security.Tokens.ClientProxy {
+namespace PritaNor.Blaise.Shared.ServiceModelEx {
 	using System;
 	using System.Reflection;
 	using System.Runtime.ExceptionServices;
 	using System.ServiceModel;
 	
 	/// <summary>
-	/// The client channels call an operation by name with Invoke, a protected method of Mono's
+	/// The client channels (121, 013, 075, 110) call an operation by name with Invoke, a protected method of Mono's
 	/// ChannelBase; the .NET Framework reference assemblies show only BeginInvoke and EndInvoke.
 	/// ChannelBase is a protected class, so this extends the IClientChannel it implements. It
 	/// reaches whichever method the runtime has and hands on the call's own exception, so a fault
@@ -13,7 +13,11 @@ namespace PritaNor.Blaise.Security.Tokens.ClientProxy {
 	/// </summary>
 	internal static class ChannelBaseExtensions {
 		public static object Invoke (this IClientChannel channel, string methodName, object[] args) {
+			// From ChannelBase itself: a channel class may have an Invoke of its own that forwards here.
 			var type = channel.GetType();
+			while (type.BaseType != null && !(type.IsGenericType && type.GetGenericTypeDefinition().Name == "ChannelBase`1")) {
+				type = type.BaseType;
+			}
 			var flags = BindingFlags.Instance | BindingFlags.NonPublic;
 			try {
 				var invoke = type.GetMethod("Invoke", flags, null, new[] { typeof(string), typeof(object[]) }, null);
