@@ -8,6 +8,7 @@ using PritaNor.Blaise.Security.ClientProxy;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Runtime.ClientLogic;
 using PritaNor.Blaise.Constants;
+using GetVersionResponseCompletedEventArgs = PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async.GetVersionResponseCompletedEventArgs;
 
 namespace PritaNor.Blaise.Runtime.ClientLogicAsync
 {

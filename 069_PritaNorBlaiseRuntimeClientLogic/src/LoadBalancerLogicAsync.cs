@@ -7,7 +7,9 @@ using PritaNor.Blaise.Security;
 using ClientLocation = PritaNor.Blaise.Runtime.ClientLogic.ClientLocation;
 using ClientPreferredBinding = PritaNor.Blaise.Runtime.ClientLogic.ClientPreferredBinding;
 using ClientType = PritaNor.Blaise.Runtime.ClientLogic.ClientType;
-using VersionResponse = PritaNor.Blaise.Administer.DataContract.Deploy.VersionResponse;
+using VersionResponse = PritaNor.Blaise.Runtime.DataContract.Common.State.VersionResponse;
+using IServerDefinition = PritaNor.Blaise.Runtime.ClientLogic.IServerDefinition;
+using GetVersionResponseCompletedEventArgs = PritaNor.Blaise.Administer.LoadBalancer.ClientProxy.Async.GetVersionResponseCompletedEventArgs;
 
 namespace PritaNor.Blaise.Runtime.ClientLogicAsync
 {
@@ -22,8 +24,8 @@ namespace PritaNor.Blaise.Runtime.ClientLogicAsync
         /// Defaults are a local client over Tcp with no tokens.
         /// </summary>
         public LoadBalancerLogicAsync(ClientType clientType,
-            ClientLocation location = ClientLocation.Local,
-            ClientPreferredBinding preferedBinding = ClientPreferredBinding.Tcp,
+            ClientLocation location = ClientLocation.Internal,
+            ClientPreferredBinding preferedBinding = ClientPreferredBinding.NetTcp,
             BlaiseTokens tokens = null) : base(clientType, location, preferedBinding, tokens)
         {
         }
@@ -44,7 +46,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogicAsync
             // Only a server reporting Version2310 gets the GetAllEndpointInfo2 request; every
             // other version value, including ones not listed here, falls back to the original
             // GetAllEndpointInfo request.
-            if (version == ServerVersion.Version2310)
+            if (version == ServerVersion.December2014)
             {
                 // Attach the handler before starting the call so the completion event cannot be
                 // raised with no subscriber.

@@ -7,8 +7,8 @@ using PritaNor.Blaise.Runtime.ClientLogic;
 using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Runtime.Resource.ClientProxy.Async;
 using PritaNor.Blaise.Security;
-using PritaNor.Blaise.Security.ClientProxy.RetryPattern;
-using RetryHelper = PritaNor.Blaise.Security.ClientProxy.RetryPattern.RetryHelper;
+using static PritaNor.Blaise.Security.ClientProxy.RetryPattern;
+using RetryHelper = PritaNor.Blaise.Security.ClientProxy.RetryPattern;
 
 namespace PritaNor.Blaise.Runtime.ClientLogicAsync
 {
