@@ -36,7 +36,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogicDirect
         /// <summary>
         /// Creates a new Direct LoadBalancer Logic
         /// </summary>
-        public LoadBalancerLogicDirect(bool aSync, ClientType clientType, ClientLocation location = ClientLocation.Default, ClientPreferredBinding preferedBinding = ClientPreferredBinding.Default)
+        public LoadBalancerLogicDirect(bool aSync, ClientType clientType, ClientLocation location = ClientLocation.Internal, ClientPreferredBinding preferedBinding = ClientPreferredBinding.None)
             : base(clientType, location, preferedBinding)
         {
             _async = aSync;
