@@ -15,7 +15,7 @@ namespace PritaNor.Blaise.Data.DataStructure
   /// A named record key whose value is the concatenation of its fields' fixed-width key strings, in
   /// the order the key definition lists them.
   /// </summary>
-  internal class Key : IKey
+  internal class Key : IKey, IIdentifiableObject
   {
     private IKeyDefinition _definition;
 
@@ -57,6 +57,14 @@ namespace PritaNor.Blaise.Data.DataStructure
     string IIdentifiableObject.Key
     {
       get { return this.Name; }
+    }
+
+    /// <summary>
+    /// Always throws; the key is the name of the key definition.
+    /// </summary>
+    void IIdentifiableObject.SetKey(string value)
+    {
+      throw new NotImplementedException();
     }
 
     /// <summary>
@@ -120,7 +128,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                   field.Value.Assign(inputvalue);
                   break;
 
-                case Meta.ValueTypes.DataType.DateTime:
+                case Meta.ValueTypes.DataType.Time:
                   fieldvaluelength = (field.Value as DataValue<DateTime>).GetKeyValue(true).Length;
                   inputvalue = value.Substring(pos, fieldvaluelength);
                   field.Value.Assign(inputvalue);
@@ -156,7 +164,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                   field.Value.Assign(inputvalue);
                   break;
 
-                case Meta.ValueTypes.DataType.Ascii:
+                case Meta.ValueTypes.DataType.String:
                   fieldvaluelength = (field.Value as DataValue<string>).GetKeyValue(true).Length;
                   // Trailing padding added for Ascii keys is trimmed before assigning, so the
                   // stored text has no trailing blanks.
@@ -191,27 +199,27 @@ namespace PritaNor.Blaise.Data.DataStructure
       switch (typeName)
       {
         case PritaNor.Blaise.Meta.ValueTypes.DataType.Date:
-          return (valueType as ValueTypes.IDateType).ToKeyValue(DataValues.Convert.ToDate(value));
-        case PritaNor.Blaise.Meta.ValueTypes.DataType.DateTime:
-          return (valueType as ValueTypes.ITimeType).ToKeyValue(DataValues.Convert.ToTime(value));
+          return (valueType as ValueTypes.IDateType).ToKeyValue(Convert.ToDate(value));
+        case PritaNor.Blaise.Meta.ValueTypes.DataType.Time:
+          return (valueType as ValueTypes.ITimeType).ToKeyValue(Convert.ToTime(value));
         case PritaNor.Blaise.Meta.ValueTypes.DataType.Real:
-          return (valueType as ValueTypes.IRealType).ToKeyValue(DataValues.Convert.ToReal(value));
+          return (valueType as ValueTypes.IRealType).ToKeyValue(Convert.ToReal(value));
         case PritaNor.Blaise.Meta.ValueTypes.DataType.Integer:
-          return (valueType as ValueTypes.IIntegerType).ToKeyValue(DataValues.Convert.ToInteger(value));
+          return (valueType as ValueTypes.IIntegerType).ToKeyValue(Convert.ToInteger(value));
         case PritaNor.Blaise.Meta.ValueTypes.DataType.Enumeration:
           // Enumeration and classification keys are right-aligned to the type's key length; for
           // example, category 7 with key length 3 gives "  7".
-          return DataValues.Convert.ToEnumeration(value).ToString().PadLeft((valueType as ValueTypes.IEnumerationType).KeyLength);
+          return Convert.ToEnumeration(value).ToString().PadLeft((valueType as ValueTypes.IEnumerationType).KeyLength);
         case PritaNor.Blaise.Meta.ValueTypes.DataType.Classification:
-          return DataValues.Convert.ToClassification(value).PadLeft((valueType as ValueTypes.IClassificationType).KeyLength);
-        case PritaNor.Blaise.Meta.ValueTypes.DataType.Ascii:
+          return Convert.ToClassification(value).PadLeft((valueType as ValueTypes.IClassificationType).KeyLength);
+        case PritaNor.Blaise.Meta.ValueTypes.DataType.String:
           ValueTypes.IStringType stringType = valueType as ValueTypes.IStringType;
 
           // Ascii keys are made exactly MaxLength wide: shorter text is padded on the right and
           // longer text is cut off. For example, "AB" with length 4 gives "AB  ".
           if (stringType.MaxLength.HasValue)
           {
-            string stringValue = DataValues.Convert.ToString(value);
+            string stringValue = Convert.ToString(value);
             int stringtypeLength = stringType.MaxLength.Value;
 
             if (stringValue.Length < stringtypeLength)

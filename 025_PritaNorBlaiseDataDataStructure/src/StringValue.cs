@@ -4,6 +4,7 @@ using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
+using IStringType = PritaNor.Blaise.Meta.Runtime.Types.IStringType;
 
 namespace PritaNor.Blaise.Data.DataStructure
 {
@@ -39,7 +40,7 @@ namespace PritaNor.Blaise.Data.DataStructure
     {
       // A valid Ok value is stored directly, so being over length does not trigger the
       // out-of-range event.
-      if (IsValid(value) && value.AnswerStatus == AnswerStatus.Ok)
+      if (IsValid(value) && value.AnswerStatus == AnswerStatus.Response)
       {
         //cutoff any string longer than MaxLength without out of range trigger action
         SetValue(GetValue(value as IDataValue), true, true);
