@@ -31,7 +31,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             {
                 // Any status other than Valid (empty, refusal, don't know) falls through to a
                 // typed default with Erroneous status instead of reading the stored value.
-                if (value.AnswerStatus == AnswerStatus.Valid)
+                if (value.AnswerStatus == AnswerStatus.Response)
                 {
                     // Each cast below assumes the data value's generic type matches its DataType;
                     // a mismatch throws InvalidCastException.
@@ -213,7 +213,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             return value;
         }
 
-        internal static IExpressionValue GetDefaultValue(IExpression expression)
+        internal static IExpressionValue GetDefaultValue(Meta.Runtime.Expressions.IExpression expression)
         {
             return ExpressionContext.GetDefaultValue(expression, ExpressionStatus.Erroneous);
         }
@@ -222,7 +222,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// Returns null when the expression or its type name is null, or when the type structure
         /// has no case below (for example Block or Array).
         /// </summary>
-        internal static IExpressionValue GetDefaultValue(IExpression expression, ExpressionStatus status)
+        internal static IExpressionValue GetDefaultValue(Meta.Runtime.Expressions.IExpression expression, ExpressionStatus status)
         {
             if ((expression != null) && (expression.TypeName != null))
             {
@@ -285,7 +285,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// </summary>
         /// <param name="expression"> Expression to be checked.</param>
         /// <returns> True if the expression refers to a field.</returns>
-        internal static bool CanBeDataValueOwner(IExpression expression)
+        internal static bool CanBeDataValueOwner(Meta.Runtime.Expressions.IExpression expression)
         {
             var nameExpression = expression as INameExpression;
             if (nameExpression != null)

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.ComponentModel;
 using PritaNor.Blaise.Meta.Runtime;
-using PritaNor.Blaise.Runtime.DataContract.Data;
 using PritaNor.Blaise.Shared.Collections;
 
 namespace PritaNor.Blaise.Data.DataStructure
@@ -117,7 +116,7 @@ namespace PritaNor.Blaise.Data.DataStructure
       // add to notification chain
       check.Changed += new EventHandler<System.ComponentModel.PropertyChangedEventArgs>(check_Changed);
 
-      if (mode != CheckMode.NoCheck)
+      if (mode != CheckMode.None)
       {
         check.InitCheck();
       }

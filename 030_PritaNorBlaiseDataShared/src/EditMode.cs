@@ -12,6 +12,7 @@ namespace PritaNor.Blaise.Data.Shared
 		Lookup = 0x01,
 		Classify = 0x02,
 		ShowDefault = 0x04,
-		StartDefault = 0x08
+		StartDefault = 0x08,
+		RequestValue = 0x10
 	}
 }

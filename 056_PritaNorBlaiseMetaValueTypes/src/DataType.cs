@@ -74,8 +74,14 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         Status = 512,
         Percentage = 1024,
         ExternalObject = 2048,
-        // The names 036 uses for the types above, and the fixed-point and date-time types its text box
-        // keeps apart from them (no value type of this model has these two)
-        Int = Integer, Double = Real, AbsTime = Time, DateLib = Date, Fixed = 4096, DateTime = 8192
+
+        // Types the rules engine (108) and the data provider (029) tell apart from the ones
+        // above; no value class is made for them
+        Datetime = 4096,
+        Money = 8192,
+        Boolean = 16384,
+        // The names 036 uses for the types above, and the fixed-point type its text box keeps
+        // apart from them (no value type of this model has it)
+        Int = Integer, Double = Real, AbsTime = Time, DateLib = Date, DateTime = Datetime, Fixed = 32768
     }
 }
