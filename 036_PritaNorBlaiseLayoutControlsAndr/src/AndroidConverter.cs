@@ -1006,13 +1006,13 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             return new Android.Graphics.Color((byte)r, (byte)g, (byte)b, (byte)a);
         }
 
-        public static Android.Graphics.Color ConvertColor(IColor sourceColor)
+        public static Android.Graphics.Color ConvertColor(this IColor sourceColor)
         {
             // Android.Graphics.Color takes components in r, g, b, a order.
             return new Android.Graphics.Color(sourceColor.R, sourceColor.G, sourceColor.B, sourceColor.A);
         }
 
-        public static Android.Graphics.Color ConvertColor(Runtime.DataContract.Common.LayoutFormatInfo.Color sourceColor)
+        public static Android.Graphics.Color ConvertColor(this Runtime.DataContract.Common.LayoutFormatInfo.Color sourceColor)
         {
             return new Android.Graphics.Color(sourceColor.R, sourceColor.G, sourceColor.B, sourceColor.A);
         }
@@ -1580,7 +1580,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             }
         }
 
-        public static void SetTypeface(TextView view, IFontInfo fontInfo, bool setTypeFaceStyle = false)
+        public static void SetTypeface(this TextView view, IFontInfo fontInfo, bool setTypeFaceStyle = false)
         {
             if (view != null && fontInfo != null)
             {
@@ -1937,7 +1937,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             return CalculateStringSize(font.Size, tf, s);
         }
 
-        public static void SetRichText(TextView view, IBaseControl baseControl)
+        public static void SetRichText(this TextView view, IBaseControl baseControl)
         {
             IHasFont hasFont = baseControl as IHasFont;
             FontInfo font = null;
@@ -2005,7 +2005,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             return Convert.ToInt32(height * Helper.DisplayMetrics.Density);
         }
 
-        public static void SetBitmap(ImageView view, MediaElementDictionary dictionary, string imageUri, Unit width, Unit height)
+        public static void SetBitmap(this ImageView view, MediaElementDictionary dictionary, string imageUri, Unit width, Unit height)
         {
             int w = -1, h = -1;
             if (width.UnitType == UnitType.Unit)

@@ -24,6 +24,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Action = PritaNor.Blaise.Layout.Actions.Action;
 using Orientation = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Orientation;
+using Group = PritaNor.Blaise.Layout.RenderInformation.Group;
+using Section = PritaNor.Blaise.Layout.RenderInformation.Section;
+using Color = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Color;
+using IActionsControl = PritaNor.Blaise.Layout.Actions.IActionsControl;
 
 
 namespace PritaNor.Blaise.Runtime.AndroidConversion
@@ -528,7 +532,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
                 // A transparent solid background suppresses the default drawable, leaving the
                 // view's own platform background in place. Any other brush, or none, gets the
                 // converted background.
-                if (setTextBox.BackgroundDefined(ref brush) && brush is ISolidColorBrush && AndroidConverter.IsTransparent(brush as ISolidColorBrush))
+                if (setTextBox.BackgroundDefined(out brush) && brush is ISolidColorBrush && AndroidConverter.IsTransparent(brush as ISolidColorBrush))
                 {
                     useDefaultBackground = false;
                 }
@@ -578,7 +582,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
                 bool useDefaultBackground = true;
                 control.SetTypeface(stringTextBox.Font, false);
                 IBrush brush = null;
-                if (stringTextBox.BackgroundDefined(ref brush) && brush is ISolidColorBrush && AndroidConverter.IsTransparent(brush as ISolidColorBrush))
+                if (stringTextBox.BackgroundDefined(out brush) && brush is ISolidColorBrush && AndroidConverter.IsTransparent(brush as ISolidColorBrush))
                 {
                     useDefaultBackground = false;
                 }
@@ -601,7 +605,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
             IBrush brush = null;
             // A transparent solid background returns the control here, before any drawable is set
             // and before the cursor call below.
-            if (lookupTextBox.BackgroundDefined(ref brush) && brush is ISolidColorBrush && AndroidConverter.IsTransparent(brush as ISolidColorBrush))
+            if (lookupTextBox.BackgroundDefined(out brush) && brush is ISolidColorBrush && AndroidConverter.IsTransparent(brush as ISolidColorBrush))
                 return control;
             var drawable = AndroidConverter.GetBackgroundDrawable(lookupTextBox);
             control.Background = drawable;
@@ -622,9 +626,9 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
             GridType gridType = GridType.None;
             if (panel is IHasGridLinesDefined)
             {
-                ((IHasGridLinesDefined)panel).GridLineColorDefined(ref gridLineColor);
-                ((IHasGridLinesDefined)panel).GridLineWidthDefined(ref gridLineWidth);
-                ((IHasGridLinesDefined)panel).GridLinesDefined(ref gridType);
+                ((IHasGridLinesDefined)panel).GridLineColorDefined(out gridLineColor);
+                ((IHasGridLinesDefined)panel).GridLineWidthDefined(out gridLineWidth);
+                ((IHasGridLinesDefined)panel).GridLinesDefined(out gridType);
                 control.GridLineColor = gridLineColor;
                 control.GridType = gridType;
                 control.GridLineWidth = gridLineWidth;
@@ -684,7 +688,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
                 
             }
             IBrush brush = null;
-            if (image.BackgroundDefined(ref brush))
+            if (image.BackgroundDefined(out brush))
             {
                 AndroidConverter.SetBackground(box, brush);
             }
@@ -720,13 +724,13 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
         {
             BlaiseEllipse ovalView = new BlaiseEllipse(_context, ellipse);
             Color color = null;
-            if (ellipse.StrokeColorDefined(ref color))
+            if (ellipse.StrokeColorDefined(out color))
             {
                 ovalView.StrokeColor = color.ConvertColor();
 
             }
             LineStyle lineStyle = default(LineStyle);
-            if (ellipse.StrokeStyleDefined(ref lineStyle))
+            if (ellipse.StrokeStyleDefined(out lineStyle))
             {
                 ovalView.StrokeStyle = lineStyle;
 
@@ -741,7 +745,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
 
 
             IBrush colorBrush = null;
-            if (ellipse.BackgroundDefined(ref colorBrush))
+            if (ellipse.BackgroundDefined(out colorBrush))
             {
                 // Only a solid colour brush fills the ellipse; other brush types leave the inside
                 // colour unset.
@@ -779,9 +783,9 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
             GridType gridType = GridType.None;
             if (grid is IHasGridLinesDefined)
             {
-                ((IHasGridLinesDefined)grid).GridLineColorDefined(ref gridLineColor);
-                ((IHasGridLinesDefined)grid).GridLineWidthDefined(ref gridLineWidth);
-                ((IHasGridLinesDefined)grid).GridLinesDefined(ref gridType);
+                ((IHasGridLinesDefined)grid).GridLineColorDefined(out gridLineColor);
+                ((IHasGridLinesDefined)grid).GridLineWidthDefined(out gridLineWidth);
+                ((IHasGridLinesDefined)grid).GridLinesDefined(out gridType);
                 measuredGrid.GridLineColor = gridLineColor;
                 measuredGrid.GridType = gridType;
                 measuredGrid.GridLineWidth = gridLineWidth;
@@ -828,13 +832,13 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
         {
             var line = new BlaiseLine(_context, control);
             Color color = null;
-            if (control.StrokeColorDefined(ref color))
+            if (control.StrokeColorDefined(out color))
             {
                 line.StrokeColor = ((IColor) color).ConvertColor();
             }
 
             LineStyle lineStyle = default(LineStyle);
-            if (control.StrokeStyleDefined(ref lineStyle))
+            if (control.StrokeStyleDefined(out lineStyle))
             {
                 line.StrokeStyle = lineStyle;
             }
@@ -911,7 +915,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
             if (control.MeasuredControl.HasMedia==false)
             {
                 IBrush brush = null;
-                if (button.BackgroundDefined(ref brush))
+                if (button.BackgroundDefined(out brush))
                     control.MeasuredControl.HasMedia = brush is IImageBrush;
             }
             return control;
@@ -1371,7 +1375,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
                 }
                 textView.SetTypeface(enumerationTextBox.Font, false);
                 IBrush brush = null;
-                if (enumerationTextBox.BackgroundDefined(ref brush) && brush is ISolidColorBrush &&
+                if (enumerationTextBox.BackgroundDefined(out brush) && brush is ISolidColorBrush &&
                     AndroidConverter.IsTransparent(brush as ISolidColorBrush))
                 {
                     useDefaultBackground = false;
