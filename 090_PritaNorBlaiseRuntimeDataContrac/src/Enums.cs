@@ -71,7 +71,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         TextBoxes,
         TextInput = TextBox, Timepicker = TimePicker, ThreeParts = TextBoxes, Measure = DropDownLists,
         // The names 036 uses: the time only from the picker, the time from lists
-        Value = TimePicker, Angular = DropDownLists
+        Value = TimePicker, Angular = DropDownLists,
+        // The names 057 gives the four appearances, each shown as a time text box
+        Short = TextBox, Medium = TextBoxes, Long = DropDownLists, Iso8601 = TimePicker
     }
 
     /// <summary>
@@ -92,7 +94,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         // The names 092 converts the layout's appearances to
         Standard = TextBoxes, Calendar = DatePicker, MonthNameDropdown = DropDownLists, MonthNumberDropdown = DropDownLists,
         // The names 036 uses: typed only, the date only from the picker
-        Text = TextBox, DropDown = DatePicker
+        Text = TextBox, DropDown = DatePicker,
+        // The names 057 gives the four appearances, each shown as a date text box
+        Short = TextBox, Medium = TextBoxes, Long = DropDownLists, Iso8601 = DatePicker
     }
 
     /// <summary>
@@ -114,7 +118,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         // The names 041 uses for the units above
         Pixels = Pixel, Absolute = Pixel, AbsoluteStar = Pixel,
         // The name 036 uses
-        Relative = Star
+        Relative = Star,
+        // The names 057 uses
+        Remainder = Star, Automatic = Auto
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
