@@ -17,6 +17,7 @@ using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 namespace PritaNor.Blaise.Data.Provider
 {
+    using Constants = PritaNor.Blaise.Data.Common.Constants; // the namespace PritaNor.Blaise.Constants (022) would be found first
     public class RecordAccessor : IDataProvider
     {
 
