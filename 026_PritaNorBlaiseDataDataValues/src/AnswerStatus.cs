@@ -32,8 +32,6 @@ namespace PritaNor.Blaise.Data.DataValues
         Invalid = 3,
 
         // The names 003, 029, 035, 043, 061, 093, 094, 098 and 106 use for the same states
-        Answered = Response, Special = SpecialAnswer, SpecialValue = SpecialAnswer, Valid = Response,
-        // The names 036 uses
-        Answer = Response, AnsweredByUser = Response, Input = Response, NoAnswer = Empty, NoAnswered = Empty, Clear = Empty
+        Answered = Response, Special = SpecialAnswer, SpecialValue = SpecialAnswer, Valid = Response
     }
 }

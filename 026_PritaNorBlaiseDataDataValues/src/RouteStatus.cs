@@ -30,9 +30,7 @@ namespace PritaNor.Blaise.Data.DataValues
         /// Question does not need an answer.
         /// </summary>
         [EnumMember]
-        OffRoute,
-        // The names 036 uses: off the route, shown but not asked
-        Skip = OffRoute, Protected = Show, Displayed = Show
+        OffRoute
     }
 
 }

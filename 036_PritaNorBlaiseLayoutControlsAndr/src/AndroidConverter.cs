@@ -2063,7 +2063,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 var culture = System.Threading.Thread.CurrentThread.CurrentUICulture;
                 switch (value.DataType)
                 {
-                    case DataType.Double:
+                    case DataType.Real:
                         // Commas are replaced first, so any comma, including one used for
                         // grouping, turns into a decimal point.
                         clientFormattedText = clientFormattedText.Replace(',', '.');
@@ -2072,7 +2072,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                         DateTime dt = DateTime.ParseExact(clientFormattedText, culture.DateTimeFormat.ShortDatePattern, null);
                         return dt.ToString("d-M-yyyy");
 
-                    case DataType.DateTime:
+                    case DataType.Time:
                         return DateTime.Parse(clientFormattedText, culture.DateTimeFormat).ToString("H:mm:ss");
                 }
             }

@@ -41,7 +41,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             _state = state;
 
             // Set the render mode on the text box to read-only if annotating
-            if (dataValueObject is DataField && (dataValueObject as DataField).RouteStatus == Data.DataValues.RouteStatus.Displayed)
+            if (dataValueObject is DataField && (dataValueObject as DataField).RouteStatus == Data.DataValues.RouteStatus.Show)
             {
                 InputType = Android.Text.InputTypes.Null;
             }

@@ -43,11 +43,11 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             // The generated field is using the ShowAnswerStatus to decide display or not.
             if (!String.IsNullOrEmpty(Text))
             {
-                Value.AnswerStatus = AnswerStatus.Input;
+                Value.AnswerStatus = AnswerStatus.Response;
             }
             else
             {
-                Value.AnswerStatus = AnswerStatus.NoAnswer;
+                Value.AnswerStatus = AnswerStatus.Empty;
             }
 
             if (ShouldChangeTextValue())
@@ -67,7 +67,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                     // If the text cannot be converted, the value is cleared and marked as not
                     // answered instead of keeping a stale value.
                     Value.Assign(string.Empty);
-                    Value.AnswerStatus = AnswerStatus.NoAnswer;
+                    Value.AnswerStatus = AnswerStatus.Empty;
                 }
             }
 

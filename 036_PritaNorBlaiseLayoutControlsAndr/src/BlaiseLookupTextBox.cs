@@ -69,7 +69,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 			_measuredControl.View = this;
 			if (_dataValueObject != null)
 				_dataValueObject.DataValue.Changed += DataValue_Changed;
-			if (Field != null && Field.RouteStatus == RouteStatus.Skip)
+			if (Field != null && Field.RouteStatus == RouteStatus.OffRoute)
 			{
 				Enabled = false;
 				Focusable = false;
@@ -214,7 +214,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 					}
 					// Also reached when a range bound is not an Int64 limit.
 					return 18;
-				case DataType.DateTime:
+				case DataType.Datetime:
 					return 10;
 				case DataType.Date:
 					return 10; // Both dates and datetimes contain dates

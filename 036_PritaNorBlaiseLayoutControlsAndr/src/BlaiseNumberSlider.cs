@@ -38,21 +38,21 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             // A missing Field leaves both bounds at 0.
             if (this._sliderControl.Field != null) {
                 switch (this._sliderControl.GetDataValueObject().DataValue.DataType) {
-                    case PritaNor.Blaise.Meta.ValueTypes.DataType.Int:
+                    case PritaNor.Blaise.Meta.ValueTypes.DataType.Integer:
                     case (PritaNor.Blaise.Meta.ValueTypes.DataType) PritaNor.Blaise.Meta.ValueTypes.DataTypeEx.Decimal: {
                         // The as-cast is not null-checked, so the field's value type must be an
                         // INumberType.
                         var numberType = this._sliderControl.Field.ValueType as PritaNor.Blaise.Meta.ValueTypes.INumberType;
                         if (numberType.Ranges != null) {
                             foreach (var range in numberType.Ranges) {
-                                if (range.MinValue.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Inclusive) {
+                                if (range.MinValue.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Number) {
                                     if (useMin)
                                         _minvalue = range.MinValue.Value;
                                     else
                                         _minvalue = Math.Min(_minvalue, range.MinValue.Value);
                                     useMin = false;
                                 }
-                                if (range.MaxValue.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Inclusive) {
+                                if (range.MaxValue.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Number) {
                                     if (useMax)
                                         _maxvalue = range.MaxValue.Value;
                                     else
@@ -62,14 +62,14 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                             }
                         }
                         else {
-                            if (numberType.MinValue.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Inclusive) {
+                            if (numberType.MinValue.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Number) {
                                 if (useMin)
                                     _minvalue = numberType.MinValue.Value;
                                 else
                                     _minvalue = Math.Min(_minvalue, numberType.MinValue.Value);
                                 useMin = false;
                             }
-                            if (numberType.MaxValue.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Inclusive) {
+                            if (numberType.MaxValue.Kind == PritaNor.Blaise.Meta.ValueTypes.RangeLimitKind.Number) {
                                 if (useMax)
                                     _maxvalue = numberType.MaxValue.Value;
                                 else

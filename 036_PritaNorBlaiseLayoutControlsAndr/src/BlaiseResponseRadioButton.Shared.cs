@@ -68,7 +68,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         /// </summary>
         private void DisplayValue()
         {
-            this.Checked = Value.AnswerStatus == AnswerStatus.Answer;
+            this.Checked = Value.AnswerStatus == AnswerStatus.Response;
         }
 
         /// <summary>
@@ -79,14 +79,14 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             if (Value == null) return;
             if (isChecked)
             {
-                if (Value.AnswerStatus == AnswerStatus.Clear)
+                if (Value.AnswerStatus == AnswerStatus.Empty)
                 {
                     Value.Clear();
                 }
             }
             else
             {
-                if (Value.AnswerStatus == AnswerStatus.Answer)
+                if (Value.AnswerStatus == AnswerStatus.Response)
                 {
                     Value.Clear();
                 }

@@ -31,7 +31,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             // gives Empty.
             if (!string.IsNullOrEmpty(this.Text))
             {
-                Value.AnswerStatus = Data.DataValues.AnswerStatus.Answer;
+                Value.AnswerStatus = Data.DataValues.AnswerStatus.Response;
             }
             else
             {

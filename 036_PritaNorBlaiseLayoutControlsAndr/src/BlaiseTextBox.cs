@@ -188,7 +188,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             // A skipped field is shown but cannot be edited or focused.
             if (_dataValueObject is DataField)
             {
-                if ((_dataValueObject as DataField).RouteStatus == RouteStatus.Skip)
+                if ((_dataValueObject as DataField).RouteStatus == RouteStatus.OffRoute)
                 {
                     Enabled = false;
                     Focusable = false;
@@ -281,7 +281,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             {
                 switch (_dataValueObject.ValueType.DataType)
                 {
-                    case DataType.AbsTime:
+                    case DataType.Datetime:
                         DateTime absTime;
                         try
                         {
@@ -303,7 +303,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                             }
                         } catch (Exception ex) {}
                         break;
-                    case DataType.DateTime:
+                    case DataType.Time:
                         DateTime dateTime;
                         try
                         {
@@ -366,7 +366,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         {
             switch (limit.Kind)
             {
-                case RangeLimitKind.Defined:
+                case RangeLimitKind.Number:
                     return limit.Value.ToString().Length;
             }
             return null;
@@ -405,11 +405,11 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                         }
                     }
                     return 18;
-                case DataType.AbsTime:
+                case DataType.Datetime:
                     return 10;
-                case DataType.DateTime:
+                case DataType.Time:
                     return 10;
-                case DataType.DateLib:
+                case DataType.Date:
                     return 6;
                 default:
                     return 18;
@@ -575,8 +575,8 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 switch (_dataValueObject.ValueType.DataType)
                 {
                     case DataType.Integer:
-                    case DataType.AbsTime:
-                    case DataType.DateTime:
+                    case DataType.Datetime:
+                    case DataType.Time:
                         break;
 
                     case DataType.String:
@@ -700,11 +700,11 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
             if (!String.IsNullOrEmpty(this.Text))
             {
-                Value.AnswerStatus = AnswerStatus.AnsweredByUser;
+                Value.AnswerStatus = AnswerStatus.Response;
             }
             else
             {
-                Value.AnswerStatus = AnswerStatus.NoAnswered;
+                Value.AnswerStatus = AnswerStatus.Empty;
             }
 			
             if (ShouldChangeTextValue())

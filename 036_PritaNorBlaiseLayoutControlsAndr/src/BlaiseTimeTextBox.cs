@@ -46,7 +46,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
             // This runs after the appearance settings, so a protected field always ends with
             // InputTypes.Null.
-            if (dataValueObject is DataField && (dataValueObject as DataField).RouteStatus == RouteStatus.Protected)
+            if (dataValueObject is DataField && (dataValueObject as DataField).RouteStatus == RouteStatus.Show)
             {
                 InputType = InputTypes.Null;
             }

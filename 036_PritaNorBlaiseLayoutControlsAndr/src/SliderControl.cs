@@ -118,21 +118,21 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             bool useMax = true;
             if (this._dataValueObject != null) {
                 switch (this._dataValueObject.DataValue.DataType) {
-                    case DataType.Int:
+                    case DataType.Integer:
                     case (DataType) DataTypeEx.Decimal: {
                         // The as-cast is not null-checked, so Int and Decimal values must carry an
                         // INumberType.
                         var numberType = this._dataValueObject.ValueType as INumberType;
                         if (numberType.Ranges != null) {
                             foreach (var range in numberType.Ranges) {
-                                if (range.MinValue.Kind == RangeLimitKind.Inclusive) {
+                                if (range.MinValue.Kind == RangeLimitKind.Number) {
                                     if (useMin)
                                         this._minvalue = range.MinValue.Value;
                                     else
                                         this._minvalue = Math.Min(this._minvalue, range.MinValue.Value);
                                     useMin = false;
                                 }
-                                if (range.MaxValue.Kind == RangeLimitKind.Inclusive) {
+                                if (range.MaxValue.Kind == RangeLimitKind.Number) {
                                     if (useMax)
                                         this._maxvalue = range.MaxValue.Value;
                                     else
@@ -142,14 +142,14 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                             }
                         }
                         else {
-                            if (numberType.MinValue.Kind == RangeLimitKind.Inclusive) {
+                            if (numberType.MinValue.Kind == RangeLimitKind.Number) {
                                 if (useMin)
                                     this._minvalue = numberType.MinValue.Value;
                                 else
                                     this._minvalue = Math.Min(this._minvalue, numberType.MinValue.Value);
                                 useMin = false;
                             }
-                            if (numberType.MaxValue.Kind == RangeLimitKind.Inclusive) {
+                            if (numberType.MaxValue.Kind == RangeLimitKind.Number) {
                                 if (useMax)
                                     this._maxvalue = numberType.MaxValue.Value;
                                 else

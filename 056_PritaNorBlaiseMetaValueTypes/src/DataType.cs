@@ -80,8 +80,8 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         Datetime = 4096,
         Money = 8192,
         Boolean = 16384,
-        // The names 036 uses for the types above, and the fixed-point type its text box keeps
-        // apart from them (no value type of this model has it)
-        Int = Integer, Double = Real, AbsTime = Time, DateLib = Date, DateTime = Datetime, Fixed = 32768
+        // The fixed-point type 036's text box keeps apart from the ones above (no value type of this
+        // model has it)
+        Fixed = 32768
     }
 }

@@ -24,8 +24,6 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         /// Indicates a limit is positive infinity
         /// </summary>
         [EnumMember]
-        PositiveInfinity = 4,
-        // The names 036 uses for a limit that is a number (the bound itself is allowed)
-        Inclusive = Number, Defined = Number
+        PositiveInfinity = 4
     }
 }
