@@ -1,9 +1,14 @@
 using Android.App;
+using Android.Util;
+using Android.Widget;
 using PritaNor.Blaise.Layout.ControlsAndroid;
+using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
+using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
+using PritaNor.Blaise.Runtime.DataEntry.Shared;
 using Xunit;
 
 namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
@@ -14,7 +19,7 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
         public void TextBox_TypedToTheFieldsLength_AnswersTheFieldAndCompletesTheValue()
         {
             var field = new DataField("Code", new StringType { MaxLength = new OptionalInteger(3) }, false, false);
-            var baseControl = new StringTextBox201606 { AutoEnter = true, WatermarkFont = new FontInfo { Family = "Arial", Size = 10, Color = new Color { A = 255 } } };
+            var baseControl = new StringTextBox201606 { AutoEnter = true, WatermarkFont = new FontInfo { Family = "Arial", Size = 10, Color = new PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.Color { A = 255 } } };
             var textBox = new BlaiseTextBox(new Activity(), field, baseControl);
             BlaiseControlRoutedEventArgs completed = null;
             textBox.ValueComplete += (sender, e) => completed = e;
@@ -26,6 +31,37 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
             Assert.True(textBox.Changed);
             Assert.Equal("Code", completed.FieldName);
             Assert.Same(textBox, completed.InputControl);
+        }
+
+        [Fact]
+        public void Grid_MeasuredAndArranged_CreatesEachChildViewInItsCellInPixels()
+        {
+            Helper.DisplayMetrics = new DisplayMetrics { Density = 2 };
+            var activity = new Activity();
+            var grid = new BlaiseGrid(activity, new Grid201606
+            {
+                Columns = new[] { new GridUnit { UnitType = GridUnitType.Pixel, Value = 100 }, new GridUnit { UnitType = GridUnitType.Star, Value = 1 } },
+                Rows = new[] { new GridUnit { UnitType = GridUnitType.Auto } }
+            }, new Pool<MeasuredColumn>(8, p => new MeasuredColumn(p)), new Pool<MeasuredRow>(8, p => new MeasuredRow(p)));
+            var measuredGrid = (MeasuredGrid)grid.MeasuredControl;
+            measuredGrid.Width = new Unit { UnitType = UnitType.Pixel, Value = 400 };
+            var rectangle = new BlaiseRect(activity, new Rectangle201606 { ColSpan = 1, RowSpan = 1 });
+            rectangle.MeasuredControl.Width = new Unit { UnitType = UnitType.Pixel, Value = 40 };
+            rectangle.MeasuredControl.Height = new Unit { UnitType = UnitType.Pixel, Value = 20 };
+            rectangle.MeasuredControl.ColumnIndex = 1;
+            measuredGrid.Cells[1, 0] = new MeasuredGridCell();
+            measuredGrid.Cells[1, 0].Controls.Add(rectangle.MeasuredControl);
+            rectangle.MeasuredControl.Parent = measuredGrid;
+
+            measuredGrid.Measure(400, 300);
+            measuredGrid.PerformPostMeasureActions();
+            measuredGrid.Arrange(400, 300, true);
+            measuredGrid.PerformPostArrangeActions();
+            grid.CreateView();
+
+            Assert.Same(grid, rectangle.Parent);
+            var place = (AbsoluteLayout.LayoutParams)rectangle.LayoutParameters;
+            Assert.Equal(new[] { 200, 0, 80, 40 }, new[] { place.X, place.Y, place.Width, place.Height });
         }
     }
 }
