@@ -4,10 +4,10 @@ using System.Data;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Data.Interface;
-using PritaNor.Blaise.Data.Provider.SqlClient;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Parameter = PritaNor.Blaise.Data.DAL.Parameter;
 namespace PritaNor.Blaise.Data.Provider
 {
   /// <summary>

@@ -10,7 +10,8 @@ using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Data.Shared;
 
 using PritaNor.Blaise.Meta.Runtime;
-using PritaNor.Blaise.Meta.Runtime.Associations;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using Convert = System.Convert;
 
 namespace PritaNor.Blaise.Data.Provider
 {

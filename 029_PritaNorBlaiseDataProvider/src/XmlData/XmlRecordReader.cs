@@ -12,7 +12,8 @@ using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Meta.ValueTypes;
-using PritaNor.Blaise.Shared.DataProvider;
+using IEnumerationType = PritaNor.Blaise.Meta.Runtime.Types.IEnumerationType;
+using ISetType = PritaNor.Blaise.Meta.Runtime.Types.ISetType;
 
 namespace PritaNor.Blaise.Data.Provider.XmlData
 {
