@@ -13,7 +13,7 @@ namespace PritaNor.Blaise.Tests.Shared.AssemblyConfiguration
             IConfigurationFileReader reader = new ConfigurationFileReader(Assembly.GetExecutingAssembly());
 
             Assert.Equal("ServerManager.db", reader.GetAppSettingsValue("ServerManagerDatabase"));
-            Assert.Equal("/tmp/BlaiseTests/Deploy", reader.AppSettings["deployfolder"]);
+            Assert.Equal("BlaiseTests/Deploy", reader.AppSettings["deployfolder"]);
         }
 
         [Fact]
