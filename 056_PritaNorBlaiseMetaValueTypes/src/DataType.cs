@@ -79,6 +79,9 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         // above; no value class is made for them
         Datetime = 4096,
         Money = 8192,
-        Boolean = 16384
+        Boolean = 16384,
+
+        // The scaled real kind that external (alien) functions take and return as decimal (094)
+        BRealScale = 32768
     }
 }

@@ -55,7 +55,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             {
                 case DataType.String:
                 // Enumerated values are passed as strings.
-                case DataType.Enumerated:
+                case DataType.Enumeration:
                     return typeof(string);
                 case DataType.Integer:
                     return typeof (int);
@@ -63,10 +63,10 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                 // Both real kinds map to decimal, not double.
                 case DataType.BRealScale:
                     return typeof(decimal);
-                case DataType.DateTime:
+                case DataType.Datetime:
                 case DataType.Time:
                     return typeof(DateTime);
-                case DataType.IntegerArray:
+                case DataType.Set:
                     return typeof(int[]);
 
                 default:

@@ -1,0 +1,93 @@
+using System;
+using System.CodeDom.Compiler;
+using System.IO;
+using System.Reflection;
+using System.ServiceModel;
+using Microsoft.CSharp;
+using PritaNor.Blaise.Alien.Shared;
+using PritaNor.Blaise.Layout.Expressions;
+using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
+using PritaNor.Blaise.Meta.ValueTypes;
+using Xunit;
+
+namespace PritaNor.Blaise.Tests
+{
+    public class Part094_RuntimeTests
+    {
+        const string ProxySource = @"
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+[ServiceContract(Name = ""Calculator"", Namespace = ""http://alien.test/"")]
+public interface ICalculator { [OperationContract] int Add(int a, int b); }
+public class CalculatorClient : ClientBase<ICalculator>, ICalculator
+{
+    public CalculatorClient(Binding binding, EndpointAddress address) : base(binding, address) { }
+    public int Add(int a, int b) { return Channel.Add(a, b); }
+}";
+
+        static readonly Type AlienFunctionType = typeof(FunctionBase).Assembly.GetType("PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.AlienFunction", true);
+
+        static FunctionBase CreateAlienFunction(string metaFile, FunctionDefinition definition)
+        {
+            return (FunctionBase)Activator.CreateInstance(AlienFunctionType, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { metaFile, definition }, null);
+        }
+
+        static FunctionDefinition Add(string address)
+        {
+            var definition = new FunctionDefinition { Name = "Add", Address = address, ContractName = "Calculator", MethodName = "Add", NameSpace = "http://alien.test/", ReturnType = DataType.Integer };
+            definition.ArgumentTypes.Add(DataType.Integer);
+            definition.ArgumentTypes.Add(DataType.Integer);
+            return definition;
+        }
+
+        [Fact]
+        public void AnAlienFunctionOfThePageCallsTheExternalService()
+        {
+            string address = "http://localhost:" + TestPorts.Free() + "/alien094/Calculator";
+            using (var host = new ServiceHost(typeof(AlienCalculator)))
+            {
+                host.AddServiceEndpoint(typeof(IAlienCalculator), new BasicHttpBinding(), address);
+                host.Open();
+
+                string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+                Directory.CreateDirectory(folder);
+                string metaFile = Path.Combine(folder, "survey.bmix");
+                var options = new CompilerParameters(new[] { "System.dll", "System.ServiceModel.dll" }, Path.Combine(folder, AlienProxyHelper.GetLocalProxyFileName(address, "survey.bmix")));
+                Assert.False(new CSharpCodeProvider().CompileAssemblyFromSource(options, ProxySource).Errors.HasErrors);
+
+                FunctionBase function = CreateAlienFunction(metaFile, Add(address));
+                object result;
+                string message;
+                Assert.True(function.TryEval(new object[] { 2, 3 }, out result, out message));
+                Assert.Equal(5, result);
+                Assert.Null(message);
+            }
+        }
+
+        [Fact]
+        public void AFailingCallIsReportedAsFalseWithTheMessage()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            FunctionBase function = CreateAlienFunction(Path.Combine(folder, "survey.bmix"), Add("http://localhost:" + TestPorts.Free() + "/alien094/Missing"));
+            object result;
+            string message;
+            Assert.False(function.TryEval(new object[] { 2, 3 }, out result, out message));
+            Assert.Null(result);
+            Assert.False(string.IsNullOrEmpty(message));
+        }
+
+        [Theory]
+        [InlineData(DataType.Enumeration, typeof(string))]
+        [InlineData(DataType.BRealScale, typeof(decimal))]
+        [InlineData(DataType.Datetime, typeof(DateTime))]
+        [InlineData(DataType.Set, typeof(int[]))]
+        public void DataTypesMapToTheTypesTheServicePasses(DataType dataType, Type expected)
+        {
+            var toType = AlienFunctionType.GetMethod("ToType", BindingFlags.Static | BindingFlags.NonPublic);
+            Assert.Equal(expected, toType.Invoke(null, new object[] { dataType }));
+            var ex = Assert.Throws<TargetInvocationException>(() => toType.Invoke(null, new object[] { DataType.Classification }));
+            Assert.IsType<ArgumentException>(ex.InnerException);
+        }
+    }
+}
