@@ -4,13 +4,9 @@ using System.Collections.Generic;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 {
-  using PritaNor.Blaise.Constants.Shared.ConfigurationSetting;
-  using PritaNor.Blaise.Constants.Shared.InstrumentSettings;
   using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
   using PritaNor.Blaise.Runtime.DataContract.Common.State;
   using PritaNor.Blaise.Runtime.DataEntry2.ServerEvents;
-  using PritaNor.Blaise.Runtime.ServerEvents.Publish.Capi;
-  using PritaNor.Blaise.Shared.Logger;
 
   /// <summary>
   /// Builds interview and call-centre events; the notify methods have empty bodies and do nothing.

@@ -7,7 +7,6 @@ using PritaNor.Blaise.Runtime.DataContract.Rules;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues;
 using PritaNor.Blaise.Shared.Collections;
 using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
-using PritaNor.Blaise.Runtime.DataContract.Rules.RuleEngineInterface;
 using PritaNor.Blaise.Runtime.InstrumentDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields;

@@ -17,6 +17,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.Services.Shared;
 using PritaNor.Blaise.Data.DataValues;
 using ShortcutDefinition = PritaNor.Blaise.Layout.Actions.ShortcutDefinition;
+using ConstantPropertyValue = PritaNor.Blaise.Layout.InstrumentDefinition.PropertyDefinitions.ConstantPropertyValue;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 {

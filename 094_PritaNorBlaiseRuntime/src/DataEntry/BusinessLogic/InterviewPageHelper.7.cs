@@ -6,7 +6,6 @@ using PritaNor.Blaise.Runtime.DataContract.Common.Language;
 using PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry3;
 
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.RenderInformation;
@@ -14,8 +13,6 @@ using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Layout.InstrumentDefinition;
-using PritaNor.Blaise.Layout.InstrumentDefinition.MetaList;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.MetaList;
 
 using PritaNor.Blaise.Runtime.Data.IServiceContract;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
@@ -24,31 +21,18 @@ using PritaNor.Blaise.Layout.Expressions;
 using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Layout.Rules;
 using PritaNor.Blaise.Layout.Shared;
-using PritaNor.Blaise.Runtime.DataContract.Rules.ActionLists;
 using PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement;
 using PritaNor.Blaise.Runtime.Data.ClientProxy;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces;
-using PritaNor.Blaise.Runtime.DataContract.BaseEngine.Interfaces;
 using PritaNor.Blaise.Layout.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
-using PritaNor.Blaise.Layout.MetaInformation;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Shared.Collections;
 using PritaNor.Blaise.Runtime.DataContract.Common.Expressions;
-using PritaNor.Blaise.Layout.Types.MetaList;
-using PritaNor.Blaise.Layout.Expressions.ExpressionParserRuleList;
-using PritaNor.Blaise.Layout.Actions.ActionParserRuleList;
-using PritaNor.Blaise.Layout.Shared.SaveRuleParserRuleList;
-using PritaNor.Blaise.Layout.Shared.RuleParserRuleList;
 using PritaNor.Blaise.Layout.ControlsPdf;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
-using PritaNor.Blaise.Runtime.DataContract.DataPageModel.MetaList;
-using PritaNor.Blaise.Runtime.Services.Shared.Interface;
 using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry3.MetaList;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry3.Fields;
 using PritaNor.Blaise.Runtime.InstrumentDefinition.IServiceContract;
-using PritaNor.Blaise.Runtime.DataContract.InstrumentDefinition.MetaList;
 using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Runtime.Resource.IServiceContract;
 using PritaNor.Blaise.Runtime.DataContract.Common.Instrument;
@@ -58,32 +42,24 @@ using PritaNor.Blaise.Runtime.DataContract.Common.LayoutSetGroup;
 
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.Encapsulation;
 
 using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields;
 using PritaNor.Blaise.Runtime.DataContract.Common.DataKey;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.BasicPageModel.Fields;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.BasicPageModel.MetaList;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues;
-using PritaNor.Blaise.Meta.ValueTypes.MetaTypes;
-using PritaNor.Blaise.Runtime.DataContract.RouteEngineFacade;
-using PritaNor.Blaise.Data.Shared.Types;
-using PritaNor.Blaise.Runtime.DataContract.DataPageModel.DataField;
 using PritaNor.Blaise.Alien.Shared;
 using PritaNor.Blaise.Runtime.DataContract.Common.Classification;
 using PritaNor.Blaise.Runtime.DataContract.Common.References;
 using PritaNor.Blaise.Runtime.RenderInformation.Shared;
-using PritaNor.Blaise.Data.Shared.TTypes.Operators;
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
-using PritaNor.Blaise.Runtime.Services.Shared.Activities;
-using PritaNor.Blaise.Layout.MetaInformation.MetaList;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values;
 
 using NumberRange = PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues.NumberRange;
+using IHasRoleTexts = PritaNor.Blaise.Layout.RenderInformation.IHasRoleTexts;
+using ILookupInformation = PritaNor.Blaise.Data.Shared.ILookupInformation;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 {
@@ -466,7 +442,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 		/// Copies the four lookup members by reference; KeyAssignments ends up shared between
 		/// source and target.
 		/// </summary>
-		private static void FillLookupInformation (ILookupInformation source, ILookupInformation target) 
+		private static void FillLookupInformation (ILookupInformation source, PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.ILookupInformation target) 
 		{
 			target.ExternalDataFileName = source.ExternalDataFileName;
 			target.KeyAssignments = source.KeyAssignments;

@@ -5,13 +5,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Constants;
-using PritaNor.Blaise.Resources.Common;
-using PritaNor.Blaise.Orchestrator.Resources.Common;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Layout.Rules;
 using PritaNor.Blaise.Layout.RenderInformation.TextDefinitions;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
-using PritaNor.Blaise.Runtime.CompositeEngine.Core;
 using PritaNor.Blaise.Runtime.DataConversion;
 using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement;
@@ -22,20 +19,17 @@ using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.StatusMap;
 using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition.TextDefinitions;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
-using PritaNor.Blaise.Runtime.DataContract.OpenQuestion;
 using PritaNor.Blaise.Runtime.DataContract.Rules;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces;
 using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Common.Language;
-using PritaNor.Blaise.Runtime.DataContract.Data.Audit;
-using PritaNor.Blaise.Runtime.DataConversion.Extensions;
 using PritaNor.Blaise.Shared.Collections;
 using Expressions = PritaNor.Blaise.Layout.Expressions;
 using RenderExpressions = PritaNor.Blaise.Layout.RenderInformation.Expressions;
 using Rules = PritaNor.Blaise.Layout.Rules;
+using VariableTextDefinition = PritaNor.Blaise.Layout.RenderInformation.TextDefinitions.VariableTextDefinition;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 {

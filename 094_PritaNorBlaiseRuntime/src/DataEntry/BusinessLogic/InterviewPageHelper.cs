@@ -7,8 +7,6 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
   using System.Linq;
 
   using PritaNor.Blaise.Data.DataValues;
-  using PritaNor.Blaise.Data.Shared.Answers;
-  using PritaNor.Blaise.Data.Shared.Answers.Values;
   using PritaNor.Blaise.Layout.Actions;
   using PritaNor.Blaise.Layout.Controls;
   using PritaNor.Blaise.Layout.Expressions;
@@ -17,11 +15,9 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
   using PritaNor.Blaise.Layout.Rules;
   using PritaNor.Blaise.Layout.Shared;
   using PritaNor.Blaise.Layout.Types;
-  using PritaNor.Blaise.Layout.Types.TypeDefinitions;
   using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
   using PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement;
   using PritaNor.Blaise.Runtime.DataContract.Common.State;
-  using PritaNor.Blaise.Runtime.DataContract.Common.SystemModel;
   using PritaNor.Blaise.Runtime.DataContract.DataEntry;
   using PritaNor.Blaise.Runtime.DataContract.Rules;
   using PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces;
@@ -31,6 +27,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
   using StringValue = PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues.StringAnswerValue;
   using DecimalValue = PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues.DecimalAnswerValue;
   using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
+  using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
 
   /// <summary>
   /// InterviewPageHelper.

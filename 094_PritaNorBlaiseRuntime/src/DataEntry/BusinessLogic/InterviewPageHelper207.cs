@@ -26,7 +26,6 @@ using PritaNor.Blaise.Layout.ControlsPdf;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Layout.TextMarkup;
 using PritaNor.Blaise.Layout.RenderDefinition;
-using PritaNor.Blaise.Layout.Rules.RuleHandlers;
 
 using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Common.Instrument;
@@ -65,6 +64,11 @@ using PritaNor.Blaise.Runtime.Resource.ServiceContract;
 using PritaNor.Blaise.Constants;
 
 using PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic;
+using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
+using DataEntrySettingsInfo = PritaNor.Blaise.Layout.RenderInformation.DataEntrySettingsInfo;
+using LanguageInfo = PritaNor.Blaise.Layout.RenderInformation.LanguageInfo;
+using LayoutSetInfo = PritaNor.Blaise.Layout.RenderInformation.LayoutSetInfo;
+using LayoutSet = PritaNor.Blaise.Runtime.DataContract.Common.LayoutSet.LayoutSet;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 {

@@ -11,14 +11,15 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
     using Runtime.DataConversion;
     using Runtime.DataContract.Common.Instrument;
     using Runtime.DataContract.DataEntry;
-    using Runtime.DataContract.DataEntry.Rules;
     using Runtime.DataContract.DataEntry2.Controls;
-    using Runtime.DataContract.DataEntry2.Rules;
     using Runtime.DataContract.Resource;
     using Runtime.DataContract.Rules;
-    using Runtime.DataContract.Shared.Rules;
     using RichText = Layout.TextMarkup.RichText;
     using RoutingButtonKind = Runtime.DataContract.DataEntry2.Controls.RoutingButtonKind;
+    using GroupErrorText = PritaNor.Blaise.Layout.Controls.GroupErrorText;
+    using PageErrorText = PritaNor.Blaise.Layout.Controls.PageErrorText;
+    using RouteItemsErrorText = PritaNor.Blaise.Layout.Controls.RouteItemsErrorText;
+    using PropertyStyle = PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle;
 
     public static partial class ResponseTransformer
     {

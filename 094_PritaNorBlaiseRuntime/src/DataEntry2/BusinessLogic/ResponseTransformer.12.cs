@@ -3,28 +3,25 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 
-using PritaNor.Blaise.Layout.RenderDefinition.Extensions;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Layout.Expressions;
-using PritaNor.Blaise.Runtime.Configuration.BusinessLogic.Extensions;
 using PritaNor.Blaise.Runtime.DataContract.Common.References;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.Errors;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.Response;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
-using PritaNor.Blaise.Runtime.DataContract.Data.Tracing;
 using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Runtime.DataContract.Rules;
 using PritaNor.Blaise.Runtime.DataConversion;
 using PritaNor.Blaise.Data.DataValues;
-using PritaNor.Blaise.Instrument.Settings.Extensions;
-using PritaNor.Blaise.Utility.Extensions.Resource;
 
 using PritaNor.Blaise.Layout.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.Events;
 
 using LayoutLabel = PritaNor.Blaise.Layout.Controls.Label;
+using ControlContainer = PritaNor.Blaise.Layout.Controls.ControlContainer;
+using Grid = PritaNor.Blaise.Layout.Controls.Grid;
+using Panel = PritaNor.Blaise.Layout.Controls.Panel;
+using SuppressButton = PritaNor.Blaise.Layout.Controls.SuppressButton;
+using PropertyStyle = PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle;
 
 namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 {

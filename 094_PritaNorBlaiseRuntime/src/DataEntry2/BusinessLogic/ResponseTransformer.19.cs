@@ -1,7 +1,6 @@
 using System;
 using PritaNor.Blaise.Layout.InstrumentDefinition;
 using PritaNor.Blaise.Layout.Rules;
-using PritaNor.Blaise.Layout.Rules.Computational;
 using PritaNor.Blaise.Layout.TextMarkup;
 using PritaNor.Blaise.Layout.Types;
 using PritaNor.Blaise.Runtime.DataConversion;

@@ -11,7 +11,6 @@ using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Runtime.DataEntry.BusinessLogic;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.LocalRules;
-using PritaNor.Baise.Runtime.DataEntry2.ServerEvents;
 using PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement;
 
 namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic

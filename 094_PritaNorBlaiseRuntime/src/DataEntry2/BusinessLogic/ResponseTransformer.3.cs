@@ -7,6 +7,7 @@ using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Runtime.DataConversion;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
+using BaseControl = PritaNor.Blaise.Layout.Controls.BaseControl;
 
 namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 {

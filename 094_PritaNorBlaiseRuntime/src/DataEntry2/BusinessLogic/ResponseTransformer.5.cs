@@ -7,12 +7,12 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
     using PritaNor.Blaise.Layout.Controls;
     using PritaNor.Blaise.Runtime.DataConversion;
     using PritaNor.Blaise.Runtime.DataContract.DataEntry;
-    using PritaNor.Blaise.Runtime.DataContract.DataEntry.RenderInformation;
     using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
     using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 
     using ContractControls = PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
     using LayoutControls = PritaNor.Blaise.Layout.Controls;
+    using BaseControl = PritaNor.Blaise.Layout.Controls.BaseControl;
 
     /// <summary>
     ///     Converter of response types to data contracts.

@@ -16,8 +16,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
 using PritaNor.Blaise.Meta.ModelInfo;
 using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.Controls;
-using PritaNor.Baise.Runtime.DataEntry2.ServerEvents.ServerForms;
+using BaseControl = PritaNor.Blaise.Layout.Controls.BaseControl;
 
 namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 {

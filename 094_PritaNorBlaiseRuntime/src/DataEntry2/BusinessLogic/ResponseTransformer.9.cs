@@ -6,10 +6,6 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 
   using PritaNor.Blaise.Instrument.Settings;
   using PritaNor.Blaise.Meta.ModelInfo;
-  using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Common;
-  using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Instrument;
-  using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Layout;
-  using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Page;
   using PritaNor.Blaise.Runtime.DataContract.Layout;
   using PritaNor.Blaise.Runtime.Services.Shared;
 
@@ -32,6 +28,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
   using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
   using PritaNor.Blaise.Runtime.DataContract.Data;
   using PritaNor.Blaise.Runtime.DataConversion;
+  using BaseControl = PritaNor.Blaise.Layout.Controls.BaseControl;
 
   public static partial class ResponseTransformer
         {

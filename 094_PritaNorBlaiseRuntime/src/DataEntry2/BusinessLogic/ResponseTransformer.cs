@@ -8,6 +8,7 @@ using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
 using PritaNor.Blaise.Runtime.DataConversion;
 using PritaNor.Blaise.Runtime.Resource.IServiceContract;
+using PropertyStyle = PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle;
 namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 {
     public static partial class ResponseTransformer

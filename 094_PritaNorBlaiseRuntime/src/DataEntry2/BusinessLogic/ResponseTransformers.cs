@@ -8,7 +8,6 @@ using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
 using PritaNor.Blaise.Runtime.DataContract.Common.Language;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
-using PritaNor.Baise.Runtime.DataEntry2.ServerEvents;
 using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Layout.Controls;
 using PritaNor.Blaise.Layout.TextMarkup;

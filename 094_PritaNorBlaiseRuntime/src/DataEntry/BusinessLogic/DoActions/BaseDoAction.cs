@@ -1,13 +1,9 @@
-using PritaNor.Blaise.Alien.Shared.Services;
 using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Instrument.Settings;
-using PritaNor.Blaise.Layout.ControlsPdf.Attributes;
 using PritaNor.Blaise.Layout.InstrumentDefinition;
-using PritaNor.Blaise.Layout.RenderDefinition.PageObjects;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
-using PritaNor.Blaise.Layout.RenderInformation.XmlSerializers;
 using PritaNor.Blaise.Layout.Rules;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.TextMarkup;
@@ -22,7 +18,6 @@ using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Common.DataKey;
 using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
-using PritaNor.Blaise.Runtime.DataContract.Common.ExpressionResults;
 using PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues;
@@ -34,7 +29,6 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
 using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
-using PritaNor.Blaise.Runtime.DataContract.Layout.Types.Types;
 using PritaNor.Blaise.Runtime.DataContract.Rules;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces;
@@ -45,11 +39,8 @@ using PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic;
 using PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.State;
 using PritaNor.Blaise.Runtime.DataEntry2.ServerEvents;
 using PritaNor.Blaise.Runtime.InstrumentDefinition.IServiceContract;
-using PritaNor.Blaise.Runtime.RouteEngineFacade.Core;
 using PritaNor.Blaise.Runtime.Services.Shared;
 using PritaNor.Blaise.Shared.Collections;
-using PritaNor.Blaise.Shared.Rules.Rendering;
-using PritaNor.Blaise.Shared.Rules.Rendering.Contracts;
 using PritaNor.Blaise.Shared.Util;
 using System;
 using System.Collections.Generic;
@@ -61,9 +52,10 @@ using System.ServiceModel;
 using System.ServiceModel.Security;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Runtime.Rules.IServiceContract;
-using PritaNor.Blaise.Layout.InstrumentDefinition.XmlSerializers;
-using PritaNor.Blaise.Shared.Rules.Rendering.Actions;
 using IBaseAction = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IBaseAction;
+using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
+using DataEntrySettings = PritaNor.Blaise.Instrument.Settings.DataEntrySettings;
+using VoidResponse = PritaNor.Blaise.Runtime.DataContract.Data.VoidResponse;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
 {
@@ -891,7 +883,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
         /// here.
         /// </summary>
         protected void FillPageResponseFromRulesResponse(FieldNameResponse201603 rulesResponse, InterviewState state,
-            RulesResponseFieldNameEmptyAction2 emptyNameAction, IPageResponse response, int previousPageIndex = 0, PritaNor.Blaise.Layout.Shared.NavigationDirection direction = NavigationDirection.None, bool stateOnly = false, bool skipOnLoad=false, PageDefinition onloadPage=null, bool clearCustomPageName = true, bool allowNullRulesResponse=false)
+            RulesResponseFieldNameEmptyAction2 emptyNameAction, IPageResponse response, int previousPageIndex = 0, PritaNor.Blaise.Layout.Shared.NavigationDirection direction = NavigationDirection.Neutral, bool stateOnly = false, bool skipOnLoad=false, PageDefinition onloadPage=null, bool clearCustomPageName = true, bool allowNullRulesResponse=false)
         {
             // check the response state
             if (rulesResponse == null)
@@ -1129,7 +1121,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
             Dictionary<string, IValidatedField2> validatedFieldDictionary;
             PritaNor.Blaise.Runtime.DataContract.Common.ActionResult.ActionResult2 actionResult;
 
-            PageDefinition pageDefinition = GetFilledPageDefinition(state, 0, NavigationDirection.None, out renderState, out definitionResolver, out validatedFieldDictionary, out actionResult);
+            PageDefinition pageDefinition = GetFilledPageDefinition(state, 0, NavigationDirection.Neutral, out renderState, out definitionResolver, out validatedFieldDictionary, out actionResult);
             response.GetResult().SetResult(actionResult);
 
             if (pageDefinition == null)

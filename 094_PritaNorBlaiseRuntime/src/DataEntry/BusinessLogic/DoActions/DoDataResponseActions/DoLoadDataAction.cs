@@ -5,6 +5,7 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
+using IHasLockID = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IHasLockID;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoDataResponseActions
 {

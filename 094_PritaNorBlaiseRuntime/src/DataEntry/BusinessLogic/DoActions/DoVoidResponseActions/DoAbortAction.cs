@@ -19,5 +19,16 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
             : base(action)
         {
         }
+
+        /// <summary>
+        /// An abort leaves nothing to do on the server; the state is returned as it came.
+        /// </summary>
+        public override VoidResponse ExecuteAction()
+        {
+            VoidResponse response = new VoidResponse();
+            response.InterviewState = Action.State;
+            response.Result = new DataContract.Common.ActionResult.ActionResult() { Result = DataContract.Common.ActionResult.ResultCode.Success };
+            return response;
+        }
     }
 }

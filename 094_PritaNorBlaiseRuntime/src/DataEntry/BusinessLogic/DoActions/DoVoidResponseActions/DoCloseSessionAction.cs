@@ -13,6 +13,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
     using PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.State;
     using PritaNor.Blaise.Runtime.DataEntry2.ServerEvents;
     using CatiEndReason = PritaNor.Blaise.Runtime.DataContract.Cati.Enums.EndReason;
+    using ICloseSessionAction = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.ICloseSessionAction;
 
     /// <summary>
     /// The do close session action class.

@@ -3,6 +3,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
     using PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions;
     using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
     using PritaNor.Blaise.Runtime.DataContract.Rules.Actions;
+    using IDeleteInstrumentSessionsAction = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IDeleteInstrumentSessionsAction;
 
     /// <summary>
     /// The do delete instrument sessions action class.

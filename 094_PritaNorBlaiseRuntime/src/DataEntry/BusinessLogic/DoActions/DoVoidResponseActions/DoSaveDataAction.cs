@@ -15,6 +15,9 @@ using PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.State;
 using ISaveDataAction = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.ISaveDataAction;
 using IHasLockID = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IHasLockID;
 using IHasKeepLocked = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IHasKeepLocked;
+using VoidResponse = PritaNor.Blaise.Runtime.DataContract.DataEntry2.VoidResponse;
+using SaveDataAction = PritaNor.Blaise.Runtime.DataContract.Data.Actions.SaveDataAction;
+using SaveDataAction2 = PritaNor.Blaise.Runtime.DataContract.Data.Actions.SaveDataAction2;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidResponseActions
 {

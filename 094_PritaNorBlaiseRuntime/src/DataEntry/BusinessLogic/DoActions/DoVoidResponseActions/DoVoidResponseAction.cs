@@ -4,6 +4,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Data;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
+using VoidResponse = PritaNor.Blaise.Runtime.DataContract.DataEntry2.VoidResponse;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidResponseActions
 {

@@ -8,6 +8,7 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Actions;
 using PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.State;
 using InterviewState = PritaNor.Blaise.Runtime.DataContract.Common.State.InterviewState;
+using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponseDoActions
 {

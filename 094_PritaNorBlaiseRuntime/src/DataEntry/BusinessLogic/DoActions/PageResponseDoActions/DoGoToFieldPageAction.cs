@@ -80,7 +80,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
       var routeAction = CreateGoToFieldAction(Action.State, Action.InterviewData, Action.FieldName, out previousPageIndex);
       var rulesResponse = ((IRulesServiceMarch2016)CreateRulesProxy()).ExecuteRouteAction201603(routeAction);
       // Direction is Unknown because a jump may land before or after the current page.
-      FillPageResponseFromRulesResponse(rulesResponse, Action.State, RulesResponseFieldNameEmptyAction2(GetEndOfParallelResponse), response, previousPageIndex, NavigationDirection.Unknown, false, false, null, !_stayOnCustomPage);
+      FillPageResponseFromRulesResponse(rulesResponse, Action.State, RulesResponseFieldNameEmptyAction2(GetEndOfParallelResponse), response, previousPageIndex, NavigationDirection.Neutral, false, false, null, !_stayOnCustomPage);
 
       // Runs only after a successful route call; the early return above skips it.
       CheckLockSessionContinuation();

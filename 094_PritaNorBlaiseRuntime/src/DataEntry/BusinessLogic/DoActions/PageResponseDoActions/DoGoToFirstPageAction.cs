@@ -16,6 +16,7 @@ using PritaNor.Blaise.Runtime.DataContract.Rules;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Actions;
 using PritaNor.Blaise.Runtime.Rules.IServiceContract;
 using PritaNor.Blaise.Shared.Util;
+using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
 #endregion
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponseDoActions
@@ -107,7 +108,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
       previousPageIndex = 0;
       // With no current field the interview has not started, so the direction is Unknown;
       // otherwise going to the first page moves backward.
-      direction = string.IsNullOrEmpty(interviewState.CurrentFieldName) ? NavigationDirection.Unknown : NavigationDirection.Backward;
+      direction = string.IsNullOrEmpty(interviewState.CurrentFieldName) ? NavigationDirection.Neutral : NavigationDirection.Backward;
 
       var routeAction = new FirstFieldOnRouteAction201603();
       routeAction.State = CreateRulesState(interviewState);

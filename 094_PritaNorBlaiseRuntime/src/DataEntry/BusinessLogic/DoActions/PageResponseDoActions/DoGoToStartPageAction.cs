@@ -15,14 +15,14 @@ using PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions;
-using PritaNor.Blaise.Runtime.DataContract.Data.CasedataEntry;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
 using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Actions;
 using PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DataEntry.DoActions.PageResponseActions;
 using PritaNor.Blaise.Runtime.InstrumentDefinition.IServiceContract;
 using PritaNor.Blaise.Runtime.Rules;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Plan;
+using DataEntrySettings = PritaNor.Blaise.Instrument.Settings.DataEntrySettings;
+using Language = PritaNor.Blaise.Runtime.DataContract.Common.Language.Language;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponseDoActions
 {

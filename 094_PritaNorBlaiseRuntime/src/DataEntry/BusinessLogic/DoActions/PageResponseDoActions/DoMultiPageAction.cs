@@ -28,7 +28,6 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
     using PritaNor.Blaise.Runtime.DataContract.Rules;
     using PritaNor.Blaise.Runtime.DataContract.Rules.Actions;
     using PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces;
-    using PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.InstrumentDefinition;
     using PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic;
     using PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.State;
     using PritaNor.Blaise.Runtime.DataEntry2.ServerEvents;
@@ -41,6 +40,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
     using EventHandler = PritaNor.Blaise.Layout.Actions.EventHandler;
     using PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidResponseActions;
     using PritaNor.Blaise.Shared.Collections;
+    using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
 
     internal class DoMultiPageAction : DoPageResponseAction<IMultiPageAction>
     {
@@ -52,7 +52,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
         private Dictionary<string, IValidatedField2> _validatedFieldDictionary = null;
         private DefinitionResolver _definitionResolver = null;
         private int _previousPageIndex = 0;
-        private NavigationDirection _navigationDirection = NavigationDirection.None;
+        private NavigationDirection _navigationDirection = NavigationDirection.Neutral;
         private PritaNor.Blaise.Layout.InstrumentDefinition.PageDefinition _currentPage = null;
         #endregion
         /// <summary>
@@ -138,7 +138,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                     }
                     if (string.IsNullOrEmpty(action.State.CustomPageName))
                     {
-                        PageDefinition pageDefinition = this.GetFilledPageDefinition(action.State, 0, NavigationDirection.None, out this._renderState);
+                        PageDefinition pageDefinition = this.GetFilledPageDefinition(action.State, 0, NavigationDirection.Neutral, out this._renderState);
                         if (pageDefinition != null)
                         {
                             controlContainer = pageDefinition.Control;
@@ -1207,7 +1207,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
         /// </summary>
         private static void UpdateNavigagationDirection(ref NavigationDirection direction, NavigationDirection current)
         {
-            if (direction == NavigationDirection.None)
+            if (direction == NavigationDirection.Neutral)
             {
                 direction = current;
             }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Data.DataValues;
-using PritaNor.Blaise.Data.DataValues.Factories;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Layout.Actions;
@@ -15,11 +14,9 @@ using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.Types;
-using PritaNor.Blaise.Layout.Types.Consolidated;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Runtime.Cati.ClientProxy;
 using PritaNor.Blaise.Runtime.Cati.IServiceContract;
-using PritaNor.Blaise.Runtime.Configuration.BusinessLogic.Contracts;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Enums;
@@ -29,7 +26,6 @@ using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement;
 using PritaNor.Blaise.Runtime.DataContract.Common.Expressions;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
-using PritaNor.Blaise.Runtime.DataContract.Common.Level;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
@@ -46,9 +42,10 @@ using PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces;
 using PritaNor.Blaise.Runtime.InstrumentDefinition.IServiceContract;
 using PritaNor.Blaise.Runtime.Rules.IServiceContract;
 using PritaNor.Blaise.Runtime.Services.Shared;
-using PritaNor.Blaise.Runtime.Services.Shared.Exceptions;
 using Action = PritaNor.Blaise.Layout.Actions.Action;
 using EventHandler = PritaNor.Blaise.Layout.Actions.EventHandler;
+using EndReason = PritaNor.Blaise.Runtime.DataContract.Cati.Enums.EndReason;
+using IBaseAction = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IBaseAction;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponseDoActions
 {
@@ -76,7 +73,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
         protected PageResponse ExtractPageResponseFBromRulesResponse(FieldNameResponse201603 rulesResponse, InterviewState state, RulesResponseFieldNameEmptyAction2 emptyNameAction)
         {
             PageResponse response = CreatePageResponse();
-            FillPageResponseFromRulesResponse(rulesResponse, state, emptyNameAction, response, 0, NavigationDirection.None, false, false, null);
+            FillPageResponseFromRulesResponse(rulesResponse, state, emptyNameAction, response, 0, NavigationDirection.Neutral, false, false, null);
             return response;
         }
 
@@ -540,7 +537,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                     Dictionary<string, IValidatedField2> validatedFields;
                     ActionResult2 renderResult;
 
-                    currentPage = GetFilledPageDefinition(interviewState, 0, NavigationDirection.None, out renderState, out definitionResolver, out validatedFields, out renderResult, currentPage);
+                    currentPage = GetFilledPageDefinition(interviewState, 0, NavigationDirection.Neutral, out renderState, out definitionResolver, out validatedFields, out renderResult, currentPage);
 
                     if (!string.IsNullOrEmpty(originalFieldName))
                     {
