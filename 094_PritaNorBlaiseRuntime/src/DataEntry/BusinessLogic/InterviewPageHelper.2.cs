@@ -17,6 +17,7 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings;
 using ComputablePropertyDefinition = PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions.ComputablePropertyDefinition;
+using LayoutSetGroup = PritaNor.Blaise.Runtime.DataContract.Common.LayoutSetGroup.LayoutSetGroup;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 {

@@ -28,6 +28,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
   using DecimalValue = PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues.DecimalAnswerValue;
   using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
   using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
+  using AnswerStatus = PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues.AnswerStatus;
+  using Convert = System.Convert;
 
   /// <summary>
   /// InterviewPageHelper.

@@ -11,6 +11,7 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefiniti
 using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PropertyStyle = PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle;
+using IHasBackground = PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasBackground;
 
 namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 {

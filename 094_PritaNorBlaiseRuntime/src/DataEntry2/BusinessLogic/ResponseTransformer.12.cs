@@ -22,6 +22,7 @@ using Grid = PritaNor.Blaise.Layout.Controls.Grid;
 using Panel = PritaNor.Blaise.Layout.Controls.Panel;
 using SuppressButton = PritaNor.Blaise.Layout.Controls.SuppressButton;
 using PropertyStyle = PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle;
+using BaseControl = PritaNor.Blaise.Layout.Controls.BaseControl;
 
 namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 {

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Collections.Generic;
 using ControlKind = PritaNor.Blaise.Layout.Controls.ControlKind;
 using Controls = PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
+using InputControl = PritaNor.Blaise.Layout.Controls.InputControl;
 
 namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 {

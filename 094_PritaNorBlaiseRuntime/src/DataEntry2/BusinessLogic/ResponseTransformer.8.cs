@@ -5,6 +5,35 @@ using PritaNor.Blaise.Runtime.DataConversion;
 using Alignment = PritaNor.Blaise.Layout.Types.HorizontalAlignment;
 using PritaNor.Blaise.Layout.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement;
+using Button = PritaNor.Blaise.Layout.Controls.Button;
+using CategoryButton = PritaNor.Blaise.Layout.Controls.CategoryButton;
+using CategoryCheckBox = PritaNor.Blaise.Layout.Controls.CategoryCheckBox;
+using CategoryRadioButton = PritaNor.Blaise.Layout.Controls.CategoryRadioButton;
+using ClassificationControl = PritaNor.Blaise.Layout.Controls.ClassificationControl;
+using DateControl = PritaNor.Blaise.Layout.Controls.DateControl;
+using DropDownList = PritaNor.Blaise.Layout.Controls.DropDownList;
+using Ellipse = PritaNor.Blaise.Layout.Controls.Ellipse;
+using EnumerationTextBox = PritaNor.Blaise.Layout.Controls.EnumerationTextBox;
+using Grid = PritaNor.Blaise.Layout.Controls.Grid;
+using ImageControl = PritaNor.Blaise.Layout.Controls.ImageControl;
+using IndexControl = PritaNor.Blaise.Layout.Controls.IndexControl;
+using InputControl = PritaNor.Blaise.Layout.Controls.InputControl;
+using LanguageSelector = PritaNor.Blaise.Layout.Controls.LanguageSelector;
+using Line = PritaNor.Blaise.Layout.Controls.Line;
+using LookupControl = PritaNor.Blaise.Layout.Controls.LookupControl;
+using LookupTextBox = PritaNor.Blaise.Layout.Controls.LookupTextBox;
+using NumberTextBox = PritaNor.Blaise.Layout.Controls.NumberTextBox;
+using Panel = PritaNor.Blaise.Layout.Controls.Panel;
+using ParallelTabs = PritaNor.Blaise.Layout.Controls.ParallelTabs;
+using Rectangle = PritaNor.Blaise.Layout.Controls.Rectangle;
+using SetTextBox = PritaNor.Blaise.Layout.Controls.SetTextBox;
+using SpecialAnswerButton = PritaNor.Blaise.Layout.Controls.SpecialAnswerButton;
+using SpecialAnswerCheckBox = PritaNor.Blaise.Layout.Controls.SpecialAnswerCheckBox;
+using SpecialAnswerRadioButton = PritaNor.Blaise.Layout.Controls.SpecialAnswerRadioButton;
+using StringTextBox = PritaNor.Blaise.Layout.Controls.StringTextBox;
+using SuppressButton = PritaNor.Blaise.Layout.Controls.SuppressButton;
+using TextControl = PritaNor.Blaise.Layout.Controls.TextControl;
+using TimeControl = PritaNor.Blaise.Layout.Controls.TimeControl;
 
 namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 {
