@@ -8,6 +8,8 @@ using PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues;
 
 namespace PritaNor.Blaise.Runtime.Services.Shared
 {
+    using Data = PritaNor.Blaise.Data;
+
     /// <summary>
     /// Utility class for converting to/from IDataValue instances from/to DataContract instances.
     /// </summary>

@@ -2,8 +2,8 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
 {
     using System.Collections.Generic;
 
-    using Data.DataValues;
-    using Data.Shared;
+    using Blaise.Data.DataValues;
+    using Blaise.Data.Shared;
 
     /// <summary>
     /// Data row.

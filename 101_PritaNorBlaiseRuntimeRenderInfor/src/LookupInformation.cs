@@ -2,7 +2,7 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
 {
     using System.Collections.Generic;
 
-    using Data.Shared;
+    using Blaise.Data.Shared;
     
     /// <summary>
     /// The lookup information.

@@ -20,6 +20,8 @@ using InvolvedField = PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement.I
 
 namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
 {
+    using Data = PritaNor.Blaise.Data;
+
     internal partial class RenderInformationConvertStaticImplementation
     {
         /// <summary>
