@@ -37,7 +37,7 @@ namespace PritaNor.Blaise.Tests
 
             Assert.Equal("Name,Age" + Environment.NewLine + expected, text.ToString());
         }
-    
+
         // The nines codes (refusal 9..98, don't know 9..99) get one more digit when they would be valid answers.
         [Theory]
         [InlineData(120, "Refusal,DontKnow", 3)]
