@@ -1,5 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.ServiceModel;
@@ -8,6 +10,9 @@ using PritaNor.Blaise.Alien.Shared;
 using PritaNor.Blaise.Layout.Expressions;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Meta.ValueTypes;
+using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
+using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
+using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using Xunit;
 
 namespace PritaNor.Blaise.Tests
@@ -88,6 +93,29 @@ public class CalculatorClient : ClientBase<ICalculator>, ICalculator
             Assert.Equal(expected, toType.Invoke(null, new object[] { dataType }));
             var ex = Assert.Throws<TargetInvocationException>(() => toType.Invoke(null, new object[] { DataType.Classification }));
             Assert.IsType<ArgumentException>(ex.InnerException);
+        }
+
+        static FieldDataEx Answer(string name)
+        {
+            return new FieldDataEx { BasicFieldDefinition = new BasicFieldDefinition(name, FieldDefinitionType.String) };
+        }
+
+        [Fact]
+        public void ThePageFieldsAreTakenFromTheInterviewDataInPageOrder()
+        {
+            var first = Answer("Name");
+            var data = new InterviewData { Fields = new FieldDataExCollection { FieldData = new List<FieldDataEx> { Answer("Age"), first, Answer("NAME"), Answer("Other") }, FieldPropertyDefinitions = new List<PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition.FieldPropertyDefinition>() } };
+            var row = new RowGroupDefinition();
+            row.RouteItems.Add(new FieldDefinition { Name = "name" });
+            var page = new List<RouteItemDefinition> { row, new FieldDefinition { Name = "Age" }, new FieldDefinition { Name = "Missing" } };
+
+            var extract = typeof(FunctionBase).Assembly.GetType("PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.FieldDataHelper", true).GetMethod("ExtractFieldDataList", new[] { typeof(InterviewData), typeof(List<RouteItemDefinition>) });
+            var fields = (FieldDataExCollection)extract.Invoke(null, new object[] { data, page });
+
+            Assert.Equal(new[] { "Name", "Age" }, fields.FieldData.Select(f => f.BasicFieldDefinition.Name));
+            Assert.Same(first, fields.FieldData[0]);
+            Assert.Same(data.Fields.FieldPropertyDefinitions, fields.FieldPropertyDefinitions);
+            Assert.Null(extract.Invoke(null, new object[] { new InterviewData(), page }));
         }
     }
 }

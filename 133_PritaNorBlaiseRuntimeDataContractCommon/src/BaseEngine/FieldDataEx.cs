@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues;
 
 namespace PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine
@@ -35,6 +36,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine
     {
         [DataMember]
         public List<FieldDataEx> FieldData { get; set; }
+
+        [DataMember]
+        public IEnumerable<FieldPropertyDefinition> FieldPropertyDefinitions { get; set; }
 
         public bool ContainsData
         {
