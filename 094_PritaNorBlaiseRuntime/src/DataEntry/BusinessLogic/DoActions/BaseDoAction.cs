@@ -56,6 +56,11 @@ using IBaseAction = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IBase
 using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
 using DataEntrySettings = PritaNor.Blaise.Instrument.Settings.DataEntrySettings;
 using VoidResponse = PritaNor.Blaise.Runtime.DataContract.Data.VoidResponse;
+using IHasActiveMode = PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition.IHasActiveMode;
+using SetParallelAction4 = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.SetParallelAction4;
+using IHasLockID = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IHasLockID;
+using DataResponse2 = PritaNor.Blaise.Runtime.DataContract.DataEntry2.DataResponse2;
+using ClassificationField = PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields.ClassificationField;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
 {
