@@ -84,7 +84,7 @@ public class CalculatorClient : ClientBase<ICalculator>, ICalculator
 
         [Theory]
         [InlineData(DataType.Enumeration, typeof(string))]
-        [InlineData(DataType.BRealScale, typeof(decimal))]
+        [InlineData(DataType.Fixed, typeof(decimal))]
         [InlineData(DataType.Datetime, typeof(DateTime))]
         [InlineData(DataType.Set, typeof(int[]))]
         public void DataTypesMapToTheTypesTheServicePasses(DataType dataType, Type expected)

@@ -80,8 +80,8 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         Datetime = 4096,
         Money = 8192,
         Boolean = 16384,
-
-        // The scaled real kind that external (alien) functions take and return as decimal (094)
-        BRealScale = 32768
+        // The fixed-point type 036's text box keeps apart from the ones above (no value type of this
+        // model has it)
+        Fixed = 32768
     }
 }

@@ -61,7 +61,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     return typeof (int);
                 case DataType.Real:
                 // Both real kinds map to decimal, not double.
-                case DataType.BRealScale:
+                case DataType.Fixed:
                     return typeof(decimal);
                 case DataType.Datetime:
                 case DataType.Time:
