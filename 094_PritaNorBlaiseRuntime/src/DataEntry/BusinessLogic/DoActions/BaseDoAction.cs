@@ -107,7 +107,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
         {
             string errorMessage;
             int result = CheckLoginRequired(interviewState, out errorMessage, runsInClient);
-            if (result != (int)ErrorCode.NoError)
+            if (result != (int)StandardErrorCode.Succeeded)
             {
                 throw new ArgumentException(errorMessage);
             }
@@ -134,7 +134,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
             if (runsInClient && interviewState.IsCati)
             {
                 errorMessage = GetSystemErrorText("errNonCatiServer");
-                return (int)ErrorCode.ClientServerConfiguration;    // client cannot run this
+                return (int)ErrorCode.NonCatiServer;    // client cannot run this
             }
 
             // loginRequired is read but not used in the rest of this method.
@@ -152,7 +152,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                     if (dataService == null)
                     {
                         errorMessage = GetSystemErrorText("errServerAccessDenied");
-                        return (int)ErrorCode.ConnectionDenied;
+                        return (int)ErrorCode.ServerAccessDenied;
                     }
                 }
                 catch (SecurityAccessDeniedException)
@@ -160,7 +160,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                     ThrowLoginRequiredException();
                 }
             }
-            return (int)ErrorCode.NoError;
+            return (int)StandardErrorCode.Succeeded;
         }
 
         private static void ThrowLoginRequiredException()
@@ -172,7 +172,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
         {
             string errorMessage;
             int result = CheckInterviewState(interviewState, allowInit, out errorMessage);
-            if (result != (int)ErrorCode.NoError)
+            if (result != (int)StandardErrorCode.Succeeded)
             {
                 throw new ArgumentException(errorMessage);
             }
@@ -213,7 +213,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                 return CheckLoginRequired(interviewState, out errorMessage, runsInClient);
             }
             errorMessage = null;
-            return (int)ErrorCode.NoError;
+            return (int)StandardErrorCode.Succeeded;
         }
 
         #endregion
@@ -1193,7 +1193,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
 
             interviewState2.CustomPageName = null;
 
-            if (action == StartFieldAction.GotoEnd)
+            if (action == StartFieldAction.LastField)
             {
                 GoToEndPageAction4 action2 = new GoToEndPageAction4();
                 action2.State = interviewState2;
@@ -1388,7 +1388,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
 
                 if (!alreadyLocked && !LockDataKey(keyValueKey, lockID, lockTimeout))
                 {
-                    pageResponse.GetResult().SetResult((int)ErrorCode.ResourceLocked);
+                    pageResponse.GetResult().SetResult((int)ErrorCode.RecordLocked);
                     pageResponse.GetResult().ErrorMessage = GetSystemErrorText("errRecordLocked");
                     return;
                 }
@@ -1444,7 +1444,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                     rawDataStatus = FormStatus.AlreadyExists;
                     // In Recreate mode an existing record counts as an error. Any saved session is
                     // removed and the lock taken by the load is released.
-                    if (dataEntrySettings.FormAccessMode != FormAccessMode.Recreate)
+                    if (dataEntrySettings.FormAccessMode != FormAccessMode.New)
                     {
                         // fill the data of the start fields
                         fieldData = loadDataResponse.DataFields;
@@ -1461,7 +1461,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                         // We found the record, but to be consistent we will delete a saved session if we have one
                         DeleteSession(interviewState);
 
-                        pageResponse.GetResult().SetResult((int)ErrorCode.DataKeyExists);
+                        pageResponse.GetResult().SetResult((int)ErrorCode.RecordExists);
                         pageResponse.GetResult().ErrorMessage = GetSystemErrorText("errKeyExists");
 
                         // unlock the locked record
@@ -1484,7 +1484,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                     // We found the record, but to be consistent we will delete a saved session if we have one
                     DeleteSession(interviewState);
 
-                    pageResponse.GetResult().SetResult((int)ErrorCode.ResourceLocked);
+                    pageResponse.GetResult().SetResult((int)ErrorCode.RecordLocked);
                     pageResponse.GetResult().ErrorMessage = GetSystemErrorText("errRecordLocked");
                     return;
                 }
@@ -1493,12 +1493,12 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                     rawDataStatus = FormStatus.Missing;
                     // In LoadOnly mode a missing record is an error. The unlock is done only when
                     // the caller had locked the key beforehand.
-                    if (dataEntrySettings.FormAccessMode == FormAccessMode.LoadOnly)
+                    if (dataEntrySettings.FormAccessMode == FormAccessMode.Get)
                     {
                         // We did not found the record, but to be consistent we will delete a saved session if we have one
                         DeleteSession(interviewState);
 
-                        pageResponse.GetResult().SetResult((int)ErrorCode.DataKeyNotFound);
+                        pageResponse.GetResult().SetResult((int)ErrorCode.RecordNotFound);
                         pageResponse.GetResult().ErrorMessage = GetSystemErrorText("errKeyNotFound");
 
                         // unlock it, since there is no record, only content of field names as the world knows them
@@ -1515,7 +1515,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                     // here before a new form is started.
                     if (!alreadyLocked && !LockDataKey(keyValueKey, lockID, lockTimeout))
                     {
-                        pageResponse.GetResult().SetResult((int)ErrorCode.ResourceLocked);
+                        pageResponse.GetResult().SetResult((int)ErrorCode.RecordLocked);
                         pageResponse.GetResult().ErrorMessage = GetSystemErrorText("errRecordLocked");
                         return;
                     }
@@ -1619,12 +1619,12 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
 
         private static bool RecordIsLocked(PritaNor.Blaise.Runtime.DataContract.Common.ActionResult.ActionResult2 actionResult)
         {
-            return actionResult != null &&  actionResult.Result==(int)ErrorCode.ResourceLocked;
+            return actionResult != null &&  actionResult.Result==(int)ErrorCode.RecordLocked;
         }
 
         private static bool RecordDoesNotExist(PritaNor.Blaise.Runtime.DataContract.Common.ActionResult.ActionResult2 actionResult)
         {
-            return actionResult != null && actionResult.Result == (int)ErrorCode.DataKeyNotFound;
+            return actionResult != null && actionResult.Result == (int)ErrorCode.RecordNotFound;
         }
 
         internal static void MoveServerVariables(string sessionStateId, string newRuleSessionId)
