@@ -11,6 +11,7 @@ using Xunit;
 
 namespace PritaNor.Blaise.Tests.Runtime
 {
+    [Collection(NetTcpLast.Name)]
     public class Part059_AuditTrailClientProxyTests
     {
         /// <summary>

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using PritaNor.Blaise.Administer.Deploy.DataLayer;
 using PritaNor.Blaise.Administer.Deploy.Shared;
 using System.IO;
+using File = System.IO.File;
 using PritaNor.Blaise.Constants;
 using System.Text.RegularExpressions;
 using PritaNor.Blaise.Shared.Util;
@@ -196,7 +197,7 @@ namespace PritaNor.Blaise.Administer.Deploy.BusinessLogic
       if (definition is IHasRunMode)
       {
         RunMode hosting = (definition as IHasRunMode).RunMode;
-        if (hosting == RunMode.Hosted || hosting == RunMode.Hosted2)
+        if (hosting == RunMode.ThinClient || hosting == RunMode.ThickClientWithFallback)
         {
           if (definition is IHasLoadBalancer)
           {

@@ -5,6 +5,7 @@ using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.RoutePaths;
 using PritaNor.Blaise.Meta.Runtime.Statements;
 using PritaNor.Blaise.Shared;
+using PritaNor.Blaise.Shared.Collections;
 using PritaNor.Blaise.Instrument.Settings;
 
 namespace PritaNor.Blaise.Data.DataStructure
@@ -91,7 +92,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             // The route method is applied first, so the local route status read next reflects it
             // before the rules run.
             ApplyRouteMethod(method, statusInBlock);
-            RouteStatus status = GetLocalRouteStatus(RouteInformationSource.ControlModel
+            RouteStatus status = GetLocalRouteStatus(RouteInformationSource.RuntimeRouteStatus
                                                       , true);
             Parent.ExecuteRules(settings as CheckSettings
                                  , Definition.Statements

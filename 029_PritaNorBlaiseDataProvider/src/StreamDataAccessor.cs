@@ -8,8 +8,10 @@ using PritaNor.Blaise.Data.GeneralDataInterface;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Data.SQLParser;
 using PritaNor.Blaise.Meta.Runtime;
-using PritaNor.Blaise.Meta.Runtime.ValueTypes;
 using PritaNor.Blaise.Shared.Collections;
+using Convert = System.Convert;
+using Expression = PritaNor.Blaise.Data.SQLParser.Expression;
+using FunctionTypeEnum = PritaNor.Blaise.Data.Shared.FunctionTypeEnum;
 namespace PritaNor.Blaise.Data.Provider
 {
   /// <summary>

@@ -73,6 +73,15 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         // The types 003 converts besides the ones above
         Status = 512,
         Percentage = 1024,
-        ExternalObject = 2048
+        ExternalObject = 2048,
+
+        // Types the rules engine (108) and the data provider (029) tell apart from the ones
+        // above; no value class is made for them
+        Datetime = 4096,
+        Money = 8192,
+        Boolean = 16384,
+        // The fixed-point type 036's text box keeps apart from the ones above (no value type of this
+        // model has it)
+        Fixed = 32768
     }
 }

@@ -35,10 +35,10 @@ namespace PritaNor.Blaise.Runtime.Routing
             // editing defaults.
             switch (dataEntryBehaviour)
                 {
-                case DataEntryBehaviour.Free:
+                case DataEntryBehaviour.FreeInterviewing:
                     SetDefaultFreeInterviewingValues();
                     break;
-                case DataEntryBehaviour.Strict:
+                case DataEntryBehaviour.StrictInterviewing:
                     SetDefaultStrictInterviewingValues();
                     break;
                 default:
@@ -50,7 +50,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// <summary>
         /// Constructor for disconnected mode.
         /// </summary>
-        internal RouteSettings(RouteDataRecord record) : this(record, DataEntryBehaviour.Strict) { }
+        internal RouteSettings(RouteDataRecord record) : this(record, DataEntryBehaviour.StrictInterviewing) { }
 
         public RouteFilter RouteFilter
         {
@@ -66,7 +66,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             set { SetRouteFilter(value, true); }
         }
 
-        protected override void WriteXmlAttributes(XmlWriter writer)
+        protected internal override void WriteXmlAttributes(XmlWriter writer)
             {
             base.WriteXmlAttributes(writer);
 
@@ -78,7 +78,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             writer.WriteAttributeString(xmlErrorsReachabilityInfluence, Enum.GetName(typeof(ErrorsReachabilityInfluence), ErrorsReachabilityInfluence));
             }
 
-        protected override void ReadXmlAttributes(XmlReader reader)
+        protected internal override void ReadXmlAttributes(XmlReader reader)
             {
             base.ReadXmlAttributes(reader);
 
