@@ -5,7 +5,6 @@ using PritaNor.Blaise.Runtime.DataContract.Classification;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition;
 using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition.TextDefinitions;
-using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition.Traversal;
 using PritaNor.Blaise.Runtime.InstrumentDefinition.IServiceContract;
 
 namespace PritaNor.Blaise.Runtime.Classification.BusinessLogic

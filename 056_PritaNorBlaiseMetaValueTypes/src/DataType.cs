@@ -82,6 +82,8 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         Boolean = 16384,
         // The fixed-point type 036's text box keeps apart from the ones above (no value type of this
         // model has it)
-        Fixed = 32768
+        Fixed = 32768,
+        // The unsigned long type 099 maps to FieldDefinitionType.ULong by itself
+        @ulong = 65536
     }
 }

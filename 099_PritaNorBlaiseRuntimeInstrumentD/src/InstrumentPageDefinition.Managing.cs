@@ -25,7 +25,6 @@ using PritaNor.Blaise.Runtime.DataContract.Common.LayoutSet;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutSetGroup;
 using PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
-using PritaNor.Blaise.Runtime.DataContract.Conversion;
 using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition;
 using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition.TextDefinitions;
 using PritaNor.Blaise.Runtime.InstrumentDefinition.BusinessLogic;
@@ -44,6 +43,10 @@ using LayoutSetGroup = PritaNor.Blaise.Layout.InstrumentDefinition.LayoutSetGrou
 using NewLayoutSetGroup = PritaNor.Blaise.Runtime.DataContract.Common.LayoutSetGroup.LayoutSetGroup;
 using NewLayoutSet = PritaNor.Blaise.Runtime.DataContract.Common.LayoutSet.LayoutSet;
 using DataEntrySettings = PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings.DataEntrySettings;
+using LayoutSetGroupInfo = PritaNor.Blaise.Meta.ModelInfo.LayoutSetGroupInfo;
+using LayoutSetInfo = PritaNor.Blaise.Meta.ModelInfo.LayoutSetInfo;
+using DataEntrySettingsInfo = PritaNor.Blaise.Meta.ModelInfo.DataEntrySettingsInfo;
+using LanguageInfo = PritaNor.Blaise.Meta.ModelInfo.LanguageInfo;
 using PageRefreshMode = PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings.PageRefreshMode;
 using LanguageTextDefinition = PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition.TextDefinitions.LanguageTextDefinition;
 using TextElementDefinition = PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition.TextDefinitions.TextElementDefinition;
@@ -1580,7 +1583,7 @@ namespace PritaNor.Blaise.Runtime.InstrumentDefinition.BusinessLogic
                         Enum.Parse(
                             typeof (PageRefreshMode), Enum.GetName(typeof (PritaNor.Blaise.Instrument.Settings.PageRefreshMode), settings.PageRefreshMode)),
                     SolveErrorsImmediately = settings.ErrorsReachabilityInfluence ==
-                                             ErrorsReachabilityInfluence.DoNotViolateReachability
+                                             ErrorsReachabilityInfluence.MustBeSolvedImmediately
                 };
             var newInfo = new DataEntrySettings { Name = settings.Name, ClientSettings = client };
             return newInfo;

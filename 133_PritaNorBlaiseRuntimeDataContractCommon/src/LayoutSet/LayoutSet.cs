@@ -15,7 +15,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.LayoutSet
         [EnumMember] Fixed,
 
         Continuous = Auto,
-        Absolute = Fixed
+        Absolute = Fixed,
+        // the logical size 099 carries over from a layout set's scale info, and no resizing otherwise
+        [EnumMember] LogicalSize = 2,
+        [EnumMember] None = 3
     }
 
     /// <summary>
