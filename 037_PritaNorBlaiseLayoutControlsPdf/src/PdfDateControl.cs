@@ -261,7 +261,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             // Returns true only when there is a data value and its status is Answer. Special
             // answers count as unanswered.
             return DataValueObject != null &&
-                   DataValueObject.DataValue.AnswerStatus == Data.DataValues.AnswerStatus.Answer;
+                   DataValueObject.DataValue.AnswerStatus == Data.DataValues.AnswerStatus.Response;
         }
 
         private string GetDateText(DateTime date)

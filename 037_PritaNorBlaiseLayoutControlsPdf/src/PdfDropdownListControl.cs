@@ -92,7 +92,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                 // The category text is shown only for an Answer status with an enumeration value
                 // that maps to a known category. Otherwise the result is empty.
                 if (DataValueObject != null &&
-                    DataValueObject.DataValue.AnswerStatus == Data.DataValues.AnswerStatus.Answer)
+                    DataValueObject.DataValue.AnswerStatus == Data.DataValues.AnswerStatus.Response)
                 {
                     var enumValue = DataValueObject.DataValue as Data.DataValues.IEnumerationValue;
                     if (enumValue != null)

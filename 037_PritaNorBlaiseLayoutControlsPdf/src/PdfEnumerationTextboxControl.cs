@@ -50,7 +50,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                     // an empty string.
                     switch (DataValueObject.DataValue.AnswerStatus)
                     {
-                        case Data.DataValues.AnswerStatus.Answer:
+                        case Data.DataValues.AnswerStatus.Response:
                             {
                                 var enumValue = DataValueObject.DataValue as Data.DataValues.IEnumerationValue;
                                 if (enumValue != null)

@@ -42,7 +42,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             var rendered = false;
             // Only normally answered values are printed. Special answers and empty answers leave
             // the box blank, and the method returns false.
-            if (DataValueObject != null && DataValueObject.DataValue.AnswerStatus == AnswerStatus.Normal)
+            if (DataValueObject != null && DataValueObject.DataValue.AnswerStatus == AnswerStatus.Response)
             {
                 // Only values stored as decimal are drawn. Any other stored type falls through
                 // without drawing anything.

@@ -248,7 +248,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             {
                 case TimeControlAppearance.TextInput:
                 case TimeControlAppearance.Timepicker:
-                    if (null != this.DataValueObject && this.DataValueObject.DataValue.AnswerStatus == AnswerStatus.Active)
+                    if (null != this.DataValueObject && this.DataValueObject.DataValue.AnswerStatus == AnswerStatus.Response)
                     {
                         var phrase = new Phrase(FormatTimeText(SelectedTime), FontAdapter.Convert(Control.Font));
                         var contentRect = TextAdapter.GetInputTextRectangle(BoundingBox);
@@ -264,7 +264,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                 case TimeControlAppearance.Measure:
                     // Split drawing requires a DateTimeValue; any other value type draws nothing
                     // and returns false.
-                    if (null != this.DataValueObject && this.DataValueObject.DataValue.AnswerStatus == AnswerStatus.Active &&
+                    if (null != this.DataValueObject && this.DataValueObject.DataValue.AnswerStatus == AnswerStatus.Response &&
                         this.DataValueObject.DataValue is DateTimeValue)
                     {
                         var dataTime = (this.DataValueObject.DataValue as DateTimeValue).Value;

@@ -70,6 +70,14 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         }
 
         /// <summary>
+        /// Gets the code of a classification field.
+        /// </summary>
+        public string ClassificationValue
+        {
+            get { return ((IClassificationValue)this.DataValue).Value; }
+        }
+
+        /// <summary>
         /// Gets the value of a date field.
         /// </summary>
         public Date DateValue

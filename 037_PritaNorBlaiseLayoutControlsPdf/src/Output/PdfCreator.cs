@@ -23,6 +23,7 @@ using PritaNor.Blaise.Runtime.RenderInformation.Shared;
 using PritaNor.Blaise.Runtime.Resource.IServiceContract;
 using PritaNor.Blaise.Runtime.Resource.ServiceContract;
 using PritaNor.Blaise.Layout.ControlsPdf.Adapters;
+using ControlStyle = PritaNor.Blaise.Runtime.DataContract.Resource.ControlStyle;
 
 
 namespace PritaNor.Blaise.Layout.ControlsPdf.Output
