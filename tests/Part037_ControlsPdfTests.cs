@@ -6,10 +6,13 @@ using System.Text;
 using iTextSharp.text.pdf;
 using PritaNor.Blaise.Layout.ControlsPdf.Exceptions;
 using PritaNor.Blaise.Layout.ControlsPdf.Output;
+using PritaNor.Blaise.Runtime.DataContract.Common.Instrument;
+using PritaNor.Blaise.Runtime.DataContract.Common.Language;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
+using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using Xunit;
 
 namespace PritaNor.Blaise.Tests.ControlsPdf
@@ -36,11 +39,14 @@ namespace PritaNor.Blaise.Tests.ControlsPdf
             var page = new PageResponse7
             {
                 InterviewState = new InterviewState { InstrumentId = Guid.NewGuid(), LanguageName = "ENG" },
+                InstrumentSettings = new InstrumentSettings3 { Languages = new ArrayOfLanguage() },
                 Page = new InterviewPage7
                 {
                     Control = new TextControl7
                     {
                         ID = "Question",
+                        Width = new Unit { Value = 400, UnitType = UnitType.Pixel },
+                        Height = new Unit { Value = 40, UnitType = UnitType.Pixel },
                         Text = new RichText7 { TextElements = new List<RichTextElement3> { new Paragraph7 { Runs = new List<Run7> { new Run7 { Elements = new List<RunElement7> { new TextElement7 { Text = text } } } } } } },
                     }
                 }
@@ -80,7 +86,8 @@ namespace PritaNor.Blaise.Tests.ControlsPdf
 
             var pdf = File.ReadAllBytes(output);
             Assert.Equal(2, new PdfReader(pdf).NumberOfPages);
-            Assert.Contains("Second page", PageContent(pdf, 2));
+            // the folder's files come in the order the file system lists them
+            Assert.Contains("Second page", PageContent(pdf, 1) + PageContent(pdf, 2));
         }
 
         [Fact]

@@ -359,7 +359,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface ITextControl5 : ITextControl
+    public interface ITextControl5 : ITextControl, PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.IHasGetText, IHasVerticalTextAlignmentDefined
     {
     }
 
