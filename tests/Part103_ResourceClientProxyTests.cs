@@ -8,6 +8,7 @@ using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Runtime.Resource.ClientProxy;
 using PritaNor.Blaise.Runtime.Resource.ClientProxy.Async;
 using PritaNor.Blaise.Runtime.Resource.IServiceContract;
+using PritaNor.Blaise.Runtime.Resource.ServiceContract;
 using PritaNor.Blaise.Security;
 using Xunit;
 
@@ -18,11 +19,10 @@ namespace PritaNor.Blaise.Tests.Runtime
         [Fact]
         public void Proxies_GetTheTextsAndTheVersionOfTheResourceService()
         {
-            var service = ServiceStub.For<IResourceService>(new Dictionary<string, Func<object[], object>>
-            {
-                { "GetTexts", args => new TextResponse { Items = new Dictionary<string, TextResourceElement> { { "Welcome", new TextResourceElement { Name = "Welcome", Content = ((TextRequest)args[0]).LanguageId + ":Hello" } } } } },
-                { "GetVersionResponse", args => new VersionResponse { CurrentVersion = new VersionInfo { Year = 2016, Month = 3 } } }
-            });
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString());
+            System.IO.Directory.CreateDirectory(folder);
+            Guid id = Part007_ResourceServiceTests.DeployInstrument(folder);
+            var service = new ResourceService();
             int port;
             using (ServiceHosting.Open<IResourceService>(service, ServiceNames.Resource2Address, out port))
             {
@@ -35,12 +35,13 @@ namespace PritaNor.Blaise.Tests.Runtime
                 asyncProxy.GetVersionResponseCompleted += (sender, e) => { version = e.VersionResponse; done.Set(); };
 
                 asyncProxy.GetVersionResponseAsync();
-                TextResponse texts = proxy.GetTexts(new TextRequest { LanguageId = "ENG" });
+                TextResponse texts = proxy.GetTexts(new TextRequest { InstrumentId = id, LanguageId = "NLD", ResourceSetName = "", TextNames = new Dictionary<string, string> { { "Next", null } } });
 
-                Assert.Equal("ENG:Hello", texts.Items["Welcome"].Content);
+                Assert.Equal("Volgende", texts.Items["Next|NLD"].Content);
                 Assert.True(done.WaitOne(10000));
-                Assert.Equal(2016, version.CurrentVersion.Year);
+                Assert.Equal(2013, version.MinimumVersion.Year);
             }
+            System.IO.Directory.Delete(folder, true);
         }
     }
 }
