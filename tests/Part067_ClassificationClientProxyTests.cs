@@ -5,6 +5,7 @@ using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Runtime.Classification.ClientProxy;
 using PritaNor.Blaise.Runtime.Classification.ClientProxy.Async;
 using PritaNor.Blaise.Runtime.Classification.IServiceContract;
+using PritaNor.Blaise.Runtime.Classification.ServiceContract;
 using PritaNor.Blaise.Runtime.DataContract.Classification;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Security;
@@ -14,30 +15,18 @@ namespace PritaNor.Blaise.Tests.Runtime
 {
     public class Part067_ClassificationClientProxyTests
     {
-        /// <summary>
-        /// A minimal classification service: one child per lookup, named after the code asked for.
-        /// </summary>
-        private class ClassificationService : IClassificationService
-        {
-            public ClassificationItem[] GetChildItems(ClassificationState state, string classificationTypeName, string parentCode, string fileName)
-            {
-                return new[] { new ClassificationItem { Code = parentCode + ".1", Header = state.InstrumentName } };
-            }
-
-            public ClassificationItem[] GetAncestorItems(ClassificationState state, string typeName, string code, string fileName)
-            {
-                return new[] { new ClassificationItem { Code = code.Split('.')[0] } };
-            }
-        }
-
         [Fact]
         public void Proxies_GetTheChildAndAncestorItemsFromTheService()
         {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString());
+            System.IO.Directory.CreateDirectory(folder);
+            byte[] preparedMeta;
+            System.Guid id = Part100_InstrumentDefinitionServiceTests.DeployInstrument(folder, out preparedMeta);
             int port;
             using (ServiceHosting.Open<IClassificationService>(new ClassificationService(), ServiceNames.ClassificationAddress, out port))
             {
                 var tokens = new BlaiseTokens(string.Empty, string.Empty);
-                var state = new ClassificationState { InstrumentName = "Survey1" };
+                var state = new ClassificationState { InstrumentId = id, InstrumentName = "Survey", LanguageName = "ENG" };
                 var proxy = new ClassificationServiceClientProxy("localhost", port, tokens);
                 var asyncProxy = new ClassificationServiceClientProxyAsync(new BasicHttpBinding(),
                     new EndpointAddress(string.Format(ServiceNames.ClassificationAddress, "localhost", port)), tokens);
@@ -45,14 +34,15 @@ namespace PritaNor.Blaise.Tests.Runtime
                 ClassificationItem[] ancestors = null;
                 asyncProxy.GetAncestorItemsCompleted += (sender, e) => { ancestors = e.ClassificationItems.ToArray(); done.Set(); };
 
-                asyncProxy.GetAncestorItemsAsync(state, "Occupation", "12.3", "occupations.bcix");
-                ClassificationItem child = proxy.GetChildItems(state, "Occupation", "12", "occupations.bcix").Single();
+                asyncProxy.GetAncestorItemsAsync(state, "TOccupation", "12.1", null);
+                ClassificationItem child = proxy.GetChildItems(state, "TOccupation", "12", null).Single();
 
                 Assert.Equal("12.1", child.Code);
-                Assert.Equal("Survey1", child.Header);
+                Assert.Equal("Teacher", child.Header);
                 Assert.True(done.WaitOne(10000));
                 Assert.Equal("12", ancestors.Single().Code);
             }
+            System.IO.Directory.Delete(folder, true);
         }
     }
 }

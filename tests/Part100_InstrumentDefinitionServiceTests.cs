@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Xml.Serialization;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition;
@@ -7,6 +8,7 @@ using PritaNor.Blaise.Runtime.InstrumentDefinition.ServiceContract;
 using PritaNor.Blaise.Shared.AssemblyConfiguration;
 using Xunit;
 using DataLayer = PritaNor.Blaise.Meta.ModelInfo.DataLayer;
+using L = PritaNor.Blaise.Layout.InstrumentDefinition;
 using M = PritaNor.Blaise.Meta.Model;
 
 namespace PritaNor.Blaise.Tests.Runtime
@@ -39,6 +41,8 @@ namespace PritaNor.Blaise.Tests.Runtime
             page.Contents.Add("ENG", new byte[] { 9, 8 });
             factory.PageInfoManager.Add(page);
             factory.FieldPageMappingInfoManager.Add(new DataLayer.FieldPageMappingInfo { PageId = 1, LayoutSetName = "Main", ParallelName = "", FieldName = "Age" });
+            factory.ClassificationItemInfoManager.Add(new DataLayer.ClassificationItemInfo { TypeName = "TOccupation", Code = "12", Content = ClassificationItem("12", "Education") });
+            factory.ClassificationItemInfoManager.Add(new DataLayer.ClassificationItemInfo { TypeName = "TOccupation", ParentCode = "12", Code = "12.1", Content = ClassificationItem("12.1", "Teacher") });
             factory.CommitWrite();
 
             Guid id = Guid.NewGuid();
@@ -50,6 +54,18 @@ namespace PritaNor.Blaise.Tests.Runtime
                 InitialLayoutSetGroupName = "Default", StartPageFileName = "Start.html"
             });
             return id;
+        }
+
+        // A classification item as the model file keeps it: the XML of its layout definition
+        private static string ClassificationItem(string code, string text)
+        {
+            var language = new L.LanguageTextDefinition { Language = "ENG" };
+            language.TextElements.Add(new L.ConstantTextDefinition { Text = text });
+            var item = new L.ClassificationItemDefinition { Code = code, Name = "C" + code.Replace(".", "_") };
+            item.Texts.Add(language);
+            var writer = new StringWriter();
+            new XmlSerializer(typeof(L.ClassificationItemDefinition)).Serialize(writer, item);
+            return writer.ToString();
         }
 
         [Fact]
