@@ -619,7 +619,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                     _selectedFields = this.GetFieldSelection();
                 }
 
-                _dataTable = AdminLogic.Instance.GetData(_survey, _selectedFields);
+                _dataTable = AdminLogic.Instance.GetData(_survey, _selectedFields, null, null, true);
 
                 if (_dataTable != null)
                 {

@@ -432,7 +432,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                                 count = 0;
                                 try
                                 {
-                                    count = AdminLogic.Instance.DownloadCases(surveyInfo, recordFilter, false, ref recordsAffected);
+                                    count = AdminLogic.Instance.DownloadCases(surveyInfo, recordFilter, false, out recordsAffected);
                                 }
                                 catch (Exception exc)
                                 {
@@ -727,7 +727,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             _progressBar.Visibility = ViewStates.Gone;
             Exception exc = null;
             var x = AdminLogic.ProbeConnection(ConfigurationManager.HostAddress, ConfigurationManager.ExternalCommunicationPort,
-                ConfigurationManager.ConnectionTimeout, ref exc);
+                ConfigurationManager.ConnectionTimeout, out exc);
 
             if (x)
             {
@@ -1666,7 +1666,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             try
             {
                 int recordsAffected = 0;
-                int count = AdminLogic.Instance.DownloadCases(survey, recordFilter, overwriteExistingData, ref recordsAffected);
+                int count = AdminLogic.Instance.DownloadCases(survey, recordFilter, overwriteExistingData, out recordsAffected);
                 ActiveToast.Display(GetString(Resource.String.downloadResult), ToastLength.Short, count, recordsAffected);
             }
             catch (Exception exc)

@@ -239,11 +239,11 @@ namespace PritaNor.Blaise.Shared.App
                         }
 
                         if (!surveyInfo.SetRunMode(serverparkmeta))
-                            surveyInfo.RunMode = PritaNor.Blaise.Administer.DataContract.Deploy.RunMode.InstallOnly;
+                            surveyInfo.RunMode = PritaNor.Blaise.Administer.DataContract.Deploy.RunMode.Disconnected;
                         if (!surveyInfo.SetSessionMode(serverparkmeta))
-                            surveyInfo.SessionMode = SessionMode.SingleSession;
+                            surveyInfo.SessionMode = SessionMode.Server;
                         if (!surveyInfo.SetAuditTrailMode(serverparkmeta))
-                            surveyInfo.AuditTrailMode = AuditTrailMode.CaseAccessOnly;
+                            surveyInfo.AuditTrailMode = AuditTrailMode.Server;
                         if (!surveyInfo.SetDeleteDataAfterUpload(serverparkmeta))
                             surveyInfo.DeleteDataAfterUpload = false;
                         if (!surveyInfo.SetSyncDataWhenConnected(serverparkmeta))
@@ -290,7 +290,7 @@ namespace PritaNor.Blaise.Shared.App
                     if (surveyInfo.SurveyState == SurveyState.InstalledOnClient && 
                         previousSurveyInfo.SurveyState == SurveyState.InstalledOnServer)
                     {
-                        if (surveyInfo.RunMode == RunMode.InstallRemote)
+                        if (surveyInfo.RunMode == RunMode.ThinClient)
                         {
                             previousSurveyInfo.InstallDate = surveyInfo.InstallDate;
                             previousSurveyInfo.ServerPark = surveyInfo.ServerPark;
@@ -308,7 +308,7 @@ namespace PritaNor.Blaise.Shared.App
                     {
                         previousSurveyInfo.ServerInstallDate = surveyInfo.ServerInstallDate;
                         previousSurveyInfo.ServerPark = surveyInfo.ServerPark;
-                        if (surveyInfo.RunMode == RunMode.InstallRemote)
+                        if (surveyInfo.RunMode == RunMode.ThinClient)
                         {
                             previousSurveyInfo.Port = surveyInfo.Port;
                             previousSurveyInfo.Host = surveyInfo.Host;
@@ -398,7 +398,7 @@ namespace PritaNor.Blaise.Shared.App
                     foreach (SurveyInfo surveyInfo in Surveys)
                     {
                         RunMode runMode = surveyInfo.RunMode;
-                        if ((runMode == RunMode.InstallBoth || runMode == RunMode.InstallOnly) &&
+                        if ((runMode == RunMode.ThickClientWithFallback || runMode == RunMode.Disconnected) &&
                             (forceSync || surveyInfo.SyncDataWhenConnected) && 
                              surveyInfo.SurveyState == SurveyState.InstalledOnClient)
                             UploadData(surveyInfo);
@@ -413,7 +413,7 @@ namespace PritaNor.Blaise.Shared.App
                 foreach (SurveyInfo surveyInfo in Surveys)
                 {
                     RunMode runMode = surveyInfo.RunMode;
-                    if ((runMode == RunMode.InstallBoth || runMode == RunMode.InstallOnly) &&
+                    if ((runMode == RunMode.ThickClientWithFallback || runMode == RunMode.Disconnected) &&
                         surveyInfo.SyncSurveysWhenConnected && 
                         surveyInfo.SurveyState == SurveyState.InstalledOnClient)
                     {
@@ -457,7 +457,7 @@ namespace PritaNor.Blaise.Shared.App
                         SurveyInfo surveyInfo = new SurveyInfo(SurveyState.InstalledOnServer);
                         surveyInfo.Name = instrumentMeta.InstrumentName;
                         surveyInfo.Id = instrumentMeta.InstrumentId;
-                        surveyInfo.RunMode = RunMode.InstallRemote;//ClientType.Remote
+                        surveyInfo.RunMode = RunMode.ThinClient;//ClientType.Remote
                         surveyInfo.ServerPark = instrumentMeta.ServerPark;
                         surveyInfo.Host = RemoteServer.Address;
                         surveyInfo.Port = RemoteServer.Port;
@@ -467,13 +467,13 @@ namespace PritaNor.Blaise.Shared.App
 
                         IServerParkDefinition serverParkDefinition = ServerManager.GetServerParkDefinition(surveyInfo.ServerPark);
                         if (!surveyInfo.SetRunMode(serverParkDefinition))
-                            surveyInfo.RunMode = RunMode.InstallRemote;
+                            surveyInfo.RunMode = RunMode.ThinClient;
 
                         if (!surveyInfo.SetSessionMode(serverParkDefinition))
-                            surveyInfo.SessionMode = SessionMode.SingleSession;
+                            surveyInfo.SessionMode = SessionMode.Server;
 
                         if (!surveyInfo.SetAuditTrailMode(serverParkDefinition))
-                            surveyInfo.AuditTrailMode = AuditTrailMode.CaseAccessOnly;
+                            surveyInfo.AuditTrailMode = AuditTrailMode.Server;
 
                         if (!surveyInfo.SetDeleteDataAfterUpload(serverParkDefinition))
                             surveyInfo.DeleteDataAfterUpload = false;
@@ -604,9 +604,9 @@ namespace PritaNor.Blaise.Shared.App
 
         public static bool IsClientTypeLocal(RunMode clientType)
         {
-            return clientType == RunMode.InstallOnly ||
-                   clientType == RunMode.InstallLocal ||
-                   clientType == RunMode.InstallBoth;
+            return clientType == RunMode.Disconnected ||
+                   clientType == RunMode.ThickClient ||
+                   clientType == RunMode.ThickClientWithFallback;
         }
 
         public static string GetDataFileName(string instrumentID)

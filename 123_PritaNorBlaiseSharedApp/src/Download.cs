@@ -26,6 +26,8 @@ namespace PritaNor.Blaise.Shared.App
     using PritaNor.Blaise.Runtime.RulesEngine.Data.Systems;
     using PritaNor.Blaise.Security;
     using DataState = PritaNor.Blaise.Runtime.DataContract.Common.State.DataState;
+    using FieldData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FieldData;
+    using IEnumerationType = PritaNor.Blaise.Meta.Runtime.Types.IEnumerationType;
     #endregion
 
     internal static class Download

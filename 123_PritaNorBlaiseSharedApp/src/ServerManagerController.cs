@@ -207,7 +207,7 @@ namespace PritaNor.Blaise.Shared.App
 
                     // Servers in Stand_Alone parks keep their external names. Only the park's load
                     // balancer and master address are rewritten.
-                    if (sp is IHasRunMode && ((sp as IHasRunMode).RunMode != RunMode.Stand_Alone))
+                    if (sp is IHasRunMode && ((sp as IHasRunMode).RunMode != RunMode.Disconnected))
                     {
                         foreach (IServerDefinition server in sp.GetServers())
                             server.ExternalName = host;
@@ -405,7 +405,7 @@ namespace PritaNor.Blaise.Shared.App
             List<string> dataRoles = new List<string>();
 
 
-            RunMode rm = RunMode.Stand_Alone;
+            RunMode rm = RunMode.Disconnected;
             IHasRunMode sp1 = sp as IHasRunMode;
             if (sp1 != null)
                 rm = sp1.RunMode;
@@ -413,8 +413,8 @@ namespace PritaNor.Blaise.Shared.App
             // server and an empty role list.
             switch (rm)
             {
-                case RunMode.QAS:
-                case RunMode.CAWI:
+                case RunMode.ThinClient:
+                case RunMode.ThickClientWithFallback:
                     // This points the master address and load balancer at localhost and relocates
                     // the park to the surveys root folder.
                     ServerParkCorrectLoadBalancer(sp, ServerConfigBase.Instance.GetSurveysRootFolder());
@@ -471,7 +471,7 @@ namespace PritaNor.Blaise.Shared.App
                                 else if (string.Compare(role, "SESSION", true) == 0)
                                 {
                                     // Remote or Centralized. DATA role has preference.
-                                    if (sessionmode == SessionMode.Remote)
+                                    if (sessionmode == SessionMode.Server)
                                     {
                                         if (data == null)
                                         {
@@ -487,7 +487,7 @@ namespace PritaNor.Blaise.Shared.App
                                 else if (string.Compare(role, "AUDITTRAIL", true) == 0)
                                 {
                                     // Remote or Centralized
-                                    if (audittrailmode == AuditTrailMode.Remote)
+                                    if (audittrailmode == AuditTrailMode.Server)
                                     {
                                         if (data == null)
                                         {
@@ -504,7 +504,7 @@ namespace PritaNor.Blaise.Shared.App
                         }
                     }
                     break;
-                case RunMode.Web_or_Proxy:
+                case RunMode.ThickClient:
                     // In this mode the local server also takes DATA, so DATA roles on remote
                     // servers are ignored. Only Remote SESSION or AUDITTRAIL roles can create a
                     // data server.
@@ -547,7 +547,7 @@ namespace PritaNor.Blaise.Shared.App
                                 if (string.Compare(role, "SESSION", true) == 0)
                                 {
                                     // Remote or Centralized. DATA role has preference.
-                                    if (sessionmode == SessionMode.Remote)
+                                    if (sessionmode == SessionMode.Server)
                                     {
                                         if (data == null)
                                         {
@@ -563,7 +563,7 @@ namespace PritaNor.Blaise.Shared.App
                                 else if (string.Compare(role, "AUDITTRAIL", true) == 0)
                                 {
                                     // Remote or Centralized
-                                    if (audittrailmode == AuditTrailMode.Remote)
+                                    if (audittrailmode == AuditTrailMode.Server)
                                     {
                                         if (data == null)
                                         {
@@ -580,7 +580,7 @@ namespace PritaNor.Blaise.Shared.App
                         }
                     }
                     break;
-                case RunMode.Stand_Alone:
+                case RunMode.Disconnected:
                 default:
                     // only the local server
                     break;
@@ -633,14 +633,14 @@ namespace PritaNor.Blaise.Shared.App
             List<string> dataRoles = new List<string>();
 
 
-            RunMode rm = RunMode.Stand_Alone;
+            RunMode rm = RunMode.Disconnected;
             IHasRunMode sp1 = source as IHasRunMode;
             if (sp1 != null)
                 rm = sp1.RunMode;
             switch (rm)
             {
-                case RunMode.QAS:
-                case RunMode.CAWI:
+                case RunMode.ThinClient:
+                case RunMode.ThickClientWithFallback:
                     ServerParkCorrectLoadBalancer(source, ServerConfigBase.Instance.GetSurveysRootFolder());
                     mainRoles.Add("DATAENTRY");
                     mainRoles.Add("RESOURCE");
@@ -722,7 +722,7 @@ namespace PritaNor.Blaise.Shared.App
                                 else if (string.Compare(role, "SESSION", true) == 0)
                                 {
                                     // Remote or Centralized. DATA role has preference.
-                                    if (sessionmode == SessionMode.Remote)
+                                    if (sessionmode == SessionMode.Server)
                                     {
                                         if (data == null)
                                         {
@@ -735,7 +735,7 @@ namespace PritaNor.Blaise.Shared.App
                                 else if (string.Compare(role, "AUDITTRAIL", true) == 0)
                                 {
                                     // Remote or Centralized
-                                    if (audittrailmode == AuditTrailMode.Remote)
+                                    if (audittrailmode == AuditTrailMode.Server)
                                     {
                                         if (data == null)
                                         {
@@ -749,7 +749,7 @@ namespace PritaNor.Blaise.Shared.App
                         }
                     }
                     break;
-                case RunMode.Web_or_Proxy:
+                case RunMode.ThickClient:
                     ServerParkCorrectLoadBalancer(target, ServerConfigBase.Instance.GetSurveysRootFolder());
                     mainRoles.Add("DATAENTRY");
                     mainRoles.Add("RESOURCE");
@@ -822,7 +822,7 @@ namespace PritaNor.Blaise.Shared.App
                                 if (string.Compare(role, "SESSION", true) == 0)
                                 {
                                     // Remote or Centralized. DATA role has preference.
-                                    if (sessionmode == SessionMode.Remote)
+                                    if (sessionmode == SessionMode.Server)
                                     {
                                         if (data == null)
                                         {
@@ -835,7 +835,7 @@ namespace PritaNor.Blaise.Shared.App
                                 else if (string.Compare(role, "AUDITTRAIL", true) == 0)
                                 {
                                     // Remote or Centralized
-                                    if (audittrailmode == AuditTrailMode.Remote)
+                                    if (audittrailmode == AuditTrailMode.Server)
                                     {
                                         if (data == null)
                                         {
@@ -849,7 +849,7 @@ namespace PritaNor.Blaise.Shared.App
                         }
                     }
                     break;
-                case RunMode.Stand_Alone:
+                case RunMode.Disconnected:
                 default:
                     // only the local server
                     break;

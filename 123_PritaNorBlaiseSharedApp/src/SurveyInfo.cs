@@ -21,8 +21,8 @@ namespace PritaNor.Blaise.Shared.App
             DeleteDataAfterUpload = false;
             SyncDataWhenConnected = false;
             SyncSurveysWhenConnected = false;
-            SessionMode = SessionMode.SinglePort;
-            AuditTrailMode = AuditTrailMode.Default;
+            SessionMode = SessionMode.Server;
+            AuditTrailMode = AuditTrailMode.Server;
         }
 
         /// <summary>
@@ -182,18 +182,18 @@ namespace PritaNor.Blaise.Shared.App
         public AvailableSurveyActions GetAvailableSurveyActions(IServerParkDefinition sp, bool hasWifi = true)
         {
             AvailableSurveyActions actions = AvailableSurveyActions.ShowDetails;
-            var runMode = RunMode.Pull;
+            var runMode = RunMode.ThickClientWithFallback;
             switch (runMode)
             {
-                case RunMode.Stand:
+                case RunMode.ThinClient:
                     if (SurveyState == SurveyState.InstalledOnServer && hasWifi)
                     {
                         actions |= AvailableSurveyActions.Start;
                     }
                     break;
-                case RunMode.Pop:
-                case RunMode.Pull:
-                case RunMode.Push:
+                case RunMode.Disconnected:
+                case RunMode.ThickClientWithFallback:
+                case RunMode.ThickClient:
 
                     if (SurveyState == SurveyState.InstalledOnClient)
                     {
@@ -205,13 +205,13 @@ namespace PritaNor.Blaise.Shared.App
 
                         actions |= AvailableSurveyActions.Remove;
 
-                        if (runMode == RunMode.Push || runMode == RunMode.Pull)
+                        if (runMode == RunMode.ThickClient || runMode == RunMode.ThickClientWithFallback)
                         {
                             actions |= AvailableSurveyActions.UploadData;
                             actions |= AvailableSurveyActions.DeleteData;
                         }
 
-                        if (runMode == RunMode.Pull)
+                        if (runMode == RunMode.ThickClientWithFallback)
                         {
                             actions |= AvailableSurveyActions.DownloadCases;
                             actions |= AvailableSurveyActions.BrowseData;
@@ -229,7 +229,7 @@ namespace PritaNor.Blaise.Shared.App
                     {
                         // Reads the RunMode property, not the local runMode, so a survey installed
                         // on the server is started in Stand mode and installed otherwise.
-                        if (RunMode == RunMode.Stand)
+                        if (RunMode == RunMode.ThinClient)
                         {
                             actions |= AvailableSurveyActions.Start;
                         }

@@ -26,6 +26,8 @@ using SaveDataAction2 = PritaNor.Blaise.Runtime.DataContract.Data.Actions.SaveDa
 using SaveDataAction3 = PritaNor.Blaise.Runtime.DataContract.Data.Actions.SaveDataAction3;
 using SaveMultipleDataAction = PritaNor.Blaise.Runtime.DataContract.Data.Actions.SaveMultipleDataAction;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using ValidationStatus = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.ValidationStatus;
+using IEnumerationType = PritaNor.Blaise.Meta.Runtime.Types.IEnumerationType;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Meta.ValueTypes;
