@@ -46,5 +46,11 @@ namespace PritaNor.Blaise.Tests.Shared.App
 
             Assert.Equal(expected, survey.GetAvailableSurveyActions(null, hasWifi));
         }
+
+        [Fact]
+        public void GetIndividualKeyValues_SplitsACompositeKeyOutsideQuotes()
+        {
+            Assert.Equal(new[] { "12", "'a,b'", "x" }, PritaNor.Blaise.Shared.App.Util.GetIndividualKeyValues("12, 'a,b', x"));
+        }
     }
 }

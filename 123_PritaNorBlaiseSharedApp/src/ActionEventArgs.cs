@@ -344,11 +344,11 @@ namespace PritaNor.Blaise.Shared.App
                         case Meta.ValueTypes.DataType.Integer:
                             ((Data.DataValues.IDataValue<int>)fieldData.Value).Value = ((Runtime.DataContract.Common.Values.AnswerValues.IntegerAnswerValue)value).AnswerValue.Value;
                             break;
-                        case Meta.ValueTypes.DataType.Bool:
+                        case Meta.ValueTypes.DataType.Boolean:
                             ((Data.DataValues.IDataValue<decimal>)fieldData.Value).Value = ((Runtime.DataContract.Common.Values.AnswerValues.DecimalAnswerValue)value).AnswerValue.Value;
                             break;
                         // The answer list is copied into a new array before it is assigned.
-                        case Meta.ValueTypes.DataType.SetOfInteger:
+                        case Meta.ValueTypes.DataType.Set:
                             ((Data.DataValues.IDataValue<int[]>)fieldData.Value).Value = ((Runtime.DataContract.Common.Values.AnswerValues.ListOfIntegersAnswerValue)value).AnswerValue.Value.ToArray();
                             break;
                         case Meta.ValueTypes.DataType.String:
@@ -356,7 +356,7 @@ namespace PritaNor.Blaise.Shared.App
                             break;
                         // Categorical answers are written as their string value, not as a numeric
                         // code.
-                        case Meta.ValueTypes.DataType.Categorical:
+                        case Meta.ValueTypes.DataType.Enumeration:
                             ((Data.DataValues.IDataValue<string>)fieldData.Value).Value = ((Runtime.DataContract.Common.Values.AnswerValues.StringAnswerValue)value).AnswerValue.Value;
                             break;
                     }

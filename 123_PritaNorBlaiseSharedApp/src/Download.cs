@@ -22,8 +22,6 @@ namespace PritaNor.Blaise.Shared.App
     using PritaNor.Blaise.Runtime.DataContract.Data.Actions;
     using PritaNor.Blaise.Runtime.Data.IServiceContract;
     using PritaNor.Blaise.Runtime.RulesEngine;
-    using PritaNor.Blaise.Runtime.RulesEngine.Data;
-    using PritaNor.Blaise.Runtime.RulesEngine.Data.Systems;
     using PritaNor.Blaise.Security;
     using DataState = PritaNor.Blaise.Runtime.DataContract.Common.State.DataState;
     using FieldData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FieldData;

@@ -27,6 +27,7 @@ using SaveDataAction3 = PritaNor.Blaise.Runtime.DataContract.Data.Actions.SaveDa
 using SaveMultipleDataAction = PritaNor.Blaise.Runtime.DataContract.Data.Actions.SaveMultipleDataAction;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 using ValidationStatus = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.ValidationStatus;
+using FieldData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FieldData;
 using IEnumerationType = PritaNor.Blaise.Meta.Runtime.Types.IEnumerationType;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Data.DataStructure;
