@@ -22,6 +22,7 @@ using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Runtime.Session.BusinessLogic;
 using PritaNor.Blaise.Security;
 using PritaNor.Blaise.Security.ClientProxy;
+using File = System.IO.File;
 
 #if __IOS__
 using CoreFoundation;
@@ -638,7 +639,7 @@ namespace PritaNor.Blaise.Shared.App
                 ConfigurationLogic configLogic = new ConfigurationLogic();
                 try
                 {
-                    new SessionLogic().RemoveInstrument(instrumentData.InstrumentId);
+                    new Runtime.Session.BusinessLogic.SessionLogic().RemoveInstrument(instrumentData.InstrumentId);
                 }
                 catch
                 {
