@@ -5,7 +5,6 @@ using Android.Text.Method;
 using Android.Views;
 using Android.Views.InputMethods;
 using PritaNor.Blaise.Layout.RenderInformation;
-using PritaNor.Blaise.Shared.App.Paths;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 
@@ -42,7 +41,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             _state = state;
 
             // Set the render mode on the text box to read-only if annotating
-            if (dataValueObject is DataField && (dataValueObject as DataField).RouteStatus == Data.DataValues.RouteStatus.Displayed)
+            if (dataValueObject is DataField && (dataValueObject as DataField).RouteStatus == Data.DataValues.RouteStatus.Show)
             {
                 InputType = Android.Text.InputTypes.Null;
             }

@@ -79,6 +79,9 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         // above; no value class is made for them
         Datetime = 4096,
         Money = 8192,
-        Boolean = 16384
+        Boolean = 16384,
+        // The fixed-point type 036's text box keeps apart from the ones above (no value type of this
+        // model has it)
+        Fixed = 32768
     }
 }
