@@ -487,7 +487,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 
                 // An empty message is shown only for the progress status bar kind, and that kind
                 // has no case here, so nothing is displayed for it.
-                if (!string.IsNullOrEmpty(e.Message) || e.DisplayKind == MessageDisplayKind.ProgressStatusBar)
+                if (!string.IsNullOrEmpty(e.Message) || e.DisplayKind == MessageDisplayKind.Progress)
                 {
                     switch (e.DisplayKind)
                     {
@@ -519,11 +519,11 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                             dialogBuilder.Show();
                             break;
 
-                        case MessageDisplayKind.Toast:
+                        case MessageDisplayKind.Short:
                             ActiveToast.Display(message, ToastLength.Short);
                             break;
 
-                        case MessageDisplayKind.None:
+                        case MessageDisplayKind.Long:
                             ActiveToast.Display(message, ToastLength.Long);
                             break;
                     }

@@ -22,24 +22,15 @@ using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Runtime.AndroidConversion;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Rules;
 using PritaNor.Blaise.Runtime.DataEntry.Shared;
 using PritaNor.Blaise.Runtime.Routing;
 using PritaNor.Blaise.Shared.App;
 using PritaNor.Blaise.Shared.Util;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ControlContainers;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Options;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.Events;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.System;
 using PritaNor.Blaise.Layout.Actions;
 using PritaNor.Blaise.Meta.ValueTypes;
-using PritaNor.Blaise.Layout.RenderInformation.DataExtraction;
 using PritaNor.Blaise.Security;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry.DataModel.DataTypes;
 using System.Xml;
 using PritaNor.Blaise.Administer.Package;
-using PritaNor.Blaise.Runtime.DepAndroid2.ObjectHandling;
-using PritaNor.Blaise.Layout.RenderInformation.DataExtraction.DataBrowse.TableController;
 
 namespace PritaNor.Blaise.Runtime.DepAndroid2
 {

@@ -30,7 +30,6 @@ using PritaNor.Blaise.Layout.InstrumentDefinition.XmlSerializers;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Runtime.AndroidConversion;
 using PritaNor.Blaise.Runtime.DataEntry.Shared.Controller;
-using PritaNor.Blaise.Runtime.DataEntry.Shared.Shared;
 using PritaNor.Blaise.Shared.App;
 using PritaNor.Blaise.Shared.Util;
 using AlertDialog = Android.Support.V7.App.AlertDialog;
@@ -272,7 +271,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             catch (Exception exc)
             {
                 Handle_DisplayProgress(this,
-                    new ProgressMessageEventArgs {Message = exc.Message, Exception = exc, DisplayKind = MessageDisplayKind.ShowModalForeground});
+                    new ProgressMessageEventArgs {Message = exc.Message, Exception = exc, DisplayKind = MessageDisplayKind.Dialog});
             }
         }
 
@@ -534,7 +533,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                 _selectedSurveyInContext = (_listView.Adapter as SurveyListAdapter).Values[e.Position];
 
                 var availbeSurveyActions = _selectedSurveyInContext.GetAvailableSurveyActions(false, false);
-                if (availbeSurveyActions.HasFlag(AvailableSurveyActions.StartSurvey))
+                if (availbeSurveyActions.HasFlag(AvailableSurveyActions.Start))
                 {
                    StartSurvey(_selectedSurveyInContext);
                 }                
@@ -570,7 +569,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             RunOnUiThread(() =>
             {
                 var p = new ProgressMessageEventArgs();
-                p.DisplayKind = MessageDisplayKind.SetProgressBar;
+                p.DisplayKind = MessageDisplayKind.Progress;
                 p.Progress = 100;
                 Handle_DisplayProgress(this, p);
                 ActiveToast.Cancel();
@@ -661,12 +660,12 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 
             surveyContextToolbar.Title = surveyInfo.Name;
             surveyContextToolbar.Menu.FindItem(Resource.Id.menu_InstallSurvey).SetVisible(availableActions.HasFlag(AvailableSurveyActions.Install));
-            surveyContextToolbar.Menu.FindItem(Resource.Id.menu_StartSurvey).SetVisible(availableActions.HasFlag(AvailableSurveyActions.StartSurvey));
+            surveyContextToolbar.Menu.FindItem(Resource.Id.menu_StartSurvey).SetVisible(availableActions.HasFlag(AvailableSurveyActions.Start));
             surveyContextToolbar.Menu.FindItem(Resource.Id.menu_UploadSurvey).SetVisible(availableActions.HasFlag(AvailableSurveyActions.UploadData) && haveLocalData);
-            surveyContextToolbar.Menu.FindItem(Resource.Id.menu_DeleteSurveyData).SetVisible(availableActions.HasFlag(AvailableSurveyActions.DataEdit) && haveLocalData);
-            surveyContextToolbar.Menu.FindItem(Resource.Id.menu_DownloadData).SetVisible(availableActions.HasFlag(AvailableSurveyActions.DownloadData));
-            surveyContextToolbar.Menu.FindItem(Resource.Id.menu_RemoveSurvey).SetVisible(availableActions.HasFlag(AvailableSurveyActions.RemoveSurvey));
-            surveyContextToolbar.Menu.FindItem(Resource.Id.menu_browse_instrument).SetVisible(availableActions.HasFlag(AvailableSurveyActions.BrowseMetaData));
+            surveyContextToolbar.Menu.FindItem(Resource.Id.menu_DeleteSurveyData).SetVisible(availableActions.HasFlag(AvailableSurveyActions.DeleteData) && haveLocalData);
+            surveyContextToolbar.Menu.FindItem(Resource.Id.menu_DownloadData).SetVisible(availableActions.HasFlag(AvailableSurveyActions.DownloadCases));
+            surveyContextToolbar.Menu.FindItem(Resource.Id.menu_RemoveSurvey).SetVisible(availableActions.HasFlag(AvailableSurveyActions.Remove));
+            surveyContextToolbar.Menu.FindItem(Resource.Id.menu_browse_instrument).SetVisible(availableActions.HasFlag(AvailableSurveyActions.BrowseData));
             surveyContextToolbar.Menu.FindItem(Resource.Id.menu_SurveyDetails).SetVisible(true);
         }
 
@@ -792,7 +791,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             RunOnUiThread(() =>
             {
                 var p = new ProgressMessageEventArgs();
-                p.DisplayKind = MessageDisplayKind.SetProgressBar;
+                p.DisplayKind = MessageDisplayKind.Progress;
                 p.Progress = 1;
                 Handle_DisplayProgress(this, p);
             });
@@ -838,7 +837,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                     {
                         menu.RemoveItem(Resource.Id.menu_InstallSurvey);
                     }
-                    if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.StartSurvey))
+                    if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.Start))
                     {
                         menu.RemoveItem(Resource.Id.menu_StartSurvey);
                     }                   
@@ -846,19 +845,19 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                     {
                         menu.RemoveItem(Resource.Id.menu_UploadSurvey);
                     }                                       
-                    if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.DataEdit) && !hLocalData)
+                    if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.DeleteData) && !hLocalData)
                     {
                         menu.RemoveItem(Resource.Id.menu_DeleteSurveyData);
                     }
-                    if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.DownloadData))
+                    if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.DownloadCases))
                     {
                         menu.RemoveItem(Resource.Id.menu_DownloadData);
                     }
-                    if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.RemoveSurvey))
+                    if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.Remove))
                     {
                         menu.RemoveItem(Resource.Id.menu_RemoveSurvey);
                     }                   
-                    if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.BrowseMetaData))
+                    if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.BrowseData))
                     {
                         menu.RemoveItem(Resource.Id.menu_browse_instrument);
                     }                    
@@ -1164,7 +1163,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                     Handle_DisplayProgress(this,
                         new ProgressMessageEventArgs
                         {
-                            DisplayKind = MessageDisplayKind.SetProgressBar,
+                            DisplayKind = MessageDisplayKind.Progress,
                             Progress = 1
                         });
 
@@ -1424,12 +1423,12 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             {
                 string message = CreateProgressMessage(e);
 
-                if (!string.IsNullOrEmpty(e.Message) || e.DisplayKind == MessageDisplayKind.SetProgressBar)
+                if (!string.IsNullOrEmpty(e.Message) || e.DisplayKind == MessageDisplayKind.Progress)
                 {
                     MessageDisplayKind displayKind = e.DisplayKind;
                     switch (displayKind)
                     {
-                        case MessageDisplayKind.ShowModalForeground:
+                        case MessageDisplayKind.Dialog:
 
                             Context v = Globals.Context;
                             if (v==null)
@@ -1452,14 +1451,14 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                             builder.Show();
                             break;                      
 
-                        case MessageDisplayKind.ShowLong:
+                        case MessageDisplayKind.Long:
                             ActiveToast.Display(message, ToastLength.Long);
                             break;
 
-                        case MessageDisplayKind.ShowShort:
+                        case MessageDisplayKind.Short:
                             ActiveToast.Display(message, ToastLength.Short);
                             break;
-                        case MessageDisplayKind.SetProgressBar:
+                        case MessageDisplayKind.Progress:
                             if (e.Progress != null)
                             {
                                 if (e.Progress < 100)
@@ -1607,7 +1606,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                 {
                     menu.RemoveItem(Resource.Id.menu_InstallSurvey);
                 }
-                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.StartSurvey))
+                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.Start))
                 {
                     menu.RemoveItem(Resource.Id.menu_StartSurvey);
                 }
@@ -1617,15 +1616,15 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                     menu.RemoveItem(Resource.Id.menu_UploadSurvey);
                 }
 
-                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.DownloadData) && !hLocalData)
+                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.DownloadCases) && !hLocalData)
                 {
                     menu.RemoveItem(Resource.Id.menu_DownloadData);
                 }
-                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.DataEdit) && !hLocalData)
+                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.DeleteData) && !hLocalData)
                 {
                     menu.RemoveItem(Resource.Id.menu_DeleteSurveyData);
                 }
-                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.RemoveSurvey))
+                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.Remove))
                 {
                     menu.RemoveItem(Resource.Id.menu_RemoveSurvey);
                 }
@@ -1750,7 +1749,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                 {
                     menu.RemoveItem(Resource.Id.menu_InstallSurvey);
                 }
-                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.StartSurvey))
+                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.Start))
                 {
                     menu.RemoveItem(Resource.Id.menu_StartSurvey);
                 }
@@ -1760,15 +1759,15 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                     menu.RemoveItem(Resource.Id.menu_UploadSurvey);
                 }
 
-                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.DownloadData) && !hLocalData)
+                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.DownloadCases) && !hLocalData)
                 {
                     menu.RemoveItem(Resource.Id.menu_DownloadData);
                 }
-                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.DataEdit) && !hLocalData)
+                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.DeleteData) && !hLocalData)
                 {
                     menu.RemoveItem(Resource.Id.menu_DeleteSurveyData);
                 }
-                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.RemoveSurvey))
+                if (!availbeSurveyActions.HasFlag(AvailableSurveyActions.Remove))
                 {
                     menu.RemoveItem(Resource.Id.menu_RemoveSurvey);
                 }

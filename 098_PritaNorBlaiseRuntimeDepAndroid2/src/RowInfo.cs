@@ -1,7 +1,6 @@
 using Android.Content;
 using Android.Widget;
 using PritaNor.Blaise.Meta.Runtime;
-using PritaNor.Blaise.Meta.Runtime.Interface;
 using PritaNor.Blaise.Meta.ValueTypes;
 
 namespace PritaNor.Blaise.Runtime.DepAndroid2

@@ -4,7 +4,6 @@ using PritaNor.Blaise.Layout.ControlsAndroid;
 using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Runtime.AndroidConversion;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
-using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Rules;
 using PritaNor.Blaise.Runtime.DataEntry.Shared;
 
 namespace PritaNor.Blaise.Runtime.DepAndroid2

@@ -14,7 +14,6 @@ using PritaNor.Blaise.Shared.Util;
 using PritaNor.Blaise.Administer.DataContract.Deploy;
 using PritaNor.Blaise.Runtime.ClientLogic;
 using PritaNor.Blaise.Runtime.DataEntry.Shared.Controller;
-using PritaNor.Blaise.Runtime.Routing.Shared;
 
 using SurveyInfo = PritaNor.Blaise.Shared.App.SurveyInfo;
 

@@ -49,7 +49,12 @@ namespace PritaNor.Blaise.Shared.App
 		Dialog,
 		Short,
 		Long,
-		Progress
+		Progress,
+		// The kinds the app's install task (098) reports its own steps with
+		Success,
+		Error,
+		Information,
+		Install
 	}
 
 	public enum SurveyState
