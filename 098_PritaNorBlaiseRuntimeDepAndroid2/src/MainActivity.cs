@@ -439,7 +439,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                                 }
                                 RunOnUiThread(() => { ActiveToast.Display(GetString(Resource.String.downloadResult), ToastLength.Long, count, recordsAffected); });
                                 break;
-                            case InvokeActionType.UploadData:
+                            case InvokeActionType.UploadCases:
                                 Globals.Context = this;
                                 AdminLogic.ServerManager.LoadServerParks(surveyInfo.RemoteHost, surveyInfo.Port);
                                 try

@@ -154,7 +154,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
         {
             if (uri == null || uri.Host == null)
             {
-                return InvokeActionType.Unknown;
+                return InvokeActionType.None;
             }
 
             if (string.Compare(uri.Host, "com.blaise.dataentry", true) == 0)
@@ -193,11 +193,11 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                     }
                     else
                     {
-                        return InvokeActionType.Unknown;
+                        return InvokeActionType.None;
                     }
                 }
 
-                return InvokeActionType.Unknown;
+                return InvokeActionType.None;
             }
 
             if (string.Compare(uri.Host, "StartApp", true) == 0)
@@ -230,7 +230,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             }
             else
             {
-                return InvokeActionType.Unknown;
+                return InvokeActionType.None;
             }
         }
 
@@ -238,7 +238,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
         {
             if (intent == null)
             {
-                return InvokeActionType.Unknown;
+                return InvokeActionType.None;
             }
 
             if (intent.Data != null)
@@ -297,11 +297,11 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                 }
                 else
                 {
-                    return InvokeActionType.Unknown;
+                    return InvokeActionType.None;
                 }
             }
 
-            return InvokeActionType.Unknown;
+            return InvokeActionType.None;
         }
 
         public static bool UpdateSettings(Activity activity, Intent intent)
@@ -730,7 +730,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                         Globals.Context = LaunchContext;
                     }
                     Android.Content.PM.PackageManager pm = Globals.Context.PackageManager;
-                    Globals.ActionType = InvokeActionType.Unknown;
+                    Globals.ActionType = InvokeActionType.None;
 
 
                     Intent intent = pm.GetLaunchIntentForPackage(Globals.AppIdentifier);

@@ -41,7 +41,9 @@ namespace PritaNor.Blaise.Shared.App
 		UpdateSettings,
 		DownloadCases,
 		ResetContent,
-		None
+		None,
+		// Set by the app (098) when the person leaves it from an interview
+		ExitApplication
 	}
 
 	public enum MessageDisplayKind
