@@ -46,6 +46,23 @@ namespace PritaNor.Blaise.Runtime.Routing
         }
 
         /// <summary>
+        /// Uses the name of the enumeration type as the type name; an external type is named by its
+        /// type in the used datamodel, with the file of that datamodel.
+        /// </summary>
+        private void SetTypeName(IBaseTypeName baseTypeName, IPreparedDatamodel datamodel, string fileName)
+        {
+            IExternalTypeName externalTypeName = baseTypeName as IExternalTypeName;
+            if (externalTypeName != null)
+            {
+                int pos = datamodel.UsedDatamodels.IndexOf(externalTypeName.DatamodelName);
+                SetTypeName(externalTypeName.TypeName, datamodel, pos >= 0 ? datamodel.UsedDatamodels[pos].FileName : fileName);
+                return;
+            }
+            TypeName = baseTypeName is ITypeName ? ((ITypeName)baseTypeName).Name : null;
+            FileName = fileName;
+        }
+
+        /// <summary>
         /// Uses the field's hierarchical name as the type name. For an external type, it also
         /// records the file of the used datamodel that defines it. If that datamodel is not listed,
         /// FileName is left as it was.
@@ -58,7 +75,7 @@ namespace PritaNor.Blaise.Runtime.Routing
                 TypeNameStructure structure = Definition.TypeName.TypeNameStructure;
                 switch (structure)
                 {
-                    case TypeNameStructure.ExternalType:
+                    case TypeNameStructure.External:
                         IExternalTypeName externalTypeName = Definition.TypeName as IExternalTypeName;
                         IPreparedDatamodel datamodel = Definition.MetaEntity as IPreparedDatamodel;
                         int pos = datamodel.UsedDatamodels.IndexOf(externalTypeName.DatamodelName);
@@ -78,7 +95,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             base.Assign(value, dataField);
             // For an enumeration we have to get IndexedValue which refers to the fulltext, to name
             // or to string value
-            if (value != null && value.AnswerStatus == Data.DataValues.AnswerStatus.Normal)
+            if (value != null && value.AnswerStatus == Blaise.Data.DataValues.AnswerStatus.Response)
             {
                 // Looks the type up in the data field's meta entity, so dataField must not be null
                 // when the value is normal.
@@ -87,7 +104,7 @@ namespace PritaNor.Blaise.Runtime.Routing
                 {
                     switch (baseType.TextType)
                     {
-                        case EnumTextType.Field:
+                        case EnumTextType.Composed:
                             SetTypeName(dataField); // Override with HierarchicalName
                             IRouteDataField routeField = dataField as IRouteDataField;
                             if (routeField != null)
@@ -117,7 +134,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 
         public override Blaise.Data.Shared.FillType FillType
         {
-            get { return Data.Shared.FillType.Enumeration; }
+            get { return Blaise.Data.Shared.FillType.Enumeration; }
         }
 
         public string TypeName

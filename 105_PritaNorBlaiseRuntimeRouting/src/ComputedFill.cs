@@ -85,7 +85,7 @@ namespace PritaNor.Blaise.Runtime.Routing
                 DataValues.IClassificationValue classificationValue = value as DataValues.IClassificationValue;
                 switch (classificationValue.AnswerStatus)
                 {
-                    case Data.DataValues.AnswerStatus.Normal:
+                    case Blaise.Data.DataValues.AnswerStatus.Response:
                         _value.Assign(classificationValue.Value);
                         if (dataField != null)
                         {
@@ -98,10 +98,10 @@ namespace PritaNor.Blaise.Runtime.Routing
                             }
                         }
                         break;
-                    case Data.DataValues.AnswerStatus.SpecialAnswer:
+                    case Blaise.Data.DataValues.AnswerStatus.SpecialAnswer:
                         _value.SpecialAnswer = classificationValue.SpecialAnswer;
                         break;
-                    case Data.DataValues.AnswerStatus.EmptyValue:
+                    case Blaise.Data.DataValues.AnswerStatus.Empty:
                         _value.Clear();
                         break;
                 }

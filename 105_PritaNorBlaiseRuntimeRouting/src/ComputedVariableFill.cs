@@ -23,7 +23,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 
         public override Blaise.Data.Shared.FillType FillType
         {
-            get { return Data.Shared.FillType.Variable; }
+            get { return Blaise.Data.Shared.FillType.Variable; }
         }
         #endregion
     }

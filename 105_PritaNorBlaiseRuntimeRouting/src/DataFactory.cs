@@ -139,13 +139,13 @@ namespace PritaNor.Blaise.Runtime.Routing
             {
                 case TypeStructure.Array:
                     return new RouteArrayField(parentName, definition, type as IArrayType, atomicName);
-                case TypeStructure.Block:
+                case TypeStructure.BlockName:
                     return new RouteBlockField(parentName, definition, type as IBlockType, atomicName);
-                case TypeStructure.Class:
-                case TypeStructure.NativeClass:
-                case TypeStructure.SpecialClass:
-                case TypeStructure.Survey:
-                case TypeStructure.UserType:
+                case TypeStructure.String:
+                case TypeStructure.Real:
+                case TypeStructure.Integer:
+                case TypeStructure.Date:
+                case TypeStructure.Time:
                 case TypeStructure.Enumeration:
                 case TypeStructure.Set:
                 case TypeStructure.Classification:

@@ -30,24 +30,24 @@ namespace PritaNor.Blaise.Runtime.Routing
             {
                 switch (type.TypeStructure)
                 {
-                    case Meta.Types.TypeStructure.Enumeration:
-                        Meta.Types.IEnumerationType enumerationType = type as Meta.Types.IEnumerationType;
-                        if (enumerationType.TextType == Meta.Types.EnumTextType.Field)
+                    case Meta.Runtime.Types.TypeStructure.Enumeration:
+                        Meta.Runtime.Types.IEnumerationType enumerationType = type as Meta.Runtime.Types.IEnumerationType;
+                        if (enumerationType.TextType == Meta.Runtime.Types.EnumTextType.Composed)
                         {
-                            foreach (Meta.Texts.ICategoryTexts categoryText in categoryTexts)
+                            foreach (Meta.Runtime.Texts.ICategoryTexts categoryText in categoryTexts)
                             {
                                 AddFills(categoryText);
                             }
                         }
                         break;
-                    case Meta.Types.TypeStructure.Set:
-                        Meta.Types.ISetType setType = type as Meta.Types.ISetType;
+                    case Meta.Runtime.Types.TypeStructure.Set:
+                        Meta.Runtime.Types.ISetType setType = type as Meta.Runtime.Types.ISetType;
                         // Sets and arrays are searched through their member type, so an
                         // enumeration nested inside them still gets its category fills.
                         AddFills(type.MetaEntity.GetType(setType.MemberType), categoryTexts);
                         break;
-                    case Meta.Types.TypeStructure.Array:
-                        Meta.Types.IArrayType arrayType = type as Meta.Types.IArrayType;
+                    case Meta.Runtime.Types.TypeStructure.Array:
+                        Meta.Runtime.Types.IArrayType arrayType = type as Meta.Runtime.Types.IArrayType;
                         AddFills(type.MetaEntity.GetType(arrayType.MemberType), categoryTexts);
                         break;
                 }
@@ -56,9 +56,9 @@ namespace PritaNor.Blaise.Runtime.Routing
 
         private void AddFills(Meta.Runtime.Texts.ICategoryTexts categoryText)
         {
-            foreach (Meta.Texts.IRoleTexts roleTexts in categoryText.RoleTexts)
+            foreach (Meta.Runtime.Texts.IRoleTexts roleTexts in categoryText.RoleTexts)
             {
-                foreach (Meta.Texts.IText text in roleTexts.Texts)
+                foreach (Meta.Runtime.Texts.IText text in roleTexts.Texts)
                 {
                     if (ContainsFills(text))
                     {

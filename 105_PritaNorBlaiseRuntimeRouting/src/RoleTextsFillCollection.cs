@@ -51,7 +51,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             {
                 // Index names are matched without regard to case. A duplicate name throws.
                 _localIndexes = new Dictionary<string, decimal>(StringComparer.OrdinalIgnoreCase);
-                foreach (Data.DataStructure.IndexVariable indexVar in localIndexes)
+                foreach (Blaise.Data.DataStructure.IndexVariable indexVar in localIndexes)
                 {
                     _localIndexes.Add(indexVar.Name, indexVar.Value);
                 }
@@ -112,7 +112,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         {
             switch (textElement.Structure)
             {
-                case Texts.TextElementStructure.VariableName:
+                case Texts.TextElementStructure.Variable:
                     IExpression definition = (textElement as Texts.IVariableTextElement).Name;
 
                     // The fill is keyed by the original expression text, while its definition is
@@ -128,7 +128,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 
         private IExpression GetExpressionInstance(IExpression definition)
         {
-            return Meta.Expressions.ExpressionHelper.Substitute(definition, _localIndexes);
+            return Meta.Runtime.Expressions.ExpressionHelper.Substitute(definition, _localIndexes);
         }
 
 

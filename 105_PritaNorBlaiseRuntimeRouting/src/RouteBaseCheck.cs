@@ -71,7 +71,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 
                 // Fills are only held for a check the route has resolved as Relevant or
                 // NotRelevant; other statuses carry no fills.
-                if (status == CheckStatus.Relevant || status == CheckStatus.NotRelevant)
+                if (status == CheckStatus.Relevant || status == CheckStatus.Irrelevant)
                     return true;
 
                 return false;
@@ -100,7 +100,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             base.WriteXmlElements(writer, mode);
 
             // Fills are written only in incremental mode; other modes omit them.
-            if (mode == XmlRecordWriteMode.Incremental)
+            if (mode == XmlRecordWriteMode.HierarchicalRecord)
             {
                 if (this.AreFillsDetermined)
                     this.ComputedFills.WriteXml(writer);

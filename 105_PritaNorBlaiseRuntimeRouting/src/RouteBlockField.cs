@@ -144,9 +144,9 @@ namespace PritaNor.Blaise.Runtime.Routing
                 // including Mandatory, to Hidden.
                 switch (this.GetRouteStatus(this.RouteSettings.ReachabilityRouteInformationSource, false))
                 {
-                    case PritaNor.Blaise.Data.DataStructure.RouteStatus.Relevant:
+                    case PritaNor.Blaise.Data.DataStructure.RouteStatus.Ask:
                         return DataEntryStatus.Editable;
-                    case PritaNor.Blaise.Data.DataStructure.RouteStatus.NotRelevant:
+                    case PritaNor.Blaise.Data.DataStructure.RouteStatus.Show:
                         return DataEntryStatus.Readonly;
                 }
 
@@ -189,7 +189,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         {
             base.WriteXmlElements(writer, mode, kind, fieldKindFilter);
 
-            if (mode == XmlRecordWriteMode.Incremental)
+            if (mode == XmlRecordWriteMode.HierarchicalRecord)
             {
                 // Checking _computedFills first avoids creating an empty collection just to write
                 // it when no fills were ever computed or read.
@@ -202,14 +202,14 @@ namespace PritaNor.Blaise.Runtime.Routing
         {
             get
             {
-                switch (this.GetLocalRouteStatus(RouteInformationSource.Reachability, true))
+                switch (this.GetLocalRouteStatus(RouteInformationSource.RuntimeRouteStatus, true))
                 {
-                    case RouteStatus.Relevant:
-                    case RouteStatus.NotRelevant:
+                    case RouteStatus.Ask:
+                    case RouteStatus.Show:
                         return true;
                     // A Mandatory block keeps its fills only when it is parallel; a non-parallel
                     // Mandatory block writes none.
-                    case RouteStatus.Mandatory:
+                    case RouteStatus.Keep:
                         return this.IsParallel;
                 }
 
@@ -221,7 +221,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         {
             get
             {
-                return this.GetLocalRouteStatus(RouteInformationSource.Reachability, true);
+                return this.GetLocalRouteStatus(RouteInformationSource.RuntimeRouteStatus, true);
             }
         }
     }

@@ -41,7 +41,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 		protected internal override void CheckField(ICheckSettings settings, RouteMethod method, DataField routeField, RouteStatus statusInBlock)
 		{
 			base.CheckField(settings, method, routeField, statusInBlock);
-			if (method != RouteMethod.Frequency)
+			if (method != RouteMethod.Keep)
 				this.ComputeFills(settings, (routeField as RouteDataField).AllFills);
 		}
 
@@ -50,14 +50,14 @@ namespace PritaNor.Blaise.Runtime.Routing
 			base.CheckField(settings, method, routeField, actualParameters, statusInBlock);
 			// For frequency runs, fills of block fields are still computed when the block is
 			// parallel. Data fields and groups skip fills in that mode.
-			if (method != RouteMethod.Frequency || (routeField as RouteBlockField).IsParallel)
+			if (method != RouteMethod.Keep || (routeField as RouteBlockField).IsParallel)
 				this.ComputeFills(settings, (routeField as RouteBlockField).AllFills);
 		}
 
 		protected internal override void CheckGroup(ICheckSettings settings, RouteMethod method, Group group, RouteStatus statusInBlock)
 		{
 			base.CheckGroup(settings, method, group, statusInBlock);
-			if (method != RouteMethod.Frequency)
+			if (method != RouteMethod.Keep)
 				this.ComputeFills(settings, (group as RouteGroup).AllFills);
 		}
 
@@ -82,14 +82,14 @@ namespace PritaNor.Blaise.Runtime.Routing
 					var expression = this.EvalExpression(fill.Definition, settings);
 					switch (expression.ExpressionKind)
 					{
-						case ExpressionKind.DataItem:
+						case ExpressionKind.NamedDataObject:
 							var valueOwner = expression as IDataValueOwner;
 							if (valueOwner != null)
 							{
 								fill.Assign(valueOwner.GetValue(settings), expression as IDataField);
 							}
 							break;
-						case ExpressionKind.IntermediaryValue:
+						case ExpressionKind.ExpressionValue:
 							var expressionValue = expression as IConvertToDataValue;
 							if (expressionValue != null)
 							{
@@ -100,7 +100,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 								// value belongs to.
 								if (fill.Definition is IAppliedFunctionExpression)
 								{
-									if (expression.ExpressionStatus == ExpressionStatus.Computed)
+									if (expression.ExpressionStatus == ExpressionStatus.Correct)
 									{
 										IDataField field = null;
 										var afunction = fill.Definition as IAppliedFunctionExpression;
@@ -137,10 +137,10 @@ namespace PritaNor.Blaise.Runtime.Routing
 		{
 			switch (status)
 			{
-				case RouteStatus.Asked:
-					return (routeSettings.RouteFilter & RouteFilter.Asked) == RouteFilter.Asked;
-				case RouteStatus.Daily:
-					return (routeSettings.RouteFilter & RouteFilter.Daily) == RouteFilter.Daily;
+				case RouteStatus.Ask:
+					return (routeSettings.RouteFilter & RouteFilter.Ask) == RouteFilter.Ask;
+				case RouteStatus.Show:
+					return (routeSettings.RouteFilter & RouteFilter.Show) == RouteFilter.Show;
 				default:
 					return false;
 			}
@@ -149,7 +149,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 		internal static bool HasAllowedRouteStatus(IRoutePath path, IRouteSettings routeSettings)
 		{
 			// A path that is not askable passes only when the daily flag is set in the filter.
-			return path.IsAskable || (routeSettings.RouteFilter & RouteFilter.Daily) == RouteFilter.Daily;
+			return path.IsAskable || (routeSettings.RouteFilter & RouteFilter.Show) == RouteFilter.Show;
 		}
 
 		internal IRouteDataField GetFirstField(IRouteSettings routeSettings)
@@ -170,17 +170,17 @@ namespace PritaNor.Blaise.Runtime.Routing
 					var firstField = this.GetObject((INameExpression)firstPath.FieldName, this.MainDataOwner.CheckSettings) as NamedRouteObject;
 					// On the calculated route, the live route status of the object must also pass
 					// the filter, not only the path.
-					if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.Calculated)
+					if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.RuntimeRouteStatus)
 						allowed = RouteStatusIsAllowed(routeSettings, firstField.RouteStatus);
 					if (allowed)
 					{
 						IRouteDataField routeField = null;
 						switch (firstField.ObjectKind)
 						{
-							case NamedDataObjectKind.Block:
+							case NamedDataObjectKind.Field:
 								// Block arrays and groups resolve to their first child field. If
 								// they have none, the search continues with the next path.
-								if (((IExpression)firstPath.FieldName).TypeName.TypeStructure == TypeStructure.DataBlockFieldArray)
+								if (((Meta.Runtime.Expressions.IExpression)firstPath.FieldName).TypeName.TypeStructure == TypeStructure.Array)
 								{
 									routeField = (firstField as RouteBlockField).GetFirstChildField(routeSettings);
 									if (routeField != null)
@@ -212,7 +212,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 			if (!currentIsAlllowedLast)
 				this.CheckFieldIsInParallel(cur);
 			var next = cur.GetNext(routeSettings, this.OwnerName);
-			if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.Calculated)
+			if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.RuntimeRouteStatus)
 			{
 				IRouteDataField lastField = null;
 				// With currentIsAlllowedLast set, the caller already stands on the allowed last
@@ -233,7 +233,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 				// the current one. That holds when the candidate fell back to the last field, or
 				// to the current one, and that field carries no impassable error. If it does carry
 				// one, it is returned so the respondent stays on it.
-				if (lastField == next && !this.FieldHasInpassableError(next as RouteDataField, routeSettings.ErrorsReachabilityInfluence == ErrorsReachabilityInfluence.Impassable))
+				if (lastField == next && !this.FieldHasInpassableError(next as RouteDataField, routeSettings.ErrorsReachabilityInfluence == ErrorsReachabilityInfluence.MustBeSolvedImmediately))
 				{
 					return null;
 				}
@@ -276,7 +276,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 		{
 			var allowed = this.FieldHasAllowedRouteStatus(routeSettings, field);
 
-			if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.Calculated)
+			if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.RuntimeRouteStatus)
 				allowed = allowed && this.FindErrorFieldBefore(routeSettings, field, areRulesExecuted) == null;
 
 			return allowed;
@@ -300,7 +300,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 		private IRouteDataField GetAllowedField(IRouteSettings routeSettings, IRouteDataField current, bool areRulesExecuted)
 		{
 			var result = current;
-			if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.Calculated)
+			if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.RuntimeRouteStatus)
 			{
 				IRouteDataField error;
 				// Repeats until no blocking field lies before the result. Each pass moves the
@@ -321,9 +321,9 @@ namespace PritaNor.Blaise.Runtime.Routing
 		{
 			switch (field.PreviousLocalRouteStatus)
 			{
-				case RouteStatus.Daily:
-				case RouteStatus.BreakOff:
-				case RouteStatus.Generated:
+				case RouteStatus.Show:
+				case RouteStatus.Keep:
+				case RouteStatus.OffRoute:
 					// These statuses count as not asked before only once rules have run and the
 					// field has never been visited.
 					return areRulesExecuted && !field.IsVisited;
@@ -350,13 +350,13 @@ namespace PritaNor.Blaise.Runtime.Routing
 					// A previously skipped field only blocks when the filter excludes asked fields
 					// or the field is now asked. Otherwise the walk goes on to the error test on
 					// the same field.
-					if (!routeSettings.RouteFilter.HasFlag(RouteFilter.Asked) || previous.RouteStatus == RouteStatus.Asked)
+					if (!routeSettings.RouteFilter.HasFlag(RouteFilter.Ask) || previous.RouteStatus == RouteStatus.Ask)
 					{
 						hasError = true;
 						continue;
 					}
 				}
-				if (this.FieldHasInpassableError(previous as RouteDataField, routeSettings.ErrorsReachabilityInfluence==ErrorsReachabilityInfluence.Impassable))
+				if (this.FieldHasInpassableError(previous as RouteDataField, routeSettings.ErrorsReachabilityInfluence==ErrorsReachabilityInfluence.MustBeSolvedImmediately))
 				{
 					hasError = true;
 				}
@@ -424,16 +424,16 @@ namespace PritaNor.Blaise.Runtime.Routing
 		{
 			switch (routeSettings.ReachabilityRouteInformationSource)
 			{
-				case RouteInformationSource.ByPath:
+				case RouteInformationSource.DatamodelDefinition:
 					// With route information taken from the path, askable objects count as asked
 					// and all others as daily.
 					if ((field as NamedRouteObject).IsAskable)
-						return RouteStatus.Asked;
-					return RouteStatus.Daily;
-				case RouteInformationSource.Calculated:
+						return RouteStatus.Ask;
+					return RouteStatus.Show;
+				case RouteInformationSource.RuntimeRouteStatus:
 					return field.RouteStatus;
 				default:
-					return RouteStatus.Undefined;
+					return RouteStatus.Unspecified;
 			}
 		}
 
@@ -441,10 +441,10 @@ namespace PritaNor.Blaise.Runtime.Routing
 		{
 			switch (this.GetRouteStatus(routeSettings, field))
 			{
-				case RouteStatus.Asked:
-					return (routeSettings.RouteFilter & RouteFilter.Asked) == RouteFilter.Asked;
-				case RouteStatus.Daily:
-					return (routeSettings.RouteFilter & RouteFilter.Daily) == RouteFilter.Daily;
+				case RouteStatus.Ask:
+					return (routeSettings.RouteFilter & RouteFilter.Ask) == RouteFilter.Ask;
+				case RouteStatus.Show:
+					return (routeSettings.RouteFilter & RouteFilter.Show) == RouteFilter.Show;
 				default:
 					return false;
 			}
@@ -468,15 +468,15 @@ namespace PritaNor.Blaise.Runtime.Routing
 				if (allowed)
 				{
 					var field = this.GetObject((INameExpression)nextPath.FieldName, this.MainDataOwner.CheckSettings) as NamedRouteObject;
-					if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.Calculated)
+					if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.RuntimeRouteStatus)
 						allowed = RouteStatusIsAllowed(routeSettings, field.RouteStatus);
 					if (allowed)
 					{
 						IRouteDataField routeField = null;
 						switch (field.ObjectKind)
 						{
-							case NamedDataObjectKind.Block:
-								if (((IExpression)nextPath.FieldName).TypeName.TypeStructure == TypeStructure.DataBlockFieldArray)
+							case NamedDataObjectKind.Field:
+								if (((Meta.Runtime.Expressions.IExpression)nextPath.FieldName).TypeName.TypeStructure == TypeStructure.Array)
 								{
 									routeField = (field as RouteBlockField).GetFirstChildField(routeSettings);
 									if (routeField != null)
@@ -549,15 +549,15 @@ namespace PritaNor.Blaise.Runtime.Routing
 				if (allowed)
 				{
 					var lastField = this.GetObject((INameExpression)lastPath.FieldName, this.MainDataOwner.CheckSettings) as NamedRouteObject;
-					if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.Calculated)
+					if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.RuntimeRouteStatus)
 						allowed = RouteStatusIsAllowed(routeSettings, lastField.RouteStatus);
 					if (allowed)
 					{
 						IRouteDataField routeField = null;
 						switch (lastField.ObjectKind)
 						{
-							case NamedDataObjectKind.Block:
-								if (((IExpression)lastPath.FieldName).TypeName.TypeStructure == TypeStructure.DataBlockFieldArray)
+							case NamedDataObjectKind.Field:
+								if (((Meta.Runtime.Expressions.IExpression)lastPath.FieldName).TypeName.TypeStructure == TypeStructure.Array)
 								{
 									routeField = (lastField as RouteBlockField).GetLastChildField(routeSettings);
 									if (routeField != null)
@@ -618,15 +618,15 @@ namespace PritaNor.Blaise.Runtime.Routing
 				if (allowed)
 				{
 					var field = this.GetObject((INameExpression)nextPath.FieldName, this.MainDataOwner.CheckSettings) as NamedRouteObject;
-					if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.Calculated)
+					if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.RuntimeRouteStatus)
 						allowed = RouteStatusIsAllowed(routeSettings, field.RouteStatus);
 					if (allowed)
 					{
 						IRouteDataField routeField = null;
 						switch (field.ObjectKind)
 						{
-							case NamedDataObjectKind.Block:
-								if (((IExpression)nextPath.FieldName).TypeName.TypeStructure == TypeStructure.DataBlockFieldArray)
+							case NamedDataObjectKind.Field:
+								if (((Meta.Runtime.Expressions.IExpression)nextPath.FieldName).TypeName.TypeStructure == TypeStructure.Array)
 								{
 									routeField = (field as RouteBlockField).GetLastChildField(routeSettings);
 									if (routeField != null)

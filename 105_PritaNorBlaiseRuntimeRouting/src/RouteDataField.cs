@@ -78,7 +78,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 			{
                 errors.Add(new OutOfRangeError(OutOfRangeValue));
 			}
-            else if (HasRouteError(ref errorCause))
+            else if (HasRouteError(out errorCause))
             {
                 // errorCause is filled in by HasRouteError through the ref argument; its default
                 // value is only a placeholder until then.
@@ -161,7 +161,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 			base.WriteXmlElements(writer, mode, kind, fieldKindFilter);
 			// Only the UserTabSheet mode carries computed fills. The null test keeps the lazy
 			// ComputedFills getter from creating an empty collection just to write it.
-			if (mode == XmlRecordWriteMode.UserTabSheet && _computedFills != null && AreFillsDetermined)
+			if (mode == XmlRecordWriteMode.HierarchicalRecord && _computedFills != null && AreFillsDetermined)
 			{
                 ComputedFills.WriteXml(writer);
 			}
@@ -185,10 +185,10 @@ namespace PritaNor.Blaise.Runtime.Routing
             get
             {
                 // fills are set whenever the field is reachable, at which moment the DataEntryStatus should be computed wiyth ignoreError == true
-                RouteStatus routeStatus = GetLocalRouteStatus(RouteInformationSource.Reachability, true);
+                RouteStatus routeStatus = GetLocalRouteStatus(RouteInformationSource.RuntimeRouteStatus, true);
                 // Only Editable and Readonly count as reachable; every other status means no fills
                 // exist for the field.
-                if (routeStatus == RouteStatus.Editable || routeStatus == RouteStatus.Readonly)
+                if (routeStatus == RouteStatus.Ask || routeStatus == RouteStatus.Show)
                 {
                     return true;
                 }
@@ -333,11 +333,11 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// <returns>The converted enum value</returns>
         internal static PritaNor.Blaise.Data.DataValues.RouteStatus ToDataValuesRouteStatus(RouteStatus routeStatus)
         {
-            // ChainAndDependency has no member of the same name in the data values enum, so it is
-            // mapped to RouteDependency by hand.
-            if(routeStatus == RouteStatus.ChainAndDependency)
+            // Unspecified has no member of the same name in the data values enum, so it is
+            // mapped to OffRoute by hand.
+            if(routeStatus == RouteStatus.Unspecified)
             {
-                return PritaNor.Blaise.Data.DataValues.RouteStatus.RouteDependency;
+                return PritaNor.Blaise.Data.DataValues.RouteStatus.OffRoute;
             }
             // Every other member is mapped by name. A RouteStatus member with no same-named member
             // in the target enum makes Enum.Parse throw ArgumentException.
@@ -355,9 +355,9 @@ namespace PritaNor.Blaise.Runtime.Routing
                 // reachable but has errors can get a different status.
                 switch (GetRouteStatus(RouteSettings.ReachabilityRouteInformationSource, false))
                 {
-                    case RouteStatus.Editable:
+                    case RouteStatus.Ask:
                         return DataEntryStatus.Editable;
-                    case RouteStatus.Readonly:
+                    case RouteStatus.Show:
                         return DataEntryStatus.Readonly;
                     // Every status other than Editable or Readonly, including error statuses,
                     // makes the field Hidden.

@@ -139,7 +139,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         {
             // Must match the name tested in IsStartElement; otherwise records written in this mode
             // cannot be read back.
-            if (mode == XmlRecordWriteMode.UserTabSheet)
+            if (mode == XmlRecordWriteMode.HierarchicalRecord)
             {
                 return xmlElementName;
             }
@@ -255,13 +255,13 @@ namespace PritaNor.Blaise.Runtime.Routing
 			ComputedFillCollection fills = new ComputedFillCollection();
 			foreach (IText text in texts)
 			{
-				if (text.TextType == TextType.QuestionWording)
+				if (text.TextType == TextType.Composed)
 				{
 					// The cast assumes every QuestionWording text is an IComposedText; any other
 					// type throws InvalidCastException.
 					foreach (ITextElement textElement in ((IComposedText)text).TextElements)
 					{
-						if (textElement.Structure == TextElementStructure.DefinedVariable)
+						if (textElement.Structure == TextElementStructure.Variable)
 						{
 							IVariableTextElement variableElement = (IVariableTextElement)textElement;
 							fills.SetItem(variableElement.Name);
@@ -370,7 +370,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             base.ExecuteParallelRules(parallel);
             // Fills are computed only for the active parallel. Running other parallels leaves them
             // unchanged.
-            if (parallel.Kind == ParallelKind.Active)
+            if (parallel.Kind == ParallelKind.Main)
             {
                 ((RouteDataBlock)DataBlock).ComputeFills(CheckSettings, ComputedRoleFills.AllFills);
             }           
@@ -385,7 +385,7 @@ namespace PritaNor.Blaise.Runtime.Routing
         {
             // The && chain checks Parallels.Count before the cast, so an empty collection skips
             // the cast.
-            if (mode == XmlRecordWriteMode.UserTabSheet &&
+            if (mode == XmlRecordWriteMode.HierarchicalRecord &&
                     Parallels.Count > 0 && ((RouteParallelCollection)Parallels).HasKeepBlockParallel)
             {
                 // Only UserTabSheet output with a keep-block parallel uses these versions: 4 when
@@ -420,7 +420,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             base.WriteXmlElements(writer, mode, fieldKindFilter);
             // The role fills are written only when they were created, so a record that has no role
             // fills writes no element for them.
-            if (mode == XmlRecordWriteMode.UserTabSheet && _computedRoleFills != null)
+            if (mode == XmlRecordWriteMode.HierarchicalRecord && _computedRoleFills != null)
             {
                 _computedRoleFills.WriteXml(writer);
             }

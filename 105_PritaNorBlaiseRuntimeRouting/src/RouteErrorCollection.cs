@@ -92,7 +92,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             // counts as an error.
             ErrorsReachabilityInfluence errorsReachabilityInfluence = settings.ErrorsReachabilityInfluence;
             // OperationChanges are recalculated and if there are no more errors no error statuses will be reported
-            if(errorsReachabilityInfluence == ErrorsReachabilityInfluence.OperationChanges)
+            if(errorsReachabilityInfluence == ErrorsReachabilityInfluence.MustBeSolvedImmediately)
             {
                 // One involved field with its own route or range error suppresses the whole check,
                 // so a field's own error is reported instead of the checks that depend on it.
@@ -104,7 +104,7 @@ namespace PritaNor.Blaise.Runtime.Routing
 						// the check includes a direct answer
                         return false;
                     }
-                    else if(settings.ActiveParallelKind == ParallelKind.Primary && !arc.Field.IsPrimaryKeyField)
+                    else if(settings.ActiveParallelKind == ParallelKind.PrimaryKey && !arc.Field.IsPrimaryKeyField)
                     {
                         // When the primary parallel is active, a check is reported only if every
                         // involved field is a primary key field.
@@ -132,7 +132,7 @@ namespace PritaNor.Blaise.Runtime.Routing
                     FailedCheckError fieldError = new FailedCheckError(item.Check);
                     // Assignments are inserted at assignmentCount, so they come first and keep
                     // their original order. For example, failed items A1, C1, A2 give A1, A2, C1.
-                    if (item.Check.Value.Kind == CheckKind.Assignment) // make sure assignments appear first
+                    if (item.Check.Value.Kind == CheckKind.Check) // make sure assignments appear first
                     {
                         this.Insert(assignmentCount, fieldError);
                         assignmentCount++;

@@ -14,7 +14,7 @@ namespace PritaNor.Blaise.Runtime.Routing
     /// <summary>
     /// Minimal typed route group
     /// </summary>
-    public class RouteGroup : Group, IRouteGroup
+    public class RouteGroup : Group, IRouteGroup, IDataEntryRouteItem
     {
         /// <summary>
         /// Stays null until the fills are first needed; WriteXmlElements tests it so that a group
@@ -107,6 +107,23 @@ namespace PritaNor.Blaise.Runtime.Routing
             return ParentBlock.GetPreviousField(this.GetRoutePath(true), routeSettings, true, requiredParallelName);
         }
 
+        /// <summary>
+        /// Leaving the group is allowed when the deepest field of the group on the route is no keep field.
+        /// </summary>
+        public bool IsLeaveAllowed(IRouteSettings settings)
+        {
+            IRouteDataField last = GetLastChildField(settings);
+            return last != null && last.RouteStatus != PritaNor.Blaise.Data.DataStructure.RouteStatus.Keep;
+        }
+
+        /// <summary>
+        /// Leaving the group is forbidden when it is not allowed.
+        /// </summary>
+        public bool IsLeaveForbidden(IRouteSettings settings)
+        {
+            return !IsLeaveAllowed(settings);
+        }
+
         #endregion
 
         #endregion
@@ -121,8 +138,8 @@ namespace PritaNor.Blaise.Runtime.Routing
             get
             {
                 // fills are set whenever the containing block is reachable, at which moment the DataEntryStatus should be computed wiyth ignoreError == true
-                RouteStatus routeStatus = GetLocalRouteStatus(RouteInformationSource.Reachability, true);
-                if (routeStatus == RouteStatus.Editable || routeStatus == RouteStatus.Readonly)
+                RouteStatus routeStatus = GetLocalRouteStatus(RouteInformationSource.RuntimeRouteStatus, true);
+                if (routeStatus == RouteStatus.Ask || routeStatus == RouteStatus.Show)
                 {
                     return true;
                 }
@@ -241,9 +258,9 @@ namespace PritaNor.Blaise.Runtime.Routing
                 // modified values routes or flags on a reachable fields may be reported as a remark to motivate the reachable = not visible decision
                 switch (GetRouteStatus(RouteSettings.ReachabilityRouteInformationSource, false))
                 {
-                    case RouteStatus.Editable:
+                    case RouteStatus.Ask:
                         return DataEntryStatus.Editable;
-                    case RouteStatus.Readonly:
+                    case RouteStatus.Show:
                         return DataEntryStatus.Readonly;
                     default:
                         return DataEntryStatus.Hidden;

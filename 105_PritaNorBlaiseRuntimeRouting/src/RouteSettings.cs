@@ -30,7 +30,7 @@ namespace PritaNor.Blaise.Runtime.Routing
             // Setting AnswerError first means the comparison in SetRouteFilter always sees the
             // base value, and passing false keeps this default from being treated as a custom
             // behaviour.
-            SetRouteFilter(RouteFilter.AnswerError,  false);
+            SetRouteFilter(RouteFilter.Ask,  false);
             // Free and Strict get interviewing defaults; every other behaviour falls through to
             // editing defaults.
             switch (dataEntryBehaviour)
@@ -157,27 +157,27 @@ namespace PritaNor.Blaise.Runtime.Routing
         /// </summary>
         private void SetDefaultStrictInterviewingValues()
             {
-            SetErrorsReachabilityInfluence(ErrorsReachabilityInfluence.Inpassable, false);
+            SetErrorsReachabilityInfluence(ErrorsReachabilityInfluence.MustBeSolvedImmediately, false);
             SetDefaultInterviewingValues();
             }
 
         private void SetDefaultFreeInterviewingValues()
             {
-            SetErrorsReachabilityInfluence(ErrorsReachabilityInfluence.Passable, false);
+            SetErrorsReachabilityInfluence(ErrorsReachabilityInfluence.None, false);
             SetDefaultInterviewingValues();
             }
 
         private void SetDefaultInterviewingValues()
             {
-            SetRouteStatusReachabilityInfluence(RouteInformationSource.ExpressionsAndAnswerStatus, false);
-            ExpressionRouteInformationSource = RouteInformationSource.ExpressionsAndAnswerStatus;
+            SetRouteStatusReachabilityInfluence(RouteInformationSource.RuntimeRouteStatus, false);
+            ExpressionRouteInformationSource = RouteInformationSource.RuntimeRouteStatus;
             }
 
         private void SetDefaultEditingValues()
             {
-            SetErrorsReachabilityInfluence(ErrorsReachabilityInfluence.Passable, false);
-            SetRouteStatusReachabilityInfluence(RouteInformationSource.OtherRoleExpressions, false);
-            ExpressionRouteInformationSource = RouteInformationSource.OtherRoleExpressions;
+            SetErrorsReachabilityInfluence(ErrorsReachabilityInfluence.None, false);
+            SetRouteStatusReachabilityInfluence(RouteInformationSource.DatamodelDefinition, false);
+            ExpressionRouteInformationSource = RouteInformationSource.DatamodelDefinition;
             }
 
         /// <summary>

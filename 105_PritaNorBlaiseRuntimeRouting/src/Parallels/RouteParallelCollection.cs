@@ -71,7 +71,7 @@ namespace PritaNor.Blaise.Runtime.Routing.Parallels
             {
             RouteBlockField routeBlock = field as RouteBlockField;
             // Fields that are not route block fields never count as keep.
-            return (routeBlock != null && routeBlock.LocalRouteStatus == RouteStatus.Keep);
+            return (routeBlock != null && routeBlock.LocalRouteStatus == PritaNor.Blaise.Data.DataStructure.RouteStatus.Keep);
             }
         }
     }

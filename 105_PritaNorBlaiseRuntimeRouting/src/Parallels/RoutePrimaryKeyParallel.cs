@@ -40,7 +40,7 @@ namespace PritaNor.Blaise.Runtime.Routing.Parallels
             IRouteDataField next = GetNextField(routeSettings, current);
             // With no next field under answer status routing, jumps back to the first key field
             // with an inpassable error.
-            if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.ExpressionsAndAnswerStatus && next == null)
+            if (routeSettings.ReachabilityRouteInformationSource == RouteInformationSource.RuntimeRouteStatus && next == null)
                 {
                 int index = -1;
                 // The loop stops at the first error found, so the lowest index wins.
@@ -67,7 +67,7 @@ namespace PritaNor.Blaise.Runtime.Routing.Parallels
                 int i = 0;
                 // Skips leading fields still marked ValueNotAsked; with fields 0..2 all asked and
                 // current 1, i stops at 0 and field 0 is returned.
-                while ((i <= index) && GetRouteField(i).Value.AnswerStatus == AnswerStatus.ValueNotAsked) { i++; }
+                while ((i <= index) && GetRouteField(i).Value.AnswerStatus == AnswerStatus.Empty) { i++; }
                 // i past index means every field up to current was skipped, so the field after
                 // current, if any, comes next.
                 if (i > index)
@@ -106,7 +106,7 @@ namespace PritaNor.Blaise.Runtime.Routing.Parallels
             if (routeField.HasDirectError())
                 return true;
             Boolean isInpassable = false;
-            if (routeSettings.ErrorsReachabilityInfluence == ErrorsReachabilityInfluence.Inpassable)
+            if (routeSettings.ErrorsReachabilityInfluence == ErrorsReachabilityInfluence.MustBeSolvedImmediately)
                 foreach (IFailedCheck failedCheck in routeField.FailedChecks)
                     if (FieldErrorCollection.IsError(failedCheck, routeSettings))
                         return true;
