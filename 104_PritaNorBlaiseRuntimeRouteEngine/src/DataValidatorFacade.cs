@@ -18,6 +18,7 @@ using PritaNor.Blaise.Runtime.Routing;
 using PritaNor.Blaise.Runtime.RulesEngine;
 using AnswerStatus = PritaNor.Blaise.Data.DataValues.AnswerStatus;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using DataEntrySettings = PritaNor.Blaise.Instrument.Settings.DataEntrySettings;
 
 namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 {

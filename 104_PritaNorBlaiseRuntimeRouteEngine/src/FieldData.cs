@@ -10,7 +10,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
     /// Read-only view of a data field for the rules engine; the key is the field's full name, so it
     /// cannot be changed independently.
     /// </summary>
-    internal class FieldData : IUpdateField
+    internal class FieldData : IUpdateField, IIdentifiableObject
     {
         private IDataField _field;
 

@@ -4,7 +4,7 @@ using SessionServiceServerParkClientProxy = PritaNor.Blaise.Runtime.Session.Clie
 using SessionServerVersion = PritaNor.Blaise.Runtime.Session.ClientProxy.SessionServerVersion;
 using PritaNor.Blaise.Runtime.Data.IServiceContract;
 using DataService = PritaNor.Blaise.Runtime.Data.ServiceContract.DataService;
-using DataServiceClientProxy = PritaNor.Blaise.Runtime.Data.ClientProxy.DataServiceClientProxy;
+using DataServiceClientProxy = PritaNor.Blaise.Runtime.Data.ClientProxy.DataServiceServerParkClientProxy;
 using PritaNor.Blaise.Runtime.Data.ClientProxy;
 using SessionService = PritaNor.Blaise.Runtime.Session.ServiceContract.SessionService;
 using PritaNor.Blaise.Administer.ServerPark.IServiceContract;

@@ -23,12 +23,12 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 		/// </summary>
 		protected internal IRouteDataField Field { get { return GetField() as IRouteDataField; } }
 
-		public RouteStatus RouteStatus
+		public PritaNor.Blaise.Data.DataValues.RouteStatus RouteStatus
 		{
 			get { return Field.DataEntryRouteStatus; }
 		}
 
-		public IFieldErrorCollection Errors
+		public PritaNor.Blaise.Runtime.RulesEngine.IFieldErrorCollection Errors
 		{
 			get
 			{

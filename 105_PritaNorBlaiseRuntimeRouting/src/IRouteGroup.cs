@@ -3,7 +3,7 @@ using PritaNor.Blaise.Data.DataStructure;
 
 namespace PritaNor.Blaise.Runtime.Routing
     {
-    public interface IRouteGroup
+    public interface IRouteGroup : IDataEntryRouteItem
         {
         /// <summary>
         /// Gets a value indicating whether this group 

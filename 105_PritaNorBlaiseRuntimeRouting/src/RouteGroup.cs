@@ -14,7 +14,7 @@ namespace PritaNor.Blaise.Runtime.Routing
     /// <summary>
     /// Minimal typed route group
     /// </summary>
-    public class RouteGroup : Group, IRouteGroup, IDataEntryRouteItem
+    public class RouteGroup : Group, IRouteGroup
     {
         /// <summary>
         /// Stays null until the fills are first needed; WriteXmlElements tests it so that a group

@@ -84,4 +84,11 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
         bool SessionDataObtained { get; }
         string ActiveFieldName { get; }
     }
+
+    /// <summary>
+    /// Fill information of a variable fill: the fill's value with nothing more.
+    /// </summary>
+    public interface IVariableFillInfo : IFillInfo
+    {
+    }
 }
