@@ -12,6 +12,8 @@ using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Runtime.DataContract.Rules;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Data.Shared;
+using FieldData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FieldData;
+using FormStatus = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FormStatus;
 
 namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 {

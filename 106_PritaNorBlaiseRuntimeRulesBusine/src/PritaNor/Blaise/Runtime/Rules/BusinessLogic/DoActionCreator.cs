@@ -1,6 +1,5 @@
 using System;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Actions;
-using PritaNor.Blaise.Runtime.DataContract.Rules.BusinessLogic;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces;
 using PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction;
 
