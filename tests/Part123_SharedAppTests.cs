@@ -48,6 +48,18 @@ namespace PritaNor.Blaise.Tests.Shared.App
         }
 
         [Fact]
+        public void GetRecordData_WritesTheRecordAsXml()
+        {
+            var record = PritaNor.Blaise.Runtime.Routing.DataFactory.CreateRecord(PritaNor.Blaise.Tests.Runtime.Part105_RoutingTests.CreateSurvey());
+            ((PritaNor.Blaise.Data.DataStructure.IDataField)record.GetField("City")).Value.Assign("Oslo");
+
+            string xml = DataRecordLogic.GetRecordData(record);
+
+            Assert.Contains("Oslo", xml);
+            Assert.Equal(string.Empty, DataRecordLogic.GetRecordData(null));
+        }
+
+        [Fact]
         public void GetIndividualKeyValues_SplitsACompositeKeyOutsideQuotes()
         {
             Assert.Equal(new[] { "12", "'a,b'", "x" }, PritaNor.Blaise.Shared.App.Util.GetIndividualKeyValues("12, 'a,b', x"));
