@@ -1,4 +1,3 @@
-using PritaNor.Blaise.ServerManagerComponent;
 using PritaNor.Blaise.Shared.Util;
 using System.Runtime.InteropServices;
 
