@@ -41,7 +41,9 @@ namespace PritaNor.Blaise.Shared.App
 		UpdateSettings,
 		DownloadCases,
 		ResetContent,
-		None
+		None,
+		// Set by the app (098) when the person leaves it from an interview
+		ExitApplication
 	}
 
 	public enum MessageDisplayKind
@@ -49,7 +51,12 @@ namespace PritaNor.Blaise.Shared.App
 		Dialog,
 		Short,
 		Long,
-		Progress
+		Progress,
+		// The kinds the app's install task (098) reports its own steps with
+		Success,
+		Error,
+		Information,
+		Install
 	}
 
 	public enum SurveyState
