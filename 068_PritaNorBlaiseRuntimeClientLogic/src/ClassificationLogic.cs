@@ -65,12 +65,12 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
 		public void GetChildItemsAsync(RenderState state, DataField field, ClassificationPseudoType clasType, object clasControl)
 		{
 			var classificationCode = String.Empty;
-			if ((field.DataValue.AnswerStatus == Data.DataValues.AnswerStatus.Response) &&
+			if ((field.DataValue.AnswerStatus == Blaise.Data.DataValues.AnswerStatus.Response) &&
 				(field.DataValue.DataType == DataType.Classification))
 			{
 				// Only a classification value that has an answer is read; any other status or data
 				// type leaves the code empty, requesting root items.
-				classificationCode = (field.DataValue as Data.DataValues.IDataValue<string>).Value;
+				classificationCode = (field.DataValue as Blaise.Data.DataValues.IDataValue<string>).Value;
 			}
 
 			// Passes the raw control as user state; the overload wraps it with the code for the

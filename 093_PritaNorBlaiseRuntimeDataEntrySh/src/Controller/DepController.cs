@@ -766,7 +766,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
         protected override bool IsAsked(DataField field)
         {
             return this.HasOnlyCustomControls
-                ? field.RouteStatus == Data.DataValues.RouteStatus.Ask
+                ? field.RouteStatus == Blaise.Data.DataValues.RouteStatus.Ask
                 : this._inputControls.ContainsField(field.Name);
         }
 
@@ -1581,7 +1581,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
             while (pos >= 0 && ((pos + 1) < this.RenderState.Fields.Count && !fieldIsFound))
             {
                 pos++;
-                if (this.RenderState.Fields[pos].RouteStatus == Data.DataValues.RouteStatus.Ask)
+                if (this.RenderState.Fields[pos].RouteStatus == Blaise.Data.DataValues.RouteStatus.Ask)
                 {
                     string fieldName = this.RenderState.Fields[pos].Name;
                     focusControl = this.FindInputControl(fieldName);
