@@ -18,6 +18,7 @@ using PritaNor.Blaise.Runtime.Routing;
 using PritaNor.Blaise.Runtime.RulesEngine;
 using AnswerStatus = PritaNor.Blaise.Data.DataValues.AnswerStatus;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using DataFactory = PritaNor.Blaise.Runtime.Routing.DataFactory;
 using DataEntrySettings = PritaNor.Blaise.Instrument.Settings.DataEntrySettings;
 
 namespace PritaNor.Blaise.Runtime.RouteEngineFacade
@@ -492,7 +493,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 				{
 					using (var writer = XmlWriter.Create(zipStream, settings))
 					{
-						record.WriteXml(writer, XmlRecordWriteMode.RecordWithRulesValue);
+						record.WriteXml(writer, XmlRecordWriteMode.HierarchicalRecord);
 					}
 				}
 				info.Content = stream.GetBuffer();
@@ -916,7 +917,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 		{
 			InitRoutingAction();
 			var routeCheck = GetCheck(signal);
-			if (routeCheck != null && routeCheck.RouteStatus == CheckStatus.OnRoute)
+			if (routeCheck != null && routeCheck.RouteStatus == CheckStatus.Relevant)
 			{
 				if (routeCheck.Value != null)
 				{
@@ -1216,7 +1217,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 			if (DataRecord != null)
 			{
 				_lookupField = GetField(fieldName);
-				if (DataRecord.ValidationStatus == ValidationStatus.NotValidated)
+				if (DataRecord.ValidationStatus == ValidationStatus.NotChecked)
 				{
 					DataRecord.ExecuteRules();
 				}

@@ -116,7 +116,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
         else
         {
           // Aux fields are included only when checks are not requested.
-          FieldKind fieldKindFilter = FieldKind.Field;
+          FieldKind fieldKindFilter = FieldKind.DataField;
           if (!includeChecks)
           {
             fieldKindFilter |= FieldKind.AuxField;
@@ -124,7 +124,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
           // Unreachable or unanswered data is skipped only when checks are included and the
           // record's reachability route information source is Reachability.
           this.GuaranteeFields(this._record.Fields, includeChecks, fieldKindFilter,
-            includeChecks && this.Record.CheckSettings.ReachabilityRouteInformationSource == RouteInformationSource.Reachability);
+            includeChecks && this.Record.CheckSettings.ReachabilityRouteInformationSource == RouteInformationSource.RuntimeRouteStatus);
           if (includeChecks)
           {
             this.GuaranteeChecks(this._record.Checks);
@@ -275,12 +275,12 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
       {
         if (onlyRelevantData)
         {
-          if (field.RouteStatus == PritaNor.Blaise.Data.DataStructure.RouteStatus.NonRelevant)
+          if (field.RouteStatus == PritaNor.Blaise.Data.DataStructure.RouteStatus.OffRoute)
           {
             return;
           }
           // In relevant-only mode, data fields that have no answer are skipped as well.
-          if ((field as IDataField).Value.AnswerStatus == AnswerStatus.NoAnswer)
+          if ((field as IDataField).Value.AnswerStatus == AnswerStatus.Empty)
           {
             return;
           }
@@ -290,7 +290,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
       }
       else if (field is IBlockField)
       {
-        if (onlyRelevantData && field.RouteStatus.Equals(PritaNor.Blaise.Data.DataStructure.RouteStatus.NonRelevant))
+        if (onlyRelevantData && field.RouteStatus.Equals(PritaNor.Blaise.Data.DataStructure.RouteStatus.OffRoute))
         {
           return;
         }

@@ -3,7 +3,7 @@ using PritaNor.Blaise.Data.DataStructure;
 
 namespace PritaNor.Blaise.Runtime.Routing
     {
-    public interface IRouteGroup : IDataEntryRouteItem
+    public interface IRouteGroup : IDataEntryRouteItem, IDataFieldParent
         {
         /// <summary>
         /// Gets a value indicating whether this group 

@@ -12,6 +12,7 @@ using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Runtime.DataContract.Rules;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Data.Shared;
+using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition;
 using FieldData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FieldData;
 using FormStatus = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FormStatus;
 
@@ -154,7 +155,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
             }
             // The instrument must be set before the language and parallel. If it fails, the method
             // returns early and none of the later settings are applied.
-            int status = dataValidator.TrySetInstrumentId(((BaseState)Action.State).InstrumentId.ToString(), ref errorMessage, getDatamodel, requireRecord, allowFinishedSession);
+            int status = dataValidator.TrySetInstrumentId(((BaseState)Action.State).InstrumentId.ToString(), out errorMessage, getDatamodel, requireRecord, allowFinishedSession);
             if (status != (int)ResultCode.REngine_NoError)
             {
                 result = null;

@@ -12,6 +12,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
     using PritaNor.Blaise.Runtime.RulesEngine;
     using VDataValues = PritaNor.Blaise.Meta.ValueTypes;
     using DataContractDataValues = DataContract.Common.BaseEngine;
+    using Data = PritaNor.Blaise.Data;
 
     /// <summary>
     /// Do Actions helper methods pmo Static Implementation for constestability

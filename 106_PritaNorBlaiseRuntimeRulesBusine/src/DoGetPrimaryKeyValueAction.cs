@@ -5,6 +5,7 @@ using PritaNor.Blaise.Runtime.DataContract.Rules;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces;
 using PritaNor.Blaise.Runtime.RulesEngine;
+using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition;
 
 namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 {

@@ -21,6 +21,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
     using PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement;
     using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
     using ILookupInformation = PritaNor.Blaise.Data.Shared.ILookupInformation;
+    using CheckKind = PritaNor.Blaise.Runtime.DataContract.Rules.ValidationErrors.CheckKind;
 
     public class DoValidateRecordAction : DoAction<IValidateRecordAction, ValidatedFieldsResponse>, IDoAction2<IValidatedFieldsResponse>, IHasDisalllowLocalservices, IHasUserNamePassword
 	{
