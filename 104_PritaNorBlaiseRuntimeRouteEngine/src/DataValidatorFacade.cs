@@ -1221,7 +1221,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 				{
 					DataRecord.ExecuteRules();
 				}
-				if ((_lookupField.EditMode & FieldEditMode.Normal) == FieldEditMode.Normal &&
+				if ((_lookupField.EditMode & EditMode.Lookup) == EditMode.Lookup &&
 					_lookupField.LookupInformation != null)
 				{
 					IPreparedDatamodel datamodel = DataRecord.DataModel.MetaEntityProvider.GetDatamodel(_lookupField.LookupInformation.UsedDatamodelFileName);

@@ -28,14 +28,14 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
             {
                 switch (_error.Kind)
                 {
-                    case Runtime.Routing.ErrorKind.Check:
+                    case Runtime.Routing.ErrorKind.FailedCheck:
                         return RulesEngine.ErrorKind.Check;
-                    case Runtime.Routing.ErrorKind.CheckFilter:
-                        return RulesEngine.ErrorKind.CheckFilter;
+                    case Runtime.Routing.ErrorKind.OutOfRange:
+                        return RulesEngine.ErrorKind.RangeCheck;
                     // Any routing error kind other than Check and CheckFilter, including ones
                     // added later, lands here.
                     default:
-                        return RulesEngine.ErrorKind.FieldArgument;
+                        return RulesEngine.ErrorKind.Route;
                 }
             }
         }
@@ -72,10 +72,10 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
                     {
                         switch (checkValue.Kind)
                         {
-                            case PritaNor.Blaise.Data.Shared.CheckKind.Hard:
+                            case PritaNor.Blaise.Data.Shared.CheckKind.Check:
                                 return CheckLevel.Hard;
-                            case PritaNor.Blaise.Data.Shared.CheckKind.SoftModal:
-                                return CheckLevel.SoftModal;
+                            case PritaNor.Blaise.Data.Shared.CheckKind.Signal:
+                                return CheckLevel.Soft;
                         }
                     }
                 }

@@ -88,7 +88,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
         /// </summary>
         public IUpdateField GetUpdateField(string name)
         {
-            return this.Add(name, DataType.Untyped) as IUpdateField;
+            return this.Add(name, DataType.Undefined) as IUpdateField;
         }
 
         #endregion

@@ -52,9 +52,9 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 					switch (Value.Kind)
 					{
 						case CheckKind.Check:
-							return CheckLevel.Check;
-						case CheckKind.Warning:
-							return CheckLevel.Warning;
+							return CheckLevel.Hard;
+						case CheckKind.Signal:
+							return CheckLevel.Soft;
 					}
 				}
 				return CheckLevel.None;

@@ -99,7 +99,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
             {
                 case DataContractDataValues.FormStatus.Changed:
                     // The contract's Changed state is stored as Mutation on the record.
-                    targetRecord.FormStatus = Blaise.Data.Shared.FormStatus.Mutation;
+                    targetRecord.FormStatus = Blaise.Data.Shared.FormStatus.Changed;
                     break;
                 case DataContractDataValues.FormStatus.Completed:
                     targetRecord.FormStatus = Blaise.Data.Shared.FormStatus.Completed;
@@ -151,7 +151,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
             switch (formStatus)
             {
                 case DataContractDataValues.FormStatus.Changed:
-                    targetRecord.FormStatus = Blaise.Data.Shared.FormStatus.Mutation;
+                    targetRecord.FormStatus = Blaise.Data.Shared.FormStatus.Changed;
                     break;
                 case DataContractDataValues.FormStatus.Completed:
                     targetRecord.FormStatus = Blaise.Data.Shared.FormStatus.Completed;
@@ -399,7 +399,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 
                     break;
 
-                case VDataValues.DataType.Int:
+                case VDataValues.DataType.Integer:
 
                     // decimal.MinValue marks that no real value was found, so a source that is not
                     // a decimal real leaves the integer field unchanged; a genuine value of
@@ -446,7 +446,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 
                     break;
 
-                case VDataValues.DataType.Enum:
+                case VDataValues.DataType.Enumeration:
                     IntegerObjectValue integerObjectValue = baseObjectValue as IntegerObjectValue;
                     IDataValue<int> dataValue = iDataValue as IDataValue<int>;
                     if (integerObjectValue != null && dataValue != null)
@@ -456,7 +456,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 
                     break;
 
-                case VDataValues.DataType.BString:
+                case VDataValues.DataType.Boolean:
 
                     StringObjectValue stringObjValue = baseObjectValue as StringObjectValue;
                     IDataValue<string> stringDataVal = iDataValue as IDataValue<string>;
@@ -467,7 +467,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 
                     break;
 
-                case VDataValues.DataType.IntArray:
+                case VDataValues.DataType.Set:
 
                     ListOfIntegersObjectValue intListValue = baseObjectValue as ListOfIntegersObjectValue;
                     IDataValue<int[]> intArray = iDataValue as IDataValue<int[]>;
@@ -554,14 +554,14 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
                 case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.Date:
                     return VDataValues.DataType.Date;
                 case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.Integer:
-                    return VDataValues.DataType.Int;
+                    return VDataValues.DataType.Integer;
                 case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.Boolean:
                     // Boolean fields are stored as BString values.
-                    return VDataValues.DataType.BString;
+                    return VDataValues.DataType.Boolean;
                 case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.Set:
-                    return VDataValues.DataType.IntArray;
+                    return VDataValues.DataType.Set;
                 case DataContract.Common.BasicFieldDefinition.FieldDefinitionType.Enumeration:
-                    return VDataValues.DataType.Enum;
+                    return VDataValues.DataType.Enumeration;
                 default:
                     throw new InvalidOperationException("Unknown FieldDefinitionType");
             }

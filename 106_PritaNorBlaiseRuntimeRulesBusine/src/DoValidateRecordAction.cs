@@ -628,7 +628,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
                 case RulesEngine.ErrorKind.Route:
                     validationError = new RouteValidationError();
                     break;
-                case RulesEngine.ErrorKind.FieldRange:
+                case RulesEngine.ErrorKind.RangeCheck:
                     validationError = new RangeValidationError();
                     break;
             }
@@ -699,7 +699,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
                 case RulesEngine.ErrorKind.Route:
                     validationError = new RouteValidationError2();
                     break;
-                case RulesEngine.ErrorKind.FieldRange:
+                case RulesEngine.ErrorKind.RangeCheck:
                     validationError = new RangeValidationError2();
                     break;
             }

@@ -15,6 +15,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
     using EditMode = PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition.EditMode;
     using AnswerStatus = PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues.AnswerStatus;
     using Data = PritaNor.Blaise.Data;
+    using FieldData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FieldData;
 
     /// <summary>
     /// Maps rules-engine results onto data contract objects; members are virtual so a subclass can
