@@ -55,18 +55,18 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             {
                 case DataType.String:
                 // Enumerated values are passed as strings.
-                case DataType.Enumerated:
+                case DataType.Enumeration:
                     return typeof(string);
                 case DataType.Integer:
                     return typeof (int);
                 case DataType.Real:
                 // Both real kinds map to decimal, not double.
-                case DataType.BRealScale:
+                case DataType.Fixed:
                     return typeof(decimal);
-                case DataType.DateTime:
+                case DataType.Datetime:
                 case DataType.Time:
                     return typeof(DateTime);
-                case DataType.IntegerArray:
+                case DataType.Set:
                     return typeof(int[]);
 
                 default:

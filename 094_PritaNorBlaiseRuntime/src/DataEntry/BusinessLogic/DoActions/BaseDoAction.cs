@@ -1,13 +1,9 @@
-using PritaNor.Blaise.Alien.Shared.Services;
 using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Instrument.Settings;
-using PritaNor.Blaise.Layout.ControlsPdf.Attributes;
 using PritaNor.Blaise.Layout.InstrumentDefinition;
-using PritaNor.Blaise.Layout.RenderDefinition.PageObjects;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
-using PritaNor.Blaise.Layout.RenderInformation.XmlSerializers;
 using PritaNor.Blaise.Layout.Rules;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.TextMarkup;
@@ -22,7 +18,6 @@ using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Common.DataKey;
 using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
-using PritaNor.Blaise.Runtime.DataContract.Common.ExpressionResults;
 using PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues;
@@ -34,7 +29,6 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
 using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
-using PritaNor.Blaise.Runtime.DataContract.Layout.Types.Types;
 using PritaNor.Blaise.Runtime.DataContract.Rules;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces;
@@ -45,11 +39,8 @@ using PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic;
 using PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.State;
 using PritaNor.Blaise.Runtime.DataEntry2.ServerEvents;
 using PritaNor.Blaise.Runtime.InstrumentDefinition.IServiceContract;
-using PritaNor.Blaise.Runtime.RouteEngineFacade.Core;
 using PritaNor.Blaise.Runtime.Services.Shared;
 using PritaNor.Blaise.Shared.Collections;
-using PritaNor.Blaise.Shared.Rules.Rendering;
-using PritaNor.Blaise.Shared.Rules.Rendering.Contracts;
 using PritaNor.Blaise.Shared.Util;
 using System;
 using System.Collections.Generic;
@@ -61,9 +52,15 @@ using System.ServiceModel;
 using System.ServiceModel.Security;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Runtime.Rules.IServiceContract;
-using PritaNor.Blaise.Layout.InstrumentDefinition.XmlSerializers;
-using PritaNor.Blaise.Shared.Rules.Rendering.Actions;
 using IBaseAction = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IBaseAction;
+using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
+using DataEntrySettings = PritaNor.Blaise.Instrument.Settings.DataEntrySettings;
+using VoidResponse = PritaNor.Blaise.Runtime.DataContract.Data.VoidResponse;
+using IHasActiveMode = PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition.IHasActiveMode;
+using SetParallelAction4 = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.SetParallelAction4;
+using IHasLockID = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IHasLockID;
+using DataResponse2 = PritaNor.Blaise.Runtime.DataContract.DataEntry2.DataResponse2;
+using ClassificationField = PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields.ClassificationField;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
 {
@@ -110,7 +107,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
         {
             string errorMessage;
             int result = CheckLoginRequired(interviewState, out errorMessage, runsInClient);
-            if (result != (int)ErrorCode.NoError)
+            if (result != (int)StandardErrorCode.Succeeded)
             {
                 throw new ArgumentException(errorMessage);
             }
@@ -137,7 +134,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
             if (runsInClient && interviewState.IsCati)
             {
                 errorMessage = GetSystemErrorText("errNonCatiServer");
-                return (int)ErrorCode.ClientServerConfiguration;    // client cannot run this
+                return (int)ErrorCode.NonCatiServer;    // client cannot run this
             }
 
             // loginRequired is read but not used in the rest of this method.
@@ -155,7 +152,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                     if (dataService == null)
                     {
                         errorMessage = GetSystemErrorText("errServerAccessDenied");
-                        return (int)ErrorCode.ConnectionDenied;
+                        return (int)ErrorCode.ServerAccessDenied;
                     }
                 }
                 catch (SecurityAccessDeniedException)
@@ -163,7 +160,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                     ThrowLoginRequiredException();
                 }
             }
-            return (int)ErrorCode.NoError;
+            return (int)StandardErrorCode.Succeeded;
         }
 
         private static void ThrowLoginRequiredException()
@@ -175,7 +172,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
         {
             string errorMessage;
             int result = CheckInterviewState(interviewState, allowInit, out errorMessage);
-            if (result != (int)ErrorCode.NoError)
+            if (result != (int)StandardErrorCode.Succeeded)
             {
                 throw new ArgumentException(errorMessage);
             }
@@ -216,7 +213,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                 return CheckLoginRequired(interviewState, out errorMessage, runsInClient);
             }
             errorMessage = null;
-            return (int)ErrorCode.NoError;
+            return (int)StandardErrorCode.Succeeded;
         }
 
         #endregion
@@ -891,7 +888,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
         /// here.
         /// </summary>
         protected void FillPageResponseFromRulesResponse(FieldNameResponse201603 rulesResponse, InterviewState state,
-            RulesResponseFieldNameEmptyAction2 emptyNameAction, IPageResponse response, int previousPageIndex = 0, PritaNor.Blaise.Layout.Shared.NavigationDirection direction = NavigationDirection.None, bool stateOnly = false, bool skipOnLoad=false, PageDefinition onloadPage=null, bool clearCustomPageName = true, bool allowNullRulesResponse=false)
+            RulesResponseFieldNameEmptyAction2 emptyNameAction, IPageResponse response, int previousPageIndex = 0, PritaNor.Blaise.Layout.Shared.NavigationDirection direction = NavigationDirection.Neutral, bool stateOnly = false, bool skipOnLoad=false, PageDefinition onloadPage=null, bool clearCustomPageName = true, bool allowNullRulesResponse=false)
         {
             // check the response state
             if (rulesResponse == null)
@@ -1129,7 +1126,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
             Dictionary<string, IValidatedField2> validatedFieldDictionary;
             PritaNor.Blaise.Runtime.DataContract.Common.ActionResult.ActionResult2 actionResult;
 
-            PageDefinition pageDefinition = GetFilledPageDefinition(state, 0, NavigationDirection.None, out renderState, out definitionResolver, out validatedFieldDictionary, out actionResult);
+            PageDefinition pageDefinition = GetFilledPageDefinition(state, 0, NavigationDirection.Neutral, out renderState, out definitionResolver, out validatedFieldDictionary, out actionResult);
             response.GetResult().SetResult(actionResult);
 
             if (pageDefinition == null)
@@ -1196,7 +1193,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
 
             interviewState2.CustomPageName = null;
 
-            if (action == StartFieldAction.GotoEnd)
+            if (action == StartFieldAction.LastField)
             {
                 GoToEndPageAction4 action2 = new GoToEndPageAction4();
                 action2.State = interviewState2;
@@ -1391,7 +1388,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
 
                 if (!alreadyLocked && !LockDataKey(keyValueKey, lockID, lockTimeout))
                 {
-                    pageResponse.GetResult().SetResult((int)ErrorCode.ResourceLocked);
+                    pageResponse.GetResult().SetResult((int)ErrorCode.RecordLocked);
                     pageResponse.GetResult().ErrorMessage = GetSystemErrorText("errRecordLocked");
                     return;
                 }
@@ -1447,7 +1444,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                     rawDataStatus = FormStatus.AlreadyExists;
                     // In Recreate mode an existing record counts as an error. Any saved session is
                     // removed and the lock taken by the load is released.
-                    if (dataEntrySettings.FormAccessMode != FormAccessMode.Recreate)
+                    if (dataEntrySettings.FormAccessMode != FormAccessMode.New)
                     {
                         // fill the data of the start fields
                         fieldData = loadDataResponse.DataFields;
@@ -1464,7 +1461,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                         // We found the record, but to be consistent we will delete a saved session if we have one
                         DeleteSession(interviewState);
 
-                        pageResponse.GetResult().SetResult((int)ErrorCode.DataKeyExists);
+                        pageResponse.GetResult().SetResult((int)ErrorCode.RecordExists);
                         pageResponse.GetResult().ErrorMessage = GetSystemErrorText("errKeyExists");
 
                         // unlock the locked record
@@ -1487,7 +1484,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                     // We found the record, but to be consistent we will delete a saved session if we have one
                     DeleteSession(interviewState);
 
-                    pageResponse.GetResult().SetResult((int)ErrorCode.ResourceLocked);
+                    pageResponse.GetResult().SetResult((int)ErrorCode.RecordLocked);
                     pageResponse.GetResult().ErrorMessage = GetSystemErrorText("errRecordLocked");
                     return;
                 }
@@ -1496,12 +1493,12 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                     rawDataStatus = FormStatus.Missing;
                     // In LoadOnly mode a missing record is an error. The unlock is done only when
                     // the caller had locked the key beforehand.
-                    if (dataEntrySettings.FormAccessMode == FormAccessMode.LoadOnly)
+                    if (dataEntrySettings.FormAccessMode == FormAccessMode.Get)
                     {
                         // We did not found the record, but to be consistent we will delete a saved session if we have one
                         DeleteSession(interviewState);
 
-                        pageResponse.GetResult().SetResult((int)ErrorCode.DataKeyNotFound);
+                        pageResponse.GetResult().SetResult((int)ErrorCode.RecordNotFound);
                         pageResponse.GetResult().ErrorMessage = GetSystemErrorText("errKeyNotFound");
 
                         // unlock it, since there is no record, only content of field names as the world knows them
@@ -1518,7 +1515,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                     // here before a new form is started.
                     if (!alreadyLocked && !LockDataKey(keyValueKey, lockID, lockTimeout))
                     {
-                        pageResponse.GetResult().SetResult((int)ErrorCode.ResourceLocked);
+                        pageResponse.GetResult().SetResult((int)ErrorCode.RecordLocked);
                         pageResponse.GetResult().ErrorMessage = GetSystemErrorText("errRecordLocked");
                         return;
                     }
@@ -1622,12 +1619,12 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
 
         private static bool RecordIsLocked(PritaNor.Blaise.Runtime.DataContract.Common.ActionResult.ActionResult2 actionResult)
         {
-            return actionResult != null &&  actionResult.Result==(int)ErrorCode.ResourceLocked;
+            return actionResult != null &&  actionResult.Result==(int)ErrorCode.RecordLocked;
         }
 
         private static bool RecordDoesNotExist(PritaNor.Blaise.Runtime.DataContract.Common.ActionResult.ActionResult2 actionResult)
         {
-            return actionResult != null && actionResult.Result == (int)ErrorCode.DataKeyNotFound;
+            return actionResult != null && actionResult.Result == (int)ErrorCode.RecordNotFound;
         }
 
         internal static void MoveServerVariables(string sessionStateId, string newRuleSessionId)
