@@ -15,6 +15,12 @@ namespace PritaNor.Blaise.Instrument.Settings
     {
         MultiUser, 
         SingleUser, 
+
+        // The modes the route engine (104) runs a session in; 106 converts the state's
+        // SessionMode to and from these by name
+        Client,
+        Session,
+        ShortData,
     }
 
 

@@ -15,6 +15,7 @@ using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition;
 using FieldData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FieldData;
 using FormStatus = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FormStatus;
+using SessionMode = PritaNor.Blaise.Instrument.Settings.SessionMode;
 
 namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 {
@@ -144,7 +145,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
             dataValidator.SetServerPark(((BaseState)Action.State).ServerPark);
             // State.SessionMode is converted by member name, so its enum must contain names that
             // SessionMode also has.
-            dataValidator.SessionMode = (SessionMode)Enum.Parse(typeof(SessionMode), Enum.GetName(typeof(SessionMode), Action.State.SessionMode));
+            dataValidator.SessionMode = (SessionMode)Enum.Parse(typeof(SessionMode), Enum.GetName(typeof(DataContract.Common.State.SessionMode), Action.State.SessionMode));
             dataValidator.SessionID = sessionID;
             dataValidator.DataEntrySettingsName = Action.State.DataEntrySettingsName;
 

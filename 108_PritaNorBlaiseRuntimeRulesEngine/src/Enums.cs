@@ -11,6 +11,11 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
     {
         CompleteRecord = 0,
         Stream = 1,
+
+        // The contract's formats the route engine (104) reads a record in; 106 converts the
+        // action's DataFormat to these by name
+        Record = 2,
+        Compressed = 3,
     }
 
     /// <summary>
