@@ -13,6 +13,7 @@ using Xunit;
 
 namespace PritaNor.Blaise.Tests.Administer
 {
+    [Collection(NetTcpLast.Name)]
     public class Part013_DeployClientProxyTests
     {
         /// <summary>

@@ -9,6 +9,7 @@ using Xunit;
 
 namespace PritaNor.Blaise.Tests.Runtime
 {
+    [Collection(NetTcpLast.Name)]
     public class Part064_CatiClientProxyTests
     {
         [Fact]

@@ -12,6 +12,10 @@ using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Runtime.DataContract.Rules;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Data.Shared;
+using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition;
+using FieldData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FieldData;
+using FormStatus = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FormStatus;
+using SessionMode = PritaNor.Blaise.Instrument.Settings.SessionMode;
 
 namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 {
@@ -141,7 +145,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
             dataValidator.SetServerPark(((BaseState)Action.State).ServerPark);
             // State.SessionMode is converted by member name, so its enum must contain names that
             // SessionMode also has.
-            dataValidator.SessionMode = (SessionMode)Enum.Parse(typeof(SessionMode), Enum.GetName(typeof(SessionMode), Action.State.SessionMode));
+            dataValidator.SessionMode = (SessionMode)Enum.Parse(typeof(SessionMode), Enum.GetName(typeof(DataContract.Common.State.SessionMode), Action.State.SessionMode));
             dataValidator.SessionID = sessionID;
             dataValidator.DataEntrySettingsName = Action.State.DataEntrySettingsName;
 
@@ -152,7 +156,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
             }
             // The instrument must be set before the language and parallel. If it fails, the method
             // returns early and none of the later settings are applied.
-            int status = dataValidator.TrySetInstrumentId(((BaseState)Action.State).InstrumentId.ToString(), ref errorMessage, getDatamodel, requireRecord, allowFinishedSession);
+            int status = dataValidator.TrySetInstrumentId(((BaseState)Action.State).InstrumentId.ToString(), out errorMessage, getDatamodel, requireRecord, allowFinishedSession);
             if (status != (int)ResultCode.REngine_NoError)
             {
                 result = null;
