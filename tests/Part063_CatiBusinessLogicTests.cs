@@ -5,10 +5,12 @@ using System.Linq;
 using AutoMapper;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch;
+using PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Enums;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.IO;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.IO.Registry;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Timing;
+using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using Xunit;
 using Contract = PritaNor.Blaise.Runtime.DataContract.Cati;
 using Spec = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification;
@@ -111,6 +113,23 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
             Assert.Equal("anna", summary.ActivePrimaryKeys.Single(k => k.Key == "17").Value);
             Assert.Single(summary.ActivePrimaryKeys);
             Assert.Single(SummaryInfo.Convert201606(summary).SummaryInfo);
+        }
+
+        [Fact]
+        public void SpecificationOfAnInstrumentIsReadFromItsFileAndAnInstrumentWithoutOneIsRefused()
+        {
+            var fileName = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".bcs");
+            var written = new Spec.CatiSpecification();
+            written.DaybatchParameters.DaybatchSize = 25;
+            SpecificationXmlSerializer.SerializeXmlFile(fileName, written);
+            var config = new InstrumentConfiguration { InstrumentId = Guid.NewGuid().ToString(), CatiSpecificationFileName = fileName };
+
+            var specification = (Spec.CatiSpecification)CatiSpecificationCache.Instance.GetSpecification(config);
+            Assert.Equal(25, specification.DaybatchParameters.DaybatchSize);
+            Assert.Same(specification, CatiSpecificationCache.Instance.GetSpecification(config));
+
+            var notCati = new InstrumentConfiguration { InstrumentId = Guid.NewGuid().ToString(), CatiSpecificationFileName = "" };
+            Assert.Equal(CatiException.NoCatiInstrument, Assert.Throws<CatiException>(() => CatiSpecificationCache.Instance.GetSpecification(notCati)).ErrorCode);
         }
     }
 }

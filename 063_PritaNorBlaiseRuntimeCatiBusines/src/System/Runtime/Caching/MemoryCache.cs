@@ -17,11 +17,11 @@ namespace System.Runtime.Caching
         }
 
         /// <summary>
-        /// Throws KeyNotFoundException for a missing key; call Contains first.
+        /// Null for a missing key, as CatiSpecificationCache expects on its first lookup.
         /// </summary>
         public Object Get(String key)
         {
-            return this[key];
+            return this.ContainsKey(key) ? this[key] : null;
         }
 
         public Boolean Contains(String key)
