@@ -404,7 +404,7 @@ namespace PritaNor.Blaise.Layout.Resource
                     {
                         Name = "Question",
                         Description = "Question Text",
-                        TextRoleType = TextRoleType.Standard
+                        TextRoleType = TextRoleType.System
                     });
             }
 
@@ -416,7 +416,7 @@ namespace PritaNor.Blaise.Layout.Resource
                     {
                         Name = "Description",
                         Description = "Description Text",
-                        TextRoleType = TextRoleType.Standard
+                        TextRoleType = TextRoleType.System
                     });
             }
 
@@ -428,7 +428,7 @@ namespace PritaNor.Blaise.Layout.Resource
                     {
                         Name = "Tag",
                         Description = "Tag Text",
-                        TextRoleType = TextRoleType.Standard
+                        TextRoleType = TextRoleType.System
                     });
             }
 
@@ -440,7 +440,7 @@ namespace PritaNor.Blaise.Layout.Resource
                     {
                         Name = "Category",
                         Description = "Category Text",
-                        TextRoleType = TextRoleType.Standard
+                        TextRoleType = TextRoleType.System
                     });
             }
 
@@ -452,7 +452,7 @@ namespace PritaNor.Blaise.Layout.Resource
                     {
                         Name = "Title",
                         Description = "(Datamodel) Title",
-                        TextRoleType = TextRoleType.Standard
+                        TextRoleType = TextRoleType.System
                     });
             }
 
@@ -464,7 +464,7 @@ namespace PritaNor.Blaise.Layout.Resource
                     {
                         Name = "Message",
                         Description = "(Error) Message",
-                        TextRoleType = TextRoleType.Standard
+                        TextRoleType = TextRoleType.System
                     });
             }
         }

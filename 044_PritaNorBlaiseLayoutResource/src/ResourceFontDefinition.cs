@@ -39,7 +39,7 @@ namespace PritaNor.Blaise.Layout.Resource
             resourceFontDefinition.Name = _name;
             if (userDefined)
             {
-                resourceFontDefinition.FontType = FontType.UserDefinedFont;
+                resourceFontDefinition.FontType = FontType.UserDefined;
             }
             else
             {
@@ -65,13 +65,13 @@ namespace PritaNor.Blaise.Layout.Resource
         {
             switch (fontType)
             {
-                case FontType.DefaultFont:
+                case FontType.Default:
                     return "Default Font";
-                case FontType.ControlSpecificFont:
+                case FontType.Control:
                     return "Control Fonts";
-                case FontType.TextRoleFont:
+                case FontType.TextRole:
                     return "Text Role Fonts";
-                case FontType.UserDefinedFont:
+                case FontType.UserDefined:
                     return "User Defined Fonts";
                 default:
                     return "";

@@ -24,7 +24,7 @@ namespace PritaNor.Blaise.Layout.Resource
 		{
 			_name = "";
 			_description = "";
-			_textRoleType = TextRoleType.User;
+			_textRoleType = TextRoleType.UserDefined;
 
 			Status = ResourceStatus.Current;
 		}

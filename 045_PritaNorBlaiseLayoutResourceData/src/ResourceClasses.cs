@@ -524,7 +524,7 @@ namespace PritaNor.Blaise.Layout.Resource.DataLayer
             : base(StringComparer.OrdinalIgnoreCase)
         {            
             Id = Guid.NewGuid();
-            TextType = TextType.OnText;
+            TextType = TextType.UserDefined;
         }
 
         public String Name { get; set; }
@@ -543,7 +543,7 @@ namespace PritaNor.Blaise.Layout.Resource.DataLayer
         {
             Name = "";
             Description = "";
-            TextRoleType = TextRoleType.Regular;
+            TextRoleType = TextRoleType.UserDefined;
         }
 
         public String Name { get; set; }

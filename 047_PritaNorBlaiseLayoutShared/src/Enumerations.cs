@@ -34,7 +34,6 @@ namespace PritaNor.Blaise.Layout.Shared
 		/// Keyboard / navigationlevel audit trail
 		/// </summary>
 		Keyboard = 5,
-        Off = None, Actions = Page, Detail = Field, HighFidelity = Answer, Keystrokes = Keyboard,
     }
 
 	/// <summary>
@@ -222,7 +221,7 @@ namespace PritaNor.Blaise.Layout.Shared
 		/// Indicates that the font is a font with some other usage
 		/// </summary>
 		UserDefined,
-		Base, ControlFontDef, DatabaseFontDef, Question, TextFontDef, None, Regular, DefaultFont = Default, ControlSpecificFont = Control, TextRoleFont = TextRole, UserDefinedFont = UserDefined,
+		Base, ControlFontDef, DatabaseFontDef, Question, TextFontDef, None, Regular,
     }
 
 	/// <summary>

@@ -7,6 +7,5 @@ namespace PritaNor.Blaise.Layout.Shared
         /// </summary>
         System = 0,
         UserDefined = 1,
-        Standard = System, User = UserDefined, Regular = UserDefined,
     }
 }

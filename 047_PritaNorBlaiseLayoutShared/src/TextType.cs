@@ -7,7 +7,7 @@ namespace PritaNor.Blaise.Layout.Shared
         /// </summary>
         System = 0,
         UserDefined = 1,
-        Default, OnText = UserDefined,
+        Default,
     }
 
 }

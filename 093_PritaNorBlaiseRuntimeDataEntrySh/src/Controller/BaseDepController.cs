@@ -876,7 +876,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
         // Value can be passed explicitly, when the datamodel contains several auditlevels.
         protected virtual void AddPageEvent(AuditTrailLevel level, RenderState renderState)
         {
-            if (level >= AuditTrailLevel.Actions && renderState != null)
+            if (level >= AuditTrailLevel.Page && renderState != null)
             {
                 LayoutModelState lms = renderState.LayoutModelState;
                 if (lms.ActivePageKind == PageKind.Question)
@@ -1633,7 +1633,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                 {
                     this.AwaitingServerUpdate = true;
 
-                    if ((int)AuditTrailLevel >= (int)AuditTrailLevel.Actions)
+                    if ((int)AuditTrailLevel >= (int)AuditTrailLevel.Page)
                     {
                         // some duplication with currentpageaction and next page
                         StringBuilder actionlist = new StringBuilder();
@@ -1771,7 +1771,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         if(sender != null && !string.IsNullOrEmpty(toggleVisibilityAction.ControlName.TypedValue) && !string.IsNullOrEmpty(toggleVisibilityAction.RootID.TypedValue))
                         {
                             ExecuteLocalAction(sender, toggleVisibilityAction);
-                            if((int)this.AuditTrailLevel >= (int)AuditTrailLevel.HighFidelity)
+                            if((int)this.AuditTrailLevel >= (int)AuditTrailLevel.Answer)
                             {
                                 ToggleVisibilityEvent tve = new ToggleVisibilityEvent();
                                 tve.ControlName = toggleVisibilityAction.ControlName.TypedValue;
@@ -1789,7 +1789,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         {
                             ExecuteLocalAction(sender, gotoUriAction);
 
-                            if((int)this.AuditTrailLevel >= (int)AuditTrailLevel.HighFidelity)
+                            if((int)this.AuditTrailLevel >= (int)AuditTrailLevel.Answer)
                             {
                                 GotoUriEvent gotoEvent = new GotoUriEvent();
                                 gotoEvent.Uri = gotoUriAction.Uri.TypedValue;
@@ -1866,7 +1866,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
 
                         datavalueObject.DataValue.Assign(assignValue);
                     }
-                    if ((int)this.AuditTrailLevel >= (int)AuditTrailLevel.HighFidelity)
+                    if ((int)this.AuditTrailLevel >= (int)AuditTrailLevel.Answer)
                     {
                         // not intended for server...
                         ActionEvent ae = new ActionEvent();
@@ -2089,7 +2089,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
             if (field != null)
             {
                 this.GetClassificationLogic().GetChildItemsAsync(this.RenderState, code, field.ValueType as ClassificationPseudoType, userState);
-                if ((int)AuditTrailLevel >= (int)AuditTrailLevel.HighFidelity)
+                if ((int)AuditTrailLevel >= (int)AuditTrailLevel.Answer)
                 {
                     ClassifyEvent de = new ClassifyEvent();
                     de.Code = code;
@@ -2106,7 +2106,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                 try
                 {
                     this.GetClassificationLogic().GetAncestorItemsAsync(this.RenderState, code, field.ValueType as ClassificationPseudoType, userState);
-                    if ((int)AuditTrailLevel >= (int)AuditTrailLevel.HighFidelity)
+                    if ((int)AuditTrailLevel >= (int)AuditTrailLevel.Answer)
                     {
                         ClassifyEvent de = new ClassifyEvent();
                         de.Code = code;
@@ -2132,7 +2132,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                 try
                 {
                     GetDataEntryLogic().GetPageResponseAsync(action, renderState);
-                    if ((int)AuditTrailLevel >= (int)AuditTrailLevel.HighFidelity)
+                    if ((int)AuditTrailLevel >= (int)AuditTrailLevel.Answer)
                     {
                         SelectRecordEvent sre = new SelectRecordEvent();
                         foreach (IFieldData fd in list)
@@ -2158,7 +2158,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
             if (!string.IsNullOrEmpty (searchTerm) && !string.IsNullOrEmpty (datamodelFileName) && !string.IsNullOrEmpty (externalDataFileName))
             {
                 GetDataEntryLogic ().GetSearchResult (state, datamodelFileName, externalDataFileName, activeKey, searchTerm, maxResults, startIndex, fieldFilter, userState);
-                if ((int)AuditTrailLevel >= (int)AuditTrailLevel.HighFidelity)
+                if ((int)AuditTrailLevel >= (int)AuditTrailLevel.Answer)
                 {
                     LookupEvent le = new LookupEvent();
                     le.SearchTerm = searchTerm;
@@ -2173,7 +2173,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
             if(!string.IsNullOrEmpty(searchTerm) && field != null && field.LookupInformation != null)
             {
                 this.GetDataEntryLogic().GetSearchResult (this.RenderState.LayoutModelState, field.LookupInformation.UsedDatamodelFileName, field.LookupInformation.ExternalDataFileName, activeKey, searchTerm, maxResults, startIndex, field.LookupInformation.FieldFilter, userState);
-                if ((int)AuditTrailLevel >= (int)AuditTrailLevel.HighFidelity)
+                if ((int)AuditTrailLevel >= (int)AuditTrailLevel.Answer)
                 {
                     LookupEvent le = new LookupEvent ();
                     le.SearchTerm = searchTerm;
@@ -2396,7 +2396,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
         {
             // Keystrokes are completed only at the Keystrokes level. Other levels leave keyboard
             // events as they are.
-            if(AuditTrailLevel == AuditTrailLevel.Keystrokes)
+            if(AuditTrailLevel == AuditTrailLevel.Keyboard)
             {
                 KeyboardEvent kbe = GetCurrentKeyboardEvent();
                 if(kbe != null)

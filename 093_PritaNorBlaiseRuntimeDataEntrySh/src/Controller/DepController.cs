@@ -1138,7 +1138,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         this.LocalPageUpdate(newField);
                     }
 
-                    if (this.AuditTrailLevel >= AuditTrailLevel.Detail && control != null)
+                    if (this.AuditTrailLevel >= AuditTrailLevel.Field && control != null)
                     {
                         switch (dataKind)
                         {
@@ -1525,7 +1525,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                 }
 
                 // field property: event
-                if (changedFieldProperty && activeFieldProperty != null && this.AuditTrailLevel >= AuditTrailLevel.Detail)
+                if (changedFieldProperty && activeFieldProperty != null && this.AuditTrailLevel >= AuditTrailLevel.Field)
                 {
                     var leaveFieldPropertyEvent = new LeaveFieldPropertyEvent
                     {
