@@ -16,7 +16,7 @@ namespace PritaNor.Blaise.Tests.DataContract
             DataKey sent = new KeyValueKey
             {
                 ActiveKeyName = "Primary",
-                KeyFields = new[] { new FieldData { BasicFieldDefinition = new BasicFieldDefinition("Id", FieldDefinitionType.Integer), Answer = new IntegerAnswerValue { Status = AnswerStatus.Valid, AnswerValue = new IntegerObjectValue { Value = 7 } } } }
+                KeyFields = new[] { new FieldData { BasicFieldDefinition = new BasicFieldDefinition("Id", FieldDefinitionType.Integer), Answer = new IntegerAnswerValue { Status = AnswerStatus.Response, AnswerValue = new IntegerObjectValue { Value = 7 } } } }
             };
 
             var got = (KeyValueKey)ContractWire.RoundTrip(sent, out _);

@@ -68,7 +68,7 @@ namespace PritaNor.Blaise.Runtime.Services.Shared
                 case Runtime.DataContract.Common.Values.AnswerValues.AnswerStatus.SpecialAnswer:
                     ((ICoreDataValue)target).SpecialAnswer = value.SpecialAnswer;
                     return;
-                case Runtime.DataContract.Common.Values.AnswerValues.AnswerStatus.Valid:
+                case Runtime.DataContract.Common.Values.AnswerValues.AnswerStatus.Response:
                     // For a Valid answer the answer subclass must match the target type. A
                     // mismatch makes the as-cast null and throws NullReferenceException. A
                     // DataType with no case here is silently ignored.
@@ -165,7 +165,7 @@ namespace PritaNor.Blaise.Runtime.Services.Shared
                 case DataType.String:
                 case DataType.Status:
                     var stringAnswerValue = new StringAnswerValue();
-                    if (((ICoreDataValue)value).AnswerStatus == Data.DataValues.AnswerStatus.Valid)
+                    if (((ICoreDataValue)value).AnswerStatus == Data.DataValues.AnswerStatus.Response)
                     {
                         var content = (value as IDataValue<string>).Value;
                         stringAnswerValue.AnswerValue = new StringObjectValue
@@ -178,7 +178,7 @@ namespace PritaNor.Blaise.Runtime.Services.Shared
                 case DataType.Real:
                 case DataType.Percentage:
                     var decimalAnswerValue = new DecimalAnswerValue();
-                    if (((ICoreDataValue)value).AnswerStatus == Data.DataValues.AnswerStatus.Valid)
+                    if (((ICoreDataValue)value).AnswerStatus == Data.DataValues.AnswerStatus.Response)
                     {
                         decimalAnswerValue.AnswerValue = new DecimalObjectValue
                         {
@@ -189,7 +189,7 @@ namespace PritaNor.Blaise.Runtime.Services.Shared
                     break;
                 case DataType.Date:
                     var dateAnswerValue = new DateAnswerValue();
-                    if (((ICoreDataValue)value).AnswerStatus == Data.DataValues.AnswerStatus.Valid)
+                    if (((ICoreDataValue)value).AnswerStatus == Data.DataValues.AnswerStatus.Response)
                     {
                         dateAnswerValue.AnswerValue = new DateObjectValue
                         {
@@ -200,7 +200,7 @@ namespace PritaNor.Blaise.Runtime.Services.Shared
                     break;
                 case DataType.Time:
                     var timeAnswerValue = new TimeAnswerValue();
-                    if (((ICoreDataValue)value).AnswerStatus == Data.DataValues.AnswerStatus.Valid)
+                    if (((ICoreDataValue)value).AnswerStatus == Data.DataValues.AnswerStatus.Response)
                     {
                         // Only TimeOfDay is sent, so any date part of the stored DateTime is
                         // dropped. SetValue rebuilds the time on the minimum date.
@@ -213,7 +213,7 @@ namespace PritaNor.Blaise.Runtime.Services.Shared
                     break;
                 case DataType.Integer:
                     var integerAnswerValue = new IntegerAnswerValue();
-                    if (((ICoreDataValue)value).AnswerStatus == Data.DataValues.AnswerStatus.Valid)
+                    if (((ICoreDataValue)value).AnswerStatus == Data.DataValues.AnswerStatus.Response)
                     {
                         integerAnswerValue.AnswerValue = new IntegerObjectValue
                         {
@@ -224,7 +224,7 @@ namespace PritaNor.Blaise.Runtime.Services.Shared
                     break;
                 case DataType.Set:
                     var integerArrayAnswerValue = new ListOfIntegersAnswerValue();
-                    if (((ICoreDataValue)value).AnswerStatus == Data.DataValues.AnswerStatus.Valid)
+                    if (((ICoreDataValue)value).AnswerStatus == Data.DataValues.AnswerStatus.Response)
                     {
                         // The array reference is passed on as-is, not copied.
                         integerArrayAnswerValue.AnswerValue = new ListOfIntegersObjectValue
@@ -243,8 +243,8 @@ namespace PritaNor.Blaise.Runtime.Services.Shared
             // reported as NoAnswer, with AnswerValue left null.
             switch (((ICoreDataValue)value).AnswerStatus)
             {
-                case Data.DataValues.AnswerStatus.Valid:
-                    answerValue.Status = Runtime.DataContract.Common.Values.AnswerValues.AnswerStatus.Valid;
+                case Data.DataValues.AnswerStatus.Response:
+                    answerValue.Status = Runtime.DataContract.Common.Values.AnswerValues.AnswerStatus.Response;
                     break;
                 case Data.DataValues.AnswerStatus.SpecialAnswer:
                     // The special answer code is sent together with the status so that SetValue

@@ -30,8 +30,5 @@ namespace PritaNor.Blaise.Data.DataValues
         /// A block holds an invalid answer (the data record's block status; no value reports it).
         /// </summary>
         Invalid = 3,
-
-        // The names 003, 029, 035, 043, 061, 093, 094, 098 and 106 use for the same states
-        Answered = Response, Special = SpecialAnswer, SpecialValue = SpecialAnswer, Valid = Response
     }
 }

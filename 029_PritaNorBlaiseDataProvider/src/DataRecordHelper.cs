@@ -245,7 +245,7 @@ namespace PritaNor.Blaise.Data.Provider {
                             break;
                     }
                     break;
-                case AnswerStatus.SpecialValue:
+                case AnswerStatus.SpecialAnswer:
                     switch ((dataValue as ICoreDataValue).SpecialAnswer.ToLower()) {
                         case "refusal":
                             // A refusal is written as the field's full width filled with '9', with
@@ -334,7 +334,7 @@ namespace PritaNor.Blaise.Data.Provider {
                             break;
                     }
                     break;
-                case AnswerStatus.SpecialValue:
+                case AnswerStatus.SpecialAnswer:
                     return (dataValue as ICoreDataValue).SpecialAnswer;
                 default:
                     break;
@@ -399,7 +399,7 @@ namespace PritaNor.Blaise.Data.Provider {
                             break;
                     }
                     break;
-                case AnswerStatus.SpecialValue:
+                case AnswerStatus.SpecialAnswer:
                     return (dataValue as ICoreDataValue).SpecialAnswer;
                 default:
                     break;
@@ -470,7 +470,7 @@ namespace PritaNor.Blaise.Data.Provider {
                             break;
                     }
                     break;
-                case AnswerStatus.SpecialValue:
+                case AnswerStatus.SpecialAnswer:
                     return (dataValue as ICoreDataValue).SpecialAnswer;
                 default:
                     break;
@@ -527,7 +527,7 @@ namespace PritaNor.Blaise.Data.Provider {
                             break;
                     }
                     break;
-                case AnswerStatus.SpecialValue:
+                case AnswerStatus.SpecialAnswer:
                     return (value as ICoreDataValue).SpecialAnswer;
                 default:
                     break;
@@ -1273,7 +1273,7 @@ namespace PritaNor.Blaise.Data.Provider {
         /// </summary>
         internal static object GetStatus(IDataValue value, string fieldName, IDataRecord dataRecord, bool codeNames) {
             if (value != null) {
-                if (value.AnswerStatus == AnswerStatus.SpecialValue) {
+                if (value.AnswerStatus == AnswerStatus.SpecialAnswer) {
                     return (value as ICoreDataValue).SpecialAnswer;
                 }
                 if (codeNames) {

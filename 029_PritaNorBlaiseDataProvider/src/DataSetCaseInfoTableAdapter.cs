@@ -95,7 +95,7 @@ namespace PritaNor.Blaise.Data.Provider
                         // id instead of a supplied one.
                         autoIncrementCells.Add(ResourceValues.CDM_USE_DBFORMID);
                         break;
-                    case ColumnTypeEnum.Guid:
+                    case ColumnTypeEnum.GUID:
                         autoIncrementCells.Add(guid.ToString());
                         break;
                     case ColumnTypeEnum.Formid:

@@ -57,7 +57,7 @@ namespace PritaNor.Blaise.Data.Provider
                         {
                             switch (col.ColumnType)
                             {
-                                case ColumnTypeEnum.Guid:
+                                case ColumnTypeEnum.GUID:
                                     parms.Add(guid.ToString());
                                     break;
                                 case ColumnTypeEnum.Trigram :

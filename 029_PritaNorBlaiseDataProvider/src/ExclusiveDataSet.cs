@@ -897,7 +897,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                         // The status is set before the answer text so the
                                                         // field is marked special as soon as the text is
                                                         // present.
-                                                        ff.Value.AnswerStatus = DataValues.AnswerStatus.Special;
+                                                        ff.Value.AnswerStatus = DataValues.AnswerStatus.SpecialAnswer;
                                                         ff.Value.SpecialAnswer = row[specialValueColumnName] as string;
                                                     }
                                                 }
@@ -1043,7 +1043,7 @@ namespace PritaNor.Blaise.Data.Provider
                                             // If the corresponding column contains a value, we can add the specialAnswer to the field
                                             if (accordingRow[specialValueColumnName] != System.DBNull.Value)
                                             {
-                                                dataField.Value.AnswerStatus = DataValues.AnswerStatus.Special;
+                                                dataField.Value.AnswerStatus = DataValues.AnswerStatus.SpecialAnswer;
                                                 dataField.Value.SpecialAnswer = Convert.ToString(accordingRow[specialValueColumnName]);
                                             }
                                         }
@@ -1216,7 +1216,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                 // includes its block path, ignoring case.
                                                 if (dataField != null && String.Compare(dataField.FullName, specialValueFieldName, true) == 0 && row[specialValueColumnName] != System.DBNull.Value)
                                                 {
-                                                    dataField.Value.AnswerStatus = DataValues.AnswerStatus.Special;
+                                                    dataField.Value.AnswerStatus = DataValues.AnswerStatus.SpecialAnswer;
                                                     dataField.Value.SpecialAnswer = row[specialValueColumnName] as string;
                                                 }
                                             }

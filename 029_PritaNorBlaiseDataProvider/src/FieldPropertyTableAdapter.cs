@@ -125,7 +125,7 @@ namespace PritaNor.Blaise.Data.Provider
           {
             // Only answered properties of data kind Value are stored; anything else gets no row
             // and so stays deleted.
-            if ((property.Value.AnswerStatus == AnswerStatus.Answered) && (property.Definition.DataKind == FieldPropertyDataKind.Value))
+            if ((property.Value.AnswerStatus == AnswerStatus.Response) && (property.Definition.DataKind == FieldPropertyDataKind.Value))
             {
               // For each fieldproperty, add a line to the table with the correct datatype per value
               value = GetValue(property, property.Value, false);

@@ -770,12 +770,12 @@ namespace PritaNor.Blaise.Data.Provider
                             // default null rather than DBNull.
                             switch (answerInfo.Status)
                             {
-                                case DataValues.AnswerStatus.Answered:
+                                case DataValues.AnswerStatus.Response:
                                 case DataValues.AnswerStatus.Error:
                                     resultset.Data[rowIndex, i] = answerInfo.Status.ToString();
                                     break;
 
-                                case DataValues.AnswerStatus.Special:
+                                case DataValues.AnswerStatus.SpecialAnswer:
                                     resultset.Data[rowIndex, i] = answerInfo.SpecialAnswerValue;
                                     break;
                             }

@@ -393,10 +393,10 @@ namespace PritaNor.Blaise.Data.Provider
                         // field's _STATUS column, not to its value column.
                         switch (field.Value.AnswerStatus)
                         {
-                            case AnswerStatus.Answered:      // OK
+                            case AnswerStatus.Response:      // OK
                                 AddFieldData(resultset, field, rowIndex, GetColumnIndex(resultset, colPrefixName));
                                 break;
-                            case AnswerStatus.Special:       // Not Answered but there IS a special value (e.g. a system missing)
+                            case AnswerStatus.SpecialAnswer:       // Not Answered but there IS a special value (e.g. a system missing)
                                 resultset.Data[rowIndex, GetColumnIndex(resultset, colPrefixName + "_STATUS")] = field.Value.SpecialAnswer;
                                 break;
                         }

@@ -62,11 +62,6 @@ namespace PritaNor.Blaise.Data.Shared
 		FormValidationStatus,
 		PropertyName,
 
-		// The names the data interface factory (028) uses for the kinds above
-		Datastream = DataStream,
-		Dpt = DPT,
-		Guid = GUID,
-
 		// Kinds the data interface factory (028) tells apart from those above
 		BlaiseFieldColumn = PropertyName + 1,
 		QuestionName,

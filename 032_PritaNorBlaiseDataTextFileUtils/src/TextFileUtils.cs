@@ -941,7 +941,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                 }
 
             newValue = string.Empty;
-            if (AnswerStatus.Special == dataField.Value.AnswerStatus)
+            if (AnswerStatus.SpecialAnswer == dataField.Value.AnswerStatus)
                 {
                 if (settings.Blaise4Compatible)
                     {
@@ -1623,7 +1623,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
 
                 stringBuilder.AppendLine(dataField.Name);
 
-                if (AnswerStatus.Special == dataField.Value.AnswerStatus)
+                if (AnswerStatus.SpecialAnswer == dataField.Value.AnswerStatus)
                     {
                     // Special answers other than don't know and refusal leave the entry with no
                     // value line.

@@ -634,7 +634,7 @@ namespace PritaNor.Blaise.Layout.Controls
 						}
 
 						return GetValueDisplayString(field.DataValue, field.ValueType);
-					case AnswerStatus.Special:
+					case AnswerStatus.SpecialAnswer:
 						return field.DataValue.SpecialAnswer;
 				}
 			}

@@ -417,7 +417,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 			// Set before assigning so DataValue_Changed, raised by Assign, leaves the text alone.
 			_change = ChangeOrigine.User;
 			if (!string.IsNullOrEmpty(this.Text))
-				this.Value.AnswerStatus = AnswerStatus.Answered;
+				this.Value.AnswerStatus = AnswerStatus.Response;
 			else
 				this.Value.AnswerStatus = AnswerStatus.Unanswered;
 			if (ShouldChangeTextValue())

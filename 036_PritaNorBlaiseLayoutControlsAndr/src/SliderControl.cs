@@ -89,7 +89,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         protected virtual void DataValueChanged(object sender, PropertyChangedEventArgs e)
         {
             var data = this._dataValueObject.DataValue;
-            if (data.AnswerStatus == AnswerStatus.Answered) {
+            if (data.AnswerStatus == AnswerStatus.Response) {
                 SetProgress(data);
             }
         }

@@ -15,8 +15,5 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         /// Used by device clients / CATIWeb.
         /// </summary>
         DatamodelLanguage,
-
-        // The names 093 and 094 use for the sources above
-        AlienOnly = Client, AlienAndBlaise = DatamodelLanguage, BlaiseInstrument = DatamodelLanguage
     }
 }

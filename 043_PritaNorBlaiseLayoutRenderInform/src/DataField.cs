@@ -181,7 +181,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation
             {
                 // Statuses other than Special report String.Empty. The setter writes straight to
                 // the data value regardless of status.
-                return (this.AnswerStatus == AnswerStatus.Special) ? this.DataValue.SpecialAnswer : String.Empty;
+                return (this.AnswerStatus == AnswerStatus.SpecialAnswer) ? this.DataValue.SpecialAnswer : String.Empty;
             }
             set
             {
@@ -276,7 +276,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation
                     IEnumerationValue isVisited = FieldProperties[index].DataValue as IEnumerationValue;
                     // The field counts as visited only when the property is answered with code 1.
                     // Unanswered or code 0 both read as not visited.
-                    return ((isVisited.AnswerStatus == AnswerStatus.Answered) && (isVisited.Value == BaseFieldPropertyDefinitionCollection.trueValue));
+                    return ((isVisited.AnswerStatus == AnswerStatus.Response) && (isVisited.Value == BaseFieldPropertyDefinitionCollection.trueValue));
                 }
                 else
                 {

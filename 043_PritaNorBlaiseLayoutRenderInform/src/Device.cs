@@ -18,8 +18,5 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         WindowsTablet,
         WindowsPhone,
         DocumentCreator,
-
-        // The names 057, 068 and 094 use for the devices above
-        Netweb = Browser, Tablet = AndroidTablet, StandardPhone = AndroidPhone, Other = DocumentCreator
     }
 }

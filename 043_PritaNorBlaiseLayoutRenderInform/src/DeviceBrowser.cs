@@ -12,8 +12,5 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         Opera, 
         Safari, 
         Other,
-
-        // The name 061 uses
-        Unknown = None
     }
 }

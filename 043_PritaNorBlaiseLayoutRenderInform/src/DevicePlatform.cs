@@ -11,8 +11,5 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         IOS,
         Android,
         WindowsPhone,
-
-        // The name 094 uses
-        Web = HTML
     }
 }

@@ -124,7 +124,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation
                 // True only when the field holds a special value whose answer name equals this
                 // one, ignoring case.
                 return this.Field != null &&
-                    this.Field.AnswerStatus == AnswerStatus.SpecialValue &&
+                    this.Field.AnswerStatus == AnswerStatus.SpecialAnswer &&
                     StringComparer.OrdinalIgnoreCase.Equals(this.Field.DataValue.SpecialAnswer, this.AnswerName);
             }
         }

@@ -299,7 +299,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
             Action action = null;
             // Block sections navigate by field name; any other structure navigates by group name.
             // In both cases the section's Name is used.
-            if (section.ObjectStructure == ObjectStructure.Block)
+            if (section.ObjectStructure == ObjectStructure.BlockField)
             {
                 action = new GotoBlockFieldAction();
                 ((GotoBlockFieldAction)action).FieldName.SetTypedExplicit(@section.Name);

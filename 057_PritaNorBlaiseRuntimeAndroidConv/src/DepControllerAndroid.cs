@@ -1107,7 +1107,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
 		{
 			features.Browser = DeviceBrowser.Other;
 			features.Platform = DevicePlatform.Android;
-			features.Device = PritaNor.Blaise.Layout.RenderInformation.Device.Tablet;
+			features.Device = PritaNor.Blaise.Layout.RenderInformation.Device.AndroidTablet;
 			features.TouchEnabled = true;
 			features.OS = Android.OS.Build.Display;
 			if (_displayMetrics == null)
@@ -1135,7 +1135,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
 				{
 					if (features.Width > 0 || features.Height > 0)
 					{
-						features.Device = PritaNor.Blaise.Layout.RenderInformation.Device.StandardPhone;
+						features.Device = PritaNor.Blaise.Layout.RenderInformation.Device.AndroidPhone;
 					}
 				}
 			}

@@ -18,7 +18,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.Events
         {
             // A null value or any non-answered status leaves Value unset, so no attribute is
             // written.
-            if (value != null && value.AnswerStatus == AnswerStatus.Answered)
+            if (value != null && value.AnswerStatus == AnswerStatus.Response)
             {
                 Value = Convert.ToXml(value);
             }

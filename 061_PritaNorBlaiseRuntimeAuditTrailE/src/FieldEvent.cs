@@ -29,11 +29,11 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.Events
             AnswerStatus = value.AnswerStatus;
             switch (AnswerStatus)
             {
-                case AnswerStatus.Answered:
+                case AnswerStatus.Response:
                     Value = Convert.ToXml(value);
                     break;
 
-                case AnswerStatus.SpecialValue:
+                case AnswerStatus.SpecialAnswer:
                     SpecialAnswer = value.SpecialAnswer;
                     break;
             }

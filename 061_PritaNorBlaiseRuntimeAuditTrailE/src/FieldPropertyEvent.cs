@@ -16,7 +16,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.Events
         /// </summary>
         public void SetValue(IDataValue value)
         {
-            if (value.AnswerStatus == AnswerStatus.Answered)
+            if (value.AnswerStatus == AnswerStatus.Response)
             {
                 Value = Convert.ToXml(value);
             }

@@ -25,7 +25,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.Events
                     // attribute.
                     Device = Enum.GetName(typeof(Device), features.Device);
                 }
-                if (features.Browser != DeviceBrowser.Unknown)
+                if (features.Browser != DeviceBrowser.None)
                 {
                     Browser = Enum.GetName(typeof(DeviceBrowser), features.Browser);
                 }

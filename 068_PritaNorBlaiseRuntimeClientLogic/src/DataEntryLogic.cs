@@ -338,7 +338,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
             state.ServerPark = ServerPark;
             state.InstrumentName = instrumentName;
             // Only the Netweb device marks the interview as CAWI. Null features give false.
-            state.IsCawi = (features != null) && (features.Device == Device.Netweb);
+            state.IsCawi = (features != null) && (features.Device == Device.Browser);
 
             PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IGoToStartPageAction action = null;
             // The newest contract is tested first. November2015 and later use

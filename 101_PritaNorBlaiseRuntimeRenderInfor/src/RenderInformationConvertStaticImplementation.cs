@@ -75,7 +75,7 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
 
             DataField retVal;
 
-            Layout.RenderInformation.ObjectDefinitions.FieldOrigin fieldOrigin = Layout.RenderInformation.ObjectDefinitions.FieldOrigin.Original;
+            Layout.RenderInformation.ObjectDefinitions.FieldOrigin fieldOrigin = Layout.RenderInformation.ObjectDefinitions.FieldOrigin.Route;
             if (baseField is IHasOrigin)
             {
                 // The engine's origin is mapped to the layout origin by enum member name, so both

@@ -1147,7 +1147,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 						{
 							throw new KeyValueException("Invalid keyvalue", e);
 						}
-						if (field.Value.AnswerStatus != AnswerStatus.Valid)
+						if (field.Value.AnswerStatus != AnswerStatus.Response)
 						{
 							throw new KeyValueException(string.Format("Key field {0} has no value", field.Name));
 						}
@@ -1170,7 +1170,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 					result = true;
 					foreach (var field in _record.Keys[primaryKeyIndex].Fields)
 					{
-						result = result && field.Value.AnswerStatus == AnswerStatus.Valid;
+						result = result && field.Value.AnswerStatus == AnswerStatus.Response;
 					}
 				}
 			}

@@ -223,7 +223,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 
             // A primary key field that is not yet answered is never overwritten; once answered, or
             // for any non-key field, the incoming answer replaces the value.
-            if (updateField.Value.AnswerStatus == Data.DataValues.AnswerStatus.Answered || !updateField.IsPrimaryKeyField)
+            if (updateField.Value.AnswerStatus == Data.DataValues.AnswerStatus.Response || !updateField.IsPrimaryKeyField)
             {
                 this.FillUpdateField(updateField, fieldData.Answer);
             }
@@ -273,7 +273,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
             
             // A field that is not an update field has no key flag, so it is always filled; the key
             // rule only protects update fields.
-            if (iFieldData.Value.AnswerStatus == Data.DataValues.AnswerStatus.Answered || updateField == null || !updateField.IsPrimaryKeyField)
+            if (iFieldData.Value.AnswerStatus == Data.DataValues.AnswerStatus.Response || updateField == null || !updateField.IsPrimaryKeyField)
             {
                 this.FillUpdateField(iFieldData, fieldData.Answer);
             }
@@ -333,7 +333,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
                 switch (baseAnswerValue.Status)
                 {
 #pragma warning disable 612,618
-                    case DataContract.Common.Values.AnswerValues.AnswerStatus.Answered:
+                    case DataContract.Common.Values.AnswerValues.AnswerStatus.Response:
 #pragma warning restore 612,618
                         // An Answered status with no value leaves the existing value untouched
                         // rather than clearing it.
@@ -345,7 +345,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
                         break;
 
 #pragma warning disable 612,618
-                    case DataContract.Common.Values.AnswerValues.AnswerStatus.SpecialValue:
+                    case DataContract.Common.Values.AnswerValues.AnswerStatus.SpecialAnswer:
 #pragma warning restore 612,618
                         dataValue.SpecialAnswer = baseAnswerValue.SpecialAnswer;
                         break;

@@ -1298,7 +1298,7 @@ namespace PritaNor.Blaise.Data.Factory
                             cd.NoCase = true;
                             break;
 
-                        case ColumnTypeEnum.Dpt:
+                        case ColumnTypeEnum.DPT:
 
                             cd = new ColumnDefinition(DataTypeEnum.Short);
                             allowNulls = column.IsPrimaryKeyColumn == false;
@@ -1342,7 +1342,7 @@ namespace PritaNor.Blaise.Data.Factory
                             cd = new ColumnDefinition(DataTypeEnum.VarChar, 255);
                             break;
 
-                        case ColumnTypeEnum.Guid:
+                        case ColumnTypeEnum.GUID:
                             cd = new ColumnDefinition(DataTypeEnum.VarChar, 40);
                             allowNulls = false;
                             break;
@@ -1452,7 +1452,7 @@ namespace PritaNor.Blaise.Data.Factory
                             cd.NoCase = true;
                             break;
 
-                        case ColumnTypeEnum.Datastream:
+                        case ColumnTypeEnum.DataStream:
                             cd = new ColumnDefinition(DataTypeEnum.Binary);
                             break;
 
@@ -3326,7 +3326,7 @@ namespace PritaNor.Blaise.Data.Factory
             index.ColumnList.Add(column);
 
             name = CreateValidColumnName("Dpt", commandBuilder, table.Columns);
-            column = new Column(name, Blaise.Data.Shared.ColumnTypeEnum.Dpt);
+            column = new Column(name, Blaise.Data.Shared.ColumnTypeEnum.DPT);
             column.IsPrimaryKeyColumn = true;
             table.Columns.Add(column);
             index.ColumnList.Add(column);
@@ -3652,7 +3652,7 @@ namespace PritaNor.Blaise.Data.Factory
             if (dataModel.Keys.IndexOf("PRIMARY") < 0)
             {
                 i++;
-                column = new Column("GUID", ColumnTypeEnum.Guid);
+                column = new Column("GUID", ColumnTypeEnum.GUID);
                 table.Columns.Add(column);
 
                 Index primaryKey = new Index();
@@ -3688,7 +3688,7 @@ namespace PritaNor.Blaise.Data.Factory
             table.Columns.Add(column);
 
             name = CreateValidColumnName("DataStream", commandBuilder, table.Columns);
-            column = new Column(name, ColumnTypeEnum.Datastream);
+            column = new Column(name, ColumnTypeEnum.DataStream);
             table.Columns.Add(column);
         }
 
@@ -3750,7 +3750,7 @@ namespace PritaNor.Blaise.Data.Factory
                 // non-unique) index identifies each case.
                 if (dataModel.Keys.IndexOf("PRIMARY") < 0)
                 {
-                    column = new Column("GUID", ColumnTypeEnum.Guid);
+                    column = new Column("GUID", ColumnTypeEnum.GUID);
                     table.Columns.Add(column);
                     Index primaryKey = new Index();
                     if (commandBuilder.CanCreateUniqueIndexes)
@@ -3826,7 +3826,7 @@ namespace PritaNor.Blaise.Data.Factory
                 }
                 if (dataModel.Keys.IndexOf("PRIMARY") < 0)
                 {
-                    column = new Column("GUID", ColumnTypeEnum.Guid);
+                    column = new Column("GUID", ColumnTypeEnum.GUID);
                     table.Columns.Add(column);
                     Index primaryKey = new Index();
                     if (commandBuilder.CanCreateUniqueIndexes)
@@ -4231,7 +4231,7 @@ namespace PritaNor.Blaise.Data.Factory
             table.Indexes.Add(index);
 
             name = CreateValidColumnName("GUID", commandBuilder, table.Columns);
-            column = new Column(name, ColumnTypeEnum.Guid);
+            column = new Column(name, ColumnTypeEnum.GUID);
             column.IsPrimaryKeyColumn = true;
             table.Columns.Add(column);
             index.ColumnList.Add(column);
@@ -4341,7 +4341,7 @@ namespace PritaNor.Blaise.Data.Factory
             table.Indexes.Add(index);
 
             name = CreateValidColumnName("GUID", commandBuilder, table.Columns);
-            column = new Column(name, ColumnTypeEnum.Guid);
+            column = new Column(name, ColumnTypeEnum.GUID);
             column.IsPrimaryKeyColumn = true;
             table.Columns.Add(column);
             index.ColumnList.Add(column);

@@ -551,7 +551,7 @@ namespace PritaNor.Blaise.Data.Provider.XmlData
                             WriteFieldProperties(writer, dataField);
                             WriteDataValue(writer, dataField);
                             break;
-                        case AnswerStatus.SpecialValue:
+                        case AnswerStatus.SpecialAnswer:
                             // The special answer is written lowercased, so "DontKnow" becomes
                             // "dontknow", which ReadField matches when reading.
                             writer.WriteAttributeString(xmlNil, xmlTrue);

@@ -10,8 +10,5 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
         /// This records whether the field is a route member or a field reference.
         /// </summary>
         Route, Reference,
-
-        // The names 093 and 101 use
-        LayoutModel = Reference, Original = Route
     }
 }

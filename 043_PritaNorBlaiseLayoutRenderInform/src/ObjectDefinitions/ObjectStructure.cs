@@ -7,8 +7,5 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
         /// </summary>
         Group,
         BlockField,
-
-        // The name 057 and 094 use
-        Block = BlockField
     }
 }

@@ -347,7 +347,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                                     fieldValue.Value = dataField.Value.ToUntypedString();
                                 }
                             }
-                            else if (dataField.Value.AnswerStatus == AnswerStatus.Special)
+                            else if (dataField.Value.AnswerStatus == AnswerStatus.SpecialAnswer)
                             {
                                 fieldValue.Value = dataField.Value.SpecialAnswer;
                             }

@@ -185,7 +185,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
             // The thread culture follows the instrument only when the runtime settings say so. An
             // empty culture id or one equal to the current culture (case-insensitive) leaves it
             // unchanged.
-            if (this.RuntimeSettings != null && this.RuntimeSettings.CultureSource == CultureSource.BlaiseInstrument)
+            if (this.RuntimeSettings != null && this.RuntimeSettings.CultureSource == CultureSource.DatamodelLanguage)
             {
                 string newCulture = value.LayoutModelState.ActiveCultureId;
                 if (!string.IsNullOrEmpty(newCulture) && !Thread.CurrentThread.CurrentCulture.Name.Equals(newCulture, StringComparison.OrdinalIgnoreCase))

@@ -675,7 +675,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
 
                             break;
 
-                        case AnswerStatus.Special:
+                        case AnswerStatus.SpecialAnswer:
                             if (this.HasSpecialAnswerValue(field.DataValue.SpecialAnswer, control))
                             {
                                 this._activeControl = instance;

@@ -376,7 +376,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                     // A goto stays local only for a field that comes from the layout model, is on
                     // the route (Ask), and has an input control on this page. Anything else needs
                     // the server to build a new page.
-                    if (field.Origin == FieldOrigin.LayoutModel && field.RouteStatus == RouteStatus.Ask)
+                    if (field.Origin == FieldOrigin.Reference && field.RouteStatus == RouteStatus.Ask)
                     {
                         handleLocal = FindInputControl(field.Name) != null;
                     }
@@ -463,7 +463,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                     if (index >= 0)
                     {
                         DataField field = RenderState.Fields[index];
-                        if (field.Origin == FieldOrigin.LayoutModel && field.RouteStatus == RouteStatus.Ask)
+                        if (field.Origin == FieldOrigin.Reference && field.RouteStatus == RouteStatus.Ask)
                         {
                             object control = FindInputControl(field.Name);
                             if (control != null)

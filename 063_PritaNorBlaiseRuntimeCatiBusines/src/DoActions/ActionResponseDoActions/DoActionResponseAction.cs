@@ -113,7 +113,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
 						var value = mainDataRecord.GetField(fieldMapping.MainDatamodelFieldName) as IDataField;
 						// Unanswered or non-field values are skipped silently and are not reported
 						// as wrong mappings.
-						if (value != null && value.Value.AnswerStatus == AnswerStatus.Answered)
+						if (value != null && value.Value.AnswerStatus == AnswerStatus.Response)
 						{
 							result.Add(
 								new UntypedFieldData
@@ -144,7 +144,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
 					try
 					{
 						var field = mainDataRecord.GetField(fieldDefinition.Name) as IDataField;
-						if (field != null && field.Value.AnswerStatus == AnswerStatus.Answered)
+						if (field != null && field.Value.AnswerStatus == AnswerStatus.Response)
 						{
 							var treatmentFieldName = fieldDefinition.Name;
 							// A field-selection field with a mapping is written under the mapped

@@ -309,7 +309,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
                   // the empty string.
                   string stringValue = string.Empty;
 
-                  if (validatedField.Answer.Status == AnswerStatus.Answered)
+                  if (validatedField.Answer.Status == AnswerStatus.Response)
                   {
                     stringValue = (validatedField.Answer as StringValue).AnswerValue.Value;
                   }
@@ -326,7 +326,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
                   // An unanswered integer field is inlined as 0.
                   decimal value = 0;
 
-                  if (validatedField.Answer.Status == AnswerStatus.Answered)
+                  if (validatedField.Answer.Status == AnswerStatus.Response)
                   {
                     value = (validatedField.Answer as DecimalValue).AnswerValue.Value;
                   }
@@ -477,7 +477,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
       value = 0;
 
       // An unanswered field is inlined as 0, so TOREAL receives "0".
-      if (validatedField.Answer.Status == AnswerStatus.Answered)
+      if (validatedField.Answer.Status == AnswerStatus.Response)
       {
         value = (validatedField.Answer as DecimalValue).AnswerValue.Value;
       }

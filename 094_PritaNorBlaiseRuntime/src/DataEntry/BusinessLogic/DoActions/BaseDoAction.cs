@@ -694,7 +694,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
             };
 
             var structure = groupDef.ObjectStructure;
-            if (structure == ObjectStructure.Block)
+            if (structure == ObjectStructure.BlockField)
             {
                 blockNames.Add(routeItemFilter);
             }

@@ -133,8 +133,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
 			// 0.
 			if (features == null) return result;
             var clientFeatures = ClientFeatures.CreateFromDictionary(features);
-		    isWebClient = clientFeatures.Platform == DevicePlatform.Web;
-			if (clientFeatures.Platform == DevicePlatform.Web && clientFeatures.Browser == DeviceBrowser.InternetExplorer)
+		    isWebClient = clientFeatures.Platform == DevicePlatform.HTML;
+			if (clientFeatures.Platform == DevicePlatform.HTML && clientFeatures.Browser == DeviceBrowser.InternetExplorer)
 			{
 				var curOS = clientFeatures.OS;
 				if (!string.IsNullOrEmpty(curOS))

@@ -139,7 +139,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DoActions.StreamDoAct
         var clientFeatures = new ClientFeatures
         {
           Height = Convert.ToInt32(creator.Settings.TargetHeight), Width = Convert.ToInt32(creator.Settings.TargetWidth),
-          Device = Device.Other
+          Device = Device.DocumentCreator
         };
 
         InitLayoutSet(interviewState, printAction.LayoutSetGroup, printAction.LayoutSet, clientFeatures.ToDictionary());
@@ -193,12 +193,12 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DoActions.StreamDoAct
         // culture untouched.
         switch (currentDataEntrySettings.RuntimeSettings.CultureSource)
         {
-          case CultureSource.AlienOnly:
+          case CultureSource.Client:
           {
             cultureToUse = printAction.CultureID;
             break;
           }
-          case CultureSource.AlienAndBlaise:
+          case CultureSource.DatamodelLanguage:
           {
             cultureToUse = renderState.LayoutModelState.ActiveCultureId;
             break;
