@@ -24,6 +24,17 @@ namespace PritaNor.Blaise.Tests.Runtime.DataConversion
             Assert.Equal(actions.ToString(), back.ToString());
         }
 
+        [Fact]
+        public void Unit_ToTheContractAndBack_KeepsItsTypeByName()
+        {
+            var unit = new PritaNor.Blaise.Layout.Types.Unit() { UnitType = PritaNor.Blaise.Layout.Types.UnitType.Pixel, Value = 12 };
+
+            var back = TypesConvert.Convert(TypesConvert.Convert(unit));
+
+            Assert.Equal(PritaNor.Blaise.Layout.Types.UnitType.Pixel, back.UnitType);
+            Assert.Equal(12, back.Value);
+        }
+
         [Theory]
         [InlineData("(Person.Age + 8) * 2")]
         [InlineData("IF Person.Age > 17 THEN 'adult' ELSE 'child' ENDIF")]

@@ -48,10 +48,10 @@ namespace PritaNor.Blaise.Layout.Controls
 			base.InitProperties();
 
             // Buttons by default uses center allignment on both h and v
-            this.HorizontalTextAlignment.SetTypedExplicit(Types.HorizontalAlignment.Centered);
+            this.HorizontalTextAlignment.SetTypedExplicit(Types.HorizontalAlignment.Center);
             // Both alignments are set explicitly to Centered, so the serialization checks further
             // down treat explicit Centered as the button default.
-            this.VerticalTextAlignment.SetTypedExplicit(Types.VerticalAlignment.Centered);
+            this.VerticalTextAlignment.SetTypedExplicit(Types.VerticalAlignment.Center);
 
 			this.AddProperty(TextMarginName,
 					new Property<Thickness>());
@@ -103,7 +103,7 @@ namespace PritaNor.Blaise.Layout.Controls
 			// An alignment that is not explicit, or explicit but not Centered, differs from the
 			// button default and must be written; explicit Centered is left out.
 			bool shouldSerialize = !this.HorizontalTextAlignment.UseExplicit ||
-				this.HorizontalTextAlignment.TypedValue != Types.HorizontalAlignment.Centered;
+				this.HorizontalTextAlignment.TypedValue != Types.HorizontalAlignment.Center;
 
 			return shouldSerialize;
 		}
@@ -119,7 +119,7 @@ namespace PritaNor.Blaise.Layout.Controls
             // Same rule as the horizontal alignment: only an explicit Centered value is omitted
             // from the survey file.
             bool shouldSerialize = !this.VerticalTextAlignment.UseExplicit ||
-				this.VerticalTextAlignment.TypedValue != Types.VerticalAlignment.Centered;
+				this.VerticalTextAlignment.TypedValue != Types.VerticalAlignment.Center;
 
 			return shouldSerialize;
 		}

@@ -36,7 +36,7 @@ namespace PritaNor.Blaise.Layout.Controls
 			base.InitProperties();
 
 			AddProperty(HorizontalTextAlignmentName, new Property<HorizontalAlignment>(Types.HorizontalAlignment.Center));
-			AddProperty(VerticalTextAlignmentName, new Property<VerticalAlignment>(Types.VerticalAlignment.Middle));
+			AddProperty(VerticalTextAlignmentName, new Property<VerticalAlignment>(Types.VerticalAlignment.Center));
 			AddProperty(TextMarginName, new Property<Thickness>());
 			AddProperty(BorderWidthName, new Property<Thickness>(new Thickness(1)));
 			AddProperty(BorderColorName, new Property<Color>(Colors.Black));

@@ -39,10 +39,10 @@ namespace PritaNor.Blaise.Layout.Controls
 			// The child is named "CategoryText"; lookups by that name depend on it.
 			categoryText.Name.SetTypedExplicit("CategoryText");
 			categoryText.Width.SetTypedExplicit(Unit.Auto());
-			categoryText.VerticalAlignment.SetTypedExplicit(VerticalAlignment.Middle);
+			categoryText.VerticalAlignment.SetTypedExplicit(VerticalAlignment.Center);
 			categoryText.HorizontalAlignment.SetTypedExplicit(HorizontalAlignment.Center);
 			categoryText.HorizontalTextAlignment.SetTypedExplicit(HorizontalAlignment.Center);
-			categoryText.VerticalTextAlignment.SetTypedExplicit(VerticalAlignment.Middle);
+			categoryText.VerticalTextAlignment.SetTypedExplicit(VerticalAlignment.Center);
 
 			panel.Child = categoryText;
 			Items.Add(panel);

@@ -173,7 +173,7 @@ namespace PritaNor.Blaise.Layout.Controls
             datamodelText.Width.SetTypedExplicit(Unit.Stretch());
             datamodelText.Height.SetTypedExplicit(Unit.Stretch());
             datamodelText.HorizontalTextAlignment.SetTypedExplicit(HorizontalAlignment.Center);
-            datamodelText.VerticalTextAlignment.SetTypedExplicit(VerticalAlignment.Middle);
+            datamodelText.VerticalTextAlignment.SetTypedExplicit(VerticalAlignment.Center);
             grid.Children.Add(datamodelText);
 
             Grid subTitleAreaGrid = new Grid();
@@ -192,7 +192,7 @@ namespace PritaNor.Blaise.Layout.Controls
             subtitleText.Width.SetTypedExplicit(Unit.Stretch());
             subtitleText.Height.SetTypedExplicit(Unit.Stretch());
             subtitleText.HorizontalTextAlignment.SetTypedExplicit(HorizontalAlignment.Center);
-            subtitleText.VerticalTextAlignment.SetTypedExplicit(VerticalAlignment.Middle);
+            subtitleText.VerticalTextAlignment.SetTypedExplicit(VerticalAlignment.Center);
             subTitleAreaGrid.Children.Add(subtitleText);
 
             Panel contentAreaPanel = new Panel();
@@ -361,7 +361,7 @@ namespace PritaNor.Blaise.Layout.Controls
             datamodelText.Width.SetTypedExplicit(Unit.Stretch());
             datamodelText.Height.SetTypedExplicit(Unit.Stretch());
             datamodelText.HorizontalTextAlignment.SetTypedExplicit(HorizontalAlignment.Center);
-            datamodelText.VerticalTextAlignment.SetTypedExplicit(VerticalAlignment.Middle);
+            datamodelText.VerticalTextAlignment.SetTypedExplicit(VerticalAlignment.Center);
             titleAreaGrid.Children.Add(datamodelText);
 
             Grid subTitleAreaGrid = new Grid();
@@ -380,7 +380,7 @@ namespace PritaNor.Blaise.Layout.Controls
             subtitleText.Width.SetTypedExplicit(Unit.Stretch());
             subtitleText.Height.SetTypedExplicit(Unit.Stretch());
             subtitleText.HorizontalTextAlignment.SetTypedExplicit(HorizontalAlignment.Center);
-            subtitleText.VerticalTextAlignment.SetTypedExplicit(VerticalAlignment.Middle);
+            subtitleText.VerticalTextAlignment.SetTypedExplicit(VerticalAlignment.Center);
             subTitleAreaGrid.Children.Add(subtitleText);
 
             Panel contentAreaPanel = new Panel();

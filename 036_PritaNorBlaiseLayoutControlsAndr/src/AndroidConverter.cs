@@ -1757,7 +1757,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                     case UnitType.Unit:
                         width = controlWidth.Value;
                         break;
-                    case UnitType.Star:
+                    case UnitType.Stretch:
                         width = ViewGroup.LayoutParams.MatchParent;
                         break;
                 }
@@ -1774,7 +1774,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                     case UnitType.Unit:
                         height = controlHeight.Value;
                         break;
-                    case UnitType.Star:
+                    case UnitType.Stretch:
                         height = ViewGroup.LayoutParams.MatchParent;
                         break;
                 }

@@ -120,7 +120,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
             switch (_measuredControl.Width.UnitType)
             {
-                case UnitType.Absolute:
+                case UnitType.Pixel:
                     width = _measuredControl.Width.Value;
                     break;
                 case UnitType.Percentage:
@@ -131,7 +131,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
             switch (_measuredControl.Height.UnitType)
             {
-                case UnitType.Absolute:
+                case UnitType.Pixel:
                     height = _measuredControl.Height.Value;
                     break;
                 case UnitType.Percentage:

@@ -119,7 +119,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                     if (Background != null)
                             width = Background.IntrinsicWidth;
                     break;
-                case UnitType.Pixels:
+                case UnitType.Pixel:
                         width = _measuredControl.Width.Value;
                     break;
                 case UnitType.Percentage:
@@ -133,7 +133,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                     if (Background != null)
                             height = Background.IntrinsicHeight;
                     break;
-                case UnitType.Pixels:
+                case UnitType.Pixel:
                         height = _measuredControl.Height.Value;
                     break;
                 case UnitType.Percentage:

@@ -136,7 +136,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                     if (Drawable != null)
                             width = Drawable.IntrinsicWidth;
                     break;
-                case Runtime.DataContract.Layout.Types.UnitType.Pixels:
+                case Runtime.DataContract.Layout.Types.UnitType.Pixel:
                         width = _measuredControl.Width.Value;
                     break;
                 case Runtime.DataContract.Layout.Types.UnitType.Percentage:
@@ -149,7 +149,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                     if (Drawable != null)
                             height = Drawable.IntrinsicHeight;
                     break;
-                case Runtime.DataContract.Layout.Types.UnitType.Pixels:
+                case Runtime.DataContract.Layout.Types.UnitType.Pixel:
                         height = _measuredControl.Height.Value;
                     break;
                 case Runtime.DataContract.Layout.Types.UnitType.Percentage:

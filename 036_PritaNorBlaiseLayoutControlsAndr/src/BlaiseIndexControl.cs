@@ -98,7 +98,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
       grid.BorderColor.B = 0;
 
       grid.Width = new Unit();
-      grid.Width.UnitType = UnitType.Absolute;
+      grid.Width.UnitType = UnitType.Pixel;
       grid.Height = new Unit();
       grid.Height.UnitType = UnitType.Content;
 

@@ -115,7 +115,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 				case UnitType.Pixel:
 					width = _measuredControl.Width.Value;
 					break;
-				case UnitType.Star:
+				case UnitType.Stretch:
 					width = availableWidth;
 					break;
 			}
@@ -130,7 +130,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 				case UnitType.Pixel:
 					height = _measuredControl.Height.Value;
 					break;
-				case UnitType.Star:
+				case UnitType.Stretch:
 					height = availableHeight;
 					break;
 			}

@@ -160,7 +160,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 case Runtime.DataContract.Layout.Types.UnitType.Pixel:
                     width = _measuredControl.Width.Value;
                     break;
-                case Runtime.DataContract.Layout.Types.UnitType.Star:
+                case Runtime.DataContract.Layout.Types.UnitType.Stretch:
                     width = availableWidth;
                     break;
             }
@@ -173,7 +173,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 case Runtime.DataContract.Layout.Types.UnitType.Pixel:
                     height = _measuredControl.Height.Value;
                     break;
-                case Runtime.DataContract.Layout.Types.UnitType.Star:
+                case Runtime.DataContract.Layout.Types.UnitType.Stretch:
                     height = availableHeight;
                     break;
             }

@@ -135,7 +135,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 case UnitType.Pixel:
                     width = _measuredControl.Width.Value;
                     break;
-                case UnitType.Star:
+                case UnitType.Stretch:
                     break;
             }
             switch (_measuredControl.Height.UnitType)
@@ -149,7 +149,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 case UnitType.Pixel:
                     height = _measuredControl.Height.Value;
                     break;
-                case UnitType.Star:
+                case UnitType.Stretch:
                     break;
             }
             return new SizeF(width, height);

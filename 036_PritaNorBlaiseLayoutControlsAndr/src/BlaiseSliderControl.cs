@@ -225,7 +225,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
       grid.BorderColor.G = 0x0;
       grid.BorderColor.B = 0x0;
 
-      grid.Width = new Unit() { UnitType = UnitType.Star }; 
+      grid.Width = new Unit() { UnitType = UnitType.Stretch }; 
       grid.Height = new Unit() { UnitType = UnitType.Auto };
 
       IBrush background = null;

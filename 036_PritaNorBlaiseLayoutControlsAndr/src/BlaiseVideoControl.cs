@@ -135,7 +135,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
             switch (_measuredControl.Width.UnitType)
             {
-                case UnitType.Absolute:
+                case UnitType.Pixel:
                     width = _measuredControl.Width.Value;
                     break;
                 case UnitType.Percentage:
@@ -146,7 +146,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
             switch (_measuredControl.Height.UnitType)
             {
-                case UnitType.Absolute:
+                case UnitType.Pixel:
                     height = _measuredControl.Height.Value;
                     break;
                 case UnitType.Percentage:

@@ -41,12 +41,12 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                     AndroidConverter.ConvertColor((IColor)((ISolidColorBrush) backgroundBrush).SolidColor);
             }
 
-            if (_buttonElement.Width.UnitType == UnitType.Absolute) {
+            if (_buttonElement.Width.UnitType == UnitType.Pixel) {
                 // Absolute sizes are scaled by display density, so 40 units at density 2.0 become
                 // 80 pixels.
                 _width = Convert.ToInt32(_buttonElement.Width.Value * Helper.DisplayMetrics.Density);
             }
-            if (_buttonElement.Height.UnitType == UnitType.Absolute) {
+            if (_buttonElement.Height.UnitType == UnitType.Pixel) {
                 _height = Convert.ToInt32(_buttonElement.Height.Value * Helper.DisplayMetrics.Density);
             }
             if (fontInfo != null) {

@@ -404,7 +404,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                         vAlignment = VerticalAlignment.Center;
                     // Input controls never align text to the top; Top becomes Middle.
                     if (Control is IInputControl && vAlignment == VerticalAlignment.Top)
-                        vAlignment = VerticalAlignment.Middle;
+                        vAlignment = VerticalAlignment.Center;
                 }
                 TextAdapter.RenderTextAligned(Content, phrase, BoundingBox, hAlignment, vAlignment, PdfCreator.Settings.LeftToRight);
             }

@@ -41,7 +41,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             {
                 var phrase = new Phrase(vs, FontAdapter.Convert(Control.Font));
                 var inputRect = TextAdapter.GetInputTextRectangle(BoundingBox);
-                TextAdapter.RenderTextAligned(Content, phrase, inputRect, HorizontalAlignment.Left, VerticalAlignment.Middle, PdfCreator.Settings.LeftToRight);
+                TextAdapter.RenderTextAligned(Content, phrase, inputRect, HorizontalAlignment.Left, VerticalAlignment.Center, PdfCreator.Settings.LeftToRight);
                 isRendered = true;
             }
 

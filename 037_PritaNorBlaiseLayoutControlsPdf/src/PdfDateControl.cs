@@ -420,7 +420,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                         var watermarkPartIndex = watermarkPart.Key;
                         TextAdapter.RenderTextAligned(Content, new Phrase(watermarkPart.Value, font),
                             TextAdapter.GetInputTextRectangle(boundingBoxes[watermarkPartIndex]),
-                            HorizontalAlignment.Left, VerticalAlignment.Middle, PdfCreator.Settings.LeftToRight);
+                            HorizontalAlignment.Left, VerticalAlignment.Center, PdfCreator.Settings.LeftToRight);
                     }
                 }
                 else
@@ -435,7 +435,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                     var text = new Phrase(watermark, FontAdapter.Convert(control.WatermarkFont));
                     var inputRectangle = TextAdapter.GetInputTextRectangle(BoundingBox);
                     TextAdapter.RenderTextAligned(Content, text, inputRectangle, HorizontalAlignment.Left,
-                        VerticalAlignment.Middle, PdfCreator.Settings.LeftToRight);
+                        VerticalAlignment.Center, PdfCreator.Settings.LeftToRight);
                 }
             }
         }

@@ -81,7 +81,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                 var text = new Phrase(selectedText, FontAdapter.Convert(Control.Font));
                 var inputRectangle = TextAdapter.GetInputTextRectangle(BoundingBox);
                 TextAdapter.RenderTextAligned(Content, text, inputRectangle, HorizontalAlignment.Left,
-                    VerticalAlignment.Middle, PdfCreator.Settings.LeftToRight);
+                    VerticalAlignment.Center, PdfCreator.Settings.LeftToRight);
 
                 renderedValue = true;
             }

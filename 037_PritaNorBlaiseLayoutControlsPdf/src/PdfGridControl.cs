@@ -205,13 +205,13 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             
             IHasGridLinesDefined grid = Control as IHasGridLinesDefined;
             int lineWidth = 0;
-            GridType gridlines = GridType.NoLines;
+            GridType gridlines = GridType.None;
             Color lineColor = null;
 
             // Nothing is drawn unless width, line type and colour are all defined, the width is
             // positive and the colour is not fully transparent.
             if (grid == null || !grid.GridLineWidthDefined(out lineWidth) || lineWidth <= 0 ||
-                !grid.GridLinesDefined(out gridlines) || gridlines == GridType.NoLines ||
+                !grid.GridLinesDefined(out gridlines) || gridlines == GridType.None ||
                 !grid.GridLineColorDefined(out lineColor) || lineColor.A == 0)
             {
                 return;
@@ -225,7 +225,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
 
             Content.NewPath();
 
-            if (gridlines == GridType.ColumnsRowsLines || gridlines == GridType.ColumnsLines)
+            if (gridlines == GridType.Both || gridlines == GridType.Vertical)
             {
                 float cumulativeX = this.BoundingBox.Left;
 
@@ -240,7 +240,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                 }
             }
 
-            if (gridlines == GridType.ColumnsRowsLines || gridlines == GridType.RowsLines)
+            if (gridlines == GridType.Both || gridlines == GridType.Horizontal)
             {
                 // PDF y grows upwards, so rows are stepped down from the top by subtracting each
                 // row height.

@@ -202,7 +202,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
 
                 // Left counts as the top side and BottomRight as the bottom side. TopLeft draws on
                 // both sides.
-                if (Control.TickPlacement == TickPlacement.TopLeft || Control.TickPlacement == TickPlacement.Left)
+                if (Control.TickPlacement == TickPlacement.TopLeft || Control.TickPlacement == TickPlacement.TopLeft)
                 {
                     for (var i = 0f; i <= numberOfLabels; i++)
                     {
@@ -259,7 +259,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             font.Color.B = (byte) ColorAdapter.WpfDarkGray.B;
             var distanceBetweenLabel  = BoundingBox.Width / (float)numberOfLabels;
 
-            if (Control.TickPlacement == TickPlacement.TopLeft || Control.TickPlacement == TickPlacement.Left)
+            if (Control.TickPlacement == TickPlacement.TopLeft || Control.TickPlacement == TickPlacement.TopLeft)
             {
                 for (var i = 0f; i <= numberOfLabels; i++)
                 {
@@ -274,7 +274,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                         BoundingBox.Left + (distanceBetweenLabel * i) + textDimension.Width - (textDimension.Width * 0.5f),BoundingBox.Top);
 
                     TextAdapter.RenderTextAligned(Content, new Phrase(labelText, FontAdapter.Convert(font)), 
-                        labelRectangle, HorizontalAlignment.Center, VerticalAlignment.Middle, PdfCreator.Settings.LeftToRight);
+                        labelRectangle, HorizontalAlignment.Center, VerticalAlignment.Center, PdfCreator.Settings.LeftToRight);
                 }
             }
             if (Control.TickPlacement == TickPlacement.TopLeft || Control.TickPlacement == TickPlacement.BottomRight)
@@ -288,7 +288,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                     var labelRectangle = new Rectangle(BoundingBox.Left + (distanceBetweenLabel * i) - (textDimension.Width * 0.5f), BoundingBox.Bottom,
                         BoundingBox.Left + (distanceBetweenLabel * i) + textDimension.Width - (textDimension.Width * 0.5f), BoundingBox.Bottom + textDimension.Height);
 
-                    TextAdapter.RenderTextAligned(Content, new Phrase(labelText, FontAdapter.Convert(font)), labelRectangle, HorizontalAlignment.Center, VerticalAlignment.Middle, PdfCreator.Settings.LeftToRight);
+                    TextAdapter.RenderTextAligned(Content, new Phrase(labelText, FontAdapter.Convert(font)), labelRectangle, HorizontalAlignment.Center, VerticalAlignment.Center, PdfCreator.Settings.LeftToRight);
                 }
             }
         }
@@ -308,7 +308,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                 {
                     var verticalCenter = BoundingBox.VerticalCenter();
 
-                    if (Control.TickPlacement == TickPlacement.TopLeft || Control.TickPlacement == TickPlacement.Left)
+                    if (Control.TickPlacement == TickPlacement.TopLeft || Control.TickPlacement == TickPlacement.TopLeft)
                     {
                         // With ticks above, the thumb is moved below the label and tick band
                         // instead of being centred.

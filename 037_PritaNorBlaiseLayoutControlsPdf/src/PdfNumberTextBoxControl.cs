@@ -55,7 +55,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
 
                     var rectangle = TextAdapter.GetInputTextRectangle(BoundingBox);
 
-                    TextAdapter.RenderTextAligned(Content, phrase, rectangle, Runtime.DataContract.Layout.Types.HorizontalAlignment.Left, Runtime.DataContract.Layout.Types.VerticalAlignment.Middle, PdfCreator.Settings.LeftToRight);
+                    TextAdapter.RenderTextAligned(Content, phrase, rectangle, Runtime.DataContract.Layout.Types.HorizontalAlignment.Left, Runtime.DataContract.Layout.Types.VerticalAlignment.Center, PdfCreator.Settings.LeftToRight);
                     rendered = true;
                 }
             }
@@ -71,7 +71,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             {
                 var phrase = new Phrase(hasWatermark.Watermark, FontAdapter.Convert(hasWatermark.WatermarkFont));
                 var rectangle = TextAdapter.GetInputTextRectangle(BoundingBox);
-                TextAdapter.RenderTextAligned(Content, phrase, rectangle, Runtime.DataContract.Layout.Types.HorizontalAlignment.Left, Runtime.DataContract.Layout.Types.VerticalAlignment.Middle, PdfCreator.Settings.LeftToRight);
+                TextAdapter.RenderTextAligned(Content, phrase, rectangle, Runtime.DataContract.Layout.Types.HorizontalAlignment.Left, Runtime.DataContract.Layout.Types.VerticalAlignment.Center, PdfCreator.Settings.LeftToRight);
             }
         }
     }

@@ -126,7 +126,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
         {
             foreach (var tabButton in TabButtons)
             {
-                TextAdapter.RenderTextAligned(Content, tabButton.Text, tabButton.Rectangle, HorizontalAlignment.Center, VerticalAlignment.Middle, PdfCreator.Settings.LeftToRight);
+                TextAdapter.RenderTextAligned(Content, tabButton.Text, tabButton.Rectangle, HorizontalAlignment.Center, VerticalAlignment.Center, PdfCreator.Settings.LeftToRight);
             }
         }
 

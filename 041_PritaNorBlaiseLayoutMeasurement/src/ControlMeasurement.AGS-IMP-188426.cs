@@ -449,7 +449,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                     if (measuredWidth > calculatedWidth && calculatedWidth > 0)
                     {
                         measuredWidth = calculatedWidth;
-                        if (measuredControl.Width.UnitType == UnitType.Star)
+                        if (measuredControl.Width.UnitType == UnitType.Stretch)
                         {
                             calculatedDimension = Convert.ToSingle(Math.Round(measuredWidth / calculatedWidth, MidpointRounding.AwayFromZero)) * (Math.Max(arrangedItemHeight, 12));
                             if (calculatedDimension > measuredHeight)
@@ -462,7 +462,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                     }
 
                     break;
-                case UnitType.Star:
+                case UnitType.Stretch:
                     // Star height: the line count is the rounded width ratio plus one extra line.
                     // For example, 500 in 270 gives 3 × 16 = 48. The height is only raised, never
                     // lowered.
@@ -520,7 +520,7 @@ namespace PritaNor.Blaise.Layout.Measurement
             float measuredHeight = textSize.Height;
             switch (measuredControl.Width.UnitType)
             {
-                case UnitType.Star:
+                case UnitType.Stretch:
                     measuredWidth = calculatedWidth;
                     break;
                 case UnitType.Pixel:
@@ -529,7 +529,7 @@ namespace PritaNor.Blaise.Layout.Measurement
             }
             switch (measuredControl.Height.UnitType)
             {
-                case UnitType.Star:
+                case UnitType.Stretch:
                     measuredHeight = calculatedHeight;
                     break;
                 case UnitType.Pixel:
@@ -566,7 +566,7 @@ namespace PritaNor.Blaise.Layout.Measurement
 
             switch (measuredControl.Width.UnitType)
             {
-                case UnitType.Star:
+                case UnitType.Stretch:
                     measuredWidth = calculatedWidth;
                     break;
                 case UnitType.Pixel:
@@ -578,7 +578,7 @@ namespace PritaNor.Blaise.Layout.Measurement
 
             switch (measuredControl.Height.UnitType)
             {
-                case UnitType.Star:
+                case UnitType.Stretch:
                     measuredHeight = calculatedHeight;
                     break;
                 case UnitType.Pixel:

@@ -331,7 +331,7 @@ namespace PritaNor.Blaise.Layout.Measurement
             {
                 case UnitType.Auto:
                     break;
-                case UnitType.Pixels:
+                case UnitType.Pixel:
                     break;
                 case UnitType.Percentage:
                     break;
@@ -399,7 +399,7 @@ namespace PritaNor.Blaise.Layout.Measurement
 
                     // A fixed pixel width is used as given, plus margins, whatever the column type
                     // is.
-                    case UnitType.Pixels:
+                    case UnitType.Pixel:
                     {
                         switch (column.Width.UnitType)
                         {
@@ -542,7 +542,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                         break;
                     }
 
-                    case UnitType.Pixels:
+                    case UnitType.Pixel:
                     {
                         switch (row.Height.UnitType)
                         {
@@ -1044,7 +1044,7 @@ namespace PritaNor.Blaise.Layout.Measurement
 
                         result = scrollBars == PritaNor.Blaise.Runtime.DataContract.Layout.Types.ScrollBars.Both ||
                                  scrollBars == PritaNor.Blaise.Runtime.DataContract.Layout.Types.ScrollBars.Horizontal ||
-                                 scrollBars == PritaNor.Blaise.Runtime.DataContract.Layout.Types.ScrollBars.Automatic;
+                                 scrollBars == PritaNor.Blaise.Runtime.DataContract.Layout.Types.ScrollBars.Auto;
 
                         if (result)
                             break;
@@ -1054,7 +1054,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                     {
                         if ((parentControl.BlaiseBaseControl as IHasScrollBarVisibilityDefined).HorizontalScrollBarDefined(out visibility))
                         {
-                            result = visibility == ScrollBarVisibility.Required ||
+                            result = visibility == ScrollBarVisibility.Visible ||
                                      visibility == ScrollBarVisibility.Auto;
 
                             if (result)
@@ -1092,7 +1092,7 @@ namespace PritaNor.Blaise.Layout.Measurement
 
                         result = scrollBars == PritaNor.Blaise.Runtime.DataContract.Layout.Types.ScrollBars.Both ||
                                  scrollBars == PritaNor.Blaise.Runtime.DataContract.Layout.Types.ScrollBars.Vertical ||
-                                 scrollBars == PritaNor.Blaise.Runtime.DataContract.Layout.Types.ScrollBars.Automatic;
+                                 scrollBars == PritaNor.Blaise.Runtime.DataContract.Layout.Types.ScrollBars.Auto;
 
                         if (result)
                             break;
@@ -1102,7 +1102,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                     {
                         if ((parentControl.BlaiseBaseControl as IHasScrollBarVisibilityDefined).VerticalScrollBarDefined(out visibility))
                         {
-                            result = visibility == ScrollBarVisibility.Required ||
+                            result = visibility == ScrollBarVisibility.Visible ||
                                      visibility == ScrollBarVisibility.Auto;
 
                             if (result)
@@ -1137,7 +1137,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                 {
                     result = parentControl.Width.UnitType == UnitType.Auto;
 
-                    if (result || parentControl.Width.UnitType == UnitType.Pixels)
+                    if (result || parentControl.Width.UnitType == UnitType.Pixel)
                         break;
 
                     parentControl = parentControl.Parent;
@@ -1168,7 +1168,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                     if (result)
                         break;
 
-                    if (parentControl.Width.UnitType == UnitType.Pixels)
+                    if (parentControl.Width.UnitType == UnitType.Pixel)
                         break;
 
                     currentControl = parentControl;
@@ -1198,7 +1198,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                 {
                     result = parentControl.Height.UnitType == UnitType.Auto;
 
-                    if (result || parentControl.Height.UnitType == UnitType.Pixels)
+                    if (result || parentControl.Height.UnitType == UnitType.Pixel)
                         break;
 
                     parentControl = parentControl.Parent;
@@ -1228,7 +1228,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                     if (result)
                         break;
 
-                    if (parentControl.Height.UnitType == UnitType.Pixels)
+                    if (parentControl.Height.UnitType == UnitType.Pixel)
                         break;
 
                     currentControl = parentControl;

@@ -221,7 +221,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                         if (((IBaseControl) table).HeightDefined(out unit))
                             switch (unit.UnitType)
                             {
-                                case UnitType.Absolute:
+                                case UnitType.Pixel:
                                     row.Height.UnitType = GridUnitType.Absolute;
                                     row.Height.Value = unit.Value;
                                     break;
@@ -406,7 +406,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                             height += Rows[i].DesiredHeight;
                         base.DesiredHeight = height + Margin.Top + Margin.Bottom;
                         break;
-                    case UnitType.Absolute:
+                    case UnitType.Pixel:
                         base.DesiredHeight = Height.Value + Margin.Top + Margin.Bottom;
                         break;
                     case UnitType.Percentage:
@@ -524,7 +524,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                         width += Margin.Left + Margin.Right;
                         base.DesiredWidth = width;
                         break;
-                    case UnitType.Absolute:
+                    case UnitType.Pixel:
                         width = Width.Value;
                         width += Margin.Left + Margin.Right;
                         base.DesiredWidth = width;
@@ -559,7 +559,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                     case UnitType.Percentage:
                         DesiredHeight = desiredHeight;
                         break;
-                    case UnitType.Absolute:
+                    case UnitType.Pixel:
                         DesiredHeight = Visibility == Runtime.DataContract.Layout.Types.Visibility.Collapsed
                                             ? 0
                                             : Height.Value;
@@ -789,7 +789,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                             break;
                     }
                     break;
-                case UnitType.Absolute:
+                case UnitType.Pixel:
                     switch (row.Height.UnitType)
                     {
                         case GridUnitType.Auto:
@@ -886,7 +886,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                             break;
                     }
                     break;
-                case UnitType.Absolute: // Fixed sized grid
+                case UnitType.Pixel: // Fixed sized grid
                     switch (col.Width.UnitType)
                     {
                         case GridUnitType.Auto:
@@ -2079,7 +2079,7 @@ namespace PritaNor.Blaise.Layout.Measurement
 
             switch (blaiseControl.Width.UnitType)
             {
-                case UnitType.Absolute:
+                case UnitType.Pixel:
                     return Math.Min(blaiseControl.DesiredWidth, totalWidth);
                 case UnitType.Percentage:
                     {
@@ -2112,7 +2112,7 @@ namespace PritaNor.Blaise.Layout.Measurement
 
             switch (blaiseControl.Height.UnitType)
             {
-                case UnitType.Absolute:
+                case UnitType.Pixel:
                     return blaiseControl.DesiredHeight;
                 case UnitType.Percentage:
                     {

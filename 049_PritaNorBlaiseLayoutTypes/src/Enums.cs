@@ -81,7 +81,7 @@ namespace PritaNor.Blaise.Layout.Types {
 		Left,
 		Right,
 		Center,
-		Default, NotSet, Centered = Center,
+		Default, NotSet,
 	}
 
 	public enum InputControlTextSource {
@@ -309,7 +309,7 @@ namespace PritaNor.Blaise.Layout.Types {
 		Top,
 		Center,
 		Bottom,
-		NotSet, Middle = Center, Centered = Center,
+		NotSet,
 	}
 
 	/// <summary>

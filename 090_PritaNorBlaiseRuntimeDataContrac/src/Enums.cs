@@ -17,9 +17,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Stretch,
         [EnumMember]
         Percentage,
-
-        // The names 036 and 041 use for the units above
-        Pixels = Pixel, Absolute = Pixel, Star = Stretch
     }
 
     /// <summary>
@@ -145,9 +142,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Both,
         [EnumMember]
         Auto,
-
-        // The name 041 uses
-        Automatic = Auto
     }
 
     /// <summary>
@@ -184,7 +178,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Both,
         [EnumMember]
         None,
-        Left = TopLeft
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -198,7 +191,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Bottom,
         [EnumMember]
         Stretch,
-        Middle = Center
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -221,9 +213,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Visible,
         [EnumMember]
         Auto,
-
-        // The name 036 and 041 use
-        Required = Visible
     }
 
     /// <summary>
@@ -242,7 +231,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Both,
         [EnumMember]
         Unspecified,
-        NoLines = None, RowsLines = Horizontal, ColumnsLines = Vertical, ColumnsRowsLines = Both
     }
 
     /// <summary>
@@ -309,7 +297,5 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 	/// This enum is also not serialized; each concrete custom property class returns exactly one
 	/// member.
 	/// </summary>
-	public enum CustomPropertyType{Boolean, Brush, Color, CornerRadius, Double, GridType, HorizontalAlignment, Int, LineStyle, Orientation, ScrollBarVisibility, String, Thickness, TickPlacement, Unit, VerticalAlignment, Visibility,
-		// The names 092 uses
-		CustomString = String, CustomBoolean = Boolean, CustomBrush = Brush, CustomColor = Color, CustomCornerRadius = CornerRadius, CustomDouble = Double}
+	public enum CustomPropertyType{Boolean, Brush, Color, CornerRadius, Double, GridType, HorizontalAlignment, Int, LineStyle, Orientation, ScrollBarVisibility, String, Thickness, TickPlacement, Unit, VerticalAlignment, Visibility,}
 }

@@ -2050,30 +2050,30 @@ namespace PritaNor.Blaise.Runtime.DataConversion
 			var elementType = source.GetCustomPropertyType();
 			switch (elementType)
 			{
-				case Runtime.DataContract.Layout.Types.CustomPropertyType.CustomString:
+				case Runtime.DataContract.Layout.Types.CustomPropertyType.String:
 					var customStringSource = source as Runtime.DataContract.Layout.Types.ICustomStringProperty;
 					// Only string properties carry a kind. Its name comes from the
 					// CustomPropertyKind2 contract enum and is parsed into the layout enum.
 					target.Kind = (Blaise.Layout.Shared.CustomPropertyKind) Enum.Parse(typeof(Blaise.Layout.Shared.CustomPropertyKind), Enum.GetName(typeof(Runtime.DataContract.Layout.Types.CustomPropertyKind2), customStringSource.GetCustomPropertyKind()));
 					target.Property.SetExplicit(customStringSource.Value);
 					return;
-				case Runtime.DataContract.Layout.Types.CustomPropertyType.CustomBoolean:
+				case Runtime.DataContract.Layout.Types.CustomPropertyType.Boolean:
 					var customBooleanSource = source as Runtime.DataContract.Layout.Types.ICustomBooleanProperty;
 					target.Property.SetExplicit(customBooleanSource.Value);
 					return;
-				case Runtime.DataContract.Layout.Types.CustomPropertyType.CustomBrush:
+				case Runtime.DataContract.Layout.Types.CustomPropertyType.Brush:
 					var customBrushSource = source as Runtime.DataContract.Layout.Types.ICustomBrushProperty;
 					target.Property.SetExplicit(TypesConvert.Convert(customBrushSource.Value));
 					return;
-				case Runtime.DataContract.Layout.Types.CustomPropertyType.CustomColor:
+				case Runtime.DataContract.Layout.Types.CustomPropertyType.Color:
 					var customColorSource = source as Runtime.DataContract.Layout.Types.ICustomColorProperty;
 					target.Property.SetExplicit(TypesConvert.Convert(customColorSource.Value));
 					return;
-				case Runtime.DataContract.Layout.Types.CustomPropertyType.CustomCornerRadius:
+				case Runtime.DataContract.Layout.Types.CustomPropertyType.CornerRadius:
 					var customCornerRadiusSource = source as Runtime.DataContract.Layout.Types.ICustomCornerRadiusProperty;
 					target.Property.SetExplicit(TypesConvert.Convert(customCornerRadiusSource.Value));
 					return;
-				case Runtime.DataContract.Layout.Types.CustomPropertyType.CustomDouble:
+				case Runtime.DataContract.Layout.Types.CustomPropertyType.Double:
 					var customDoubleSource = source as Runtime.DataContract.Layout.Types.ICustomDoubleProperty;
 					target.Property.SetExplicit(customDoubleSource.Value);
 					return;

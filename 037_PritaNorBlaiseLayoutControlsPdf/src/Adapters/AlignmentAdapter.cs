@@ -76,7 +76,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Adapters
 		{
 			switch (alignment)
 			{
-				case VerticalAlignment.Middle:
+				case VerticalAlignment.Center:
 					return Element.ALIGN_MIDDLE;
 
 				case VerticalAlignment.Top:

@@ -233,7 +233,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Adapters
 			float totalHeight = container.Top - fixedheight;
 
 			//render the actual text within the container. Apply vertical padding using rectangle
-			if (alignVertical == VerticalAlignment.Middle)
+			if (alignVertical == VerticalAlignment.Center)
 			{
 				// The rectangle is recentered around the text height. If the text overflows the
 				// container, totalHeight exceeds Height and the rectangle grows beyond it.
