@@ -10,7 +10,7 @@ namespace PritaNor.Blaise.Tests.DataContract
         {
             var sent = (EndSessionEvent)DataEntryEvent.Create(DataEntryEventKind.EndSession);
             sent.PrimaryKeyValue = "1001";
-            sent.Reason = EndReason.Timeout;
+            sent.Reason = EndReason.Expired;
 
             string xml = new DataEntryEventWrapper { DataEntryEvent = sent }.GetDataEntryEventString(false);
             var got = (EndSessionEvent)DataEntryEventWrapper.DeserializeDataEntryEvent(xml);

@@ -14,7 +14,7 @@ namespace PritaNor.Blaise.Tests.DataContract
             ActionResponseAction201606 sent = new SurveyCompletedAction201606
             {
                 MainInstrumentId = Guid.NewGuid(),
-                CompletedSurvey = new CatiCompletedSurvey201606 { MainPrimaryKeyValue = "1001", EndReason = EndReason.Timeout, InterviewerName = "ann" }
+                CompletedSurvey = new CatiCompletedSurvey201606 { MainPrimaryKeyValue = "1001", EndReason = EndReason.Expired, InterviewerName = "ann" }
             };
 
             var got = (SurveyCompletedAction201606)ContractWire.RoundTrip(sent, out var xml);

@@ -29,7 +29,7 @@ namespace PritaNor.Blaise.Tests.DataContract
 
             Assert.Equal("http://www.blaise.com/rules/2016/03", xml.Name.NamespaceName);
             var move = Assert.IsType<GoToFieldAction201603>(got);
-            Assert.Equal(ActionType2.GotoField, move.ActionType);
+            Assert.Equal(ActionType2.GoToField, move.ActionType);
             Assert.Equal("Name", move.TargetFieldName);
             Assert.Equal(id, ((BaseState)move.State).InstrumentId);
             Assert.Equal("park", move.State.ServerPark);

@@ -17,7 +17,5 @@ namespace PritaNor.Blaise.Runtime.DataContract.Cati.Enums
         Expired,
         [EnumMember]
         Error,
-        // Other names the CATI and data-entry logic use for the same reasons.
-        Finished = Completed, NormalExit = Completed, Timeout = Expired,
     }
 }

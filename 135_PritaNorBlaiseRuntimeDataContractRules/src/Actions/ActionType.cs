@@ -47,7 +47,5 @@ namespace PritaNor.Blaise.Runtime.DataContract.Rules.Actions
         [EnumMember] GotoBlockFieldChild,
         // No route move at all.
         [EnumMember] NoAction,
-        // Other names the data entry logic uses for the same moves.
-        LastQuestion = LastFieldOnRoute, GotoField = GoToField
     }
 }

@@ -161,7 +161,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
 
             // needFlip is true only when a finished step ran on the main instrument itself. A step
             // on any other instrument is read with false, as is the earlier read above.
-            var needFlip = (Action.GetCompletedSurvey().EndReason == EndReason.Finished) && Action.GetCompletedSurvey().CompletedInstrumentId.Equals(Action.MainInstrumentId);
+            var needFlip = (Action.GetCompletedSurvey().EndReason == EndReason.Completed) && Action.GetCompletedSurvey().CompletedInstrumentId.Equals(Action.MainInstrumentId);
             MainDataRecordSource = GetDataRecord(MainDataModel, Action.MainInstrumentId, this.Action.GetCompletedSurvey().MainPrimaryKeyValue, MainInstrumentConfiguration.ServerParkName, needFlip);
             // Without the main record nothing is updated, and the action closes with an error
             // result.
@@ -180,7 +180,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
 
             // This branch uses completedSurveyTreatment, which may come from the data model. The
             // aborted branch below checks only the configured CompletedSurveyTreatment.
-            if (Action.GetCompletedSurvey().EndReason == EndReason.Finished)
+            if (Action.GetCompletedSurvey().EndReason == EndReason.Completed)
             {
                 if (completedSurveyTreatment != null)
                 {
@@ -221,7 +221,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                             var appointmentInfo = string.Empty; // when completing with other treatments there can't be an appointment, so pass empty string
                             var assistantName = string.Empty;   // there is no way to get the assistant name, so pass empty string
                             var writeToHistFieldData = GetWriteToHistFieldData(MainDataRecordSource.DataRecord);
-                            DaybatchFile.UpdateDialHistory(Action.MainInstrumentId, dbEntry.PrimaryKey, origCallNumber, origDialNumber, origBusyDials, catiMana, GetDialHistoryStatus(completedSurveyTreatment.Value, EndReason.Finished), appointmentInfo, assistantName, writeToHistFieldData, string.Empty);                            
+                            DaybatchFile.UpdateDialHistory(Action.MainInstrumentId, dbEntry.PrimaryKey, origCallNumber, origDialNumber, origBusyDials, catiMana, GetDialHistoryStatus(completedSurveyTreatment.Value, EndReason.Completed), appointmentInfo, assistantName, writeToHistFieldData, string.Empty);                            
                         }
                         else
                         {
@@ -269,7 +269,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 }
 
                 // On a timeout the reset above runs before the logout report.
-                if (Action.GetCompletedSurvey().EndReason == EndReason.Timeout)
+                if (Action.GetCompletedSurvey().EndReason == EndReason.Expired)
                 {
                     ReportUserLogout();
                 }
@@ -336,7 +336,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
         {
             switch (endReason)
             {
-                case EndReason.Finished:
+                case EndReason.Completed:
                     switch (treatment)
                     {
                         case Treatment.Questionnaire:
@@ -358,7 +358,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                         default:
                             return "Aborted dial survey";
                     }
-                case EndReason.Timeout:
+                case EndReason.Expired:
                     switch(treatment)
                     {
                         case Treatment.Questionnaire:
@@ -487,7 +487,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 var appointmentInfo = string.Empty; // when completing with questionnaire there can't be an appointment, so pass empty string                    
                 var assistantName = string.Empty; // when completing with a questionnaire the assistantName is unknown, so pass empty string
                 var writeToHistFieldData = GetWriteToHistFieldData(this.MainDataRecordSource.DataRecord);
-                DaybatchFile.UpdateDialHistory(dbEntry.InstrumentId, dbEntry.PrimaryKey, callNumber, dialNumber, busyDials, catiMana, GetDialHistoryStatus(Treatment.Questionnaire, EndReason.Finished), appointmentInfo, 
+                DaybatchFile.UpdateDialHistory(dbEntry.InstrumentId, dbEntry.PrimaryKey, callNumber, dialNumber, busyDials, catiMana, GetDialHistoryStatus(Treatment.Questionnaire, EndReason.Completed), appointmentInfo, 
                     assistantName, writeToHistFieldData, string.Empty);                    
             }
             else
@@ -636,7 +636,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 var appointmentInfo = this.GetAppointmentInfo(catiMana);
                 var assistantName = string.Empty; // assistant name is not know when you get an appointment, because it's not saved in the data
                 var writeToHistFieldData = GetWriteToHistFieldData(this.MainDataRecordSource.DataRecord);
-                DaybatchFile.UpdateDialHistory(Action.MainInstrumentId, dbEntry.PrimaryKey, origCallNumber, origDialNumber, origBusyDials, catiMana, GetDialHistoryStatus(Treatment.Appointment, EndReason.Finished), appointmentInfo, 
+                DaybatchFile.UpdateDialHistory(Action.MainInstrumentId, dbEntry.PrimaryKey, origCallNumber, origDialNumber, origBusyDials, catiMana, GetDialHistoryStatus(Treatment.Appointment, EndReason.Completed), appointmentInfo, 
                     assistantName, writeToHistFieldData, string.Empty);                    
             }
             else

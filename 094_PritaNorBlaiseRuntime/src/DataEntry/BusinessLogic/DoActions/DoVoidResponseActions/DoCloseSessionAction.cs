@@ -28,7 +28,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
         /// <summary>
         /// The _end reason
         /// </summary>
-        private EndReason _endReason = EndReason.Timeout;
+        private EndReason _endReason = EndReason.Expired;
         #endregion
         #region Constructors and Destructors
         /// <summary>
@@ -43,7 +43,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
         /// <param name="endReason">
         /// The end reason.
         /// </param>
-        internal DoCloseSessionAction(ICloseSessionAction action, bool useDirectAccess, bool runsInClient, bool keepInCache = false, EndReason endReason = EndReason.Timeout)
+        internal DoCloseSessionAction(ICloseSessionAction action, bool useDirectAccess, bool runsInClient, bool keepInCache = false, EndReason endReason = EndReason.Expired)
             : base(action)
         {
             // The end reason defaults to Timeout, so a caller that omits it gets the save, CATI
@@ -79,7 +79,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
             if (dataEntrySettings != null)
             {
                 // see if the data should be saved
-                if ((dataEntrySettings.SaveOnTimeout && this._endReason == EndReason.Timeout) ||
+                if ((dataEntrySettings.SaveOnTimeout && this._endReason == EndReason.Expired) ||
                     (dataEntrySettings.SaveOnQuit && this._endReason == EndReason.Quit)
                     )
                 {
@@ -137,7 +137,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
             SessionState sessionstate = SessionStateCache.Instance.GetSessionState(Action.State.RuleSessionId);
             // Only a timeout tells the CATI service the survey is completed and raises
             // CaseCompleted; a quit skips both.
-            if (this._endReason == EndReason.Timeout)
+            if (this._endReason == EndReason.Expired)
             {
                 // Only the server path does this, and only when server variables exist, since the
                 // CATI action is built from them.
@@ -238,7 +238,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
             // for deletion for this end reason; in every other case it is only closed.
             if (!failedToSaveData && dataEntrySettings != null)
             {
-                if ((dataEntrySettings.DeleteSessionOnTimeout && _endReason == EndReason.Timeout) ||
+                if ((dataEntrySettings.DeleteSessionOnTimeout && _endReason == EndReason.Expired) ||
                     (dataEntrySettings.DeleteSessionOnQuit && _endReason == EndReason.Quit))
                 {
                     closeSessionAction = new EndSessionAction2();

@@ -706,7 +706,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                 {
                     routeQueryResponse = fieldNameResponse;
                     FillStateFromFieldNameResponse(currentState, fieldNameResponse, !loadPageUsesState);
-                    if (rAction.ActionType == ActionType2.LastQuestion)
+                    if (rAction.ActionType == ActionType2.LastFieldOnRoute)
                     {
                         currentState.CurrentFieldName = string.Empty;
                     }
@@ -739,7 +739,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                 // those, an alternative response is prepared for when the rules result has no
                 // field name.
                 if (actionFound != null && // Something has been found that can cause a jump to another page.
-                        (actionFound.ActionType == ActionType2.LastQuestion || actionFound.ActionType == ActionType2.GotoField))
+                        (actionFound.ActionType == ActionType2.LastFieldOnRoute || actionFound.ActionType == ActionType2.GoToField))
                 {
                     alternativeResponse = this.GetFeaturesEndOfParallelResponse(this.Action.Features, currentFieldName);
                 }

@@ -167,7 +167,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                 // notifications, because it supplies lastTreatment and dialResult. When the
                 // call-center service starts the next questionnaire, lastTreatment stays empty and
                 // no appointment, case or dial event is sent.
-                bool isEnd = HandleCatiSurveyEnd(interviewState, response, features, EndReason.NormalExit, out lastTreatment, out dialResult);
+                bool isEnd = HandleCatiSurveyEnd(interviewState, response, features, EndReason.Completed, out lastTreatment, out dialResult);
 
                 // Handle notify:
                 if (!RunsInClient && EventsHelper.CanNotifyEvents(response.InterviewState.ServerPark))
