@@ -48,7 +48,5 @@ namespace PritaNor.Blaise.Layout.Actions
         Finish,
         AssignFieldProperty,
         GotoParallelEnd,
-        SetActiveParallel = SetParallel, GoToNextPage = NextPage, GoToPreviousPage = PreviousPage, GoToFirstPage = FirstPage, GoToEndPage = LastPage,
-        ConditionalAction = Conditional,
     }
 }

@@ -1024,22 +1024,22 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                     case ActionKind.SetLanguage:
                         result = new PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.SetLanguageAction() { LanguageName = ((SetLanguageAction)action).Language.TypedValue };
                         break;
-                    case ActionKind.SetActiveParallel:
+                    case ActionKind.SetParallel:
                         result = new PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.SetParallelAction() { ParallelName = ((SetParallelAction)action).Parallel.TypedValue };
                         break;
                     case ActionKind.SetDeviceFeatures:
                         result = new PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.SetDeviceFeaturesAction() { Features = ((SetDeviceFeaturesAction)action).Features };
                         break;
-                    case ActionKind.GoToNextPage:
+                    case ActionKind.NextPage:
                         result = new GoToNextPageAction();
                         break;
-                    case ActionKind.GoToPreviousPage:
+                    case ActionKind.PreviousPage:
                         result = new GoToPreviousPageAction();
                         break;
-                    case ActionKind.GoToFirstPage:
+                    case ActionKind.FirstPage:
                         result = new GoToFirstPageAction();
                         break;
-                    case ActionKind.GoToEndPage:
+                    case ActionKind.LastPage:
                         result = new GoToEndPageAction();
                         break;
                     default:
@@ -1072,22 +1072,22 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                     case ActionKind.SetLanguage:
                         result = new SetLanguageAction2() { LanguageName = ((SetLanguageAction)action).Language.TypedValue };
                         break;
-                    case ActionKind.SetActiveParallel:
+                    case ActionKind.SetParallel:
                         result = new SetParallelAction2() { ParallelName = ((SetParallelAction)action).Parallel.TypedValue };
                         break;
                     case ActionKind.SetDeviceFeatures:
                         result = new SetDeviceFeaturesAction2() { Features = ((SetDeviceFeaturesAction)action).Features };
                         break;
-                    case ActionKind.GoToNextPage:
+                    case ActionKind.NextPage:
                         result = new GoToNextPageAction2();
                         break;
-                    case ActionKind.GoToPreviousPage:
+                    case ActionKind.PreviousPage:
                         result = new GoToPreviousPageAction2();
                         break;
-                    case ActionKind.GoToFirstPage:
+                    case ActionKind.FirstPage:
                         result = new GoToFirstPageAction2();
                         break;
-                    case ActionKind.GoToEndPage:
+                    case ActionKind.LastPage:
                         result = new GoToEndPageAction2();
                         break;
                     default:
@@ -1118,22 +1118,22 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                     case ActionKind.SetLanguage:
                         result = new SetLanguageAction3() { LanguageName = ((SetLanguageAction)action).Language.TypedValue };
                         break;
-                    case ActionKind.SetActiveParallel:
+                    case ActionKind.SetParallel:
                         result = new SetParallelAction3() { ParallelName = ((SetParallelAction)action).Parallel.TypedValue };
                         break;
                     case ActionKind.SetDeviceFeatures:
                         result = new SetDeviceFeaturesAction3() { Features = ((SetDeviceFeaturesAction)action).Features };
                         break;
-                    case ActionKind.GoToNextPage:
+                    case ActionKind.NextPage:
                         result = new GoToNextPageAction3();
                         break;
-                    case ActionKind.GoToPreviousPage:
+                    case ActionKind.PreviousPage:
                         result = new GoToPreviousPageAction3();
                         break;
-                    case ActionKind.GoToFirstPage:
+                    case ActionKind.FirstPage:
                         result = new GoToFirstPageAction3();
                         break;
-                    case ActionKind.GoToEndPage:
+                    case ActionKind.LastPage:
                         result = new GoToEndPageAction3();
                         break;
                     default:
@@ -1164,22 +1164,22 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                     case ActionKind.SetLanguage:
                         result = new SetLanguageAction4() { LanguageName = ((SetLanguageAction)action).Language.TypedValue };
                         break;
-                    case ActionKind.SetActiveParallel:
+                    case ActionKind.SetParallel:
                         result = new SetParallelAction4() { ParallelName = ((SetParallelAction)action).Parallel.TypedValue };
                         break;
                     case ActionKind.SetDeviceFeatures:
                         result = new SetDeviceFeaturesAction4() { Features = ((SetDeviceFeaturesAction)action).Features };
                         break;
-                    case ActionKind.GoToNextPage:
+                    case ActionKind.NextPage:
                         result = new GoToNextPageAction4();
                         break;
-                    case ActionKind.GoToPreviousPage:
+                    case ActionKind.PreviousPage:
                         result = new GoToPreviousPageAction4();
                         break;
-                    case ActionKind.GoToFirstPage:
+                    case ActionKind.FirstPage:
                         result = new GoToFirstPageAction4();
                         break;
-                    case ActionKind.GoToEndPage:
+                    case ActionKind.LastPage:
                         result = new GoToEndPageAction4();
                         break;
                     default:
@@ -1213,22 +1213,22 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                     case ActionKind.SetLanguage:
                         result = new SetLanguageAction5() { LanguageName = ((SetLanguageAction)action).Language.TypedValue };
                         break;
-                    case ActionKind.SetActiveParallel:
+                    case ActionKind.SetParallel:
                         result = new SetParallelAction5() { ParallelName = ((SetParallelAction)action).Parallel.TypedValue };
                         break;
                     case ActionKind.SetDeviceFeatures:
                         result = new SetDeviceFeaturesAction5() { Features = ((SetDeviceFeaturesAction)action).Features };
                         break;
-                    case ActionKind.GoToNextPage:
+                    case ActionKind.NextPage:
                         result = new GoToNextPageAction5();
                         break;
-                    case ActionKind.GoToPreviousPage:
+                    case ActionKind.PreviousPage:
                         result = new GoToPreviousPageAction5();
                         break;
-                    case ActionKind.GoToFirstPage:
+                    case ActionKind.FirstPage:
                         result = new GoToFirstPageAction5();
                         break;
-                    case ActionKind.GoToEndPage:
+                    case ActionKind.LastPage:
                         result = new GoToEndPageAction5();
                         break;
                     default:
@@ -1265,22 +1265,22 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                     case ActionKind.SetLanguage:
                         result = new SetLanguageAction6() { LanguageName = ((SetLanguageAction)action).Language.TypedValue };
                         break;
-                    case ActionKind.SetActiveParallel:
+                    case ActionKind.SetParallel:
                         result = new SetParallelAction6() { ParallelName = ((SetParallelAction)action).Parallel.TypedValue };
                         break;
                     case ActionKind.SetDeviceFeatures:
                         result = new SetDeviceFeaturesAction6() { Features = ((SetDeviceFeaturesAction)action).Features };
                         break;
-                    case ActionKind.GoToNextPage:
+                    case ActionKind.NextPage:
                         result = new GoToNextPageAction6();
                         break;
-                    case ActionKind.GoToPreviousPage:
+                    case ActionKind.PreviousPage:
                         result = new GoToPreviousPageAction6();
                         break;
-                    case ActionKind.GoToFirstPage:
+                    case ActionKind.FirstPage:
                         result = new GoToFirstPageAction6();
                         break;
-                    case ActionKind.GoToEndPage:
+                    case ActionKind.LastPage:
                         result = new GoToEndPageAction6();
                         break;
                     default:
@@ -1316,7 +1316,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                     case ActionKind.SetLanguage:
                         result = new SetLanguageAction7() { LanguageName = ((SetLanguageAction)action).Language.TypedValue };
                         break;
-                    case ActionKind.SetActiveParallel:
+                    case ActionKind.SetParallel:
                         result = new SetParallelAction7() { ParallelName = ((SetParallelAction)action).Parallel.TypedValue };
                         break;
                     case ActionKind.SetDeviceFeatures:
@@ -1324,13 +1324,13 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                         break;
                     // From version 7 on, GoToNextPage has no dedicated case, so it goes through
                     // the multi-action default branch with features and ControlID.
-                    case ActionKind.GoToPreviousPage:
+                    case ActionKind.PreviousPage:
                         result = new GoToPreviousPageAction7();
                         break;
-                    case ActionKind.GoToFirstPage:
+                    case ActionKind.FirstPage:
                         result = new GoToFirstPageAction7();
                         break;
-                    case ActionKind.GoToEndPage:
+                    case ActionKind.LastPage:
                         result = new GoToEndPageAction7();
                         break;
                     default:
@@ -1364,19 +1364,19 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                     case ActionKind.SetLanguage:
                         result = new SetLanguageAction201511() { LanguageName = ((SetLanguageAction)action).Language.TypedValue };
                         break;
-                    case ActionKind.SetActiveParallel:
+                    case ActionKind.SetParallel:
                         result = new SetParallelAction201511() { ParallelName = ((SetParallelAction)action).Parallel.TypedValue };
                         break;
                     case ActionKind.SetDeviceFeatures:
                         result = new SetDeviceFeaturesAction201511() { Features = ((SetDeviceFeaturesAction)action).Features };
                         break;
-                    case ActionKind.GoToPreviousPage:
+                    case ActionKind.PreviousPage:
                         result = new GoToPreviousPageAction201511();
                         break;
-                    case ActionKind.GoToFirstPage:
+                    case ActionKind.FirstPage:
                         result = new GoToFirstPageAction201511();
                         break;
-                    case ActionKind.GoToEndPage:
+                    case ActionKind.LastPage:
                         result = new GoToEndPageAction201511();
                         break;
                     default:
@@ -1410,19 +1410,19 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                     case ActionKind.SetLanguage:
                         result = new SetLanguageAction201603() { LanguageName = ((SetLanguageAction)action).Language.TypedValue };
                         break;
-                    case ActionKind.SetActiveParallel:
+                    case ActionKind.SetParallel:
                         result = new SetParallelAction201603() { ParallelName = ((SetParallelAction)action).Parallel.TypedValue };
                         break;
                     case ActionKind.SetDeviceFeatures:
                         result = new SetDeviceFeaturesAction201603() { Features = ((SetDeviceFeaturesAction)action).Features };
                         break;
-                    case ActionKind.GoToPreviousPage:
+                    case ActionKind.PreviousPage:
                         result = new GoToPreviousPageAction201603();
                         break;
-                    case ActionKind.GoToFirstPage:
+                    case ActionKind.FirstPage:
                         result = new GoToFirstPageAction201603();
                         break;
-                    case ActionKind.GoToEndPage:
+                    case ActionKind.LastPage:
                         result = new GoToEndPageAction201603();
                         break;
                     default:
@@ -1456,19 +1456,19 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                     case ActionKind.SetLanguage:
                         result = new SetLanguageAction201606() { LanguageName = ((SetLanguageAction)action).Language.TypedValue };
                         break;
-                    case ActionKind.SetActiveParallel:
+                    case ActionKind.SetParallel:
                         result = new SetParallelAction201606() { ParallelName = ((SetParallelAction)action).Parallel.TypedValue };
                         break;
                     case ActionKind.SetDeviceFeatures:
                         result = new SetDeviceFeaturesAction201606() { Features = ((SetDeviceFeaturesAction)action).Features };
                         break;
-                    case ActionKind.GoToPreviousPage:
+                    case ActionKind.PreviousPage:
                         result = new GoToPreviousPageAction201606();
                         break;
-                    case ActionKind.GoToFirstPage:
+                    case ActionKind.FirstPage:
                         result = new GoToFirstPageAction201606();
                         break;
-                    case ActionKind.GoToEndPage:
+                    case ActionKind.LastPage:
                         result = new GoToEndPageAction201606();
                         break;
                     default:

@@ -195,7 +195,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
 					{
 						Expression = ExpressionDataContractConvert.ConvertExpression201606(pca.Expression.TypedValue)
 					};
-				case B4.ActionKind.ConditionalAction:
+				case B4.ActionKind.Conditional:
 					var condAction = action as B4.ConditionalAction;
 					var condResult = new DC_201606.ConditionalAction201606
 					{
@@ -418,7 +418,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
 					{
 						Expression = ExpressionDataContractConvert.ConvertExpression2(pca.Expression.TypedValue)
 					};
-				case B4.ActionKind.ConditionalAction:
+				case B4.ActionKind.Conditional:
 					var condAction = action as B4.ConditionalAction;
 					var condResult = new DC_201603.ConditionalAction201603
 					{
@@ -624,7 +624,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
 					{
 						Expression = ExpressionDataContractConvert.ConvertExpression2(pca.Expression.TypedValue)
 					};
-				case B4.ActionKind.ConditionalAction:
+				case B4.ActionKind.Conditional:
 					var condAction = action as B4.ConditionalAction;
 					var condResult = new DC_201511.ConditionalAction201511
 					{
@@ -812,7 +812,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
 					{
 						Expression = ExpressionDataContractConvert.ConvertExpression2(pca.Expression.TypedValue)
 					};
-				case B4.ActionKind.ConditionalAction:
+				case B4.ActionKind.Conditional:
 					var condAction = action as B4.ConditionalAction;
 					var condResult = new DC_6.ConditionalAction6
 					{
@@ -1000,7 +1000,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
 					{
 						Expression = ExpressionDataContractConvert.ConvertExpression2(pca.Expression.TypedValue)
 					};
-				case B4.ActionKind.ConditionalAction:
+				case B4.ActionKind.Conditional:
 					var condAction = action as B4.ConditionalAction;
 					return new DC_5.ConditionalAction5()
 					{
@@ -1161,7 +1161,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
 					{
 						Expression = ExpressionDataContractConvert.ConvertExpression2(pca.Expression.TypedValue)
 					};
-				case B4.ActionKind.ConditionalAction:
+				case B4.ActionKind.Conditional:
 					var condAction = action as B4.ConditionalAction;
 					return new DC_4.ConditionalAction4()
 					{

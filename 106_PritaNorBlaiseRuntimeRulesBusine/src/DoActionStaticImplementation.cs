@@ -388,7 +388,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 
                     IDataValue<decimal> realDataValue = iDataValue as IDataValue<decimal>;
 
-                    if (baseObjectValue.DataType == ValueDataType.Real && realDataValue != null)
+                    if (baseObjectValue.DataType == ValueDataType.Decimal && realDataValue != null)
                     {
                         if (baseObjectValue is DecimalObjectValue)
                         {
@@ -405,7 +405,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
                     // decimal.MinValue is ignored the same way.
                     decimal decimalValue = decimal.MinValue;
                     IDataValue<decimal> intDataValue;
-                    if (baseObjectValue.DataType == ValueDataType.Real)
+                    if (baseObjectValue.DataType == ValueDataType.Decimal)
                     {
                         if (baseObjectValue is DecimalObjectValue)
                         {

@@ -349,7 +349,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 			if (validatedField != null && validatedField.Answer != null) 
 			{
 				//Always convert integer to decimalanswervalue, fix issue #2400
-				if (validatedField.Answer.AnswerDataType == ValueDataType.IntegerValue) 
+				if (validatedField.Answer.AnswerDataType == ValueDataType.Integer) 
 				{
 					IntegerAnswerValue integerAnswerValue = validatedField.Answer as IntegerAnswerValue;
 
@@ -366,7 +366,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 
 					field.Answer = temp;
 				}
-				else if (validatedField.Answer.AnswerDataType == ValueDataType.DecimalValue) 
+				else if (validatedField.Answer.AnswerDataType == ValueDataType.Decimal) 
 				{
 					field.Answer = validatedField.Answer as DecimalAnswerValue;
 				}

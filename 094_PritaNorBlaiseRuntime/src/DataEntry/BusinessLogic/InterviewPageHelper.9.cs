@@ -39,7 +39,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 					ValueDataType answerDataType = answerValue.AnswerDataType;
 					switch (answerDataType)
 					{
-						case ValueDataType.StringADT:
+						case ValueDataType.String:
 							var stringAnswerValue = answerValue as StringAnswerValue;
 							if (stringAnswerValue == null || stringAnswerValue.AnswerValue == null)
 							{
@@ -56,7 +56,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 								valueText = GetEscapedText(stringAnswerValue.AnswerValue.Value);
 							}
 							break;
-						case ValueDataType.IntegerADT:
+						case ValueDataType.Integer:
 							var integerAnswerValue = answerValue as IntegerAnswerValue;
 							if (integerAnswerValue == null || (integerAnswerValue.AnswerValue == null))
 							{
@@ -64,7 +64,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 							}
 							valueText = Convert.ToString(integerAnswerValue.AnswerValue.Value);
 							break;
-						case ValueDataType.DecimalADT:
+						case ValueDataType.Decimal:
 							var decimalAnswerValue = answerValue as DecimalAnswerValue;
 							if (decimalAnswerValue == null || (decimalAnswerValue.AnswerValue == null))
 							{
@@ -102,7 +102,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 							}
 
 							break;
-						case ValueDataType.DateADT:
+						case ValueDataType.Date:
 							var dateAnswerValue = answerValue as DateAnswerValue;
 							if (dateAnswerValue == null || (dateAnswerValue.AnswerValue == null))
 							{
@@ -118,7 +118,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 								valueText = dateAnswerValue.AnswerValue.Value.ToShortDateString();
 							}
 							break;
-						case ValueDataType.TimeADT:
+						case ValueDataType.Time:
 							var timeAnswerValue = answerValue as TimeAnswerValue;
 							if (timeAnswerValue == null || (timeAnswerValue.AnswerValue == null))
 							{
@@ -137,7 +137,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 								valueText = dateTimeValue.ToShortTimeString();
 							}
 							break;
-						case ValueDataType.CompoundOfIntegerADT:
+						case ValueDataType.ListOfIntegers:
 							var compoundOfIntegerAnswerValue = answerValue as ListOfIntegersAnswerValue;
 							// Unlike the other cases, AnswerValue itself is not null-checked here
 							// before .Value is read.

@@ -15,17 +15,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues
         Date,
         Time,
         ListOfIntegers,
-
-        Real = Decimal,
-        IntegerValue = Integer,
-        DecimalValue = Decimal,
-        CompoundOfInteger = ListOfIntegers,
-        StringADT = String,
-        IntegerADT = Integer,
-        DecimalADT = Decimal,
-        DateADT = Date,
-        TimeADT = Time,
-        CompoundOfIntegerADT = ListOfIntegers
     }
 
     [DataContract(Namespace = "http://www.blaise.com/common/2013/03")]

@@ -1135,7 +1135,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         break;
                     #endregion
                     #region  Conditional.
-                    case ActionKind.ConditionalAction:
+                    case ActionKind.Conditional:
                         ConditionalAction cond = peekAction.Current as ConditionalAction;
                         // The chosen branch is pushed on the stack. The following MoveNext then
                         // steps onto its first action; an empty branch is popped at once and
