@@ -137,7 +137,7 @@ namespace PritaNor.Blaise.Layout.Controls
                 {
                     foreach (var runElement in ((item as Paragraph).Runs).SelectMany(run => run.Elements))
                     {
-                        if (runElement.Kind == ElementKind.SystemText)
+                        if (runElement.Kind == ElementKind.System)
                         {
                             texts.Add(runElement as SystemText);
                         }
@@ -151,7 +151,7 @@ namespace PritaNor.Blaise.Layout.Controls
                         {
                             foreach (var runElement in paragraph.Runs.SelectMany(run => run.Elements))
                             {
-                                if (runElement.Kind == ElementKind.SystemText)
+                                if (runElement.Kind == ElementKind.System)
                                 {
                                     texts.Add(runElement as SystemText);
                                 }

@@ -22,7 +22,6 @@ namespace PritaNor.Blaise.Layout.TextMarkup
 		Video,
 		Bold, Italic, Group, LineBreak, LineBreakElement, Paragraphelement, Span, VariableDescription,
 		TextValue,
-		ButtonElement = Button, EllipseElement = Ellipse, HyperlinkElement = Hyperlink, ImageElement = Image, LineElement = Line, RectangleElement = Rectangle, TextElement = Literal, Text = Literal, SystemText = System,
 	}
 
     /// <summary>

@@ -593,7 +593,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
                 // same way.
                 case LTS.ElementKind.Tab:
                     return null;
-                case LTS.ElementKind.Text:
+                case LTS.ElementKind.Literal:
                 // TextValue is serialized exactly like plain Text. Both are read as a TextElement,
                 // so any distinction between them is not kept in the contract.
                 case LTS.ElementKind.TextValue:
@@ -702,7 +702,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
                 // so the element list can end up shorter than the source run.
                 case LTS.ElementKind.Tab:
                     return null;
-                case LTS.ElementKind.Text:
+                case LTS.ElementKind.Literal:
                 case LTS.ElementKind.TextValue:
                     return new TextElement5 { Text = (element as LTS.TextElement).Text };
                 case LTS.ElementKind.Image:
@@ -801,7 +801,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
                     // Up to version 4, tabs are kept as explicit elements carrying their repeat
                     // Count.
                     return new TabElement4 { Count = (element as LTS.TabElement).Count };
-                case LTS.ElementKind.Text:
+                case LTS.ElementKind.Literal:
                 case LTS.ElementKind.TextValue:
                     return new TextElement4 { Text = (element as LTS.TextElement).Text };
                 case LTS.ElementKind.Image:
@@ -849,7 +849,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
             {
                 case LTS.ElementKind.Tab:
                     return new TabElement3 { Count = (element as LTS.TabElement).Count };
-                case LTS.ElementKind.Text:
+                case LTS.ElementKind.Literal:
                 case LTS.ElementKind.TextValue:
                     return new TextElement3 { Text = (element as LTS.TextElement).Text };
                 case LTS.ElementKind.Image:
@@ -890,7 +890,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
             {
                 case LTS.ElementKind.Tab:
                     return new TabElement2 { Count = (element as LTS.TabElement).Count };
-                case LTS.ElementKind.Text:
+                case LTS.ElementKind.Literal:
                 case LTS.ElementKind.TextValue:
                     return new TextElement2 { Text = (element as LTS.TextElement).Text };
                 case LTS.ElementKind.Image:
@@ -925,7 +925,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
             {
                 case LTS.ElementKind.Tab:
                     return new TabElement { Count = (element as LTS.TabElement).Count };
-                case LTS.ElementKind.Text:
+                case LTS.ElementKind.Literal:
                 case LTS.ElementKind.TextValue:
                     return new TextElement { Text = (element as LTS.TextElement).Text };
                 case LTS.ElementKind.Image:

@@ -51,7 +51,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                 case ElementKind.VariableDescription:
                     return null;
 
-                case ElementKind.Text:
+                case ElementKind.Literal:
                 // Group shares the Text branch and is cast to TextElement. A Group element that is
                 // not a TextElement would throw InvalidCastException here. Only Text is copied, so
                 // nothing else on a group reaches the output.
@@ -211,7 +211,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                 case ElementKind.VariableDescription:
                     return null;
 
-                case ElementKind.Text:
+                case ElementKind.Literal:
                 // Group is cast to TextElement, exactly as in the 201606 branch, and keeps only
                 // its Text.
                 case ElementKind.Group:

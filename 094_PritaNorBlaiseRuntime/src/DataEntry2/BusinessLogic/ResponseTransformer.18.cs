@@ -25,7 +25,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                 // at run time or this cast throws InvalidCastException; only the text is carried
                 // over.
                 case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Paragraphelement:
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.TextElement:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Literal:
                     {
                         // Each cast relies on Kind matching the run-time type; an element whose
                         // Kind disagrees with its class makes the cast throw InvalidCastException.
@@ -36,7 +36,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         };
                     }
 
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.ImageElement:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Image:
                     {
                         PritaNor.Blaise.Layout.TextMarkup.ImageElement source = (PritaNor.Blaise.Layout.TextMarkup.ImageElement)element;
                         return new PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.ImageElement201511()
@@ -52,7 +52,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         };
                     }
 
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.HyperlinkElement:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Hyperlink:
                     {
                         PritaNor.Blaise.Layout.TextMarkup.HyperlinkElement source = (PritaNor.Blaise.Layout.TextMarkup.HyperlinkElement)element;
                         return new PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.HyperlinkElement201511()
@@ -66,7 +66,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         };
                     }
 
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.EllipseElement:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Ellipse:
                     {
                         PritaNor.Blaise.Layout.TextMarkup.EllipseElement source = (PritaNor.Blaise.Layout.TextMarkup.EllipseElement)element;
                         return new PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.EllipseElement201511()
@@ -80,7 +80,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         };
                     }
 
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.LineElement:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Line:
                     {
                         PritaNor.Blaise.Layout.TextMarkup.LineElement source = (PritaNor.Blaise.Layout.TextMarkup.LineElement)element;
                         return new PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.LineElement201511()
@@ -94,7 +94,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         };
                     }
 
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.RectangleElement:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Rectangle:
                     {
                         PritaNor.Blaise.Layout.TextMarkup.RectangleElement source = (PritaNor.Blaise.Layout.TextMarkup.RectangleElement)element;
                         return new PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.RectangleElement201511()
@@ -109,7 +109,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         };
                     }
 
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.ButtonElement:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Button:
                     {
                         PritaNor.Blaise.Layout.TextMarkup.ButtonElement source = (PritaNor.Blaise.Layout.TextMarkup.ButtonElement)element;
                         return new PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.ButtonElement201511()
@@ -155,7 +155,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                 // A paragraph must be a TextElement at run time or the cast throws; only its text
                 // goes into the result.
                 case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Paragraphelement:
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.TextElement:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Literal:
                     {
                         PritaNor.Blaise.Layout.TextMarkup.TextElement source = (PritaNor.Blaise.Layout.TextMarkup.TextElement)element;
                         return new PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.TextElement8()
@@ -164,7 +164,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         };
                     }
 
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.ImageElement:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Image:
                     {
                         PritaNor.Blaise.Layout.TextMarkup.ImageElement source = (PritaNor.Blaise.Layout.TextMarkup.ImageElement)element;
                         return new PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.ImageElement8()
@@ -180,7 +180,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         };
                     }
 
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.HyperlinkElement:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Hyperlink:
                     {
                         PritaNor.Blaise.Layout.TextMarkup.HyperlinkElement source = (PritaNor.Blaise.Layout.TextMarkup.HyperlinkElement)element;
                         return new PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.HyperlinkElement8()
@@ -194,7 +194,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         };
                     }
 
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.EllipseElement:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Ellipse:
                     {
                         PritaNor.Blaise.Layout.TextMarkup.EllipseElement source = (PritaNor.Blaise.Layout.TextMarkup.EllipseElement)element;
                         return new PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.EllipseElement8()
@@ -208,7 +208,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         };
                     }
 
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.LineElement:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Line:
                     {
                         PritaNor.Blaise.Layout.TextMarkup.LineElement source = (PritaNor.Blaise.Layout.TextMarkup.LineElement)element;
                         return new PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.LineElement8()
@@ -222,7 +222,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         };
                     }
 
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.RectangleElement:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Rectangle:
                     {
                         PritaNor.Blaise.Layout.TextMarkup.RectangleElement source = (PritaNor.Blaise.Layout.TextMarkup.RectangleElement)element;
                         return new PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.RectangleElement8()
@@ -237,7 +237,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         };
                     }
 
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.ButtonElement:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Button:
                     {
                         PritaNor.Blaise.Layout.TextMarkup.ButtonElement source = (PritaNor.Blaise.Layout.TextMarkup.ButtonElement)element;
                         return new PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup.ButtonElement8()

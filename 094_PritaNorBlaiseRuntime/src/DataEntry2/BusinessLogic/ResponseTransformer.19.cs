@@ -33,7 +33,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                 // Span shares the Text branch, so a Span element must be a TextElement for this
                 // cast to succeed.
                 case ElementKind.Span:
-                case ElementKind.Text:
+                case ElementKind.Literal:
                     return new dataContract.Common.TextMarkup.TextElement7
                            {
                                Text = ((TextElement) element).Text
@@ -138,7 +138,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     return null;
                 // Span relies on being a TextElement, as in version 7.
                 case ElementKind.Span:
-                case ElementKind.Text:
+                case ElementKind.Literal:
                     return new dataContract.Common.TextMarkup.TextElement6
                            {
                                Text = ((TextElement) element).Text
@@ -240,7 +240,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     return null;
                 // Span is treated as a TextElement, as in the other versions.
                 case ElementKind.Span:
-                case ElementKind.Text:
+                case ElementKind.Literal:
                     return new dataContract.Common.TextMarkup.TextElement5()
                            {
                                Text = ((TextElement) element).Text
