@@ -21,7 +21,7 @@ namespace PritaNor.Blaise.Tests.Data.Interface
             var dataInterface = new DataInterface();
             dataInterface.DataModelFileName = "Survey.bmix";
             dataInterface.DataPartitionType = DataPartitionTypeEnum.Stream;
-            dataInterface.ConnectionInfo.DataSource = DataSourceTypeEnum.SqLite;
+            dataInterface.ConnectionInfo.DataSource = DataSourceTypeEnum.SQLite;
             var catalog = new Catalog();
             var schema = new Schema();
             catalog.Schemas.Add(schema.Name, schema);
@@ -70,7 +70,7 @@ namespace PritaNor.Blaise.Tests.Data.Interface
             DataInterface clone = DataInterface.Clone(dataInterface, false);
 
             Assert.Equal(0, clone.TableCount);
-            Assert.Equal(DataSourceTypeEnum.SqLite, clone.ConnectionInfo.DataSource);
+            Assert.Equal(DataSourceTypeEnum.SQLite, clone.ConnectionInfo.DataSource);
             Assert.Equal(1, DataInterface.Clone(dataInterface, true).TableCount);
         }
     }

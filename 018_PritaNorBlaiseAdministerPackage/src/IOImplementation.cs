@@ -1341,7 +1341,7 @@ namespace PritaNor.Blaise.Administer.Package
                     // databases; otherwise the .bdbx default stays.
                     if (dataInterfaceInDataFile != null && dataInterfaceInDataFile.ConnectionInfo.IsFileBased)
                     {
-                        if (dataInterfaceInDataFile.ConnectionInfo.DataSource == DataSourceTypeEnum.BlaiseDatabase)
+                        if (dataInterfaceInDataFile.ConnectionInfo.DataSource == DataSourceTypeEnum.Blaise)
                         {
                             var dbFn = dataInterfaceInDataFile.ConnectionInfo.GetDatabaseFileName();
                             if (!string.IsNullOrEmpty(dbFn))

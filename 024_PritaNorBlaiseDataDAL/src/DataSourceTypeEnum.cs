@@ -58,19 +58,6 @@ namespace PritaNor.Blaise.Data.DAL
 		/// </summary>
 		BlaiseDataService   = 12,
 
-		// The names the other parts use for the sources above
-		BlaiseDatabase		= Blaise,
-		Bdb					= Blaise,
-		MsSqlServer			= SQL,
-		SQLServer			= SQL,
-		MSSQL				= SQL,
-		SqLite				= SQLite,
-		BdbLite				= SQLite,
-		BLAISETEXT			= Text,
-		TextFile			= Text,
-		BLAISEXML			= XML,
-		Xml					= XML,
-
 		// Sources the other parts tell apart from those above
 		SQLiteFile			= 13,
 		SQLite_UNC			= 14,

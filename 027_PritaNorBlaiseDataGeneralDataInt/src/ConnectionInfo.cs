@@ -106,7 +106,7 @@ namespace PritaNor.Blaise.Data.GeneralDataInterface
             return DataFormatTypeEnum.Delimited;
           case DataSourceTypeEnum.Excel:
             return DataFormatTypeEnum.Excel;
-          case DataSourceTypeEnum.Xml:
+          case DataSourceTypeEnum.XML:
             return DataFormatTypeEnum.Xml;
           case DataSourceTypeEnum.Unknown:
             return DataFormatTypeEnum.Unknown;
@@ -132,7 +132,7 @@ namespace PritaNor.Blaise.Data.GeneralDataInterface
     {
       get
       {
-        return _dataSource == DataSourceTypeEnum.Excel || _dataSource == DataSourceTypeEnum.Xml ||
+        return _dataSource == DataSourceTypeEnum.Excel || _dataSource == DataSourceTypeEnum.XML ||
           _dataSource == DataSourceTypeEnum.Access || _dataSource == DataSourceTypeEnum.CSV ||
           _dataSource == DataSourceTypeEnum.SQLiteFile;
       }
@@ -171,7 +171,7 @@ namespace PritaNor.Blaise.Data.GeneralDataInterface
           case DataSourceTypeEnum.Access:
           case DataSourceTypeEnum.CSV:
           case DataSourceTypeEnum.Excel:
-          case DataSourceTypeEnum.Xml:
+          case DataSourceTypeEnum.XML:
           case DataSourceTypeEnum.SQLiteFile:
             var csb = new BlaiseConnectionStringBuilder(cs);
             if (!string.IsNullOrWhiteSpace(csb.DataSource) && !Path.IsPathRooted(csb.DataSource))
@@ -203,7 +203,7 @@ namespace PritaNor.Blaise.Data.GeneralDataInterface
             case DataSourceTypeEnum.Access:
             case DataSourceTypeEnum.CSV:
             case DataSourceTypeEnum.Excel:
-            case DataSourceTypeEnum.Xml:
+            case DataSourceTypeEnum.XML:
             case DataSourceTypeEnum.SQLiteFile:
               if (!string.IsNullOrWhiteSpace(csb.DataSource) && !Path.IsPathRooted(csb.DataSource))
               {

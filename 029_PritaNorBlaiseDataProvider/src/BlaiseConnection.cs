@@ -171,7 +171,7 @@ namespace PritaNor.Blaise.Data.Provider
 				// callers must expect null.
 				switch (_dataInterface.ConnectionInfo.DataSource)
 				{
-					case DataSourceTypeEnum.BdbLite:
+					case DataSourceTypeEnum.SQLite:
 					case DataSourceTypeEnum.Bdbx:
 						return SQLiteCommandBuilder.Value;
 
@@ -519,7 +519,7 @@ namespace PritaNor.Blaise.Data.Provider
 								// This creates the bdbx database from the data model, then Open
 								// below loads the newly created data file through the connection
 								// string.
-								var dataInterface = DataInterfaceFactory.CreateBlaiseDataInterface(dataModelFileName, bdbxFilename, fileNameDatabase, librarySearchPath, DataSourceTypeEnum.BdbLite);
+								var dataInterface = DataInterfaceFactory.CreateBlaiseDataInterface(dataModelFileName, bdbxFilename, fileNameDatabase, librarySearchPath, DataSourceTypeEnum.SQLite);
 								DataInterfaceFactory.CreateBlaiseDatabase(dataInterface);
 
 								Open();
@@ -659,16 +659,16 @@ namespace PritaNor.Blaise.Data.Provider
 			switch (_dataInterface.ConnectionInfo.DataSource)
 			{
 				case DataSourceTypeEnum.Bdix:
-				case DataSourceTypeEnum.Bdb:
+				case DataSourceTypeEnum.Blaise:
 				case DataSourceTypeEnum.Access:
-				case DataSourceTypeEnum.BdbLite:
+				case DataSourceTypeEnum.SQLite:
 					if (!Path.IsPathRooted(result))
 					{
 						result = Path.Combine(Path.GetDirectoryName(_dataInterface.FileName), fileName);
 					}
 					break;
 
-				case DataSourceTypeEnum.MsSqlServer:
+				case DataSourceTypeEnum.SQL:
 					break;
 
 				case DataSourceTypeEnum.Bdbx:
@@ -683,9 +683,9 @@ namespace PritaNor.Blaise.Data.Provider
 			switch (dataInterface.ConnectionInfo.DataSource)
 			{
 				case DataSourceTypeEnum.Bdix:
-				case DataSourceTypeEnum.Bdb:
+				case DataSourceTypeEnum.Blaise:
 				case DataSourceTypeEnum.Access:
-				case DataSourceTypeEnum.BdbLite:
+				case DataSourceTypeEnum.SQLite:
 
 					var connectionStringBuilder = new BlaiseConnectionStringBuilder(result);
 					// A relative data source becomes relative to the data interface file's folder,
@@ -697,7 +697,7 @@ namespace PritaNor.Blaise.Data.Provider
 					}
 					break;
 
-				case DataSourceTypeEnum.MsSqlServer:
+				case DataSourceTypeEnum.SQL:
 					break;
 
 				case DataSourceTypeEnum.Bdbx:

@@ -1755,7 +1755,7 @@ namespace PritaNor.Blaise.Data.Provider
                 dataRecord = _blaiseConnection.GetDataRecord();
 
                 //This is the only version in which a TDF can be written...
-                if (_blaiseConnection.DataInterface.ConnectionInfo.DataSource == DataSourceTypeEnum.TextFile)
+                if (_blaiseConnection.DataInterface.ConnectionInfo.DataSource == DataSourceTypeEnum.Text)
                 {
                     formInfoKey = UpdateTextFile(recordData, dataRecord, tableAdapters, connection);
                 }

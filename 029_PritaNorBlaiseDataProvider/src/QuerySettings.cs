@@ -886,7 +886,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                 
 												// In HideActionsPartition, status columns are added
 												// only for MSSQL sources.
-												if (_dataInterface.ConnectionInfo.DataSource == DataSourceTypeEnum.MSSQL && hasSpecialAnswers)
+												if (_dataInterface.ConnectionInfo.DataSource == DataSourceTypeEnum.SQL && hasSpecialAnswers)
 												{
 													stbSelectedFields.Append(string.Format(",status({0})", field));
 												}

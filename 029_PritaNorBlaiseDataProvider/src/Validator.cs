@@ -52,7 +52,7 @@ namespace PritaNor.Blaise.Data.Provider
       // A SQLServer source allows only the Basic partition type and a SQLServerLink source allows
       // only Alternative1. Other source types are not restricted here. A mismatch is reported as
       // an error but does not stop validation.
-      if ((ds == DataSourceTypeEnum.SQLServer) && (dpt != DataPartitionTypeEnum.Basic))
+      if ((ds == DataSourceTypeEnum.SQL) && (dpt != DataPartitionTypeEnum.Basic))
       {
         messages.Add(new ValidationMessage(InvolvedItemType.Connection, MessageType.Error, String.Format("With data source type {0} is only {1} allowed as data partition type.", ds.ToString(), DataPartitionTypeEnum.Basic.ToString()), null));
       }
@@ -1112,7 +1112,7 @@ namespace PritaNor.Blaise.Data.Provider
       // SQLServerLink rule in ValidateDataPartitionType, and Basic satisfies the SQLServer rule.
       DataPartitionTypeEnum result = DataPartitionTypeEnum.Alternative1;
 
-      if (ds == DataSourceTypeEnum.SQLServer)
+      if (ds == DataSourceTypeEnum.SQL)
       {
         result = DataPartitionTypeEnum.Basic;
       }

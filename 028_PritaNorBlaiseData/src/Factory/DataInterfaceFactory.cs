@@ -72,7 +72,7 @@ namespace PritaNor.Blaise.Data.Factory
                 throw ex;
             }
         }
-        public static DataInterface CreateAuxiliaryDatabase(DataInterface mainDataInterface, string dataModelFileName, string databaseFileName, string dataInterfaceFileName, string librarySearchPath, DataSourceTypeEnum dataSourceType = DataSourceTypeEnum.SqLite)
+        public static DataInterface CreateAuxiliaryDatabase(DataInterface mainDataInterface, string dataModelFileName, string databaseFileName, string dataInterfaceFileName, string librarySearchPath, DataSourceTypeEnum dataSourceType = DataSourceTypeEnum.SQLite)
         {
             if (mainDataInterface == null)
             {
@@ -143,14 +143,14 @@ namespace PritaNor.Blaise.Data.Factory
                     string connectionString = dataInterface.ConnectionInfo.GetConnectionString(Util.GetInternalPWD());
                     switch (dataInterface.ConnectionInfo.DataSource)
                     {
-                        case DataSourceTypeEnum.SqLite:
+                        case DataSourceTypeEnum.SQLite:
                             if (!String.IsNullOrWhiteSpace(connectionString))
                             {
                                 connection = new SQLiteConnection(connectionString, false);
                             }
                             commandBuilder = SQLiteCommandBuilder.Value;
                             break;
-                        case DataSourceTypeEnum.BLAISETEXT:
+                        case DataSourceTypeEnum.Text:
                             break;
                     }
                     var catalog = new Catalog();
@@ -259,14 +259,14 @@ namespace PritaNor.Blaise.Data.Factory
                 // gets one flat table built later, and XML gets only the form table.
                 switch (dataInterface.ConnectionInfo.DataSource)
                 {
-                    case DataSourceTypeEnum.SqLite:
+                    case DataSourceTypeEnum.SQLite:
                         dataInterface.DataPartitionType = DataPartitionTypeEnum.Stream;
                         CreateTableDefinitions(dataInterface, false, null, null);
                         break;
-                    case DataSourceTypeEnum.BLAISETEXT:
+                    case DataSourceTypeEnum.Text:
                         dataInterface.DataPartitionType = DataPartitionTypeEnum.SingleTable;
                         break;
-                    case DataSourceTypeEnum.BLAISEXML:
+                    case DataSourceTypeEnum.XML:
                         dataInterface.DataPartitionType = DataPartitionTypeEnum.Stream;
                         AddDefaultTableStructure(dataInterface);
                         break;
@@ -321,7 +321,7 @@ namespace PritaNor.Blaise.Data.Factory
         /// <param name="dataInterfaceFileName">Name of the data interface file.</param>
         /// <param name="librarySearchPath">Library search path.</param>
         public static DataInterface CreateBlaiseDataInterface(string dataModelFileName, string databaseFileName, 
-            string dataInterfaceFileName, string librarySearchPath, DataSourceTypeEnum dataSourceType = DataSourceTypeEnum.SqLite)
+            string dataInterfaceFileName, string librarySearchPath, DataSourceTypeEnum dataSourceType = DataSourceTypeEnum.SQLite)
         {
             if (String.IsNullOrEmpty(dataInterfaceFileName))
             {
@@ -423,7 +423,7 @@ namespace PritaNor.Blaise.Data.Factory
             {
                 switch (dataInterface.ConnectionInfo.DataSource)
                 {
-                    case DataSourceTypeEnum.SqLite:
+                    case DataSourceTypeEnum.SQLite:
                     case DataSourceTypeEnum.SQLiteFile:
                         // A command builder is used only when a connection string exists. Without
                         // it, table and column names are not made to fit database rules.
@@ -432,12 +432,12 @@ namespace PritaNor.Blaise.Data.Factory
                             commandBuilder = SQLiteCommandBuilder.Value;
                         }
                         break;
-                    case DataSourceTypeEnum.BLAISETEXT:
+                    case DataSourceTypeEnum.Text:
                         break;
                 }
 
                 // An identifier column is used for database sources and for XML.
-                bool hasIdentifierColumn = (commandBuilder != null || dataInterface.ConnectionInfo.DataSource == DataSourceTypeEnum.BLAISEXML);
+                bool hasIdentifierColumn = (commandBuilder != null || dataInterface.ConnectionInfo.DataSource == DataSourceTypeEnum.XML);
                 bool generic = dataInterface.DataPartitionType == DataPartitionTypeEnum.GenericInDepth || 
                     dataInterface.DataPartitionType == DataPartitionTypeEnum.GenericStream;
                 Columns pkColumns = CreatePrimaryKeyColumns(commandBuilder, preparedDataModel, generic, prepareForDataVersioning, hasIdentifierColumn);
@@ -560,7 +560,7 @@ namespace PritaNor.Blaise.Data.Factory
                         CreateFormInfoTable(dataInterface, commandBuilder, preparedDataModel, dataRecord, schema, generic, prepareForDataVersioning, pkColumns);
 
                         // XML sources keep only the form table and have no Dml table.
-                        if (dataInterface.ConnectionInfo.DataSource != DataSourceTypeEnum.BLAISEXML)
+                        if (dataInterface.ConnectionInfo.DataSource != DataSourceTypeEnum.XML)
                         {
                             CreateDmlTable(commandBuilder, preparedDataModel, schema, generic, pkColumns);
                         }
@@ -582,8 +582,8 @@ namespace PritaNor.Blaise.Data.Factory
 
                 // Trigram tables are made once, for the first trigram key, and only for database
                 // sources.
-                if (dataInterface.ConnectionInfo.DataSource != DataSourceTypeEnum.BLAISEXML &&
-                    dataInterface.ConnectionInfo.DataSource != DataSourceTypeEnum.BLAISETEXT)
+                if (dataInterface.ConnectionInfo.DataSource != DataSourceTypeEnum.XML &&
+                    dataInterface.ConnectionInfo.DataSource != DataSourceTypeEnum.Text)
                 {
                     foreach (IKeyDefinition metaDef in preparedDataModel.Keys)
                     {
@@ -644,7 +644,7 @@ namespace PritaNor.Blaise.Data.Factory
             {
                 switch (dataInterface.ConnectionInfo.DataSource)
                 {
-                    case DataSourceTypeEnum.SqLite:
+                    case DataSourceTypeEnum.SQLite:
                         if (!String.IsNullOrWhiteSpace(dataInterface.ConnectionInfo.GetConnectionString(Util.GetInternalPWD())))
                         {
                             commandBuilder = SQLiteCommandBuilder.Value;
@@ -899,8 +899,8 @@ namespace PritaNor.Blaise.Data.Factory
             // Database sources build tables, keys, indexes and sequences. Text and XML sources
             // only prepare a data file.
             if (dataInterface.ConnectionInfo.DataSource != DataSourceTypeEnum.Unknown &&
-                dataInterface.ConnectionInfo.DataSource != DataSourceTypeEnum.BLAISETEXT &&
-                dataInterface.ConnectionInfo.DataSource != DataSourceTypeEnum.BLAISEXML)
+                dataInterface.ConnectionInfo.DataSource != DataSourceTypeEnum.Text &&
+                dataInterface.ConnectionInfo.DataSource != DataSourceTypeEnum.XML)
             {
                 if (connection == null)
                 {
@@ -953,7 +953,7 @@ namespace PritaNor.Blaise.Data.Factory
                 {
                     switch (dataInterface.ConnectionInfo.DataSource)
                     {
-                        case DataSourceTypeEnum.BLAISETEXT:
+                        case DataSourceTypeEnum.Text:
 
                             if (dataRecord == null)
                             {
@@ -962,7 +962,7 @@ namespace PritaNor.Blaise.Data.Factory
 
                             CreateTextFile(dataFile, dataInterface, dataModel, dataRecord);
                             break;
-                        case DataSourceTypeEnum.BLAISEXML:
+                        case DataSourceTypeEnum.XML:
 
                             CreateXmlFileWithStartElement(dataFile, dataModel.Name, blaise4CompatibleXml);
                             break;
@@ -3148,7 +3148,7 @@ namespace PritaNor.Blaise.Data.Factory
             {
                 switch (dataInterface.ConnectionInfo.DataSource)
                 {
-                    case DataSourceTypeEnum.SqLite:
+                    case DataSourceTypeEnum.SQLite:
                     case DataSourceTypeEnum.SQLiteFile:
 
                         // The rooted connection string is used so that a relative data file is
