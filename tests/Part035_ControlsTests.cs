@@ -23,6 +23,13 @@ namespace PritaNor.Blaise.Tests.Layout.Controls
         }
 
         [Fact]
+        public void GroupReference_IsNamedAfterItsDefinitionKind()
+        {
+            Assert.Equal("TableGroup", new TableGroupExpressionReference().Name);
+            Assert.Equal("OtherSpecifyGroup", new OtherSpecifyGroupExpressionReference().Name);
+        }
+
+        [Fact]
         public void DefaultTemplateWrittenAsXmlIsReadBack()
         {
             Template template = Template.GetDefaultTemplates(TemplateTarget.FieldPane).First();

@@ -121,7 +121,7 @@ namespace PritaNor.Blaise.Layout.Controls
         {
             return (
                         kind == ObjectDefinitionKind.FieldPropertyCategory ||
-                        kind == ObjectDefinitionKind.ValueSetMemberCategory
+                        kind == ObjectDefinitionKind.Category
                    );
         }
 

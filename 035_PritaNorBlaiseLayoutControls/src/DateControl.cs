@@ -493,18 +493,18 @@ namespace PritaNor.Blaise.Layout.Controls {
 			switch (kind) {
 				case ObjectDefinitionKind.Field:
 					return new FieldExpressionReference();
-				case ObjectDefinitionKind.Group:
+				case ObjectDefinitionKind.TableGroup:
 					return new TableGroupExpressionReference();
-				case ObjectDefinitionKind.GroupRow:
+				case ObjectDefinitionKind.RowGroup:
 					return new RowGroupExpressionReference();
-				case ObjectDefinitionKind.GroupOneRow:
+				case ObjectDefinitionKind.OtherSpecifyGroup:
 					return new OtherSpecifyGroupExpressionReference();
 					
 				case ObjectDefinitionKind.Category:
 					return new CategoryExpressionReference();
 				case ObjectDefinitionKind.SpecialAnswer:
 					return new SpecialAnswerExpressionReference();
-				case ObjectDefinitionKind.Section:
+				case ObjectDefinitionKind.SectionGroup:
 					return new SectionGroupExpressionReference();
 				case ObjectDefinitionKind.Language:
 					return new LanguageExpressionReference();

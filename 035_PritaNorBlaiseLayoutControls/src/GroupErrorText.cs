@@ -72,9 +72,9 @@ namespace PritaNor.Blaise.Layout.Controls
 		{
 			switch (kind)
 			{
-			case ObjectDefinitionKind.Section:
-			case ObjectDefinitionKind.Page:
-			case ObjectDefinitionKind.Group:
+			case ObjectDefinitionKind.SectionGroup:
+			case ObjectDefinitionKind.PageObjects:
+			case ObjectDefinitionKind.TableGroup:
 				return true;
 
 			default:

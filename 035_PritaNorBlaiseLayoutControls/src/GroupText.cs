@@ -148,8 +148,8 @@ namespace PritaNor.Blaise.Layout.Controls
             // definition kind is ignored by the Definition setter.
             switch (kind)
             {
-                case ObjectDefinitionKind.Block:
-                case ObjectDefinitionKind.Table:
+                case ObjectDefinitionKind.SectionGroup:
+                case ObjectDefinitionKind.TableGroup:
                 case ObjectDefinitionKind.Loop:
                 case ObjectDefinitionKind.Grid:
                     return true;

@@ -32,7 +32,7 @@ namespace PritaNor.Blaise.Layout.Controls
         protected override void AddReferences(ExpressionReferenceCollection references)
         {
             AddDefinitionReference(references, ObjectDefinitionKind.Category);
-            AddDefinitionReference(references, ObjectDefinitionKind.Polymorphism);
+            AddDefinitionReference(references, ObjectDefinitionKind.OtherSpecifyGroup);
         }
         
         /// <summary>

@@ -38,7 +38,7 @@ namespace PritaNor.Blaise.Layout.Controls
         protected override void AddReferences(ExpressionReferenceCollection references)
         {
             AddDefinitionReference(references, ObjectDefinitionKind.Category);
-			AddDefinitionReference(references, ObjectDefinitionKind.Polymorphism);
+			AddDefinitionReference(references, ObjectDefinitionKind.OtherSpecifyGroup);
         }
 
         protected override int DefaultCount

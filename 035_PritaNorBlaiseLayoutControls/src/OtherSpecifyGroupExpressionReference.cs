@@ -8,7 +8,7 @@ namespace PritaNor.Blaise.Layout.Controls
 	/// </summary>
 	public class OtherSpecifyGroupExpressionReference : GroupExpressionReference
 	{
-	    public OtherSpecifyGroupExpressionReference() : base(ObjectDefinitionKind.Other)
+	    public OtherSpecifyGroupExpressionReference() : base(ObjectDefinitionKind.OtherSpecifyGroup)
 	    {
 	    }
 	}

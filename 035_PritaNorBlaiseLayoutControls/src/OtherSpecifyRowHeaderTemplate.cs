@@ -72,7 +72,7 @@ namespace PritaNor.Blaise.Layout.Controls
         protected override void AddReferences(ExpressionReferenceCollection references)
         {
             base.AddReferences(references);
-            AddDefinitionReference(references, ObjectDefinitionKind.Polymorphism);
+            AddDefinitionReference(references, ObjectDefinitionKind.OtherSpecifyGroup);
         }
 	}
 }

@@ -47,7 +47,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
 		public override bool Supports(ObjectDefinitionKind kind)
 		{
-		  return kind == ObjectDefinitionKind.PageObject;
+		  return kind == ObjectDefinitionKind.PageObjects;
 		}
 
 		/// <summary>

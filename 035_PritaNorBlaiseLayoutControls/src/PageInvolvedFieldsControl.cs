@@ -86,7 +86,7 @@ namespace PritaNor.Blaise.Layout.Controls
     public override bool Supports( ObjectDefinitionKind kind )
     {
       // Only page object definitions are supported.
-      return( kind == ObjectDefinitionKind.PageObject );
+      return( kind == ObjectDefinitionKind.PageObjects );
     }
 
 		//----------------

@@ -20,7 +20,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
 	  public override bool Supports(ObjectDefinitionKind kind)
     {
-      return kind == ObjectDefinitionKind.PageObject;
+      return kind == ObjectDefinitionKind.PageObjects;
     }
 
     public override ControlKind Kind

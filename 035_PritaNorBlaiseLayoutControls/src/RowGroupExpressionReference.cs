@@ -7,7 +7,7 @@ namespace PritaNor.Blaise.Layout.Controls
     /// </summary>
     public class RowGroupExpressionReference : GroupExpressionReference
     {
-        public RowGroupExpressionReference() : base(ObjectDefinitionKind.RowGroupExpression)
+        public RowGroupExpressionReference() : base(ObjectDefinitionKind.RowGroup)
         {
         }
     }

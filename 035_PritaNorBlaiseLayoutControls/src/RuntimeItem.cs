@@ -290,7 +290,7 @@ namespace PritaNor.Blaise.Layout.Controls
 						// serialization flag as they were.
 						case ObjectDefinitionKind.OpenAnswer:
 							break;
-						case ObjectDefinitionKind.ClosedAnswer:
+						case ObjectDefinitionKind.Category:
 							{
 								var category = value as CategoryDefinition;
 

@@ -5,12 +5,12 @@ using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 namespace PritaNor.Blaise.Layout.Controls
 {
 	/// <summary>
-	/// expression reference of <see cref="ObjectDefinitionKind.Section"/> <see cref="DataKind.Generic"/>
+	/// expression reference of <see cref="ObjectDefinitionKind.SectionGroup"/> <see cref="DataKind.Generic"/>
 	/// </summary>
 	public class SectionExpressionReference : DefinitionExpressionReference
 	{
 		public SectionExpressionReference()
-			: base(ObjectDefinitionKind.Section, DataKind.Section)
+			: base(ObjectDefinitionKind.SectionGroup, DataKind.Section)
 		{
 		}
 

@@ -5,7 +5,7 @@ using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 namespace PritaNor.Blaise.Layout.Controls
 {
 	/// <summary>
-	/// group expression reference of <see cref="ObjectDefinitionKind.Section"/>
+	/// group expression reference of <see cref="ObjectDefinitionKind.SectionGroup"/>
 	/// </summary>
 	public class SectionGroupExpressionReference : GroupExpressionReference
 	{
@@ -13,7 +13,7 @@ namespace PritaNor.Blaise.Layout.Controls
 		/// This fixes the definition kind to Section for group-level references.
 		/// </summary>
 		public SectionGroupExpressionReference()
-			: base(ObjectDefinitionKind.Section)
+			: base(ObjectDefinitionKind.SectionGroup)
 		{
 		}
 	}

@@ -13,7 +13,7 @@ namespace PritaNor.Blaise.Layout.Controls
     /// </summary>
     public class TableGroupExpressionReference : GroupExpressionReference
     {
-                public TableGroupExpressionReference() : base(ObjectDefinitionKind.GroupExpressionReference)
+                public TableGroupExpressionReference() : base(ObjectDefinitionKind.TableGroup)
         {
         }
     }

@@ -655,7 +655,7 @@ namespace PritaNor.Blaise.Layout.Controls
         {
             switch (templateKind)
             {
-                case TemplateTarget.MasterPage: return ObjectDefinitionKind.Page;
+                case TemplateTarget.MasterPage: return ObjectDefinitionKind.PageObjects;
                 case TemplateTarget.FieldPane: return ObjectDefinitionKind.Field;
                 case TemplateTarget.DataValue: return ObjectDefinitionKind.Field;
                 case TemplateTarget.Category: 
@@ -663,22 +663,22 @@ namespace PritaNor.Blaise.Layout.Controls
                 case TemplateTarget.SpecialAnswer:
                 case TemplateTarget.SpecialAnswerColumnHeader: return ObjectDefinitionKind.SpecialAnswer;
                 case TemplateTarget.ResponseValue: return ObjectDefinitionKind.Field;
-                case TemplateTarget.Table: return ObjectDefinitionKind.Table;
-                case TemplateTarget.Row: return ObjectDefinitionKind.Row;
-                case TemplateTarget.RowHeader: return ObjectDefinitionKind.Row;
+                case TemplateTarget.Table: return ObjectDefinitionKind.TableGroup;
+                case TemplateTarget.Row: return ObjectDefinitionKind.RowGroup;
+                case TemplateTarget.RowHeader: return ObjectDefinitionKind.RowGroup;
                 case TemplateTarget.FieldRowHeader: return ObjectDefinitionKind.Field;
-                case TemplateTarget.OtherSpecifyRowHeader: return ObjectDefinitionKind.OtherSpecify;
+                case TemplateTarget.OtherSpecifyRowHeader: return ObjectDefinitionKind.OtherSpecifyGroup;
                 case TemplateTarget.ColumnHeader: return ObjectDefinitionKind.Field;
-                case TemplateTarget.OtherSpecifyColumnHeader: return ObjectDefinitionKind.OtherSpecify;
+                case TemplateTarget.OtherSpecifyColumnHeader: return ObjectDefinitionKind.OtherSpecifyGroup;
                 case TemplateTarget.OtherCategoryColumnHeader:
                 case TemplateTarget.OtherCategory: return ObjectDefinitionKind.OtherCategory;
-                case TemplateTarget.OtherSpecify: return ObjectDefinitionKind.OtherSpecify;
-                case TemplateTarget.Language: return ObjectDefinitionKind.LanguageTemplate;
-                case TemplateTarget.Parallel: return ObjectDefinitionKind.ParallelTemplate;
+                case TemplateTarget.OtherSpecify: return ObjectDefinitionKind.OtherSpecifyGroup;
+                case TemplateTarget.Language: return ObjectDefinitionKind.Language;
+                case TemplateTarget.Parallel: return ObjectDefinitionKind.Parallel;
                 case TemplateTarget.Section:
-                case TemplateTarget.IndexItem: return ObjectDefinitionKind.Block;
-                case TemplateTarget.FieldProperty: return ObjectDefinitionKind.BlockProperties;
-                case TemplateTarget.RowGroupColumnHeader: return ObjectDefinitionKind.Row;
+                case TemplateTarget.IndexItem: return ObjectDefinitionKind.SectionGroup;
+                case TemplateTarget.FieldProperty: return ObjectDefinitionKind.FieldProperty;
+                case TemplateTarget.RowGroupColumnHeader: return ObjectDefinitionKind.RowGroup;
                 case TemplateTarget.FieldPropertyCategory: return ObjectDefinitionKind.FieldPropertyCategory;
                 default:
                     throw new ArgumentException(string.Format("Template.GetRelatedObjectDefinitionKind: unexpected template target {0}", templateKind));
@@ -709,7 +709,7 @@ namespace PritaNor.Blaise.Layout.Controls
                 case TemplateTarget.ErrorPage: 
                 case TemplateTarget.AbortPage: 
                 case TemplateTarget.CustomPage: 
-                    return ObjectDefinitionKind.Page;
+                    return ObjectDefinitionKind.PageObjects;
                 case TemplateTarget.FieldPane: return ObjectDefinitionKind.Field;
                 case TemplateTarget.DataValue: return ObjectDefinitionKind.Field;
                 case TemplateTarget.Category:
@@ -717,22 +717,22 @@ namespace PritaNor.Blaise.Layout.Controls
                 case TemplateTarget.SpecialAnswer:
                 case TemplateTarget.SpecialAnswerColumnHeader: return ObjectDefinitionKind.SpecialAnswer;
                 case TemplateTarget.ResponseValue: return ObjectDefinitionKind.Field;
-                case TemplateTarget.Table: return ObjectDefinitionKind.Table;
-                case TemplateTarget.Row: return ObjectDefinitionKind.Row;
-                case TemplateTarget.RowHeader: return ObjectDefinitionKind.Row;
+                case TemplateTarget.Table: return ObjectDefinitionKind.TableGroup;
+                case TemplateTarget.Row: return ObjectDefinitionKind.RowGroup;
+                case TemplateTarget.RowHeader: return ObjectDefinitionKind.RowGroup;
                 case TemplateTarget.FieldRowHeader: return ObjectDefinitionKind.Field;
-                case TemplateTarget.OtherSpecifyRowHeader: return ObjectDefinitionKind.OtherSpecify;
+                case TemplateTarget.OtherSpecifyRowHeader: return ObjectDefinitionKind.OtherSpecifyGroup;
                 case TemplateTarget.ColumnHeader: return ObjectDefinitionKind.Field;
                 case TemplateTarget.OtherCategoryColumnHeader: return ObjectDefinitionKind.OtherCategory;
-                case TemplateTarget.OtherSpecifyColumnHeader: return ObjectDefinitionKind.OtherSpecify;
+                case TemplateTarget.OtherSpecifyColumnHeader: return ObjectDefinitionKind.OtherSpecifyGroup;
                 case TemplateTarget.OtherCategory: return ObjectDefinitionKind.OtherCategory;
-                case TemplateTarget.OtherSpecify: return ObjectDefinitionKind.OtherSpecify;
+                case TemplateTarget.OtherSpecify: return ObjectDefinitionKind.OtherSpecifyGroup;
                 case TemplateTarget.Section:
-                case TemplateTarget.IndexItem: return ObjectDefinitionKind.Block;
-                case TemplateTarget.Language: return ObjectDefinitionKind.LanguageTemplate;
-                case TemplateTarget.Parallel: return ObjectDefinitionKind.ParallelTemplate;
-                case TemplateTarget.FieldProperty: return ObjectDefinitionKind.BlockProperties;
-                case TemplateTarget.RowGroupColumnHeader: return ObjectDefinitionKind.Row;
+                case TemplateTarget.IndexItem: return ObjectDefinitionKind.SectionGroup;
+                case TemplateTarget.Language: return ObjectDefinitionKind.Language;
+                case TemplateTarget.Parallel: return ObjectDefinitionKind.Parallel;
+                case TemplateTarget.FieldProperty: return ObjectDefinitionKind.FieldProperty;
+                case TemplateTarget.RowGroupColumnHeader: return ObjectDefinitionKind.RowGroup;
                 case TemplateTarget.FieldPropertyCategory: return ObjectDefinitionKind.FieldPropertyCategory;
                 default:
                     throw new ArgumentException(string.Format("GetObjectKind. Unexpected templateKind {0}", templateKind));
@@ -2607,20 +2607,20 @@ namespace PritaNor.Blaise.Layout.Controls
                 case ControlKind.GroupSuppressButton:
                     switch (this.GetObjectKind())
                     {
-                        case ObjectDefinitionKind.Table:
-                        case ObjectDefinitionKind.Row:
-                        case ObjectDefinitionKind.OtherSpecify:
-                        case ObjectDefinitionKind.Block:
+                        case ObjectDefinitionKind.TableGroup:
+                        case ObjectDefinitionKind.RowGroup:
+                        case ObjectDefinitionKind.OtherSpecifyGroup:
+                        case ObjectDefinitionKind.SectionGroup:
                             return true;
                         default:
                             return false;
                     }
                 case ControlKind.IndexItemButton:
-                    return this.GetObjectKind() == ObjectDefinitionKind.Block;
+                    return this.GetObjectKind() == ObjectDefinitionKind.SectionGroup;
                 case ControlKind.ParallelButton:
-                    return this.GetObjectKind() == ObjectDefinitionKind.ParallelTemplate;
+                    return this.GetObjectKind() == ObjectDefinitionKind.Parallel;
                 case ControlKind.LanguageButton:
-                    return this.GetObjectKind() == ObjectDefinitionKind.LanguageTemplate;
+                    return this.GetObjectKind() == ObjectDefinitionKind.Language;
 
                 case ControlKind.ParallelTabs:
                 case ControlKind.IndexControl:
@@ -2670,7 +2670,7 @@ namespace PritaNor.Blaise.Layout.Controls
                 case ControlKind.NumberSlider:
                     {
                         ObjectDefinitionKind objectKind = this.GetObjectKind();
-                        return objectKind == ObjectDefinitionKind.Field || objectKind == ObjectDefinitionKind.BlockProperties;
+                        return objectKind == ObjectDefinitionKind.Field || objectKind == ObjectDefinitionKind.FieldProperty;
                     }
 
                 default:

@@ -29,13 +29,5 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
         ResponseControlDefinition,
         SuppressButton,
         FieldPropertyClassification,
-
-        // The names 035 uses for the kinds above
-        Page = PageObjects, PageObject = PageObjects,
-        Group = TableGroup, Table = TableGroup, GroupExpressionReference = TableGroup,
-        GroupRow = RowGroup, Row = RowGroup, RowGroupExpression = RowGroup,
-        GroupOneRow = OtherSpecifyGroup, OtherSpecify = OtherSpecifyGroup, Other = OtherSpecifyGroup, Polymorphism = OtherSpecifyGroup,
-        Section = SectionGroup, Block = SectionGroup, ClosedAnswer = Category, ValueSetMemberCategory = Category,
-        LanguageTemplate = Language, ParallelTemplate = Parallel, BlockProperties = FieldProperty
     }
 }
