@@ -214,7 +214,7 @@ namespace PritaNor.Blaise.Layout.Controls
                 if (_errors != null)
                 {
                     Error first = _errors.FirstRelevant;
-                    if (first != null && first.ErrorKind == ErrorKind.High)
+                    if (first != null && first.ErrorKind == ErrorKind.Signal)
                     {
                         return first;
                     }

@@ -189,7 +189,7 @@ namespace PritaNor.Blaise.Layout.Controls
           {
             var definition = value as FieldDefinition;
             Reference = new FieldReference { FieldName = definition.Name };
-            if (IsAllowedErrorKind(ErrorKind.Invalid))
+            if (IsAllowedErrorKind(ErrorKind.RangeCheck))
             {
               _answerInfoSystemText = SystemTexts.GetAnswerInfoSystemText(definition.ValueType, CultureInfo);
             }

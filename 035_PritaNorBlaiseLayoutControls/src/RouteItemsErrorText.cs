@@ -122,7 +122,7 @@ namespace PritaNor.Blaise.Layout.Controls
             {
                 // An ItemToDo error gets the configured route error text in place of its own
                 // message, when one is set.
-                if (firstRelevantError != null && firstRelevantError.ErrorKind == ErrorKind.ItemToDo && !string.IsNullOrEmpty(RouteErrorText))
+                if (firstRelevantError != null && firstRelevantError.ErrorKind == ErrorKind.Route && !string.IsNullOrEmpty(RouteErrorText))
                 {
                     firstRelevantError.Message = RouteErrorText;
                 }
@@ -143,7 +143,7 @@ namespace PritaNor.Blaise.Layout.Controls
         protected void CreateSystemTexts()
         {
             // The answer-required system text is created only when ItemToDo errors can be shown.
-            if (this.IsAllowedErrorKind(ErrorKind.ItemToDo))
+            if (this.IsAllowedErrorKind(ErrorKind.Route))
             {
                 this._routeErrorSystemText = CreateRouteText();
             }

@@ -112,7 +112,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             {
                 if (_dataValueObject is DataField)
                 {
-                    (_dataValueObject as DataField).Errors.Add(new Error() { ErrorKind = ErrorKind.Evaluate });
+                    (_dataValueObject as DataField).Errors.Add(new Error() { ErrorKind = ErrorKind.RangeCheck });
                 }
             }
         }

@@ -111,7 +111,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             {
                 if (_dataValueObject is DataField)
                 {
-                    (_dataValueObject as DataField).Errors.Add(new Error { ErrorKind = ErrorKind.Validation });
+                    (_dataValueObject as DataField).Errors.Add(new Error { ErrorKind = ErrorKind.RangeCheck });
                 }
             }
         }

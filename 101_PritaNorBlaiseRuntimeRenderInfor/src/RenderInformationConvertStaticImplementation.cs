@@ -527,11 +527,11 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
                     // as a soft error.
                     if (checkErrorElement.Severity == CheckSeverity.InRange)
                     {
-                        retVal.ErrorKind = ErrorKind.Warning;
+                        retVal.ErrorKind = ErrorKind.Signal;
                     }
                     else
                     {
-                        retVal.ErrorKind = ErrorKind.SoftError;
+                        retVal.ErrorKind = ErrorKind.Signal;
                     }
                     retVal.Name = checkErrorElement.Name;
                     retVal.Message = checkErrorElement.Message;
@@ -547,7 +547,7 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
 
                     break;
                 case KindOfError.Range:
-                    retVal.ErrorKind = ErrorKind.RangeError;
+                    retVal.ErrorKind = ErrorKind.RangeCheck;
 
                     // The message text is fixed English with the out of range value appended; a
                     // null value leaves just the prefix.
@@ -574,11 +574,11 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
                     var checkErrorElement = errorElement as CheckErrorElement2;
                     if (checkErrorElement.Severity == CheckSeverity.InRange)
                     {
-                        retVal.ErrorKind = ErrorKind.Warning;
+                        retVal.ErrorKind = ErrorKind.Signal;
                     }
                     else
                     {
-                        retVal.ErrorKind = ErrorKind.SoftError;
+                        retVal.ErrorKind = ErrorKind.Signal;
                     }
                     retVal.Name = checkErrorElement.Name;
                     if (checkErrorElement.RoleTexts != null)
@@ -602,7 +602,7 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
 
                     break;
                 case KindOfError.Range:
-                    retVal.ErrorKind = ErrorKind.RangeError;
+                    retVal.ErrorKind = ErrorKind.RangeCheck;
 
                     retVal.Message = "A range error occurred: " + ExtractBaseObjectStringValue(((RangeErrorElement2)errorElement).OutOfRangeValue);
 

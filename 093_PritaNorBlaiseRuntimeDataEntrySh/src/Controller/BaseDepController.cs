@@ -1557,7 +1557,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                     {
                         if (this.IsAsked(dataField) && dataField.Errors.Count > 0)
                         {
-                            if(dataField.Errors[0].ErrorKind == ErrorKind.RangeError)
+                            if(dataField.Errors[0].ErrorKind == ErrorKind.RangeCheck)
                             {
                                 return true;
                             }

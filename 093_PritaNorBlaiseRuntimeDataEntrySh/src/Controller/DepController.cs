@@ -1478,18 +1478,18 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         // The same Logic3 message is not inserted twice. For example, leaving a
                         // field twice with the message "too large" leaves one Logic3 entry at
                         // index 0.
-                        if (error == null || error.ErrorKind != ErrorKind.Logic3)
+                        if (error == null || error.ErrorKind != ErrorKind.RangeCheck)
                         {
                             // add error
                             activeField.Errors.Insert(
                                 0,
                                 new Error
                                 {
-                                    ErrorKind = ErrorKind.Logic3,
+                                    ErrorKind = ErrorKind.RangeCheck,
                                     Message = errorMessage
                                 });
                         }
-                        else if (error.ErrorKind == ErrorKind.Logic3 && !error.Message.Equals(errorMessage))
+                        else if (error.ErrorKind == ErrorKind.RangeCheck && !error.Message.Equals(errorMessage))
                         {
                             // The message has changed, so the old Logic3 entry is replaced in
                             // place rather than stacking a second one.
@@ -1499,7 +1499,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                                 0,
                                 new Error
                                 {
-                                    ErrorKind = ErrorKind.Logic3,
+                                    ErrorKind = ErrorKind.RangeCheck,
                                     Message = errorMessage
                                 });
                         }
@@ -1508,7 +1508,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                         currentFieldHasRangeError = true;
                     }
                 }
-                else if (error != null && error.ErrorKind == ErrorKind.Logic3)
+                else if (error != null && error.ErrorKind == ErrorKind.RangeCheck)
                 {
                     // The value is back in range, so the Logic3 entry added on an earlier leave is
                     // removed. error is only set when leaving toward a field property

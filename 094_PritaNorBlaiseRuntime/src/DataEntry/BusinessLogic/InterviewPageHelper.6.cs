@@ -39,7 +39,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
                     switch (error.KindOfError)
                     {
                         case PritaNor.Blaise.Runtime.DataContract.Rules.ValidationErrors.KindOfValidationError.Unresolved:
-                            e.ErrorKind = ErrorKind.Required;
+                            e.ErrorKind = ErrorKind.Route;
                             e.Message = "<text key=txtAnswerRequired>";
                             break;
                         case PritaNor.Blaise.Runtime.DataContract.Rules.ValidationErrors.KindOfValidationError.Check:
@@ -111,7 +111,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
                             }
                             break;
                         case PritaNor.Blaise.Runtime.DataContract.Rules.ValidationErrors.KindOfValidationError.FieldOutOfRange:
-                            e.ErrorKind = PritaNor.Blaise.Layout.RenderInformation.ErrorKind.FieldOutOfRange;
+                            e.ErrorKind = PritaNor.Blaise.Layout.RenderInformation.ErrorKind.RangeCheck;
                             // The out-of-range message describes the answer's value type in the
                             // given culture, and it falls back to a fixed English text when no
                             // system text exists for that type.
