@@ -35,7 +35,23 @@ using Android.Views;
 using Android.Widget;
 using Color = Android.Graphics.Color;
 using Orientation = Android.Graphics.Drawables.GradientDrawable.Orientation;
-using PritaNor.Blaise.Data.Shared.Dictionary;
+using Bitmap = Android.Graphics.Bitmap;
+using GridUnit = PritaNor.Blaise.Runtime.DataContract.Layout.Types.GridUnit;
+using HorizontalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.HorizontalAlignment;
+using VerticalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.VerticalAlignment;
+using TableRow = Android.Widget.TableRow;
+using Thickness = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Thickness;
+using Unit = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Unit;
+using Button = Android.Widget.Button;
+using ActionsEventHandler = PritaNor.Blaise.Layout.Actions.ActionsEventHandler;
+using BrushType = PritaNor.Blaise.Runtime.DataContract.Layout.Types.BrushType;
+using ControlKind = PritaNor.Blaise.Layout.Measurement.ControlKind;
+using Convert = System.Convert;
+using CornerRadius = PritaNor.Blaise.Runtime.DataContract.Layout.Types.CornerRadius;
+using GotoUriAction = PritaNor.Blaise.Layout.Actions.GotoUriAction;
+using IAction = PritaNor.Blaise.Runtime.DataContract.Common.EventHandling.IAction;
+using UnitType = PritaNor.Blaise.Runtime.DataContract.Layout.Types.UnitType;
+using Visibility = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Visibility;
 
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
@@ -826,7 +842,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             if (layoutParms == null)
                 return null;
             Thickness thickness = null;
-            if (baseControl.MarginDefined(ref thickness))
+            if (baseControl.MarginDefined(out thickness))
             {
                 layoutParms.BottomMargin = thickness.Bottom;
                 layoutParms.TopMargin = thickness.Top;
@@ -842,7 +858,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             if (layoutParms == null)
                 return null;
             Thickness thickness = null;
-            if (baseControl.MarginDefined(ref thickness))
+            if (baseControl.MarginDefined(out thickness))
             {
                 layoutParms.BottomMargin = thickness.Bottom;
                 layoutParms.TopMargin = thickness.Top;
@@ -990,13 +1006,13 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             return new Android.Graphics.Color((byte)r, (byte)g, (byte)b, (byte)a);
         }
 
-        public static Android.Graphics.Color ConvertColor(IColor sourceColor)
+        public static Android.Graphics.Color ConvertColor(this IColor sourceColor)
         {
             // Android.Graphics.Color takes components in r, g, b, a order.
             return new Android.Graphics.Color(sourceColor.R, sourceColor.G, sourceColor.B, sourceColor.A);
         }
 
-        public static Android.Graphics.Color ConvertColor(Runtime.DataContract.Common.LayoutFormatInfo.Color sourceColor)
+        public static Android.Graphics.Color ConvertColor(this Runtime.DataContract.Common.LayoutFormatInfo.Color sourceColor)
         {
             return new Android.Graphics.Color(sourceColor.R, sourceColor.G, sourceColor.B, sourceColor.A);
         }
@@ -1564,7 +1580,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             }
         }
 
-        public static void SetTypeface(TextView view, IFontInfo fontInfo, bool setTypeFaceStyle = false)
+        public static void SetTypeface(this TextView view, IFontInfo fontInfo, bool setTypeFaceStyle = false)
         {
             if (view != null && fontInfo != null)
             {
@@ -1689,7 +1705,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             // so these defaults are never removed.
             GravityFlags gravity = GravityFlags.CenterVertical | GravityFlags.Left;
 
-            if (baseControl.HorizontalAlignmentDefined(ref hAlign))
+            if (baseControl.HorizontalAlignmentDefined(out hAlign))
             {
                 switch (hAlign)
                 {
@@ -1705,7 +1721,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 }
             }
 
-            if (baseControl.VerticalAlignmentDefined(ref vAlign))
+            if (baseControl.VerticalAlignmentDefined(out vAlign))
             {
                 switch (vAlign)
                 {
@@ -1747,14 +1763,14 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             int height = ViewGroup.LayoutParams.WrapContent;
 
             Unit controlWidth = null;
-            if (baseControl.WidthDefined(ref controlWidth))
+            if (baseControl.WidthDefined(out controlWidth))
             {
                 switch (controlWidth.UnitType)
                 {
                     case UnitType.Auto:
                         width = ViewGroup.LayoutParams.WrapContent;
                         break;
-                    case UnitType.Unit:
+                    case UnitType.Pixel:
                         width = controlWidth.Value;
                         break;
                     case UnitType.Stretch:
@@ -1764,14 +1780,14 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             }
 
             Unit controlHeight = null;
-            if (baseControl.HeightDefined(ref controlHeight))
+            if (baseControl.HeightDefined(out controlHeight))
             {
                 switch (controlHeight.UnitType)
                 {
                     case UnitType.Auto:
                         height = ViewGroup.LayoutParams.WrapContent;
                         break;
-                    case UnitType.Unit:
+                    case UnitType.Pixel:
                         height = controlHeight.Value;
                         break;
                     case UnitType.Stretch:
@@ -1783,7 +1799,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             var layoutParms = new LinearLayout.LayoutParams(width, height);
             // Gravity starts at 0, and Left alignment deliberately adds nothing to it.
             layoutParms.Gravity = 0;
-            if (baseControl.HorizontalAlignmentDefined(ref hAlign))
+            if (baseControl.HorizontalAlignmentDefined(out hAlign))
             {
                 switch (hAlign)
                 {
@@ -1799,7 +1815,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             }
 
             VerticalAlignment vAlign = default(VerticalAlignment);
-            if (baseControl.VerticalAlignmentDefined(ref vAlign))
+            if (baseControl.VerticalAlignmentDefined(out vAlign))
             {
                 switch (vAlign)
                 {
@@ -1816,7 +1832,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             }
 
             Thickness thickness = null;
-            if (baseControl.MarginDefined(ref thickness))
+            if (baseControl.MarginDefined(out thickness))
             {
                 // Margins are passed in raw units without density scaling.
                 layoutParms.SetMargins(thickness.Left, thickness.Top, thickness.Right, thickness.Bottom);
@@ -1921,7 +1937,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             return CalculateStringSize(font.Size, tf, s);
         }
 
-        public static void SetRichText(TextView view, IBaseControl baseControl)
+        public static void SetRichText(this TextView view, IBaseControl baseControl)
         {
             IHasFont hasFont = baseControl as IHasFont;
             FontInfo font = null;
@@ -1989,14 +2005,14 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             return Convert.ToInt32(height * Helper.DisplayMetrics.Density);
         }
 
-        public static void SetBitmap(ImageView view, MediaElementDictionary dictionary, string imageUri, Unit width, Unit height)
+        public static void SetBitmap(this ImageView view, MediaElementDictionary dictionary, string imageUri, Unit width, Unit height)
         {
             int w = -1, h = -1;
-            if (width.UnitType == UnitType.Unit)
+            if (width.UnitType == UnitType.Pixel)
             {
                 w = width.Value;
             }
-            if (height.UnitType == UnitType.Unit)
+            if (height.UnitType == UnitType.Pixel)
             {
                 h = height.Value;
             }
@@ -2047,7 +2063,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 var culture = System.Threading.Thread.CurrentThread.CurrentUICulture;
                 switch (value.DataType)
                 {
-                    case DataType.Double:
+                    case DataType.Real:
                         // Commas are replaced first, so any comma, including one used for
                         // grouping, turns into a decimal point.
                         clientFormattedText = clientFormattedText.Replace(',', '.');
@@ -2056,7 +2072,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                         DateTime dt = DateTime.ParseExact(clientFormattedText, culture.DateTimeFormat.ShortDatePattern, null);
                         return dt.ToString("d-M-yyyy");
 
-                    case DataType.DateTime:
+                    case DataType.Time:
                         return DateTime.Parse(clientFormattedText, culture.DateTimeFormat).ToString("H:mm:ss");
                 }
             }

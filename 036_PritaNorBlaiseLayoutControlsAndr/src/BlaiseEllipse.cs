@@ -115,7 +115,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             float height = 0;
             switch(_measuredControl.Width.UnitType)
             {
-                case UnitType.Trim:
+                case UnitType.Auto:
                     if (Background != null)
                             width = Background.IntrinsicWidth;
                     break;
@@ -129,7 +129,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
             switch (_measuredControl.Height.UnitType)
             {
-                case UnitType.Trim:
+                case UnitType.Auto:
                     if (Background != null)
                             height = Background.IntrinsicHeight;
                     break;
@@ -154,6 +154,11 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         public PritaNor.Blaise.Layout.Measurement.IHasDataField HasDataField
         {
             get { return this as PritaNor.Blaise.Layout.Measurement.IHasDataField; }
+        }
+
+        public PritaNor.Blaise.Layout.Measurement.IHasGetDataValueObject HasGetDataValueObject
+        {
+            get { return this as PritaNor.Blaise.Layout.Measurement.IHasGetDataValueObject; }
         }
 
         public PritaNor.Blaise.Layout.Measurement.IHasFontInfo HasFontInfo

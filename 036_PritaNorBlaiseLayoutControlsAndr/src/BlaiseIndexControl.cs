@@ -100,7 +100,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
       grid.Width = new Unit();
       grid.Width.UnitType = UnitType.Pixel;
       grid.Height = new Unit();
-      grid.Height.UnitType = UnitType.Content;
+      grid.Height.UnitType = UnitType.Auto;
 
       IBrush background = null;
       // The control's background, when defined, must be a Brush2 or this cast throws.
@@ -111,7 +111,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
       grid.Margin.Left = 0;
       grid.Margin.Right = 0;
 
-      grid.Visibility = Visibility.Visible;
+      grid.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
 
       // The ID is the control ID followed by the row index, so "Idx" gives "Idx0" to "Idx9".
       grid.ID = string.Format("{0}{1}", MeasuredControl.BaseControl.ID, rowIndex);
@@ -283,7 +283,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
         UnitPropertyValue201606 widthPropertyValue = new UnitPropertyValue201606();
         widthPropertyValue.Value = new Unit();
-        widthPropertyValue.Value.UnitType = UnitType.Content;
+        widthPropertyValue.Value.UnitType = UnitType.Auto;
         PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle widthpropertyStyle = new PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle();
         widthpropertyStyle.Name = "Width";
         widthpropertyStyle.Value = widthPropertyValue;
@@ -291,7 +291,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
         UnitPropertyValue201606 heightPropertyValue = new UnitPropertyValue201606();
         heightPropertyValue.Value = new Unit();
-        heightPropertyValue.Value.UnitType = UnitType.Content;
+        heightPropertyValue.Value.UnitType = UnitType.Auto;
         PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle heightpropertyStyle = new PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle();
         heightpropertyStyle.Name = "Height";
         heightpropertyStyle.Value = heightPropertyValue;
@@ -324,7 +324,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.StylableProperties = propertyStyles.ToArray();
 
         newButton.Font = (MeasuredControl.BaseControl as IndexControl201606).Font;
-        newButton.Visibility = Visibility.Visible;
+        newButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
         // The ID is the control ID followed by the section name, so it is unique per section as
         // long as section names are unique.
         newButton.ID = string.Format("{0}{1}", MeasuredControl.BaseControl.ID, section.Name);
@@ -368,9 +368,9 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.BorderColor.B = 0;
 
         newButton.Width = new Unit();
-        newButton.Width.UnitType = UnitType.Content;
+        newButton.Width.UnitType = UnitType.Auto;
         newButton.Height = new Unit();
-        newButton.Height.UnitType = UnitType.Content;
+        newButton.Height.UnitType = UnitType.Auto;
 
         IBrush background = null;
         if (MeasuredControl.BaseControl.BackgroundDefined(out background))
@@ -385,7 +385,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
         // The font comes straight from the index control, so every tab uses the same font.
         newButton.Font = (MeasuredControl.BaseControl as IndexControl201603).Font;
-        newButton.Visibility = Visibility.Visible;
+        newButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
         newButton.ID = string.Format("{0}{1}", MeasuredControl.BaseControl.ID, section.Name);
 
         // The display name must be RichText201603 for this branch, or the text ends up null.
@@ -426,9 +426,9 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.BorderColor.B = 0;
 
         newButton.Width = new Unit();
-        newButton.Width.UnitType = UnitType.Content;
+        newButton.Width.UnitType = UnitType.Auto;
         newButton.Height = new Unit();
-        newButton.Height.UnitType = UnitType.Content;
+        newButton.Height.UnitType = UnitType.Auto;
 
         IBrush background = null;
         if (MeasuredControl.BaseControl.BackgroundDefined(out background))
@@ -441,7 +441,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.Margin.Right = 2;
 
         newButton.Font = (MeasuredControl.BaseControl as IndexControl201511).Font;
-        newButton.Visibility = Visibility.Visible;
+        newButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
         newButton.ID = string.Format("{0}{1}", MeasuredControl.BaseControl.ID, section.Name);
 
         if (_displayNames.ContainsKey(section.Name))
@@ -480,9 +480,9 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.BorderColor.B = 0;
 
         newButton.Width = new Unit();
-        newButton.Width.UnitType = UnitType.Content;
+        newButton.Width.UnitType = UnitType.Auto;
         newButton.Height = new Unit();
-        newButton.Height.UnitType = UnitType.Content;
+        newButton.Height.UnitType = UnitType.Auto;
 
         IBrush background = null;
         if (MeasuredControl.BaseControl.BackgroundDefined(out background))
@@ -495,7 +495,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.Margin.Right = 2;
 
         newButton.Font = (MeasuredControl.BaseControl as IndexControl8).Font;
-        newButton.Visibility = Visibility.Visible;
+        newButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
         newButton.ID = string.Format("{0}{1}", MeasuredControl.BaseControl.ID, section.Name);
 
         if (_displayNames.ContainsKey(section.Name))
@@ -535,9 +535,9 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.BorderColor.B = 0;
 
         newButton.Width = new Unit();
-        newButton.Width.UnitType = UnitType.Content;
+        newButton.Width.UnitType = UnitType.Auto;
         newButton.Height = new Unit();
-        newButton.Height.UnitType = UnitType.Content;
+        newButton.Height.UnitType = UnitType.Auto;
 
         IBrush background = null;
         if (MeasuredControl.BaseControl.BackgroundDefined(out background))
@@ -550,7 +550,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.Margin.Right = 2;
 
         newButton.Font = (MeasuredControl.BaseControl as IndexControl7).Font;
-        newButton.Visibility = Visibility.Visible;
+        newButton.Visibility = Runtime.DataContract.Layout.Types.Visibility.Visible;
         newButton.ID = string.Format("{0}{1}", MeasuredControl.BaseControl.ID, section.Name);
 
         if (_displayNames.ContainsKey(section.Name))

@@ -1,0 +1,121 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+using System.Reflection;
+using System.ServiceModel;
+using Microsoft.CSharp;
+using PritaNor.Blaise.Alien.Shared;
+using PritaNor.Blaise.Layout.Expressions;
+using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
+using PritaNor.Blaise.Meta.ValueTypes;
+using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
+using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
+using PritaNor.Blaise.Runtime.DataContract.DataEntry;
+using Xunit;
+
+namespace PritaNor.Blaise.Tests
+{
+    public class Part094_RuntimeTests
+    {
+        const string ProxySource = @"
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+[ServiceContract(Name = ""Calculator"", Namespace = ""http://alien.test/"")]
+public interface ICalculator { [OperationContract] int Add(int a, int b); }
+public class CalculatorClient : ClientBase<ICalculator>, ICalculator
+{
+    public CalculatorClient(Binding binding, EndpointAddress address) : base(binding, address) { }
+    public int Add(int a, int b) { return Channel.Add(a, b); }
+}";
+
+        static readonly Type AlienFunctionType = typeof(FunctionBase).Assembly.GetType("PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.AlienFunction", true);
+
+        static FunctionBase CreateAlienFunction(string metaFile, FunctionDefinition definition)
+        {
+            return (FunctionBase)Activator.CreateInstance(AlienFunctionType, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { metaFile, definition }, null);
+        }
+
+        static FunctionDefinition Add(string address)
+        {
+            var definition = new FunctionDefinition { Name = "Add", Address = address, ContractName = "Calculator", MethodName = "Add", NameSpace = "http://alien.test/", ReturnType = DataType.Integer };
+            definition.ArgumentTypes.Add(DataType.Integer);
+            definition.ArgumentTypes.Add(DataType.Integer);
+            return definition;
+        }
+
+        [Fact]
+        public void AnAlienFunctionOfThePageCallsTheExternalService()
+        {
+            string address = "http://localhost:" + TestPorts.Free() + "/alien094/Calculator";
+            using (var host = new ServiceHost(typeof(AlienCalculator)))
+            {
+                host.AddServiceEndpoint(typeof(IAlienCalculator), new BasicHttpBinding(), address);
+                host.Open();
+
+                string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+                Directory.CreateDirectory(folder);
+                string metaFile = Path.Combine(folder, "survey.bmix");
+                var options = new CompilerParameters(new[] { "System.dll", "System.ServiceModel.dll" }, Path.Combine(folder, AlienProxyHelper.GetLocalProxyFileName(address, "survey.bmix")));
+                Assert.False(new CSharpCodeProvider().CompileAssemblyFromSource(options, ProxySource).Errors.HasErrors);
+
+                FunctionBase function = CreateAlienFunction(metaFile, Add(address));
+                object result;
+                string message;
+                Assert.True(function.TryEval(new object[] { 2, 3 }, out result, out message));
+                Assert.Equal(5, result);
+                Assert.Null(message);
+            }
+        }
+
+        [Fact]
+        public void AFailingCallIsReportedAsFalseWithTheMessage()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            FunctionBase function = CreateAlienFunction(Path.Combine(folder, "survey.bmix"), Add("http://localhost:" + TestPorts.Free() + "/alien094/Missing"));
+            object result;
+            string message;
+            Assert.False(function.TryEval(new object[] { 2, 3 }, out result, out message));
+            Assert.Null(result);
+            Assert.False(string.IsNullOrEmpty(message));
+        }
+
+        [Theory]
+        [InlineData(DataType.Enumeration, typeof(string))]
+        [InlineData(DataType.Fixed, typeof(decimal))]
+        [InlineData(DataType.Datetime, typeof(DateTime))]
+        [InlineData(DataType.Set, typeof(int[]))]
+        public void DataTypesMapToTheTypesTheServicePasses(DataType dataType, Type expected)
+        {
+            var toType = AlienFunctionType.GetMethod("ToType", BindingFlags.Static | BindingFlags.NonPublic);
+            Assert.Equal(expected, toType.Invoke(null, new object[] { dataType }));
+            var ex = Assert.Throws<TargetInvocationException>(() => toType.Invoke(null, new object[] { DataType.Classification }));
+            Assert.IsType<ArgumentException>(ex.InnerException);
+        }
+
+        static FieldDataEx Answer(string name)
+        {
+            return new FieldDataEx { BasicFieldDefinition = new BasicFieldDefinition(name, FieldDefinitionType.String) };
+        }
+
+        [Fact]
+        public void ThePageFieldsAreTakenFromTheInterviewDataInPageOrder()
+        {
+            var first = Answer("Name");
+            var data = new InterviewData { Fields = new FieldDataExCollection { FieldData = new List<FieldDataEx> { Answer("Age"), first, Answer("NAME"), Answer("Other") }, FieldPropertyDefinitions = new List<PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition.FieldPropertyDefinition>() } };
+            var row = new RowGroupDefinition();
+            row.RouteItems.Add(new FieldDefinition { Name = "name" });
+            var page = new List<RouteItemDefinition> { row, new FieldDefinition { Name = "Age" }, new FieldDefinition { Name = "Missing" } };
+
+            var extract = typeof(FunctionBase).Assembly.GetType("PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.FieldDataHelper", true).GetMethod("ExtractFieldDataList", new[] { typeof(InterviewData), typeof(List<RouteItemDefinition>) });
+            var fields = (FieldDataExCollection)extract.Invoke(null, new object[] { data, page });
+
+            Assert.Equal(new[] { "Name", "Age" }, fields.FieldData.Select(f => f.BasicFieldDefinition.Name));
+            Assert.Same(first, fields.FieldData[0]);
+            Assert.Same(data.Fields.FieldPropertyDefinitions, fields.FieldPropertyDefinitions);
+            Assert.Null(extract.Invoke(null, new object[] { new InterviewData(), page }));
+        }
+    }
+}
