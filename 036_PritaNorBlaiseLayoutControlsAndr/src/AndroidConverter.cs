@@ -80,7 +80,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             label.MeasuredControl.Height = new Unit() { UnitType = UnitType.Auto };
             label.MeasuredControl.Visibility = Visibility.Visible;
             label.MeasuredControl.VerticalAlignment = VerticalAlignment.Center;
-            label.MeasuredControl.ControlKind = ControlKind.Label;
+            label.MeasuredControl.ControlKind = ControlKind.Text;
             label.MeasuredControl.HorizontalAlignment = HorizontalAlignment.Left;
             label.MeasuredControl.VerticalContentAlignment = verticalTextAlignment;
             label.MeasuredControl.HorizontalContentAlignment = horizontalTextAlignment;
@@ -111,7 +111,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             button.MeasuredControl.VerticalAlignment = VerticalAlignment.Center;
             button.MeasuredControl.VerticalContentAlignment = buttonElement.VerticalTextAlignment;
             button.MeasuredControl.HorizontalContentAlignment = buttonElement.HorizontalTextAlignment;
-            button.MeasuredControl.ControlKind = ControlKind.ActionButton;
+            button.MeasuredControl.ControlKind = ControlKind.Button;
             button.MeasuredControl.HorizontalAlignment = HorizontalAlignment.Left;
 
             if (buttonElement.TextMargin != null)
@@ -197,7 +197,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             hyperlink.MeasuredControl.Height = new Unit() { UnitType = UnitType.Auto };
             hyperlink.MeasuredControl.Visibility = Visibility.Visible;
             hyperlink.MeasuredControl.VerticalAlignment = VerticalAlignment.Center;
-            hyperlink.MeasuredControl.ControlKind = ControlKind.Hyperlink;
+            hyperlink.MeasuredControl.ControlKind = ControlKind.HyperLink;
             hyperlink.MeasuredControl.HorizontalAlignment = HorizontalAlignment.Left;
             hyperlink.MeasuredControl.VerticalContentAlignment = verticalTextAlignment;
             hyperlink.MeasuredControl.HorizontalContentAlignment = horizontalTextAlignment;

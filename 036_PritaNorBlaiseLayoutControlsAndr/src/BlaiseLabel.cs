@@ -48,7 +48,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             // Without a base control the kind is set here so the layout treats it as a label.
             if (baseControl == null)
             {
-                _measuredControl.ControlKind = ControlKind.Label;
+                _measuredControl.ControlKind = ControlKind.Text;
             }
         }
 

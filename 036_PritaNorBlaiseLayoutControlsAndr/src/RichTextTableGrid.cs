@@ -108,7 +108,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             _borderColor = AndroidConverter.ConvertColor(table.BorderColor);
             _borderWidth = table.BorderWidth;
 
-            _base.ControlKind = ControlKind.Table;
+            _base.ControlKind = ControlKind.TableControl;
 
             // Content is built last because CreateContent(ITable) writes into _base.Cells, which
             // must already be sized columns by rows.

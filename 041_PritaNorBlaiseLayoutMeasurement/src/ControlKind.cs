@@ -199,7 +199,5 @@ namespace PritaNor.Blaise.Layout.Measurement
         InvolvedFieldsControl = 43,
         GroupInvolvedFieldsControl = 44,
         PageInvolvedFieldsControl = 45,
-        // The names 036 gives the controls it makes for rich text
-        Label = Text, ActionButton = Button, Hyperlink = HyperLink, Table = TableControl,
     }
 }
