@@ -14,7 +14,6 @@ using PritaNor.Blaise.Shared.Util;
 using PritaNor.Blaise.Administer.DataContract.Deploy;
 using PritaNor.Blaise.Runtime.ClientLogic;
 using PritaNor.Blaise.Runtime.DataEntry.Shared.Controller;
-using PritaNor.Blaise.Runtime.Routing.Shared;
 
 using SurveyInfo = PritaNor.Blaise.Shared.App.SurveyInfo;
 
@@ -155,7 +154,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
         {
             if (uri == null || uri.Host == null)
             {
-                return InvokeActionType.Unknown;
+                return InvokeActionType.None;
             }
 
             if (string.Compare(uri.Host, "com.blaise.dataentry", true) == 0)
@@ -194,11 +193,11 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                     }
                     else
                     {
-                        return InvokeActionType.Unknown;
+                        return InvokeActionType.None;
                     }
                 }
 
-                return InvokeActionType.Unknown;
+                return InvokeActionType.None;
             }
 
             if (string.Compare(uri.Host, "StartApp", true) == 0)
@@ -231,7 +230,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             }
             else
             {
-                return InvokeActionType.Unknown;
+                return InvokeActionType.None;
             }
         }
 
@@ -239,7 +238,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
         {
             if (intent == null)
             {
-                return InvokeActionType.Unknown;
+                return InvokeActionType.None;
             }
 
             if (intent.Data != null)
@@ -298,11 +297,11 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                 }
                 else
                 {
-                    return InvokeActionType.Unknown;
+                    return InvokeActionType.None;
                 }
             }
 
-            return InvokeActionType.Unknown;
+            return InvokeActionType.None;
         }
 
         public static bool UpdateSettings(Activity activity, Intent intent)
@@ -731,7 +730,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                         Globals.Context = LaunchContext;
                     }
                     Android.Content.PM.PackageManager pm = Globals.Context.PackageManager;
-                    Globals.ActionType = InvokeActionType.Unknown;
+                    Globals.ActionType = InvokeActionType.None;
 
 
                     Intent intent = pm.GetLaunchIntentForPackage(Globals.AppIdentifier);
