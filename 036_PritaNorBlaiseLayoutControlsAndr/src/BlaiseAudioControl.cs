@@ -121,23 +121,23 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
             switch (_measuredControl.Width.UnitType)
             {
-                case UnitType.Absolute:
+                case UnitType.Pixel:
                     width = _measuredControl.Width.Value;
                     break;
                 case UnitType.Percentage:
                     break;
-                case UnitType.Fit:
+                case UnitType.Auto:
                     break;
             }
 
             switch (_measuredControl.Height.UnitType)
             {
-                case UnitType.Absolute:
+                case UnitType.Pixel:
                     height = _measuredControl.Height.Value;
                     break;
                 case UnitType.Percentage:
                     break;
-                case UnitType.Fit:
+                case UnitType.Auto:
                     break;
             }
 

@@ -102,7 +102,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                             if (!string.IsNullOrEmpty(fsi.Name))
                             {
                                 IStringValue tnumber = DataRecord.GetFieldValue<IStringValue>(fsi.Name);
-                                if (tnumber != null && tnumber.AnswerStatus == AnswerStatus.Ok)
+                                if (tnumber != null && tnumber.AnswerStatus == AnswerStatus.Response)
                                 {
                                     string tnumberval = tnumber.Value;
                                     if (!string.IsNullOrEmpty(tnumberval))
@@ -138,7 +138,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                 if (timezoneField != null && !string.IsNullOrEmpty(timezoneField.Name))
                 {
                     IStringValue timeZoneValue = DataRecord.GetFieldValue<IStringValue>(timezoneField.Name);
-                    if (timeZoneValue != null && timeZoneValue.AnswerStatus == AnswerStatus.Ok)
+                    if (timeZoneValue != null && timeZoneValue.AnswerStatus == AnswerStatus.Response)
                     {
                         sResult = timeZoneValue.Value;
                     }
@@ -162,7 +162,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
             if (fsi != null)
             {
                 DateValue fieldStartDate = DataRecord.GetFieldValue<DateValue>(fsi.Name);
-                if (fieldStartDate != null && fieldStartDate.AnswerStatus == AnswerStatus.Ok)
+                if (fieldStartDate != null && fieldStartDate.AnswerStatus == AnswerStatus.Response)
                 {
                     return new JulianDate(DataRecord.GetFieldValue<DateValue>(fsi.Name).Value);
                 }
@@ -189,7 +189,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
             if (fsi != null)
             {
                 DateValue fieldEndDate = DataRecord.GetFieldValue<DateValue>(fsi.Name);
-                if (fieldEndDate != null && fieldEndDate.AnswerStatus == AnswerStatus.Ok)
+                if (fieldEndDate != null && fieldEndDate.AnswerStatus == AnswerStatus.Response)
                 {
                     return new JulianDate(fieldEndDate.Value);
                 }
@@ -226,7 +226,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
             if (toWhomField != null)
             {
                 var toWhomFieldValue = DataRecord.GetFieldValue<IStringValue>(toWhomField.Name);
-                if (toWhomFieldValue == null || toWhomFieldValue.AnswerStatus != AnswerStatus.Ok ||
+                if (toWhomFieldValue == null || toWhomFieldValue.AnswerStatus != AnswerStatus.Response ||
                     string.IsNullOrEmpty(toWhomFieldValue.Value))
                 {
                     // A missing, not-Ok or empty value counts as no assignment.
@@ -454,7 +454,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                     IStringValue timeSliceFieldValue =
                         DataRecord.GetFieldValue<IStringValue>(timeSliceField.Name);
                     if (timeSliceFieldValue != null &&
-                        timeSliceFieldValue.AnswerStatus == AnswerStatus.Ok)
+                        timeSliceFieldValue.AnswerStatus == AnswerStatus.Response)
                     {
                         return timeSliceFieldValue.Value;
                     }

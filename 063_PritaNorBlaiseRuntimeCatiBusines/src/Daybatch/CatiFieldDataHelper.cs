@@ -311,7 +311,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
 
                             // Known answers become text, Special answers show their label, and
                             // every other status yields an empty string.
-                            if (dataField.Value.AnswerStatus == AnswerStatus.Known)
+                            if (dataField.Value.AnswerStatus == AnswerStatus.Response)
                             {
                                 if (dataField.Value is IEnumerationValue enumerationValue)
                                 {
@@ -353,7 +353,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                                     fieldValue.Value = Convert.ToUntypedString(dataField.Value);
                                 }
                             }
-                            else if (dataField.Value.AnswerStatus == AnswerStatus.Special)
+                            else if (dataField.Value.AnswerStatus == AnswerStatus.SpecialAnswer)
                             {
                                 fieldValue.Value = dataField.Value.SpecialAnswer;
                             }

@@ -42,7 +42,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
             get
             {
                 BDV.IEnumerationValue val = this._dataRecord.GetFieldValue<BDV.IEnumerationValue>("CatiMana.CatiAppoint.AppointType");
-                return (val != null && val.AnswerStatus == BDV.AnswerStatus.Ok) ? (BLE.AppointType)val.Value : BLE.AppointType.Empty;
+                return (val != null && val.AnswerStatus == BDV.AnswerStatus.Response) ? (BLE.AppointType)val.Value : BLE.AppointType.Empty;
             }
             set
             {
@@ -57,7 +57,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
                 BDV.IDateValue dateTimeValue = this._dataRecord.GetFieldValue<BDV.IDateValue>("CatiMana.CatiAppoint.DateStart");
                 // An unanswered start date reads as the minimum database date, so an open start
                 // compares as earliest.
-                return (dateTimeValue != null && dateTimeValue.AnswerStatus == BDV.AnswerStatus.Ok) ? dateTimeValue.Value : BBTC.MinDbDateUnspecified;
+                return (dateTimeValue != null && dateTimeValue.AnswerStatus == BDV.AnswerStatus.Response) ? dateTimeValue.Value : BBTC.MinDbDateUnspecified;
             }
             set
             {
@@ -73,7 +73,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
                 BDV.ITimeValue dateTimeValue = this._dataRecord.GetFieldValue<BDV.ITimeValue>("CatiMana.CatiAppoint.TimeStart");
                 // Only the time of day is kept, placed on the minimum database date so start and
                 // end times compare on one fixed date.
-                return (dateTimeValue != null && dateTimeValue.AnswerStatus == BDV.AnswerStatus.Ok) ? BBTC.MinDbDateUnspecified.Add(dateTimeValue.Value.TimeOfDay) : BBTC.MinDbDateUnspecified;
+                return (dateTimeValue != null && dateTimeValue.AnswerStatus == BDV.AnswerStatus.Response) ? BBTC.MinDbDateUnspecified.Add(dateTimeValue.Value.TimeOfDay) : BBTC.MinDbDateUnspecified;
             }
             set
             {
@@ -88,7 +88,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
                 BDV.IDateValue dateTimeValue = this._dataRecord.GetFieldValue<BDV.IDateValue>("CatiMana.CatiAppoint.DateEnd");
                 // Unanswered end date and end time read as DateTime.MaxValue, so an open end
                 // compares as latest.
-                return (dateTimeValue != null && dateTimeValue.AnswerStatus == BDV.AnswerStatus.Ok) ? dateTimeValue.Value : System.DateTime.MaxValue;
+                return (dateTimeValue != null && dateTimeValue.AnswerStatus == BDV.AnswerStatus.Response) ? dateTimeValue.Value : System.DateTime.MaxValue;
             }
             set
             {
@@ -101,7 +101,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
             get
             {
                 BDV.ITimeValue dateTimeValue = this._dataRecord.GetFieldValue<BDV.ITimeValue>("CatiMana.CatiAppoint.TimeEnd");
-                return (dateTimeValue != null && dateTimeValue.AnswerStatus == BDV.AnswerStatus.Ok) ? BBTC.MinDbDateUnspecified.Add(dateTimeValue.Value.TimeOfDay) : System.DateTime.MaxValue;
+                return (dateTimeValue != null && dateTimeValue.AnswerStatus == BDV.AnswerStatus.Response) ? BBTC.MinDbDateUnspecified.Add(dateTimeValue.Value.TimeOfDay) : System.DateTime.MaxValue;
             }
             set
             {
@@ -116,7 +116,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
                 BDV.ISetValue val = this._dataRecord.GetFieldValue<BDV.ISetValue>("CatiMana.CatiAppoint.WeekDays");
                 // Set members are cast straight to WeekDay; an empty or unanswered set gives an
                 // empty list, never null.
-                return (val != null && val.AnswerStatus == BDV.AnswerStatus.Ok) ? new System.Collections.Generic.List<BLE.WeekDay>(System.Linq.Enumerable.Select(val.Value, t => (BLE.WeekDay)t)) : new System.Collections.Generic.List<BLE.WeekDay>();
+                return (val != null && val.AnswerStatus == BDV.AnswerStatus.Response) ? new System.Collections.Generic.List<BLE.WeekDay>(System.Linq.Enumerable.Select(val.Value, t => (BLE.WeekDay)t)) : new System.Collections.Generic.List<BLE.WeekDay>();
             }
             set
             {
@@ -142,7 +142,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
             get
             {
                 BDV.IStringValue val = this._dataRecord.GetFieldValue<BDV.IStringValue>("CatiMana.CatiAppoint.WhoMade");
-                return (val != null && val.AnswerStatus == BDV.AnswerStatus.Ok) ? val.Value : string.Empty;
+                return (val != null && val.AnswerStatus == BDV.AnswerStatus.Response) ? val.Value : string.Empty;
             }
             set
             {

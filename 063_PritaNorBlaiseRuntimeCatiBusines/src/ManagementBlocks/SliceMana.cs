@@ -59,7 +59,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
 			get
 			{
 			    var value = _dataRecord.GetFieldValue<IIntegerValue>(FieldNames.SliceManaNrOfDials);
-			    if (value != null && value.AnswerStatus == AnswerStatus.Regular)
+			    if (value != null && value.AnswerStatus == AnswerStatus.Response)
 			    {
 			        return (int)value.Value;
 			    }
