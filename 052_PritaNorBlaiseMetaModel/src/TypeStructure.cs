@@ -31,6 +31,11 @@ namespace PritaNor.Blaise.Meta.Model
         // Names the prepared (runtime) model converts from.
         Block = 8192,
         Open = 16384,
-        Unknown = 32768
+        Unknown = 32768,
+        // Structures the data interface factory (028) maps to column types besides the ones above
+        AbstractString = 65536,
+        AbstractDate = 131072,
+        DateTime = 262144,
+        Table = 524288
     }
 }

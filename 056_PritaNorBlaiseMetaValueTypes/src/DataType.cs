@@ -82,6 +82,9 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         Boolean = 16384,
         // The fixed-point type 036's text box keeps apart from the ones above (no value type of this
         // model has it)
-        Fixed = 32768
+        Fixed = 32768,
+        // Kinds the data interface's in-depth tables (028) store apart from the ones above
+        Blob = 65536,
+        Ipaddress = 131072
     }
 }

@@ -1236,11 +1236,11 @@ namespace PritaNor.Blaise.Data.Factory
                                     // table.
                                     if (column.IsPrimaryKeyColumn)
                                     {
-                                        metaDefTemp = dataModel.Definitions.GetDefinition(column.FieldName, DefinitionKind.Field, true, ref identifier);
+                                        metaDefTemp = dataModel.Definitions.GetDefinition(column.FieldName, DefinitionKind.Object, true, out identifier);
                                     }
                                     else if (StringComparer.OrdinalIgnoreCase.Equals(dataModel.Name, table.BlaiseObjectName))
                                     {
-                                        metaDefTemp = dataModel.Definitions.GetDefinition(column.FieldName, DefinitionKind.Field, false, ref identifier);
+                                        metaDefTemp = dataModel.Definitions.GetDefinition(column.FieldName, DefinitionKind.Object, false, out identifier);
                                     }
                                     else
                                     {
@@ -1248,11 +1248,11 @@ namespace PritaNor.Blaise.Data.Factory
                                         // then reused for every column.
                                         if (metaDef == null)
                                         {
-                                            metaDef = dataModel.Definitions.GetDefinition(table.BlaiseObjectName, DefinitionKind.Block, true, ref identifier);
+                                            metaDef = dataModel.Definitions.GetDefinition(table.BlaiseObjectName, DefinitionKind.Type, true, out identifier);
                                         }
                                         if (metaDef != null && metaDef is IBlockDefinition)
                                         {
-                                            metaDefTemp = (metaDef as IBlockDefinition).Definitions.GetDefinition(column.FieldName, DefinitionKind.Field, false, ref identifier);
+                                            metaDefTemp = (metaDef as IBlockDefinition).Definitions.GetDefinition(column.FieldName, DefinitionKind.Object, false, out identifier);
                                         }
                                     }
                                 }
@@ -2223,7 +2223,7 @@ namespace PritaNor.Blaise.Data.Factory
 
                         break;
 
-                    case DataType.DateTime:
+                    case DataType.Datetime:
 
                         dataType = DataTypeEnum.DateTime;
 

@@ -167,7 +167,7 @@ namespace PritaNor.Blaise.Data.Interface
                                 column = inDepthTable.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.Block);
                                 break;
                             }
-                        case PritaNor.Blaise.Meta.ValueTypes.DataType.DateTime:
+                        case PritaNor.Blaise.Meta.ValueTypes.DataType.Datetime:
                         case PritaNor.Blaise.Meta.ValueTypes.DataType.String:
                             {
                                 column = inDepthTable.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.Value);

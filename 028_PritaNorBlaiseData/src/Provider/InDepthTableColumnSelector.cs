@@ -17,10 +17,10 @@ namespace PritaNor.Blaise.Data.Provider
         /// </summary>
         internal InDepthTableColumnSelector()
         {
-            _dataTypeColumns.Add(DataType.Enumerated, ColumnTypeEnum.EnumValueOnlyColumn);
+            _dataTypeColumns.Add(DataType.Enumeration, ColumnTypeEnum.EnumValueOnlyColumn);
             _dataTypeColumns.Add(DataType.Integer, ColumnTypeEnum.IntegerColumn);
             _dataTypeColumns.Add(DataType.Text, ColumnTypeEnum.DatablockColumn);
-            _dataTypeColumns.Add(DataType.BString, ColumnTypeEnum.DatablockColumn);
+            _dataTypeColumns.Add(DataType.String, ColumnTypeEnum.DatablockColumn);
             _dataTypeColumns.Add(DataType.Real, ColumnTypeEnum.RealColumn);
             _dataTypeColumns.Add(DataType.Blob, ColumnTypeEnum.EnumValueOnlyColumn);
             _dataTypeColumns.Add(DataType.Set, ColumnTypeEnum.EnumValueOnlyColumn);

@@ -97,9 +97,9 @@ namespace PritaNor.Blaise.Data.Common
                     case "integer":
                         return BlaiseDataType.Integer;
                     case "datetype":
-                        return BlaiseDataType.DateOnly;
+                        return BlaiseDataType.Date;
                     case "timetype":
-                        return BlaiseDataType.TimeOnly;
+                        return BlaiseDataType.Time;
                     case "enumeration":
                         return BlaiseDataType.Enumeration;
                     case "classification":

@@ -212,40 +212,35 @@ namespace PritaNor.Blaise.Data.Common
 
             switch (fieldInformation.TypeName.TypeStructure)
             {
-                case TypeStructure.NumericFixedDecimalScalar:
+                case TypeStructure.Integer:
                     fieldType = "integer";
                     break;
-                case TypeStructure.StringScalar:
+                case TypeStructure.String:
                     fieldType = "string";
                     break;
-                case TypeStructure.TimeType:
-                case TypeStructure.DateType:
-                case TypeStructure.DateTimeType:
+                case TypeStructure.Date:
                     fieldType = "datetype";
                     break;
-                case TypeStructure.ClassScalar:
+                case TypeStructure.Classification:
                     fieldType = "string";
                     break;
-                case TypeStructure.NumericFloatingScalar:
+                case TypeStructure.DeltaDate:
                     fieldType = "integer";
                     break;
-                case TypeStructure.NumericIntegerScalar:
+                case TypeStructure.Real:
                     fieldType = "real";
                     break;
-                case TypeStructure.EnumeratedScalar:
+                case TypeStructure.Enumeration:
                     fieldType = "string";
                     break;
-                case TypeStructure.BooleanScalar:
+                case TypeStructure.Boolean:
                     fieldType = "string";
                     break;
-                case TypeStructure.RuleScalar:
+                case TypeStructure.Time:
                     fieldType = "timetype";
                     break;
-                case TypeStructure.ArrayCategorical:
-                case TypeStructure.ArrayOrdinal:
-                case TypeStructure.EnumeratedArray:
-                case TypeStructure.SetScalar:
-                case TypeStructure.RuleArray:
+                case TypeStructure.Array:
+                case TypeStructure.Set:
                 default:
                     break;
             }
