@@ -4,7 +4,10 @@ using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Data.Factory;
 using PritaNor.Blaise.Data.Interface;
 using PritaNor.Blaise.Data.Shared;
+using PritaNor.Blaise.Meta.Runtime;
 using Xunit;
+using DataLayer = PritaNor.Blaise.Meta.ModelInfo.DataLayer;
+using M = PritaNor.Blaise.Meta.Model;
 
 namespace PritaNor.Blaise.Tests.Data.Interface
 {
@@ -36,6 +39,37 @@ namespace PritaNor.Blaise.Tests.Data.Interface
             primaryKey.ColumnList.Add(formID);
             schema.Sequences.Add(new Sequence { Name = "SEQ_FormID", SequenceType = Sequence.SequenceTypeEnum.FormID });
             return dataInterface;
+        }
+
+        // A prepared model file (.bmix) of a survey with the fields Name (string) and Age (0..120).
+        private string WritePreparedFile()
+        {
+            M.IDataModel model = M.MetaFactory.CreateDataModel();
+            model.Name = "Survey";
+            ((M.IFieldDefinition)model.Definitions.Add("Name", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
+            ((M.IFieldDefinition)model.Definitions.Add("Age", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateRangeType(0, 120);
+            var compressed = new MemoryStream();
+            PreparedDatamodelCreator.Convert(model).WriteCompressedToStream(compressed);
+            string file = Path.Combine(_dir, "Survey.bmix");
+            var factory = new DataLayer.ManagerFactory(file, true, true, false);
+            factory.BeginWrite();
+            factory.ModelInfoManager.WriteModelInfo(new DataLayer.ModelInfo { MetaXml = new byte[1], PreparedMetaXml = compressed.ToArray(), Version = 20 });
+            factory.CommitWrite();
+            return file;
+        }
+
+        [Fact]
+        public void DataInterfaceAndDatabaseAreCreatedForAPreparedModel()
+        {
+            string bdbx = Path.Combine(_dir, "Survey.bdbx"), bdix = Path.Combine(_dir, "Survey.bdix");
+            DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(WritePreparedFile(), bdbx, bdix));
+
+            DataInterface loaded = DataInterfaceFactory.LoadFromFile(bdix);
+            Assert.True(File.Exists(bdbx));
+
+            // The Stream partition keeps the fields in the form table's data stream.
+            Assert.Equal("Survey_Form", loaded.MainTable.Name);
+            Assert.NotNull(loaded.MainTable.Columns.GetFirstColumnByType(ColumnTypeEnum.Datastream));
         }
 
         [Fact]
