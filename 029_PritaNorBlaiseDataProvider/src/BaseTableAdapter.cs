@@ -46,7 +46,7 @@ namespace PritaNor.Blaise.Data.Provider
       // order.
       foreach (var key in _blaiseConnection.DataModel.Keys)
       {
-        if (key.Kind == Meta.Runtime.KeyKind.PrimaryKey)
+        if (key.Kind == Meta.Runtime.KeyKind.Primary)
         {
           foreach (INameExpression expression in key.Fields)
           {

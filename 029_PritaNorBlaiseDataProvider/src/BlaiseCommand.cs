@@ -227,9 +227,9 @@ namespace PritaNor.Blaise.Data.Provider
 				DataFormatTypeEnum dataFormatType = dataInterface.ConnectionInfo.DataFormatType;
 				// Only relational stores get database objects created; for other formats only the
 				// completion progress is reported.
-				if (dataFormatType == DataFormatTypeEnum.Relational)
+				if (dataFormatType == DataFormatTypeEnum.RDBMS)
 				{
-					DataInterfaceFactory.CreateDatabaseObjects(dataInterface, false, DataInterfaceFactory.CreateOptionEnum.Create, false, false, null);
+					DataInterfaceFactory.CreateDatabaseObjects(dataInterface, false, DataInterfaceFactory.CreateOptionEnum.Execute, false, false, null);
 				}
 				if (OnProgress != null)
 					OnProgress(new ProgressEventArgs(1, 1, "Create database completed"));
@@ -430,7 +430,7 @@ namespace PritaNor.Blaise.Data.Provider
 				{
 					ExecuteDropTrigramStatement(statement as DropTrigramIndexStatement, trigramAdapters, pooledConnection);
 				}
-				else if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.Relational)
+				else if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.RDBMS)
 				{
 					IDbCommand command = pooledConnection.ConnectionBase.CreateCommand();
 					try
@@ -538,7 +538,7 @@ namespace PritaNor.Blaise.Data.Provider
 			PooledConnection pooledConnection = null;
 			try
 			{
-				if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.Relational)
+				if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.RDBMS)
 				{	
 					pooledConnection = _blaiseConnection.GetPooledConnection();
 					IDbCommand command = pooledConnection.ConnectionBase.CreateCommand();
@@ -760,7 +760,7 @@ namespace PritaNor.Blaise.Data.Provider
                   try
                   {
 
-					if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.Relational)
+					if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.RDBMS)
 					{
 						_schemaTable = new SchemaTable();
 						PostQueryItems postQueryItems = new PostQueryItems();
@@ -877,7 +877,7 @@ namespace PritaNor.Blaise.Data.Provider
 			{
 				// Parameters are not passed to the composer on either path, so a scalar query is
 				// composed without the command's parameters.
-				if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.Relational)
+				if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.RDBMS)
 				{
 					pooledConnection = _blaiseConnection.GetPooledConnection();
 					IDbCommand command = pooledConnection.ConnectionBase.CreateCommand();

@@ -242,7 +242,7 @@ namespace PritaNor.Blaise.Data.Provider
                     break;
 
                 case DataFormatTypeEnum.Internal:
-                    table = _blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfoTable);
+                    table = _blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfo);
 
                     if (table != null)
                     {
@@ -429,7 +429,7 @@ namespace PritaNor.Blaise.Data.Provider
                                     {
                                         foreach (Index index in mainTable.Indexes.Values)
                                         {
-                                            if (index.IndexType == Index.IndexTypeEnum.PrimaryKey)
+                                            if (index.IndexType == Index.IndexTypeEnum.Primary)
                                             {
                                                 _primaryKey = index;
                                                 break;
@@ -453,7 +453,7 @@ namespace PritaNor.Blaise.Data.Provider
 
                                 Join auxKeyJoin = null;
 
-                                Column GuidColumn = auxTable.Columns.GetFirstColumnByType(ColumnTypeEnum.FORMGUID);
+                                Column GuidColumn = auxTable.Columns.GetFirstColumnByType(ColumnTypeEnum.GUID);
 
                                 foreach (Catalog cat in _blaiseConnection.DataInterface.Catalogs.Values)
                                 {
@@ -469,9 +469,9 @@ namespace PritaNor.Blaise.Data.Provider
                                             switch (currentTable.TableType)
                                             {
                                                 case Table.TableTypeEnum.XDIData:
-                                                case Table.TableTypeEnum.KeyInfoTable:
+                                                case Table.TableTypeEnum.KeyInfo:
                                                 case Table.TableTypeEnum.KeyInfoMemberTable:
-                                                case Table.TableTypeEnum.FormInfoTable:
+                                                case Table.TableTypeEnum.FormInfo:
                                                 case Table.TableTypeEnum.AuxiliaryFieldsMemberTable:
                                                 case Table.TableTypeEnum.PreloadTable:
                                                 case Table.TableTypeEnum.DataEntryTable:
@@ -584,7 +584,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 // contain all primary key columns by name, and the child key
                                 // column types are coerced to the parent's types, because
                                 // DataRelation requires matching column types.
-                                Table caseInfoTable = dataSet.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfoTable);
+                                Table caseInfoTable = dataSet.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfo);
                                 DataTable guidTable = null;
 
                                 if (caseInfoTable != null)
@@ -613,7 +613,7 @@ namespace PritaNor.Blaise.Data.Provider
                                         switch (datatable.TableType)
                                         {
                                             case Table.TableTypeEnum.XDIData:
-                                            case Table.TableTypeEnum.KeyInfoTable:
+                                            case Table.TableTypeEnum.KeyInfo:
                                             case Table.TableTypeEnum.KeyInfoMemberTable:
                                             case Table.TableTypeEnum.AuxiliaryFieldsMemberTable:
                                             case Table.TableTypeEnum.PreloadTable:
@@ -696,7 +696,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // XDIData table. With neither present, the method throws.
                     if (!auxWasSuccessful)
                     {
-                        table = _blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfoTable);
+                        table = _blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfo);
 
                         if (table != null)
                         {
@@ -1117,7 +1117,7 @@ namespace PritaNor.Blaise.Data.Provider
             // Returns false without touching the database when the record is null, the data model
             // has no "PRIMARY" key, or there is no FormInfo table. An existing case is one for
             // which the FormInfo adapter would choose Update.
-            if (record != null && _blaiseConnection.DataModel.Keys.IndexOf("PRIMARY") > -1 && _blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfoTable) != null)
+            if (record != null && _blaiseConnection.DataModel.Keys.IndexOf("PRIMARY") > -1 && _blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfo) != null)
             {
                 using (PooledConnection currentConnection = _blaiseConnection.GetPooledConnection())
                 {
@@ -1153,7 +1153,7 @@ namespace PritaNor.Blaise.Data.Provider
         public bool FormIDExists(IRecordData record)
         {
             // Form IDs of zero or below are never looked up and give false.
-            if (record != null && record.FormID != null && record.FormID > 0 && _blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfoTable) != null)
+            if (record != null && record.FormID != null && record.FormID > 0 && _blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfo) != null)
             {
                 using (PooledConnection currentConnection = _blaiseConnection.GetPooledConnection())
                 {
@@ -1306,7 +1306,7 @@ namespace PritaNor.Blaise.Data.Provider
 
                 // Without data partitions, the first flat table decides Insert or Update for all
                 // flat tables, and the form ID stays -1.
-                if (_blaiseConnection.DataInterface.DataPartitionType == DataPartitionTypeEnum.None)
+                if (_blaiseConnection.DataInterface.DataPartitionType == DataPartitionTypeEnum.Undefined)
                 {
                     int cnt = 0;
 
@@ -2098,7 +2098,7 @@ namespace PritaNor.Blaise.Data.Provider
             try
             {
                 dataRecord = _blaiseConnection.GetDataRecord();
-                Table flatDataTable = dataSet.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfoTable);
+                Table flatDataTable = dataSet.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfo);
 
                 if (flatDataTable != null)
                 {
@@ -2142,7 +2142,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 List<IFieldData> primaryKeyFields = new List<IFieldData>();
                                 foreach (IKey key in dataRecord.Keys)
                                 {
-                                    if (key.Definition.Kind != KeyKind.AdditionalKey)
+                                    if (key.Definition.Kind != KeyKind.Secondary)
                                     {
                                         foreach (IFieldData field in key.Fields)
                                         {
@@ -2306,7 +2306,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 List<IFieldData> primaryKeyFields = new List<IFieldData>();
                                 foreach (IKey key in dataRecord.Keys)
                                 {
-                                    if (key.Definition.Kind != KeyKind.AdditionalKey)
+                                    if (key.Definition.Kind != KeyKind.Secondary)
                                     {
                                         foreach (IFieldData field in key.Fields)
                                         {
@@ -2739,7 +2739,7 @@ namespace PritaNor.Blaise.Data.Provider
                     case DataFormatTypeEnum.Internal_4_8:
                         if (dataSet.DataInterface.SupportsRecordStreams)
                         {
-                            Table flatDataTable = dataSet.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfoTable);
+                            Table flatDataTable = dataSet.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfo);
 
                             if (flatDataTable != null)
                             {
@@ -3143,7 +3143,7 @@ namespace PritaNor.Blaise.Data.Provider
 
             if (dataSet.DataInterface.SupportsRecordStreams)
             {
-                Table flatDataTable = dataSet.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfoTable);
+                Table flatDataTable = dataSet.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfo);
                 if (flatDataTable != null)
                 {
                     DataRow[] dataRows = ((ExclusiveDataSet)dataSet).DataSet.Tables[flatDataTable.Name].Select();
@@ -3394,7 +3394,7 @@ namespace PritaNor.Blaise.Data.Provider
 
             if (dataSet.DataInterface.SupportsRecordStreams)
             {
-                Table flatDataTable = dataSet.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfoTable);
+                Table flatDataTable = dataSet.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfo);
                 if (flatDataTable != null)
                 {
                     dataRows = ((ExclusiveDataSet)dataSet).DataSet.Tables[flatDataTable.Name].Select();

@@ -80,7 +80,7 @@ namespace PritaNor.Blaise.Data.Provider
                         // left out of the insert.
                         if (column.IsIdentifierColumn)
                         {
-                            if (connectionBase.CommandBuilder.IDGenerationType == CommandBuilderBase.IDGenerationTypeEnum.NextValStatement)
+                            if (connectionBase.CommandBuilder.IDGenerationType == CommandBuilderBase.IDGenerationTypeEnum.Sequence)
                             {
                                 _insertStatement.Values.Add(identifier, parameter);
                             }
@@ -184,7 +184,7 @@ namespace PritaNor.Blaise.Data.Provider
                 }
             }
 
-            if (connectionBase.CommandBuilder.IDGenerationType == CommandBuilderBase.IDGenerationTypeEnum.NextValStatement)
+            if (connectionBase.CommandBuilder.IDGenerationType == CommandBuilderBase.IDGenerationTypeEnum.Sequence)
             {
                 _selectNextFormIDStatement = connectionBase.CommandBuilder.CreateSequenceNextVal();
                 _selectNextFormIDStatement.ObjectName = _blaiseConnection.DataInterface.GetFirstSequenceByType(Sequence.SequenceTypeEnum.FormID).Name;
@@ -236,13 +236,13 @@ namespace PritaNor.Blaise.Data.Provider
             {
                 switch (connectionBase.CommandBuilder.IDGenerationType)
                 {
-                    case CommandBuilderBase.IDGenerationTypeEnum.IdentityColumn:
+                    case CommandBuilderBase.IDGenerationTypeEnum.AutoNumberColumn:
                         // Under identity columns the database assigns the ID on insert, so it must
                         // be read back afterwards.
                         Update(dmKey, formID, Guid.Empty, keyFields, connectionBase);
                         formID = GetFormID(keyFields, connectionBase);
                         break;
-                    case CommandBuilderBase.IDGenerationTypeEnum.NextValStatement:
+                    case CommandBuilderBase.IDGenerationTypeEnum.Sequence:
                         // Under sequences the ID is fetched first and then passed to Update.
                         formID = Convert.ToInt32(connectionBase.ExecuteScalar(_selectNextFormIDStatement, false));
                         Update(dmKey, formID, Guid.Empty, keyFields, connectionBase);
@@ -359,7 +359,7 @@ namespace PritaNor.Blaise.Data.Provider
                         parameters.Add(guid.ToString());
                         break;
                     case ColumnTypeEnum.Identifier:
-                        if (connectionBase.CommandBuilder.IDGenerationType == CommandBuilderBase.IDGenerationTypeEnum.NextValStatement)
+                        if (connectionBase.CommandBuilder.IDGenerationType == CommandBuilderBase.IDGenerationTypeEnum.Sequence)
                         {
                             // Each call advances the sequence, so the ID written differs from any
                             // ID fetched earlier by GetFormID.

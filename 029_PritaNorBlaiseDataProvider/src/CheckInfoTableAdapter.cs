@@ -44,7 +44,7 @@ namespace PritaNor.Blaise.Data.Provider
 			{
                 switch (column.ColumnType)
 				{
-                    case ColumnTypeEnum.Beginstamp:
+                    case ColumnTypeEnum.BeginStamp:
                         // The old begin stamp is used so the delete targets the rows written under
                         // the previous version.
                         parameters.Add(oldBeginstamp);
@@ -96,7 +96,7 @@ namespace PritaNor.Blaise.Data.Provider
                             case ColumnTypeEnum.Key:
                                 parameters.Add(dmKey);
                                 break;
-                            case ColumnTypeEnum.Beginstamp:
+                            case ColumnTypeEnum.BeginStamp:
                                 parameters.Add(beginstamp);
                                 break;
                             case ColumnTypeEnum.Identifier:

@@ -612,7 +612,7 @@ namespace PritaNor.Blaise.Data.Provider
 									operations[j].Append("=");
 								}
 
-								if (field.Value.DataType == DataType.Enumerated)
+								if (field.Value.DataType == DataType.Enumeration)
 								{
 									//need to handle derived enumerations...
 									operations[j].Append(
@@ -868,7 +868,7 @@ namespace PritaNor.Blaise.Data.Provider
 										if (table == null)
 										{
 											// or with TableType Flat
-											table = _blaiseConnection.DataInterface.GetFirstTableByType(PritaNor.Blaise.Data.Interface.Table.TableTypeEnum.Flat);
+											table = _blaiseConnection.DataInterface.GetFirstTableByType(PritaNor.Blaise.Data.Interface.Table.TableTypeEnum.FlatData);
 											if (table == null)
 											{
 												throw new BlaiseDataProviderException(

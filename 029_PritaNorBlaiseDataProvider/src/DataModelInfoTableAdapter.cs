@@ -41,7 +41,7 @@ namespace PritaNor.Blaise.Data.Provider
             base.CreateStatements(connectionBase);
             // The key sequence statement exists only under next-value generation; GetDataModelKey
             // throws if it is missing in that mode.
-            if (connectionBase.CommandBuilder.IDGenerationType == CommandBuilderBase.IDGenerationTypeEnum.NextValStatement)
+            if (connectionBase.CommandBuilder.IDGenerationType == CommandBuilderBase.IDGenerationTypeEnum.Sequence)
             {
                 _selectDMKeyStatement = connectionBase.CommandBuilder.CreateSequenceNextVal();
                 _selectDMKeyStatement.ObjectName = _blaiseConnection.DataInterface.GetFirstSequenceByType(Sequence.SequenceTypeEnum.DMKey).Name;
@@ -81,7 +81,7 @@ namespace PritaNor.Blaise.Data.Provider
             parameters = new List<Object>();
             switch (connectionBase.CommandBuilder.IDGenerationType)
             {
-                case CommandBuilderBase.IDGenerationTypeEnum.NextValStatement:
+                case CommandBuilderBase.IDGenerationTypeEnum.Sequence:
                     if (_selectDMKeyStatement != null)
                     {
                         Int32 nextDMKey =  Convert.ToInt32(connectionBase.ExecuteScalar(_selectDMKeyStatement, false));

@@ -152,7 +152,7 @@ namespace PritaNor.Blaise.Data.Provider {
             int size = -1;
             DataType dataType = field.Value.DataType;
             switch (dataType) {
-                case DataType.DateTime:
+                case DataType.Datetime:
                     size = 8;
                     break;
                 case DataType.DateTimeLegacy:
@@ -205,7 +205,7 @@ namespace PritaNor.Blaise.Data.Provider {
             switch (dataValue.AnswerStatus) {
                 case AnswerStatus.Response:
                     switch (dataValue.DataType) {
-                        case DataType.DateTime:
+                        case DataType.Datetime:
                             // Both outputs use the current culture's short format, so the text
                             // depends on the device's culture.
                             return (dataValue as IDataValue<DateTime>).Value.ToShortDateString();
@@ -289,7 +289,7 @@ namespace PritaNor.Blaise.Data.Provider {
                 case AnswerStatus.Response:
                     switch (dataValue.DataType)
                     {
-                        case DataType.DateTime:
+                        case DataType.Datetime:
                             {
                                 IDataValue<DateTime> dateValue = dataValue as IDataValue<DateTime>;
                                 return string.Format("{0}-{1}-{2}", Convert.ToString(dateValue.Value.Day).PadLeft(2, '0'), Convert.ToString(dateValue.Value.Month).PadLeft(2, '0'), dateValue.Value.Year);
@@ -354,7 +354,7 @@ namespace PritaNor.Blaise.Data.Provider {
                 case AnswerStatus.Response:
                     switch (dataValue.DataType)
                     {
-                        case DataType.DateTime:
+                        case DataType.Datetime:
                             {
                                 IDataValue<DateTime> dateValue = dataValue as IDataValue<DateTime>;
                                 return string.Format("{0}-{1}-{2}", Convert.ToString(dateValue.Value.Day).PadLeft(2, '0'), Convert.ToString(dateValue.Value.Month).PadLeft(2, '0'), dateValue.Value.Year);
@@ -419,7 +419,7 @@ namespace PritaNor.Blaise.Data.Provider {
             switch (dataValue.AnswerStatus) {
                 case AnswerStatus.Response:
                     switch (dataValue.DataType) {
-                        case DataType.DateTime:
+                        case DataType.Datetime:
                             {
                                 IDataValue<DateTime> dateValue = dataValue as IDataValue<DateTime>;
                                 // Dates are written as yyyyMMdd, for example 20240305, so that
@@ -489,7 +489,7 @@ namespace PritaNor.Blaise.Data.Provider {
             switch (value.AnswerStatus) {
                 case AnswerStatus.Response:
                     switch (value.DataType) {
-                        case DataType.DateTime:
+                        case DataType.Datetime:
                             IDataValue<DateTime> dateValue = value as IDataValue<DateTime>;
                             return string.Format(@"{0}{1}{2}", dateValue.Value.Year, Convert.ToString(dateValue.Value.Month).PadLeft(2, '0'), Convert.ToString(dateValue.Value.Day).PadLeft(2, '0'));
                         case DataType.DateTimeLegacy: {
@@ -575,7 +575,7 @@ namespace PritaNor.Blaise.Data.Provider {
                 case ColumnTypeEnum.ColumnType_TimeZone:
                 case (ColumnTypeEnum)53:
                     return DbType.DateTime;
-                case ColumnTypeEnum.ColumnType_DataStream:
+                case ColumnTypeEnum.DataStream:
                 case ColumnTypeEnum.ColumnType_DataStream2:
                 case ColumnTypeEnum.ColumnType_KeyStream:
                     return DbType.Binary;
@@ -633,7 +633,7 @@ namespace PritaNor.Blaise.Data.Provider {
                 case ColumnTypeEnum.ColumnType_Time:
                 case ColumnTypeEnum.ColumnType_TimeZone:
                     return typeof(System.DateTime);
-                case ColumnTypeEnum.ColumnType_DataStream:
+                case ColumnTypeEnum.DataStream:
                 case ColumnTypeEnum.ColumnType_DataStream2:
                 case ColumnTypeEnum.ColumnType_KeyStream:
                     return typeof(byte[]);
@@ -680,7 +680,7 @@ namespace PritaNor.Blaise.Data.Provider {
             switch (datatype) {
                 case DataType.Classification:
                     return new ClassificationValue();
-                case DataType.DateTime:
+                case DataType.Datetime:
                     return new DateValue();
                 case DataType.Enumeration:
                     return new EnumerationValue();
@@ -978,7 +978,7 @@ namespace PritaNor.Blaise.Data.Provider {
         /// </summary>
         internal static DbType GetDbType(IDataField dataField, bool codeName = false) {
             switch (dataField.Value.DataType) {
-                case DataType.DateTime:
+                case DataType.Datetime:
                     return DbType.DateTime;
                 case DataType.DateTimeLegacy:
                     return DbType.DateTime;
@@ -1056,7 +1056,7 @@ namespace PritaNor.Blaise.Data.Provider {
                 IDataValue value = dataField.Value;
                 if (value != null && value.AnswerStatus == AnswerStatus.Response) {
                     switch (value.DataType) {
-                        case DataType.DateTime:
+                        case DataType.Datetime:
                             return (value as IDataValue<DateTime>).Value;
                         case DataType.DateTimeLegacy:
                             DateTime dt = (value as IDataValue<DateTime>).Value;
@@ -1141,7 +1141,7 @@ namespace PritaNor.Blaise.Data.Provider {
         internal static object GetValue(IDataValue value, string fieldName, IDataRecord dataRecord, bool codeNames = false) {
             if (value != null && value.AnswerStatus == AnswerStatus.Response) {
                 switch (value.DataType) {
-                    case DataType.DateTime:
+                    case DataType.Datetime:
                         return (value as IDataValue<DateTime>).Value;
                     case DataType.DateTimeLegacy:
                         DateTime dt = (value as IDataValue<DateTime>).Value;
@@ -1189,7 +1189,7 @@ namespace PritaNor.Blaise.Data.Provider {
         internal static object GetValue(IFieldProperty property, IDataValue value, bool codeNames = false) {
             if (value != null && value.AnswerStatus == AnswerStatus.Response) {
                 switch (value.DataType) {
-                    case DataType.DateTime:
+                    case DataType.Datetime:
                         return (value as IDataValue<DateTime>).Value;
                     case DataType.DateTimeLegacy:
                         DateTime dt = (value as IDataValue<DateTime>).Value;
@@ -1294,7 +1294,7 @@ namespace PritaNor.Blaise.Data.Provider {
             try {
                 if (value != null) {
                     switch (fieldData.Value.DataType) {
-                        case DataType.DateTime:
+                        case DataType.Datetime:
                             (fieldData.Value as IDataValue<DateTime>).Value = Convert.ToDateTime(value);
                             break;
                         case DataType.DateTimeLegacy:
@@ -1394,7 +1394,7 @@ namespace PritaNor.Blaise.Data.Provider {
             try {
                 if (value != null) {
                     switch (dataValue.DataType) {
-                        case DataType.DateTime:
+                        case DataType.Datetime:
                             (dataValue as IDataValue<DateTime>).Value = Convert.ToDateTime(value);
                             break;
                         case DataType.DateTimeLegacy:
@@ -1470,7 +1470,7 @@ namespace PritaNor.Blaise.Data.Provider {
             if (field != null) {
                 if (fieldData.Value != null && fieldData.Value.AnswerStatus == AnswerStatus.Response) {
                     switch (fieldData.Value.DataType) {
-                        case DataType.DateTime:
+                        case DataType.Datetime:
                             (field.Value as IDataValue<DateTime>).Value = (fieldData.Value as IDataValue<DateTime>).Value;
                             break;
                         case DataType.DateTimeLegacy:

@@ -98,7 +98,7 @@ namespace PritaNor.Blaise.Data.Provider
                     case ColumnTypeEnum.Guid:
                         autoIncrementCells.Add(guid.ToString());
                         break;
-                    case ColumnTypeEnum.Formid:
+                    case ColumnTypeEnum.FormID:
                         // Formid is left out because it is assigned by the database for case info.
                         break;
                     default:

@@ -55,7 +55,7 @@ namespace PritaNor.Blaise.Data.Provider
                     case ColumnTypeEnum.Revision:
                         checkCells.Add(ResourceValues.CDM_USE_DBFORMID);
                         break;
-                    case ColumnTypeEnum.Formid:
+                    case ColumnTypeEnum.FormID:
                         checkCells.Add(formID);
                         break;
                     case ColumnTypeEnum.CheckName:
@@ -98,7 +98,7 @@ namespace PritaNor.Blaise.Data.Provider
                             case ColumnTypeEnum.Timestamp:
                                 checkCells.Add(beginstamp);
                                 break;
-                            case ColumnTypeEnum.Formid:
+                            case ColumnTypeEnum.FormID:
                                 checkCells.Add(formID);
                                 break;
                             case ColumnTypeEnum.CheckName:

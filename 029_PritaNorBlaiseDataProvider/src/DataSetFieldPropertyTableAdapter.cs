@@ -69,7 +69,7 @@ namespace PritaNor.Blaise.Data.Provider
                     case ColumnTypeEnum.Revision:
                         propertyCells.Add(ResourceValues.CDM_USE_DBFORMID);
                         break;
-                    case ColumnTypeEnum.Formid:
+                    case ColumnTypeEnum.FormID:
                         propertyCells.Add(formID);
                         break;
                     case ColumnTypeEnum.RouteItem:
@@ -118,7 +118,7 @@ namespace PritaNor.Blaise.Data.Provider
                                         case ColumnTypeEnum.Timestamp:
                                             propertyCells.Add(beginstamp);
                                             break;
-                                        case ColumnTypeEnum.Formid:
+                                        case ColumnTypeEnum.FormID:
                                             propertyCells.Add(formID);
                                             break;
                                         case ColumnTypeEnum.RouteItem:
@@ -177,7 +177,7 @@ namespace PritaNor.Blaise.Data.Provider
                                     case ColumnTypeEnum.Timestamp:
                                         propertyCells.Add(beginstamp);
                                         break;
-                                    case ColumnTypeEnum.Formid:
+                                    case ColumnTypeEnum.FormID:
                                         propertyCells.Add(formID);
                                         break;
                                     case ColumnTypeEnum.RouteItem:
@@ -246,7 +246,7 @@ namespace PritaNor.Blaise.Data.Provider
                                     case ColumnTypeEnum.Timestamp:
                                         propertyCells.Add(beginstamp);
                                         break;
-                                    case ColumnTypeEnum.Formid:
+                                    case ColumnTypeEnum.FormID:
                                         propertyCells.Add(formID);
                                         break;
                                     case ColumnTypeEnum.RouteItem:
@@ -339,7 +339,7 @@ namespace PritaNor.Blaise.Data.Provider
                                             case ColumnTypeEnum.Timestamp:
                                                 propertyCells.Add(beginstamp);
                                                 break;
-                                            case ColumnTypeEnum.Formid:
+                                            case ColumnTypeEnum.FormID:
                                                 propertyCells.Add(formID);
                                                 break;
                                             case ColumnTypeEnum.RouteItem:

@@ -105,7 +105,7 @@ namespace PritaNor.Blaise.Data.Provider
 
 			// Partitioned stores list special answer and open fields by name. Otherwise every
 			// answer field of the record is walked.
-			if (_dataInterface.DataPartitionType != DataPartitionTypeEnum.None)
+			if (_dataInterface.DataPartitionType != DataPartitionTypeEnum.Undefined)
 			{
 				#region process special answer fields
 				if (!string.IsNullOrEmpty(_table.SpecialAnswerFieldNames))

@@ -76,14 +76,14 @@ namespace PritaNor.Blaise.Data.Provider
             {
                 switch (columnPk.ColumnType)
                 {
-                    case ColumnTypeEnum.Begintime:
+                    case ColumnTypeEnum.BeginStamp:
                         columnValidatedValues.Add(oldBeginstamp);
                         continue;
                     case ColumnTypeEnum.NodeId:
                         // NodeId is always -1 in these rows.
                         columnValidatedValues.Add(-1);
                         continue;
-                    case ColumnTypeEnum.FormId:
+                    case ColumnTypeEnum.FormID:
                         columnValidatedValues.Add(formID);
                         continue;
                     case ColumnTypeEnum.VersionId:
@@ -142,10 +142,10 @@ namespace PritaNor.Blaise.Data.Provider
                                 case ColumnTypeEnum.NodeId:
                                     columnValidatedValues.Add(-1);
                                     break;
-                                case ColumnTypeEnum.Begintime:
+                                case ColumnTypeEnum.BeginStamp:
                                     columnValidatedValues.Add(beginstamp);
                                     break;
-                                case ColumnTypeEnum.FormId:
+                                case ColumnTypeEnum.FormID:
                                     columnValidatedValues.Add(formID);
                                     break;
                                 case ColumnTypeEnum.ReferenceWithinTable:

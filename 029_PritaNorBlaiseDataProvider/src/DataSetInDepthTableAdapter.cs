@@ -76,13 +76,13 @@ namespace PritaNor.Blaise.Data.Provider
             {
                 switch (columnPk.ColumnType)
                 {
-                    case ColumnTypeEnum.Begintime:
+                    case ColumnTypeEnum.BeginStamp:
                         columnValidatedValues.Add(oldBeginstamp);
                         continue;
                     case ColumnTypeEnum.NodeId:
                         columnValidatedValues.Add(-1);
                         continue;
-                    case ColumnTypeEnum.FormId:
+                    case ColumnTypeEnum.FormID:
                         columnValidatedValues.Add(formID);
                         continue;
                     case ColumnTypeEnum.VersionId:
@@ -135,10 +135,10 @@ namespace PritaNor.Blaise.Data.Provider
                                         case ColumnTypeEnum.NodeId:
                                             columnValidatedValues.Add(-1);
                                             break;
-                                        case ColumnTypeEnum.Begintime:
+                                        case ColumnTypeEnum.BeginStamp:
                                             columnValidatedValues.Add(beginstamp);
                                             break;
-                                        case ColumnTypeEnum.FormId:
+                                        case ColumnTypeEnum.FormID:
                                             columnValidatedValues.Add(formID);
                                             break;
                                         case ColumnTypeEnum.ReferenceWithinTable:
@@ -198,10 +198,10 @@ namespace PritaNor.Blaise.Data.Provider
                                     case ColumnTypeEnum.NodeId:
                                         columnValidatedValues.Add(-1);
                                         break;
-                                    case ColumnTypeEnum.Begintime:
+                                    case ColumnTypeEnum.BeginStamp:
                                         columnValidatedValues.Add(beginstamp);
                                         break;
-                                    case ColumnTypeEnum.FormId:
+                                    case ColumnTypeEnum.FormID:
                                         columnValidatedValues.Add(formID);
                                         break;
                                     case ColumnTypeEnum.ReferenceWithinTable:
@@ -287,10 +287,10 @@ namespace PritaNor.Blaise.Data.Provider
                                     case ColumnTypeEnum.NodeId:
                                         columnValidatedValues.Add(-1);
                                         break;
-                                    case ColumnTypeEnum.Begintime:
+                                    case ColumnTypeEnum.BeginStamp:
                                         columnValidatedValues.Add(beginstamp);
                                         break;
-                                    case ColumnTypeEnum.FormId:
+                                    case ColumnTypeEnum.FormID:
                                         columnValidatedValues.Add(formID);
                                         break;
                                     // The reference inside the table is inserted for fields and instances
@@ -384,10 +384,10 @@ namespace PritaNor.Blaise.Data.Provider
                                             case ColumnTypeEnum.NodeId:
                                                 columnValidatedValues.Add(-1);
                                                 break;
-                                            case ColumnTypeEnum.Begintime:
+                                            case ColumnTypeEnum.BeginStamp:
                                                 columnValidatedValues.Add(beginstamp);
                                                 break;
-                                            case ColumnTypeEnum.FormId:
+                                            case ColumnTypeEnum.FormID:
                                                 columnValidatedValues.Add(formID);
                                                 break;
                                             case ColumnTypeEnum.ReferenceWithinTable:

@@ -81,10 +81,10 @@ namespace PritaNor.Blaise.Data.Provider
                         case ColumnTypeEnum.NodeId:
                             columnValidatedValues.Add(-1);
                             break;
-                        case ColumnTypeEnum.Begintime:
+                        case ColumnTypeEnum.BeginStamp:
                             columnValidatedValues.Add(beginstamp);
                             break;
-                        case ColumnTypeEnum.Keyname:
+                        case ColumnTypeEnum.KeyName:
                             columnValidatedValues.Add("PRIMARY");
                             break;
                         case ColumnTypeEnum.ReferenceSpecial:
@@ -104,7 +104,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 columnValidatedValues.Add(value);
                             }
                             break;
-                        case ColumnTypeEnum.FormId:
+                        case ColumnTypeEnum.FormID:
                             value = formID;
                             columnValidatedValues.Add(value);
                             break;
@@ -142,10 +142,10 @@ namespace PritaNor.Blaise.Data.Provider
                             case ColumnTypeEnum.NodeId:
                                 columnValidatedValues.Add(-1);
                                 break;
-                            case ColumnTypeEnum.Begintime:
+                            case ColumnTypeEnum.BeginStamp:
                                 columnValidatedValues.Add(beginstamp);
                                 break;
-                            case ColumnTypeEnum.Keyname:
+                            case ColumnTypeEnum.KeyName:
                                 // The key name is upper-cased with the current culture here,
                                 // unlike the invariant upper-casing of the values.
                                 columnValidatedValues.Add(key.Name.ToUpper());
@@ -165,7 +165,7 @@ namespace PritaNor.Blaise.Data.Provider
                                     columnValidatedValues.Add(value);
                                 }
                                 break;
-                            case ColumnTypeEnum.FormId:
+                            case ColumnTypeEnum.FormID:
                                 columnValidatedValues.Add(formID);
                                 break;
                             default:
@@ -205,7 +205,7 @@ namespace PritaNor.Blaise.Data.Provider
                     {
                         switch (column.ColumnType)
                         {
-                            case ColumnTypeEnum.Begintime:
+                            case ColumnTypeEnum.BeginStamp:
                                 columnValidatedValues.Add(beginstamp);
                                 break;
                             case ColumnTypeEnum.ReferenceSpecial:
@@ -234,13 +234,13 @@ namespace PritaNor.Blaise.Data.Provider
                             case ColumnTypeEnum.NodeId:
                                 columnValidatedValues.Add(-1);
                                 break;
-                            case ColumnTypeEnum.Begintime:
+                            case ColumnTypeEnum.BeginStamp:
                                 columnValidatedValues.Add(oldBeginstamp);
                                 break;
-                            case ColumnTypeEnum.FormId:
+                            case ColumnTypeEnum.FormID:
                                 columnValidatedValues.Add(formID);
                                 break;
-                            case ColumnTypeEnum.Keyname:
+                            case ColumnTypeEnum.KeyName:
                                 columnValidatedValues.Add(key.Name);
                                 break;
                             default:

@@ -180,7 +180,7 @@ namespace PritaNor.Blaise.Data.Provider
                                     tableAdapter = new DataSetDataModelInfoTableAdapter(this._dataInterface, table, dataTable);
                                     this._dataModelInfoTableAdapter = (DataSetDataModelInfoTableAdapter)tableAdapter;
                                     break;
-                                case Table.TableTypeEnum.FlatBlock:
+                                case Table.TableTypeEnum.FlatBlockData:
                                     tableAdapter = new DataSetFlatBlockTableAdapter(this._dataInterface, table, dataTable);
                                     // Dictionary.Add throws on a duplicate name. The catch below
                                     // turns that into a provider exception for this table.

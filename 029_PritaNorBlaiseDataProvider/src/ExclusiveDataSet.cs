@@ -537,7 +537,7 @@ namespace PritaNor.Blaise.Data.Provider
                     }
 
                     //go through the InDepth tables
-                    foreach (Table table in _dataInterface.GetTablesByType(Table.TableTypeEnum.InDepthData).Values)
+                    foreach (Table table in _dataInterface.GetTablesByType(Table.TableTypeEnum.InDepth).Values)
                     {
                         paTable = _dataSet.Tables[table.Name];
 
@@ -928,7 +928,7 @@ namespace PritaNor.Blaise.Data.Provider
                             // For a case-based DataInterface, we can add additional data from the InDepth table. 
                             // Fields defined with an InDepth-modifier are stored in the InDepthTables, providing all the data to support
                             // an InDepth-editor. This section will retrieve that information and store it in the DataRecord. 
-                            inDepthTable = _dataInterface.GetFirstTableByType(Table.TableTypeEnum.InDepthData);
+                            inDepthTable = _dataInterface.GetFirstTableByType(Table.TableTypeEnum.InDepth);
                             if (inDepthTable != null)
                             {
                                 // The selector is created once and kept for all later reads. It
@@ -1051,7 +1051,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 }
                             }
 
-                            inDepthTable = _dataInterface.GetFirstTableByType(Table.TableTypeEnum.InDepthData);
+                            inDepthTable = _dataInterface.GetFirstTableByType(Table.TableTypeEnum.InDepth);
                             if (inDepthTable != null)
                             {
                                 if (_inDepthTableColumnSelector == null)
@@ -1236,7 +1236,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 }
                             }
 
-                            inDepthTable = _dataInterface.GetFirstTableByType(Table.TableTypeEnum.InDepthData);
+                            inDepthTable = _dataInterface.GetFirstTableByType(Table.TableTypeEnum.InDepth);
                             if (inDepthTable != null)
                             {
                                 if (_inDepthTableColumnSelector == null)
@@ -1906,10 +1906,10 @@ namespace PritaNor.Blaise.Data.Provider
                                         case DataType.Set:
                                             ((DataValues.IDataValue<int[]>)value).Value = DataValues.Convert.ToSet(Convert.ToString(item));
                                             break;
-                                        case DataType.Enumerated:
+                                        case DataType.Enumeration:
                                             ((DataValues.IDataValue<string>)value).Value = Convert.ToString(item);
                                             break;
-                                        case DataType.DateTime:
+                                        case DataType.Datetime:
                                             ((DataValues.IDataValue<DateTime>)value).Value = Convert.ToDateTime(item);
                                             break;
                                         default:
@@ -2322,12 +2322,12 @@ namespace PritaNor.Blaise.Data.Provider
                     dataType = typeof(Decimal);
                     break;
                 case DataType.Alpha:
-                case DataType.Enumerated:
+                case DataType.Enumeration:
                 case DataType.Set:
                     dataType = typeof(string);
                     break;
                 case DataType.Date:
-                case DataType.DateTime:
+                case DataType.Datetime:
                     dataType = typeof(DateTime);
                     break;
             }

@@ -44,7 +44,7 @@ namespace PritaNor.Blaise.Data.Provider
           ConditionEqual condition = new ConditionEqual(col.FullyQualifiedName, param);
           this._selectStatement.Where.And(condition);
           this._updateStatement.Where.And(condition);
-          if ((col.ColumnType != ColumnTypeEnum.FieldID) && (col.ColumnType != ColumnTypeEnum.PropertyName))
+          if ((col.ColumnType != ColumnTypeEnum.FieldId) && (col.ColumnType != ColumnTypeEnum.PropertyName))
           {
             this._deleteStatement.Where.And(condition);
           }
@@ -81,18 +81,18 @@ namespace PritaNor.Blaise.Data.Provider
         switch (col.ColumnType)
         {
           // Add all columns (except FieldID and PropertyName) to the list
-          case ColumnTypeEnum.Beginstamp:
+          case ColumnTypeEnum.BeginStamp:
             // The delete must match the rows as they were stored, so it uses the old beginstamp
             // while the inserts below use the new one.
             values.Add(oldBeginstamp);
             break;
-          case ColumnTypeEnum.DMkey:
+          case ColumnTypeEnum.DMKey:
             values.Add(dmKey);
             break;
-          case ColumnTypeEnum.Formid:
+          case ColumnTypeEnum.FormID:
             values.Add(formID);
             break;
-          case ColumnTypeEnum.FieldID:
+          case ColumnTypeEnum.FieldId:
             break;
           case ColumnTypeEnum.PropertyName:
             break;
@@ -155,16 +155,16 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                   switch (column.ColumnType)
                   {
-                    case ColumnTypeEnum.DMkey:
+                    case ColumnTypeEnum.DMKey:
                       values.Add(dmKey);
                       break;
-                    case ColumnTypeEnum.Beginstamp:
+                    case ColumnTypeEnum.BeginStamp:
                       values.Add(beginstamp);
                       break;
-                    case ColumnTypeEnum.Formid:
+                    case ColumnTypeEnum.FormID:
                       values.Add(formID);
                       break;
-                    case ColumnTypeEnum.FieldID:
+                    case ColumnTypeEnum.FieldId:
                       values.Add(df.ID);
                       break;
                     case ColumnTypeEnum.PropertyName:

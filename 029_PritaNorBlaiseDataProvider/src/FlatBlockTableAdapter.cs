@@ -78,15 +78,15 @@ namespace PritaNor.Blaise.Data.Provider
         switch (col.ColumnType)
         {
           // Add all columns (except blockfieldname) to the list
-          case ColumnTypeEnum.Beginstamp:
+          case ColumnTypeEnum.BeginStamp:
             // Old beginstamp so the delete finds the rows as stored; the inserts below use the new
             // beginstamp.
             values.Add(oldBeginstamp);
             break;
-          case ColumnTypeEnum.DMkey:
+          case ColumnTypeEnum.DMKey:
             values.Add(dmKey);
             break;
-          case ColumnTypeEnum.Formid:
+          case ColumnTypeEnum.FormID:
             values.Add(formID);
             break;
           case ColumnTypeEnum.BlockField:
@@ -143,13 +143,13 @@ namespace PritaNor.Blaise.Data.Provider
             value = null;
             switch (column.ColumnType)
             {
-              case ColumnTypeEnum.DMkey:
+              case ColumnTypeEnum.DMKey:
                 values.Add(dmKey);
                 break;
-              case ColumnTypeEnum.Beginstamp:
+              case ColumnTypeEnum.BeginStamp:
                 values.Add(beginstamp);
                 break;
-              case ColumnTypeEnum.Formid:
+              case ColumnTypeEnum.FormID:
                 values.Add(formID);
                 break;
               case ColumnTypeEnum.BlockField:

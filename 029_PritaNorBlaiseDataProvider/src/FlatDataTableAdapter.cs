@@ -72,8 +72,8 @@ namespace PritaNor.Blaise.Data.Provider
         if (!column.IsIdentifierColumn)
         {
           this._insertStatement.Values.Add(ident, param);
-          if ((column.ColumnType != ColumnTypeEnum.Formid) && 
-              (column.ColumnType != ColumnTypeEnum.DMkey))
+          if ((column.ColumnType != ColumnTypeEnum.FormID) && 
+              (column.ColumnType != ColumnTypeEnum.DMKey))
           {
             this._updateStatement.Set.Add(ident, param);
           }
@@ -149,7 +149,7 @@ namespace PritaNor.Blaise.Data.Provider
       // With versioning every save is a fresh insert, even when the key already exists.
       if ((updateKind == BlaiseDataAdapter.UpdateKindEnum.Insert) || (useVersioning))
       {
-        Column idColumn = _table.Columns.GetFirstColumnByType(ColumnTypeEnum.Formid);
+        Column idColumn = _table.Columns.GetFirstColumnByType(ColumnTypeEnum.FormID);
         // An identifier Formid column is filled by the database, so it gets no parameter and the
         // list holds one value fewer.
         if ((idColumn != null) && (idColumn.IsIdentifierColumn))
@@ -164,13 +164,13 @@ namespace PritaNor.Blaise.Data.Provider
         {
           switch (column.ColumnType)
           {
-            case ColumnTypeEnum.DMkey:
+            case ColumnTypeEnum.DMKey:
               values.Add(dmKey);
               break;
-            case ColumnTypeEnum.Beginstamp:
+            case ColumnTypeEnum.BeginStamp:
               values.Add(beginstamp);
               break;
-            case ColumnTypeEnum.Formid:
+            case ColumnTypeEnum.FormID:
               if ((idColumn == null) || (!idColumn.IsIdentifierColumn))
               {
                 values.Add(formID);
@@ -220,15 +220,15 @@ namespace PritaNor.Blaise.Data.Provider
         {
           switch (column.ColumnType)
           {
-            case ColumnTypeEnum.Beginstamp:
+            case ColumnTypeEnum.BeginStamp:
               values.Add(beginstamp);
               break;
             // DMkey, Formid and GUID are skipped here; DMkey and Formid are bound in the
             // where-clause below.
-            case ColumnTypeEnum.DMkey:
+            case ColumnTypeEnum.DMKey:
               // do not add primary keys here, they are in the where-clause
               break;
-            case ColumnTypeEnum.Formid:
+            case ColumnTypeEnum.FormID:
               // do not add primary keys here, they are in the where-clause
               break;
             case ColumnTypeEnum.GUID:
@@ -252,15 +252,15 @@ namespace PritaNor.Blaise.Data.Provider
         {
           switch (column.ColumnType)
           {
-            case ColumnTypeEnum.DMkey:
+            case ColumnTypeEnum.DMKey:
               values.Add(dmKey);
               break;
-            case ColumnTypeEnum.Beginstamp:
+            case ColumnTypeEnum.BeginStamp:
               // The where-clause matches the stored row by its old beginstamp, while the set part
               // above writes the new one.
               values.Add(oldBeginstamp);
               break;
-            case ColumnTypeEnum.Formid:
+            case ColumnTypeEnum.FormID:
               values.Add(formID);
               break;
             case ColumnTypeEnum.GUID:

@@ -93,7 +93,7 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                     switch (c.ColumnType)
                     {
-                        case ColumnTypeEnum.DmKey:
+                        case ColumnTypeEnum.DMKey:
                             parameters.Add(dmKey);
                             break;
                         case ColumnTypeEnum.ActiveMode:
@@ -357,7 +357,7 @@ namespace PritaNor.Blaise.Data.Provider
                             break;
 
                         // get value for key columns in where clause
-                        case ColumnTypeEnum.DmKey:
+                        case ColumnTypeEnum.DMKey:
                         case ColumnTypeEnum.FormID:
                             break;
                         default:
@@ -380,7 +380,7 @@ namespace PritaNor.Blaise.Data.Provider
                     columnType = c.ColumnType;
                     switch (columnType)
                     {
-                        case ColumnTypeEnum.DmKey:
+                        case ColumnTypeEnum.DMKey:
                             parameters.Add(dmKey);
                             break;
                         case ColumnTypeEnum.FormID:
@@ -442,7 +442,7 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                     switch (c.ColumnType)
                     {
-                        case ColumnTypeEnum.DmKey:
+                        case ColumnTypeEnum.DMKey:
                             parameters.Add(dmKey);
                             break;
                         case ColumnTypeEnum.ActiveMode:
@@ -785,7 +785,7 @@ namespace PritaNor.Blaise.Data.Provider
             List<object> selectParams = null;
             // The parameter count must match the key conditions: formID and dmKey when the table
             // has a DmKey column, or formID alone otherwise.
-            if (this._table.Columns.GetFirstColumnByType(ColumnTypeEnum.DmKey) != null)
+            if (this._table.Columns.GetFirstColumnByType(ColumnTypeEnum.DMKey) != null)
             {
                 selectParams = new List<object>(2);
                 selectParams.Add(formID);
@@ -880,7 +880,7 @@ namespace PritaNor.Blaise.Data.Provider
                         }
                             
                         break;
-                    case ColumnTypeEnum.DmKey:
+                    case ColumnTypeEnum.DMKey:
                         this._insertStatement.Values.Add(identifier, parameter);
                         break;
                     default:

@@ -87,7 +87,7 @@ namespace PritaNor.Blaise.Data.Provider
 					case ColumnTypeEnum.GlobalInstID:
 						keyInfo.Add(dmKey);
 						continue;
-					case ColumnTypeEnum.FormInstID:
+					case ColumnTypeEnum.FormID:
 						keyInfo.Add(formID);
 						continue;
 					case ColumnTypeEnum.Answer:
@@ -145,7 +145,7 @@ namespace PritaNor.Blaise.Data.Provider
 										case ColumnTypeEnum.TimeStamp:
 											keyInfo.Add(beginstamp);
 											break;
-										case ColumnTypeEnum.FormInstID:
+										case ColumnTypeEnum.FormID:
 											keyInfo.Add(formID);
 											break;
 										case ColumnTypeEnum.BlaiseField:
@@ -209,7 +209,7 @@ namespace PritaNor.Blaise.Data.Provider
 									case ColumnTypeEnum.TimeStamp:
 										keyInfo.Add(beginstamp);
 										break;
-									case ColumnTypeEnum.FormInstID:
+									case ColumnTypeEnum.FormID:
 										keyInfo.Add(formID);
 										break;
 									case ColumnTypeEnum.BlaiseField:
@@ -319,7 +319,7 @@ namespace PritaNor.Blaise.Data.Provider
 								case ColumnTypeEnum.TimeStamp:
 									keyInfo.Add(beginstamp);
 									break;
-								case ColumnTypeEnum.FormInstID:
+								case ColumnTypeEnum.FormID:
 									keyInfo.Add(formID);
 									break;
 								case ColumnTypeEnum.BlaiseField:
@@ -424,7 +424,7 @@ namespace PritaNor.Blaise.Data.Provider
 										case ColumnTypeEnum.TimeStamp:
 											keyInfo.Add(beginstamp);
 											break;
-										case ColumnTypeEnum.FormInstID:
+										case ColumnTypeEnum.FormID:
 											keyInfo.Add(formID);
 											break;
 										case ColumnTypeEnum.BlaiseField:

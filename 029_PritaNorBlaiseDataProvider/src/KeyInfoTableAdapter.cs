@@ -122,7 +122,7 @@ namespace PritaNor.Blaise.Data.Provider
 							case ColumnTypeEnum.GlobalKeyIndex:
 								keyInfo.Add(keyInfoItem.KeyValue);
 								break;
-							case ColumnTypeEnum.FormInstID:
+							case ColumnTypeEnum.FormID:
 								keyInfo.Add(formID);
 								break;
 							default:
@@ -194,7 +194,7 @@ namespace PritaNor.Blaise.Data.Provider
 								// writes the new one.
 								keyInfo.Add(oldBeginstamp);
 								break;
-							case ColumnTypeEnum.FormInstID:
+							case ColumnTypeEnum.FormID:
 								keyInfo.Add(formID);
 								break;
 							case ColumnTypeEnum.KeyName:

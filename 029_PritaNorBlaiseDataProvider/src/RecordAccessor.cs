@@ -2209,10 +2209,10 @@ namespace PritaNor.Blaise.Data.Provider
             DataFormatTypeEnum formatType = _blaiseConnection.DataInterface.ConnectionInfo.DataFormatType;
             switch (formatType)
             {
-                case DataFormatTypeEnum.TextFile:
+                case DataFormatTypeEnum.Text:
                     DeleteAll_TextFile();
                     break;
-                case DataFormatTypeEnum.XMLFile:
+                case DataFormatTypeEnum.XML:
                     DeleteAll_XMLFile();
                     break;
                 case DataFormatTypeEnum.Database:

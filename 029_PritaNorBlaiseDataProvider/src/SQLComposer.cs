@@ -54,7 +54,7 @@ namespace PritaNor.Blaise.Data.Provider
                 // _primaryKey.
                 foreach (Index index in table.Indexes.Values)
                 {
-                    if (index.IndexType == Index.IndexTypeEnum.PrimaryKey)
+                    if (index.IndexType == Index.IndexTypeEnum.Primary)
                     {
                         this._primaryKey = index;
                         break;
@@ -428,7 +428,7 @@ namespace PritaNor.Blaise.Data.Provider
                         case Table.TableTypeEnum.AuxFields:
                         case Table.TableTypeEnum.DataModel:
                         case Table.TableTypeEnum.ParaData:
-                        case Table.TableTypeEnum.TrigramNos:
+                        case Table.TableTypeEnum.TrigramNumber:
                         case Table.TableTypeEnum.Xml:
                             selectedTable.JoinType = JoinTypeEnum.Inner;
                             break;
@@ -789,7 +789,7 @@ namespace PritaNor.Blaise.Data.Provider
                 try
                 {
                     DataType dataType = (dataRecord.GetField(name) as IDataField).Value.DataType;
-                    if (dataType != DataType.Enumerated)
+                    if (dataType != DataType.Enumeration)
                     {
                         throw new ArgumentException(string.Format("Cannot use function {0} on item {1}, because {1} is not defined as an enumeration data type.", functionType.ToString(), name));
                     }
@@ -1022,7 +1022,7 @@ namespace PritaNor.Blaise.Data.Provider
                             }
                             else if (bestColumn.Table.TableType == Table.TableTypeEnum.Blocks && this._blaiseConnection.CommandBuilder.SupportsCaseWhenStatement)
                             {
-                                Column itemId = bestColumn.Table.Columns.GetFirstColumnByType(ColumnTypeEnum.ItemID);
+                                Column itemId = bestColumn.Table.Columns.GetFirstColumnByType(ColumnTypeEnum.ItemId);
                                 string tableAliasName = GetSelectedTable(bestColumn.Table.FullyQualifiedName, null).AliasName;
                                 if (itemId != null)
                                 {
@@ -1248,7 +1248,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // literal.
                     if ((selectedTable.HasAdditionalJoinCondition) && (join != null) && (!string.IsNullOrWhiteSpace(selectedTable.FieldID)))
                     {
-                        join.AddCondition(string.Format("{0}.{1}", selectedTable.AliasName, selectedTable.Table.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.ItemID).Name), new Literal(this._blaiseConnection.CommandBuilder.GetDelimitedString(selectedTable.FieldID)));
+                        join.AddCondition(string.Format("{0}.{1}", selectedTable.AliasName, selectedTable.Table.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.ItemId).Name), new Literal(this._blaiseConnection.CommandBuilder.GetDelimitedString(selectedTable.FieldID)));
                     }
                 }
             }
@@ -1339,10 +1339,10 @@ namespace PritaNor.Blaise.Data.Provider
                                 selectStatement.Select.AddTop(statement.SingleQueryExpression.Last.Value);
                             }
                             break;
-                        case CommandBuilderBase.RowLimitTypeEnum.EndOfStatement:
+                        case CommandBuilderBase.RowLimitTypeEnum.Limit:
                             selectStatement.Limit = (int?)statement.SingleQueryExpression.Last.Value;
                             break;
-                        case CommandBuilderBase.RowLimitTypeEnum.BeforeSelectColumns:
+                        case CommandBuilderBase.RowLimitTypeEnum.Top:
                             if (statement.SingleQueryExpression.Offset == null)
                             {
                                 selectStatement.Limit = (int?)statement.SingleQueryExpression.Last.Value;
@@ -1534,7 +1534,7 @@ namespace PritaNor.Blaise.Data.Provider
                             {
                                 throw new BlaiseDataProviderException("Cannot search on trigram, because the trigram table is missing in the data interface");
                             }
-                            if (this._dataInterface.GetFirstTableByType(Table.TableTypeEnum.TrigramNos) == null)
+                            if (this._dataInterface.GetFirstTableByType(Table.TableTypeEnum.TrigramNumber) == null)
                             {
                                 throw new BlaiseDataProviderException("Cannot search on trigram, because the trigram number table is missing in the data interface");
                             }
@@ -2628,7 +2628,7 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                     throw new BlaiseDataProviderException(string.Format("No trigram table found for key {0} in the data interface", keyName));
                 }
-                Table trigramNosTable = dataInterface.GetFirstTableByType(Table.TableTypeEnum.TrigramNos);
+                Table trigramNosTable = dataInterface.GetFirstTableByType(Table.TableTypeEnum.TrigramNumber);
                 if (trigramNosTable == null)
                 {
                     throw new BlaiseDataProviderException("No trigram number table has been defined in the data interface");

@@ -240,11 +240,11 @@ namespace PritaNor.Blaise.Data.Provider
                                             tableAdapter = new CheckInfoTableAdapter(_blaiseConnection, table, pooledConnection.ConnectionBase);
                                             _checkInfoTableAdapter = (CheckInfoTableAdapter)tableAdapter;
                                             break;
-                                        case Interface.Table.TableTypeEnum.DatamodelInfo:
+                                        case Interface.Table.TableTypeEnum.DataModelInfo:
                                             tableAdapter = new DataModelInfoTableAdapter(_blaiseConnection, table, pooledConnection.ConnectionBase);
                                             _dataModelInfoTableAdapter = (DataModelInfoTableAdapter)tableAdapter;
                                             break;
-                                        case Interface.Table.TableTypeEnum.FlatBlock:
+                                        case Interface.Table.TableTypeEnum.FlatBlockData:
                                             tableAdapter = new FlatBlockTableAdapter(_blaiseConnection, table, pooledConnection.ConnectionBase);
                                             // Flat block and flat data adapters share one
                                             // dictionary; a duplicate fully qualified name throws
@@ -268,7 +268,7 @@ namespace PritaNor.Blaise.Data.Provider
                                             tableAdapter = new InDepthTableAdapter(_blaiseConnection, table, pooledConnection.ConnectionBase);
                                             _inDepthTableAdapter = (InDepthTableAdapter)tableAdapter;
                                             break;
-                                        case Interface.Table.TableTypeEnum.FieldProperties:
+                                        case Interface.Table.TableTypeEnum.FieldProperty:
                                             tableAdapter = new FieldPropertyTableAdapter(_blaiseConnection, table, pooledConnection.ConnectionBase);
                                             _fieldPropertyTableAdapter = (FieldPropertyTableAdapter)tableAdapter;
                                             break;
@@ -443,10 +443,10 @@ namespace PritaNor.Blaise.Data.Provider
                     case ColumnTypeEnum.FormStartTimeCOL:
                         prmValue.Add(oldBeginstamp);
                         break;
-                    case ColumnTypeEnum.DMKEYCOL:
+                    case ColumnTypeEnum.DMKey:
                         prmValue.Add(dmKey);
                         break;
-                    case ColumnTypeEnum.FormIDCOL:
+                    case ColumnTypeEnum.FormID:
                         prmValue.Add(formID);
                         break;
                     case ColumnTypeEnum.ColumnID:
@@ -486,7 +486,7 @@ namespace PritaNor.Blaise.Data.Provider
                     {
                         switch (column.ColumnType)
                         {
-                            case ColumnTypeEnum.DMKEYCOL:
+                            case ColumnTypeEnum.DMKey:
                                 prmValue.Add(dmKey);
                                 break;
                             case ColumnTypeEnum.FormStartTimeCOL:
@@ -494,7 +494,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 // used the old one.
                                 prmValue.Add(beginstamp);
                                 break;
-                            case ColumnTypeEnum.FormIDCOL:
+                            case ColumnTypeEnum.FormID:
                                 prmValue.Add(formID);
                                 break;
                             case ColumnTypeEnum.ColumnID:

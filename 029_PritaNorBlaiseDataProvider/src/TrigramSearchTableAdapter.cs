@@ -151,7 +151,7 @@ namespace PritaNor.Blaise.Data.Provider
             _deleteIndexValuesStatement.TableName = _table.FullyQualifiedName;
             Parameter parameter = null;
             ConditionEqual condition = null;
-            Column column = _table.Columns.GetFirstColumnByType(ColumnTypeEnum.DMKEYCOL);
+            Column column = _table.Columns.GetFirstColumnByType(ColumnTypeEnum.DMKey);
             // Without a DMKEY column the statement has no condition and would delete every row of
             // the table.
             if (column != null)
@@ -208,10 +208,10 @@ namespace PritaNor.Blaise.Data.Provider
                     case ColumnTypeEnum.FormStartTimeCOL:
                         prmValue.Add(oldBeginstamp);
                         break;
-                    case ColumnTypeEnum.DMKEYCOL:
+                    case ColumnTypeEnum.DMKey:
                         prmValue.Add(dmKey);
                         break;
-                    case ColumnTypeEnum.FormIDCOL:
+                    case ColumnTypeEnum.FormID:
                         prmValue.Add(formID);
                         break;
                     // No parameter is added for the trigram number, matching the delete condition
@@ -269,13 +269,13 @@ namespace PritaNor.Blaise.Data.Provider
                         {
                             switch (column.ColumnType)
                             {
-                                case ColumnTypeEnum.DMKEYCOL:
+                                case ColumnTypeEnum.DMKey:
                                     prmValue.Add(dmKey);
                                     break;
                                 case ColumnTypeEnum.FormStartTimeCOL:
                                     prmValue.Add(beginstamp);
                                     break;
-                                case ColumnTypeEnum.FormIDCOL:
+                                case ColumnTypeEnum.FormID:
                                     prmValue.Add(formID);
                                     break;
                                 case ColumnTypeEnum.TrigramNumber:

@@ -325,7 +325,7 @@ namespace PritaNor.Blaise.Data.Provider
     private void CheckPrimaryIndexAndColumnPresence(Table table, List<ValidationMessage> messages)
     {
       // The Primaries index is required even when the data model has no PRIMARY key.
-      CheckIndex(Index.IndexTypeEnum.Primaries, table, messages);
+      CheckIndex(Index.IndexTypeEnum.Primary, table, messages);
       var datamodel = _dataInterface.DataModel;
       if (datamodel != null)
       {
@@ -467,7 +467,7 @@ namespace PritaNor.Blaise.Data.Provider
           CheckColumnPresence(ColumnTypeEnum.UsageDataDefinition, table.GetPrimaryKey(), messages);
           break;
         case Table.TableTypeEnum.UsageLog:
-          CheckIndex(Index.IndexTypeEnum.Primaries, table, messages);
+          CheckIndex(Index.IndexTypeEnum.Primary, table, messages);
           if (_dataInterface.IsGeneric)
           {
             CheckColumnPresence(ColumnTypeEnum.PrimaryKey, table.GetPrimaryKey(), messages);
@@ -493,7 +493,7 @@ namespace PritaNor.Blaise.Data.Provider
         case Table.TableTypeEnum.SchemaTable:
           CheckColumnPresence(ColumnTypeEnum.SequenceNumber, table.GetPrimaryKey(), messages);
           break;
-        case Table.TableTypeEnum.TrigramTable:
+        case Table.TableTypeEnum.Trigram:
           CheckColumnPresence(ColumnTypeEnum.TrigramKeyID, table.GetPrimaryKey(), messages);
           CheckIndex(Index.IndexTypeEnum.BackupInfoOrder, table, messages);
           // The trigram value column is expected in the BackupInfoOrder index, not in the primary
@@ -501,7 +501,7 @@ namespace PritaNor.Blaise.Data.Provider
           CheckColumnPresence(ColumnTypeEnum.TrigramKeyValue, table.GetFirstIndexByType(Index.IndexTypeEnum.BackupInfoOrder), messages);
           break;
         case Table.TableTypeEnum.DataKey2Table:
-          CheckIndex(Index.IndexTypeEnum.Primaries, table, messages);
+          CheckIndex(Index.IndexTypeEnum.Primary, table, messages);
           CheckColumnPresence(ColumnTypeEnum.SequenceNumber, table.GetPrimaryKey(), messages);
           break;
         case Table.TableTypeEnum.Audit:
@@ -631,7 +631,7 @@ namespace PritaNor.Blaise.Data.Provider
       {
         switch (_dataInterface.DataPartitionType)
         {
-          case DataPartitionTypeEnum.NotDefined:
+          case DataPartitionTypeEnum.Undefined:
             messages.Add(new ValidationMessage(InvolvedItemType.DataInterface, MessageType.Error, String.Format("Data Interface contains undefined data partition type."), null));
             break;
           case DataPartitionTypeEnum.Basic:
@@ -708,7 +708,7 @@ namespace PritaNor.Blaise.Data.Provider
           bool found = false;
           foreach (IKeyDefinition keyDef in datamodel.Keys)
           {
-            if (keyDef.Kind == KeyKind.Trigrams)
+            if (keyDef.Kind == KeyKind.Trigram)
             {
               CheckTrigramTableAndColumnsPresence(keyDef, messages);
               if (!found)

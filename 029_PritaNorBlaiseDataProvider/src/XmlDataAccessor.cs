@@ -163,9 +163,9 @@ namespace PritaNor.Blaise.Data.Provider
                                         // switch, leaving these columns unset or DBNull. Only
                                         // Field columns fall through to it.
                                         continue;
-                                    case ColumnTypeEnum.Begintime:
+                                    case ColumnTypeEnum.BeginStamp:
                                         continue;
-                                    case ColumnTypeEnum.Endtime:
+                                    case ColumnTypeEnum.EndStamp:
                                         continue;
                                     case ColumnTypeEnum.FormID:
                                         // FormIDs are one-based in file order: the third record

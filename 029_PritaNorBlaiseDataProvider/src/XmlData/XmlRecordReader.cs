@@ -286,10 +286,10 @@ namespace PritaNor.Blaise.Data.Provider.XmlData
                         (dataValue as IDataValue<int[]>).Value = codes.ToArray();
                         break;
                     // DateOnly and TimeOnly are both read as XML dateTime content.
-                    case DataType.DateOnly:
+                    case DataType.Date:
                         (dataValue as IDataValue<DateTime>).Value = reader.ReadContentAsDateTime();
                         break;
-                    case DataType.TimeOnly:
+                    case DataType.Time:
                         (dataValue as IDataValue<DateTime>).Value = reader.ReadContentAsDateTime();
                         break;
                 }
@@ -464,10 +464,10 @@ namespace PritaNor.Blaise.Data.Provider.XmlData
                         writer.WriteEndElement();
                     }
                     break;
-                case DataType.DateOnly:
+                case DataType.Date:
                     writer.WriteValue((dataValue as IDataValue<DateTime>).Value.ToString("yyyy-MM-dd"));
                     break;
-                case DataType.TimeOnly:
+                case DataType.Time:
  					writer.WriteValue((dataValue as IDataValue<DateTime>).Value.ToString("HH:mm:ss"));
                     break;
             }
@@ -653,10 +653,10 @@ namespace PritaNor.Blaise.Data.Provider.XmlData
                         result.Add(GetEnumValueAsString(enumType, code));
                     }
                     break;
-                case DataType.DateOnly:
+                case DataType.Date:
                     result.Add((value as IDataValue<DateTime>).Value.ToString("yyyy-MM-dd"));
                     break;
-                case DataType.TimeOnly:
+                case DataType.Time:
                     result.Add((value as IDataValue<DateTime>).Value.ToString("HH:mm:ss"));
                     break;
             }
