@@ -35,7 +35,10 @@ namespace PritaNor.Blaise.Data.DAL
         public enum IDGenerationTypeEnum
         {
             AutoNumberColumn,
-            Sequence
+            Sequence,
+
+            // Kinds the data provider (029) tells apart from the ones above
+            SetByApplication
         }
 
         #endregion

@@ -17,7 +17,12 @@ namespace PritaNor.Blaise.Data.DAL
 			Tables,
 			Columns,
 			Indexes,
-			IndexColumns
+			IndexColumns,
+
+			// Kinds the data provider (029) tells apart from the ones above
+			Options,
+			Restrictions,
+			Schema
 		}
 
 		protected DbConnection _connection;

@@ -26,6 +26,16 @@ namespace PritaNor.Blaise.Data.DAL
 		/// </summary>
 		Delimited			= 4,
 		Excel				= 5,
-		Xml					= XML
+		Xml					= XML,
+
+		// Kinds the data provider (029) tells apart from the ones above
+		Bdb = 6,
+		Blax = 7,
+		CompoundFile = 8,
+		DataRecordSQL = 9,
+		Internal = 10,
+		Internal_4_8 = 11,
+		MSAccess2007 = 12,
+		PerRecordCaseSQL = 13
 	}
 }

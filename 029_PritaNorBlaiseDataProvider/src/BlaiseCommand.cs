@@ -145,7 +145,7 @@ namespace PritaNor.Blaise.Data.Provider
 			DataInterface auxDataInterface = _blaiseConnection.DataInterface;
 			CommandBuilderBase builder = connection.ConnectionBase.CommandBuilder;
 			Column trigramReferenceColumn = null;
-			Table trigramNumberTable = auxDataInterface.GetFirstTableByType(Table.TableTypeEnum.StatLineTrigram);
+			Table trigramNumberTable = auxDataInterface.GetFirstTableByType(Table.TableTypeEnum.TrigramNumber);
 			if (trigramNumberTable == null)
 				throw new BlaiseDataProviderException("No trigram number table has been defined in the data interface");
 			if (OnProgress != null)
@@ -375,7 +375,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // When the trigram table has a key-position column, the delete statement takes
                     // two parameters, the data model key and the key name, in that order;
                     // otherwise it takes the key name alone.
-                    if (auxDataInterfaceTable.Columns.GetFirstColumnByType(ColumnTypeEnum.KeyPosition) != null)
+                    if (auxDataInterfaceTable.Columns.GetFirstColumnByType(ColumnTypeEnum.Position) != null)
                     {
                       // Also compare against datamodel revision, because a dictionary design change without key name change
                       // will not cause the indexnull field to be 0
@@ -651,9 +651,9 @@ namespace PritaNor.Blaise.Data.Provider
 						// With an auxiliary data interface the keys table is addressed with the
 						// "aux" qualifier; otherwise its bare name is used.
 						if (auxDataInterface != null)
-							insertStatement.TableName = string.Format("{0}.{1}", "aux", auxDataInterface.GetFirstTableByType(Table.TableTypeEnum.Keys).Name);
+							insertStatement.TableName = string.Format("{0}.{1}", "aux", auxDataInterface.GetFirstTableByType(Table.TableTypeEnum.KeyInfo).Name);
 						else
-							insertStatement.TableName = _blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.Keys).Name;
+							insertStatement.TableName = _blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.KeyInfo).Name;
 						insertStatement.SelectStatement = sourceStatement;
 					}
 					finally

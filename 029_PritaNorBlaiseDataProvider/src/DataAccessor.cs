@@ -280,7 +280,7 @@ namespace PritaNor.Blaise.Data.Provider
 			{
 				// Only data fields are selected; block fields are walked recursively so only their
 				// leaf data fields become columns.
-				if (item.Definition.FieldKind == FieldKind.Data)
+				if (item.Definition.FieldKind == FieldKind.DataField)
 				{
 					// add data field itself only if it is part of a block
 					if (item is IBlockField)
@@ -324,9 +324,9 @@ namespace PritaNor.Blaise.Data.Provider
 					return typeof(int);
 				case TypeStructure.Real:
 					return typeof(double);
-				case TypeStructure.Char:
+				case TypeStructure.String:
 					return typeof(string);
-				case TypeStructure.Enumerated:
+				case TypeStructure.Enumeration:
 					return typeof(string);
 				default:
 					return typeof(string);
@@ -782,7 +782,7 @@ namespace PritaNor.Blaise.Data.Provider
 							// retrieve all the fields
                             foreach (IField field in dataRecord.Fields)
                             {
-                                if (field.Definition.FieldKind == FieldKind.Data)
+                                if (field.Definition.FieldKind == FieldKind.DataField)
                                 {
                                     if (field is IBlockField)
                                     {

@@ -152,10 +152,10 @@ namespace PritaNor.Blaise.Data.Provider {
             int size = -1;
             DataType dataType = field.Value.DataType;
             switch (dataType) {
-                case DataType.Datetime:
+                case DataType.Date:
                     size = 8;
                     break;
-                case DataType.DateTimeLegacy:
+                case DataType.Time:
                     size = 8;
                     break;
                 case DataType.Classification:
@@ -205,11 +205,11 @@ namespace PritaNor.Blaise.Data.Provider {
             switch (dataValue.AnswerStatus) {
                 case AnswerStatus.Response:
                     switch (dataValue.DataType) {
-                        case DataType.Datetime:
+                        case DataType.Date:
                             // Both outputs use the current culture's short format, so the text
                             // depends on the device's culture.
                             return (dataValue as IDataValue<DateTime>).Value.ToShortDateString();
-                        case DataType.DateTimeLegacy:
+                        case DataType.Time:
                             return (dataValue as IDataValue<DateTime>).Value.ToShortTimeString();
                         case DataType.Real:
                             return (dataValue as IDataValue<decimal>).Value.ToString();
@@ -289,12 +289,12 @@ namespace PritaNor.Blaise.Data.Provider {
                 case AnswerStatus.Response:
                     switch (dataValue.DataType)
                     {
-                        case DataType.Datetime:
+                        case DataType.Date:
                             {
                                 IDataValue<DateTime> dateValue = dataValue as IDataValue<DateTime>;
                                 return string.Format("{0}-{1}-{2}", Convert.ToString(dateValue.Value.Day).PadLeft(2, '0'), Convert.ToString(dateValue.Value.Month).PadLeft(2, '0'), dateValue.Value.Year);
                             }
-                        case DataType.DateTimeLegacy:
+                        case DataType.Time:
                             {
                                 IDataValue<DateTime> timeValue = dataValue as IDataValue<DateTime>;
                                 return string.Format("{0}:{1}:{2}", Convert.ToString(timeValue.Value.Hour).PadLeft(2, '0'), Convert.ToString(timeValue.Value.Minute).PadLeft(2, '0'), Convert.ToString(timeValue.Value.Second).PadLeft(2, '0'));
@@ -354,12 +354,12 @@ namespace PritaNor.Blaise.Data.Provider {
                 case AnswerStatus.Response:
                     switch (dataValue.DataType)
                     {
-                        case DataType.Datetime:
+                        case DataType.Date:
                             {
                                 IDataValue<DateTime> dateValue = dataValue as IDataValue<DateTime>;
                                 return string.Format("{0}-{1}-{2}", Convert.ToString(dateValue.Value.Day).PadLeft(2, '0'), Convert.ToString(dateValue.Value.Month).PadLeft(2, '0'), dateValue.Value.Year);
                             }
-                        case DataType.DateTimeLegacy:
+                        case DataType.Time:
                             {
                                 IDataValue<DateTime> timeValue = dataValue as IDataValue<DateTime>;
                                 return string.Format("{0}:{1}:{2}", Convert.ToString(timeValue.Value.Hour).PadLeft(2, '0'), Convert.ToString(timeValue.Value.Minute).PadLeft(2, '0'), Convert.ToString(timeValue.Value.Second).PadLeft(2, '0'));
@@ -419,14 +419,14 @@ namespace PritaNor.Blaise.Data.Provider {
             switch (dataValue.AnswerStatus) {
                 case AnswerStatus.Response:
                     switch (dataValue.DataType) {
-                        case DataType.Datetime:
+                        case DataType.Date:
                             {
                                 IDataValue<DateTime> dateValue = dataValue as IDataValue<DateTime>;
                                 // Dates are written as yyyyMMdd, for example 20240305, so that
                                 // text order and date order agree for four-digit years.
                                 return string.Format(@"{0}{1}{2}", dateValue.Value.Year, Convert.ToString(dateValue.Value.Month).PadLeft(2, '0'), Convert.ToString(dateValue.Value.Day).PadLeft(2, '0'));
                             }
-                        case DataType.DateTimeLegacy: {
+                        case DataType.Time: {
                                 IDataValue<DateTime> timeValue = dataValue as IDataValue<DateTime>;
                                 return string.Format(@"{0}:{1}:{2}.{3}", Convert.ToString(timeValue.Value.Hour).PadLeft(2, '0'), Convert.ToString(timeValue.Value.Minute).PadLeft(2, '0'), Convert.ToString(timeValue.Value.Second).PadLeft(2, '0'), Convert.ToString(timeValue.Value.Millisecond).PadLeft(3, '0'));
                             }
@@ -489,10 +489,10 @@ namespace PritaNor.Blaise.Data.Provider {
             switch (value.AnswerStatus) {
                 case AnswerStatus.Response:
                     switch (value.DataType) {
-                        case DataType.Datetime:
+                        case DataType.Date:
                             IDataValue<DateTime> dateValue = value as IDataValue<DateTime>;
                             return string.Format(@"{0}{1}{2}", dateValue.Value.Year, Convert.ToString(dateValue.Value.Month).PadLeft(2, '0'), Convert.ToString(dateValue.Value.Day).PadLeft(2, '0'));
-                        case DataType.DateTimeLegacy: {
+                        case DataType.Time: {
                                 IDataValue<DateTime> timeValue = value as IDataValue<DateTime>;
                                 return string.Format(@"{0}:{1}:{2}.{3}", Convert.ToString(timeValue.Value.Hour).PadLeft(2, '0'), Convert.ToString(timeValue.Value.Minute).PadLeft(2, '0'), Convert.ToString(timeValue.Value.Second).PadLeft(2, '0'), Convert.ToString(timeValue.Value.Millisecond).PadLeft(3, '0'));
                             }
@@ -680,7 +680,7 @@ namespace PritaNor.Blaise.Data.Provider {
             switch (datatype) {
                 case DataType.Classification:
                     return new ClassificationValue();
-                case DataType.Datetime:
+                case DataType.Date:
                     return new DateValue();
                 case DataType.Enumeration:
                     return new EnumerationValue();
@@ -692,7 +692,7 @@ namespace PritaNor.Blaise.Data.Provider {
                     return new SetValue();
                 case DataType.Text:
                     return new StringValue();
-                case DataType.DateTimeLegacy:
+                case DataType.Time:
                     return new TimeValue();
                 default:
                     return null;
@@ -978,9 +978,9 @@ namespace PritaNor.Blaise.Data.Provider {
         /// </summary>
         internal static DbType GetDbType(IDataField dataField, bool codeName = false) {
             switch (dataField.Value.DataType) {
-                case DataType.Datetime:
+                case DataType.Date:
                     return DbType.DateTime;
-                case DataType.DateTimeLegacy:
+                case DataType.Time:
                     return DbType.DateTime;
                 case DataType.Enumeration:
                     if (codeName) {
@@ -1005,9 +1005,9 @@ namespace PritaNor.Blaise.Data.Provider {
         /// </summary>
         internal static Type GetColumnDataType(IBaseTypeName blaiseType, bool codeName = false) {
             switch (blaiseType.TypeStructure) {
-                case TypeStructure.DateTime:
+                case TypeStructure.Date:
                     return typeof(System.DateTime);
-                case TypeStructure.DateTimeLegacy:
+                case TypeStructure.Time:
                     return typeof(System.DateTime);
                 case TypeStructure.Integer:
                     return typeof(decimal);
@@ -1056,9 +1056,9 @@ namespace PritaNor.Blaise.Data.Provider {
                 IDataValue value = dataField.Value;
                 if (value != null && value.AnswerStatus == AnswerStatus.Response) {
                     switch (value.DataType) {
-                        case DataType.Datetime:
+                        case DataType.Date:
                             return (value as IDataValue<DateTime>).Value;
-                        case DataType.DateTimeLegacy:
+                        case DataType.Time:
                             DateTime dt = (value as IDataValue<DateTime>).Value;
                             // The stored time value is moved forward 1752 years before it is
                             // returned, so a time based on year 1 comes out with year 1753.
@@ -1141,9 +1141,9 @@ namespace PritaNor.Blaise.Data.Provider {
         internal static object GetValue(IDataValue value, string fieldName, IDataRecord dataRecord, bool codeNames = false) {
             if (value != null && value.AnswerStatus == AnswerStatus.Response) {
                 switch (value.DataType) {
-                    case DataType.Datetime:
+                    case DataType.Date:
                         return (value as IDataValue<DateTime>).Value;
-                    case DataType.DateTimeLegacy:
+                    case DataType.Time:
                         DateTime dt = (value as IDataValue<DateTime>).Value;
                         // This is the same 1752-year shift as in the IDataField overload, so every
                         // reader of legacy time values agrees.
@@ -1189,9 +1189,9 @@ namespace PritaNor.Blaise.Data.Provider {
         internal static object GetValue(IFieldProperty property, IDataValue value, bool codeNames = false) {
             if (value != null && value.AnswerStatus == AnswerStatus.Response) {
                 switch (value.DataType) {
-                    case DataType.Datetime:
+                    case DataType.Date:
                         return (value as IDataValue<DateTime>).Value;
-                    case DataType.DateTimeLegacy:
+                    case DataType.Time:
                         DateTime dt = (value as IDataValue<DateTime>).Value;
                         dt = dt.AddYears(1752);
                         return dt;
@@ -1294,10 +1294,10 @@ namespace PritaNor.Blaise.Data.Provider {
             try {
                 if (value != null) {
                     switch (fieldData.Value.DataType) {
-                        case DataType.Datetime:
+                        case DataType.Date:
                             (fieldData.Value as IDataValue<DateTime>).Value = Convert.ToDateTime(value);
                             break;
-                        case DataType.DateTimeLegacy:
+                        case DataType.Time:
                             // A TimeSpan is added to DateTime's default value (0001-01-01), so
                             // only the time of day matters, for example 10:30 becomes 0001-01-01
                             // 10:30.
@@ -1394,10 +1394,10 @@ namespace PritaNor.Blaise.Data.Provider {
             try {
                 if (value != null) {
                     switch (dataValue.DataType) {
-                        case DataType.Datetime:
+                        case DataType.Date:
                             (dataValue as IDataValue<DateTime>).Value = Convert.ToDateTime(value);
                             break;
-                        case DataType.DateTimeLegacy:
+                        case DataType.Time:
                             (dataValue as IDataValue<DateTime>).Value = Convert.ToDateTime(value);
                             break;
                         case DataType.Integer:
@@ -1470,10 +1470,10 @@ namespace PritaNor.Blaise.Data.Provider {
             if (field != null) {
                 if (fieldData.Value != null && fieldData.Value.AnswerStatus == AnswerStatus.Response) {
                     switch (fieldData.Value.DataType) {
-                        case DataType.Datetime:
+                        case DataType.Date:
                             (field.Value as IDataValue<DateTime>).Value = (fieldData.Value as IDataValue<DateTime>).Value;
                             break;
-                        case DataType.DateTimeLegacy:
+                        case DataType.Time:
                             // DateTimeLegacy values are moved forward 1752 years on this copy, as
                             // the GetValue overloads also do; a value that passes through both is
                             // shifted twice.

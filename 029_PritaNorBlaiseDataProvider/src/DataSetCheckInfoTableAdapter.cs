@@ -47,7 +47,7 @@ namespace PritaNor.Blaise.Data.Provider
             {
                 switch (pkColumn.ColumnType)
                 {
-                    case ColumnTypeEnum.Timestamp:
+                    case ColumnTypeEnum.TimeStamp:
                         // The key row uses the previous begin stamp so it matches the stored
                         // version being replaced.
                         checkCells.Add(oldBeginstamp);
@@ -62,7 +62,7 @@ namespace PritaNor.Blaise.Data.Provider
                         // Check name, check type and field type are per-check, so they do not
                         // belong in the shared key row.
                         break;
-                    case ColumnTypeEnum.CheckType:
+                    case ColumnTypeEnum.CheckKind:
                         break;
                     case ColumnTypeEnum.FieldType:
                         break;
@@ -95,7 +95,7 @@ namespace PritaNor.Blaise.Data.Provider
                             case ColumnTypeEnum.Revision:
                                 checkCells.Add(ResourceValues.CDM_USE_DBFORMID);
                                 break;
-                            case ColumnTypeEnum.Timestamp:
+                            case ColumnTypeEnum.TimeStamp:
                                 checkCells.Add(beginstamp);
                                 break;
                             case ColumnTypeEnum.FormID:
@@ -104,7 +104,7 @@ namespace PritaNor.Blaise.Data.Provider
                             case ColumnTypeEnum.CheckName:
                                 checkCells.Add(check.FullName);
                                 break;
-                            case ColumnTypeEnum.CheckType:
+                            case ColumnTypeEnum.CheckKind:
                                 // Kind, value and suppressed flag are stored as integers; for
                                 // example a suppressed check stores 1 and an unsuppressed one 0.
                                 checkCells.Add(Convert.ToInt32(check.Value.Kind));
@@ -112,7 +112,7 @@ namespace PritaNor.Blaise.Data.Provider
                             case ColumnTypeEnum.FieldType:
                                 checkCells.Add(Convert.ToInt32(check.Value.Value));
                                 break;
-                            case ColumnTypeEnum.Suppressed:
+                            case ColumnTypeEnum.IsSuppressed:
                                 checkCells.Add(Convert.ToInt32(check.Value.IsSuppressed));
                                 break;
                             default:

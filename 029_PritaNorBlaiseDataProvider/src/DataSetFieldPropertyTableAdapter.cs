@@ -61,7 +61,7 @@ namespace PritaNor.Blaise.Data.Provider
             {
                 switch (pkColumn.ColumnType)
                 {
-                    case ColumnTypeEnum.Timestamp:
+                    case ColumnTypeEnum.TimeStamp:
                         // The key row uses the previous begin stamp to address the stored version
                         // being replaced.
                         propertyCells.Add(oldBeginstamp);
@@ -115,7 +115,7 @@ namespace PritaNor.Blaise.Data.Provider
                                         case ColumnTypeEnum.Revision:
                                             propertyCells.Add(ResourceValues.CDM_USE_DBFORMID);
                                             break;
-                                        case ColumnTypeEnum.Timestamp:
+                                        case ColumnTypeEnum.TimeStamp:
                                             propertyCells.Add(beginstamp);
                                             break;
                                         case ColumnTypeEnum.FormID:
@@ -174,7 +174,7 @@ namespace PritaNor.Blaise.Data.Provider
                                     case ColumnTypeEnum.Revision:
                                         propertyCells.Add(ResourceValues.CDM_USE_DBFORMID);
                                         break;
-                                    case ColumnTypeEnum.Timestamp:
+                                    case ColumnTypeEnum.TimeStamp:
                                         propertyCells.Add(beginstamp);
                                         break;
                                     case ColumnTypeEnum.FormID:
@@ -225,7 +225,7 @@ namespace PritaNor.Blaise.Data.Provider
                 foreach (IDataField field in _dataRecord.Fields.GetDataFields())
                 {
                     // Only normal fields are stored; other kinds are skipped.
-                    if (field.Definition.FieldKind == FieldKind.Normal)
+                    if (field.Definition.FieldKind == FieldKind.DataField)
                     {
                         dataValue = DataRecordHelper.GetValue(field, dataRecord);
                         if (dataValue != null)
@@ -243,7 +243,7 @@ namespace PritaNor.Blaise.Data.Provider
                                     case ColumnTypeEnum.Revision:
                                         propertyCells.Add(ResourceValues.CDM_USE_DBFORMID);
                                         break;
-                                    case ColumnTypeEnum.Timestamp:
+                                    case ColumnTypeEnum.TimeStamp:
                                         propertyCells.Add(beginstamp);
                                         break;
                                     case ColumnTypeEnum.FormID:
@@ -336,7 +336,7 @@ namespace PritaNor.Blaise.Data.Provider
                                             case ColumnTypeEnum.Revision:
                                                 propertyCells.Add(ResourceValues.CDM_USE_DBFORMID);
                                                 break;
-                                            case ColumnTypeEnum.Timestamp:
+                                            case ColumnTypeEnum.TimeStamp:
                                                 propertyCells.Add(beginstamp);
                                                 break;
                                             case ColumnTypeEnum.FormID:

@@ -232,7 +232,7 @@ namespace PritaNor.Blaise.Data.Provider
 											// Here value holds the most recently read value: the
 											// open field's own value, unless a primary key column
 											// earlier in column order replaced it.
-											if (column.ColumnType == ColumnTypeEnum.SpecialAnswerValue)
+											if (column.ColumnType == ColumnTypeEnum.SpecialAnswer)
 											{
 												// Important when column values are all 'unknown'.
 												recordKeys.Add(value);
@@ -257,7 +257,7 @@ namespace PritaNor.Blaise.Data.Provider
 				foreach (IDataField dataField in _dataRecord.Fields.GetDataFields())
 				{
 					// Only answer fields are listed. Other field kinds are ignored.
-					if (dataField.Definition.FieldKind == Meta.Runtime.FieldKind.Answer)
+					if (dataField.Definition.FieldKind == Meta.Runtime.FieldKind.DataField)
 					{
 						value = DataRecordHelper.GetValue(dataField, dataRecord);
 						// A known value gives a list whose status column is filled only for

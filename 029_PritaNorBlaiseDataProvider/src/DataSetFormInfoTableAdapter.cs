@@ -124,7 +124,7 @@ namespace PritaNor.Blaise.Data.Provider
 						row[column.Name] = DBNull.Value;
 						break;
 
-					case ColumnTypeEnum.StartTime:
+					case ColumnTypeEnum.BeginStamp:
 						row[column.Name] = DBNull.Value;
 						break;
 
@@ -182,7 +182,7 @@ namespace PritaNor.Blaise.Data.Provider
 						row[column.Name] = dataEntryStatus;
 						break;
 
-					case ColumnTypeEnum.RecordData:
+					case ColumnTypeEnum.DataStream:
 						// Bytes supplied by the caller take precedence. Otherwise the record is
 						// compressed.
 						byte[] data = GetDataStream(recordData, dataRecord);
@@ -195,7 +195,7 @@ namespace PritaNor.Blaise.Data.Provider
 
 					// The begin stamp is left untouched, so a new row keeps the column default and
 					// a supplied row keeps its current value.
-					case ColumnTypeEnum.BeginStamp:
+					case ColumnTypeEnum.StartTime:
 						//qForminfo has no 'real' primary key and therefore will not profit from MSSQLization
 						//and therefore will not receive a modified beginstamp
 						break;

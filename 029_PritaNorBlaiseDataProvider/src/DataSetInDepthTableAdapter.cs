@@ -225,7 +225,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                 columnValidatedValues.Add(localValue);
                                             }
                                         }
-                                        else if (columnInTable.ColumnType == ColumnTypeEnum.SpecialOpenField)
+                                        else if (columnInTable.ColumnType == ColumnTypeEnum.TextData)
                                         {
                                             columnValidatedValues.Add(value);
                                         }
@@ -254,7 +254,7 @@ namespace PritaNor.Blaise.Data.Provider
                 foreach (IDataField field in _dataRecord.Fields.GetDataFields())
                 {
                     /* get the fields definition from the datarecord fields*/
-                    if (((IField)field).Definition.FieldKind == FieldKind.Field)
+                    if (((IField)field).Definition.FieldKind == FieldKind.DataField)
                     {
                         /* Take the value and verify the special values are NOT set*/
                         value = DataRecordHelper.GetValue(field, dataRecord);
@@ -266,8 +266,8 @@ namespace PritaNor.Blaise.Data.Provider
                             ColumnTypeEnum dataColumnType = _inDepthTableColumnSelector.GetDataColumnType(((IFieldData)field).Value.DataType);
                             /* When the data type is a potentially large string we need to inspect
                              * the meta type further to detect if this string type has a maximum length. */
-                            if (dataColumnType == ColumnTypeEnum.StringDataType
-                                && ((IField)field).Definition.TypeName.TypeStructure == TypeStructure.SimpleType)
+                            if (dataColumnType == ColumnTypeEnum.StringData
+                                && ((IField)field).Definition.TypeName.TypeStructure == TypeStructure.String)
                             {
                                 // A simple string type with no MaxLength goes to the
                                 // SpecialOpenField column and not to the StringDataType column.
@@ -275,7 +275,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 int? localLength = (((IMetaEntityItem)((IField)field).Definition).MetaEntity.GetType(((IField)field).Definition.TypeName) as IStringType).MaxLength;
                                 if (localLength == null)
                                 {
-                                    dataColumnType = ColumnTypeEnum.SpecialOpenField;
+                                    dataColumnType = ColumnTypeEnum.TextData;
                                 }
                             }
                             columnValidatedValues = new List<object>(columnsCount);

@@ -119,7 +119,7 @@ namespace PritaNor.Blaise.Data.Provider
                         case ColumnTypeEnum.ResultKey:
                             parms.Add(itemMapping.ItemID);
                             break;
-                        case ColumnTypeEnum.AnswerStatus:
+                        case ColumnTypeEnum.ResponseStatus:
                             // A blank answer status is stored as DBNull instead of an empty
                             // string.
                             string answerStatus = Convert.ToString(dataField.Value.AnswerStatus);

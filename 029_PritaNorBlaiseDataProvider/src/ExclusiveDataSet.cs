@@ -70,7 +70,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // the pool itself is built. Under lazy loading, records are only built on
                     // Acquire. That happens after InitObjects has set _dataInterface, so DataModel
                     // is non-null by then.
-                    _dataRecordPool = new Pool<IDataRecord>(_poolSize, delegate(Pool<IDataRecord> p) { return new PooledDataRecord(p, DataModel); }, LoadingMode.LazyLoading, Common.Pooling.AccessMode.FIFO);
+                    _dataRecordPool = new Pool<IDataRecord>(_poolSize, delegate(Pool<IDataRecord> p) { return new PooledDataRecord(p, DataModel); }, LoadingMode.Lazy, Common.Pooling.AccessMode.FIFO);
                 }
 
                 // InitObjects must run before the table adapter pool is set up. Each adapter set
@@ -82,7 +82,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // Every adapter set gets this instance as its owner. Adapters handed out by
                     // GetTableAdapters come from this pool, and the caller's Dispose returns them
                     // to it.
-                    _tableAdaptersPool = new Pool<PooledDataSetTableAdapters>(_poolSize, delegate(Pool<PooledDataSetTableAdapters> p) { return new PooledDataSetTableAdapters(p, DataInterface, this); }, LoadingMode.LazyLoading, Common.Pooling.AccessMode.FIFO);
+                    _tableAdaptersPool = new Pool<PooledDataSetTableAdapters>(_poolSize, delegate(Pool<PooledDataSetTableAdapters> p) { return new PooledDataSetTableAdapters(p, DataInterface, this); }, LoadingMode.Lazy, Common.Pooling.AccessMode.FIFO);
                 }  
             }
             catch (Exception ex)
@@ -115,7 +115,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // Same lazy record pool as the other constructor. It must exist before
                     // InitObjects, because that path needs DataModel, which is resolved from the
                     // interface InitObjects creates.
-                    _dataRecordPool = new Pool<IDataRecord>(_poolSize, delegate(Pool<IDataRecord> p) { return new PooledDataRecord(p, DataModel); }, LoadingMode.LazyLoading, Common.Pooling.AccessMode.FIFO);
+                    _dataRecordPool = new Pool<IDataRecord>(_poolSize, delegate(Pool<IDataRecord> p) { return new PooledDataRecord(p, DataModel); }, LoadingMode.Lazy, Common.Pooling.AccessMode.FIFO);
                 }
 
                 // This overload builds its own DataInterface from the record's datamodel instead
@@ -124,7 +124,7 @@ namespace PritaNor.Blaise.Data.Provider
 
                 if (_tableAdaptersPool == null)
                 {
-                    _tableAdaptersPool = new Pool<PooledDataSetTableAdapters>(_poolSize, delegate(Pool<PooledDataSetTableAdapters> p) { return new PooledDataSetTableAdapters(p, DataInterface, this); }, LoadingMode.LazyLoading, Common.Pooling.AccessMode.FIFO);
+                    _tableAdaptersPool = new Pool<PooledDataSetTableAdapters>(_poolSize, delegate(Pool<PooledDataSetTableAdapters> p) { return new PooledDataSetTableAdapters(p, DataInterface, this); }, LoadingMode.Lazy, Common.Pooling.AccessMode.FIFO);
                 }
             }
             catch (Exception ex)
@@ -452,7 +452,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // removes the rows that belong to one navigation row.
                     switch (_dataInterface.DataPartitionType)
                     {
-                        case DataPartitionTypeEnum.Flat:
+                        case DataPartitionTypeEnum.FlatBlocks:
                             // In flat layout a case is a single row in the navigation table, so
                             // that row itself is removed.
                             _dataSet.Tables[_navigationTable.TableName].Rows.Remove(dataRow);
@@ -518,7 +518,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 }
                             }
                             break;
-                        case DataPartitionTypeEnum.SingleTablePackedData:
+                        case DataPartitionTypeEnum.SingleTable:
                             // Packed single-table data holds the whole case in the navigation row,
                             // so that row is the only thing removed.
                             _dataSet.Tables[_navigationTable.TableName].Rows.Remove(dataRow);
@@ -802,7 +802,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // Everything except Flat then continues with the trigram section below.
                     switch (_dataInterface.DataPartitionType)
                     {
-                        case DataPartitionTypeEnum.Flat:
+                        case DataPartitionTypeEnum.FlatBlocks:
                             // A flat case is stored whole as a record stream in the "DataStream"
                             // column. The return skips the trigram section entirely.
                             DataRecordHelper.SetRecordStream(dataRecord, activeDataRow["DataStream"] as byte[]);
@@ -1292,7 +1292,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 }
                             }
                             break;
-                        case DataPartitionTypeEnum.SingleTablePackedData:
+                        case DataPartitionTypeEnum.SingleTable:
                             // Packed data keeps every field as a column of the navigation row
                             // itself, so no child rows are read.
                             Table singleTable = _dataInterface.GetFirstTableByType(Table.TableTypeEnum.Data);
@@ -1350,9 +1350,9 @@ namespace PritaNor.Blaise.Data.Provider
                         string TrigramSrcColumn =
                             triGramTable.Columns.GetFirstColumnByType(ColumnTypeEnum.TrigramSource).Name;
                         string TrigramKindColumn =
-                            triGramTable.Columns.GetFirstColumnByType(ColumnTypeEnum.TrigramCheckKind).Name;
+                            triGramTable.Columns.GetFirstColumnByType(ColumnTypeEnum.CheckKind).Name;
                         string TrigramSuppressedColumn =
-                            triGramTable.Columns.GetFirstColumnByType(ColumnTypeEnum.TrigramIsSuppressed).Name;
+                            triGramTable.Columns.GetFirstColumnByType(ColumnTypeEnum.IsSuppressed).Name;
                         string TrigramNumberColumn =
                             triGramTable.Columns.GetFirstColumnByType(ColumnTypeEnum.TrigramHashNumber).Name;
 
@@ -1888,7 +1888,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 {
                                     switch (dataFields[z].Value.DataType)
                                     {
-                                        case DataType.Alpha:
+                                        case DataType.String:
                                             ((DataValues.IDataValue<string>)value).Value = Convert.ToString(item);
                                             break;
                                         case DataType.Date:
@@ -1969,7 +1969,7 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                     // Partitioned layouts keep key values in child tables. Packed and undefined
                     // layouts keep them on the navigation row, handled in the else branch.
-                    if (_dataInterface.DataPartitionType != DataPartitionTypeEnum.SingleTablePackedData && _dataInterface.DataPartitionType != DataPartitionTypeEnum.Undefined)
+                    if (_dataInterface.DataPartitionType != DataPartitionTypeEnum.SingleTable && _dataInterface.DataPartitionType != DataPartitionTypeEnum.Undefined)
                     {
                         foreach (IDataField ff in keyInfo.KeyFields)
                         {
@@ -2321,7 +2321,7 @@ namespace PritaNor.Blaise.Data.Provider
                 case DataType.Real:
                     dataType = typeof(Decimal);
                     break;
-                case DataType.Alpha:
+                case DataType.String:
                 case DataType.Enumeration:
                 case DataType.Set:
                     dataType = typeof(string);
@@ -2666,7 +2666,7 @@ namespace PritaNor.Blaise.Data.Provider
                     {
                         case DataPartitionTypeEnum.Undefined:
                             throw new NotSupportedException();
-                        case DataPartitionTypeEnum.SingleTablePackedData:
+                        case DataPartitionTypeEnum.SingleTable:
                             Table flatTable = _dataInterface.GetFirstTableByType(Table.TableTypeEnum.Data);
                             if (flatTable == null)
                             {
@@ -3269,7 +3269,7 @@ namespace PritaNor.Blaise.Data.Provider
             // _dataInterface when first acquired.
             if (_tableAdaptersPool == null)
             {
-                _tableAdaptersPool = new Pool<PooledDataSetTableAdapters>(_poolSize, delegate(Pool<PooledDataSetTableAdapters> p) { return new PooledDataSetTableAdapters(p, _dataInterface, this); }, LoadingMode.LazyLoading, Common.Pooling.AccessMode.FIFO);
+                _tableAdaptersPool = new Pool<PooledDataSetTableAdapters>(_poolSize, delegate(Pool<PooledDataSetTableAdapters> p) { return new PooledDataSetTableAdapters(p, _dataInterface, this); }, LoadingMode.Lazy, Common.Pooling.AccessMode.FIFO);
             }
 
             if (_tableAdaptersPool != null)
@@ -3291,7 +3291,7 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                     // Rebuilds the pool lazily if it is missing. Records are created against
                     // DataModel when acquired.
-                    _dataRecordPool = new Pool<IDataRecord>(_poolSize, delegate(Pool<IDataRecord> p) { return new PooledDataRecord(p, DataModel); }, LoadingMode.LazyLoading, Common.Pooling.AccessMode.FIFO);
+                    _dataRecordPool = new Pool<IDataRecord>(_poolSize, delegate(Pool<IDataRecord> p) { return new PooledDataRecord(p, DataModel); }, LoadingMode.Lazy, Common.Pooling.AccessMode.FIFO);
                 }
                 if (_dataRecordPool != null)
                 {

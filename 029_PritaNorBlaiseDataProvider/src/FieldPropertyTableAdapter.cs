@@ -119,13 +119,13 @@ namespace PritaNor.Blaise.Data.Provider
       // For each field, loop over the FieldPropertyCollection of that field
       foreach (IDataField df in dataRecord.Fields.GetDataFields())
       {
-        if (df.Definition.FieldKind == FieldKind.Field)
+        if (df.Definition.FieldKind == FieldKind.DataField)
         {
           foreach (IFieldProperty property in df.FieldProperties)
           {
             // Only answered properties of data kind Value are stored; anything else gets no row
             // and so stays deleted.
-            if ((property.Value.AnswerStatus == AnswerStatus.Answered) && (property.Definition.DataKind == FieldPropertyDataKind.Value))
+            if ((property.Value.AnswerStatus == AnswerStatus.Answered) && (property.Definition.DataKind == FieldPropertyDataKind.Persistent))
             {
               // For each fieldproperty, add a line to the table with the correct datatype per value
               value = GetValue(property, property.Value, false);
@@ -137,14 +137,14 @@ namespace PritaNor.Blaise.Data.Provider
 
                 // A simple string type with no declared maximum length, or one longer than the
                 // provider's largest string column, is moved from StringValue to SmallStringValue.
-                if ((propertyColumnType == ColumnTypeEnum.StringValue) && (property.Definition.TypeName.TypeStructure == PritaNor.Blaise.Meta.Runtime.Types.TypeStructure.Simple))
+                if ((propertyColumnType == ColumnTypeEnum.StringData) && (property.Definition.TypeName.TypeStructure == PritaNor.Blaise.Meta.Runtime.Types.TypeStructure.String))
                 {
                   PritaNor.Blaise.Meta.Runtime.Types.IBaseType metaType = property.Definition.MetaEntity.GetType(property.Definition.TypeName);
                   if (!((metaType as PritaNor.Blaise.Meta.Runtime.Types.IStringType).MaxLength.HasValue) ||
                       ((metaType as PritaNor.Blaise.Meta.Runtime.Types.IStringType).MaxLength.HasValue &&
                       (connectionBase.CommandBuilder.MaxStringColumnSize < (metaType as PritaNor.Blaise.Meta.Runtime.Types.IStringType).MaxLength.Value)))
                   {
-                    propertyColumnType = ColumnTypeEnum.SmallStringValue;
+                    propertyColumnType = ColumnTypeEnum.TextData;
                   }
                 }
 

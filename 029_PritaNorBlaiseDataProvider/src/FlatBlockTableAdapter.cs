@@ -182,7 +182,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // column with no match is written as DBNull.
                     foreach (IField childField in thisBlockField.Fields)
                     {
-                      if (childField.Definition.FieldKind == FieldKind.Field)
+                      if (childField.Definition.FieldKind == FieldKind.DataField)
                       {
                         if (childField is IArrayField)
                         {

@@ -171,7 +171,7 @@ namespace PritaNor.Blaise.Data.Provider
                             parameters.Add(DBNull.Value);
                             break;
                         default:
-                            if (c.ColumnType == ColumnTypeEnum.RecordData)
+                            if (c.ColumnType == ColumnTypeEnum.DataStream)
                             {
                                 parameters.Add(recordData);
                                 break;
@@ -324,7 +324,7 @@ namespace PritaNor.Blaise.Data.Provider
                         case ColumnTypeEnum.Reserved:
                             parameters.Add(DBNull.Value);
                             break;
-                        case ColumnTypeEnum.RecordData:
+                        case ColumnTypeEnum.DataStream:
                             // A null recordData means the bytes are compressed from the record, so
                             // one of the two must be set.
                             if (recordData != null)
@@ -524,7 +524,7 @@ namespace PritaNor.Blaise.Data.Provider
                         case ColumnTypeEnum.Reserved:
                             parameters.Add(DBNull.Value);
                             break;
-                        case ColumnTypeEnum.RecordData:
+                        case ColumnTypeEnum.DataStream:
                             if (dataRecord == null)
                             {
                                 parameters.Add(DBNull.Value);
@@ -864,7 +864,7 @@ namespace PritaNor.Blaise.Data.Provider
                         // skip it.
                         if (column.IsIdentifierColumn)
                         {
-                            if (connectionBase.CommandBuilder.IDGenerationType == CommandBuilderBase.IDGenerationTypeEnum.Generate)
+                            if (connectionBase.CommandBuilder.IDGenerationType == CommandBuilderBase.IDGenerationTypeEnum.Sequence)
                             {
                                 _insertStatement.Values.Add(identifier, parameter);
                             }

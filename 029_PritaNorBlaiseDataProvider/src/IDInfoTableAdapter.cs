@@ -72,7 +72,7 @@ namespace PritaNor.Blaise.Data.Provider
 
 			// The delete takes one parameter only when the table has an instance id column;
 			// otherwise the delete runs with no parameters.
-			if (_table.GetFirstColumnByType(ColumnTypeEnum.GlobalInstID) != null)
+			if (_table.GetFirstColumnByType(ColumnTypeEnum.GUID) != null)
 			{
 				values = new List<object>(1);
 				values.Add(dmKey);
@@ -104,7 +104,7 @@ namespace PritaNor.Blaise.Data.Provider
 
 						switch (col.ColumnType)
 						{
-							case ColumnTypeEnum.GlobalInstID:
+							case ColumnTypeEnum.GUID:
 								keyInfo.Add(dmKey);
 								break;
 							case ColumnTypeEnum.ExportFieldType:

@@ -53,7 +53,7 @@ namespace PritaNor.Blaise.Data.Provider
 
 					// The field column varies per row, so it stays out of the delete filter; the
 					// delete then clears every field row for the instance and timestamp at once.
-					if (col.ColumnType != ColumnTypeEnum.BlaiseField)
+					if (col.ColumnType != ColumnTypeEnum.BlaiseFieldColumn)
 					{
 						this._deleteStatement.Where.And(condition);
 					}
@@ -84,7 +84,7 @@ namespace PritaNor.Blaise.Data.Provider
 						// previous version.
 						keyInfo.Add(oldBeginstamp);
 						continue;
-					case ColumnTypeEnum.GlobalInstID:
+					case ColumnTypeEnum.GUID:
 						keyInfo.Add(dmKey);
 						continue;
 					case ColumnTypeEnum.FormID:
@@ -94,7 +94,7 @@ namespace PritaNor.Blaise.Data.Provider
 						// Answer columns fall through to read their value from the record; any
 						// other column type not listed does the same.
 						break;
-					case ColumnTypeEnum.BlaiseField:
+					case ColumnTypeEnum.BlaiseFieldColumn:
 						continue;
 				}
 
@@ -139,7 +139,7 @@ namespace PritaNor.Blaise.Data.Provider
 								{
 									switch (col.ColumnType)
 									{
-										case ColumnTypeEnum.GlobalInstID:
+										case ColumnTypeEnum.GUID:
 											keyInfo.Add(dmKey);
 											break;
 										case ColumnTypeEnum.TimeStamp:
@@ -148,7 +148,7 @@ namespace PritaNor.Blaise.Data.Provider
 										case ColumnTypeEnum.FormID:
 											keyInfo.Add(formID);
 											break;
-										case ColumnTypeEnum.BlaiseField:
+										case ColumnTypeEnum.BlaiseFieldColumn:
 											//special answer snapshot fieldId
 											keyInfo.Add(dataRecord.GetField(name).ID);
 											break;
@@ -203,7 +203,7 @@ namespace PritaNor.Blaise.Data.Provider
 							{
 								switch (col.ColumnType)
 								{
-									case ColumnTypeEnum.GlobalInstID:
+									case ColumnTypeEnum.GUID:
 										keyInfo.Add(dmKey);
 										break;
 									case ColumnTypeEnum.TimeStamp:
@@ -212,7 +212,7 @@ namespace PritaNor.Blaise.Data.Provider
 									case ColumnTypeEnum.FormID:
 										keyInfo.Add(formID);
 										break;
-									case ColumnTypeEnum.BlaiseField:
+									case ColumnTypeEnum.BlaiseFieldColumn:
 										//special answer snapshot fieldId
 										keyInfo.Add(dataRecord.GetField(name).ID);
 										break;
@@ -278,7 +278,7 @@ namespace PritaNor.Blaise.Data.Provider
 			// For each iDataRecord
 			foreach (IDataField field in dataRecord.Fields.GetDataFields())
 			{
-				if (field.Definition.FieldKind == FieldKind.Answer)
+				if (field.Definition.FieldKind == FieldKind.DataField)
 				{
 					// InsertStatement property is created based on the needed columns. The defined needed columns are based on: 
 					//	a) the Fixed Columns e.g.  the primarykey columns which are the same of all field in a IDataRecord
@@ -298,7 +298,7 @@ namespace PritaNor.Blaise.Data.Provider
 
 						// Enumerated values whose type has no maximum length, or one larger than
 						// the string column limit, are stored in the text column instead.
-						if (columnType == ColumnTypeEnum.BlaiseNumeric && field.Definition.TypeName.TypeStructure == TypeStructure.Enumerated)
+						if (columnType == ColumnTypeEnum.BlaiseNumeric && field.Definition.TypeName.TypeStructure == TypeStructure.Enumeration)
 						{
 							IBaseType type = field.Definition.MetaEntity.GetType(field.Definition.TypeName);
 							if (!(type as IStringType).MaxLength.HasValue || (type as IStringType).MaxLength.Value > connectionBase.CommandBuilder.MaxStringColumnSize)
@@ -313,7 +313,7 @@ namespace PritaNor.Blaise.Data.Provider
 						{
 							switch (col.ColumnType)
 							{
-								case ColumnTypeEnum.GlobalInstID:
+								case ColumnTypeEnum.GUID:
 									keyInfo.Add(dmKey);
 									break;
 								case ColumnTypeEnum.TimeStamp:
@@ -322,7 +322,7 @@ namespace PritaNor.Blaise.Data.Provider
 								case ColumnTypeEnum.FormID:
 									keyInfo.Add(formID);
 									break;
-								case ColumnTypeEnum.BlaiseField:
+								case ColumnTypeEnum.BlaiseFieldColumn:
 									keyInfo.Add(field.ID);
 									break;
 								case ColumnTypeEnum.BlaiseString:
@@ -418,7 +418,7 @@ namespace PritaNor.Blaise.Data.Provider
 								{
 									switch (col.ColumnType)
 									{
-										case ColumnTypeEnum.GlobalInstID:
+										case ColumnTypeEnum.GUID:
 											keyInfo.Add(dmKey);
 											break;
 										case ColumnTypeEnum.TimeStamp:
@@ -427,7 +427,7 @@ namespace PritaNor.Blaise.Data.Provider
 										case ColumnTypeEnum.FormID:
 											keyInfo.Add(formID);
 											break;
-										case ColumnTypeEnum.BlaiseField:
+										case ColumnTypeEnum.BlaiseFieldColumn:
 											keyInfo.Add(field.ID);
 											break;
 										case ColumnTypeEnum.BlaiseString:

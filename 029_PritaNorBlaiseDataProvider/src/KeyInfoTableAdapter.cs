@@ -109,7 +109,7 @@ namespace PritaNor.Blaise.Data.Provider
 					{
 						switch (col.ColumnType)
 						{
-							case ColumnTypeEnum.GlobalInstID:
+							case ColumnTypeEnum.GUID:
 								keyInfo.Add(dmKey);
 								break;
 							case ColumnTypeEnum.TimeStamp:
@@ -186,7 +186,7 @@ namespace PritaNor.Blaise.Data.Provider
 					{
 						switch (col.ColumnType)
 						{
-							case ColumnTypeEnum.GlobalInstID:
+							case ColumnTypeEnum.GUID:
 								keyInfo.Add(dmKey);
 								break;
 							case ColumnTypeEnum.TimeStamp:

@@ -70,7 +70,7 @@ namespace PritaNor.Blaise.Data.Provider
 
 				// Only multimodal models get one data record per mode. Their names are matched
 				// case-insensitively (see GetModeDataRecords).
-				if (_dataModel != null && _dataModel.ModeBehaviour == ModeBehaviour.MultimodalDataEntry)
+				if (_dataModel != null && _dataModel.ModeBehaviour == ModeBehaviour.MultiMode)
 				{
 					_modeDataRecords = GetModeDataRecords(_dataModel as IMultiModePreparedDatamodel);
 				}
@@ -151,7 +151,7 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                     foreach (IKeyDefinition kd in GetKeyDefs())
                     {
-                        if (kd.Kind == KeyKind.Unique)
+                        if (kd.Kind == KeyKind.Primary)
                         {
                             foreach (INameExpression ke in kd.Fields)
                             {
@@ -248,7 +248,7 @@ namespace PritaNor.Blaise.Data.Provider
 		/// <returns></returns>
         protected virtual IFieldDefinition GetFieldDefinition(string fieldName)
         {
-			return ((IFieldDefinition)_dataInterface.DataModel.GetObject(ObjectStructure.Record, fieldName));
+			return ((IFieldDefinition)_dataInterface.DataModel.GetObject(ObjectStructure.Field, fieldName));
         }
 
 		/// <summary>
@@ -328,7 +328,7 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                     int index = 0;
 
-                    if (kd.Kind == KeyKind.Unique)
+                    if (kd.Kind == KeyKind.Primary)
                     {
                         List<string> selectedFields = null;
 
@@ -527,7 +527,7 @@ namespace PritaNor.Blaise.Data.Provider
         /// </summary>
         private void ProcessField(IField field, ref int index, ref int fieldCount)
         {
-            if (field is IDataField && field.Definition.FieldKind == FieldKind.Data)
+            if (field is IDataField && field.Definition.FieldKind == FieldKind.DataField)
             {
                 if (!string.IsNullOrWhiteSpace(_selectedFields))
                 {
@@ -725,7 +725,7 @@ namespace PritaNor.Blaise.Data.Provider
             // This assumes _activeKey is set.
             if (!string.IsNullOrWhiteSpace(_searchArgument))
             {
-                if (_activeKey != null && _activeKey.Kind == KeyKind.PartialTrigram)
+                if (_activeKey != null && _activeKey.Kind == KeyKind.Trigram)
                 {
                     selectedFields = GetDefaultFieldFilter(true, true);
                 }
@@ -758,7 +758,7 @@ namespace PritaNor.Blaise.Data.Provider
             }
             else
             {
-                if (_activeKey == null || _activeKey.Kind != KeyKind.PartialTrigram)
+                if (_activeKey == null || _activeKey.Kind != KeyKind.Trigram)
                 {
                     selectedFields = GetDefaultFieldFilter(false, true);
 
@@ -805,7 +805,7 @@ namespace PritaNor.Blaise.Data.Provider
 						    {
 						        _dataRecord = GetDataRecord();
 						        IPreparedDatamodel dm = _dataRecord.DataModel;
-						        if (dm.ModeBehaviour == ModeBehaviour.MultimodalDataEntry)
+						        if (dm.ModeBehaviour == ModeBehaviour.MultiMode)
 						        {
 						            _modeDataRecords = GetModeDataRecords(dm as IMultiModePreparedDatamodel);
 						        }
@@ -1162,7 +1162,7 @@ namespace PritaNor.Blaise.Data.Provider
 
                 foreach (IKeyDefinition kd in dataInterface.DataModel.Keys)
                 {
-                    if (kd.Kind == KeyKind.Unique)
+                    if (kd.Kind == KeyKind.Primary)
                     {
                         hasUniqueKey = true;
                         break;

@@ -1061,7 +1061,7 @@ namespace PritaNor.Blaise.Data.Provider
                                         case DataType.Text:
                                             (value as IDataValue<string>).Value = Convert.ToString(item);
                                             break;
-                                        case DataType.SingleSet:
+                                        case DataType.Time:
                                             (value as IDataValue<DateTime>).Value = Convert.ToDateTime(item);
                                             break;
                                     }
@@ -1677,7 +1677,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 // ItemArray order, because j indexes both.
                                 switch (columns[j].ColumnType)
                                 {
-                                    case ColumnTypeEnum.BlaiseField:
+                                    case ColumnTypeEnum.BlaiseFieldColumn:
                                         // A BlaiseField column must name a field of the record.
                                         // Otherwise typedField is null, and the conversion fails
                                         // for the whole query.
@@ -1709,7 +1709,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                 case DataType.Text:
                                                     (value as IDataValue<string>).Value = Convert.ToString(item);
                                                     break;
-                                                case DataType.SingleSet:
+                                                case DataType.Time:
                                                     (value as IDataValue<DateTime>).Value = Convert.ToDateTime(item);
                                                     break;
                                             }
@@ -1872,7 +1872,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 ColumnTypeEnum columnType = columns[j].ColumnType;
                                 switch (columnType)
                                 {
-                                    case ColumnTypeEnum.BlaiseField:
+                                    case ColumnTypeEnum.BlaiseFieldColumn:
                                         typedField = blaiseRecord.GetField(columns[j].FieldName) as IDataField;
                                         value = ValueFactory.CreateValue(typedField.Value.DataType);
 
@@ -1901,7 +1901,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                 case DataType.Text:
                                                     (value as IDataValue<string>).Value = Convert.ToString(item);
                                                     break;
-                                                case DataType.SingleSet:
+                                                case DataType.Time:
                                                     (value as IDataValue<DateTime>).Value = Convert.ToDateTime(item);
                                                     break;
                                             }
@@ -1939,7 +1939,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                 case DataType.Text:
                                                     (value as IDataValue<string>).SpecialAnswer = Convert.ToString(item);
                                                     break;
-                                                case DataType.SingleSet:
+                                                case DataType.Time:
                                                     (value as IDataValue<DateTime>).SpecialAnswer = Convert.ToString(item);
                                                     break;
                                             }
@@ -2088,7 +2088,7 @@ namespace PritaNor.Blaise.Data.Provider
                     }
                 }
 
-                if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.Database)
+                if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.RDBMS)
                 {
                     IDataReader dataReader = command.ExecuteReader();
                     if (dataReader != null)
@@ -2215,12 +2215,12 @@ namespace PritaNor.Blaise.Data.Provider
                 case DataFormatTypeEnum.XML:
                     DeleteAll_XMLFile();
                     break;
-                case DataFormatTypeEnum.Database:
+                case DataFormatTypeEnum.RDBMS:
                     if (_blaiseConnection.DataInterface.ConnectionInfo.IsFileBased)
                     {
                         // A file-based database is emptied by recreating its objects with the
                         // Force option. Any returned text is treated as a failure.
-                        string errorText = Factory.DataInterfaceFactory.CreateDatabaseObjects(_blaiseConnection.DataInterface, true, Factory.DataInterfaceFactory.CreateOptionEnum.Force, true);
+                        string errorText = Factory.DataInterfaceFactory.CreateDatabaseObjects(_blaiseConnection.DataInterface, true, Factory.DataInterfaceFactory.CreateOptionEnum.Execute, true);
                         if (!String.IsNullOrEmpty(errorText))
                         {
                             throw new BlaiseDataProviderException(string.Format("Deleting all records failed: {0}", errorText));

@@ -227,7 +227,7 @@ namespace PritaNor.Blaise.Data.Provider
                     try
                     {
                         dbconnection = this._blaiseConnection.GetPooledConnection();
-                        DataModelInfoTableAdapter dataModelInfoTableAdapter = new DataModelInfoTableAdapter(this._blaiseConnection, this._dataInterface.GetFirstTableByType(Table.TableTypeEnum.DataModel), dbconnection.ConnectionBase);
+                        DataModelInfoTableAdapter dataModelInfoTableAdapter = new DataModelInfoTableAdapter(this._blaiseConnection, this._dataInterface.GetFirstTableByType(Table.TableTypeEnum.DataModelInfo), dbconnection.ConnectionBase);
                         this._dmKey = dataModelInfoTableAdapter.GetDataModelKey(dbconnection.ConnectionBase);
                     }
                     finally
@@ -426,7 +426,7 @@ namespace PritaNor.Blaise.Data.Provider
                     {
                         case Table.TableTypeEnum.Metadata:
                         case Table.TableTypeEnum.AuxFields:
-                        case Table.TableTypeEnum.DataModel:
+                        case Table.TableTypeEnum.DataModelInfo:
                         case Table.TableTypeEnum.ParaData:
                         case Table.TableTypeEnum.TrigramNumber:
                         case Table.TableTypeEnum.Xml:
@@ -831,7 +831,7 @@ namespace PritaNor.Blaise.Data.Provider
             // table must exist.
             if (bestColumn.Table == null)
             {
-                if (this._dataInterface.DataPartitionType == DataPartitionTypeEnum.Generic)
+                if (this._dataInterface.DataPartitionType == DataPartitionTypeEnum.GenericStream)
                 {
                     columnTable = this._dataInterface.GetFirstTableByType(Table.TableTypeEnum.DataRow);
                 }
@@ -1219,7 +1219,7 @@ namespace PritaNor.Blaise.Data.Provider
                             // A key column is used unless a DataModel table takes part and the
                             // column is the record date or audit trail id. Those columns do not
                             // link model rows to record rows.
-                            if (!((selectedTable.Table.TableType == Table.TableTypeEnum.DataModel) || (this._mainTable.Table.TableType == Table.TableTypeEnum.DataModel)) || !((column.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.RecordDate) || (column.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.AuditTrailId)))
+                            if (!((selectedTable.Table.TableType == Table.TableTypeEnum.DataModelInfo) || (this._mainTable.Table.TableType == Table.TableTypeEnum.DataModelInfo)) || !((column.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.RecordDate) || (column.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.AuditTrailId)))
                             {
                                 // The first usable key column creates the join; further key
                                 // columns are added to the same ON clause as AND conditions.
@@ -1329,7 +1329,7 @@ namespace PritaNor.Blaise.Data.Provider
                     hasLastExpression = true;
                     switch (this._blaiseConnection.CommandBuilder.RowLimitType)
                     {
-                        case CommandBuilderBase.RowLimitTypeEnum.TopEnd:
+                        case CommandBuilderBase.RowLimitTypeEnum.Top:
                             if (statement.SingleQueryExpression.Offset != null)
                             {
                                 selectStatement.Limit = (int?)statement.SingleQueryExpression.Last.Value;
@@ -1342,7 +1342,7 @@ namespace PritaNor.Blaise.Data.Provider
                         case CommandBuilderBase.RowLimitTypeEnum.Limit:
                             selectStatement.Limit = (int?)statement.SingleQueryExpression.Last.Value;
                             break;
-                        case CommandBuilderBase.RowLimitTypeEnum.Top:
+                        case CommandBuilderBase.RowLimitTypeEnum.RowNum:
                             if (statement.SingleQueryExpression.Offset == null)
                             {
                                 selectStatement.Limit = (int?)statement.SingleQueryExpression.Last.Value;
@@ -1581,7 +1581,7 @@ namespace PritaNor.Blaise.Data.Provider
                             this.BuildFromClause(selectStatement);
 
                             // Add an OR condition for each trigram of the padded search argument
-                            Column trigramColumn = trigramNosTable.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.TrigramData);
+                            Column trigramColumn = trigramNosTable.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.TrigramValue);
                             // The argument is upper-cased and padded with one space on each side,
                             // then cut into overlapping 3-character pieces, each ORed into WHERE.
                             // Example: "abc" gives " ABC " and the trigrams " AB", "ABC", "BC ".
@@ -2681,7 +2681,7 @@ namespace PritaNor.Blaise.Data.Provider
         private List<StatementBase> BuildDeleteStatements(DeleteStatement statement, BlaiseParameterCollection parameters, ref int paramIndex, IDataRecord dataRecord)
         {
             List<StatementBase> dataSqlStatements = new List<StatementBase>();
-            if (this._dataInterface.DataPartitionType != DataPartitionTypeEnum.Generic)
+            if (this._dataInterface.DataPartitionType != DataPartitionTypeEnum.GenericStream)
             {
                 Table table = this._blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.Audit);
                 if (table != null)

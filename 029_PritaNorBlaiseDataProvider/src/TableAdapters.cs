@@ -280,7 +280,7 @@ namespace PritaNor.Blaise.Data.Provider
                                             tableAdapter = new TextTableAdapter(_blaiseConnection, table, pooledConnection.ConnectionBase);
                                             _textTableAdapter = (TextTableAdapter)tableAdapter;
                                             break;
-                                        case Interface.Table.TableTypeEnum.TrigramData:
+                                        case Interface.Table.TableTypeEnum.Trigram:
                                             tableAdapter = new TrigramTableAdapter(_blaiseConnection, table, pooledConnection.ConnectionBase);
                                             // Each trigram data table gets its own adapter, looked
                                             // up by table name in TrigramTableAdapters.
@@ -440,7 +440,7 @@ namespace PritaNor.Blaise.Data.Provider
             {
                 switch (column.ColumnType)
                 {
-                    case ColumnTypeEnum.FormStartTimeCOL:
+                    case ColumnTypeEnum.BeginStamp:
                         prmValue.Add(oldBeginstamp);
                         break;
                     case ColumnTypeEnum.DMKey:
@@ -489,7 +489,7 @@ namespace PritaNor.Blaise.Data.Provider
                             case ColumnTypeEnum.DMKey:
                                 prmValue.Add(dmKey);
                                 break;
-                            case ColumnTypeEnum.FormStartTimeCOL:
+                            case ColumnTypeEnum.BeginStamp:
                                 // The new begin stamp is written to inserted rows while the delete
                                 // used the old one.
                                 prmValue.Add(beginstamp);
@@ -500,7 +500,7 @@ namespace PritaNor.Blaise.Data.Provider
                             case ColumnTypeEnum.ColumnID:
                                 prmValue.Add(itemMapping.ItemID);
                                 break;
-                            case ColumnTypeEnum.AnswerStatusCOL:
+                            case ColumnTypeEnum.ResponseStatus:
                                 // An empty or whitespace answer status is stored as DBNull instead
                                 // of an empty string.
                                 string answerStatus = Convert.ToString(dataField.Value.AnswerStatus);

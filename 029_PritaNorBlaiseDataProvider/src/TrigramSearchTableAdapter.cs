@@ -205,7 +205,7 @@ namespace PritaNor.Blaise.Data.Provider
             {
                 switch (column.ColumnType)
                 {
-                    case ColumnTypeEnum.FormStartTimeCOL:
+                    case ColumnTypeEnum.BeginStamp:
                         prmValue.Add(oldBeginstamp);
                         break;
                     case ColumnTypeEnum.DMKey:
@@ -272,7 +272,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 case ColumnTypeEnum.DMKey:
                                     prmValue.Add(dmKey);
                                     break;
-                                case ColumnTypeEnum.FormStartTimeCOL:
+                                case ColumnTypeEnum.BeginStamp:
                                     prmValue.Add(beginstamp);
                                     break;
                                 case ColumnTypeEnum.FormID:

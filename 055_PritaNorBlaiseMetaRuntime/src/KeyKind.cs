@@ -24,5 +24,9 @@ namespace PritaNor.Blaise.Meta.Runtime
 		/// Marks that no key is present.
 		/// </summary>
 		NoKey=8,
+
+		// Kinds the data provider (029) tells apart from the ones above
+		FormID = 16,
+		Keyset = 32
 	}
 }

@@ -12,6 +12,23 @@ namespace PritaNor.Blaise.Data.Interface
         InDepth = 4,
         GenericStream = 5,
         GenericInDepth = 6,
-        Auxiliary = 7
+        Auxiliary = 7,
+
+        // Kinds the data provider (029) tells apart from the ones above
+        AuditTrailAndLargeBinaryObjects,
+        CaseBased,
+        Data,
+        DataAndLargeBinaryObjects,
+        Database,
+        HideActionsAndAnswersPartition,
+        HideActionsAndNotEditedPartition,
+        HideActionsNotEditedAnswersPartition,
+        HideActionsPartition,
+        HideAnswersPartition,
+        HideNothingPartition,
+        LabelBased,
+        LargeBinaryObjects,
+        NoPartitioning,
+        SingleTableCaseBased
     }
 }

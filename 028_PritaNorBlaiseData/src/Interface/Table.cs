@@ -33,7 +33,30 @@ namespace PritaNor.Blaise.Data.Interface
             TrigramNumber,
             TrigramSearch,
             CheckInfo,
-            FieldProperty
+            FieldProperty,
+
+            // Kinds the data provider (029) tells apart from the ones above
+            Audit,
+            AuxFields,
+            AuxiliaryFieldsMemberTable,
+            AuxiliaryFieldsTable,
+            Blocks,
+            Blocks_Instances,
+            Data,
+            DataEntryTable,
+            DataRow,
+            Dataset,
+            Fields,
+            FormInfoTableView,
+            KeyInfoMemberTable,
+            LBO,
+            Metadata,
+            ParaData,
+            PreloadTable,
+            SingleData,
+            Subfields,
+            XDIData,
+            Xml
         }
 
         /// <summary>

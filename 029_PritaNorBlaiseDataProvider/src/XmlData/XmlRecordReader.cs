@@ -547,7 +547,7 @@ namespace PritaNor.Blaise.Data.Provider.XmlData
 
                     switch (dataField.Value.AnswerStatus)
                     {
-                        case AnswerStatus.RegularValue:
+                        case AnswerStatus.Response:
                             WriteFieldProperties(writer, dataField);
                             WriteDataValue(writer, dataField);
                             break;
@@ -583,8 +583,8 @@ namespace PritaNor.Blaise.Data.Provider.XmlData
             if (dataField == null) return;
             foreach (var fieldProp in dataField.FieldProperties)
             {
-                if (fieldProp.Definition.DataKind == FieldPropertyDataKind.Data
-                    && fieldProp.Value.AnswerStatus == AnswerStatus.RegularValue)
+                if (fieldProp.Definition.DataKind == FieldPropertyDataKind.Persistent
+                    && fieldProp.Value.AnswerStatus == AnswerStatus.Response)
                 {
                     IList<string> propValues = PropertyValueAsString(fieldProp, fieldProp.Value);
                     if (fieldProp.Definition.TypeName.TypeStructure != TypeStructure.Set)
