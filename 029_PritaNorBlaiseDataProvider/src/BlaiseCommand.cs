@@ -554,7 +554,7 @@ namespace PritaNor.Blaise.Data.Provider
 						PostQueryItems postQueryItems = new PostQueryItems();
 						// The composed select also fills _schemaTable, which the SchemaTable
 						// property exposes after the call.
-						selectStatement = sqlComposer.GetSelectStatement(statement as SelectStatement, this, Parameters, null, out checkLength, out containsMaskedInformation, out concatenatedRowLengthExceeded, ref basisGuid, _schemaTable, ref postQueryItems, dataRecord, trigramAdapters);
+						selectStatement = sqlComposer.GetSelectStatement(statement as SelectStatement, this, Parameters, null, ref checkLength, ref containsMaskedInformation, ref concatenatedRowLengthExceeded, ref basisGuid, _schemaTable, ref postQueryItems, dataRecord, trigramAdapters);
 						
 						command.CommandText = selectStatement.GetCommandText(command);
 						if (_blaiseConnection.DoSqlLog)
@@ -591,7 +591,7 @@ namespace PritaNor.Blaise.Data.Provider
 				else if (_blaiseConnection.DataAccessor != null)
 				{
 					_schemaTable = new SchemaTable();
-					reader = new BlaiseDataReader(_blaiseConnection.DataAccessor.ExecuteReader(statement, null, out storeQueryData, out basisGuid, _schemaTable, dataRecord));
+					reader = new BlaiseDataReader(_blaiseConnection.DataAccessor.ExecuteReader(statement, null, ref storeQueryData, ref basisGuid, _schemaTable, dataRecord));
 				}
 				else
 				{
@@ -645,7 +645,7 @@ namespace PritaNor.Blaise.Data.Provider
 					{
 						// The same command is passed to the composer and the insert so that
 						// parameters it adds end up on the command that will run.
-						SelectStatementBase sourceStatement = sqlComposer.GetSelectStatement(statement as SelectStatement, this, Parameters, command, out needsLengthCheck, out containsMaskedInformation, out concatenatedRowLengthExceeded, ref guid, schemaTable, ref postQueryItems, dataRecord, tableAdapters);
+						SelectStatementBase sourceStatement = sqlComposer.GetSelectStatement(statement as SelectStatement, this, Parameters, command, ref needsLengthCheck, ref containsMaskedInformation, ref concatenatedRowLengthExceeded, ref guid, schemaTable, ref postQueryItems, dataRecord, tableAdapters);
 						insertStatement = connection.CommandBuilder.CreateInsert();
 						insertStatement.Command = command;
 						// With an auxiliary data interface the keys table is addressed with the
@@ -689,7 +689,7 @@ namespace PritaNor.Blaise.Data.Provider
                 // The out arguments are passed in a different order than in the other
                 // GetSelectStatement calls, so each local here receives the value of the parameter
                 // in that position.
-                selectStatementBase = sqlComposer.GetSelectStatement(selectStatement, this, Parameters, command, out containsMaskedInformation, out concatenatedRowLengthExceeded, out needsLengthCheck, ref basisGuid, schemaTable, ref postQueryItems, dataRecord, tableAdapters);
+                selectStatementBase = sqlComposer.GetSelectStatement(selectStatement, this, Parameters, command, ref containsMaskedInformation, ref concatenatedRowLengthExceeded, ref needsLengthCheck, ref basisGuid, schemaTable, ref postQueryItems, dataRecord, tableAdapters);
 				command.CommandText = selectStatementBase.GetCommandText(command);
 				// An empty composed command text is not executed and a null reader is returned.
 				if (!string.IsNullOrWhiteSpace(command.CommandText))
@@ -787,7 +787,7 @@ namespace PritaNor.Blaise.Data.Provider
 					else if (_blaiseConnection.DataAccessor != null)
 					{
 						_schemaTable = new SchemaTable();
-						resultSet = _blaiseConnection.DataAccessor.ExecuteReader(statement, Parameters, out storeQueryData, out basisGuid, _schemaTable, dataRecord);
+						resultSet = _blaiseConnection.DataAccessor.ExecuteReader(statement, Parameters, ref storeQueryData, ref basisGuid, _schemaTable, dataRecord);
 						if (behavior == CommandBehavior.CloseConnection)
 							return new BlaiseDataReader(resultSet, _blaiseConnection);
 						else
@@ -890,7 +890,7 @@ namespace PritaNor.Blaise.Data.Provider
 						trigramAdapters = _blaiseConnection.GetTableAdapters();
 						Boolean concatenatedRowLengthExceeded = false;
 						PostQueryItems postQueryItems = new PostQueryItems();
-						StatementBase selectStatement = sqlComposer.GetSelectStatement(statement as SelectStatement, this, null, null, out checkLength, out containsMaskedInformation, out concatenatedRowLengthExceeded, ref basisGuid, _schemaTable, ref postQueryItems, dataRecord, trigramAdapters);
+						StatementBase selectStatement = sqlComposer.GetSelectStatement(statement as SelectStatement, this, null, null, ref checkLength, ref containsMaskedInformation, ref concatenatedRowLengthExceeded, ref basisGuid, _schemaTable, ref postQueryItems, dataRecord, trigramAdapters);
 						command.CommandText = selectStatement.GetCommandText(command);
 						if (_blaiseConnection.DoSqlLog)
 						{
@@ -922,7 +922,7 @@ namespace PritaNor.Blaise.Data.Provider
 				else if (_blaiseConnection.DataAccessor != null)
 				{
 					_schemaTable = new SchemaTable();
-					reader = new BlaiseDataReader(_blaiseConnection.DataAccessor.ExecuteReader(statement, null, out storeQueryData, out basisGuid, _schemaTable, dataRecord));
+					reader = new BlaiseDataReader(_blaiseConnection.DataAccessor.ExecuteReader(statement, null, ref storeQueryData, ref basisGuid, _schemaTable, dataRecord));
 				}
 				else
 				{

@@ -668,7 +668,7 @@ namespace PritaNor.Blaise.Data.Provider
 				commandBuilder = _blaiseConnection.CommandBuilder;
 				if (commandBuilder == null)
 				{
-					commandBuilder = GenericCommandBuilder.Value;
+					commandBuilder = SQLiteCommandBuilder.Value;
 				}
 			}
 			return commandBuilder;

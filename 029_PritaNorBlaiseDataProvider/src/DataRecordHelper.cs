@@ -1596,6 +1596,16 @@ namespace PritaNor.Blaise.Data.Provider {
             }
         }
 
+        /// <summary>
+        /// A DBNull cell leaves the field as it is; any other cell value is converted to the
+        /// field's data type by SetValue.
+        /// </summary>
+        private static void AssignField(IFieldData field, DataColumn column, object value) {
+            if (value != DBNull.Value) {
+                SetValue(field, value);
+            }
+        }
+
         internal static int[] ConvertSetStringToInts(string value) {
             List<int> valuesInSet = new List<int>();
 

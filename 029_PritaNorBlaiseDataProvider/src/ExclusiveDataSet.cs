@@ -2387,7 +2387,7 @@ namespace PritaNor.Blaise.Data.Provider
             // FormID column.
             if (string.Compare(keyName, "nokey", true) == 0)
             {
-                keyFieldColumn = _dataInterface.FindBestColumn(ColumnTypeEnum.FormID);
+                keyFieldColumn = _dataInterface.MainTable.Columns.GetFirstColumnByType(ColumnTypeEnum.FormID);
 
                 IDataField df = _dataInterface.DataRecord.GetField(keyFieldColumn.Name) as IDataField;
 

@@ -99,7 +99,7 @@ namespace PritaNor.Blaise.Data.Provider
           default:
             // Any other key column takes its value from the record field of the same name; a
             // missing value is bound as DBNull so the parameter count still matches.
-            value = GetValue(dataRecord.GetField(col.FieldName) as IDataField, dataRecord);
+            value = DataRecordHelper.GetValue(dataRecord.GetField(col.FieldName) as IDataField, dataRecord);
             if (value == null)
             {
               values.Add(System.DBNull.Value);
@@ -128,7 +128,7 @@ namespace PritaNor.Blaise.Data.Provider
             if ((property.Value.AnswerStatus == AnswerStatus.Answered) && (property.Definition.DataKind == FieldPropertyDataKind.Persistent))
             {
               // For each fieldproperty, add a line to the table with the correct datatype per value
-              value = GetValue(property, property.Value, false);
+              value = DataRecordHelper.GetValue(property, property.Value, false);
               if (value != null)
               {
                 // Each property value goes into exactly one typed data column chosen from its data
@@ -178,7 +178,7 @@ namespace PritaNor.Blaise.Data.Provider
                       if (column.IsPrimaryKeyColumn)
                       {
                         needsWriting = true;
-                        value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+                        value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
                         if (value == null)
                         {
                           values.Add(System.DBNull.Value);
@@ -191,7 +191,7 @@ namespace PritaNor.Blaise.Data.Provider
                       else if (column.ColumnType == propertyColumnType)
                       {
                         needsWriting = true;
-                        value = GetValue(property, property.Value, false);
+                        value = DataRecordHelper.GetValue(property, property.Value, false);
                         if (value == null)
                         {
                           values.Add(System.DBNull.Value);

@@ -92,7 +92,7 @@ namespace PritaNor.Blaise.Data.Provider
           case ColumnTypeEnum.BlockField:
             break;
           default:
-            value = GetValue(dataRecord.GetField(col.FieldName) as IDataField, dataRecord);
+            value = DataRecordHelper.GetValue(dataRecord.GetField(col.FieldName) as IDataField, dataRecord);
 
             if (value == null)
             {
@@ -123,7 +123,7 @@ namespace PritaNor.Blaise.Data.Provider
           // record.
           if (string.Compare(blockFieldName, this._dataModelName, true) == 0)
           {
-            IDataRecordFieldCollection fields = dataRecord.Fields;
+            IFieldCollection fields = dataRecord.Fields;
             blockFieldNameForTable = "D";
           }
           else
@@ -131,7 +131,7 @@ namespace PritaNor.Blaise.Data.Provider
             // Any other name must resolve to a block field; if it does not, thisBlockField is null
             // and reading its Fields throws.
             thisBlockField = dataRecord.GetField(blockFieldName) as IBlockField;
-            IDataRecordFieldCollection fields = thisBlockField.Fields;
+            IFieldCollection fields = thisBlockField.Fields;
             blockFieldNameForTable = thisBlockField.ID;
           }
 
@@ -159,7 +159,7 @@ namespace PritaNor.Blaise.Data.Provider
                 if (column.IsPrimaryKeyColumn)
                 {
                   // The primary key column should not be queried on BlockFieldName
-                  value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+                  value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
                   if (value == null)
                   {
                     values.Add(System.DBNull.Value);
@@ -173,7 +173,7 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                   if (thisBlockField == null)
                   {
-                    value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+                    value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
                   }
                   else
                   {
@@ -191,7 +191,7 @@ namespace PritaNor.Blaise.Data.Provider
                           {
                             if (string.Compare(column.FieldName, dataField.LocalName, true) == 0)
                             {
-                              value = GetValue(dataField, dataRecord);
+                              value = DataRecordHelper.GetValue(dataField, dataRecord);
                               break;
                             }
                           }
@@ -200,7 +200,7 @@ namespace PritaNor.Blaise.Data.Provider
                         {
                           if (string.Compare(column.FieldName, childField.LocalName, true) == 0)
                           {
-                            value = GetValue(childField as IDataField, dataRecord);
+                            value = DataRecordHelper.GetValue(childField as IDataField, dataRecord);
                             break;
                           }
                         }

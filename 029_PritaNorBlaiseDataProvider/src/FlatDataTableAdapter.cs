@@ -125,7 +125,7 @@ namespace PritaNor.Blaise.Data.Provider
       // select.
       foreach(IDataField df in pkFields)
       {
-        values.Add(GetValue(df, null));
+        values.Add(DataRecordHelper.GetValue(df, null));
       }
       return connectionBase.ExecuteDataTable(_selectKeyIsActiveStatement, values, true).Rows.Count > 0;
     }
@@ -177,7 +177,7 @@ namespace PritaNor.Blaise.Data.Provider
               }
               break;
             case ColumnTypeEnum.GUID:
-              value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+              value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
               if (value == null)
               {
                 values.Add(System.DBNull.Value);
@@ -197,7 +197,7 @@ namespace PritaNor.Blaise.Data.Provider
               }
               break;
             default:
-              value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+              value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
               if (value == null)
               {
                 values.Add(System.DBNull.Value);
@@ -235,7 +235,7 @@ namespace PritaNor.Blaise.Data.Provider
               // do not handle GUIDS here
               break;
             default:
-              value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+              value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
               if (value == null)
               {
                 values.Add(System.DBNull.Value);
@@ -265,7 +265,7 @@ namespace PritaNor.Blaise.Data.Provider
               break;
             case ColumnTypeEnum.GUID:
               // Upper-cased like the insert so the key matches the stored GUID.
-              value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+              value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
               if (value == null)
               {
                 values.Add(System.DBNull.Value);
@@ -283,7 +283,7 @@ namespace PritaNor.Blaise.Data.Provider
               }
               break;
             default:
-              value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+              value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
               if (value == null)
               {
                 values.Add(System.DBNull.Value);

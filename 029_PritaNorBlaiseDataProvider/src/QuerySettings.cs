@@ -591,7 +591,7 @@ namespace PritaNor.Blaise.Data.Provider
             {
                 switch (direction)
                 {
-                    case NavigationDirection.SearchDown:
+                    case NavigationDirection.Forward:
                         if ((limit.HasValue && limit.Value > 0) || _last)
                         {
                             returnStr = string.Format("top {0}", limit.Value);
@@ -604,7 +604,7 @@ namespace PritaNor.Blaise.Data.Provider
                             }
                         }
                         break;
-                    case NavigationDirection.SearchUp:
+                    case NavigationDirection.Backward:
                         if ((limit.HasValue && limit.Value > 0) || _last)
                         {
                             returnStr = string.Format("last {0}", limit.Value);
@@ -943,7 +943,7 @@ namespace PritaNor.Blaise.Data.Provider
 
                         // Find upper / lower boundary
 
-                        if (_navigationDirection == NavigationDirection.SearchUp)
+                        if (_navigationDirection == NavigationDirection.Backward)
                         {
                             if (_orderBy != null)
                             {
@@ -969,7 +969,7 @@ namespace PritaNor.Blaise.Data.Provider
                             sbSQL.Append(recordFilter);
                         }
 
-                        if (_navigationDirection == NavigationDirection.SearchUp)
+                        if (_navigationDirection == NavigationDirection.Backward)
                         {
                             string orderBy = GetDefaultOrderBy(true);
 
@@ -1015,8 +1015,8 @@ namespace PritaNor.Blaise.Data.Provider
                 StringBuilder sbField = null;
                 // Searching down uses greater-than operators; any other direction uses less-than
                 // operators.
-                string operatorChar = direction == NavigationDirection.SearchDown ? ">=" : "<=";
-                string operatorChar2 = direction == NavigationDirection.SearchDown ? ">" : "<";
+                string operatorChar = direction == NavigationDirection.Forward ? ">=" : "<=";
+                string operatorChar2 = direction == NavigationDirection.Forward ? ">" : "<";
 
                 if (startValues.Count > 0)
                 {

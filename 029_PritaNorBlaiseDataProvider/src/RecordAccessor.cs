@@ -1557,7 +1557,7 @@ namespace PritaNor.Blaise.Data.Provider
                     {
                         // Old pages are always kept (removeOldPages is false), and renew decides
                         // whether rows in memory are refreshed after the update.
-                        arrFormIDs = adapter.Update(records, insertOnly: insertOnly, removeOldPages: false, renewInMemoryRowsAfterUpdate: renew);
+                        arrFormIDs = adapter.Update(records, insertOnly: insertOnly, renew: renew);
                     }
                     if (doSQL)
                     {
@@ -2267,7 +2267,7 @@ namespace PritaNor.Blaise.Data.Provider
             BlaiseConnectionStringBuilder csb = new BlaiseConnectionStringBuilder(_blaiseConnection.DataInterface.ConnectionInfo.GetConnectionString(Factory.Util.GetInternalPWD()));
 
             XmlData.XmlDataProvider dw = new XmlData.XmlDataProvider((_blaiseConnection.GetDataRecord() as PooledDataRecord).InternalDataRecord as Data.DataStructure.HierarchicalDataRecord,
-                                                                       GetRootedDataFileName(csb), false, isXML: false);
+                                                                       GetRootedDataFileName(csb), false, blaise4Compatible: false);
             try
             {
                 // Starting and ending a write with no records in between leaves an empty data
@@ -2301,7 +2301,7 @@ namespace PritaNor.Blaise.Data.Provider
                     IDataRecord blaiseRecord = _blaiseConnection.GetDataRecord();
                     StringBuilder data = new StringBuilder();
                     TextFileUtils.TextFileUtils.WriteHeader(blaiseRecord, data, settings,
-                                                           showOnlyModifiedFields: false);
+                                                           appendNewLine: false);
                     dw.Write(data.ToString());
                 }
             }

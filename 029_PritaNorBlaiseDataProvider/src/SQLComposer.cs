@@ -2671,6 +2671,11 @@ namespace PritaNor.Blaise.Data.Provider
             return new List<StatementBase>();
         }
 
+        private List<StatementBase> BuildUpdateMetaTablesStatements(UpdateStatement statement, BlaiseParameterCollection parameters, ref int paramIndex)
+        {
+            return new List<StatementBase>();
+        }
+
         /// <summary>
         /// Builds a delete as a sequence that must run in this order. First, insert one marker row
         /// per record to delete into the audit table: a fresh guid plus the record key, selected

@@ -31,7 +31,7 @@ namespace PritaNor.Blaise.Data.Provider
         /// IStoredRecord.ValidationStatus below returns the wrapped record's real status instead,
         /// so the answer depends on the reference type used.
         /// </summary>
-        public override ValidationStatus ValidationStatus { get { return ValidationStatus.Unknown; } }
+        public override ValidationStatus ValidationStatus { get { return ValidationStatus.NotChecked; } }
 
         IEnumerable<IFieldData> IStoredRecord.Fields { get { return new EnumerableConvertor<IDataField, IFieldData>(this._dataRecord.Fields.GetDataFields()); } }
 

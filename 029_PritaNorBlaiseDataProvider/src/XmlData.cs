@@ -494,6 +494,23 @@ namespace PritaNor.Blaise.Data.Provider
                 }
                 return isFound;
             }
+            /// <summary>
+            /// Compares the current record's value of the field with a search value: integers and
+            /// decimals by number, anything else as text without regard to case.
+            /// </summary>
+            private int Compare(string fieldName, object value)
+            {
+                object fieldValue = DataRecordHelper.GetValue(fieldName, DataRecord);
+                if (fieldValue is int)
+                {
+                    return Compare((int)fieldValue, System.Convert.ToInt32(value));
+                }
+                if (fieldValue is decimal)
+                {
+                    return Compare((decimal)fieldValue, System.Convert.ToDecimal(value));
+                }
+                return string.Compare(System.Convert.ToString(fieldValue), System.Convert.ToString(value), true);
+            }
             private int Compare(int i, int j)
             {
                 if (i < j)

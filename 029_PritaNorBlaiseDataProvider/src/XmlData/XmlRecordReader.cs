@@ -575,6 +575,68 @@ namespace PritaNor.Blaise.Data.Provider.XmlData
         }
 
         /// <summary>
+        /// Reads back what WriteFieldProperties writes: each data-kind property from the attribute
+        /// named after it, a set from the attributes "P_0", "P_1", ... A property with no
+        /// attribute keeps its value.
+        /// </summary>
+        private void ReadFieldProperties(XmlReader reader, IDataField dataField)
+        {
+            if (dataField == null) return;
+            foreach (var fieldProp in dataField.FieldProperties)
+            {
+                if (fieldProp.Definition.DataKind != FieldPropertyDataKind.Persistent) continue;
+                IDataValue value = fieldProp.Value;
+                if (value.DataType == DataType.Set)
+                {
+                    var setType = Datamodel.GetType(fieldProp.Definition.TypeName) as ISetType;
+                    var memberType = Datamodel.GetType(setType.MemberType) as IEnumerationType;
+                    List<int> codes = new List<int>();
+                    string member;
+                    for (int i = 0; (member = reader.GetAttribute(string.Format("{0}_{1}", fieldProp.Name, i.ToString()))) != null; i++)
+                    {
+                        codes.Add(ReadEnumCode(memberType, member));
+                    }
+                    if (codes.Count > 0)
+                    {
+                        (value as IDataValue<int[]>).Value = codes.ToArray();
+                    }
+                    continue;
+                }
+                string text = reader.GetAttribute(fieldProp.Name);
+                if (text == null) continue;
+                switch (value.DataType)
+                {
+                    case DataType.String:
+                    case DataType.Classification:
+                        (value as IDataValue<string>).Value = text;
+                        break;
+                    case DataType.Integer:
+                    case DataType.Real:
+                        (value as IDataValue<decimal>).Value = decimal.Parse(text, CultureInfo.InvariantCulture);
+                        break;
+                    case DataType.Enumeration:
+                        (value as IDataValue<int>).Value = ReadEnumCode(Datamodel.GetType(fieldProp.Definition.TypeName) as IEnumerationType, text);
+                        break;
+                    case DataType.Date:
+                        (value as IDataValue<DateTime>).Value = DateTime.ParseExact(text, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+                        break;
+                    case DataType.Time:
+                        (value as IDataValue<DateTime>).Value = DateTime.ParseExact(text, "HH:mm:ss", CultureInfo.InvariantCulture);
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A category name or a numeric code, as ReadEnumValue reads them.
+        /// </summary>
+        private static int ReadEnumCode(IEnumerationType enumType, string code)
+        {
+            int idx = enumType.Categories.IndexOf(code);
+            return idx >= 0 ? enumType.Categories[idx].Code : int.Parse(code);
+        }
+
+        /// <summary>
         /// Only data-kind properties with a regular answer are written. Set properties become one
         /// attribute per member, for example "P_0" and "P_1".
         /// </summary>
