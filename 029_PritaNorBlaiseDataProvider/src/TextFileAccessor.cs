@@ -19,6 +19,9 @@ using PritaNor.Blaise.Data.TextFileUtils;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 using Expression = PritaNor.Blaise.Data.SQLParser.Expression;
 using FunctionTypeEnum = PritaNor.Blaise.Data.Shared.FunctionTypeEnum;
+using Convert = System.Convert;
+using StringValue = PritaNor.Blaise.Data.SQLParser.StringValue;
+using IntegerValue = PritaNor.Blaise.Data.SQLParser.IntegerValue;
 
 namespace PritaNor.Blaise.Data.Provider
 {
@@ -165,7 +168,7 @@ namespace PritaNor.Blaise.Data.Provider
         private void SetColumnWidths(BlaiseConnectionStringBuilder csb)
         {
             // Set fixed width properties
-            if (csb.TextFileFormat == TextFileFormat.FixedWidth)
+            if (csb.TextFileFormat == TextFileFormat.FixedColumnWidths)
             {
                 _genericParserAdapter.FixedWidth = true;
                 if (!string.IsNullOrWhiteSpace(csb.ColumnWidths))
@@ -388,7 +391,7 @@ namespace PritaNor.Blaise.Data.Provider
 
                     // The table takes the main table's name so that queries against the main table
                     // resolve to it.
-                    blaiseDataTable.TableName = idataset.DataInterface.GetFirstTableByType(TableTypeEnum.Main).Name;
+                    blaiseDataTable.TableName = idataset.DataInterface.GetFirstTableByType(Interface.Table.TableTypeEnum.FormInfo).Name;
 
                     (idataset as ExclusiveDataSet).DataSet.Tables.Add(blaiseDataTable);
                     _blaiseConnection.InMemoryDataSet = idataset;
@@ -771,7 +774,7 @@ namespace PritaNor.Blaise.Data.Provider
                             switch (answerInfo.Status)
                             {
                                 case DataValues.AnswerStatus.Answered:
-                                case DataValues.AnswerStatus.Error:
+                                case DataValues.AnswerStatus.Invalid:
                                     resultset.Data[rowIndex, i] = answerInfo.Status.ToString();
                                     break;
 
