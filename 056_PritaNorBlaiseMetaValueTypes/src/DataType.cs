@@ -83,8 +83,10 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         // The fixed-point type 036's text box keeps apart from the ones above (no value type of this
         // model has it)
         Fixed = 32768,
+        // The unsigned long type 099 maps to FieldDefinitionType.ULong by itself
+        @ulong = 65536,
         // Kinds the data interface's in-depth tables (028) store apart from the ones above
-        Blob = 65536,
-        Ipaddress = 131072
+        Blob = 131072,
+        Ipaddress = 262144
     }
 }

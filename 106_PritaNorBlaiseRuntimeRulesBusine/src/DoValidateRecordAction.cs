@@ -20,6 +20,8 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 	using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
     using PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement;
     using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
+    using ILookupInformation = PritaNor.Blaise.Data.Shared.ILookupInformation;
+    using CheckKind = PritaNor.Blaise.Runtime.DataContract.Rules.ValidationErrors.CheckKind;
 
     public class DoValidateRecordAction : DoAction<IValidateRecordAction, ValidatedFieldsResponse>, IDoAction2<IValidatedFieldsResponse>, IHasDisalllowLocalservices, IHasUserNamePassword
 	{
@@ -626,7 +628,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
                 case RulesEngine.ErrorKind.Route:
                     validationError = new RouteValidationError();
                     break;
-                case RulesEngine.ErrorKind.FieldRange:
+                case RulesEngine.ErrorKind.RangeCheck:
                     validationError = new RangeValidationError();
                     break;
             }
@@ -697,7 +699,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
                 case RulesEngine.ErrorKind.Route:
                     validationError = new RouteValidationError2();
                     break;
-                case RulesEngine.ErrorKind.FieldRange:
+                case RulesEngine.ErrorKind.RangeCheck:
                     validationError = new RangeValidationError2();
                     break;
             }
