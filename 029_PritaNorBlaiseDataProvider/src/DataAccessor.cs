@@ -553,7 +553,7 @@ namespace PritaNor.Blaise.Data.Provider
 					if (field != null)
 					{
 						ItemMapping item = null;
-						Column column = _blaiseConnection.DataInterface.FindBestColumn(field.Name, ColumnTypeEnum.Field, ref item);
+						Column column = _blaiseConnection.DataInterface.FindBestColumn(field.Name, ColumnTypeEnum.BlaiseFieldColumn, ref item);
 
 						if (column == null)
 						{
@@ -883,7 +883,7 @@ namespace PritaNor.Blaise.Data.Provider
                                         {
                                             switch (column.ColumnType)
                                             {
-                                                case ColumnTypeEnum.Field:
+                                                case ColumnTypeEnum.BlaiseFieldColumn:
                                                     AddToSelectedItems(
 														selectedItems, column.FieldName, column.FieldName, FunctionTypeEnum.None);
 
@@ -1112,7 +1112,7 @@ namespace PritaNor.Blaise.Data.Provider
 			// Names are split on ';' or ','; names with no field column are dropped silently.
 			foreach (string item in expression.Split(new[] { ';', ',' }))
 			{
-				ColumnInfo columnInfo = schemaTable.GetColumnInfoForField(item, ColumnTypeEnum.Field);
+				ColumnInfo columnInfo = schemaTable.GetColumnInfoForField(item, ColumnTypeEnum.BlaiseFieldColumn);
 
 				if (columnInfo != null)
 				{
@@ -1214,7 +1214,7 @@ namespace PritaNor.Blaise.Data.Provider
 							{
 								type = DataRecordHelper.GetColumnDataType((field as IDataField).Definition.TypeName, false);
 
-								FillColumn(resultset, nIdx, name, name, type, ColumnTypeEnum.Field, -1, schemaTable);
+								FillColumn(resultset, nIdx, name, name, type, ColumnTypeEnum.BlaiseFieldColumn, -1, schemaTable);
 							}
 							else
 							{
@@ -1255,7 +1255,7 @@ namespace PritaNor.Blaise.Data.Provider
 
                             case "codename":
                                 type = typeof(string);
-                                FillColumn(resultset, nIdx, name, name, type, ColumnTypeEnum.Field, -1, schemaTable, FunctionTypeEnum.CodeName);
+                                FillColumn(resultset, nIdx, name, name, type, ColumnTypeEnum.BlaiseFieldColumn, -1, schemaTable, FunctionTypeEnum.CodeName);
                                 break;
 
 							default:

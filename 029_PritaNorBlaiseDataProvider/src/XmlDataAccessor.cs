@@ -156,7 +156,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 colIndex++;
                                 switch (column.ColumnType)
                                 {
-                                    case ColumnTypeEnum.Field:
+                                    case ColumnTypeEnum.BlaiseFieldColumn:
                                         break;
                                     case ColumnTypeEnum.DBValue:
                                         // Continue skips the field-value assignment after the

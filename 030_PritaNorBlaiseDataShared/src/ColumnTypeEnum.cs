@@ -139,7 +139,6 @@ namespace PritaNor.Blaise.Data.Shared
 		Duration,
 		ExportFieldClasification,
 		ExportFieldType,
-		Field,
 		FieldContent,
 		FieldHandle,
 		FieldName,
