@@ -36,9 +36,13 @@ namespace PritaNor.Blaise.Data.DAL
         {
             AutoNumberColumn,
             Sequence,
+<<<<<<< HEAD
 
             // Kinds the data provider (029) tells apart from the ones above
             SetByApplication
+=======
+            UseSequence = Sequence // the name 063's daybatch file uses
+>>>>>>> main
         }
 
         #endregion

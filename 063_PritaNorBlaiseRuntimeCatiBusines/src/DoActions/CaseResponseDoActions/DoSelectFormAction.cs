@@ -17,6 +17,7 @@ using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Timing;
 using PritaNor.Blaise.Runtime.Cati.IServiceContract;
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
+using SurveyTreatment = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.SurveyTreatment;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Enums;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
@@ -33,7 +34,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.CaseResponseDoAct
     /// <summary>
     /// Class used to process an action received from the proxy
     /// </summary>
-    [DoAction(CatiActionType.SelectForm)]
+    [DoAction(ActionResponseActionKind.SelectForm)]
     internal class DoSelectFormAction : DoActionResponseAction<ISelectFormAction>
     {
         public JulianDate DayForDaybatch { get; set; }
