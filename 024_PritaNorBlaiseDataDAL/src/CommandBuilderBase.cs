@@ -36,13 +36,10 @@ namespace PritaNor.Blaise.Data.DAL
         {
             AutoNumberColumn,
             Sequence,
-<<<<<<< HEAD
+            UseSequence = Sequence, // the name 063's daybatch file uses
 
             // Kinds the data provider (029) tells apart from the ones above
-            SetByApplication
-=======
-            UseSequence = Sequence // the name 063's daybatch file uses
->>>>>>> main
+            SetByApplication = 2
         }
 
         #endregion
