@@ -36,7 +36,10 @@ namespace PritaNor.Blaise.Data.DAL
         {
             AutoNumberColumn,
             Sequence,
-            UseSequence = Sequence // the name 063's daybatch file uses
+            UseSequence = Sequence, // the name 063's daybatch file uses
+
+            // Kinds the data provider (029) tells apart from the ones above
+            SetByApplication = 2
         }
 
         #endregion

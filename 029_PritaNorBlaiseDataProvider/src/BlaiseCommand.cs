@@ -145,7 +145,7 @@ namespace PritaNor.Blaise.Data.Provider
 			DataInterface auxDataInterface = _blaiseConnection.DataInterface;
 			CommandBuilderBase builder = connection.ConnectionBase.CommandBuilder;
 			Column trigramReferenceColumn = null;
-			Table trigramNumberTable = auxDataInterface.GetFirstTableByType(Table.TableTypeEnum.StatLineTrigram);
+			Table trigramNumberTable = auxDataInterface.GetFirstTableByType(Table.TableTypeEnum.TrigramNumber);
 			if (trigramNumberTable == null)
 				throw new BlaiseDataProviderException("No trigram number table has been defined in the data interface");
 			if (OnProgress != null)
@@ -227,9 +227,9 @@ namespace PritaNor.Blaise.Data.Provider
 				DataFormatTypeEnum dataFormatType = dataInterface.ConnectionInfo.DataFormatType;
 				// Only relational stores get database objects created; for other formats only the
 				// completion progress is reported.
-				if (dataFormatType == DataFormatTypeEnum.Relational)
+				if (dataFormatType == DataFormatTypeEnum.RDBMS)
 				{
-					DataInterfaceFactory.CreateDatabaseObjects(dataInterface, false, DataInterfaceFactory.CreateOptionEnum.Create, false, false, null);
+					DataInterfaceFactory.CreateDatabaseObjects(dataInterface, false, DataInterfaceFactory.CreateOptionEnum.Execute, false, false, null);
 				}
 				if (OnProgress != null)
 					OnProgress(new ProgressEventArgs(1, 1, "Create database completed"));
@@ -375,7 +375,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // When the trigram table has a key-position column, the delete statement takes
                     // two parameters, the data model key and the key name, in that order;
                     // otherwise it takes the key name alone.
-                    if (auxDataInterfaceTable.Columns.GetFirstColumnByType(ColumnTypeEnum.KeyPosition) != null)
+                    if (auxDataInterfaceTable.Columns.GetFirstColumnByType(ColumnTypeEnum.Position) != null)
                     {
                       // Also compare against datamodel revision, because a dictionary design change without key name change
                       // will not cause the indexnull field to be 0
@@ -430,7 +430,7 @@ namespace PritaNor.Blaise.Data.Provider
 				{
 					ExecuteDropTrigramStatement(statement as DropTrigramIndexStatement, trigramAdapters, pooledConnection);
 				}
-				else if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.Relational)
+				else if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.RDBMS)
 				{
 					IDbCommand command = pooledConnection.ConnectionBase.CreateCommand();
 					try
@@ -538,7 +538,7 @@ namespace PritaNor.Blaise.Data.Provider
 			PooledConnection pooledConnection = null;
 			try
 			{
-				if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.Relational)
+				if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.RDBMS)
 				{	
 					pooledConnection = _blaiseConnection.GetPooledConnection();
 					IDbCommand command = pooledConnection.ConnectionBase.CreateCommand();
@@ -554,7 +554,7 @@ namespace PritaNor.Blaise.Data.Provider
 						PostQueryItems postQueryItems = new PostQueryItems();
 						// The composed select also fills _schemaTable, which the SchemaTable
 						// property exposes after the call.
-						selectStatement = sqlComposer.GetSelectStatement(statement as SelectStatement, this, Parameters, null, out checkLength, out containsMaskedInformation, out concatenatedRowLengthExceeded, ref basisGuid, _schemaTable, ref postQueryItems, dataRecord, trigramAdapters);
+						selectStatement = sqlComposer.GetSelectStatement(statement as SelectStatement, this, Parameters, null, ref checkLength, ref containsMaskedInformation, ref concatenatedRowLengthExceeded, ref basisGuid, _schemaTable, ref postQueryItems, dataRecord, trigramAdapters);
 						
 						command.CommandText = selectStatement.GetCommandText(command);
 						if (_blaiseConnection.DoSqlLog)
@@ -591,7 +591,7 @@ namespace PritaNor.Blaise.Data.Provider
 				else if (_blaiseConnection.DataAccessor != null)
 				{
 					_schemaTable = new SchemaTable();
-					reader = new BlaiseDataReader(_blaiseConnection.DataAccessor.ExecuteReader(statement, null, out storeQueryData, out basisGuid, _schemaTable, dataRecord));
+					reader = new BlaiseDataReader(_blaiseConnection.DataAccessor.ExecuteReader(statement, null, ref storeQueryData, ref basisGuid, _schemaTable, dataRecord));
 				}
 				else
 				{
@@ -645,15 +645,15 @@ namespace PritaNor.Blaise.Data.Provider
 					{
 						// The same command is passed to the composer and the insert so that
 						// parameters it adds end up on the command that will run.
-						SelectStatementBase sourceStatement = sqlComposer.GetSelectStatement(statement as SelectStatement, this, Parameters, command, out needsLengthCheck, out containsMaskedInformation, out concatenatedRowLengthExceeded, ref guid, schemaTable, ref postQueryItems, dataRecord, tableAdapters);
+						SelectStatementBase sourceStatement = sqlComposer.GetSelectStatement(statement as SelectStatement, this, Parameters, command, ref needsLengthCheck, ref containsMaskedInformation, ref concatenatedRowLengthExceeded, ref guid, schemaTable, ref postQueryItems, dataRecord, tableAdapters);
 						insertStatement = connection.CommandBuilder.CreateInsert();
 						insertStatement.Command = command;
 						// With an auxiliary data interface the keys table is addressed with the
 						// "aux" qualifier; otherwise its bare name is used.
 						if (auxDataInterface != null)
-							insertStatement.TableName = string.Format("{0}.{1}", "aux", auxDataInterface.GetFirstTableByType(Table.TableTypeEnum.Keys).Name);
+							insertStatement.TableName = string.Format("{0}.{1}", "aux", auxDataInterface.GetFirstTableByType(Table.TableTypeEnum.KeyInfo).Name);
 						else
-							insertStatement.TableName = _blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.Keys).Name;
+							insertStatement.TableName = _blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.KeyInfo).Name;
 						insertStatement.SelectStatement = sourceStatement;
 					}
 					finally
@@ -689,7 +689,7 @@ namespace PritaNor.Blaise.Data.Provider
                 // The out arguments are passed in a different order than in the other
                 // GetSelectStatement calls, so each local here receives the value of the parameter
                 // in that position.
-                selectStatementBase = sqlComposer.GetSelectStatement(selectStatement, this, Parameters, command, out containsMaskedInformation, out concatenatedRowLengthExceeded, out needsLengthCheck, ref basisGuid, schemaTable, ref postQueryItems, dataRecord, tableAdapters);
+                selectStatementBase = sqlComposer.GetSelectStatement(selectStatement, this, Parameters, command, ref containsMaskedInformation, ref concatenatedRowLengthExceeded, ref needsLengthCheck, ref basisGuid, schemaTable, ref postQueryItems, dataRecord, tableAdapters);
 				command.CommandText = selectStatementBase.GetCommandText(command);
 				// An empty composed command text is not executed and a null reader is returned.
 				if (!string.IsNullOrWhiteSpace(command.CommandText))
@@ -760,7 +760,7 @@ namespace PritaNor.Blaise.Data.Provider
                   try
                   {
 
-					if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.Relational)
+					if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.RDBMS)
 					{
 						_schemaTable = new SchemaTable();
 						PostQueryItems postQueryItems = new PostQueryItems();
@@ -787,7 +787,7 @@ namespace PritaNor.Blaise.Data.Provider
 					else if (_blaiseConnection.DataAccessor != null)
 					{
 						_schemaTable = new SchemaTable();
-						resultSet = _blaiseConnection.DataAccessor.ExecuteReader(statement, Parameters, out storeQueryData, out basisGuid, _schemaTable, dataRecord);
+						resultSet = _blaiseConnection.DataAccessor.ExecuteReader(statement, Parameters, ref storeQueryData, ref basisGuid, _schemaTable, dataRecord);
 						if (behavior == CommandBehavior.CloseConnection)
 							return new BlaiseDataReader(resultSet, _blaiseConnection);
 						else
@@ -877,7 +877,7 @@ namespace PritaNor.Blaise.Data.Provider
 			{
 				// Parameters are not passed to the composer on either path, so a scalar query is
 				// composed without the command's parameters.
-				if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.Relational)
+				if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.RDBMS)
 				{
 					pooledConnection = _blaiseConnection.GetPooledConnection();
 					IDbCommand command = pooledConnection.ConnectionBase.CreateCommand();
@@ -890,7 +890,7 @@ namespace PritaNor.Blaise.Data.Provider
 						trigramAdapters = _blaiseConnection.GetTableAdapters();
 						Boolean concatenatedRowLengthExceeded = false;
 						PostQueryItems postQueryItems = new PostQueryItems();
-						StatementBase selectStatement = sqlComposer.GetSelectStatement(statement as SelectStatement, this, null, null, out checkLength, out containsMaskedInformation, out concatenatedRowLengthExceeded, ref basisGuid, _schemaTable, ref postQueryItems, dataRecord, trigramAdapters);
+						StatementBase selectStatement = sqlComposer.GetSelectStatement(statement as SelectStatement, this, null, null, ref checkLength, ref containsMaskedInformation, ref concatenatedRowLengthExceeded, ref basisGuid, _schemaTable, ref postQueryItems, dataRecord, trigramAdapters);
 						command.CommandText = selectStatement.GetCommandText(command);
 						if (_blaiseConnection.DoSqlLog)
 						{
@@ -922,7 +922,7 @@ namespace PritaNor.Blaise.Data.Provider
 				else if (_blaiseConnection.DataAccessor != null)
 				{
 					_schemaTable = new SchemaTable();
-					reader = new BlaiseDataReader(_blaiseConnection.DataAccessor.ExecuteReader(statement, null, out storeQueryData, out basisGuid, _schemaTable, dataRecord));
+					reader = new BlaiseDataReader(_blaiseConnection.DataAccessor.ExecuteReader(statement, null, ref storeQueryData, ref basisGuid, _schemaTable, dataRecord));
 				}
 				else
 				{

@@ -240,11 +240,11 @@ namespace PritaNor.Blaise.Data.Provider
                                             tableAdapter = new CheckInfoTableAdapter(_blaiseConnection, table, pooledConnection.ConnectionBase);
                                             _checkInfoTableAdapter = (CheckInfoTableAdapter)tableAdapter;
                                             break;
-                                        case Interface.Table.TableTypeEnum.DatamodelInfo:
+                                        case Interface.Table.TableTypeEnum.DataModelInfo:
                                             tableAdapter = new DataModelInfoTableAdapter(_blaiseConnection, table, pooledConnection.ConnectionBase);
                                             _dataModelInfoTableAdapter = (DataModelInfoTableAdapter)tableAdapter;
                                             break;
-                                        case Interface.Table.TableTypeEnum.FlatBlock:
+                                        case Interface.Table.TableTypeEnum.FlatBlockData:
                                             tableAdapter = new FlatBlockTableAdapter(_blaiseConnection, table, pooledConnection.ConnectionBase);
                                             // Flat block and flat data adapters share one
                                             // dictionary; a duplicate fully qualified name throws
@@ -268,7 +268,7 @@ namespace PritaNor.Blaise.Data.Provider
                                             tableAdapter = new InDepthTableAdapter(_blaiseConnection, table, pooledConnection.ConnectionBase);
                                             _inDepthTableAdapter = (InDepthTableAdapter)tableAdapter;
                                             break;
-                                        case Interface.Table.TableTypeEnum.FieldProperties:
+                                        case Interface.Table.TableTypeEnum.FieldProperty:
                                             tableAdapter = new FieldPropertyTableAdapter(_blaiseConnection, table, pooledConnection.ConnectionBase);
                                             _fieldPropertyTableAdapter = (FieldPropertyTableAdapter)tableAdapter;
                                             break;
@@ -280,7 +280,7 @@ namespace PritaNor.Blaise.Data.Provider
                                             tableAdapter = new TextTableAdapter(_blaiseConnection, table, pooledConnection.ConnectionBase);
                                             _textTableAdapter = (TextTableAdapter)tableAdapter;
                                             break;
-                                        case Interface.Table.TableTypeEnum.TrigramData:
+                                        case Interface.Table.TableTypeEnum.Trigram:
                                             tableAdapter = new TrigramTableAdapter(_blaiseConnection, table, pooledConnection.ConnectionBase);
                                             // Each trigram data table gets its own adapter, looked
                                             // up by table name in TrigramTableAdapters.
@@ -440,13 +440,13 @@ namespace PritaNor.Blaise.Data.Provider
             {
                 switch (column.ColumnType)
                 {
-                    case ColumnTypeEnum.FormStartTimeCOL:
+                    case ColumnTypeEnum.BeginStamp:
                         prmValue.Add(oldBeginstamp);
                         break;
-                    case ColumnTypeEnum.DMKEYCOL:
+                    case ColumnTypeEnum.DMKey:
                         prmValue.Add(dmKey);
                         break;
-                    case ColumnTypeEnum.FormIDCOL:
+                    case ColumnTypeEnum.FormID:
                         prmValue.Add(formID);
                         break;
                     case ColumnTypeEnum.ColumnID:
@@ -486,21 +486,21 @@ namespace PritaNor.Blaise.Data.Provider
                     {
                         switch (column.ColumnType)
                         {
-                            case ColumnTypeEnum.DMKEYCOL:
+                            case ColumnTypeEnum.DMKey:
                                 prmValue.Add(dmKey);
                                 break;
-                            case ColumnTypeEnum.FormStartTimeCOL:
+                            case ColumnTypeEnum.BeginStamp:
                                 // The new begin stamp is written to inserted rows while the delete
                                 // used the old one.
                                 prmValue.Add(beginstamp);
                                 break;
-                            case ColumnTypeEnum.FormIDCOL:
+                            case ColumnTypeEnum.FormID:
                                 prmValue.Add(formID);
                                 break;
                             case ColumnTypeEnum.ColumnID:
                                 prmValue.Add(itemMapping.ItemID);
                                 break;
-                            case ColumnTypeEnum.AnswerStatusCOL:
+                            case ColumnTypeEnum.ResponseStatus:
                                 // An empty or whitespace answer status is stored as DBNull instead
                                 // of an empty string.
                                 string answerStatus = Convert.ToString(dataField.Value.AnswerStatus);

@@ -156,16 +156,16 @@ namespace PritaNor.Blaise.Data.Provider
                                 colIndex++;
                                 switch (column.ColumnType)
                                 {
-                                    case ColumnTypeEnum.Field:
+                                    case ColumnTypeEnum.BlaiseFieldColumn:
                                         break;
                                     case ColumnTypeEnum.DBValue:
                                         // Continue skips the field-value assignment after the
                                         // switch, leaving these columns unset or DBNull. Only
                                         // Field columns fall through to it.
                                         continue;
-                                    case ColumnTypeEnum.Begintime:
+                                    case ColumnTypeEnum.BeginStamp:
                                         continue;
-                                    case ColumnTypeEnum.Endtime:
+                                    case ColumnTypeEnum.EndStamp:
                                         continue;
                                     case ColumnTypeEnum.FormID:
                                         // FormIDs are one-based in file order: the third record

@@ -84,6 +84,9 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         // model has it)
         Fixed = 32768,
         // The unsigned long type 099 maps to FieldDefinitionType.ULong by itself
-        @ulong = 65536
+        @ulong = 65536,
+        // Kinds the data interface's in-depth tables (028) store apart from the ones above
+        Blob = 131072,
+        Ipaddress = 262144
     }
 }
