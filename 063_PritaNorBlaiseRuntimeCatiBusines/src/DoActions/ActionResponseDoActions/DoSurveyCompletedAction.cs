@@ -156,7 +156,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
             if (currentDataRecordSource != null && currentDataRecordSource.Source == RecordSource.SessionService)
             {
                 var callResult = currentDataRecordSource.DataRecord.GetFieldValue<IEnumerationValue>("CatiMana.CatiCall.CallResult");
-                if (callResult != null && callResult.AnswerStatus == AnswerStatus.HasAnswer)
+                if (callResult != null && callResult.AnswerStatus == AnswerStatus.Response)
                 {
                     // Cast straight to Treatment with no offset, unlike the +1 applied to integer
                     // override results in GetOverrideDialResult.
@@ -1150,12 +1150,12 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                                 }
 
                                 IDataField dataField = field as IDataField;
-                                if (dataField.Value.AnswerStatus == AnswerStatus.HasAnswer)
+                                if (dataField.Value.AnswerStatus == AnswerStatus.Response)
                                 {
                                     writeToHistFieldData += string.Format("<Field Name=\"{0}\" Status=\"Response\" Value=\"{1}\"/>",
                                         fieldName, PritaNor.Blaise.Data.DataValues.Convert.ToUntypedString(dataField.Value));
                                 }
-                                else if (dataField.Value.AnswerStatus == AnswerStatus.SpecialAnswerSet)
+                                else if (dataField.Value.AnswerStatus == AnswerStatus.SpecialAnswer)
                                 {
                                     writeToHistFieldData += string.Format("<Field Name=\"{0}\" Status=\"SpecialAnswer\" SpecialAnswer=\"{1}\"/>", fieldName, dataField.Value.SpecialAnswer);
                                 }
@@ -1224,7 +1224,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
             if (!string.IsNullOrEmpty(appointTypeField))
             {
                 var appointValue = CompletedDataRecordSource.DataRecord.GetFieldValue<IEnumerationValue>(appointTypeField);
-                if (appointValue != null && appointValue.AnswerStatus == AnswerStatus.HasAnswer)
+                if (appointValue != null && appointValue.AnswerStatus == AnswerStatus.Response)
                 {
                     appointType = (AppointType)appointValue.Value;
                 }
@@ -1237,7 +1237,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 catiMana.CatiAppoint.AppointType = appointType;
 
                 var dateStartValue = CompletedDataRecordSource.DataRecord.GetFieldValue<IDateValue>(dateStartField);
-                if (dateStartValue != null && dateStartValue.AnswerStatus == AnswerStatus.HasAnswer)
+                if (dateStartValue != null && dateStartValue.AnswerStatus == AnswerStatus.Response)
                 {
                     catiMana.CatiAppoint.DateStart = dateStartValue.Value;
                 }
@@ -1245,7 +1245,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 if (this.EndDateMayBeRelevant(appointType))
                 {
                     var dateEndValue = CompletedDataRecordSource.DataRecord.GetFieldValue<IDateValue>(dateEndField);
-                    if (dateEndValue != null && dateEndValue.AnswerStatus == AnswerStatus.HasAnswer)
+                    if (dateEndValue != null && dateEndValue.AnswerStatus == AnswerStatus.Response)
                     {
                         catiMana.CatiAppoint.DateEnd = dateEndValue.Value;
                     }
@@ -1254,7 +1254,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 if (this.StartTimeMayBeRelevant(appointType))
                 {
                     var timeStartValue = CompletedDataRecordSource.DataRecord.GetFieldValue<ITimeValue>(timeStartField);
-                    if (timeStartValue != null && timeStartValue.AnswerStatus == AnswerStatus.HasAnswer)
+                    if (timeStartValue != null && timeStartValue.AnswerStatus == AnswerStatus.Response)
                     {
                         catiMana.CatiAppoint.TimeStart = timeStartValue.Value;
                     }
@@ -1263,7 +1263,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 if (this.EndTimeMayBeRelevant(appointType))
                 {
                     var timeEndValue = CompletedDataRecordSource.DataRecord.GetFieldValue<ITimeValue>(timeEndField);
-                    if (timeEndValue != null && timeEndValue.AnswerStatus == AnswerStatus.HasAnswer)
+                    if (timeEndValue != null && timeEndValue.AnswerStatus == AnswerStatus.Response)
                     {
                         catiMana.CatiAppoint.TimeEnd = timeEndValue.Value;
                     }
@@ -1274,7 +1274,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                     var weekDaysValue = CompletedDataRecordSource.DataRecord.GetFieldValue<ISetValue>(weekDaysField);
                     if (weekDaysValue != null)
                     {
-                        if (weekDaysValue != null && weekDaysValue.AnswerStatus == AnswerStatus.HasAnswer)
+                        if (weekDaysValue != null && weekDaysValue.AnswerStatus == AnswerStatus.Response)
                         {
                             catiMana.CatiAppoint.WeekDays =
                                 weekDaysValue.Value.Select(t => (WeekDay)t).ToList();                        
@@ -1350,7 +1350,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
             if (!string.IsNullOrEmpty(DialResultField))
             {
                 var dialResultField = CompletedDataRecordSource.DataRecord.GetFieldValue<IEnumerationValue>(DialResultField);
-                if (dialResultField.AnswerStatus == AnswerStatus.HasAnswer)
+                if (dialResultField.AnswerStatus == AnswerStatus.Response)
                 {
                     dialResult = (Treatment)dialResultField.Value;
                 }
