@@ -36,6 +36,7 @@ namespace PritaNor.Blaise.Runtime.Configuration.BusinessLogic
 		string SessionFileName { get; }
         string AuditTrailFileName { get; }
         string WebDataEntryClient { get; }
+        CaseManagementMode CaseManagementMode { get; }
         /// <summary>
         /// Produces the XML text kept in the configuration database.
         /// </summary>

@@ -69,6 +69,7 @@ namespace PritaNor.Blaise.Runtime.Configuration.BusinessLogic
 			SessionFileName = clone.SessionFileName;
 			AuditTrailFileName = clone.AuditTrailFileName;
             WebDataEntryClient = clone.WebDataEntryClient;
+            CaseManagementMode = clone.CaseManagementMode;
 		}
 
         public virtual int Version
@@ -291,6 +292,11 @@ namespace PritaNor.Blaise.Runtime.Configuration.BusinessLogic
 		}
 
         public virtual string WebDataEntryClient
+        {
+            get; set;
+        }
+
+        public virtual CaseManagementMode CaseManagementMode
         {
             get; set;
         }
