@@ -10,7 +10,11 @@ using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Enums;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.IO;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.IO.Registry;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Timing;
+using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Identity;
+using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Scheduler;
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
+using PritaNor.Blaise.Security.DataContract.Management;
+using PritaNor.Blaise.Security.Management.IServiceContract;
 using Xunit;
 using Contract = PritaNor.Blaise.Runtime.DataContract.Cati;
 using Spec = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification;
@@ -130,6 +134,34 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
 
             var notCati = new InstrumentConfiguration { InstrumentId = Guid.NewGuid().ToString(), CatiSpecificationFileName = "" };
             Assert.Equal(CatiException.NoCatiInstrument, Assert.Throws<CatiException>(() => CatiSpecificationCache.Instance.GetSpecification(notCati)).ErrorCode);
+        }
+    
+
+        [Fact]
+        public void AppointmentDueNowIsScheduledAndSelectedForTheInterviewer()
+        {
+            var daybatch = NewDaybatchFile(Guid.NewGuid());
+            daybatch.CreateFile(Today, false);
+            var now = new DateTime(DateTime.Now.Ticks, DateTimeKind.Unspecified);
+            daybatch.AddDaybatchRecord(new DaybatchFileEntry { PrimaryKey = "21", StatusCode = EntryStatusCode.NewAppointmentForToday, FutureStatusCode = EntryStatusCode.HardAppoint, StartTime = now.AddMinutes(-1), EndTime = now.AddHours(1) });
+            daybatch.AddDaybatchRecord(new DaybatchFileEntry { PrimaryKey = "22", StatusCode = EntryStatusCode.NewAppointmentForToday, FutureStatusCode = EntryStatusCode.HardAppoint, StartTime = now.AddMinutes(30), EndTime = now.AddHours(1) });
+            var security = (ISecurityManagementService)ServiceStub.For<ISecurityManagementService>(new Dictionary<string, Func<object[], object>>
+            {
+                { "GetUser201606", args => new User201606 { Name = (string)args[0], Claims = new IdentityClaim[0] } }
+            });
+            var specification = new Spec.CatiSpecification();
+            specification.InitSchedulerParameters();
+            var scheduler = new DaybatchScheduler(daybatch, specification, null, new CatiIdentityProvider(security, false), now);
+
+            foreach (var entry in daybatch.GetEntries())
+            {
+                scheduler.ScheduleDaybatchEntry(entry);
+                daybatch.UpdateDaybatchRecord(entry, true);
+            }
+            Assert.Equal(EntryStatusCode.HardAppoint, daybatch.GetEntry("21").StatusCode);
+            Assert.Equal(EntryStatusCode.NotActive, daybatch.GetEntry("22").StatusCode); // waits for its start time
+            string selectionPath;
+            Assert.Equal("21", scheduler.Select("anna", out selectionPath).PrimaryKey);
         }
     }
 }
