@@ -15,6 +15,7 @@ using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Scheduler;
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Security.DataContract.Management;
 using PritaNor.Blaise.Security.Management.IServiceContract;
+using PritaNor.Blaise.Shared.AssemblyConfiguration;
 using Xunit;
 using Contract = PritaNor.Blaise.Runtime.DataContract.Cati;
 using Spec = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification;
@@ -162,6 +163,42 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
             Assert.Equal(EntryStatusCode.NotActive, daybatch.GetEntry("22").StatusCode); // waits for its start time
             string selectionPath;
             Assert.Equal("21", scheduler.Select("anna", out selectionPath).PrimaryKey);
+        }
+    
+
+        [Fact]
+        public void DialHistoryQueryListsTheDialsOfDaybatchInstrumentsOnly()
+        {
+            var instrumentId = Guid.NewGuid();
+            var daybatch = NewDaybatchFile(instrumentId);
+            daybatch.CreateFile(Today, false);
+            daybatch.AddDialHistoryRecord(instrumentId, "17", 1, 1, 0, "anna", "Busy", "UTC");
+            daybatch.AddDialHistoryRecord(Guid.NewGuid(), "18", 1, 1, 0, "anna", "Busy", "UTC"); // an instrument not configured
+            Directory.CreateDirectory(new ConfigurationFileReader(typeof(ConfigurationLogic).Assembly).GetAppSettingsValue("DeployFolder"));
+            var configuration = new ConfigurationLogic();
+            configuration.SetInstrumentConfiguration(new InstrumentConfiguration
+            {
+                InstrumentName = "Dials", InstrumentId = instrumentId.ToString(), ServerParkName = "Park", SurveyRoot = "Surveys/Dials",
+                MetaFileName = "Dials.bmix", DataFileName = "Dials.bdix", ResourceFileName = "Dials.blrd", InitialLayoutSetGroupName = "Default",
+                CaseManagementMode = CaseManagementMode.InDaybatch
+            });
+            try
+            {
+                // CatiActionCreator builds this (internal) action for a SelectDialHistoryQuery; it is out of the build
+                var type = typeof(ICatiActionCreator).Assembly.GetType("PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.QueryResponseDoActions.DoSelectDialHistoryQueryResponseAction");
+                var doAction = (IDoAction<Contract.IQueryResponse>)Activator.CreateInstance(type, true);
+                type.GetProperty("Action").SetValue(doAction, new Contract.Actions.SelectDialHistoryQueryResponseAction201606 { Settings = new Contract.Actions.QuerySettings { TableName = "DialHistory" } });
+                type.GetProperty("DaybatchFile").SetValue(doAction, daybatch);
+                var response = new Contract.QueryResponse201606();
+                doAction.ExecuteAction(response);
+
+                Assert.Equal("17", response.Table.Rows.Cast<System.Data.DataRow>().Single()["PrimaryKeyValue"]);
+                Assert.Equal(1, response.TotalRecords);
+            }
+            finally
+            {
+                configuration.DeleteInstrumentConfiguration(instrumentId.ToString());
+            }
         }
     }
 }
