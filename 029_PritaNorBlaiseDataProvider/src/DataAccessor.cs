@@ -280,7 +280,7 @@ namespace PritaNor.Blaise.Data.Provider
 			{
 				// Only data fields are selected; block fields are walked recursively so only their
 				// leaf data fields become columns.
-				if (item.Definition.FieldKind == FieldKind.Data)
+				if (item.Definition.FieldKind == FieldKind.DataField)
 				{
 					// add data field itself only if it is part of a block
 					if (item is IBlockField)
@@ -324,9 +324,9 @@ namespace PritaNor.Blaise.Data.Provider
 					return typeof(int);
 				case TypeStructure.Real:
 					return typeof(double);
-				case TypeStructure.Char:
+				case TypeStructure.String:
 					return typeof(string);
-				case TypeStructure.Enumerated:
+				case TypeStructure.Enumeration:
 					return typeof(string);
 				default:
 					return typeof(string);
@@ -612,7 +612,7 @@ namespace PritaNor.Blaise.Data.Provider
 									operations[j].Append("=");
 								}
 
-								if (field.Value.DataType == DataType.Enumerated)
+								if (field.Value.DataType == DataType.Enumeration)
 								{
 									//need to handle derived enumerations...
 									operations[j].Append(
@@ -668,7 +668,7 @@ namespace PritaNor.Blaise.Data.Provider
 				commandBuilder = _blaiseConnection.CommandBuilder;
 				if (commandBuilder == null)
 				{
-					commandBuilder = GenericCommandBuilder.Value;
+					commandBuilder = SQLiteCommandBuilder.Value;
 				}
 			}
 			return commandBuilder;
@@ -782,7 +782,7 @@ namespace PritaNor.Blaise.Data.Provider
 							// retrieve all the fields
                             foreach (IField field in dataRecord.Fields)
                             {
-                                if (field.Definition.FieldKind == FieldKind.Data)
+                                if (field.Definition.FieldKind == FieldKind.DataField)
                                 {
                                     if (field is IBlockField)
                                     {
@@ -868,7 +868,7 @@ namespace PritaNor.Blaise.Data.Provider
 										if (table == null)
 										{
 											// or with TableType Flat
-											table = _blaiseConnection.DataInterface.GetFirstTableByType(PritaNor.Blaise.Data.Interface.Table.TableTypeEnum.Flat);
+											table = _blaiseConnection.DataInterface.GetFirstTableByType(PritaNor.Blaise.Data.Interface.Table.TableTypeEnum.FlatData);
 											if (table == null)
 											{
 												throw new BlaiseDataProviderException(

@@ -109,7 +109,7 @@ namespace PritaNor.Blaise.Data.Provider
 					{
 						switch (col.ColumnType)
 						{
-							case ColumnTypeEnum.GlobalInstID:
+							case ColumnTypeEnum.GUID:
 								keyInfo.Add(dmKey);
 								break;
 							case ColumnTypeEnum.TimeStamp:
@@ -122,7 +122,7 @@ namespace PritaNor.Blaise.Data.Provider
 							case ColumnTypeEnum.GlobalKeyIndex:
 								keyInfo.Add(keyInfoItem.KeyValue);
 								break;
-							case ColumnTypeEnum.FormInstID:
+							case ColumnTypeEnum.FormID:
 								keyInfo.Add(formID);
 								break;
 							default:
@@ -186,7 +186,7 @@ namespace PritaNor.Blaise.Data.Provider
 					{
 						switch (col.ColumnType)
 						{
-							case ColumnTypeEnum.GlobalInstID:
+							case ColumnTypeEnum.GUID:
 								keyInfo.Add(dmKey);
 								break;
 							case ColumnTypeEnum.TimeStamp:
@@ -194,7 +194,7 @@ namespace PritaNor.Blaise.Data.Provider
 								// writes the new one.
 								keyInfo.Add(oldBeginstamp);
 								break;
-							case ColumnTypeEnum.FormInstID:
+							case ColumnTypeEnum.FormID:
 								keyInfo.Add(formID);
 								break;
 							case ColumnTypeEnum.KeyName:
