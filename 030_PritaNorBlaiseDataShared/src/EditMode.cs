@@ -13,6 +13,8 @@ namespace PritaNor.Blaise.Data.Shared
 		Classify = 0x02,
 		ShowDefault = 0x04,
 		StartDefault = 0x08,
-		RequestValue = 0x10
+		RequestValue = 0x10,
+		DontClearAnswersOnChange = 0x20,
+		RerunRuleOnRevisit = 0x40
 	}
 }

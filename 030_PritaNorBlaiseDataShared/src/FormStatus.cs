@@ -9,6 +9,7 @@ namespace PritaNor.Blaise.Data.Shared
 		Old,
 		Changed,
 		GetKey,
-		RouteNotCompleted
+		RouteNotCompleted,
+		Completed
 	}
 }

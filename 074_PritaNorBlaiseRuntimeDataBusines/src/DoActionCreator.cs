@@ -82,5 +82,71 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic
 		{
 			return new DoReadDataAction2(action) as IDoAction2<S>;
 		}
+		/// <summary>
+		/// The first versions' actions: the action's class tells its handler.
+		/// </summary>
+		public static IDoAction<S> Create(VoidResponseAction action)
+		{
+			if (action is SaveDataAction)
+				return new DoSaveDataAction((SaveDataAction)action) as IDoAction<S>;
+			if (action is DeleteDataAction)
+				return new DoDeleteDataAction((DeleteDataAction)action) as IDoAction<S>;
+			if (action is OpenExternalAction)
+				return new DoOpenExternalAction((OpenExternalAction)action) as IDoAction<S>;
+			if (action is SaveMultipleDataAction)
+				return new DoSaveMultipleDataAction((SaveMultipleDataAction)action) as IDoAction<S>;
+			throw new System.NotSupportedException("NotSupported VoidResponseAction");
+		}
+
+		public static IDoAction<S> Create(DataResponseAction action)
+		{
+			if (action is ReadDataAction)
+				return new DoReadDataAction((ReadDataAction)action) as IDoAction<S>;
+			if (action is ReadExternalAction)
+				return new DoReadExternalAction((ReadExternalAction)action) as IDoAction<S>;
+			throw new System.NotSupportedException("NotSupported DataResponseAction");
+		}
+
+		public static IDoAction<S> Create(DataRecordsResponseAction action)
+		{
+			if (action is ReadExternalRecordsAction)
+				return new DoReadExternalRecords((ReadExternalRecordsAction)action) as IDoAction<S>;
+			throw new System.NotSupportedException("NotSupported DataRecordsResponseAction");
+		}
+
+		/// <summary>
+		/// A query action that is neither a query nor a stream query gets the empty answer.
+		/// </summary>
+		public static IDoAction<S> Create(QueryResponseAction action)
+		{
+			if (action is QueryStreamResponseAction)
+				return new DoQueryStreamData((QueryStreamResponseAction)action) as IDoAction<S>;
+			if (action is QueryAction)
+				return new DoQueryData((QueryAction)action) as IDoAction<S>;
+			return new DoNothingAction() as IDoAction<S>;
+		}
+
+		public static IDoAction<S> Create(ReadDataAction2 action)
+		{
+			return new DoReadDataAction2(action) as IDoAction<S>;
+		}
+
+		public static IDoAction2<S> Create2(ReadDataAction2 action)
+		{
+			return new DoReadDataAction2(action) as IDoAction2<S>;
+		}
+
+		public static IDoAction2<S> Create2(VoidResponseLockAction action)
+		{
+			if (action is SaveDataAction2)
+				return new DoSaveDataAction2((SaveDataAction2)action) as IDoAction2<S>;
+			if (action is DeleteDataAction2)
+				return new DoDeleteDataAction2((DeleteDataAction2)action) as IDoAction2<S>;
+			if (action is ContinueSessionAction)
+				return new DoContinueSessionAction((ContinueSessionAction)action) as IDoAction2<S>;
+			if (action is EndSessionAction)
+				return new DoEndSessionAction((EndSessionAction)action) as IDoAction2<S>;
+			throw new System.NotSupportedException("NotSupported VoidResponseLockAction");
+		}
 	}
 }

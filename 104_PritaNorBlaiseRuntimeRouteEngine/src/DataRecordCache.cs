@@ -291,7 +291,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 							// The call used depends on the server version: V3 takes the instrument
 							// id, ApriljPono1 has only CloseSession, which is called only for
 							// Completed.
-							if (serverVersion == SessionServerVersion.V3)
+							if (serverVersion == SessionServerVersion.March2016)
 							{
 								serviceClient.Remove2(guid, instrumentId);
 							}
@@ -300,11 +300,11 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 								serviceClient.Remove(guid); // quick and dirty remove of session
 							}
 						}
-						else if (serverVersion == SessionServerVersion.V3 && !string.IsNullOrEmpty(instrumentId))
+						else if (serverVersion == SessionServerVersion.March2016 && !string.IsNullOrEmpty(instrumentId))
 						{
 							serviceClient.CloseSession3(guid, closeStatus, instrumentId);
 						}
-						else if (serverVersion != SessionServerVersion.ApriljPono1)
+						else if (serverVersion != SessionServerVersion.Unknown)
 						{
 							serviceClient.CloseSession2(guid, closeStatus);
 						}

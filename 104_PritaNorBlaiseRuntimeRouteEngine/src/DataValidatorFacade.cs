@@ -146,7 +146,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 				else
 				{
 					var sessionLogic = GetSessionLogic();
-					_sessionID = sessionLogic.AddSession(instrumentId).ToString();
+					_sessionID = sessionLogic.AddSession(instrumentId, null).ToString();
 				}
 			}
 			else if (SessionMode == SessionMode.Session)
@@ -640,7 +640,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 					if (hasStatus != null)
 					{
 						var status = hasStatus.Status;
-						if (status == SessionStatus.Choosed || status == SessionStatus.ClosedComplete)
+						if (status == SessionStatus.Closed || status == SessionStatus.Completed)
 						{
 							sessionExpired = true;
 						}
@@ -702,7 +702,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 					if (hasStatus != null)
 					{
 						var status = hasStatus.Status;
-						if (status == SessionStatus.Choosed || status == SessionStatus.ClosedComplete)
+						if (status == SessionStatus.Closed || status == SessionStatus.Completed)
 						{
 							sessionExpired = true;
 						}

@@ -63,7 +63,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 			if (version != SessionServerVersion.Unknown && data is SessionInfo2)
 			{
 				var sessioninfo = data as SessionInfo2;
-				sessioninfo.Status = SessionStatus.Open;
+				sessioninfo.Status = SessionStatus.Active;
 				((ISessionServiceJune2015)proxy).UpdateInfo2(sessioninfo);
 			}
 			else

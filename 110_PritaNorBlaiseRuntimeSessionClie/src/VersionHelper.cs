@@ -12,7 +12,9 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
         Unknown,
         June2015,
         November2015,
-        March2016
+        March2016,
+        // the session service runs in-process on this machine (104's ProxyManager)
+        Single
     }
 
     /// <summary>

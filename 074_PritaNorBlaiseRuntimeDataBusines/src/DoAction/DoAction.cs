@@ -3,6 +3,8 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 	using IntCheckSeverity = PritaNor.Blaise.Data.Shared.CheckKind;
 	using IntFieldDef = PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition.FieldDefinitionType;
 
+	using FieldData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FieldData;
+	using AnswerStatus = PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues.AnswerStatus;
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
@@ -300,7 +302,7 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 			// assignment statements
 			switch (iDataValue.DataType)
 			{
-				case DataType.StringType:
+				case DataType.String:
 					StringObjectValue stringObjectValue = baseObjectValue as StringObjectValue;
 					StringValue stringValue = iDataValue as StringValue;
 					if ((stringObjectValue != null) && (stringValue != null))
@@ -309,7 +311,7 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 						return;
 					}
 					break;
-				case DataType.IntegerType:
+				case DataType.Integer:
 					// This marker is the most negative decimal, which is used to mean that no
 					// decimal value was found; an answer with exactly this value is therefore
 					// never written.
@@ -330,7 +332,7 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 						return;
 					}
 					break;
-				case DataType.RealType:
+				case DataType.Real:
 					decimal realValue = new decimal(-1, -1, -1, true, 0);
 					if (baseObjectValue.DataType == ValueDataType.Decimal)
 					{
@@ -348,7 +350,7 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 						return;
 					}
 					break;
-				case DataType.DateType:
+				case DataType.Date:
 					DateObjectValue dateObjectValue = baseObjectValue as DateObjectValue;
 					DateValue dateValue = iDataValue as DateValue;
 					if ((dateObjectValue != null) && (dateValue != null))
@@ -357,7 +359,7 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 						return;
 					}
 					break;
-				case DataType.TimeType:
+				case DataType.Time:
 					TimeObjectValue timeObjectValue = baseObjectValue as TimeObjectValue;
 					TimeValue timeValue = iDataValue as TimeValue;
 					if ((timeObjectValue != null) && (timeValue != null))
@@ -368,7 +370,7 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 						return;
 					}
 					break;
-				case DataType.EnumerationType:
+				case DataType.Enumeration:
 					IntegerObjectValue enumerationObjectValue = baseObjectValue as IntegerObjectValue;
 					EnumerationValue enumerationValue = iDataValue as EnumerationValue;
 					if ((enumerationObjectValue != null) && (enumerationValue != null))
@@ -377,7 +379,7 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 						return;
 					}
 					break;
-				case DataType.ClassificationType:
+				case DataType.Classification:
 					StringObjectValue classificationObjectValue = baseObjectValue as StringObjectValue;
 					ClassificationValue classificationValue = iDataValue as ClassificationValue;
 					if ((classificationObjectValue != null) && (classificationValue != null))
@@ -386,7 +388,7 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 						return;
 					}
 					break;
-				case DataType.SetType:
+				case DataType.Set:
 					ListOfIntegersObjectValue listObjectValue = baseObjectValue as ListOfIntegersObjectValue;
 					SetValue setValue = iDataValue as SetValue;
 					if ((listObjectValue != null) && (setValue != null))
@@ -411,21 +413,21 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 			switch (fieldDataType)
 			{
 				case IntFieldDef.String:
-					return DataType.StringType;
+					return DataType.String;
 				case IntFieldDef.Integer:
-					return DataType.IntegerType;
+					return DataType.Integer;
 				case IntFieldDef.Date:
-					return DataType.DateType;
+					return DataType.Date;
 				case IntFieldDef.Time:
-					return DataType.TimeType;
+					return DataType.Time;
 				case IntFieldDef.Enumeration:
-					return DataType.EnumerationType;
+					return DataType.Enumeration;
 				case IntFieldDef.Classification:
-					return DataType.ClassificationType;
+					return DataType.Classification;
 				case IntFieldDef.Set:
-					return DataType.SetType;
+					return DataType.Set;
 				case IntFieldDef.Real:
-					return DataType.RealType;
+					return DataType.Real;
 				default:
 					throw new InvalidOperationException("Unknown FieldDefinitionType");
 			}
@@ -479,8 +481,8 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 			// and only the message is carried over.
 			ActionResult2 result = target.Result;
 			result.Result = source.Result.IsSucceeded
-				? ResultCode2.Success
-				: ResultCode2.Failure;
+				? (int)ResultCode.Success
+				: (int)ResultCode.Failure;
 			result.ErrorMessage = source.Result.ErrorMessage;
 		}
 

@@ -82,6 +82,27 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 		}
 
 		/// <summary>
+		/// The primary key value of the fields as the data file writes it; fields that are not
+		/// part of the primary key are skipped.
+		/// </summary>
+		/// <param name="fields">Fields of an update record</param>
+		/// <returns>primary key value</returns>
+		protected string GetPrimKeyValue(IUpdateFieldCollection fields)
+		{
+			RecordAccessor dataProvider = (RecordAccessor)CreateDataProvider();
+			IKeyDefinition primKey = GetPrimKeyDefinition(dataProvider.Connection.DataModel);
+			System.Collections.Generic.List<IFieldData> keyFields = new System.Collections.Generic.List<IFieldData>();
+			foreach (IFieldData fieldData in fields)
+			{
+				if (IsPartOfPrimKey(fieldData, primKey))
+				{
+					keyFields.Add(fieldData);
+				}
+			}
+			return DataRecordHelper.GetKeyValue(keyFields, dataProvider.Connection.DataInterface.DataRecord);
+		}
+
+		/// <summary>
 		/// Search for primary key definition in main datamodel
 		/// </summary>
 		/// <param name="dm">datamodel</param>

@@ -29,11 +29,11 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 				// A record that is locked elsewhere is reported as CannotLockRecord; every other
 				// failure is reported as an internal exception, so the call never throws from
 				// here.
-				SetResult(response, ErrorCode.CannotLockRecord, e.Message);
+				SetResult(response, ErrorCode.RecordLocked, e.Message);
 			}
 			catch (Exception e)
 			{
-				SetResult(response, StandardErrorCode.InternalException, e.Message);
+				SetResult(response, StandardErrorCode.Failed, e.Message);
 			}
 		}
 	}

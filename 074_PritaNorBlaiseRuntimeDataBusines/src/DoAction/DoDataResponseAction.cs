@@ -1,5 +1,6 @@
 namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 {
+	using DataFormat = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.DataFormat;
 	using System;
 	using PritaNor.Blaise.Data.Provider;
 	using PritaNor.Blaise.Data.Shared;

@@ -4,6 +4,7 @@ using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.Data;
 using PritaNor.Blaise.Runtime.DataContract.Data.Actions;
+using PritaNor.Blaise.Runtime.RulesEngine;
 using DataKeyType = PritaNor.Blaise.Runtime.DataContract.Common.DataKey.DataKeyType;
 using ErrorCode = PritaNor.Blaise.Constants.ErrorCode;
 using KeyValueKey = PritaNor.Blaise.Runtime.DataContract.Common.DataKey.KeyValueKey;
@@ -86,15 +87,15 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
             }
             catch (BlaiseDataKeyLockedException blaiseDataKeyLockedEx)
             {
-                SetResult(response, ErrorCode.BlaiseDataKeyLockedError, blaiseDataKeyLockedEx.Message);
+                SetResult(response, ErrorCode.RecordLocked, blaiseDataKeyLockedEx.Message);
             }
             catch (BlaiseDataKeyNotFoundException blaiseDataKeyNotFoundEx)
             {
-                SetResult(response, ErrorCode.BlaiseDataKeyNotFound, blaiseDataKeyNotFoundEx.Message);
+                SetResult(response, ErrorCode.RecordNotFound, blaiseDataKeyNotFoundEx.Message);
             }
             catch (Exception ex)
             {
-                SetResult(response, StandardErrorCode.General, ex.Message);
+                SetResult(response, StandardErrorCode.Failed, ex.Message);
             }
         }
 

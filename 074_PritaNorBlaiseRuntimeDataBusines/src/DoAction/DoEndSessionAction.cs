@@ -37,11 +37,11 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
             }
             catch (BlaiseDataKeyLockedException blaiseDataKeyLockedEx)
             {
-                SetResult(response, ErrorCode.BlaiseDataKeyLockedError, blaiseDataKeyLockedEx.Message);
+                SetResult(response, ErrorCode.RecordLocked, blaiseDataKeyLockedEx.Message);
             }
             catch (Exception ex)
             {
-                SetResult(response, StandardErrorCode.General, ex.Message);
+                SetResult(response, StandardErrorCode.Failed, ex.Message);
             }
         }
     }

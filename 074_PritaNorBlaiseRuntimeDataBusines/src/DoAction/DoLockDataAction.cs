@@ -3,6 +3,7 @@ using PritaNor.Blaise.Data.Provider;
 using PritaNor.Blaise.Runtime.DataContract.Common.DataKey;
 using PritaNor.Blaise.Runtime.DataContract.Data;
 using PritaNor.Blaise.Runtime.DataContract.Data.Actions;
+using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Runtime.RulesEngine;
 using DataKeyType = PritaNor.Blaise.Runtime.DataContract.Common.DataKey.DataKeyType;
 using ErrorCode = PritaNor.Blaise.Constants.ErrorCode;
@@ -77,11 +78,11 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
             }
             catch (BlaiseDataKeyLockedException blaiseDataKeyLockedEx)
             {
-                SetResult(response, ErrorCode.BlaiseDataKeyLockedError, blaiseDataKeyLockedEx.Message);
+                SetResult(response, ErrorCode.RecordLocked, blaiseDataKeyLockedEx.Message);
             }
             catch (Exception ex)
             {
-                SetResult(response, StandardErrorCode.General, ex.Message);
+                SetResult(response, StandardErrorCode.Failed, ex.Message);
             }
         }
     }

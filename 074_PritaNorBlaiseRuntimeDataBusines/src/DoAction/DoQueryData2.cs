@@ -8,6 +8,7 @@ using PritaNor.Blaise.Runtime.DataContract.Data;
 using PritaNor.Blaise.Runtime.DataContract.Data.Actions;
 using ActionResult = PritaNor.Blaise.Runtime.DataContract.Common.ActionResult.ActionResult2;
 using DataRow = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.DataRow2;
+using QuerySettings = PritaNor.Blaise.Data.Shared.QuerySettings;
 
 namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 {
@@ -35,7 +36,7 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
                 // Settings are built inside the try block, but only provider exceptions are
                 // caught, so other errors propagate.
                 var querySettings = GetQuerySettings(Action);
-                var result = dataProvider.ExecuteQuery(querySettings);
+                var result = dataProvider.ExecuteQuery(querySettings, null);
                 if (result != null)
                 {
                     var columns = new List<ColumnInfo2>();

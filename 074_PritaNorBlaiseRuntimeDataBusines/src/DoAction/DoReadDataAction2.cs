@@ -3,14 +3,13 @@ using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Data.Provider;
 using PritaNor.Blaise.Data.Shared;
-using PritaNor.Blaise.Runtime.Configuration.BusinessLogic.Configuration;
-using PritaNor.Blaise.Runtime.ConnectionStringManager;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using PritaNor.Blaise.Runtime.DataContract.Data;
 using PritaNor.Blaise.Runtime.DataContract.Data.Actions;
 using PritaNor.Blaise.Runtime.RulesEngine;
 using PritaNor.Blaise.Runtime.DataContract.Common.DataKey;
+using DataFormat = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.DataFormat;
 
 namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 {
@@ -253,21 +252,21 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
                     response.CompressedData = cmpr;
                 }
 
-                this.SetResult(response, StandardErrorCode.NoError);
+                this.SetResult(response, StandardErrorCode.Succeeded, null);
             }
             catch (BlaiseDataKeyLockedException lockex)
             {
                 // Lock and not-found failures get their own codes; any other exception maps to
                 // InternalServerError with its message.
-                this.SetResult(response, ErrorCode.DataKeyLocked, lockex.Message);
+                this.SetResult(response, ErrorCode.RecordLocked, lockex.Message);
             }
             catch (BlaiseDataKeyNotFoundException nfex)
             {
-                this.SetResult(response, ErrorCode.DataKeyNotFound, nfex.Message);
+                this.SetResult(response, ErrorCode.RecordNotFound, nfex.Message);
             }
             catch (Exception ex)
             {
-                this.SetResult(response, StandardErrorCode.InternalServerError, ex.Message);
+                this.SetResult(response, StandardErrorCode.Failed, ex.Message);
             }
         }
 

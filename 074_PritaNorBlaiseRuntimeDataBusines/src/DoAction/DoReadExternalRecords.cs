@@ -154,7 +154,7 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 
 						response.FieldDefinitions = fieldDefinitions.ToArray();
 						response.DataRows = dataRows.ToArray();
-						response.StartIndex = searchResult.StartIndex;
+						response.StartIndex = searchResult.StartIndex.GetValueOrDefault();
 					}
 
 					response.ResultCount = searchResult.ResultCount;

@@ -5,8 +5,6 @@ using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Runtime.DataContract.Data;
 using PritaNor.Blaise.Runtime.DataContract.Data.Actions;
 using PritaNor.Blaise.Runtime.RulesEngine;
-using PritaNor.Blaise.Runtime.ConnectionStringManager;
-using PritaNor.Blaise.Runtime.Configuration.BusinessLogic.Configuration;
 
 namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 {
@@ -143,11 +141,11 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
             }
             catch (BlaiseDataKeyLockedException lockex)
             {
-                this.SetResult(response, ErrorCode.DataKeyLocked, lockex.Message);
+                this.SetResult(response, ErrorCode.RecordLocked, lockex.Message);
             }
             catch (Exception ex)
             {
-                this.SetResult(response, StandardErrorCode.InternalServerError, ex.Message);
+                this.SetResult(response, StandardErrorCode.Failed, ex.Message);
             }
         }
 

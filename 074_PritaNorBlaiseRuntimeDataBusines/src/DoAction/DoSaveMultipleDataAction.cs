@@ -43,7 +43,7 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 				                    Fields = u.Fields,
 				                    Checks = u.Checks,
 				                    CompressedData = this.Action.Records[i].CompressedData,
-				                    ValidationStatus = this.Action.Records[i].ValidationStatus
+				                    ValidationStatus = (ValidationStatus)Enum.Parse(typeof(ValidationStatus), Enum.GetName(typeof(DataContract.Common.BaseEngine.ValidationStatus), this.Action.Records[i].ValidationStatus))
 				                };
 
                 records.Add(r);

@@ -1,7 +1,6 @@
 using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Data.Provider;
 using PritaNor.Blaise.Data.Shared;
-using PritaNor.Blaise.Runtime.Configuration.BusinessLogic.Configuration;
 using PritaNor.Blaise.Runtime.DataContract.Common.ErrorElement;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues;
 using PritaNor.Blaise.Runtime.DataContract.Data;
@@ -9,9 +8,7 @@ using PritaNor.Blaise.Runtime.DataContract.Data.Actions;
 using PritaNor.Blaise.Runtime.DataConversion;
 using PritaNor.Blaise.Runtime.RulesEngine;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
-using PritaNor.Blaise.Runtime.ConnectionStringManager;
 using PritaNor.Blaise.Runtime.Routing;
-using PritaNor.Blaise.Runtime.Routing.BusinessLogic.Routing;
 using PritaNor.Blaise.Shared.Util;
 
 namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
