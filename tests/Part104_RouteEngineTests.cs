@@ -29,7 +29,7 @@ namespace PritaNor.Blaise.Tests.Runtime
             new ConfigurationLogic().SetInstrumentConfiguration(new InstrumentConfiguration
             {
                 InstrumentName = "Survey", InstrumentId = id, ServerParkName = "Park", SurveyRoot = "Surveys/Survey",
-                MetaFileName = bmix, DataFileName = Path.Combine(folder, id + ".bdix"), ResourceFileName = "Survey.blrd",
+                MetaFileName = bmix, DataFileName = Path.ChangeExtension(bmix, ".bdix"), ResourceFileName = "Survey.blrd",
                 InitialLayoutSetGroupName = "Default", StartPageFileName = "Start.html"
             });
             return id;

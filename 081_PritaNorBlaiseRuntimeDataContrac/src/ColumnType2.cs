@@ -177,6 +177,12 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.ColumnInfo
         SaveStatus,
 
         [EnumMember]
-        TimeCreated
+        TimeCreated,
+
+        /// <summary>
+        /// A field of the datamodel, the column kind the data provider gives a query's field columns.
+        /// </summary>
+        [EnumMember]
+        Field
     }
 }
