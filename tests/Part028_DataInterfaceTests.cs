@@ -24,7 +24,7 @@ namespace PritaNor.Blaise.Tests.Data.Interface
             var dataInterface = new DataInterface();
             dataInterface.DataModelFileName = "Survey.bmix";
             dataInterface.DataPartitionType = DataPartitionTypeEnum.Stream;
-            dataInterface.ConnectionInfo.DataSource = DataSourceTypeEnum.SqLite;
+            dataInterface.ConnectionInfo.DataSource = DataSourceTypeEnum.SQLite;
             var catalog = new Catalog();
             var schema = new Schema();
             catalog.Schemas.Add(schema.Name, schema);
@@ -69,7 +69,7 @@ namespace PritaNor.Blaise.Tests.Data.Interface
 
             // The Stream partition keeps the fields in the form table's data stream.
             Assert.Equal("Survey_Form", loaded.MainTable.Name);
-            Assert.NotNull(loaded.MainTable.Columns.GetFirstColumnByType(ColumnTypeEnum.Datastream));
+            Assert.NotNull(loaded.MainTable.Columns.GetFirstColumnByType(ColumnTypeEnum.DataStream));
         }
 
         [Fact]
@@ -104,7 +104,7 @@ namespace PritaNor.Blaise.Tests.Data.Interface
             DataInterface clone = DataInterface.Clone(dataInterface, false);
 
             Assert.Equal(0, clone.TableCount);
-            Assert.Equal(DataSourceTypeEnum.SqLite, clone.ConnectionInfo.DataSource);
+            Assert.Equal(DataSourceTypeEnum.SQLite, clone.ConnectionInfo.DataSource);
             Assert.Equal(1, DataInterface.Clone(dataInterface, true).TableCount);
         }
     }

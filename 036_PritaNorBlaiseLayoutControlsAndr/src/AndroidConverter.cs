@@ -80,7 +80,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             label.MeasuredControl.Height = new Unit() { UnitType = UnitType.Auto };
             label.MeasuredControl.Visibility = Visibility.Visible;
             label.MeasuredControl.VerticalAlignment = VerticalAlignment.Center;
-            label.MeasuredControl.ControlKind = ControlKind.Label;
+            label.MeasuredControl.ControlKind = ControlKind.Text;
             label.MeasuredControl.HorizontalAlignment = HorizontalAlignment.Left;
             label.MeasuredControl.VerticalContentAlignment = verticalTextAlignment;
             label.MeasuredControl.HorizontalContentAlignment = horizontalTextAlignment;
@@ -111,7 +111,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             button.MeasuredControl.VerticalAlignment = VerticalAlignment.Center;
             button.MeasuredControl.VerticalContentAlignment = buttonElement.VerticalTextAlignment;
             button.MeasuredControl.HorizontalContentAlignment = buttonElement.HorizontalTextAlignment;
-            button.MeasuredControl.ControlKind = ControlKind.ActionButton;
+            button.MeasuredControl.ControlKind = ControlKind.Button;
             button.MeasuredControl.HorizontalAlignment = HorizontalAlignment.Left;
 
             if (buttonElement.TextMargin != null)
@@ -197,7 +197,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             hyperlink.MeasuredControl.Height = new Unit() { UnitType = UnitType.Auto };
             hyperlink.MeasuredControl.Visibility = Visibility.Visible;
             hyperlink.MeasuredControl.VerticalAlignment = VerticalAlignment.Center;
-            hyperlink.MeasuredControl.ControlKind = ControlKind.Hyperlink;
+            hyperlink.MeasuredControl.ControlKind = ControlKind.HyperLink;
             hyperlink.MeasuredControl.HorizontalAlignment = HorizontalAlignment.Left;
             hyperlink.MeasuredControl.VerticalContentAlignment = verticalTextAlignment;
             hyperlink.MeasuredControl.HorizontalContentAlignment = horizontalTextAlignment;
@@ -1770,10 +1770,10 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                     case UnitType.Auto:
                         width = ViewGroup.LayoutParams.WrapContent;
                         break;
-                    case UnitType.Unit:
+                    case UnitType.Pixel:
                         width = controlWidth.Value;
                         break;
-                    case UnitType.Star:
+                    case UnitType.Stretch:
                         width = ViewGroup.LayoutParams.MatchParent;
                         break;
                 }
@@ -1787,10 +1787,10 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                     case UnitType.Auto:
                         height = ViewGroup.LayoutParams.WrapContent;
                         break;
-                    case UnitType.Unit:
+                    case UnitType.Pixel:
                         height = controlHeight.Value;
                         break;
-                    case UnitType.Star:
+                    case UnitType.Stretch:
                         height = ViewGroup.LayoutParams.MatchParent;
                         break;
                 }
@@ -2008,11 +2008,11 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         public static void SetBitmap(this ImageView view, MediaElementDictionary dictionary, string imageUri, Unit width, Unit height)
         {
             int w = -1, h = -1;
-            if (width.UnitType == UnitType.Unit)
+            if (width.UnitType == UnitType.Pixel)
             {
                 w = width.Value;
             }
-            if (height.UnitType == UnitType.Unit)
+            if (height.UnitType == UnitType.Pixel)
             {
                 h = height.Value;
             }

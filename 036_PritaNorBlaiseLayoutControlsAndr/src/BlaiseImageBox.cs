@@ -134,11 +134,11 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             float height = 0;
             switch (_measuredControl.Width.UnitType)
             {
-                case Runtime.DataContract.Layout.Types.UnitType.Trim:
+                case Runtime.DataContract.Layout.Types.UnitType.Auto:
                     if (Drawable != null)
                             width = Drawable.IntrinsicWidth;
                     break;
-                case Runtime.DataContract.Layout.Types.UnitType.Pixels:
+                case Runtime.DataContract.Layout.Types.UnitType.Pixel:
                         width = _measuredControl.Width.Value;
                     break;
                 case Runtime.DataContract.Layout.Types.UnitType.Percentage:
@@ -147,11 +147,11 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
             switch (_measuredControl.Height.UnitType)
             {
-                case Runtime.DataContract.Layout.Types.UnitType.Trim:
+                case Runtime.DataContract.Layout.Types.UnitType.Auto:
                     if (Drawable != null)
                             height = Drawable.IntrinsicHeight;
                     break;
-                case Runtime.DataContract.Layout.Types.UnitType.Pixels:
+                case Runtime.DataContract.Layout.Types.UnitType.Pixel:
                         height = _measuredControl.Height.Value;
                     break;
                 case Runtime.DataContract.Layout.Types.UnitType.Percentage:

@@ -98,9 +98,9 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
       grid.BorderColor.B = 0;
 
       grid.Width = new Unit();
-      grid.Width.UnitType = UnitType.Absolute;
+      grid.Width.UnitType = UnitType.Pixel;
       grid.Height = new Unit();
-      grid.Height.UnitType = UnitType.Content;
+      grid.Height.UnitType = UnitType.Auto;
 
       IBrush background = null;
       // The control's background, when defined, must be a Brush2 or this cast throws.
@@ -283,7 +283,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
         UnitPropertyValue201606 widthPropertyValue = new UnitPropertyValue201606();
         widthPropertyValue.Value = new Unit();
-        widthPropertyValue.Value.UnitType = UnitType.Content;
+        widthPropertyValue.Value.UnitType = UnitType.Auto;
         PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle widthpropertyStyle = new PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle();
         widthpropertyStyle.Name = "Width";
         widthpropertyStyle.Value = widthPropertyValue;
@@ -291,7 +291,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
         UnitPropertyValue201606 heightPropertyValue = new UnitPropertyValue201606();
         heightPropertyValue.Value = new Unit();
-        heightPropertyValue.Value.UnitType = UnitType.Content;
+        heightPropertyValue.Value.UnitType = UnitType.Auto;
         PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle heightpropertyStyle = new PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle();
         heightpropertyStyle.Name = "Height";
         heightpropertyStyle.Value = heightPropertyValue;
@@ -368,9 +368,9 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.BorderColor.B = 0;
 
         newButton.Width = new Unit();
-        newButton.Width.UnitType = UnitType.Content;
+        newButton.Width.UnitType = UnitType.Auto;
         newButton.Height = new Unit();
-        newButton.Height.UnitType = UnitType.Content;
+        newButton.Height.UnitType = UnitType.Auto;
 
         IBrush background = null;
         if (MeasuredControl.BaseControl.BackgroundDefined(out background))
@@ -426,9 +426,9 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.BorderColor.B = 0;
 
         newButton.Width = new Unit();
-        newButton.Width.UnitType = UnitType.Content;
+        newButton.Width.UnitType = UnitType.Auto;
         newButton.Height = new Unit();
-        newButton.Height.UnitType = UnitType.Content;
+        newButton.Height.UnitType = UnitType.Auto;
 
         IBrush background = null;
         if (MeasuredControl.BaseControl.BackgroundDefined(out background))
@@ -480,9 +480,9 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.BorderColor.B = 0;
 
         newButton.Width = new Unit();
-        newButton.Width.UnitType = UnitType.Content;
+        newButton.Width.UnitType = UnitType.Auto;
         newButton.Height = new Unit();
-        newButton.Height.UnitType = UnitType.Content;
+        newButton.Height.UnitType = UnitType.Auto;
 
         IBrush background = null;
         if (MeasuredControl.BaseControl.BackgroundDefined(out background))
@@ -535,9 +535,9 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         newButton.BorderColor.B = 0;
 
         newButton.Width = new Unit();
-        newButton.Width.UnitType = UnitType.Content;
+        newButton.Width.UnitType = UnitType.Auto;
         newButton.Height = new Unit();
-        newButton.Height.UnitType = UnitType.Content;
+        newButton.Height.UnitType = UnitType.Auto;
 
         IBrush background = null;
         if (MeasuredControl.BaseControl.BackgroundDefined(out background))

@@ -116,7 +116,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 				case UnitType.Pixel:
 					width = _measuredControl.Width.Value;
 					break;
-				case UnitType.Star:
+				case UnitType.Stretch:
 					width = availableWidth;
 					break;
 			}
@@ -131,7 +131,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 				case UnitType.Pixel:
 					height = _measuredControl.Height.Value;
 					break;
-				case UnitType.Star:
+				case UnitType.Stretch:
 					height = availableHeight;
 					break;
 			}

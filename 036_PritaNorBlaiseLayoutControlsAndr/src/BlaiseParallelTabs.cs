@@ -186,7 +186,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             _tGrid.BorderColor.B = 0;
             _tGrid.Width = new Unit
             {
-                UnitType = UnitType.Fixed
+                UnitType = UnitType.Pixel
             };
             _tGrid.Height = new Unit()
             {

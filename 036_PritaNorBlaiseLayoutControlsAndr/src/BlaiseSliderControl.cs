@@ -196,14 +196,14 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         for (int i = 0; i < 3; i++) {
           switch (i) {
             case 0:
-              if (numberSlider.TickPlacement == TickPlacement.Top) AddTickerGrid(baseControl);
+              if (numberSlider.TickPlacement == TickPlacement.TopLeft) AddTickerGrid(baseControl);
               else if (_showCurrentValue) AddCurrentValueGrid(baseControl, i);
               break;
             case 1:
               AddSliderGrid(baseControl, i);
               break;
             case 2:
-              if (numberSlider.TickPlacement == TickPlacement.Bottom) AddTickerGrid(baseControl);
+              if (numberSlider.TickPlacement == TickPlacement.BottomRight) AddTickerGrid(baseControl);
               else if (_showCurrentValue) AddCurrentValueGrid(baseControl, i);
               break;
           }
@@ -233,7 +233,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
       grid.BorderColor.G = 0x0;
       grid.BorderColor.B = 0x0;
 
-      grid.Width = new Unit() { UnitType = UnitType.Star }; 
+      grid.Width = new Unit() { UnitType = UnitType.Stretch }; 
       grid.Height = new Unit() { UnitType = UnitType.Auto };
 
       IBrush background = null;

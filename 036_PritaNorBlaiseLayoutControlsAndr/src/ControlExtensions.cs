@@ -194,13 +194,13 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         /// </summary>
         public static void SetControlSize(this TextView textView, Unit width, Unit height)
         {
-            if (width.UnitType == UnitType.Length)
+            if (width.UnitType == UnitType.Pixel)
             {
                 textView.SetWidth(AndroidConverter.CalcAndroidWidth(width.Value));
             }
 
 
-            if (height.UnitType == UnitType.Length)
+            if (height.UnitType == UnitType.Pixel)
             {
                 textView.SetHeight(AndroidConverter.CalcAndroidHeight(height.Value));
             }

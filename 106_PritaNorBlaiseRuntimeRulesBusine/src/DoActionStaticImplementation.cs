@@ -224,7 +224,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 
             // A primary key field that is not yet answered is never overwritten; once answered, or
             // for any non-key field, the incoming answer replaces the value.
-            if (updateField.Value.AnswerStatus == Data.DataValues.AnswerStatus.Answered || !updateField.IsPrimaryKeyField)
+            if (updateField.Value.AnswerStatus == Data.DataValues.AnswerStatus.Response || !updateField.IsPrimaryKeyField)
             {
                 this.FillUpdateField(updateField, fieldData.Answer);
             }
@@ -274,7 +274,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
             
             // A field that is not an update field has no key flag, so it is always filled; the key
             // rule only protects update fields.
-            if (iFieldData.Value.AnswerStatus == Data.DataValues.AnswerStatus.Answered || updateField == null || !updateField.IsPrimaryKeyField)
+            if (iFieldData.Value.AnswerStatus == Data.DataValues.AnswerStatus.Response || updateField == null || !updateField.IsPrimaryKeyField)
             {
                 this.FillUpdateField(iFieldData, fieldData.Answer);
             }
@@ -334,7 +334,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
                 switch (baseAnswerValue.Status)
                 {
 #pragma warning disable 612,618
-                    case DataContract.Common.Values.AnswerValues.AnswerStatus.Answered:
+                    case DataContract.Common.Values.AnswerValues.AnswerStatus.Response:
 #pragma warning restore 612,618
                         // An Answered status with no value leaves the existing value untouched
                         // rather than clearing it.
@@ -346,7 +346,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
                         break;
 
 #pragma warning disable 612,618
-                    case DataContract.Common.Values.AnswerValues.AnswerStatus.SpecialValue:
+                    case DataContract.Common.Values.AnswerValues.AnswerStatus.SpecialAnswer:
 #pragma warning restore 612,618
                         dataValue.SpecialAnswer = baseAnswerValue.SpecialAnswer;
                         break;
@@ -389,7 +389,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 
                     IDataValue<decimal> realDataValue = iDataValue as IDataValue<decimal>;
 
-                    if (baseObjectValue.DataType == ValueDataType.Real && realDataValue != null)
+                    if (baseObjectValue.DataType == ValueDataType.Decimal && realDataValue != null)
                     {
                         if (baseObjectValue is DecimalObjectValue)
                         {
@@ -406,7 +406,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
                     // decimal.MinValue is ignored the same way.
                     decimal decimalValue = decimal.MinValue;
                     IDataValue<decimal> intDataValue;
-                    if (baseObjectValue.DataType == ValueDataType.Real)
+                    if (baseObjectValue.DataType == ValueDataType.Decimal)
                     {
                         if (baseObjectValue is DecimalObjectValue)
                         {

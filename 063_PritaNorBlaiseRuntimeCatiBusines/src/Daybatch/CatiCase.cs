@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.DataValues;
+using DateValue = PritaNor.Blaise.Data.DataValues.DateValue;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Enums;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Extensions;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Identity;
@@ -101,7 +102,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                             if (!string.IsNullOrEmpty(fsi.Name))
                             {
                                 IStringValue tnumber = DataRecord.GetFieldValue<IStringValue>(fsi.Name);
-                                if (tnumber != null && tnumber.AnswerStatus == AnswerStatus.Ok)
+                                if (tnumber != null && tnumber.AnswerStatus == AnswerStatus.Response)
                                 {
                                     string tnumberval = tnumber.Value;
                                     if (!string.IsNullOrEmpty(tnumberval))
@@ -137,7 +138,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                 if (timezoneField != null && !string.IsNullOrEmpty(timezoneField.Name))
                 {
                     IStringValue timeZoneValue = DataRecord.GetFieldValue<IStringValue>(timezoneField.Name);
-                    if (timeZoneValue != null && timeZoneValue.AnswerStatus == AnswerStatus.Ok)
+                    if (timeZoneValue != null && timeZoneValue.AnswerStatus == AnswerStatus.Response)
                     {
                         sResult = timeZoneValue.Value;
                     }
@@ -161,7 +162,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
             if (fsi != null)
             {
                 DateValue fieldStartDate = DataRecord.GetFieldValue<DateValue>(fsi.Name);
-                if (fieldStartDate != null && fieldStartDate.AnswerStatus == AnswerStatus.Ok)
+                if (fieldStartDate != null && fieldStartDate.AnswerStatus == AnswerStatus.Response)
                 {
                     return new JulianDate(DataRecord.GetFieldValue<DateValue>(fsi.Name).Value);
                 }
@@ -188,7 +189,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
             if (fsi != null)
             {
                 DateValue fieldEndDate = DataRecord.GetFieldValue<DateValue>(fsi.Name);
-                if (fieldEndDate != null && fieldEndDate.AnswerStatus == AnswerStatus.Ok)
+                if (fieldEndDate != null && fieldEndDate.AnswerStatus == AnswerStatus.Response)
                 {
                     return new JulianDate(fieldEndDate.Value);
                 }
@@ -225,7 +226,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
             if (toWhomField != null)
             {
                 var toWhomFieldValue = DataRecord.GetFieldValue<IStringValue>(toWhomField.Name);
-                if (toWhomFieldValue == null || toWhomFieldValue.AnswerStatus != AnswerStatus.Ok ||
+                if (toWhomFieldValue == null || toWhomFieldValue.AnswerStatus != AnswerStatus.Response ||
                     string.IsNullOrEmpty(toWhomFieldValue.Value))
                 {
                     // A missing, not-Ok or empty value counts as no assignment.
@@ -419,13 +420,13 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                     // the date is included as well.
                     appType = CatiMana.CatiAppoint.TimeStart == CatiConstants.MinDbDate
                         ? AppointmentType.OnlyPeriod
-                        : AppointmentType.DateAndPeriod;
+                        : AppointmentType.PeriodAndDaypart;
                     break;
                 case AppointType.DayOfWeek:
                     // A weekday appointment without a start time only carries the weekday.
                     appType = CatiMana.CatiAppoint.TimeStart == CatiConstants.MinDbDate
-                        ? AppointmentType.OnlyWeekDay
-                        : AppointmentType.DateAndWeekDay;
+                        ? AppointmentType.OnlyWeekday
+                        : AppointmentType.WeekdayAndDaypart;
                     break;
                 // Empty keeps the NoAppoint default.
                 case AppointType.Empty:
@@ -453,7 +454,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                     IStringValue timeSliceFieldValue =
                         DataRecord.GetFieldValue<IStringValue>(timeSliceField.Name);
                     if (timeSliceFieldValue != null &&
-                        timeSliceFieldValue.AnswerStatus == AnswerStatus.Ok)
+                        timeSliceFieldValue.AnswerStatus == AnswerStatus.Response)
                     {
                         return timeSliceFieldValue.Value;
                     }

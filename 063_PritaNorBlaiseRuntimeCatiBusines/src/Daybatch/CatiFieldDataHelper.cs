@@ -3,12 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.DataValues;
+using Convert = PritaNor.Blaise.Data.DataValues.Convert;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.Enums;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
+using SurveyTreatment = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.SurveyTreatment;
+using ICatiSpecification = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.ICatiSpecification;
+using FieldSelectionItem = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.FieldSelectionItem;
+using SelectField = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.SelectField;
+using SortField = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.SortField;
 
 namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
 {
@@ -305,7 +311,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
 
                             // Known answers become text, Special answers show their label, and
                             // every other status yields an empty string.
-                            if (dataField.Value.AnswerStatus == AnswerStatus.Known)
+                            if (dataField.Value.AnswerStatus == AnswerStatus.Response)
                             {
                                 if (dataField.Value is IEnumerationValue enumerationValue)
                                 {
@@ -339,15 +345,15 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                                     {
                                         // Fallback path: the raw value is shown when the base type
                                         // is not an enumeration or the category cannot be found.
-                                        fieldValue.Value = dataField.Value.ToUntypedString();
+                                        fieldValue.Value = Convert.ToUntypedString(dataField.Value);
                                     }
                                 }
                                 else
                                 {
-                                    fieldValue.Value = dataField.Value.ToUntypedString();
+                                    fieldValue.Value = Convert.ToUntypedString(dataField.Value);
                                 }
                             }
-                            else if (dataField.Value.AnswerStatus == AnswerStatus.Special)
+                            else if (dataField.Value.AnswerStatus == AnswerStatus.SpecialAnswer)
                             {
                                 fieldValue.Value = dataField.Value.SpecialAnswer;
                             }

@@ -38,7 +38,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
             get
             {
                 var val = _block.GetFieldValue<BDV.IStringValue>("WhoMade");
-                if (val != null && val.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Ok)
+                if (val != null && val.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Response)
                     return val.Value;
                 return string.Empty;
             }
@@ -52,7 +52,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
             get
             {
                 var val = _block.GetFieldValue<BDV.IIntegerValue>("DayNumber");
-                if (val != null && val.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Ok)
+                if (val != null && val.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Response)
                     return (int)val.Value;  // assuming the day range doesn't exceed int
                 return 0;
             }
@@ -66,7 +66,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
             get
             {
                 var val = _block.GetFieldValue<BDV.ITimeValue>("DialTime");
-                if (val != null && val.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Ok)
+                if (val != null && val.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Response)
                     return val.Value;
                 return BBTC.MinDbDate;
             }
@@ -80,7 +80,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
             get
             {
                 var val = _block.GetFieldValue<BDV.IIntegerValue>("NrOfDials");
-                if (val != null && val.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Ok)
+                if (val != null && val.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Response)
                     return (int)val.Value; // assuming the range of redials doesn't exceed int
                 return 0;
             }
@@ -94,7 +94,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
             get
             {
                 var val = _block.GetFieldValue<BDV.IEnumerationValue>("DialResult");
-                if (val != null && val.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Ok)
+                if (val != null && val.AnswerStatus == PritaNor.Blaise.Data.DataValues.AnswerStatus.Response)
                     return (BLE.CallResult)val.Value;
                 return BLE.CallResult.NoCall;
             }
@@ -117,19 +117,19 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
 
             // Checks the raw answer status instead of the getter, because the getter's default for
             // an unanswered field could not be told apart from a real value.
-            if (_block.GetFieldValue<BDV.IIntegerValue>("DayNumber").AnswerStatus == BDV.AnswerStatus.Ok)
+            if (_block.GetFieldValue<BDV.IIntegerValue>("DayNumber").AnswerStatus == BDV.AnswerStatus.Response)
                 target.DayNumber = this.DayNumber;
 
-            if (_block.GetFieldValue<BDV.IEnumerationValue>("DialResult").AnswerStatus == BDV.AnswerStatus.Ok)
+            if (_block.GetFieldValue<BDV.IEnumerationValue>("DialResult").AnswerStatus == BDV.AnswerStatus.Response)
                 target.DialResult = this.DialResult;
 
-            if (_block.GetFieldValue<BDV.ITimeValue>("DialTime").AnswerStatus == BDV.AnswerStatus.Ok)
+            if (_block.GetFieldValue<BDV.ITimeValue>("DialTime").AnswerStatus == BDV.AnswerStatus.Response)
                 target.DialTime = this.DialTime;
 
-            if (_block.GetFieldValue<BDV.IIntegerValue>("NrOfDials").AnswerStatus == BDV.AnswerStatus.Ok)
+            if (_block.GetFieldValue<BDV.IIntegerValue>("NrOfDials").AnswerStatus == BDV.AnswerStatus.Response)
                 target.NrOfDials = this.NrOfDials;
 
-            if (_block.GetFieldValue<BDV.IStringValue>("WhoMade").AnswerStatus == BDV.AnswerStatus.Ok)
+            if (_block.GetFieldValue<BDV.IStringValue>("WhoMade").AnswerStatus == BDV.AnswerStatus.Response)
                 target.WhoMade = this.WhoMade;
         }
     }

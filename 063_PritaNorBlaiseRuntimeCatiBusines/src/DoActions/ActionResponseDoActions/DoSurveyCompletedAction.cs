@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Data.DataValues;
+using Convert = PritaNor.Blaise.Data.DataValues.Convert;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Caching;
 using PritaNor.Blaise.Meta.Runtime;
@@ -17,11 +18,15 @@ using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Scheduler;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.Enums;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Timing;
+using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Runtime.Data.IServiceContract;
 using PritaNor.Blaise.Runtime.DataContract.Cati;
+using FieldMapping = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.FieldMapping;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Enums;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
+using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
+using FieldData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FieldData;
 using PritaNor.Blaise.Runtime.DataContract.Common.DataKey;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.Data.Actions;
@@ -161,7 +166,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
 
             // needFlip is true only when a finished step ran on the main instrument itself. A step
             // on any other instrument is read with false, as is the earlier read above.
-            var needFlip = (Action.GetCompletedSurvey().EndReason == EndReason.Finished) && Action.GetCompletedSurvey().CompletedInstrumentId.Equals(Action.MainInstrumentId);
+            var needFlip = (Action.GetCompletedSurvey().EndReason == EndReason.Completed) && Action.GetCompletedSurvey().CompletedInstrumentId.Equals(Action.MainInstrumentId);
             MainDataRecordSource = GetDataRecord(MainDataModel, Action.MainInstrumentId, this.Action.GetCompletedSurvey().MainPrimaryKeyValue, MainInstrumentConfiguration.ServerParkName, needFlip);
             // Without the main record nothing is updated, and the action closes with an error
             // result.
@@ -180,7 +185,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
 
             // This branch uses completedSurveyTreatment, which may come from the data model. The
             // aborted branch below checks only the configured CompletedSurveyTreatment.
-            if (Action.GetCompletedSurvey().EndReason == EndReason.Finished)
+            if (Action.GetCompletedSurvey().EndReason == EndReason.Completed)
             {
                 if (completedSurveyTreatment != null)
                 {
@@ -221,7 +226,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                             var appointmentInfo = string.Empty; // when completing with other treatments there can't be an appointment, so pass empty string
                             var assistantName = string.Empty;   // there is no way to get the assistant name, so pass empty string
                             var writeToHistFieldData = GetWriteToHistFieldData(MainDataRecordSource.DataRecord);
-                            DaybatchFile.UpdateDialHistory(Action.MainInstrumentId, dbEntry.PrimaryKey, origCallNumber, origDialNumber, origBusyDials, catiMana, GetDialHistoryStatus(completedSurveyTreatment.Value, EndReason.Finished), appointmentInfo, assistantName, writeToHistFieldData, string.Empty);                            
+                            DaybatchFile.UpdateDialHistory(Action.MainInstrumentId, dbEntry.PrimaryKey, origCallNumber, origDialNumber, origBusyDials, catiMana, GetDialHistoryStatus(completedSurveyTreatment.Value, EndReason.Completed), appointmentInfo, assistantName, writeToHistFieldData, string.Empty);                            
                         }
                         else
                         {
@@ -269,7 +274,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 }
 
                 // On a timeout the reset above runs before the logout report.
-                if (Action.GetCompletedSurvey().EndReason == EndReason.Timeout)
+                if (Action.GetCompletedSurvey().EndReason == EndReason.Expired)
                 {
                     ReportUserLogout();
                 }
@@ -336,7 +341,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
         {
             switch (endReason)
             {
-                case EndReason.Finished:
+                case EndReason.Completed:
                     switch (treatment)
                     {
                         case Treatment.Questionnaire:
@@ -358,7 +363,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                         default:
                             return "Aborted dial survey";
                     }
-                case EndReason.Timeout:
+                case EndReason.Expired:
                     switch(treatment)
                     {
                         case Treatment.Questionnaire:
@@ -487,7 +492,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 var appointmentInfo = string.Empty; // when completing with questionnaire there can't be an appointment, so pass empty string                    
                 var assistantName = string.Empty; // when completing with a questionnaire the assistantName is unknown, so pass empty string
                 var writeToHistFieldData = GetWriteToHistFieldData(this.MainDataRecordSource.DataRecord);
-                DaybatchFile.UpdateDialHistory(dbEntry.InstrumentId, dbEntry.PrimaryKey, callNumber, dialNumber, busyDials, catiMana, GetDialHistoryStatus(Treatment.Questionnaire, EndReason.Finished), appointmentInfo, 
+                DaybatchFile.UpdateDialHistory(dbEntry.InstrumentId, dbEntry.PrimaryKey, callNumber, dialNumber, busyDials, catiMana, GetDialHistoryStatus(Treatment.Questionnaire, EndReason.Completed), appointmentInfo, 
                     assistantName, writeToHistFieldData, string.Empty);                    
             }
             else
@@ -636,7 +641,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 var appointmentInfo = this.GetAppointmentInfo(catiMana);
                 var assistantName = string.Empty; // assistant name is not know when you get an appointment, because it's not saved in the data
                 var writeToHistFieldData = GetWriteToHistFieldData(this.MainDataRecordSource.DataRecord);
-                DaybatchFile.UpdateDialHistory(Action.MainInstrumentId, dbEntry.PrimaryKey, origCallNumber, origDialNumber, origBusyDials, catiMana, GetDialHistoryStatus(Treatment.Appointment, EndReason.Finished), appointmentInfo, 
+                DaybatchFile.UpdateDialHistory(Action.MainInstrumentId, dbEntry.PrimaryKey, origCallNumber, origDialNumber, origBusyDials, catiMana, GetDialHistoryStatus(Treatment.Appointment, EndReason.Completed), appointmentInfo, 
                     assistantName, writeToHistFieldData, string.Empty);                    
             }
             else
@@ -776,9 +781,9 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 var prevCallParts = prevCallInfo.Split(new[] { ';' });
                 if (prevCallParts.Length == 3)
                 {
-                    entry.NrOfCalls = Convert.ToInt32(prevCallParts[0]);
-                    entry.NrOfDials = Convert.ToInt32(prevCallParts[1]);
-                    entry.NrOfBusyDials = Convert.ToInt32(prevCallParts[2]);
+                    entry.NrOfCalls = System.Convert.ToInt32(prevCallParts[0]);
+                    entry.NrOfDials = System.Convert.ToInt32(prevCallParts[1]);
+                    entry.NrOfBusyDials = System.Convert.ToInt32(prevCallParts[2]);
                 }
             }
 
@@ -790,7 +795,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
             var dbEntry = DaybatchFile.GetEntry(primaryKey);
             // Only entries in Transfer status are reset. Any other status, or a missing entry,
             // leaves the daybatch and dial history untouched.
-            if (dbEntry != null && dbEntry.StatusCode == EntryStatusCode.Transfer)
+            if (dbEntry != null && dbEntry.StatusCode == EntryStatusCode.BeingTreated)
             {
                 var prevStatusCode = dbEntry.StatusCode;
                 dbEntry.StatusCode = dbEntry.FutureStatusCode;
