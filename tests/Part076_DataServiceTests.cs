@@ -5,7 +5,9 @@ using System.Linq;
 using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Data.Factory;
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
+using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
+using PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues;
 using PritaNor.Blaise.Runtime.DataContract.Data.Actions;
 using PritaNor.Blaise.Runtime.Data.ServiceContract;
 using PritaNor.Blaise.Tests.Runtime;
@@ -31,14 +33,12 @@ namespace PritaNor.Blaise.Tests.Data
         {
             var response = new DataService().ExecuteQueryAction201606(new QuerySettingsResponseAction201606
             {
-                State = Survey("30,Ann,Oslo\n10,Bob,Bergen\n"), FieldFilter = new List<string> { "City" }, RecordFilter = "Age > 17",
+                State = Survey("30,Ann,Oslo\n10,Bob,Bergen\n"), FieldFilter = new List<string> { "City" }, RecordFilter = "Name = 'Ann'",
                 NumberOfRecords = -1, Offset = -1
             });
             Assert.True(response.Result.IsSucceeded, response.Result.ErrorMessage);
-            // Only Ann (30) passes the filter. Her values are not checked: the text query names its
-            // columns Field, a kind 029's ExecuteQuery does not fill values for yet.
-            Assert.Single(response.DataRows);
-            Assert.Equal("City", response.Columns.First().Name);
+            var city = (DataValueCell)response.DataRows.Single().DataValues.First();
+            Assert.Equal("Oslo", ((StringObjectValue)city.Value.BaseValue).Value);
         }
     }
 }

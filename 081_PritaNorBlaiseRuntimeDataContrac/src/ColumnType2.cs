@@ -180,9 +180,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.ColumnInfo
         TimeCreated,
 
         /// <summary>
-        /// A field of the datamodel, the column kind the data provider gives a query's field columns.
+        /// A field of the datamodel: the kind the data provider (030's ColumnTypeEnum) gives a
+        /// query's field columns, converted here by name.
         /// </summary>
         [EnumMember]
-        Field
+        BlaiseFieldColumn
     }
 }
