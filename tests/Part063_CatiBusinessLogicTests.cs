@@ -10,7 +10,12 @@ using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Enums;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.IO;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.IO.Registry;
 using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Timing;
+using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Identity;
+using PritaNor.Blaise.Runtime.Cati.BusinessLogic.Scheduler;
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
+using PritaNor.Blaise.Security.DataContract.Management;
+using PritaNor.Blaise.Security.Management.IServiceContract;
+using PritaNor.Blaise.Shared.AssemblyConfiguration;
 using Xunit;
 using Contract = PritaNor.Blaise.Runtime.DataContract.Cati;
 using Spec = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification;
@@ -130,6 +135,70 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
 
             var notCati = new InstrumentConfiguration { InstrumentId = Guid.NewGuid().ToString(), CatiSpecificationFileName = "" };
             Assert.Equal(CatiException.NoCatiInstrument, Assert.Throws<CatiException>(() => CatiSpecificationCache.Instance.GetSpecification(notCati)).ErrorCode);
+        }
+    
+
+        [Fact]
+        public void AppointmentDueNowIsScheduledAndSelectedForTheInterviewer()
+        {
+            var daybatch = NewDaybatchFile(Guid.NewGuid());
+            daybatch.CreateFile(Today, false);
+            var now = new DateTime(DateTime.Now.Ticks, DateTimeKind.Unspecified);
+            daybatch.AddDaybatchRecord(new DaybatchFileEntry { PrimaryKey = "21", StatusCode = EntryStatusCode.NewAppointmentForToday, FutureStatusCode = EntryStatusCode.HardAppoint, StartTime = now.AddMinutes(-1), EndTime = now.AddHours(1) });
+            daybatch.AddDaybatchRecord(new DaybatchFileEntry { PrimaryKey = "22", StatusCode = EntryStatusCode.NewAppointmentForToday, FutureStatusCode = EntryStatusCode.HardAppoint, StartTime = now.AddMinutes(30), EndTime = now.AddHours(1) });
+            var security = (ISecurityManagementService)ServiceStub.For<ISecurityManagementService>(new Dictionary<string, Func<object[], object>>
+            {
+                { "GetUser201606", args => new User201606 { Name = (string)args[0], Claims = new IdentityClaim[0] } }
+            });
+            var specification = new Spec.CatiSpecification();
+            specification.InitSchedulerParameters();
+            var scheduler = new DaybatchScheduler(daybatch, specification, null, new CatiIdentityProvider(security, false), now);
+
+            foreach (var entry in daybatch.GetEntries())
+            {
+                scheduler.ScheduleDaybatchEntry(entry);
+                daybatch.UpdateDaybatchRecord(entry, true);
+            }
+            Assert.Equal(EntryStatusCode.HardAppoint, daybatch.GetEntry("21").StatusCode);
+            Assert.Equal(EntryStatusCode.NotActive, daybatch.GetEntry("22").StatusCode); // waits for its start time
+            string selectionPath;
+            Assert.Equal("21", scheduler.Select("anna", out selectionPath).PrimaryKey);
+        }
+    
+
+        [Fact]
+        public void DialHistoryQueryListsTheDialsOfDaybatchInstrumentsOnly()
+        {
+            var instrumentId = Guid.NewGuid();
+            var daybatch = NewDaybatchFile(instrumentId);
+            daybatch.CreateFile(Today, false);
+            daybatch.AddDialHistoryRecord(instrumentId, "17", 1, 1, 0, "anna", "Busy", "UTC");
+            daybatch.AddDialHistoryRecord(Guid.NewGuid(), "18", 1, 1, 0, "anna", "Busy", "UTC"); // an instrument not configured
+            Directory.CreateDirectory(new ConfigurationFileReader(typeof(ConfigurationLogic).Assembly).GetAppSettingsValue("DeployFolder"));
+            var configuration = new ConfigurationLogic();
+            configuration.SetInstrumentConfiguration(new InstrumentConfiguration
+            {
+                InstrumentName = "Dials", InstrumentId = instrumentId.ToString(), ServerParkName = "Park", SurveyRoot = "Surveys/Dials",
+                MetaFileName = "Dials.bmix", DataFileName = "Dials.bdix", ResourceFileName = "Dials.blrd", InitialLayoutSetGroupName = "Default",
+                CaseManagementMode = CaseManagementMode.InDaybatch
+            });
+            try
+            {
+                // CatiActionCreator builds this (internal) action for a SelectDialHistoryQuery; it is out of the build
+                var type = typeof(ICatiActionCreator).Assembly.GetType("PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.QueryResponseDoActions.DoSelectDialHistoryQueryResponseAction");
+                var doAction = (IDoAction<Contract.IQueryResponse>)Activator.CreateInstance(type, true);
+                type.GetProperty("Action").SetValue(doAction, new Contract.Actions.SelectDialHistoryQueryResponseAction201606 { Settings = new Contract.Actions.QuerySettings { TableName = "DialHistory" } });
+                type.GetProperty("DaybatchFile").SetValue(doAction, daybatch);
+                var response = new Contract.QueryResponse201606();
+                doAction.ExecuteAction(response);
+
+                Assert.Equal("17", response.Table.Rows.Cast<System.Data.DataRow>().Single()["PrimaryKeyValue"]);
+                Assert.Equal(1, response.TotalRecords);
+            }
+            finally
+            {
+                configuration.DeleteInstrumentConfiguration(instrumentId.ToString());
+            }
         }
     }
 }
