@@ -35,7 +35,11 @@ namespace PritaNor.Blaise.Data.DAL
         public enum IDGenerationTypeEnum
         {
             AutoNumberColumn,
-            Sequence
+            Sequence,
+            UseSequence = Sequence, // the name 063's daybatch file uses
+
+            // Kinds the data provider (029) tells apart from the ones above
+            SetByApplication = 2
         }
 
         #endregion

@@ -280,7 +280,7 @@ namespace PritaNor.Blaise.Data.Provider
 			{
 				// Only data fields are selected; block fields are walked recursively so only their
 				// leaf data fields become columns.
-				if (item.Definition.FieldKind == FieldKind.Data)
+				if (item.Definition.FieldKind == FieldKind.DataField)
 				{
 					// add data field itself only if it is part of a block
 					if (item is IBlockField)
@@ -324,9 +324,9 @@ namespace PritaNor.Blaise.Data.Provider
 					return typeof(int);
 				case TypeStructure.Real:
 					return typeof(double);
-				case TypeStructure.Char:
+				case TypeStructure.String:
 					return typeof(string);
-				case TypeStructure.Enumerated:
+				case TypeStructure.Enumeration:
 					return typeof(string);
 				default:
 					return typeof(string);
@@ -553,7 +553,7 @@ namespace PritaNor.Blaise.Data.Provider
 					if (field != null)
 					{
 						ItemMapping item = null;
-						Column column = _blaiseConnection.DataInterface.FindBestColumn(field.Name, ColumnTypeEnum.Field, ref item);
+						Column column = _blaiseConnection.DataInterface.FindBestColumn(field.Name, ColumnTypeEnum.BlaiseFieldColumn, ref item);
 
 						if (column == null)
 						{
@@ -612,7 +612,7 @@ namespace PritaNor.Blaise.Data.Provider
 									operations[j].Append("=");
 								}
 
-								if (field.Value.DataType == DataType.Enumerated)
+								if (field.Value.DataType == DataType.Enumeration)
 								{
 									//need to handle derived enumerations...
 									operations[j].Append(
@@ -668,7 +668,7 @@ namespace PritaNor.Blaise.Data.Provider
 				commandBuilder = _blaiseConnection.CommandBuilder;
 				if (commandBuilder == null)
 				{
-					commandBuilder = GenericCommandBuilder.Value;
+					commandBuilder = SQLiteCommandBuilder.Value;
 				}
 			}
 			return commandBuilder;
@@ -782,7 +782,7 @@ namespace PritaNor.Blaise.Data.Provider
 							// retrieve all the fields
                             foreach (IField field in dataRecord.Fields)
                             {
-                                if (field.Definition.FieldKind == FieldKind.Data)
+                                if (field.Definition.FieldKind == FieldKind.DataField)
                                 {
                                     if (field is IBlockField)
                                     {
@@ -868,7 +868,7 @@ namespace PritaNor.Blaise.Data.Provider
 										if (table == null)
 										{
 											// or with TableType Flat
-											table = _blaiseConnection.DataInterface.GetFirstTableByType(PritaNor.Blaise.Data.Interface.Table.TableTypeEnum.Flat);
+											table = _blaiseConnection.DataInterface.GetFirstTableByType(PritaNor.Blaise.Data.Interface.Table.TableTypeEnum.FlatData);
 											if (table == null)
 											{
 												throw new BlaiseDataProviderException(
@@ -883,7 +883,7 @@ namespace PritaNor.Blaise.Data.Provider
                                         {
                                             switch (column.ColumnType)
                                             {
-                                                case ColumnTypeEnum.Field:
+                                                case ColumnTypeEnum.BlaiseFieldColumn:
                                                     AddToSelectedItems(
 														selectedItems, column.FieldName, column.FieldName, FunctionTypeEnum.None);
 
@@ -1112,7 +1112,7 @@ namespace PritaNor.Blaise.Data.Provider
 			// Names are split on ';' or ','; names with no field column are dropped silently.
 			foreach (string item in expression.Split(new[] { ';', ',' }))
 			{
-				ColumnInfo columnInfo = schemaTable.GetColumnInfoForField(item, ColumnTypeEnum.Field);
+				ColumnInfo columnInfo = schemaTable.GetColumnInfoForField(item, ColumnTypeEnum.BlaiseFieldColumn);
 
 				if (columnInfo != null)
 				{
@@ -1214,7 +1214,7 @@ namespace PritaNor.Blaise.Data.Provider
 							{
 								type = DataRecordHelper.GetColumnDataType((field as IDataField).Definition.TypeName, false);
 
-								FillColumn(resultset, nIdx, name, name, type, ColumnTypeEnum.Field, -1, schemaTable);
+								FillColumn(resultset, nIdx, name, name, type, ColumnTypeEnum.BlaiseFieldColumn, -1, schemaTable);
 							}
 							else
 							{
@@ -1255,7 +1255,7 @@ namespace PritaNor.Blaise.Data.Provider
 
                             case "codename":
                                 type = typeof(string);
-                                FillColumn(resultset, nIdx, name, name, type, ColumnTypeEnum.Field, -1, schemaTable, FunctionTypeEnum.CodeName);
+                                FillColumn(resultset, nIdx, name, name, type, ColumnTypeEnum.BlaiseFieldColumn, -1, schemaTable, FunctionTypeEnum.CodeName);
                                 break;
 
 							default:

@@ -44,7 +44,7 @@ namespace PritaNor.Blaise.Data.Provider
           ConditionEqual condition = new ConditionEqual(col.FullyQualifiedName, param);
           this._selectStatement.Where.And(condition);
           this._updateStatement.Where.And(condition);
-          if ((col.ColumnType != ColumnTypeEnum.FieldID) && (col.ColumnType != ColumnTypeEnum.PropertyName))
+          if ((col.ColumnType != ColumnTypeEnum.FieldId) && (col.ColumnType != ColumnTypeEnum.PropertyName))
           {
             this._deleteStatement.Where.And(condition);
           }
@@ -81,25 +81,25 @@ namespace PritaNor.Blaise.Data.Provider
         switch (col.ColumnType)
         {
           // Add all columns (except FieldID and PropertyName) to the list
-          case ColumnTypeEnum.Beginstamp:
+          case ColumnTypeEnum.BeginStamp:
             // The delete must match the rows as they were stored, so it uses the old beginstamp
             // while the inserts below use the new one.
             values.Add(oldBeginstamp);
             break;
-          case ColumnTypeEnum.DMkey:
+          case ColumnTypeEnum.DMKey:
             values.Add(dmKey);
             break;
-          case ColumnTypeEnum.Formid:
+          case ColumnTypeEnum.FormID:
             values.Add(formID);
             break;
-          case ColumnTypeEnum.FieldID:
+          case ColumnTypeEnum.FieldId:
             break;
           case ColumnTypeEnum.PropertyName:
             break;
           default:
             // Any other key column takes its value from the record field of the same name; a
             // missing value is bound as DBNull so the parameter count still matches.
-            value = GetValue(dataRecord.GetField(col.FieldName) as IDataField, dataRecord);
+            value = DataRecordHelper.GetValue(dataRecord.GetField(col.FieldName) as IDataField, dataRecord);
             if (value == null)
             {
               values.Add(System.DBNull.Value);
@@ -119,16 +119,16 @@ namespace PritaNor.Blaise.Data.Provider
       // For each field, loop over the FieldPropertyCollection of that field
       foreach (IDataField df in dataRecord.Fields.GetDataFields())
       {
-        if (df.Definition.FieldKind == FieldKind.Field)
+        if (df.Definition.FieldKind == FieldKind.DataField)
         {
           foreach (IFieldProperty property in df.FieldProperties)
           {
             // Only answered properties of data kind Value are stored; anything else gets no row
             // and so stays deleted.
-            if ((property.Value.AnswerStatus == AnswerStatus.Answered) && (property.Definition.DataKind == FieldPropertyDataKind.Value))
+            if ((property.Value.AnswerStatus == AnswerStatus.Answered) && (property.Definition.DataKind == FieldPropertyDataKind.Persistent))
             {
               // For each fieldproperty, add a line to the table with the correct datatype per value
-              value = GetValue(property, property.Value, false);
+              value = DataRecordHelper.GetValue(property, property.Value, false);
               if (value != null)
               {
                 // Each property value goes into exactly one typed data column chosen from its data
@@ -137,14 +137,14 @@ namespace PritaNor.Blaise.Data.Provider
 
                 // A simple string type with no declared maximum length, or one longer than the
                 // provider's largest string column, is moved from StringValue to SmallStringValue.
-                if ((propertyColumnType == ColumnTypeEnum.StringValue) && (property.Definition.TypeName.TypeStructure == PritaNor.Blaise.Meta.Runtime.Types.TypeStructure.Simple))
+                if ((propertyColumnType == ColumnTypeEnum.StringData) && (property.Definition.TypeName.TypeStructure == PritaNor.Blaise.Meta.Runtime.Types.TypeStructure.String))
                 {
                   PritaNor.Blaise.Meta.Runtime.Types.IBaseType metaType = property.Definition.MetaEntity.GetType(property.Definition.TypeName);
                   if (!((metaType as PritaNor.Blaise.Meta.Runtime.Types.IStringType).MaxLength.HasValue) ||
                       ((metaType as PritaNor.Blaise.Meta.Runtime.Types.IStringType).MaxLength.HasValue &&
                       (connectionBase.CommandBuilder.MaxStringColumnSize < (metaType as PritaNor.Blaise.Meta.Runtime.Types.IStringType).MaxLength.Value)))
                   {
-                    propertyColumnType = ColumnTypeEnum.SmallStringValue;
+                    propertyColumnType = ColumnTypeEnum.TextData;
                   }
                 }
 
@@ -155,16 +155,16 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                   switch (column.ColumnType)
                   {
-                    case ColumnTypeEnum.DMkey:
+                    case ColumnTypeEnum.DMKey:
                       values.Add(dmKey);
                       break;
-                    case ColumnTypeEnum.Beginstamp:
+                    case ColumnTypeEnum.BeginStamp:
                       values.Add(beginstamp);
                       break;
-                    case ColumnTypeEnum.Formid:
+                    case ColumnTypeEnum.FormID:
                       values.Add(formID);
                       break;
-                    case ColumnTypeEnum.FieldID:
+                    case ColumnTypeEnum.FieldId:
                       values.Add(df.ID);
                       break;
                     case ColumnTypeEnum.PropertyName:
@@ -178,7 +178,7 @@ namespace PritaNor.Blaise.Data.Provider
                       if (column.IsPrimaryKeyColumn)
                       {
                         needsWriting = true;
-                        value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+                        value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
                         if (value == null)
                         {
                           values.Add(System.DBNull.Value);
@@ -191,7 +191,7 @@ namespace PritaNor.Blaise.Data.Provider
                       else if (column.ColumnType == propertyColumnType)
                       {
                         needsWriting = true;
-                        value = GetValue(property, property.Value, false);
+                        value = DataRecordHelper.GetValue(property, property.Value, false);
                         if (value == null)
                         {
                           values.Add(System.DBNull.Value);

@@ -78,21 +78,21 @@ namespace PritaNor.Blaise.Data.Provider
         switch (col.ColumnType)
         {
           // Add all columns (except blockfieldname) to the list
-          case ColumnTypeEnum.Beginstamp:
+          case ColumnTypeEnum.BeginStamp:
             // Old beginstamp so the delete finds the rows as stored; the inserts below use the new
             // beginstamp.
             values.Add(oldBeginstamp);
             break;
-          case ColumnTypeEnum.DMkey:
+          case ColumnTypeEnum.DMKey:
             values.Add(dmKey);
             break;
-          case ColumnTypeEnum.Formid:
+          case ColumnTypeEnum.FormID:
             values.Add(formID);
             break;
           case ColumnTypeEnum.BlockField:
             break;
           default:
-            value = GetValue(dataRecord.GetField(col.FieldName) as IDataField, dataRecord);
+            value = DataRecordHelper.GetValue(dataRecord.GetField(col.FieldName) as IDataField, dataRecord);
 
             if (value == null)
             {
@@ -123,7 +123,7 @@ namespace PritaNor.Blaise.Data.Provider
           // record.
           if (string.Compare(blockFieldName, this._dataModelName, true) == 0)
           {
-            IDataRecordFieldCollection fields = dataRecord.Fields;
+            IFieldCollection fields = dataRecord.Fields;
             blockFieldNameForTable = "D";
           }
           else
@@ -131,7 +131,7 @@ namespace PritaNor.Blaise.Data.Provider
             // Any other name must resolve to a block field; if it does not, thisBlockField is null
             // and reading its Fields throws.
             thisBlockField = dataRecord.GetField(blockFieldName) as IBlockField;
-            IDataRecordFieldCollection fields = thisBlockField.Fields;
+            IFieldCollection fields = thisBlockField.Fields;
             blockFieldNameForTable = thisBlockField.ID;
           }
 
@@ -143,13 +143,13 @@ namespace PritaNor.Blaise.Data.Provider
             value = null;
             switch (column.ColumnType)
             {
-              case ColumnTypeEnum.DMkey:
+              case ColumnTypeEnum.DMKey:
                 values.Add(dmKey);
                 break;
-              case ColumnTypeEnum.Beginstamp:
+              case ColumnTypeEnum.BeginStamp:
                 values.Add(beginstamp);
                 break;
-              case ColumnTypeEnum.Formid:
+              case ColumnTypeEnum.FormID:
                 values.Add(formID);
                 break;
               case ColumnTypeEnum.BlockField:
@@ -159,7 +159,7 @@ namespace PritaNor.Blaise.Data.Provider
                 if (column.IsPrimaryKeyColumn)
                 {
                   // The primary key column should not be queried on BlockFieldName
-                  value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+                  value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
                   if (value == null)
                   {
                     values.Add(System.DBNull.Value);
@@ -173,7 +173,7 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                   if (thisBlockField == null)
                   {
-                    value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+                    value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
                   }
                   else
                   {
@@ -182,7 +182,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // column with no match is written as DBNull.
                     foreach (IField childField in thisBlockField.Fields)
                     {
-                      if (childField.Definition.FieldKind == FieldKind.Field)
+                      if (childField.Definition.FieldKind == FieldKind.DataField)
                       {
                         if (childField is IArrayField)
                         {
@@ -191,7 +191,7 @@ namespace PritaNor.Blaise.Data.Provider
                           {
                             if (string.Compare(column.FieldName, dataField.LocalName, true) == 0)
                             {
-                              value = GetValue(dataField, dataRecord);
+                              value = DataRecordHelper.GetValue(dataField, dataRecord);
                               break;
                             }
                           }
@@ -200,7 +200,7 @@ namespace PritaNor.Blaise.Data.Provider
                         {
                           if (string.Compare(column.FieldName, childField.LocalName, true) == 0)
                           {
-                            value = GetValue(childField as IDataField, dataRecord);
+                            value = DataRecordHelper.GetValue(childField as IDataField, dataRecord);
                             break;
                           }
                         }

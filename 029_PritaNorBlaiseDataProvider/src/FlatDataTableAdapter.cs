@@ -72,8 +72,8 @@ namespace PritaNor.Blaise.Data.Provider
         if (!column.IsIdentifierColumn)
         {
           this._insertStatement.Values.Add(ident, param);
-          if ((column.ColumnType != ColumnTypeEnum.Formid) && 
-              (column.ColumnType != ColumnTypeEnum.DMkey))
+          if ((column.ColumnType != ColumnTypeEnum.FormID) && 
+              (column.ColumnType != ColumnTypeEnum.DMKey))
           {
             this._updateStatement.Set.Add(ident, param);
           }
@@ -125,7 +125,7 @@ namespace PritaNor.Blaise.Data.Provider
       // select.
       foreach(IDataField df in pkFields)
       {
-        values.Add(GetValue(df, null));
+        values.Add(DataRecordHelper.GetValue(df, null));
       }
       return connectionBase.ExecuteDataTable(_selectKeyIsActiveStatement, values, true).Rows.Count > 0;
     }
@@ -149,7 +149,7 @@ namespace PritaNor.Blaise.Data.Provider
       // With versioning every save is a fresh insert, even when the key already exists.
       if ((updateKind == BlaiseDataAdapter.UpdateKindEnum.Insert) || (useVersioning))
       {
-        Column idColumn = _table.Columns.GetFirstColumnByType(ColumnTypeEnum.Formid);
+        Column idColumn = _table.Columns.GetFirstColumnByType(ColumnTypeEnum.FormID);
         // An identifier Formid column is filled by the database, so it gets no parameter and the
         // list holds one value fewer.
         if ((idColumn != null) && (idColumn.IsIdentifierColumn))
@@ -164,20 +164,20 @@ namespace PritaNor.Blaise.Data.Provider
         {
           switch (column.ColumnType)
           {
-            case ColumnTypeEnum.DMkey:
+            case ColumnTypeEnum.DMKey:
               values.Add(dmKey);
               break;
-            case ColumnTypeEnum.Beginstamp:
+            case ColumnTypeEnum.BeginStamp:
               values.Add(beginstamp);
               break;
-            case ColumnTypeEnum.Formid:
+            case ColumnTypeEnum.FormID:
               if ((idColumn == null) || (!idColumn.IsIdentifierColumn))
               {
                 values.Add(formID);
               }
               break;
             case ColumnTypeEnum.GUID:
-              value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+              value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
               if (value == null)
               {
                 values.Add(System.DBNull.Value);
@@ -197,7 +197,7 @@ namespace PritaNor.Blaise.Data.Provider
               }
               break;
             default:
-              value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+              value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
               if (value == null)
               {
                 values.Add(System.DBNull.Value);
@@ -220,22 +220,22 @@ namespace PritaNor.Blaise.Data.Provider
         {
           switch (column.ColumnType)
           {
-            case ColumnTypeEnum.Beginstamp:
+            case ColumnTypeEnum.BeginStamp:
               values.Add(beginstamp);
               break;
             // DMkey, Formid and GUID are skipped here; DMkey and Formid are bound in the
             // where-clause below.
-            case ColumnTypeEnum.DMkey:
+            case ColumnTypeEnum.DMKey:
               // do not add primary keys here, they are in the where-clause
               break;
-            case ColumnTypeEnum.Formid:
+            case ColumnTypeEnum.FormID:
               // do not add primary keys here, they are in the where-clause
               break;
             case ColumnTypeEnum.GUID:
               // do not handle GUIDS here
               break;
             default:
-              value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+              value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
               if (value == null)
               {
                 values.Add(System.DBNull.Value);
@@ -252,20 +252,20 @@ namespace PritaNor.Blaise.Data.Provider
         {
           switch (column.ColumnType)
           {
-            case ColumnTypeEnum.DMkey:
+            case ColumnTypeEnum.DMKey:
               values.Add(dmKey);
               break;
-            case ColumnTypeEnum.Beginstamp:
+            case ColumnTypeEnum.BeginStamp:
               // The where-clause matches the stored row by its old beginstamp, while the set part
               // above writes the new one.
               values.Add(oldBeginstamp);
               break;
-            case ColumnTypeEnum.Formid:
+            case ColumnTypeEnum.FormID:
               values.Add(formID);
               break;
             case ColumnTypeEnum.GUID:
               // Upper-cased like the insert so the key matches the stored GUID.
-              value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+              value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
               if (value == null)
               {
                 values.Add(System.DBNull.Value);
@@ -283,7 +283,7 @@ namespace PritaNor.Blaise.Data.Provider
               }
               break;
             default:
-              value = GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+              value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
               if (value == null)
               {
                 values.Add(System.DBNull.Value);

@@ -54,7 +54,7 @@ namespace PritaNor.Blaise.Data.Provider
                 // _primaryKey.
                 foreach (Index index in table.Indexes.Values)
                 {
-                    if (index.IndexType == Index.IndexTypeEnum.PrimaryKey)
+                    if (index.IndexType == Index.IndexTypeEnum.Primary)
                     {
                         this._primaryKey = index;
                         break;
@@ -227,7 +227,7 @@ namespace PritaNor.Blaise.Data.Provider
                     try
                     {
                         dbconnection = this._blaiseConnection.GetPooledConnection();
-                        DataModelInfoTableAdapter dataModelInfoTableAdapter = new DataModelInfoTableAdapter(this._blaiseConnection, this._dataInterface.GetFirstTableByType(Table.TableTypeEnum.DataModel), dbconnection.ConnectionBase);
+                        DataModelInfoTableAdapter dataModelInfoTableAdapter = new DataModelInfoTableAdapter(this._blaiseConnection, this._dataInterface.GetFirstTableByType(Table.TableTypeEnum.DataModelInfo), dbconnection.ConnectionBase);
                         this._dmKey = dataModelInfoTableAdapter.GetDataModelKey(dbconnection.ConnectionBase);
                     }
                     finally
@@ -426,9 +426,9 @@ namespace PritaNor.Blaise.Data.Provider
                     {
                         case Table.TableTypeEnum.Metadata:
                         case Table.TableTypeEnum.AuxFields:
-                        case Table.TableTypeEnum.DataModel:
+                        case Table.TableTypeEnum.DataModelInfo:
                         case Table.TableTypeEnum.ParaData:
-                        case Table.TableTypeEnum.TrigramNos:
+                        case Table.TableTypeEnum.TrigramNumber:
                         case Table.TableTypeEnum.Xml:
                             selectedTable.JoinType = JoinTypeEnum.Inner;
                             break;
@@ -789,7 +789,7 @@ namespace PritaNor.Blaise.Data.Provider
                 try
                 {
                     DataType dataType = (dataRecord.GetField(name) as IDataField).Value.DataType;
-                    if (dataType != DataType.Enumerated)
+                    if (dataType != DataType.Enumeration)
                     {
                         throw new ArgumentException(string.Format("Cannot use function {0} on item {1}, because {1} is not defined as an enumeration data type.", functionType.ToString(), name));
                     }
@@ -831,7 +831,7 @@ namespace PritaNor.Blaise.Data.Provider
             // table must exist.
             if (bestColumn.Table == null)
             {
-                if (this._dataInterface.DataPartitionType == DataPartitionTypeEnum.Generic)
+                if (this._dataInterface.DataPartitionType == DataPartitionTypeEnum.GenericStream)
                 {
                     columnTable = this._dataInterface.GetFirstTableByType(Table.TableTypeEnum.DataRow);
                 }
@@ -1022,7 +1022,7 @@ namespace PritaNor.Blaise.Data.Provider
                             }
                             else if (bestColumn.Table.TableType == Table.TableTypeEnum.Blocks && this._blaiseConnection.CommandBuilder.SupportsCaseWhenStatement)
                             {
-                                Column itemId = bestColumn.Table.Columns.GetFirstColumnByType(ColumnTypeEnum.ItemID);
+                                Column itemId = bestColumn.Table.Columns.GetFirstColumnByType(ColumnTypeEnum.ItemId);
                                 string tableAliasName = GetSelectedTable(bestColumn.Table.FullyQualifiedName, null).AliasName;
                                 if (itemId != null)
                                 {
@@ -1219,7 +1219,7 @@ namespace PritaNor.Blaise.Data.Provider
                             // A key column is used unless a DataModel table takes part and the
                             // column is the record date or audit trail id. Those columns do not
                             // link model rows to record rows.
-                            if (!((selectedTable.Table.TableType == Table.TableTypeEnum.DataModel) || (this._mainTable.Table.TableType == Table.TableTypeEnum.DataModel)) || !((column.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.RecordDate) || (column.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.AuditTrailId)))
+                            if (!((selectedTable.Table.TableType == Table.TableTypeEnum.DataModelInfo) || (this._mainTable.Table.TableType == Table.TableTypeEnum.DataModelInfo)) || !((column.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.RecordDate) || (column.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.AuditTrailId)))
                             {
                                 // The first usable key column creates the join; further key
                                 // columns are added to the same ON clause as AND conditions.
@@ -1248,7 +1248,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // literal.
                     if ((selectedTable.HasAdditionalJoinCondition) && (join != null) && (!string.IsNullOrWhiteSpace(selectedTable.FieldID)))
                     {
-                        join.AddCondition(string.Format("{0}.{1}", selectedTable.AliasName, selectedTable.Table.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.ItemID).Name), new Literal(this._blaiseConnection.CommandBuilder.GetDelimitedString(selectedTable.FieldID)));
+                        join.AddCondition(string.Format("{0}.{1}", selectedTable.AliasName, selectedTable.Table.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.ItemId).Name), new Literal(this._blaiseConnection.CommandBuilder.GetDelimitedString(selectedTable.FieldID)));
                     }
                 }
             }
@@ -1329,7 +1329,7 @@ namespace PritaNor.Blaise.Data.Provider
                     hasLastExpression = true;
                     switch (this._blaiseConnection.CommandBuilder.RowLimitType)
                     {
-                        case CommandBuilderBase.RowLimitTypeEnum.TopEnd:
+                        case CommandBuilderBase.RowLimitTypeEnum.Top:
                             if (statement.SingleQueryExpression.Offset != null)
                             {
                                 selectStatement.Limit = (int?)statement.SingleQueryExpression.Last.Value;
@@ -1339,10 +1339,10 @@ namespace PritaNor.Blaise.Data.Provider
                                 selectStatement.Select.AddTop(statement.SingleQueryExpression.Last.Value);
                             }
                             break;
-                        case CommandBuilderBase.RowLimitTypeEnum.EndOfStatement:
+                        case CommandBuilderBase.RowLimitTypeEnum.Limit:
                             selectStatement.Limit = (int?)statement.SingleQueryExpression.Last.Value;
                             break;
-                        case CommandBuilderBase.RowLimitTypeEnum.BeforeSelectColumns:
+                        case CommandBuilderBase.RowLimitTypeEnum.RowNum:
                             if (statement.SingleQueryExpression.Offset == null)
                             {
                                 selectStatement.Limit = (int?)statement.SingleQueryExpression.Last.Value;
@@ -1534,7 +1534,7 @@ namespace PritaNor.Blaise.Data.Provider
                             {
                                 throw new BlaiseDataProviderException("Cannot search on trigram, because the trigram table is missing in the data interface");
                             }
-                            if (this._dataInterface.GetFirstTableByType(Table.TableTypeEnum.TrigramNos) == null)
+                            if (this._dataInterface.GetFirstTableByType(Table.TableTypeEnum.TrigramNumber) == null)
                             {
                                 throw new BlaiseDataProviderException("Cannot search on trigram, because the trigram number table is missing in the data interface");
                             }
@@ -1581,7 +1581,7 @@ namespace PritaNor.Blaise.Data.Provider
                             this.BuildFromClause(selectStatement);
 
                             // Add an OR condition for each trigram of the padded search argument
-                            Column trigramColumn = trigramNosTable.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.TrigramData);
+                            Column trigramColumn = trigramNosTable.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.TrigramValue);
                             // The argument is upper-cased and padded with one space on each side,
                             // then cut into overlapping 3-character pieces, each ORed into WHERE.
                             // Example: "abc" gives " ABC " and the trigrams " AB", "ABC", "BC ".
@@ -2628,7 +2628,7 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                     throw new BlaiseDataProviderException(string.Format("No trigram table found for key {0} in the data interface", keyName));
                 }
-                Table trigramNosTable = dataInterface.GetFirstTableByType(Table.TableTypeEnum.TrigramNos);
+                Table trigramNosTable = dataInterface.GetFirstTableByType(Table.TableTypeEnum.TrigramNumber);
                 if (trigramNosTable == null)
                 {
                     throw new BlaiseDataProviderException("No trigram number table has been defined in the data interface");
@@ -2671,6 +2671,11 @@ namespace PritaNor.Blaise.Data.Provider
             return new List<StatementBase>();
         }
 
+        private List<StatementBase> BuildUpdateMetaTablesStatements(UpdateStatement statement, BlaiseParameterCollection parameters, ref int paramIndex)
+        {
+            return new List<StatementBase>();
+        }
+
         /// <summary>
         /// Builds a delete as a sequence that must run in this order. First, insert one marker row
         /// per record to delete into the audit table: a fresh guid plus the record key, selected
@@ -2681,7 +2686,7 @@ namespace PritaNor.Blaise.Data.Provider
         private List<StatementBase> BuildDeleteStatements(DeleteStatement statement, BlaiseParameterCollection parameters, ref int paramIndex, IDataRecord dataRecord)
         {
             List<StatementBase> dataSqlStatements = new List<StatementBase>();
-            if (this._dataInterface.DataPartitionType != DataPartitionTypeEnum.Generic)
+            if (this._dataInterface.DataPartitionType != DataPartitionTypeEnum.GenericStream)
             {
                 Table table = this._blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.Audit);
                 if (table != null)
