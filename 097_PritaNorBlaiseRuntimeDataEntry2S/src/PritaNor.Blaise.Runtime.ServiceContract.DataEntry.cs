@@ -1,6 +1,5 @@
 using PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
-using PritaNor.Blaise.Runtime.DataContract.Survey;
 using System;
 using PritaNor.Blaise.Runtime.DataEntry.BusinessLogic;
 using PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DataEntry.DoActions.PageResponseActions;
@@ -9,7 +8,6 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ServiceContract
 {
     using PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions;
     using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
-    using PritaNor.Blaise.Runtime.DataContract.Survey;
     using System;
     using PritaNor.Blaise.Runtime.DataEntry.BusinessLogic;
     using PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DataEntry.DoActions.PageResponseActions;

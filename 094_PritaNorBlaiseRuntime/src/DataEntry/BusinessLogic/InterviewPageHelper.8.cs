@@ -27,9 +27,9 @@ using PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition;
 using PritaNor.Blaise.Runtime.DataContract.Common.Language;
 using PritaNor.Blaise.Shared.Collections;
 using Expressions = PritaNor.Blaise.Layout.Expressions;
-using RenderExpressions = PritaNor.Blaise.Layout.RenderInformation.Expressions;
 using Rules = PritaNor.Blaise.Layout.Rules;
 using VariableTextDefinition = PritaNor.Blaise.Layout.RenderInformation.TextDefinitions.VariableTextDefinition;
+using ConstantTextDefinition = PritaNor.Blaise.Layout.RenderInformation.TextDefinitions.ConstantTextDefinition;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 {

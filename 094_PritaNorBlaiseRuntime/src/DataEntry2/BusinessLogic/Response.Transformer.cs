@@ -15,7 +15,6 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
     using Runtime.DataContract.Resource;
     using Runtime.DataContract.Rules;
     using RichText = Layout.TextMarkup.RichText;
-    using RoutingButtonKind = Runtime.DataContract.DataEntry2.Controls.RoutingButtonKind;
     using GroupErrorText = PritaNor.Blaise.Layout.Controls.GroupErrorText;
     using PageErrorText = PritaNor.Blaise.Layout.Controls.PageErrorText;
     using RouteItemsErrorText = PritaNor.Blaise.Layout.Controls.RouteItemsErrorText;

@@ -16,7 +16,6 @@ using LayoutShared = PritaNor.Blaise.Layout.Shared;
 using LayoutTextMarkup = PritaNor.Blaise.Layout.TextMarkup;
 using LayoutTypes = PritaNor.Blaise.Layout.Types;
 using TypeContracts = PritaNor.Blaise.Runtime.DataContract.Common.Values;
-using TypesShared = PritaNor.Blaise.Runtime.DataContract.Common.Values.Shared;
 
 namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 {

@@ -9,18 +9,6 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
   using PritaNor.Blaise.Runtime.DataContract.Layout;
   using PritaNor.Blaise.Runtime.Services.Shared;
 
-  using BaseControlModel = Layout.BaseControlModel;
-  using BaseControlModel2 = Layout.BaseControlModel2;
-  using ControlBindingModel = Layout.ControlBindingModel;
-  using ControlBindingModel2 = Layout.ControlBindingModel2;
-  using ControlPropertyDefinition = Layout.ControlPropertyDefinition;
-  using ControlPropertyDefinition2 = Layout.ControlPropertyDefinition2;
-  using ControlStrategyModel = Layout.ControlStrategyModel;
-  using ControlStrategyModel2 = Layout.ControlStrategyModel2;
-  using InstrumentLayout = Layout.InstrumentLayout;
-  using KeyboardDefinition = Layout.KeyboardDefinition;
-  using KeyboardDefinition2 = Layout.KeyboardDefinition2;
-  using PageLayout = Layout.PageLayout;
   using HorizontalAlignment = PritaNor.Blaise.Layout.Types.HorizontalAlignment;
 
   using PritaNor.Blaise.Layout.Controls;

@@ -24,7 +24,6 @@ using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using BaseControl = PritaNor.Blaise.Layout.Controls.BaseControl;
 using ParallelInfo = PritaNor.Blaise.Layout.RenderInformation.ParallelInfo;
-using PostPageCheckResult = PritaNor.Blaise.Runtime.DataContract.DataEntry2.PostPageCheckResult;
 
 #endregion
 
