@@ -6,6 +6,7 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using IHasLockID = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IHasLockID;
+using IHasLockTimeout = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IHasLockTimeout;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoDataResponseActions
 {

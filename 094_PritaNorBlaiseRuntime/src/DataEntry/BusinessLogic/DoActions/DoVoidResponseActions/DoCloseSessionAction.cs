@@ -14,6 +14,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
     using PritaNor.Blaise.Runtime.DataEntry2.ServerEvents;
     using CatiEndReason = PritaNor.Blaise.Runtime.DataContract.Cati.Enums.EndReason;
     using ICloseSessionAction = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.ICloseSessionAction;
+    using CloseSessionAction2 = PritaNor.Blaise.Runtime.DataContract.Rules.Actions.CloseSessionAction2;
 
     /// <summary>
     /// The do close session action class.

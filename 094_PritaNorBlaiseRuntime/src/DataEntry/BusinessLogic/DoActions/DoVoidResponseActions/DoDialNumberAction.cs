@@ -8,6 +8,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
     using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
     using System;
     using PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.State;
+    using SetDialedNumberAction201606 = PritaNor.Blaise.Runtime.DataContract.Cati.Actions.SetDialedNumberAction201606;
 
     /// <summary>
     /// The do dial number action class.

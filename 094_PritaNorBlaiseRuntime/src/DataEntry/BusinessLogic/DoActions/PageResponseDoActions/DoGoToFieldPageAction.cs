@@ -11,6 +11,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutSet;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutSetGroup;
 using PritaNor.Blaise.Runtime.Rules.IServiceContract;
+using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
 #endregion
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponseDoActions
@@ -80,7 +81,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
       var routeAction = CreateGoToFieldAction(Action.State, Action.InterviewData, Action.FieldName, out previousPageIndex);
       var rulesResponse = ((IRulesServiceMarch2016)CreateRulesProxy()).ExecuteRouteAction201603(routeAction);
       // Direction is Unknown because a jump may land before or after the current page.
-      FillPageResponseFromRulesResponse(rulesResponse, Action.State, RulesResponseFieldNameEmptyAction2(GetEndOfParallelResponse), response, previousPageIndex, NavigationDirection.Neutral, false, false, null, !_stayOnCustomPage);
+      FillPageResponseFromRulesResponse(rulesResponse, Action.State, new RulesResponseFieldNameEmptyAction2(GetEndOfParallelResponse), response, previousPageIndex, NavigationDirection.Neutral, false, false, null, !_stayOnCustomPage);
 
       // Runs only after a successful route call; the early return above skips it.
       CheckLockSessionContinuation();

@@ -72,7 +72,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
 
       // stateOnly is passed on so a response that carries state only can be filled without page
       // content.
-      FillPageResponseFromRulesResponse(rulesResponse, Action.State, RulesResponseFieldNameEmptyAction2(GetEndOfParallelResponse), pageResponse,
+      FillPageResponseFromRulesResponse(rulesResponse, Action.State, new RulesResponseFieldNameEmptyAction2(GetEndOfParallelResponse), pageResponse,
                                         previousPageIndex, navigationDirection, stateOnly);
 
       CheckLockSessionContinuation();

@@ -42,7 +42,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
     {
       var routeAction = CreateRouteAction(Action.State, Action.InterviewData);
       var rulesResponse = ((IRulesServiceMarch2016)CreateRulesProxy()).ExecuteRouteAction201603(routeAction);
-      FillPageResponseFromRulesResponse(rulesResponse, Action.State, RulesResponseFieldNameEmptyAction2(GetEndOfParallelResponse), response);
+      FillPageResponseFromRulesResponse(rulesResponse, Action.State, new RulesResponseFieldNameEmptyAction2(GetEndOfParallelResponse), response);
 
       CheckLockSessionContinuation();
     }

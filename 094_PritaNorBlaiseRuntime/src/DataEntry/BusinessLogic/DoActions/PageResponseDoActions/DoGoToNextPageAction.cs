@@ -15,6 +15,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.LayoutSet;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutSetGroup;
 using PritaNor.Blaise.Runtime.Rules.IServiceContract;
 using PritaNor.Blaise.Shared.Util;
+using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
 #endregion
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponseDoActions
@@ -73,7 +74,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
 
       // Direction is Forward and the index of the page being left is reported as the previous
       // page.
-      FillPageResponseFromRulesResponse(rulesResponse, Action.State, RulesResponseFieldNameEmptyAction2(GetEndOfParallelResponse), response, previousPageIndex, NavigationDirection.Forward);
+      FillPageResponseFromRulesResponse(rulesResponse, Action.State, new RulesResponseFieldNameEmptyAction2(GetEndOfParallelResponse), response, previousPageIndex, NavigationDirection.Forward);
 
       CheckLockSessionContinuation();
     }

@@ -12,6 +12,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutSet;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutSetGroup;
 using PritaNor.Blaise.Runtime.Rules.IServiceContract;
+using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
 
 #endregion
 

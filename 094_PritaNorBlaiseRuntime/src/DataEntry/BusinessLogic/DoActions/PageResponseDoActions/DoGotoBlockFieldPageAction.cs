@@ -9,6 +9,7 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using PritaNor.Blaise.Runtime.DataContract.Rules;
 using PritaNor.Blaise.Layout.Shared;
+using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponseDoActions
 {
