@@ -60,6 +60,9 @@ using PritaNor.Blaise.Runtime.DataContract.Common.Values;
 using NumberRange = PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues.NumberRange;
 using IHasRoleTexts = PritaNor.Blaise.Layout.RenderInformation.IHasRoleTexts;
 using ILookupInformation = PritaNor.Blaise.Data.Shared.ILookupInformation;
+using RouteItem = PritaNor.Blaise.Layout.RenderInformation.RouteItem;
+using ClassificationField = PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields.ClassificationField;
+using AnswerStatus = PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues.AnswerStatus;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 {

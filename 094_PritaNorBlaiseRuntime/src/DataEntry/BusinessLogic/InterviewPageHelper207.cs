@@ -69,6 +69,9 @@ using DataEntrySettingsInfo = PritaNor.Blaise.Layout.RenderInformation.DataEntry
 using LanguageInfo = PritaNor.Blaise.Layout.RenderInformation.LanguageInfo;
 using LayoutSetInfo = PritaNor.Blaise.Layout.RenderInformation.LayoutSetInfo;
 using LayoutSet = PritaNor.Blaise.Runtime.DataContract.Common.LayoutSet.LayoutSet;
+using DataEntrySettings = PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings.DataEntrySettings;
+using PageRefreshMode = PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings.PageRefreshMode;
+using Language = PritaNor.Blaise.Runtime.DataContract.Common.Language.Language;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 {

@@ -17,6 +17,9 @@ using PritaNor.Blaise.Runtime.Cati.IServiceContract;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Cati.Enums;
 using PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponseDoActions;
+using ProxyManager = PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.ProxyManager;
+using FieldData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FieldData;
+using VoidResponseAction2 = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.VoidResponseAction2;
 
 namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.State
 {

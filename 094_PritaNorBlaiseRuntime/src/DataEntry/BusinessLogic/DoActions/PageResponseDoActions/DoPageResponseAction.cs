@@ -46,6 +46,10 @@ using Action = PritaNor.Blaise.Layout.Actions.Action;
 using EventHandler = PritaNor.Blaise.Layout.Actions.EventHandler;
 using EndReason = PritaNor.Blaise.Runtime.DataContract.Cati.Enums.EndReason;
 using IBaseAction = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IBaseAction;
+using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
+using FormStatus = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FormStatus;
+using FieldOrigin = PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions.FieldOrigin;
+using ClassificationField = PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields.ClassificationField;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponseDoActions
 {
@@ -610,7 +614,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
             for (int i = submittedFieldNames.Count - 1; i >= 0; i--)
             {
                 FieldDefinition field = pageDefinition.FindFieldDefinition(submittedFieldNames[i]);
-                if (field != null && field.Origin == FieldOrigin.Questionnaire) // We need the last field on the page
+                if (field != null && field.Origin == FieldOrigin.Route) // We need the last field on the page
                 {
                     return submittedFieldNames[i];
                 }
