@@ -25,7 +25,13 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry
 		Existing,
 		/// <summary>Always accept the field.</summary>
 		[System.Runtime.Serialization.EnumMember]
-		Always
+		Always,
+		/// <summary>The start mode of CATI calls and of a start without a known assign mode.</summary>
+		[System.Runtime.Serialization.EnumMember]
+		Exclusive,
+		/// <summary>The start fields find the record but are not assigned to it.</summary>
+		[System.Runtime.Serialization.EnumMember]
+		DoNotAssignFields
 	}
 	/// <summary>Defines object reference that references a category.</summary>
 	/// <since version="Blaise 5.1" />

@@ -61,7 +61,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
         /// </summary>
         private static string GetCategoryKey(string fileName, string typeName, IntegerAnswerValue value)
         {
-            if (value.Status == AnswerStatus.Ok)
+            if (value.Status == AnswerStatus.Normal)
             {
                 return GetCategoryKey(fileName, typeName, value.AnswerValue.Value);
             }

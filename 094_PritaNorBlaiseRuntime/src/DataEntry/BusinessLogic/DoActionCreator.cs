@@ -47,7 +47,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
                         result = new DoActions.PageResponseDoActions.DoGoToPreviousPageAction(gotopreviouspageaction, useDirectAccess) as DoActions.IDoAction<S>;
                     }
                     break;
-                case ActionType.GoToEndPage:
+                case ActionType.GoToEnd:
                     var gotoendpageaction = action as GoToEndPageAction;
                     if (gotoendpageaction != null)
                     {
@@ -166,7 +166,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
                             new DoActions.DoDataRowsResponseActions.DoReadExternalRecordsAction(readexternalrecordsaction) as DoActions.IDoAction<S>;
                     }
                     break;
-                case ActionType.MultiPageAction:
+                case ActionType.MultiPage:
                     var multipageaction = action as MultiPageAction;
                     if (multipageaction != null)
                     {
@@ -290,7 +290,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
                         result = new DoActions.PageResponseDoActions.DoGoToPreviousPageAction(gotopreviouspageaction, useDirectAccess) as DoActions.IDoAction2<S>;
                     }
                     break;
-                case ActionType3.GoToEndPage:
+                case ActionType3.GoToEnd:
                     var gotoendpageaction = action as IGoToEndPageAction;
                     if (gotoendpageaction != null)
                     {
@@ -371,7 +371,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
                             new DoActions.PageResponseDoActions.DoSelectRecordAction(selectrecordaction, useDirectAccess) as DoActions.IDoAction2<S>;
                     }
                     break;
-                case ActionType3.MultiPageAction:
+                case ActionType3.MultiPage:
                     var multipageaction = action as IMultiPageAction;
                     if (multipageaction != null)
                     {
@@ -387,13 +387,13 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
                     break;
                 // GototBlockFieldPage and GotoGroupPage exist only in this switch. Create has no
                 // cases for them.
-                case ActionType3.GotoBlockFieldPage:
+                case ActionType3.GotoBlockField:
                     var gotoBlockFieldPageAction = action as IGotoBlockFieldPageAction;
                     if (gotoBlockFieldPageAction != null) {
                         result = new DoActions.PageResponseDoActions.DoGotoBlockFieldPageAction(gotoBlockFieldPageAction, useDirectAccess) as DoActions.IDoAction2<S>;
                     }
                     break;
-                case ActionType3.GotoGroupPage:
+                case ActionType3.GotoGroup:
                     var gotoGroupPageAction = action as IGotoGroupPageAction;
                     if (gotoGroupPageAction != null) {
                         result = new DoActions.PageResponseDoActions.DoGotoGroupPageAction(gotoGroupPageAction, useDirectAccess) as DoActions.IDoAction2<S>;

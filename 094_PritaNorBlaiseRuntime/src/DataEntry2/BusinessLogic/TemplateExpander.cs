@@ -947,7 +947,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                                     // Special answers are hidden only when the field holds data
                                     // and is either not yet visited or already answered, as the
                                     // settings require.
-                                    if (field != null && field.AnswerStatus != AnswerStatus.NoData &&
+                                    if (field != null && field.AnswerStatus != AnswerStatus.Empty &&
                                         (settings.HideSpecialAnswerFirstTime && !field.IsVisited ||
                                         settings.HideSpecialAnswerWhenResponse && field.AnswerStatus == AnswerStatus.Ok))
                                     {
