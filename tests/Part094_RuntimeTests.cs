@@ -3,11 +3,15 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.IO.Compression;
 using System.Reflection;
 using System.ServiceModel;
+using System.Xml.Serialization;
 using Microsoft.CSharp;
 using PritaNor.Blaise.Alien.Shared;
 using PritaNor.Blaise.Layout.Expressions;
+using PritaNor.Blaise.Layout.InstrumentDefinition;
+using PritaNor.Blaise.Layout.InstrumentDefinition.XmlSerializers;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
@@ -116,6 +120,29 @@ public class CalculatorClient : ClientBase<ICalculator>, ICalculator
             Assert.Same(first, fields.FieldData[0]);
             Assert.Same(data.Fields.FieldPropertyDefinitions, fields.FieldPropertyDefinitions);
             Assert.Null(extract.Invoke(null, new object[] { new InterviewData(), page }));
+        }
+
+        public static IEnumerable<object[]> StreamedDefinitions()
+        {
+            yield return new object[] { PageDefinitionSerializer.GetXmlSerializer(), new PageDefinition() };
+            yield return new object[] { CustomPageDefinitionSerializer.GetXmlSerializer(), new CustomPageDefinition() };
+            yield return new object[] { DatamodelDefinitionSerializer.GetXmlSerializer(), new DatamodelDefinition() };
+        }
+
+        [Theory]
+        [MemberData(nameof(StreamedDefinitions))]
+        public void AStreamedDefinitionIsReadBackFromItsZippedXml(XmlSerializer serializer, object definition)
+        {
+            var zipped = new MemoryStream();
+            using (var zip = new GZipStream(zipped, CompressionMode.Compress))
+            {
+                serializer.Serialize(zip, definition);
+            }
+
+            using (var zip = new GZipStream(new MemoryStream(zipped.ToArray()), CompressionMode.Decompress))
+            {
+                Assert.IsType(definition.GetType(), serializer.Deserialize(zip));
+            }
         }
     }
 }

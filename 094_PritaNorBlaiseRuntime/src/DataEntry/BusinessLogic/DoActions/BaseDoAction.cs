@@ -2,6 +2,7 @@ using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Layout.InstrumentDefinition;
+using PritaNor.Blaise.Layout.InstrumentDefinition.XmlSerializers;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.Rules;
