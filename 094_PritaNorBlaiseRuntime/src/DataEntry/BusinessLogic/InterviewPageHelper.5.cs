@@ -334,7 +334,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
                 // category answer types
                 switch (f.ValueType.DataType)
                 {
-                    case MetaDataType.Enum:
+                    case MetaDataType.Enumeration:
                     case MetaDataType.Set:
                         var categoryField
                           = new CategoryField(f.Name, f.ValueType

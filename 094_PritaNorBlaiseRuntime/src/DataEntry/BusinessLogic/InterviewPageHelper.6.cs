@@ -49,7 +49,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
                             PritaNor.Blaise.Runtime.DataContract.Rules.ValidationErrors.CheckValidationError2 checkError = error as PritaNor.Blaise.Runtime.DataContract.Rules.ValidationErrors.CheckValidationError2;
                             // Any check kind other than CheckKind.Check is reported as a soft
                             // check, so a new CheckKind member would silently become a soft check.
-                            e.ErrorKind = checkError.Kind == PritaNor.Blaise.Runtime.DataContract.Rules.ValidationErrors.CheckKind.Check ? PritaNor.Blaise.Layout.RenderInformation.ErrorKind.Check : PritaNor.Blaise.Layout.RenderInformation.ErrorKind.SoftCheck;
+                            e.ErrorKind = checkError.Kind == PritaNor.Blaise.Runtime.DataContract.Rules.ValidationErrors.CheckKind.Check ? PritaNor.Blaise.Layout.RenderInformation.ErrorKind.Check : PritaNor.Blaise.Layout.RenderInformation.ErrorKind.Signal;
                             e.Name = checkError.Name;
                             
 							// InvolvedFields is copied in source order, and each entry keeps its

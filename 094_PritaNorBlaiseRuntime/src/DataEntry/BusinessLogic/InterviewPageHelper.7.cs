@@ -147,13 +147,13 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
         {
             switch(value.Kind)
             {
-                case RangeLimitKind.MinusInfinity:
+                case RangeLimitKind.NegativeInfinity:
                     // new decimal(-1, -1, -1, true, 0) is decimal.MinValue, used to stand for an
                     // open lower bound, since the contract range carries plain decimals with no
                     // infinity kind.
                     return new decimal(-1, -1, -1, true, (byte)0);
 
-                case RangeLimitKind.Value:
+                case RangeLimitKind.Number:
                     return value.Value;
 
                 default:
@@ -240,7 +240,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 					FillStringField ((IStringType)baseFieldDefinition.ValueType, validatedField, field as IStringField);
 				}
 			break;
-			case DataType.Double:
+			case DataType.Real:
 				if (baseFieldDefinition.ValueType is IRealType)
 				{
 					field = new DoubleField ();

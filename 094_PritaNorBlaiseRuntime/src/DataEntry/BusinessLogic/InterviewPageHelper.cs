@@ -735,7 +735,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
           }
 
           break;
-        case ControlKind.Table:
+        case ControlKind.TableControl:
 
           var table = container as TableControl;
 

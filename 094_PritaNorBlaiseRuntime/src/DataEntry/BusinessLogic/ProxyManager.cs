@@ -176,7 +176,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 
 						// FallBack keeps the remote proxy but tells the caller to fall back; URL
 						// run mode goes local.
-						if (hasRunMode != null && hasRunMode.RunMode == RunMode.FallBack)
+						if (hasRunMode != null && hasRunMode.RunMode == RunMode.ThickClientWithFallback)
 						{
 							useFallBack = true;
 						}

@@ -827,7 +827,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         }
                         break;
 
-                    case ControlKind.Table:
+                    case ControlKind.TableControl:
                         ReplaceRuntimeContainers((control as TableControl).Children, renderState);
                         break;
 

@@ -174,7 +174,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                     HideSpecialAnswerFirstTime = settings.HideSpecialAnswerFirstTime,
                     HideSpecialAnswerWhenResponse = settings.HideSpecialAnswerWhenResponse,
                     PageRefreshMode = (PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings.PageRefreshMode)Enum.Parse(typeof(PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings.PageRefreshMode), Enum.GetName(typeof(PritaNor.Blaise.Instrument.Settings.PageRefreshMode), settings.PageRefreshMode)),
-                    SolveErrorsImmediately = settings.ErrorsReachabilityInfluence == ErrorsReachabilityInfluence.Immediate
+                    SolveErrorsImmediately = settings.ErrorsReachabilityInfluence == ErrorsReachabilityInfluence.MustBeSolvedImmediately
                 };
         }
 
