@@ -420,7 +420,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
                 // definition, falls back to a definition that inherits its font from the
                 // containing layout.
                 var control2 = control as IHasFont;
-                var fontRuleFeature = new StyleableFontDefinition(inheritsFontDefinitionFromContainingLayout: true);
+                var fontRuleFeature = new StyleableFontDefinition(initDefault: false);
 
                 // The FontDefinition of FontName is checked for null but FontName itself is not,
                 // so every IHasFont control reaching this point is expected to have a FontName.
