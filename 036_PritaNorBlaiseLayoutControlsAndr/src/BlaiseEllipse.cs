@@ -115,11 +115,11 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             float height = 0;
             switch(_measuredControl.Width.UnitType)
             {
-                case UnitType.Trim:
+                case UnitType.Auto:
                     if (Background != null)
                             width = Background.IntrinsicWidth;
                     break;
-                case UnitType.Pixels:
+                case UnitType.Pixel:
                         width = _measuredControl.Width.Value;
                     break;
                 case UnitType.Percentage:
@@ -129,11 +129,11 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
             switch (_measuredControl.Height.UnitType)
             {
-                case UnitType.Trim:
+                case UnitType.Auto:
                     if (Background != null)
                             height = Background.IntrinsicHeight;
                     break;
-                case UnitType.Pixels:
+                case UnitType.Pixel:
                         height = _measuredControl.Height.Value;
                     break;
                 case UnitType.Percentage:

@@ -108,7 +108,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             _borderColor = AndroidConverter.ConvertColor(table.BorderColor);
             _borderWidth = table.BorderWidth;
 
-            _base.ControlKind = ControlKind.Table;
+            _base.ControlKind = ControlKind.TableControl;
 
             // Content is built last because CreateContent(ITable) writes into _base.Cells, which
             // must already be sized columns by rows.
@@ -151,7 +151,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             {
                 case CellGridKind.Cell:
                     measuredRow.Height = new GridUnit { UnitType = GridUnitType.Relative };
-                    _base.Height = new Unit { UnitType = UnitType.Relative };
+                    _base.Height = new Unit { UnitType = UnitType.Stretch };
                     break;
                 case CellGridKind.Control:
                     measuredRow.Height = new GridUnit { UnitType = GridUnitType.Auto };
@@ -162,7 +162,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
             _base.Cells = new MeasuredGridCell[1, 1];
 
-            _base.Width = new Unit { UnitType = UnitType.Relative, Value = 1 };
+            _base.Width = new Unit { UnitType = UnitType.Stretch, Value = 1 };
 
             // Only the inner Control grid builds content; the outer Cell grid is filled by
             // CreateContent(ITable) through CreateCellGrid.

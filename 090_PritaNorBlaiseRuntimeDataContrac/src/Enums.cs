@@ -17,11 +17,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Stretch,
         [EnumMember]
         Percentage,
-
-        // The names 036 and 041 use for the units above
-        Pixels = Pixel, Absolute = Pixel, Star = Stretch,
-        // The names 036 uses: sizes in units, sizes to the content, a share of the room
-        Unit = Pixel, Length = Pixel, Fixed = Pixel, Content = Auto, Fit = Auto, Trim = Auto, Relative = Stretch
     }
 
     /// <summary>
@@ -161,9 +156,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Both,
         [EnumMember]
         Auto,
-
-        // The name 041 uses
-        Automatic = Auto
     }
 
     /// <summary>
@@ -200,7 +192,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Both,
         [EnumMember]
         None,
-        Left = TopLeft, Top = TopLeft, Bottom = BottomRight
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -214,7 +205,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Bottom,
         [EnumMember]
         Stretch,
-        Middle = Center
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]
@@ -237,9 +227,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Visible,
         [EnumMember]
         Auto,
-
-        // The name 036 and 041 use
-        Required = Visible
     }
 
     /// <summary>
@@ -258,7 +245,6 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Both,
         [EnumMember]
         Unspecified,
-        NoLines = None, RowsLines = Horizontal, ColumnsLines = Vertical, ColumnsRowsLines = Both
     }
 
     /// <summary>
@@ -325,7 +311,5 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
 	/// This enum is also not serialized; each concrete custom property class returns exactly one
 	/// member.
 	/// </summary>
-	public enum CustomPropertyType{Boolean, Brush, Color, CornerRadius, Double, GridType, HorizontalAlignment, Int, LineStyle, Orientation, ScrollBarVisibility, String, Thickness, TickPlacement, Unit, VerticalAlignment, Visibility,
-		// The names 092 uses
-		CustomString = String, CustomBoolean = Boolean, CustomBrush = Brush, CustomColor = Color, CustomCornerRadius = CornerRadius, CustomDouble = Double}
+	public enum CustomPropertyType{Boolean, Brush, Color, CornerRadius, Double, GridType, HorizontalAlignment, Int, LineStyle, Orientation, ScrollBarVisibility, String, Thickness, TickPlacement, Unit, VerticalAlignment, Visibility,}
 }

@@ -77,7 +77,7 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
 
             DataField retVal;
 
-            Layout.RenderInformation.ObjectDefinitions.FieldOrigin fieldOrigin = Layout.RenderInformation.ObjectDefinitions.FieldOrigin.Original;
+            Layout.RenderInformation.ObjectDefinitions.FieldOrigin fieldOrigin = Layout.RenderInformation.ObjectDefinitions.FieldOrigin.Route;
             if (baseField is IHasOrigin)
             {
                 // The engine's origin is mapped to the layout origin by enum member name, so both
@@ -529,11 +529,11 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
                     // as a soft error.
                     if (checkErrorElement.Severity == CheckSeverity.InRange)
                     {
-                        retVal.ErrorKind = ErrorKind.Warning;
+                        retVal.ErrorKind = ErrorKind.Signal;
                     }
                     else
                     {
-                        retVal.ErrorKind = ErrorKind.SoftError;
+                        retVal.ErrorKind = ErrorKind.Signal;
                     }
                     retVal.Name = checkErrorElement.Name;
                     retVal.Message = checkErrorElement.Message;
@@ -549,7 +549,7 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
 
                     break;
                 case KindOfError.Range:
-                    retVal.ErrorKind = ErrorKind.RangeError;
+                    retVal.ErrorKind = ErrorKind.RangeCheck;
 
                     // The message text is fixed English with the out of range value appended; a
                     // null value leaves just the prefix.
@@ -576,11 +576,11 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
                     var checkErrorElement = errorElement as CheckErrorElement2;
                     if (checkErrorElement.Severity == CheckSeverity.InRange)
                     {
-                        retVal.ErrorKind = ErrorKind.Warning;
+                        retVal.ErrorKind = ErrorKind.Signal;
                     }
                     else
                     {
-                        retVal.ErrorKind = ErrorKind.SoftError;
+                        retVal.ErrorKind = ErrorKind.Signal;
                     }
                     retVal.Name = checkErrorElement.Name;
                     if (checkErrorElement.RoleTexts != null)
@@ -604,7 +604,7 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
 
                     break;
                 case KindOfError.Range:
-                    retVal.ErrorKind = ErrorKind.RangeError;
+                    retVal.ErrorKind = ErrorKind.RangeCheck;
 
                     retVal.Message = "A range error occurred: " + ExtractBaseObjectStringValue(((RangeErrorElement2)errorElement).OutOfRangeValue);
 

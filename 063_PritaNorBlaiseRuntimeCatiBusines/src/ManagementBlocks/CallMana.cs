@@ -66,7 +66,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
             get
             {
                 var value = _dataRecord.GetFieldValue<IIntegerValue>(FieldNames.CallManaNrOfCall);
-                if (value != null && value.AnswerStatus == AnswerStatus.Regular)
+                if (value != null && value.AnswerStatus == AnswerStatus.Response)
                 {
                     return (int)value.Value;
                 }
@@ -87,7 +87,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
             get
             {
                 var value = _dataRecord.GetFieldValue<IDateValue>(FieldNames.CallManaFirstDay);
-                if (value != null && value.AnswerStatus == AnswerStatus.Regular)
+                if (value != null && value.AnswerStatus == AnswerStatus.Response)
                 {
                     return value.Value;
                 }

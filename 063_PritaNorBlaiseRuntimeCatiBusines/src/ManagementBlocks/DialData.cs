@@ -34,7 +34,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
             get
             {
                 var value = _block.GetFieldValue<IEnumerationValue>(FieldNames.DialDataWeekDay);
-                if (value != null && value.AnswerStatus == AnswerStatus.Regular)
+                if (value != null && value.AnswerStatus == AnswerStatus.Response)
                 {
                     // The stored enumeration value is cast straight to WeekDay, so their numbering
                     // must match.
@@ -58,7 +58,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.ManagementBlocks
             get
             {
                 var value = _block.GetFieldValue<ITimeValue>(FieldNames.DialDataDialTime);
-                if (value != null && value.AnswerStatus == AnswerStatus.Regular)
+                if (value != null && value.AnswerStatus == AnswerStatus.Response)
                 {
                     return value.Value;
                 }

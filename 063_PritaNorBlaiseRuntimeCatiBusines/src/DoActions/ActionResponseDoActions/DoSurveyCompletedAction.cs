@@ -156,7 +156,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
             if (currentDataRecordSource != null && currentDataRecordSource.Source == RecordSource.SessionService)
             {
                 var callResult = currentDataRecordSource.DataRecord.GetFieldValue<IEnumerationValue>("CatiMana.CatiCall.CallResult");
-                if (callResult != null && callResult.AnswerStatus == AnswerStatus.HasAnswer)
+                if (callResult != null && callResult.AnswerStatus == AnswerStatus.Response)
                 {
                     // Cast straight to Treatment with no offset, unlike the +1 applied to integer
                     // override results in GetOverrideDialResult.
@@ -166,7 +166,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
 
             // needFlip is true only when a finished step ran on the main instrument itself. A step
             // on any other instrument is read with false, as is the earlier read above.
-            var needFlip = (Action.GetCompletedSurvey().EndReason == EndReason.Finished) && Action.GetCompletedSurvey().CompletedInstrumentId.Equals(Action.MainInstrumentId);
+            var needFlip = (Action.GetCompletedSurvey().EndReason == EndReason.Completed) && Action.GetCompletedSurvey().CompletedInstrumentId.Equals(Action.MainInstrumentId);
             MainDataRecordSource = GetDataRecord(MainDataModel, Action.MainInstrumentId, this.Action.GetCompletedSurvey().MainPrimaryKeyValue, MainInstrumentConfiguration.ServerParkName, needFlip);
             // Without the main record nothing is updated, and the action closes with an error
             // result.
@@ -185,7 +185,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
 
             // This branch uses completedSurveyTreatment, which may come from the data model. The
             // aborted branch below checks only the configured CompletedSurveyTreatment.
-            if (Action.GetCompletedSurvey().EndReason == EndReason.Finished)
+            if (Action.GetCompletedSurvey().EndReason == EndReason.Completed)
             {
                 if (completedSurveyTreatment != null)
                 {
@@ -226,7 +226,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                             var appointmentInfo = string.Empty; // when completing with other treatments there can't be an appointment, so pass empty string
                             var assistantName = string.Empty;   // there is no way to get the assistant name, so pass empty string
                             var writeToHistFieldData = GetWriteToHistFieldData(MainDataRecordSource.DataRecord);
-                            DaybatchFile.UpdateDialHistory(Action.MainInstrumentId, dbEntry.PrimaryKey, origCallNumber, origDialNumber, origBusyDials, catiMana, GetDialHistoryStatus(completedSurveyTreatment.Value, EndReason.Finished), appointmentInfo, assistantName, writeToHistFieldData, string.Empty);                            
+                            DaybatchFile.UpdateDialHistory(Action.MainInstrumentId, dbEntry.PrimaryKey, origCallNumber, origDialNumber, origBusyDials, catiMana, GetDialHistoryStatus(completedSurveyTreatment.Value, EndReason.Completed), appointmentInfo, assistantName, writeToHistFieldData, string.Empty);                            
                         }
                         else
                         {
@@ -274,7 +274,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 }
 
                 // On a timeout the reset above runs before the logout report.
-                if (Action.GetCompletedSurvey().EndReason == EndReason.Timeout)
+                if (Action.GetCompletedSurvey().EndReason == EndReason.Expired)
                 {
                     ReportUserLogout();
                 }
@@ -341,7 +341,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
         {
             switch (endReason)
             {
-                case EndReason.Finished:
+                case EndReason.Completed:
                     switch (treatment)
                     {
                         case Treatment.Questionnaire:
@@ -363,7 +363,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                         default:
                             return "Aborted dial survey";
                     }
-                case EndReason.Timeout:
+                case EndReason.Expired:
                     switch(treatment)
                     {
                         case Treatment.Questionnaire:
@@ -492,7 +492,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 var appointmentInfo = string.Empty; // when completing with questionnaire there can't be an appointment, so pass empty string                    
                 var assistantName = string.Empty; // when completing with a questionnaire the assistantName is unknown, so pass empty string
                 var writeToHistFieldData = GetWriteToHistFieldData(this.MainDataRecordSource.DataRecord);
-                DaybatchFile.UpdateDialHistory(dbEntry.InstrumentId, dbEntry.PrimaryKey, callNumber, dialNumber, busyDials, catiMana, GetDialHistoryStatus(Treatment.Questionnaire, EndReason.Finished), appointmentInfo, 
+                DaybatchFile.UpdateDialHistory(dbEntry.InstrumentId, dbEntry.PrimaryKey, callNumber, dialNumber, busyDials, catiMana, GetDialHistoryStatus(Treatment.Questionnaire, EndReason.Completed), appointmentInfo, 
                     assistantName, writeToHistFieldData, string.Empty);                    
             }
             else
@@ -641,7 +641,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 var appointmentInfo = this.GetAppointmentInfo(catiMana);
                 var assistantName = string.Empty; // assistant name is not know when you get an appointment, because it's not saved in the data
                 var writeToHistFieldData = GetWriteToHistFieldData(this.MainDataRecordSource.DataRecord);
-                DaybatchFile.UpdateDialHistory(Action.MainInstrumentId, dbEntry.PrimaryKey, origCallNumber, origDialNumber, origBusyDials, catiMana, GetDialHistoryStatus(Treatment.Appointment, EndReason.Finished), appointmentInfo, 
+                DaybatchFile.UpdateDialHistory(Action.MainInstrumentId, dbEntry.PrimaryKey, origCallNumber, origDialNumber, origBusyDials, catiMana, GetDialHistoryStatus(Treatment.Appointment, EndReason.Completed), appointmentInfo, 
                     assistantName, writeToHistFieldData, string.Empty);                    
             }
             else
@@ -1150,12 +1150,12 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                                 }
 
                                 IDataField dataField = field as IDataField;
-                                if (dataField.Value.AnswerStatus == AnswerStatus.HasAnswer)
+                                if (dataField.Value.AnswerStatus == AnswerStatus.Response)
                                 {
                                     writeToHistFieldData += string.Format("<Field Name=\"{0}\" Status=\"Response\" Value=\"{1}\"/>",
                                         fieldName, PritaNor.Blaise.Data.DataValues.Convert.ToUntypedString(dataField.Value));
                                 }
-                                else if (dataField.Value.AnswerStatus == AnswerStatus.SpecialAnswerSet)
+                                else if (dataField.Value.AnswerStatus == AnswerStatus.SpecialAnswer)
                                 {
                                     writeToHistFieldData += string.Format("<Field Name=\"{0}\" Status=\"SpecialAnswer\" SpecialAnswer=\"{1}\"/>", fieldName, dataField.Value.SpecialAnswer);
                                 }
@@ -1224,7 +1224,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
             if (!string.IsNullOrEmpty(appointTypeField))
             {
                 var appointValue = CompletedDataRecordSource.DataRecord.GetFieldValue<IEnumerationValue>(appointTypeField);
-                if (appointValue != null && appointValue.AnswerStatus == AnswerStatus.HasAnswer)
+                if (appointValue != null && appointValue.AnswerStatus == AnswerStatus.Response)
                 {
                     appointType = (AppointType)appointValue.Value;
                 }
@@ -1237,7 +1237,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 catiMana.CatiAppoint.AppointType = appointType;
 
                 var dateStartValue = CompletedDataRecordSource.DataRecord.GetFieldValue<IDateValue>(dateStartField);
-                if (dateStartValue != null && dateStartValue.AnswerStatus == AnswerStatus.HasAnswer)
+                if (dateStartValue != null && dateStartValue.AnswerStatus == AnswerStatus.Response)
                 {
                     catiMana.CatiAppoint.DateStart = dateStartValue.Value;
                 }
@@ -1245,7 +1245,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 if (this.EndDateMayBeRelevant(appointType))
                 {
                     var dateEndValue = CompletedDataRecordSource.DataRecord.GetFieldValue<IDateValue>(dateEndField);
-                    if (dateEndValue != null && dateEndValue.AnswerStatus == AnswerStatus.HasAnswer)
+                    if (dateEndValue != null && dateEndValue.AnswerStatus == AnswerStatus.Response)
                     {
                         catiMana.CatiAppoint.DateEnd = dateEndValue.Value;
                     }
@@ -1254,7 +1254,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 if (this.StartTimeMayBeRelevant(appointType))
                 {
                     var timeStartValue = CompletedDataRecordSource.DataRecord.GetFieldValue<ITimeValue>(timeStartField);
-                    if (timeStartValue != null && timeStartValue.AnswerStatus == AnswerStatus.HasAnswer)
+                    if (timeStartValue != null && timeStartValue.AnswerStatus == AnswerStatus.Response)
                     {
                         catiMana.CatiAppoint.TimeStart = timeStartValue.Value;
                     }
@@ -1263,7 +1263,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                 if (this.EndTimeMayBeRelevant(appointType))
                 {
                     var timeEndValue = CompletedDataRecordSource.DataRecord.GetFieldValue<ITimeValue>(timeEndField);
-                    if (timeEndValue != null && timeEndValue.AnswerStatus == AnswerStatus.HasAnswer)
+                    if (timeEndValue != null && timeEndValue.AnswerStatus == AnswerStatus.Response)
                     {
                         catiMana.CatiAppoint.TimeEnd = timeEndValue.Value;
                     }
@@ -1274,7 +1274,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                     var weekDaysValue = CompletedDataRecordSource.DataRecord.GetFieldValue<ISetValue>(weekDaysField);
                     if (weekDaysValue != null)
                     {
-                        if (weekDaysValue != null && weekDaysValue.AnswerStatus == AnswerStatus.HasAnswer)
+                        if (weekDaysValue != null && weekDaysValue.AnswerStatus == AnswerStatus.Response)
                         {
                             catiMana.CatiAppoint.WeekDays =
                                 weekDaysValue.Value.Select(t => (WeekDay)t).ToList();                        
@@ -1350,7 +1350,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
             if (!string.IsNullOrEmpty(DialResultField))
             {
                 var dialResultField = CompletedDataRecordSource.DataRecord.GetFieldValue<IEnumerationValue>(DialResultField);
-                if (dialResultField.AnswerStatus == AnswerStatus.HasAnswer)
+                if (dialResultField.AnswerStatus == AnswerStatus.Response)
                 {
                     dialResult = (Treatment)dialResultField.Value;
                 }
