@@ -60,6 +60,9 @@ using PritaNor.Blaise.Runtime.DataContract.Common.Values;
 using NumberRange = PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues.NumberRange;
 using IHasRoleTexts = PritaNor.Blaise.Layout.RenderInformation.IHasRoleTexts;
 using ILookupInformation = PritaNor.Blaise.Data.Shared.ILookupInformation;
+using RouteItem = PritaNor.Blaise.Layout.RenderInformation.RouteItem;
+using ClassificationField = PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields.ClassificationField;
+using AnswerStatus = PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues.AnswerStatus;
 
 namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 {
@@ -144,13 +147,13 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
         {
             switch(value.Kind)
             {
-                case RangeLimitKind.MinusInfinity:
+                case RangeLimitKind.NegativeInfinity:
                     // new decimal(-1, -1, -1, true, 0) is decimal.MinValue, used to stand for an
                     // open lower bound, since the contract range carries plain decimals with no
                     // infinity kind.
                     return new decimal(-1, -1, -1, true, (byte)0);
 
-                case RangeLimitKind.Value:
+                case RangeLimitKind.Number:
                     return value.Value;
 
                 default:
@@ -237,7 +240,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 					FillStringField ((IStringType)baseFieldDefinition.ValueType, validatedField, field as IStringField);
 				}
 			break;
-			case DataType.Double:
+			case DataType.Real:
 				if (baseFieldDefinition.ValueType is IRealType)
 				{
 					field = new DoubleField ();
