@@ -47,6 +47,14 @@ namespace PritaNor.Blaise.Data.DataStructure
         }
 
         /// <summary>
+        /// makes an FieldData that carries only the field name (the upload's key field list).
+        /// </summary>
+        public static BaseEngine.FieldData ToFieldData(string fieldName)
+        {
+            return new BaseEngine.FieldData() { BasicFieldDefinition = new BasicFieldDefinition() { Name = fieldName } };
+        }
+
+        /// <summary>
         /// Set a target value with an datavalues FieldData
         /// </summary>
         /// <param name="target"></param>

@@ -26,6 +26,9 @@ namespace PritaNor.Blaise.Shared.App
     using DataState = PritaNor.Blaise.Runtime.DataContract.Common.State.DataState;
     using FieldData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FieldData;
     using IEnumerationType = PritaNor.Blaise.Meta.Runtime.Types.IEnumerationType;
+    using Convert = System.Convert;
+    using DataFactory = PritaNor.Blaise.Runtime.RulesEngine.DataFactory;
+    using AnswerStatus = PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues.AnswerStatus;
     #endregion
 
     internal static class Download
@@ -49,7 +52,7 @@ namespace PritaNor.Blaise.Shared.App
 
                 // The record table is looked up by type. The first matching table and column are
                 // used.
-                var recordColumn = connection.DataInterface.GetFirstTableByType(PritaNor.Blaise.Data.Interface.Table.TableTypeEnum.RecordTable).GetFirstColumnByType(ColumnTypeEnum.Record);
+                var recordColumn = connection.DataInterface.GetFirstTableByType(PritaNor.Blaise.Data.Interface.Table.TableTypeEnum.Data).GetFirstColumnByType(ColumnTypeEnum.RecordStream);
 
                 // A record-type column in the record table switches the query to stores mode. That
                 // mode only adds the collect mode to the columns the server returns.
@@ -115,7 +118,7 @@ namespace PritaNor.Blaise.Shared.App
                     // Go through all records in collection.
                     foreach (var dr in datarows)
                     {
-                        PritaNor.Blaise.Data.Shared.ValidationStatus status = PritaNor.Blaise.Data.Shared.ValidationStatus.NotValidated;
+                        PritaNor.Blaise.Data.Shared.ValidationStatus status = PritaNor.Blaise.Data.Shared.ValidationStatus.NotChecked;
                         ndex = 0;
                         // Reset per row so that one row's stream, notes or status never carries
                         // into the next.
@@ -129,7 +132,7 @@ namespace PritaNor.Blaise.Shared.App
                             // value would index past the end of columns.
                             switch (columns[ndex].ColumnType)
                             {
-                                case ColumnType2.NOTE:
+                                case ColumnType2.TextData:
                                     // Notes stay null when the note column has no answer value.
                                     // The write then receives null notes.
                                     if (((d as DataValueCell).Value as StringAnswerValue).AnswerValue != null)
@@ -138,15 +141,15 @@ namespace PritaNor.Blaise.Shared.App
                                     }
 
                                     break;
-                                case ColumnType2.PRIMARY:
+                                case ColumnType2.KeyValue:
                                     // Primary key.
                                     SetValue(keyFields[columns[ndex].FieldName], (d as DataValueCell).Value);
                                     break;
-                                case ColumnType2.STATUS:
+                                case ColumnType2.ValidationStatus:
                                     // Status value.
                                     status = (PritaNor.Blaise.Data.Shared.ValidationStatus)Convert.ToInt32(((d as DataValueCell).Value as DecimalAnswerValue).AnswerValue.Value);
                                     break;
-                                case ColumnType2.STREAM:
+                                case ColumnType2.DataStream:
                                     // Actual data.
                                     data = (d as StreamValueCell).Value;
                                     break;
@@ -263,7 +266,7 @@ namespace PritaNor.Blaise.Shared.App
             {
                 // An empty answer, or one whose status is not Value, leaves the field unchanged.
                 // Data types without a case below are also left unchanged.
-                if (value != null && value.Status == AnswerStatus.Value)
+                if (value != null && value.Status == AnswerStatus.Normal)
                 {
                     switch (fieldData.Value.DataType)
                     {
@@ -283,13 +286,13 @@ namespace PritaNor.Blaise.Shared.App
                                 break;
                             }
 
-                        case DataType.Currency:
+                        case DataType.Money:
                             {
                                 (fieldData.Value as IDataValue<decimal>).Value = (value as DecimalAnswerValue).AnswerValue.Value;
                                 break;
                             }
 
-                        case DataType.Number:
+                        case DataType.Integer:
                             {
                                 (fieldData.Value as IDataValue<int>).Value = (value as IntegerAnswerValue).AnswerValue.Value;
                                 break;
@@ -301,19 +304,19 @@ namespace PritaNor.Blaise.Shared.App
                                 break;
                             }
 
-                        case DataType.ListOfInteger:
+                        case DataType.Set:
                             {
                                 (fieldData.Value as IDataValue<int[]>).Value = (value as ListOfIntegersAnswerValue).AnswerValue.Value.ToArray();
                                 break;
                             }
 
-                        case DataType.Memo:
+                        case DataType.Text:
                             {
                                 (fieldData.Value as IDataValue<string>).Value = (value as StringAnswerValue).AnswerValue.Value;
                                 break;
                             }
 
-                        case DataType.Strings:
+                        case DataType.String:
                             {
                                 (fieldData.Value as IDataValue<string>).Value = (value as StringAnswerValue).AnswerValue.Value;
                                 break;
@@ -447,7 +450,7 @@ namespace PritaNor.Blaise.Shared.App
             {
                 throw new Exception(string.Format("{0}{1}{2}", message, Environment.NewLine, "Retrieved null response from data service."));
             }
-            else if (response.Result.Result == ServiceResult.ExecutionError)
+            else if (response.Result.Result == (int)StandardErrorCode.Failed)
             {
                 throw new Exception(string.Format("{0}{1}{2}", message, Environment.NewLine, response.Result.ErrorMessage));
             }

@@ -29,6 +29,10 @@ using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 using ValidationStatus = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.ValidationStatus;
 using FieldData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FieldData;
 using IEnumerationType = PritaNor.Blaise.Meta.Runtime.Types.IEnumerationType;
+using Convert = System.Convert;
+using DataRow = System.Data.DataRow;
+using RecordData = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.RecordData;
+using ICategory = PritaNor.Blaise.Meta.Runtime.Types.ICategory;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Data.DataStructure;
 using PritaNor.Blaise.Meta.ValueTypes;
@@ -210,7 +214,7 @@ namespace PritaNor.Blaise.Shared.App
                 // storesMode is true only when the first relational table has an ActiveMode
                 // column. It decides whether MODE and SAVESTATUS are selected, and so it shifts
                 // every column index after VALIDATIONSTATUS.
-                storesMode = connection.DataInterface.GetFirstTableByType(PritaNor.Blaise.Data.Interface.Table.TableTypeEnum.Relational).GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.ActiveMode) != null;
+                storesMode = connection.DataInterface.GetFirstTableByType(PritaNor.Blaise.Data.Interface.Table.TableTypeEnum.Data).GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.ActiveMode) != null;
                 if (storesMode)
                 {
                     sb.Append($" [VALIDATIONSTATUS], [MODE], [SAVESTATUS], [DATASTREAM] from `{connection.DataInterface.DataModel.Name}`");
@@ -474,11 +478,11 @@ namespace PritaNor.Blaise.Shared.App
                             (fieldData.Value as IDataValue<DateTime>).Value = Convert.ToDateTime(value);
                             break;
 
-                        case DataType.DateTime:
+                        case DataType.Datetime:
                             (fieldData.Value as IDataValue<DateTime>).Value = Convert.ToDateTime(value);
                             break;
 
-                        case DataType.Decimal:
+                        case DataType.Real:
                             (fieldData.Value as IDataValue<Decimal>).Value = Convert.ToDecimal(value);
                             break;
 
@@ -513,7 +517,7 @@ namespace PritaNor.Blaise.Shared.App
                             }
                             break;
 
-                        case DataType.Error:
+                        case DataType.Money:
                             (fieldData.Value as IDataValue<Decimal>).Value = Convert.ToDecimal(value);
                             break;
 
@@ -547,7 +551,7 @@ namespace PritaNor.Blaise.Shared.App
                             (fieldData.Value as IDataValue<string>).Value = Convert.ToString(value);
                             break;
 
-                        case DataType.Open:
+                        case DataType.Text:
                             (fieldData.Value as IDataValue<string>).Value = Convert.ToString(value);
                             break;
                     }
@@ -761,7 +765,7 @@ namespace PritaNor.Blaise.Shared.App
 
                 try
                 {
-                    SessionLogic logic = new SessionLogic(); 
+                    PritaNor.Blaise.Runtime.Session.BusinessLogic.SessionLogic logic = new PritaNor.Blaise.Runtime.Session.BusinessLogic.SessionLogic(); 
                     if (!string.IsNullOrEmpty(primaryKeyValue))
                     {
                         // The session is looked up by the raw key value, not by the filter built
