@@ -1,5 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Threading;
+using PritaNor.Blaise.Administer.Deploy.IServiceContract;
+using PritaNor.Blaise.Constants;
+using PritaNor.Blaise.Runtime.DataContract.Common.State;
+using PritaNor.Blaise.Stubs.SecurityTokenService;
 using PritaNor.Blaise.Administer.DataContract.Deploy;
 using PritaNor.Blaise.Shared.App;
 using Xunit;
@@ -9,6 +16,44 @@ namespace PritaNor.Blaise.Tests.Shared.App
 {
     public class Part123_SharedAppTests
     {
+        [Fact]
+        public void AdminLogicLoad_ListsTheSurveysOfTheDeployServiceOnThisMachine()
+        {
+            int port = TestPorts.Free();
+            var deploy = ServiceStub.For<IDeployService>(new Dictionary<string, Func<object[], object>>
+            {
+                { "IsInteractiveConnectionAllowed", args => true },
+                { "GetVersionResponse", args => new VersionResponse { CurrentVersion = new VersionInfo { Year = 2016, Month = 4 } } },
+                { "GetListOfInstruments", args => new[] { new InstrumentMeta { InstrumentName = "Survey1", ServerPark = "North" } } }
+            });
+            using (var sts = new SecurityTokenService("anna", "pw"))
+            using (var host = new System.ServiceModel.ServiceHost(deploy))
+            {
+                sts.Open(port);
+                host.Description.Behaviors.Find<System.ServiceModel.ServiceBehaviorAttribute>().InstanceContextMode = System.ServiceModel.InstanceContextMode.Single;
+                host.AddServiceEndpoint(typeof(IDeployService), new System.ServiceModel.BasicHttpBinding(), string.Format(ServiceNames.DeployAddress, "localhost", port));
+                host.Open();
+                var password = new System.Security.SecureString();
+                foreach (char c in "pw") password.AppendChar(c);
+                AdminLogic.ServerManager.Connect("http", "localhost", port, "anna", password);
+                var loaded = new ManualResetEvent(false);
+                AdminLogicLoadEventArgs result = null;
+                EventHandler<AdminLogicLoadEventArgs> handler = (sender, e) => { result = e; loaded.Set(); };
+                AdminLogic.Instance.OnAdminLogicLoaded += handler;
+                try
+                {
+                    AdminLogic.Instance.Load("localhost", port, port, 5);
+
+                    Assert.True(loaded.WaitOne(20000));
+                    Assert.Equal(new[] { "Survey1" }, result.Surveys.Where(s => s.SurveyState == SurveyState.InstalledOnServer).Select(s => s.Name));
+                }
+                finally
+                {
+                    AdminLogic.Instance.OnAdminLogicLoaded -= handler;
+                }
+            }
+        }
+
         [Fact]
         public void RemoteConfig2_TheSettingsAnInstalledSurveyKeepsReadBack()
         {
