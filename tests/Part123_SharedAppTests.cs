@@ -8,9 +8,11 @@ using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Stubs.SecurityTokenService;
 using PritaNor.Blaise.Administer.DataContract.Deploy;
+using PritaNor.Blaise.Administer.Package;
 using PritaNor.Blaise.Shared.App;
 using Xunit;
 using SurveyInfo = PritaNor.Blaise.Shared.App.SurveyInfo;
+using File = System.IO.File;
 
 namespace PritaNor.Blaise.Tests.Shared.App
 {
@@ -69,6 +71,30 @@ namespace PritaNor.Blaise.Tests.Shared.App
             finally
             {
                 File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void InstallSurvey_ReadsThePackagesManifestAndConsumesThePackage()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            string package = folder + ".bpkg";
+            Directory.CreateDirectory(folder);
+            try
+            {
+                Manifest.Construct("Survey", "4c7a2c14-7c41-4d35-9f0e-3c1c7c2a1b01").WithFiles(new[] { "Survey.bmix" }).WithMetaFile("Survey.bmix")
+                    .GenerateXml().Save(Path.Combine(folder, "Survey.manifest"));
+                File.WriteAllText(Path.Combine(folder, "Survey.bmix"), "model");
+                PritaNor.Blaise.Administer.Package.IO.PackageFolder(package, folder);
+
+                Assert.Equal("Survey", AdminLogic.ReadManifest(package).Name);
+                var survey = new SurveyInfo(SurveyState.InstalledOnServer) { ServerPark = "NoSuchPark" };
+                Assert.Null(AdminLogic.Instance.InstallSurvey(survey, package));
+                Assert.False(File.Exists(package));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
             }
         }
 
