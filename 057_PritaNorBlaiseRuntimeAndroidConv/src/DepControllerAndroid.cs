@@ -41,6 +41,7 @@ using PritaNor.Blaise.Security;
 using PritaNor.Blaise.Shared.App;
 using Action = PritaNor.Blaise.Layout.Actions.Action;
 using Path = System.IO.Path;
+using EventHandler = System.EventHandler;
 
 namespace PritaNor.Blaise.Runtime.AndroidConversion
 {
@@ -1103,7 +1104,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
 			}
 		}
 
-		protected override void FillDeviceFeatures(ClientFeatures features)
+		protected internal override void FillDeviceFeatures(ClientFeatures features)
 		{
 			features.Browser = DeviceBrowser.Other;
 			features.Platform = DevicePlatform.Android;
