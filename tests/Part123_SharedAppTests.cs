@@ -1,14 +1,61 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Threading;
+using PritaNor.Blaise.Administer.Deploy.IServiceContract;
+using PritaNor.Blaise.Constants;
+using PritaNor.Blaise.Runtime.DataContract.Common.State;
+using PritaNor.Blaise.Stubs.SecurityTokenService;
 using PritaNor.Blaise.Administer.DataContract.Deploy;
+using PritaNor.Blaise.Administer.Package;
 using PritaNor.Blaise.Shared.App;
 using Xunit;
 using SurveyInfo = PritaNor.Blaise.Shared.App.SurveyInfo;
+using File = System.IO.File;
 
 namespace PritaNor.Blaise.Tests.Shared.App
 {
     public class Part123_SharedAppTests
     {
+        [Fact]
+        public void AdminLogicLoad_ListsTheSurveysOfTheDeployServiceOnThisMachine()
+        {
+            int port = TestPorts.Free();
+            var deploy = ServiceStub.For<IDeployService>(new Dictionary<string, Func<object[], object>>
+            {
+                { "IsInteractiveConnectionAllowed", args => true },
+                { "GetVersionResponse", args => new VersionResponse { CurrentVersion = new VersionInfo { Year = 2016, Month = 4 } } },
+                { "GetListOfInstruments", args => new[] { new InstrumentMeta { InstrumentName = "Survey1", ServerPark = "North" } } }
+            });
+            using (var sts = new SecurityTokenService("anna", "pw"))
+            using (var host = new System.ServiceModel.ServiceHost(deploy))
+            {
+                sts.Open(port);
+                host.Description.Behaviors.Find<System.ServiceModel.ServiceBehaviorAttribute>().InstanceContextMode = System.ServiceModel.InstanceContextMode.Single;
+                host.AddServiceEndpoint(typeof(IDeployService), new System.ServiceModel.BasicHttpBinding(), string.Format(ServiceNames.DeployAddress, "localhost", port));
+                host.Open();
+                var password = new System.Security.SecureString();
+                foreach (char c in "pw") password.AppendChar(c);
+                AdminLogic.ServerManager.Connect("http", "localhost", port, "anna", password);
+                var loaded = new ManualResetEvent(false);
+                AdminLogicLoadEventArgs result = null;
+                EventHandler<AdminLogicLoadEventArgs> handler = (sender, e) => { result = e; loaded.Set(); };
+                AdminLogic.Instance.OnAdminLogicLoaded += handler;
+                try
+                {
+                    AdminLogic.Instance.Load("localhost", port, port, 5);
+
+                    Assert.True(loaded.WaitOne(20000));
+                    Assert.Equal(new[] { "Survey1" }, result.Surveys.Where(s => s.SurveyState == SurveyState.InstalledOnServer).Select(s => s.Name));
+                }
+                finally
+                {
+                    AdminLogic.Instance.OnAdminLogicLoaded -= handler;
+                }
+            }
+        }
+
         [Fact]
         public void RemoteConfig2_TheSettingsAnInstalledSurveyKeepsReadBack()
         {
@@ -24,6 +71,30 @@ namespace PritaNor.Blaise.Tests.Shared.App
             finally
             {
                 File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void InstallSurvey_ReadsThePackagesManifestAndConsumesThePackage()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            string package = folder + ".bpkg";
+            Directory.CreateDirectory(folder);
+            try
+            {
+                Manifest.Construct("Survey", "4c7a2c14-7c41-4d35-9f0e-3c1c7c2a1b01").WithFiles(new[] { "Survey.bmix" }).WithMetaFile("Survey.bmix")
+                    .GenerateXml().Save(Path.Combine(folder, "Survey.manifest"));
+                File.WriteAllText(Path.Combine(folder, "Survey.bmix"), "model");
+                PritaNor.Blaise.Administer.Package.IO.PackageFolder(package, folder);
+
+                Assert.Equal("Survey", AdminLogic.ReadManifest(package).Name);
+                var survey = new SurveyInfo(SurveyState.InstalledOnServer) { ServerPark = "NoSuchPark" };
+                Assert.Null(AdminLogic.Instance.InstallSurvey(survey, package));
+                Assert.False(File.Exists(package));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
             }
         }
 
