@@ -110,6 +110,8 @@ namespace PritaNor.Blaise.Data.GeneralDataInterface
             return DataFormatTypeEnum.Xml;
           case DataSourceTypeEnum.Unknown:
             return DataFormatTypeEnum.Unknown;
+          case DataSourceTypeEnum.SQLite:
+            return DataFormatTypeEnum.RDBMS;
           default:
             return DataFormatTypeEnum.Delimited;
         }

@@ -215,7 +215,7 @@ namespace PritaNor.Blaise.Data.Provider
 					_dataInterface.DataModelSearchPath = _dataModelSearchPath;
 					_dataInterface.LibrarySearchPath = _librarySearchPath;
 					var center = _dataInterface.ConnectionInfo.DataFormatType;
-					if (center == DataFormatTypeEnum.Bdb || center == DataFormatTypeEnum.CompoundFile || center == DataFormatTypeEnum.Delimited)
+					if (center == DataFormatTypeEnum.RDBMS || center == DataFormatTypeEnum.CompoundFile || center == DataFormatTypeEnum.Delimited)
 					{
 						result = true;
 					}
@@ -386,7 +386,7 @@ namespace PritaNor.Blaise.Data.Provider
 
 			var format = _dataInterface.ConnectionInfo.DataFormatType;
 			// Table adapters are pooled only for Bdb data; every other format gets null.
-			if (format == DataFormatTypeEnum.Bdb)
+			if (format == DataFormatTypeEnum.RDBMS)
 			{
 				if (_tableAdaptersPool == null)
 				{
@@ -415,7 +415,7 @@ namespace PritaNor.Blaise.Data.Provider
 			}
 
 			var format = _dataInterface.ConnectionInfo.DataFormatType;
-			if (format == DataFormatTypeEnum.Bdb)
+			if (format == DataFormatTypeEnum.RDBMS)
 			{
 				if (_sqlComposerPool == null)
 				{
@@ -579,7 +579,7 @@ namespace PritaNor.Blaise.Data.Provider
 
 						// Connection, SQL composer and table adapter pools are created only for
 						// the Bdb format.
-						if (_dataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.Bdb)
+						if (_dataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.RDBMS)
 						{
 							if (_connectionPool == null)
 							{
@@ -714,7 +714,7 @@ namespace PritaNor.Blaise.Data.Provider
 			}
 
 			var format = _dataInterface.ConnectionInfo.DataFormatType;
-			if (format == DataFormatTypeEnum.Bdb)
+			if (format == DataFormatTypeEnum.RDBMS)
 			{
 				// Open creates the pool as a side effect; the fallback below covers the case where
 				// Open returned without creating it, e.g. when the state was already Open.
