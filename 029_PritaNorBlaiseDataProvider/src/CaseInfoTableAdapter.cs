@@ -57,7 +57,7 @@ namespace PritaNor.Blaise.Data.Provider
 
             // The form ID lookup statements are built only when the table's first identifier
             // column is a generated one; otherwise SelectFormIDStatement stays null.
-            Column identifierColumn = _table.Columns.GetFirstColumnByType(ColumnTypeEnum.Identifier);
+            Column identifierColumn = _table.Columns.GetFirstColumnByType(ColumnTypeEnum.FormID);
             if (identifierColumn != null && identifierColumn.IsIdentifierColumn)
             {
                 CreateSelectFormIDStatements(connectionBase);
@@ -74,7 +74,7 @@ namespace PritaNor.Blaise.Data.Provider
                 _selectStatement.Select.Add(identifier);
                 switch (column.ColumnType)
 				{
-                    case ColumnTypeEnum.Identifier:
+                    case ColumnTypeEnum.FormID:
                         // A generated identifier is bound as a parameter only when the value comes
                         // from a sequence; with an identity column the database fills it, so it is
                         // left out of the insert.
@@ -145,7 +145,7 @@ namespace PritaNor.Blaise.Data.Provider
         {
             _selectFormIDStatement = connectionBase.CommandBuilder.CreateSelect();
             Column blaiseFieldColumn = null;
-            Column column = _table.Columns.GetFirstColumnByType(ColumnTypeEnum.Identifier);
+            Column column = _table.Columns.GetFirstColumnByType(ColumnTypeEnum.FormID);
 
             // The lookup returns only the identifier column; callers read cell [0][0] of the first
             // row.
@@ -358,7 +358,7 @@ namespace PritaNor.Blaise.Data.Provider
                     case ColumnTypeEnum.UniqueID:
                         parameters.Add(guid.ToString());
                         break;
-                    case ColumnTypeEnum.Identifier:
+                    case ColumnTypeEnum.FormID:
                         if (connectionBase.CommandBuilder.IDGenerationType == CommandBuilderBase.IDGenerationTypeEnum.Sequence)
                         {
                             // Each call advances the sequence, so the ID written differs from any
