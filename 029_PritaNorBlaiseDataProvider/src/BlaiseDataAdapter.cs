@@ -254,7 +254,7 @@ namespace PritaNor.Blaise.Data.Provider
                     }
                     break;
 
-                case DataFormatTypeEnum.Internal_4_8:
+                case DataFormatTypeEnum.RDBMS:
                     Table auxTable = _blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.AuxiliaryFieldsTable);
                     // This starts true only when the data interface itself has an auxiliary fields
                     // table. It is then cleared on any failure along the way, and a false value at
@@ -1056,7 +1056,7 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                     if (_blaiseConnection.DataInterface.SupportsRecordStreams)
                     {
-                        if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.Internal_4_8)
+                        if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.RDBMS)
                         {
                             returnValue = UpdateStreamBasedStorage(keyFields, formID, validationStatus, recordData, currentPooledTableAdapters, currentConnection, dataEntryStatus, activeMode);
                         }
@@ -1087,7 +1087,7 @@ namespace PritaNor.Blaise.Data.Provider
 
                 switch (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType)
                 {
-                    case DataFormatTypeEnum.Internal_4_8:
+                    case DataFormatTypeEnum.RDBMS:
                         break;
 
                     case DataFormatTypeEnum.Internal:
@@ -1184,7 +1184,7 @@ namespace PritaNor.Blaise.Data.Provider
 
                 switch (dataFormatTypeEnum)
                 {
-                    case DataFormatTypeEnum.Internal_4_8:
+                    case DataFormatTypeEnum.RDBMS:
                         PooledTableAdapters currentPooledTableAdapters = null;
                         // The pooled connection is taken before the try, so it is disposed only if
                         // this call returns normally. Inside the try, both pooled objects are
@@ -2115,7 +2115,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 UpdateXMLFile(dataSet, updateAll, dataRecord, tableAdapters);
                                 break;
 
-                            case DataFormatTypeEnum.Internal_4_8:
+                            case DataFormatTypeEnum.RDBMS:
                                 connection.ConnectionBase.BeginTransaction();
 
                                 if (tableAdapters.DataModelInfoTableAdapter != null)
@@ -2297,7 +2297,7 @@ namespace PritaNor.Blaise.Data.Provider
                     {
 
                         case DataFormatTypeEnum.Delimited:
-                        case DataFormatTypeEnum.Internal_4_8:
+                        case DataFormatTypeEnum.RDBMS:
                             Table table = dataSet.DataInterface.GetFirstTableByType(Table.TableTypeEnum.XDIData);
                             if (table != null)
                             {
@@ -2736,7 +2736,7 @@ namespace PritaNor.Blaise.Data.Provider
                         UpdateTextFile(dataSet, updateAll, dataRecord, tableAdapters, insertOnly);
                         break;
 
-                    case DataFormatTypeEnum.Internal_4_8:
+                    case DataFormatTypeEnum.RDBMS:
                         if (dataSet.DataInterface.SupportsRecordStreams)
                         {
                             Table flatDataTable = dataSet.DataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfo);
