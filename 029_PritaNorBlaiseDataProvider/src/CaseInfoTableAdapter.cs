@@ -175,7 +175,7 @@ namespace PritaNor.Blaise.Data.Provider
             {
                 // Without a primary key the case is found by its unique ID column, which is how
                 // GetFormID(Guid) binds a single GUID string.
-                blaiseFieldColumn = _table.Columns.GetFirstColumnByType(ColumnTypeEnum.UniqueID);
+                blaiseFieldColumn = _table.Columns.GetFirstColumnByType(ColumnTypeEnum.GUID);
                 if (blaiseFieldColumn != null)
                 {
                     Parameter parameter = new Parameter(DataRecordHelper.GetDbType(blaiseFieldColumn, _dataRecord));
@@ -355,7 +355,7 @@ namespace PritaNor.Blaise.Data.Provider
                     case ColumnTypeEnum.Key:
                         parameters.Add(dmKey);
                         break;
-                    case ColumnTypeEnum.UniqueID:
+                    case ColumnTypeEnum.GUID:
                         parameters.Add(guid.ToString());
                         break;
                     case ColumnTypeEnum.FormID:

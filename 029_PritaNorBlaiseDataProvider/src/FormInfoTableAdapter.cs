@@ -119,7 +119,7 @@ namespace PritaNor.Blaise.Data.Provider
                         case ColumnTypeEnum.RevIndexRev:
                             parameters.Add(-1);
                             break;
-                        case ColumnTypeEnum.RevIndexIdf:
+                        case ColumnTypeEnum.GUID:
                             parameters.Add(guid.ToString());
                             break;
                         case ColumnTypeEnum.FormID:
@@ -266,7 +266,7 @@ namespace PritaNor.Blaise.Data.Provider
                         case ColumnTypeEnum.RevIndexRev:
                             parameters.Add(-1);
                             break;
-                        case ColumnTypeEnum.RevIndexIdf:
+                        case ColumnTypeEnum.GUID:
                             parameters.Add(guid.ToString());
                             break;
                         case ColumnTypeEnum.ValidationStatus:
@@ -466,7 +466,7 @@ namespace PritaNor.Blaise.Data.Provider
                         case ColumnTypeEnum.RevIndexRev:
                             parameters.Add(-1);
                             break;
-                        case ColumnTypeEnum.RevIndexIdf:
+                        case ColumnTypeEnum.GUID:
                             parameters.Add(guid.ToString());
                             break;
                         case ColumnTypeEnum.FormID:
