@@ -4,9 +4,12 @@ using System.IO;
 using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Data.Factory;
 using PritaNor.Blaise.Data.Provider;
+using PritaNor.Blaise.Data.DataValues;
+using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Runtime;
 using Xunit;
 using DataLayer = PritaNor.Blaise.Meta.ModelInfo.DataLayer;
+using DS = PritaNor.Blaise.Data.DataStructure;
 using M = PritaNor.Blaise.Meta.Model;
 
 namespace PritaNor.Blaise.Tests.Data.Provider
@@ -18,6 +21,23 @@ namespace PritaNor.Blaise.Tests.Data.Provider
         public Part029_DataProviderTests() { Directory.CreateDirectory(_dir); }
 
         public void Dispose() { Directory.Delete(_dir, true); }
+
+        // A prepared model file (.bmix) of a survey with the fields Name (string) and Age (0..120).
+        private string WritePreparedFile()
+        {
+            M.IDataModel model = M.MetaFactory.CreateDataModel();
+            model.Name = "Survey";
+            ((M.IFieldDefinition)model.Definitions.Add("Name", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
+            ((M.IFieldDefinition)model.Definitions.Add("Age", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateRangeType(0, 120);
+            var compressed = new MemoryStream();
+            PreparedDatamodelCreator.Convert(model).WriteCompressedToStream(compressed);
+            string bmix = Path.Combine(_dir, "Survey.bmix");
+            var factory = new DataLayer.ManagerFactory(bmix, true, true, false);
+            factory.BeginWrite();
+            factory.ModelInfoManager.WriteModelInfo(new DataLayer.ModelInfo { MetaXml = new byte[1], PreparedMetaXml = compressed.ToArray(), Version = 20 });
+            factory.CommitWrite();
+            return bmix;
+        }
 
         // The data interface (.bdix) of a survey with Name and Age over a comma-separated text file.
         private string CreateTextDataInterface(string data)
@@ -50,13 +70,43 @@ namespace PritaNor.Blaise.Tests.Data.Provider
                 {
                     Assert.Equal(2, reader.FieldCount);
                     Assert.True(reader.Read());
-                    Assert.Equal("Ann", Convert.ToString(reader[0]));
-                    Assert.Equal(34, Convert.ToInt32(reader[1]));
+                    Assert.Equal("Ann", System.Convert.ToString(reader[0]));
+                    Assert.Equal(34, System.Convert.ToInt32(reader[1]));
                     Assert.True(reader.Read());
-                    Assert.Equal("Bob", Convert.ToString(reader["Name"]));
+                    Assert.Equal("Bob", System.Convert.ToString(reader["Name"]));
                     Assert.False(reader.Read());
                 }
             }
+        }
+
+        // RecordAccessor stores the record's data stream in the form table of the .bdbx made by 028's factory.
+        // (Reading it back through RecordAccessor waits for SQLComposer's [BLAISE_DATASET] columns.)
+        [Fact]
+        public void ARecordWrittenThroughTheRecordAccessorLandsInTheDatabase()
+        {
+            string bdbx = Path.Combine(_dir, "Survey.bdbx"), bdix = Path.Combine(_dir, "Survey.bdix");
+            DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(WritePreparedFile(), bdbx, bdix));
+            var accessor = new RecordAccessor { DataFileName = bdix };
+            DS.IDataRecord record = accessor.Connection.GetDataRecord();
+            ((DS.IDataField)record.GetField("Age")).Value.Assign("34");
+            ((DS.IDataField)record.GetField("Name")).Value.Assign("'Ann'");
+            var data = new MemoryStream();
+            record.WriteCompressedData(data);
+
+            int formID = accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, null, null);
+
+            DataTable stored;
+            using (var database = new SQLiteConnection("data source=" + bdbx))
+            {
+                var select = database.CommandBuilder.CreateSelect();
+                select.Select.Add(new Identifier("DataStream"));
+                select.From.Add("Survey_Form");
+                stored = database.ExecuteDataTable(select, false);
+            }
+            Assert.Equal(1, formID);
+            DS.IDataRecord read = accessor.Connection.GetDataRecord();
+            read.ReadCompressedData(new MemoryStream((byte[])stored.Rows[0][0]));
+            Assert.Equal("Ann", ((IDataValue<string>)((DS.IDataField)read.GetField("Name")).Value).Value);
         }
     }
 }
