@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Data.Factory;
 using PritaNor.Blaise.Data.Provider;
@@ -107,6 +108,17 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             DS.IDataRecord read = accessor.Connection.GetDataRecord();
             read.ReadCompressedData(new MemoryStream((byte[])stored.Rows[0][0]));
             Assert.Equal("Ann", ((IDataValue<string>)((DS.IDataField)read.GetField("Name")).Value).Value);
+        }
+        // An integer field's value is a decimal value (026); QueryData filled it as an int value.
+        [Fact]
+        public void QueryDataGivesTheRowsAsFieldValues()
+        {
+            var accessor = new RecordAccessor { DataFileName = CreateTextDataInterface("Ann,34\nBob,51\n") };
+
+            IQueryResult result = accessor.QueryData("SELECT Name, Age FROM Survey", null);
+
+            Assert.Equal(2, result.DataRows.Count());
+            Assert.Equal(34m, ((IDataValue<decimal>)result.DataRows.First().ElementAt(1)).Value);
         }
     }
 }

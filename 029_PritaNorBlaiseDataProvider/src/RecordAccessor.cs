@@ -1047,7 +1047,7 @@ namespace PritaNor.Blaise.Data.Provider
                                             (value as IDataValue<DateTime>).Value = Convert.ToDateTime(item);
                                             break;
                                         case DataType.Integer:
-                                            (value as IDataValue<int>).Value = Convert.ToInt32(item);
+                                            (value as IDataValue<decimal>).Value = Convert.ToInt32(item);
                                             break;
                                         case DataType.Money:
                                             (value as IDataValue<decimal>).Value = Convert.ToInt64(item);
@@ -1695,7 +1695,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                     (value as IDataValue<DateTime>).Value = Convert.ToDateTime(item);
                                                     break;
                                                 case DataType.Integer:
-                                                    (value as IDataValue<int>).Value = Convert.ToInt32(item);
+                                                    (value as IDataValue<decimal>).Value = Convert.ToInt32(item);
                                                     break;
                                                 case DataType.Money:
                                                     (value as IDataValue<decimal>).Value = Convert.ToInt64(item);
@@ -1887,7 +1887,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                     (value as IDataValue<DateTime>).Value = Convert.ToDateTime(item);
                                                     break;
                                                 case DataType.Integer:
-                                                    (value as IDataValue<int>).Value = Convert.ToInt32(item);
+                                                    (value as IDataValue<decimal>).Value = Convert.ToInt32(item);
                                                     break;
                                                 case DataType.Money:
                                                     (value as IDataValue<decimal>).Value = Convert.ToInt64(item);
@@ -1924,7 +1924,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                     (value as IDataValue<DateTime>).SpecialAnswer = Convert.ToString(item);
                                                     break;
                                                 case DataType.Integer:
-                                                    (value as IDataValue<int>).SpecialAnswer = Convert.ToString(item);
+                                                    (value as IDataValue<decimal>).SpecialAnswer = Convert.ToString(item);
                                                     break;
                                                 case DataType.Money:
                                                     (value as IDataValue<decimal>).AnswerStatus = DataValues.AnswerStatus.SpecialAnswer;
