@@ -177,6 +177,13 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.ColumnInfo
         SaveStatus,
 
         [EnumMember]
-        TimeCreated
+        TimeCreated,
+
+        /// <summary>
+        /// A field of the datamodel: the kind the data provider (030's ColumnTypeEnum) gives a
+        /// query's field columns, converted here by name.
+        /// </summary>
+        [EnumMember]
+        BlaiseFieldColumn
     }
 }
