@@ -107,7 +107,7 @@ namespace PritaNor.Blaise.Data.GeneralDataInterface
           case DataSourceTypeEnum.Excel:
             return DataFormatTypeEnum.Excel;
           case DataSourceTypeEnum.XML:
-            return DataFormatTypeEnum.Xml;
+            return DataFormatTypeEnum.XML;
           case DataSourceTypeEnum.Unknown:
             return DataFormatTypeEnum.Unknown;
           case DataSourceTypeEnum.SQLite:
