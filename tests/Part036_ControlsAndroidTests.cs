@@ -34,6 +34,21 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
         }
 
         [Fact]
+        public void Slider_SeekedAndAnswered_AssignsTheValueAndMovesTheThumb()
+        {
+            var valueType = new IntegerType();
+            valueType.Ranges.Add(new NumberRange { MinValue = new RangeLimit(0m), MaxValue = new RangeLimit(200) });
+            var field = new DataField("Age", valueType, false, false);
+            var slider = new SliderControl(new Activity(), field, new NumberSlider201606());
+
+            slider.PerformSeek(25);
+            Assert.Equal(50, field.IntegerValue);
+
+            field.DataValue.Assign("150");
+            Assert.Equal(75, slider.Progress);
+        }
+
+        [Fact]
         public void Grid_MeasuredAndArranged_CreatesEachChildViewInItsCellInPixels()
         {
             Helper.DisplayMetrics = new DisplayMetrics { Density = 2 };

@@ -22,6 +22,7 @@ using TickPlacement = PritaNor.Blaise.Runtime.DataContract.Layout.Types.TickPlac
 using Unit = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Unit;
 using UnitType = PritaNor.Blaise.Runtime.DataContract.Layout.Types.UnitType;
 using VerticalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.VerticalAlignment;
+using Util = PritaNor.Blaise.Layout.Measurement.Util;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {

@@ -1,0 +1,13 @@
+namespace PritaNor.Blaise.Meta.ValueTypes
+{
+    /// <summary>
+    /// Data type names beside <see cref="DataType"/>, read cast to DataType (036's sliders).
+    /// </summary>
+    public enum DataTypeEx
+    {
+        /// <summary>
+        /// The decimal number kind, the REAL data type.
+        /// </summary>
+        Decimal = DataType.Real
+    }
+}
