@@ -1,6 +1,11 @@
+using System.Collections.Generic;
+using System.Linq;
 using Android.App;
 using Android.Util;
+using Android.Views;
 using Android.Widget;
+using PritaNor.Blaise.Data.DataValues;
+using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Layout.ControlsAndroid;
 using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Layout.RenderInformation;
@@ -9,6 +14,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Runtime.DataEntry.Shared;
+using PritaNor.Blaise.Shared.App;
 using Xunit;
 
 namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
@@ -77,6 +83,38 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
             Assert.Same(grid, rectangle.Parent);
             var place = (AbsoluteLayout.LayoutParams)rectangle.LayoutParameters;
             Assert.Equal(new[] { 200, 0, 80, 40 }, new[] { place.X, place.Y, place.Width, place.Height });
+        }
+
+        [Fact]
+        public void DataGrid_CellClicked_SelectsItsRowsValuesWithTheFieldNames()
+        {
+            var rows = new[] { "Oslo", "Bergen" }.Select(city =>
+            {
+                var field = new DataField("City", new StringType(), false, false);
+                field.DataValue.Assign(city);
+                return (IDataRow)new Row { field.DataValue };
+            }).ToList();
+            var grid = new BlaiseDataGrid(new Activity(), new Result { FieldNames = new[] { "City" }, DataRows = rows, ResultCount = 2 });
+            SelectRecordEventArgs selected = null;
+            grid.SelectRecord += (sender, e) => selected = e;
+
+            var secondRow = (BlaiseGridRow)((ViewGroup)grid.GetChildAt(0)).GetChildAt(2);
+            secondRow.GetChildAt(0).PerformClick();
+
+            Assert.Equal(new[] { "City" }, selected.FieldNames);
+            Assert.Same(rows[1].Single(), selected.Values.Single());
+        }
+
+        private class Row : List<IDataValue>, IDataRow
+        {
+        }
+
+        private class Result : ISearchResult
+        {
+            public IEnumerable<string> FieldNames { get; set; }
+            public IEnumerable<IDataRow> DataRows { get; set; }
+            public int ResultCount { get; set; }
+            public int? StartIndex { get; set; }
         }
     }
 }

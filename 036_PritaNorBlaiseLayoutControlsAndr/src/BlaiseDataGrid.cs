@@ -14,6 +14,7 @@ using Java.Lang;
 using PritaNor.Blaise.Data.DataValues;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Shared.App;
+using Convert = System.Convert;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {
