@@ -15,6 +15,18 @@ namespace PritaNor.Blaise.Administer.DataContract.Deploy
 		[EnumMember]
 		ThickClientWithFallback,
 		[EnumMember]
-		Disconnected
+		Disconnected,
+		// The run modes the Android app (057, 098) picks its client logic and server park file by;
+		// Remote is ThinClient (123: "ThinClient;//ClientType.Remote")
+		Direct,
+		NotSelected,
+		OnDemand,
+		OnDemandData,
+		LocalMaster,
+		LocalRuntime,
+		LocalTraining,
+		SelfAdministered,
+		API,
+		CatiScript
 	}
 }

@@ -560,6 +560,32 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
 		}
 
 		/// <summary>
+		/// The child's measured control goes into the parent grid's cell at its column and row (the
+		/// cell is made by its first child); the views come from the cells when the grid creates its
+		/// view. The root and controls without a measured grid get nothing.
+		/// </summary>
+		protected override void AddChildControl(object parentControl, object childControl, IBaseControl control, int? rowIndex)
+		{
+			var parent = parentControl as IHasMeasuredControl;
+			var child = childControl as IHasMeasuredControl;
+			if (parent == null || child == null || !(parent.MeasuredControl is MeasuredGrid))
+			{
+				return;
+			}
+			var grid = parent.MeasuredControl as MeasuredGrid;
+			var measuredControl = child.MeasuredControl;
+			int row = rowIndex ?? measuredControl.RowIndex;
+			MeasuredGridCell cell = grid.Cells[measuredControl.ColumnIndex, row];
+			if (cell == null)
+			{
+				cell = new MeasuredGridCell();
+				grid.Cells[measuredControl.ColumnIndex, row] = cell;
+			}
+			cell.Controls.Add(measuredControl);
+			measuredControl.Parent = grid;
+		}
+
+		/// <summary>
 		/// Returns measured controls, columns and rows to their pools on a background thread. It
 		/// iterates _controlsInPage without a lock, so the page must not be cleared while this
 		/// runs.

@@ -91,7 +91,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                     }
                     LoadBalancerLogic.CommunicationAddress = survey.Url;
                     break;
-                case RunMode.Remote:
+                case RunMode.ThinClient:
                     if (System.IO.File.Exists(serverManagerFileBackup))
                     {
                         if (System.IO.File.Exists(serverManagerFileOld))
@@ -374,7 +374,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                     Globals.DepControllerAndroid.RunMode = serverParkRunMode.RunMode;
                 }
 
-                if (serverParkRunMode.RunMode == RunMode.Remote) { return false; }
+                if (serverParkRunMode.RunMode == RunMode.ThinClient) { return false; }
 
                 if (surveyInfo != null)
                 {
@@ -397,7 +397,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
         {
             int port = 8033; // Default
 
-            RunMode runMode = RunMode.Remote;
+            RunMode runMode = RunMode.ThinClient;
 
             if (data != null && surveyInfo != null)
             {
@@ -433,7 +433,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
         {
             int port = 8033; // Default
 
-            RunMode runMode = RunMode.Remote;
+            RunMode runMode = RunMode.ThinClient;
 
             if (intent != null && surveyInfo != null)
             {
@@ -620,7 +620,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 
         public static string RunModeToString(Android.Content.Context context, RunMode runMode)
         {
-            if (runMode == RunMode.Remote)
+            if (runMode == RunMode.ThinClient)
             {
                 return context.GetString(Resource.String.msgRemoteFormat);
             }
@@ -646,7 +646,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
         {
             if (surveyInfo.SurveyState == SurveyState.Installed)
             {
-                if (surveyInfo.RunMode == RunMode.Remote)
+                if (surveyInfo.RunMode == RunMode.ThinClient)
                 {
                     return context.GetString(Resource.String.msgInstalled);
                 }
