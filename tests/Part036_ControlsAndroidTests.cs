@@ -86,6 +86,21 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
         }
 
         [Fact]
+        public void LookupControl_SearchButtonClicked_AsksTheHostForTheLookupDialog()
+        {
+            var field = new DataField("Postcode", new StringType(), false, false);
+            var lookup = new BlaiseLookupControl(new Activity(), field, new LookupControl201606(), new Dictionary<string, string> { { "txtSearch", "Find" } });
+            DialogEventArgs asked = null;
+            lookup.OnStartDialog += (sender, e) => asked = e;
+
+            var searchButton = (Android.Widget.Button)lookup.GetChildAt(1);
+            searchButton.PerformClick();
+
+            Assert.Equal("Find", searchButton.Text);
+            Assert.Equal(1004, asked.DialogId);
+        }
+
+        [Fact]
         public void DataGrid_CellClicked_SelectsItsRowsValuesWithTheFieldNames()
         {
             var rows = new[] { "Oslo", "Bergen" }.Select(city =>

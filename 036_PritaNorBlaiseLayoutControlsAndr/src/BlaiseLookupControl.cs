@@ -5,6 +5,7 @@ using Android.Graphics.Drawables;
 using Android.Views;
 using Android.Widget;
 using PritaNor.Blaise.Data.DataValues;
+using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
@@ -12,6 +13,7 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Shared.App;
 using Button = Android.Widget.Button;
+using Convert = System.Convert;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {
@@ -354,6 +356,33 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 		public string FieldName
 		{
 			get { return Field.Name; }
+			set { }
+		}
+
+		/// <summary>
+		/// The key text; setting it writes the key like a selection does.
+		/// </summary>
+		public string Value
+		{
+			get { return _editText.Text; }
+			set { SetValue(value); }
+		}
+
+		public int? StartIndex { get; set; }
+
+		public int? MaximumResultCount { get; set; }
+
+		/// <summary>
+		/// The control shows no records itself: the lookup dialog gets them through the search
+		/// callback (LookupDialog.OnRetrieveLookupItems).
+		/// </summary>
+		public void SetSearchResult(ISearchResult result)
+		{
+		}
+
+		public IHasGetDataValueObject HasGetDataValueObject
+		{
+			get { return _editText; }
 		}
 
 		public event EventHandler<SearchEventArgs> SearchRequested;

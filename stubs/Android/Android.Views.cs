@@ -358,6 +358,8 @@ namespace Android.Views
             ChildViewAdded?.Invoke(this, new ChildViewAddedEventArgs(this, child));
         }
 
+        public virtual void UpdateViewLayout(View view, LayoutParams @params) { view.LayoutParameters = @params; }
+
         public virtual void RemoveView(View view)
         {
             if (_children.Remove(view))
