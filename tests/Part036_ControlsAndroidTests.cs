@@ -101,6 +101,22 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
         }
 
         [Fact]
+        public void LookupTextBox_Typed_RequestsASearchForTheTextAndAnswersTheField()
+        {
+            var field = new DataField("Town", new StringType(), false, false);
+            var textBox = new BlaiseLookupTextBox(new Activity(), field, new LookupTextBox201606());
+            SearchEventArgs search = null;
+            textBox.SearchRequested += (sender, e) => search = e;
+
+            textBox.PerformTyping("O");
+            textBox.PerformTyping("s");
+
+            Assert.Equal("Os", search.SearchTerm);
+            Assert.Equal(15, search.MaxResults);
+            Assert.Equal("Os", field.StringValue);
+        }
+
+        [Fact]
         public void DataGrid_CellClicked_SelectsItsRowsValuesWithTheFieldNames()
         {
             var rows = new[] { "Oslo", "Bergen" }.Select(city =>

@@ -28,7 +28,7 @@ using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {
-	public class BlaiseLookupTextBox : AutoCompleteTextView, IBlaiseInputControl, IBlaiseLookupControl
+	public class BlaiseLookupTextBox : AutoCompleteTextView, IBlaiseInputControl, IBlaiseLookupControl, IHasMeasuredControl, IHasDataField, IHasGetDataValueObject, IHasFontInfo, ICalculatesTextSize, IHasSizeConstraints, ICalculatesSize
 	{
 		protected DataField _field;
 		protected ChangeOrigine _change = ChangeOrigine.None;
@@ -181,7 +181,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 		{
 			switch (limit.Kind)
 			{
-				case RangeLimitKind.Int64:
+				case RangeLimitKind.Number:
 					// The number of digits of the limit's printed value, so 9999 gives 4 and -500
 					// gives 4 because the sign counts.
 					return limit.Value.ToString().Length;
@@ -198,8 +198,8 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 					if ((valueType as IStringType).MaxLength.HasValue)
 						return (valueType as IStringType).MaxLength;
 					return int.MaxValue;
-				case DataType.Int32:
-				case DataType.Float:
+				case DataType.Integer:
+				case DataType.Real:
 					var numberType = valueType as INumberType;
 					if (numberType.MaxLength.HasValue)
 						return (valueType as INumberType).MaxLength;
@@ -351,7 +351,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 					case DataType.String:
 						var stringValueType = _field.ValueType as StringType;
 						break;
-					case DataType.Int32:
+					case DataType.Integer:
 						numberType = (_dataValueObject.ValueType as INumberType);
 						if (numberType.MaxLength.HasValue)
 						{
@@ -361,7 +361,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 							SetFilters(filters.ToArray());
 						}
 						break;
-					case DataType.Float:
+					case DataType.Real:
 						numberType = (_dataValueObject.ValueType as INumberType);
 						break;
 				}
@@ -419,7 +419,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 			if (!string.IsNullOrEmpty(this.Text))
 				this.Value.AnswerStatus = AnswerStatus.Response;
 			else
-				this.Value.AnswerStatus = AnswerStatus.Unanswered;
+				this.Value.AnswerStatus = AnswerStatus.Empty;
 			if (ShouldChangeTextValue())
 			{
 				this.Value.Assign(ConvertClientTextToStandard(this.Text));
@@ -535,6 +535,17 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 		{
 			// Calculate TextBox
 			return ControlMeasurement.CalculateSize(this, availableWidth, availableHeight);
+		}
+
+		public FontInfo Font
+		{
+			get
+			{
+				var hasFont = this._measuredControl.BaseControl as IHasFont;
+				if (hasFont != null)
+					return hasFont.Font;
+				return null;
+			}
 		}
 
 		// Needed for watermark

@@ -189,6 +189,7 @@ namespace Android.Widget
 
         public IListAdapter Adapter { get; set; }
         public int DropDownWidth { get; set; }
+        public int DropDownHeight { get; set; }
 
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
 
