@@ -42,6 +42,8 @@ using PritaNor.Blaise.Shared.App;
 using Action = PritaNor.Blaise.Layout.Actions.Action;
 using Path = System.IO.Path;
 using EventHandler = System.EventHandler;
+using Visibility = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Visibility;
+using Util = PritaNor.Blaise.Layout.Measurement.Util;
 
 namespace PritaNor.Blaise.Runtime.AndroidConversion
 {
@@ -787,7 +789,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
 					measuredParent.Measure(width, height);
 					measuredParent.PerformPostMeasureActions();
 					bool isLeftToRight = Util.IsLeftToRight(base.RenderState.LayoutModelState);
-					measuredParent.Arrange(width, height, relativeToRTLRule: isLeftToRight);
+					measuredParent.Arrange(width, height, isLeftToRight: isLeftToRight);
 					measuredParent.PerformPostArrangeActions();
 
 					measuredParent.CreateView();
@@ -843,7 +845,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
 					IMeasuredControl measuredParent = (control as IHasMeasuredControl).MeasuredControl;
 					measuredParent.Measure(width, height);
 					measuredParent.PerformPostMeasureActions();
-					measuredParent.Arrange(width, height);
+					measuredParent.Arrange(width, height, Util.IsLeftToRight(base.RenderState.LayoutModelState));
 					measuredParent.PerformPostArrangeActions();
 					(control as View).SetVisibility(false);
 
