@@ -11,6 +11,8 @@ namespace PritaNor.Blaise.Administer.DataContract.Deploy
 		[EnumMember]
 		Server,
 		[EnumMember]
-		Local
+		Local,
+		// The app (057) has not chosen one for the survey yet
+		NotSelected
 	}
 }
