@@ -108,6 +108,7 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             DS.IDataRecord read = accessor.Connection.GetDataRecord();
             read.ReadCompressedData(new MemoryStream((byte[])stored.Rows[0][0]));
             Assert.Equal("Ann", ((IDataValue<string>)((DS.IDataField)read.GetField("Name")).Value).Value);
+            Assert.Equal(data.ToArray(), accessor.ReadCompressedData(formID));
         }
         // An integer field's value is a decimal value (026); QueryData filled it as an int value.
         [Fact]

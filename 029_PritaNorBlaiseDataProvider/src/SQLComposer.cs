@@ -434,7 +434,7 @@ namespace PritaNor.Blaise.Data.Provider
                             break;
                         // The Data table becomes the main table and overwrites any earlier main
                         // table. This includes a DataRow table that claimed the role first.
-                        case Table.TableTypeEnum.Data:
+                        case Table.TableTypeEnum.FormInfo:
                             selectedTable.JoinType = JoinTypeEnum.Inner;
                             this._mainTable = selectedTable;
                             break;
@@ -591,7 +591,7 @@ namespace PritaNor.Blaise.Data.Provider
                             // expansion below throws.
                             isBlaiseDataSet = true;
 
-                            Table table = this._dataInterface.GetFirstTableByType(Table.TableTypeEnum.Data);
+                            Table table = this._dataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfo);
                             if (table != null)
                             {
                                 Index primaryKey = table.GetPrimaryKey();
@@ -610,13 +610,13 @@ namespace PritaNor.Blaise.Data.Provider
                                         {
                                             switch (column.ColumnType)
                                             {
-                                                case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.DataMineKey:
+                                                case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.DMKey:
                                                     this.ProcessItem("[DMKEY]", select, statementPart, searchKey, ref isBlaiseDataSet, guid, schemaTable, postQuerySettings, dataRecord, descending, functionType);
                                                     break;
-                                                case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FullInstanceId:
+                                                case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FormID:
                                                     this.ProcessItem("[FORMID]", select, statementPart, searchKey, ref isBlaiseDataSet, guid, schemaTable, postQuerySettings, dataRecord, descending, functionType);
                                                     break;
-                                                case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.RecordDate:
+                                                case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.BeginStamp:
                                                     this.ProcessItem("[BEGINSTAMP]", select, statementPart, searchKey, ref isBlaiseDataSet, guid, schemaTable, postQuerySettings, dataRecord, descending, functionType);
                                                     break;
                                                 default:
@@ -636,13 +636,13 @@ namespace PritaNor.Blaise.Data.Provider
                                     {
                                         switch (column.ColumnType)
                                         {
-                                            case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.DataMineKey:
+                                            case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.DMKey:
                                                 this.ProcessItem("[DMKEY]", select, statementPart, searchKey, ref isBlaiseDataSet, guid, schemaTable, postQuerySettings, dataRecord, descending, functionType);
                                                 break;
-                                            case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FullInstanceId:
+                                            case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FormID:
                                                 this.ProcessItem("[FORMID]", select, statementPart, searchKey, ref isBlaiseDataSet, guid, schemaTable, postQuerySettings, dataRecord, descending, functionType);
                                                 break;
-                                            case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.RecordDate:
+                                            case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.BeginStamp:
                                                 this.ProcessItem("[BEGINSTAMP]", select, statementPart, searchKey, ref isBlaiseDataSet, guid, schemaTable, postQuerySettings, dataRecord, descending, functionType);
                                                 break;
                                             case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.ValidationStatus:
@@ -670,13 +670,13 @@ namespace PritaNor.Blaise.Data.Provider
                                     {
                                         switch (column.ColumnType)
                                         {
-                                            case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.DataMineKey:
+                                            case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.DMKey:
                                                 this.ProcessItem("[DMKEY]", select, statementPart, searchKey, ref isBlaiseDataSet, guid, schemaTable, postQuerySettings, dataRecord, descending, functionType);
                                                 break;
-                                            case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FullInstanceId:
+                                            case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FormID:
                                                 this.ProcessItem("[FORMID]", select, statementPart, searchKey, ref isBlaiseDataSet, guid, schemaTable, postQuerySettings, dataRecord, descending, functionType);
                                                 break;
-                                            case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.RecordDate:
+                                            case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.BeginStamp:
                                                 this.ProcessItem("[BEGINSTAMP]", select, statementPart, searchKey, ref isBlaiseDataSet, guid, schemaTable, postQuerySettings, dataRecord, descending, functionType);
                                                 break;
                                             default:
@@ -837,7 +837,7 @@ namespace PritaNor.Blaise.Data.Provider
                 }
                 else
                 {
-                    columnTable = this._dataInterface.GetTablesByType(Table.TableTypeEnum.Data)[0];
+                    columnTable = this._dataInterface.GetTablesByType(Table.TableTypeEnum.FormInfo)[0];
                 }
             }
             else
@@ -925,7 +925,7 @@ namespace PritaNor.Blaise.Data.Provider
                                         }
                                     // Instance id and validation status are not read from the
                                     // database here; the literal -1 stands in the result for each.
-                                    case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FullInstanceId:
+                                    case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FormID:
                                         {
                                             dbType = DataRecordHelper.GetDbType(bestColumn.ColumnType);
                                             text = this.GetColumnAlias(name, null, schemaTable, functionType);
@@ -933,7 +933,7 @@ namespace PritaNor.Blaise.Data.Provider
                                             columnInfo = new ColumnInfo();
                                             columnInfo.ColumnName = text;
                                             columnInfo.FieldName = name;
-                                            columnInfo.ColumnType = PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FullInstanceId;
+                                            columnInfo.ColumnType = PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FormID;
                                             schemaTable.Add(columnInfo);
                                             break;
                                         }
@@ -1219,7 +1219,7 @@ namespace PritaNor.Blaise.Data.Provider
                             // A key column is used unless a DataModel table takes part and the
                             // column is the record date or audit trail id. Those columns do not
                             // link model rows to record rows.
-                            if (!((selectedTable.Table.TableType == Table.TableTypeEnum.DataModelInfo) || (this._mainTable.Table.TableType == Table.TableTypeEnum.DataModelInfo)) || !((column.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.RecordDate) || (column.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.AuditTrailId)))
+                            if (!((selectedTable.Table.TableType == Table.TableTypeEnum.DataModelInfo) || (this._mainTable.Table.TableType == Table.TableTypeEnum.DataModelInfo)) || !((column.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.BeginStamp) || (column.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.AuditTrailId)))
                             {
                                 // The first usable key column creates the join; further key
                                 // columns are added to the same ON clause as AND conditions.
@@ -1482,7 +1482,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 string upperInvariant = text.ToUpperInvariant();
                                 if (upperInvariant == "[FORMID]")
                                 {
-                                    postQueryItems.SortOrder += schemaTable.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FullInstanceId).ColumnName;
+                                    postQueryItems.SortOrder += schemaTable.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FormID).ColumnName;
                                 }
                             }
                             else
@@ -1708,7 +1708,7 @@ namespace PritaNor.Blaise.Data.Provider
         /// </summary>
         private void AddDmKeyAndVersioningConditions(SelectStatementBase selectStatement)
         {
-            Table table = this._dataInterface.GetFirstTableByType(Table.TableTypeEnum.Data);
+            Table table = this._dataInterface.GetFirstTableByType(Table.TableTypeEnum.FormInfo);
             SelectedTable selectedTable = null;
             if (table != null)
             {
@@ -1728,7 +1728,7 @@ namespace PritaNor.Blaise.Data.Provider
             }
             if (selectedTable != null)
             {
-                Column column = selectedTable.Table.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.DataMineKey);
+                Column column = selectedTable.Table.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.DMKey);
                 if (column != null)
                 {
                     // The key is written as a literal, not a parameter; reading DMKey may open a
@@ -2718,10 +2718,10 @@ namespace PritaNor.Blaise.Data.Provider
                             {
                                 switch (keyColumn.ColumnType)
                                 {
-                                    case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FullInstanceId:
+                                    case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FormID:
                                         this.ProcessItem("[FORMID]", selectStatement, StatementPartEnum.Select, false, ref isblaiseDataset, Guid.Empty, null, null, dataRecord, false, FunctionTypeEnum.None);
                                         break;
-                                    case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.RecordDate:
+                                    case PritaNor.Blaise.Data.Shared.ColumnTypeEnum.BeginStamp:
                                         this.ProcessItem("[BEGINSTAMP]", selectStatement, StatementPartEnum.Select, false, ref isblaiseDataset, Guid.Empty, null, null, dataRecord, false, FunctionTypeEnum.None);
                                         break;
                                     default:
@@ -2756,7 +2756,7 @@ namespace PritaNor.Blaise.Data.Provider
                                         case Table.TableTypeEnum.DataRow:
                                         case Table.TableTypeEnum.Blocks_Instances:
                                         case Table.TableTypeEnum.Blocks:
-                                        case Table.TableTypeEnum.Data:
+                                        case Table.TableTypeEnum.FormInfo:
                                         case Table.TableTypeEnum.Metadata:
                                         case Table.TableTypeEnum.AuxFields:
                                         case Table.TableTypeEnum.Fields:
@@ -2781,7 +2781,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                     // EXISTS ignores the select list.
                                                     foreach (Column keyColumn in this._primaryKey.ColumnList)
                                                     {
-                                                        if (keyColumn.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FullInstanceId)
+                                                        if (keyColumn.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.FormID)
                                                         {
                                                             subSelectStatement.Select.Add(new Identifier(string.Format("{0}.{1}", "dml", "FormID")));
                                                             break;
@@ -2830,7 +2830,7 @@ namespace PritaNor.Blaise.Data.Provider
                                         case Table.TableTypeEnum.DataRow:
                                         case Table.TableTypeEnum.Blocks_Instances:
                                         case Table.TableTypeEnum.Blocks:
-                                        case Table.TableTypeEnum.Data:
+                                        case Table.TableTypeEnum.FormInfo:
                                         case Table.TableTypeEnum.Metadata:
                                         case Table.TableTypeEnum.AuxFields:
                                         case Table.TableTypeEnum.Fields:
