@@ -436,6 +436,12 @@ namespace PritaNor.Blaise.Data.Interface
                     return bestColumn;
                 }
             }
+            // A reserved name in brackets ("[FORMID]", "[DATASTREAM]") stands for the column of its kind.
+            ColumnTypeEnum reservedColumnType;
+            if (fieldName.StartsWith("[") && Enum.TryParse(fieldName.Trim('[', ']').Replace("_", ""), true, out reservedColumnType))
+            {
+                columnType = reservedColumnType;
+            }
             if (mainTable != null && mainTable.Columns.GetFirstColumnByType(columnType) != null)
             {
                 return mainTable.Columns.GetFirstColumnByType(columnType);
