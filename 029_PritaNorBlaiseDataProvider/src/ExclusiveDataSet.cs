@@ -452,7 +452,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // removes the rows that belong to one navigation row.
                     switch (_dataInterface.DataPartitionType)
                     {
-                        case DataPartitionTypeEnum.FlatBlocks:
+                        case DataPartitionTypeEnum.Stream:
                             // In flat layout a case is a single row in the navigation table, so
                             // that row itself is removed.
                             _dataSet.Tables[_navigationTable.TableName].Rows.Remove(dataRow);
@@ -802,7 +802,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // Everything except Flat then continues with the trigram section below.
                     switch (_dataInterface.DataPartitionType)
                     {
-                        case DataPartitionTypeEnum.FlatBlocks:
+                        case DataPartitionTypeEnum.Stream:
                             // A flat case is stored whole as a record stream in the "DataStream"
                             // column. The return skips the trigram section entirely.
                             DataRecordHelper.SetRecordStream(dataRecord, activeDataRow["DataStream"] as byte[]);

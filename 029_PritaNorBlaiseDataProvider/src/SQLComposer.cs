@@ -652,7 +652,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                 this.ProcessItem("[DATASTREAM]", select, statementPart, searchKey, ref isBlaiseDataSet, guid, schemaTable, postQuerySettings, dataRecord, descending, functionType);
                                                 break;
                                             default:
-                                                this.ProcessItem(column.FieldName, select, statementPart, searchKey, ref isBlaiseDataSet, guid, schemaTable, postQuerySettings, dataRecord, descending, functionType);
+                                                this.ProcessItem(column.FieldName ?? string.Format("[{0}]", column.ColumnType), select, statementPart, searchKey, ref isBlaiseDataSet, guid, schemaTable, postQuerySettings, dataRecord, descending, functionType);
                                                 break;
                                         }
                                     }
