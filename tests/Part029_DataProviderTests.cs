@@ -31,7 +31,9 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             ((M.IFieldDefinition)model.Definitions.Add("Name", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
             ((M.IFieldDefinition)model.Definitions.Add("Age", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateRangeType(0, 120);
             var compressed = new MemoryStream();
-            PreparedDatamodelCreator.Convert(model).WriteCompressedToStream(compressed);
+            IPreparedDatamodel prepared = PreparedDatamodelCreator.Convert(model);
+            prepared.Keys.Add("ByName", new System.Collections.Generic.List<string> { "Name" });
+            prepared.WriteCompressedToStream(compressed);
             string bmix = Path.Combine(_dir, "Survey.bmix");
             var factory = new DataLayer.ManagerFactory(bmix, true, true, false);
             factory.BeginWrite();
@@ -80,10 +82,10 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             }
         }
 
-        // RecordAccessor stores the record's data stream in the form table of the .bdbx made by 028's factory.
-        // (Reading it back through RecordAccessor waits for SQLComposer's [BLAISE_DATASET] columns.)
+        // RecordAccessor stores the record in the form table of the .bdbx made by 028's factory, with its
+        // key field beside the data stream; it reads the record back by FormID and finds it by its key.
         [Fact]
-        public void ARecordWrittenThroughTheRecordAccessorLandsInTheDatabase()
+        public void ARecordWrittenThroughTheRecordAccessorIsReadBackAndFound()
         {
             string bdbx = Path.Combine(_dir, "Survey.bdbx"), bdix = Path.Combine(_dir, "Survey.bdix");
             DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(WritePreparedFile(), bdbx, bdix));
@@ -94,21 +96,14 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             var data = new MemoryStream();
             record.WriteCompressedData(data);
 
-            int formID = accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, null, null);
+            int formID = accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, record.Keys.First().Fields, null);
 
-            DataTable stored;
-            using (var database = new SQLiteConnection("data source=" + bdbx))
-            {
-                var select = database.CommandBuilder.CreateSelect();
-                select.Select.Add(new Identifier("DataStream"));
-                select.From.Add("Survey_Form");
-                stored = database.ExecuteDataTable(select, false);
-            }
             Assert.Equal(1, formID);
             DS.IDataRecord read = accessor.Connection.GetDataRecord();
-            read.ReadCompressedData(new MemoryStream((byte[])stored.Rows[0][0]));
-            Assert.Equal("Ann", ((IDataValue<string>)((DS.IDataField)read.GetField("Name")).Value).Value);
-            Assert.Equal(data.ToArray(), accessor.ReadCompressedData(formID));
+            read.ReadCompressedData(new MemoryStream(accessor.ReadCompressedData(formID)));
+            Assert.Equal(34m, ((IDataValue<decimal>)((DS.IDataField)read.GetField("Age")).Value).Value);
+            ISearchResult found = accessor.SearchRecords("A", "ByName", 10, new[] { "Name" }, null);
+            Assert.Equal("Ann", ((IDataValue<string>)found.DataRows.Single().First()).Value);
         }
         // An integer field's value is a decimal value (026); QueryData filled it as an int value.
         [Fact]

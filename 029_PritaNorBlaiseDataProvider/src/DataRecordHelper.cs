@@ -180,7 +180,7 @@ namespace PritaNor.Blaise.Data.Provider {
                         size = MAX_NUMBER_SIZE;
                     }
                     break;
-                case DataType.Text:                    
+                case DataType.String:                    
                     IStringType stringType = field.Definition.MetaEntity.GetType(field.Definition.TypeName) as IStringType;
                     if (stringType.MaxLength != null){
                         size = stringType.MaxLength.Value;
@@ -239,7 +239,7 @@ namespace PritaNor.Blaise.Data.Provider {
                                 data[i] = set.Value[i].ToString();
                             }
                             return string.Join("-", data);
-                        case DataType.Text:
+                        case DataType.String:
                             return (dataValue as IDataValue<string>).Value;
                         default:
                             break;
@@ -327,7 +327,7 @@ namespace PritaNor.Blaise.Data.Provider {
                             return string.Join("-", data);
                         case DataType.Classification:
                             return (dataValue as IDataValue<string>).Value;
-                        case DataType.Text:
+                        case DataType.String:
                             IStringType stringType = GetBaseType(dataField.Definition) as IStringType;
                             return string.Format("\"{0}\"",(dataValue as IDataValue<string>).Value);
                         default:
@@ -392,7 +392,7 @@ namespace PritaNor.Blaise.Data.Provider {
                             return string.Join("-", data);
                         case DataType.Classification:
                             return (dataValue as IDataValue<string>).Value;
-                        case DataType.Text:
+                        case DataType.String:
                             IStringType stringType = GetBaseType(dataField.Definition) as IStringType;
                             return (dataValue as IDataValue<string>).Value;
                         default:
@@ -461,7 +461,7 @@ namespace PritaNor.Blaise.Data.Provider {
                             return string.Join("-", data).PadLeft(255, ' ');
                         case DataType.Classification:
                             return (dataValue as IDataValue<string>).Value;
-                        case DataType.Text:
+                        case DataType.String:
                             stringType = GetBaseType(dataField.Definition) as IStringType;
                             // MaxLength must have a value here, or reading .Value throws. Text
                             // longer than MaxLength is kept in full.
@@ -520,7 +520,7 @@ namespace PritaNor.Blaise.Data.Provider {
                             return string.Join("-", data).PadLeft(255, ' ');
                         case DataType.Classification:
                             return (value as IDataValue<string>).Value;
-                        case DataType.Text:
+                        case DataType.String:
                             stringType = GetBaseType(dataField.Definition) as IStringType;
                             return (value as IDataValue<string>).Value.PadRight(stringType.MaxLength.Value, ' ');
                         default:
@@ -690,7 +690,7 @@ namespace PritaNor.Blaise.Data.Provider {
                     return new RealValue();
                 case DataType.Set:
                     return new SetValue();
-                case DataType.Text:
+                case DataType.String:
                     return new StringValue();
                 case DataType.Time:
                     return new TimeValue();
@@ -1090,7 +1090,7 @@ namespace PritaNor.Blaise.Data.Provider {
                             return string.Join("-", data);
                         case DataType.Classification:
                             return (value as IDataValue<string>).Value;
-                        case DataType.Text:
+                        case DataType.String:
                             string textValue = (value as IDataValue<string>).Value;
                             if (trimKey) {
                                 // trimKey removes only the right-hand padding, which is the
@@ -1178,7 +1178,7 @@ namespace PritaNor.Blaise.Data.Provider {
                         return string.Join("-", data);
                     case DataType.Classification:
                         return (value as IDataValue<string>).Value;
-                    case DataType.Text:
+                    case DataType.String:
                         return (value as IDataValue<string>).Value;
                     default:
                         break;
@@ -1223,7 +1223,7 @@ namespace PritaNor.Blaise.Data.Provider {
                         return string.Join("-", data);
                     case DataType.Classification:
                         return (value as IDataValue<string>).Value;
-                    case DataType.Text:
+                    case DataType.String:
                         return (value as IDataValue<string>).Value;
                     default:
                         break;
@@ -1364,7 +1364,7 @@ namespace PritaNor.Blaise.Data.Provider {
                         case DataType.Classification:
                             (fieldData.Value as IDataValue<string>).Value = Convert.ToString(value);
                             break;
-                        case DataType.Text:
+                        case DataType.String:
                             // A DateTime stored in a text field uses a fixed, culture-independent
                             // pattern with milliseconds, for example 2020-01-02 03:04:05.006.
                             if (value is DateTime) {
@@ -1448,7 +1448,7 @@ namespace PritaNor.Blaise.Data.Provider {
                         case DataType.Classification:
                             (dataValue as IDataValue<string>).Value = Convert.ToString(value);
                             break;
-                        case DataType.Text:
+                        case DataType.String:
                             (dataValue as IDataValue<string>).Value = Convert.ToString(value);
                             break;
                         default:
@@ -1496,7 +1496,7 @@ namespace PritaNor.Blaise.Data.Provider {
                         case DataType.Classification:
                             (field.Value as IDataValue<string>).Value = (fieldData.Value as IDataValue<string>).Value;
                             break;
-                        case DataType.Text:
+                        case DataType.String:
                             (field.Value as IDataValue<string>).Value = (fieldData.Value as IDataValue<string>).Value;
                             break;
                         default:
