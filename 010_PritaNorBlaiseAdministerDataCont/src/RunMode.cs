@@ -15,6 +15,9 @@ namespace PritaNor.Blaise.Administer.DataContract.Deploy
 		[EnumMember]
 		ThickClientWithFallback,
 		[EnumMember]
-		Disconnected
+		Disconnected,
+		// the data service runs in this process (094 ProxyManager)
+		[EnumMember]
+		URL
 	}
 }

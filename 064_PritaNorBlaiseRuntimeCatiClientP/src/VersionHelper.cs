@@ -35,7 +35,9 @@ namespace PritaNor.Blaise.Runtime.Cati.ClientProxy
     {
         March2016,
         June2016,
-        Unknown
+        Unknown,
+        // the CATI service in this process (094 ProxyManager)
+        Direct
     }
 
 }

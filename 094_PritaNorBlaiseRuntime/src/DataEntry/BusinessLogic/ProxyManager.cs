@@ -8,7 +8,9 @@ using PritaNor.Blaise.Administer.DataContract.Deploy;
 using PritaNor.Blaise.Administer.ServerParkLogic;
 using PritaNor.Blaise.Runtime.Cati.ClientProxy;
 using PritaNor.Blaise.Runtime.Cati.IServiceContract;
+#if CATI_SERVICE // 066 (CatiDataService) is not in the build yet
 using PritaNor.Blaise.Runtime.Cati.ServiceContract;
+#endif
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Runtime.Data.ClientProxy;
 using PritaNor.Blaise.Runtime.Data.IServiceContract;
@@ -244,7 +246,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 		/// </summary>
 		public static ICatiDataService CreateCatiProxy(string serverPark, bool useDirectAccess, out CatiServerVersion serverVersion)
 		{
-			serverVersion = CatiServerVersion.Cs2013;
+			serverVersion = CatiServerVersion.Unknown;
 			ICatiDataService proxy = null;
 
 			if (proxy == null)
@@ -268,10 +270,14 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 				{
 					serverVersion = CatiServerVersion.Direct;
 					AddToCache(GetLocalCatiKey(serverPark), true);
+#if CATI_SERVICE // 066 (CatiDataService) waits for 063's CatiActionCreator, which waits for MetaParser (no part holds it)
 					return new CatiDataService();
+#else
+					throw new NotSupportedException("The in-process CATI service (066) is not in this build");
+#endif
 				}
 
-				serverVersion = CatiServerVersion.Cs2013;
+				serverVersion = CatiServerVersion.Unknown;
 				try
 				{
 					serverVersion = PritaNor.Blaise.Runtime.Cati.ClientProxy.VersionHelper.GetServerVersion(proxy.GetVersionResponse());
@@ -282,7 +288,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 				}
 				catch
 				{
-					serverVersion = CatiServerVersion.Cs2013;
+					serverVersion = CatiServerVersion.Unknown;
 				}
 
 				AddToCache(GetProxyCatiKey(serverPark), new CatiInfo { Proxy = proxy, Version = serverVersion });
