@@ -92,6 +92,8 @@ namespace PritaNor.Blaise.Instrument.Settings
     {
         FirstField, 
         LastField, 
+        // back to the main parallel with the data it had (094 DoPageResponseAction)
+        KeepOldData, 
     }
 
 

@@ -48,5 +48,8 @@ namespace PritaNor.Blaise.Layout.Actions
         Finish,
         AssignFieldProperty,
         GotoParallelEnd,
+        // call-center actions that need the session (094 DoPageResponseAction)
+        GetCatiQuestionnaireInfo,
+        GetCatiListInfo,
     }
 }

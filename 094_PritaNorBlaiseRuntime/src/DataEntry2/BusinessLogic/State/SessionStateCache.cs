@@ -130,7 +130,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.State
                     {
                         switch (version)
                         {
-                            case CatiServerVersion.V2016_06_AndLater:
+                            case CatiServerVersion.June2016:
                                 SurveyCompletedAction201606 surveyCompletedAction201606 = DoPageResponseAction<IGoToNextPageAction>.GetCatiSurveyCompletedAction201606(state.ServerVariables, new Guid(e.InstrumentID), EndReason.Expired, null);
                                 if (surveyCompletedAction201606 != null)
                                 {
@@ -138,7 +138,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.State
                                 }
 
                                 break;
-                            case CatiServerVersion.V2016_3_SP2AndLater:
+                            case CatiServerVersion.March2016:
                                 SurveyCompletedAction201603 surveyCompletedAction201603 = DoPageResponseAction<IGoToNextPageAction>.GetCatiSurveyCompletedAction201603(state.ServerVariables, new Guid(e.InstrumentID), EndReason.Expired, null);
                                 if (surveyCompletedAction201603 != null)
                                 {
@@ -146,7 +146,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.State
                                 }
 
                                 break;
-                            case CatiServerVersion.V2015:
+                            case CatiServerVersion.Unknown:
                                 SurveyCompletedAction surveyCompletedAction = DoPageResponseAction<IGoToNextPageAction>.GetCatiSurveyCompletedAction(state.ServerVariables, new Guid(e.InstrumentID), EndReason.Expired, null);
                                 if (surveyCompletedAction != null)
                                 {

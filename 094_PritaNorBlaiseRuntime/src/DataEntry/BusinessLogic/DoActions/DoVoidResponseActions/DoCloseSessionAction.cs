@@ -158,13 +158,13 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
                             // without an error.
                             switch (catiServerVersion)
                             {
-                                case CatiServerVersion.Version2016:
+                                case CatiServerVersion.June2016:
                                     {
                                         SurveyCompletedAction201606 catiAction =
                                             PageResponseDoActions.DoPageResponseAction<IGoToNextPageAction>.GetCatiSurveyCompletedAction201606(
                                             sessionstate.ServerVariables,
                                             Action.State.InstrumentId,
-                                            CatiEndReason.Timeout);
+                                            CatiEndReason.Expired);
                                         // A null action means no completion is sent for this case.
                                         if (catiAction != null)
                                         {
@@ -173,13 +173,13 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
                                     }
                                     break;
 
-                                case CatiServerVersion.Version2013:
+                                case CatiServerVersion.March2016:
                                     {
                                         SurveyCompletedAction201603 catiAction =
                                             PageResponseDoActions.DoPageResponseAction<IGoToNextPageAction>.GetCatiSurveyCompletedAction201603(
                                             sessionstate.ServerVariables,
                                             Action.State.InstrumentId,
-                                            CatiEndReason.Timeout);
+                                            CatiEndReason.Expired);
                                         if (catiAction != null)
                                         {
                                             ((ICatiDataService201603)proxy).GetActionResponse201603(catiAction);
@@ -187,13 +187,13 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
                                     }
                                     break;
 
-                                case CatiServerVersion.Version2015:
+                                case CatiServerVersion.Unknown:
                                     {
                                         SurveyCompletedAction catiAction =
                                             PageResponseDoActions.DoPageResponseAction<IGoToNextPageAction>.GetCatiSurveyCompletedAction(
                                             sessionstate.ServerVariables,
                                             Action.State.InstrumentId,
-                                            CatiEndReason.Timeout);
+                                            CatiEndReason.Expired);
                                         if (catiAction != null)
                                         {
                                             ((ICatiDataService2015)proxy).GetActionResponse(catiAction);

@@ -382,15 +382,15 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
             // version sends nothing and the call counts as ended.
             switch (version)
             {
-                case CatiServerVersion.CatiServerVersion201606:
+                case CatiServerVersion.June2016:
                     actionCompleted = GetCatiSurveyCompletedAction201606(stateInformation, interviewState.InstrumentId, endReason, interviewState.ParallelName);
                     if (actionCompleted != null) actionCatiResponse = caticlient.GetActionResponse201606(actionCompleted as SurveyCompletedAction201606);
                     break;
-                case CatiServerVersion.CatiServerVersion201603:
+                case CatiServerVersion.March2016:
                     actionCompleted = GetCatiSurveyCompletedAction201603(stateInformation, interviewState.InstrumentId, endReason, interviewState.ParallelName);
                     if (actionCompleted != null) actionCatiResponse = ((ICatiDataService201603)caticlient).GetActionResponse201603((SurveyCompletedAction201603)(actionCompleted as SurveyCompletedAction201603));
                     break;
-                case CatiServerVersion.CatiServerVersion2015:
+                case CatiServerVersion.Unknown:
                     actionCompleted = GetCatiSurveyCompletedAction(stateInformation, interviewState.InstrumentId, endReason, interviewState.ParallelName);
                     if (actionCompleted != null) actionCatiResponse = ((ICatiDataService2015)caticlient).GetActionResponse((SurveyCompletedAction)(actionCompleted as SurveyCompletedAction));
                     break;
