@@ -107,9 +107,11 @@ namespace PritaNor.Blaise.Data.GeneralDataInterface
           case DataSourceTypeEnum.Excel:
             return DataFormatTypeEnum.Excel;
           case DataSourceTypeEnum.XML:
-            return DataFormatTypeEnum.Xml;
+            return DataFormatTypeEnum.XML;
           case DataSourceTypeEnum.Unknown:
             return DataFormatTypeEnum.Unknown;
+          case DataSourceTypeEnum.SQLite:
+            return DataFormatTypeEnum.RDBMS;
           default:
             return DataFormatTypeEnum.Delimited;
         }
