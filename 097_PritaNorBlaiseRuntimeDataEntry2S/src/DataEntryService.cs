@@ -81,7 +81,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ServiceContract
                 }
                 else
                 {
-                    pageResponseContract.Result.SetResult(ActionResultType.ERROR);
+                    pageResponseContract.Result.SetResult(ResultCode.Failed);
                     pageResponseContract.Result.ErrorMessage = errorMessage;
                     // The start response drops the page on error, but the page response below
                     // keeps it.
@@ -149,7 +149,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ServiceContract
                 }
                 else
                 {
-                    pageResponseContract.Result.SetResult(ActionResultType.ERROR);
+                    pageResponseContract.Result.SetResult(ResultCode.Failed);
                     if (pageResponseContract != null && pageResponseContract.Result != null)
                     {
                         pageResponseContract.Result.Result = pageResponseContract.Result.Result;

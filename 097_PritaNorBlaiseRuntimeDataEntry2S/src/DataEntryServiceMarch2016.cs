@@ -80,7 +80,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ServiceContract
                 }
                 else
                 {
-                    pageResponseContract.Result.SetResult(ActionResultType.ERROR);
+                    pageResponseContract.Result.SetResult(ResultCode.Failed);
                     pageResponseContract.Result.ErrorMessage = errorMessage;
                     // Without an action-specific error filler, the caller gets an error result and
                     // no page.
@@ -146,7 +146,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ServiceContract
                 {
                     // Unlike the start response, this path keeps the page that was created at the
                     // start.
-                    pageResponseContract.Result.SetResult(ActionResultType.ERROR);
+                    pageResponseContract.Result.SetResult(ResultCode.Failed);
                     if (pageResponseContract != null && pageResponseContract.Result != null)
                     {
                         pageResponseContract.Result.Result = pageResponseContract.Result.Result;
@@ -184,7 +184,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ServiceContract
             {
                 // something was wrong with the parameters..
                 storageResponseContract.Result.ErrorMessage = ex.Message;
-                storageResponseContract.Result.SetResult(ActionResultType.ERROR);
+                storageResponseContract.Result.SetResult(ResultCode.Failed);
             }
             return storageResponseContract;
         }
