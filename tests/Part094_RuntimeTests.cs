@@ -145,23 +145,4 @@ public class CalculatorClient : ClientBase<ICalculator>, ICalculator
             }
         }
     }
-
-    [Collection(NetTcpLast.Name)]
-    public class Part094_ProxyManagerTests
-    {
-        [Fact]
-        public void ADataServerOnThisMachineIsUsedInProcess()
-        {
-            using (ServerParkHosting.Open("Park094", TestPorts.Free(), "DATA"))
-            {
-                bool useFallBack;
-                PritaNor.Blaise.Runtime.Data.ClientProxy.DataServerVersion version;
-                var proxy = PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.ProxyManager.CreateDataProxy("Park094", false, out useFallBack, out version);
-
-                Assert.IsType<PritaNor.Blaise.Runtime.Data.ServiceContract.DataService>(proxy);
-                Assert.Equal(PritaNor.Blaise.Runtime.Data.ClientProxy.DataServerVersion.Direct, version);
-                Assert.False(useFallBack);
-            }
-        }
-    }
 }

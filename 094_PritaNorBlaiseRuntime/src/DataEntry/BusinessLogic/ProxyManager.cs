@@ -8,9 +8,7 @@ using PritaNor.Blaise.Administer.DataContract.Deploy;
 using PritaNor.Blaise.Administer.ServerParkLogic;
 using PritaNor.Blaise.Runtime.Cati.ClientProxy;
 using PritaNor.Blaise.Runtime.Cati.IServiceContract;
-#if CATI_SERVICE // 066 (CatiDataService) is not in the build yet
 using PritaNor.Blaise.Runtime.Cati.ServiceContract;
-#endif
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Runtime.Data.ClientProxy;
 using PritaNor.Blaise.Runtime.Data.IServiceContract;
@@ -270,11 +268,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 				{
 					serverVersion = CatiServerVersion.Direct;
 					AddToCache(GetLocalCatiKey(serverPark), true);
-#if CATI_SERVICE // 066 (CatiDataService) waits for 063's CatiActionCreator, which waits for MetaParser (no part holds it)
 					return new CatiDataService();
-#else
-					throw new NotSupportedException("The in-process CATI service (066) is not in this build");
-#endif
 				}
 
 				serverVersion = CatiServerVersion.Unknown;
