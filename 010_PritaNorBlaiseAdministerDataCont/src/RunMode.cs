@@ -16,6 +16,9 @@ namespace PritaNor.Blaise.Administer.DataContract.Deploy
 		ThickClientWithFallback,
 		[EnumMember]
 		Disconnected,
+		// the data service runs in this process (094 ProxyManager)
+		[EnumMember]
+		URL,
 		// The run modes the Android app (057, 098) picks its client logic and server park file by;
 		// Remote is ThinClient (123: "ThinClient;//ClientType.Remote")
 		Direct,

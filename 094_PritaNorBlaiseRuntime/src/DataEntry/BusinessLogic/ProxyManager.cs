@@ -244,7 +244,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 		/// </summary>
 		public static ICatiDataService CreateCatiProxy(string serverPark, bool useDirectAccess, out CatiServerVersion serverVersion)
 		{
-			serverVersion = CatiServerVersion.Cs2013;
+			serverVersion = CatiServerVersion.Unknown;
 			ICatiDataService proxy = null;
 
 			if (proxy == null)
@@ -271,7 +271,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 					return new CatiDataService();
 				}
 
-				serverVersion = CatiServerVersion.Cs2013;
+				serverVersion = CatiServerVersion.Unknown;
 				try
 				{
 					serverVersion = PritaNor.Blaise.Runtime.Cati.ClientProxy.VersionHelper.GetServerVersion(proxy.GetVersionResponse());
@@ -282,7 +282,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 				}
 				catch
 				{
-					serverVersion = CatiServerVersion.Cs2013;
+					serverVersion = CatiServerVersion.Unknown;
 				}
 
 				AddToCache(GetProxyCatiKey(serverPark), new CatiInfo { Proxy = proxy, Version = serverVersion });
