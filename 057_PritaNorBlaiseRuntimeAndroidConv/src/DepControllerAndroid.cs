@@ -314,26 +314,26 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
 					case RunMode.Direct:
 						{
 							AdminLogic.ServerManager.LoadLocalServerParkDefinitions(this.ActiveSurveyInfo.Name);
-							return new LoadBalancerLogicDirect(PritaNor.Blaise.Runtime.ClientLogic.ClientType.MobileApp);
+							return new LoadBalancerLogicDirect(PritaNor.Blaise.Runtime.ClientLogic.ClientType.Android);
 						}
 					case RunMode.NotSelected:
 						{
-							return new LoadBalancerLogicAsync(PritaNor.Blaise.Runtime.ClientLogic.ClientType.MobileApp,
-								PritaNor.Blaise.Runtime.ClientLogic.ClientLocation.Internet,
-								PritaNor.Blaise.Runtime.ClientLogic.ClientPreferredBinding.Default, null);
+							return new LoadBalancerLogicAsync(PritaNor.Blaise.Runtime.ClientLogic.ClientType.Android,
+								PritaNor.Blaise.Runtime.ClientLogic.ClientLocation.External,
+								PritaNor.Blaise.Runtime.ClientLogic.ClientPreferredBinding.None, null);
 						}
 					case RunMode.OnDemandData:
 					case RunMode.OnDemand:
 						{
-							var direct = new LoadBalancerLogicDirect(true, PritaNor.Blaise.Runtime.ClientLogic.ClientType.MobileApp,
-								PritaNor.Blaise.Runtime.ClientLogic.ClientLocation.Intranet,
-								PritaNor.Blaise.Runtime.ClientLogic.ClientPreferredBinding.Default);
+							var direct = new LoadBalancerLogicDirect(true, PritaNor.Blaise.Runtime.ClientLogic.ClientType.Android,
+								PritaNor.Blaise.Runtime.ClientLogic.ClientLocation.Internal,
+								PritaNor.Blaise.Runtime.ClientLogic.ClientPreferredBinding.None);
 							DepControllerAndroid.SetCredentials(direct, this.ActiveSurveyInfo);
 							return direct;
 						}
 					default:
 						{
-							return new LoadBalancerLogicDirect(PritaNor.Blaise.Runtime.ClientLogic.ClientType.MobileApp);
+							return new LoadBalancerLogicDirect(PritaNor.Blaise.Runtime.ClientLogic.ClientType.Android);
 						}
 				}
 			}
@@ -663,6 +663,22 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
 				this.InterruptSession();
 				this.ForgetControls();
 			}
+		}
+
+		/// <summary>
+		/// Takes the page's views out of the container, nested containers first.
+		/// </summary>
+		private void CleanUpControl(ViewGroup container)
+		{
+			if (container == null)
+			{
+				return;
+			}
+			for (int i = 0; i < container.ChildCount; i++)
+			{
+				this.CleanUpControl(container.GetChildAt(i) as ViewGroup);
+			}
+			container.RemoveAllViews();
 		}
 
 		/// <summary>
