@@ -6,11 +6,9 @@ namespace PritaNor.Blaise.Data.SQLParser
 	/// One item of an expression list (GROUP BY items, function arguments, inserted values, IN
 	/// lists); the items are chained in source order.
 	/// </summary>
-	public sealed class ExpressionItem : INode
+	public sealed class ExpressionItem : ChainedNode<ExpressionItem>
 	{
 		private readonly INode m_expression;
-
-		private ExpressionItem m_next;
 
 		public ExpressionItem(INode expression)
 		{
@@ -25,71 +23,17 @@ namespace PritaNor.Blaise.Data.SQLParser
 			}
 		}
 
-		public bool HasNext
-		{
-			get
-			{
-				return (m_next != null);
-			}
-		}
+		#region ChainedNode members
 
-		public ExpressionItem Next
-		{
-			get
-			{
-				return m_next;
-			}
-		}
-
-		/// <summary>
-		/// Appends at the end of the chain, so items keep their source order; a null tail is
-		/// rejected.
-		/// </summary>
-		public void Add(ExpressionItem tail)
-		{
-			if (tail == null)
-			{
-				throw new ArgumentNullException("tail");
-			}
-
-			if (m_next == null)
-			{
-				m_next = tail;
-			}
-			else
-			{
-				m_next.Add(tail);
-			}
-		}
-
-		#region INode members
-
-		public INode Clone()
+		protected override ExpressionItem CloneNode()
 		{
 			ExpressionItem n = new ExpressionItem(NodeUtil.Clone(m_expression));
-			if (m_next != null)
-			{
-				n.Add((ExpressionItem) m_next.Clone());
-			}
 			return n;
 		}
 
-		public void Traverse(IVisitor visitor)
+		protected override void TraverseChildren(IVisitor visitor)
 		{
-			if (visitor == null)
-			{
-				throw new ArgumentNullException("visitor");
-			}
-
-			visitor.PerformBefore(this);
 			NodeUtil.Traverse(m_expression, visitor);
-			visitor.PerformAfter(this);
-
-			// The items of a list are siblings: each closes its visit before the next one.
-			if (m_next != null)
-			{
-				m_next.Traverse(visitor);
-			}
 		}
 
 		#endregion

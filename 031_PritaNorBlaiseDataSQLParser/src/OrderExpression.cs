@@ -5,13 +5,11 @@ namespace PritaNor.Blaise.Data.SQLParser
 	/// <summary>
 	/// One sort key of ORDER BY; Asc is true unless DESC was given. Keys are chained in source order.
 	/// </summary>
-	public sealed class OrderExpression : INode
+	public sealed class OrderExpression : ChainedNode<OrderExpression>
 	{
 		private readonly IExpression m_expression;
 
 		private bool m_asc = true;
-
-		private OrderExpression m_next;
 
 		public OrderExpression(IExpression expression)
 		{
@@ -38,72 +36,18 @@ namespace PritaNor.Blaise.Data.SQLParser
 			}
 		}
 
-		public bool HasNext
-		{
-			get
-			{
-				return (m_next != null);
-			}
-		}
+		#region ChainedNode members
 
-		public OrderExpression Next
-		{
-			get
-			{
-				return m_next;
-			}
-		}
-
-		/// <summary>
-		/// Appends at the end of the chain, so items keep their source order; a null tail is
-		/// rejected.
-		/// </summary>
-		public void Add(OrderExpression tail)
-		{
-			if (tail == null)
-			{
-				throw new ArgumentNullException("tail");
-			}
-
-			if (m_next == null)
-			{
-				m_next = tail;
-			}
-			else
-			{
-				m_next.Add(tail);
-			}
-		}
-
-		#region INode members
-
-		public INode Clone()
+		protected override OrderExpression CloneNode()
 		{
 			OrderExpression n = new OrderExpression(NodeUtil.Clone(m_expression));
 			n.Asc = m_asc;
-			if (m_next != null)
-			{
-				n.Add((OrderExpression) m_next.Clone());
-			}
 			return n;
 		}
 
-		public void Traverse(IVisitor visitor)
+		protected override void TraverseChildren(IVisitor visitor)
 		{
-			if (visitor == null)
-			{
-				throw new ArgumentNullException("visitor");
-			}
-
-			visitor.PerformBefore(this);
 			NodeUtil.Traverse(m_expression, visitor);
-			visitor.PerformAfter(this);
-
-			// The items of a list are siblings: each closes its visit before the next one.
-			if (m_next != null)
-			{
-				m_next.Traverse(visitor);
-			}
 		}
 
 		#endregion

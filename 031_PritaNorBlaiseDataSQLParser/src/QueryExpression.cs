@@ -7,7 +7,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 	/// with DISTINCT, TOP, LAST and OFFSET. The queries of a UNION are chained; All tells UNION ALL
 	/// for the query it is set on.
 	/// </summary>
-	public sealed class QueryExpression : INode
+	public sealed class QueryExpression : ChainedNode<QueryExpression>
 	{
 		private bool m_distinct;
 
@@ -28,8 +28,6 @@ namespace PritaNor.Blaise.Data.SQLParser
 		private GroupByClause m_groupBy;
 
 		private OrderExpression m_orderBy;
-
-		private QueryExpression m_next;
 
 		public QueryExpression()
 		{
@@ -155,22 +153,6 @@ namespace PritaNor.Blaise.Data.SQLParser
 			}
 		}
 
-		public bool HasNext
-		{
-			get
-			{
-				return (m_next != null);
-			}
-		}
-
-		public QueryExpression Next
-		{
-			get
-			{
-				return m_next;
-			}
-		}
-
 		/// <summary>
 		/// The ORDER BY after a query expression sorts the whole of it, a UNION included, so it is
 		/// kept on the first query.
@@ -180,30 +162,9 @@ namespace PritaNor.Blaise.Data.SQLParser
 			m_orderBy = orderBy;
 		}
 
-		/// <summary>
-		/// Appends at the end of the chain, so items keep their source order; a null tail is
-		/// rejected.
-		/// </summary>
-		public void Add(QueryExpression tail)
-		{
-			if (tail == null)
-			{
-				throw new ArgumentNullException("tail");
-			}
+		#region ChainedNode members
 
-			if (m_next == null)
-			{
-				m_next = tail;
-			}
-			else
-			{
-				m_next.Add(tail);
-			}
-		}
-
-		#region INode members
-
-		public INode Clone()
+		protected override QueryExpression CloneNode()
 		{
 			QueryExpression n = new QueryExpression();
 			n.Distinct = m_distinct;
@@ -216,33 +177,16 @@ namespace PritaNor.Blaise.Data.SQLParser
 			n.Where = NodeUtil.Clone(m_where);
 			n.GroupBy = NodeUtil.Clone(m_groupBy);
 			n.OrderBy = NodeUtil.Clone(m_orderBy);
-			if (m_next != null)
-			{
-				n.Add((QueryExpression) m_next.Clone());
-			}
 			return n;
 		}
 
-		public void Traverse(IVisitor visitor)
+		protected override void TraverseChildren(IVisitor visitor)
 		{
-			if (visitor == null)
-			{
-				throw new ArgumentNullException("visitor");
-			}
-
-			visitor.PerformBefore(this);
 			NodeUtil.Traverse(m_selectItems, visitor);
 			NodeUtil.Traverse(m_from, visitor);
 			NodeUtil.Traverse(m_where, visitor);
 			NodeUtil.Traverse(m_groupBy, visitor);
 			NodeUtil.Traverse(m_orderBy, visitor);
-			visitor.PerformAfter(this);
-
-			// The items of a list are siblings: each closes its visit before the next one.
-			if (m_next != null)
-			{
-				m_next.Traverse(visitor);
-			}
 		}
 
 		#endregion

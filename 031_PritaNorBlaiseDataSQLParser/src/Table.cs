@@ -6,7 +6,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 	/// A table source of a FROM clause (a table name, a bracketed subquery or expression) with its
 	/// alias. The tables joined to it follow in the chain, each with its join type and ON condition.
 	/// </summary>
-	public sealed class Table : INode
+	public sealed class Table : ChainedNode<Table>
 	{
 		private readonly INode m_source;
 
@@ -15,8 +15,6 @@ namespace PritaNor.Blaise.Data.SQLParser
 		private Join m_joinType;
 
 		private IExpression m_joinCondition;
-
-		private Table m_next;
 
 		public Table(INode source)
 		{
@@ -67,76 +65,22 @@ namespace PritaNor.Blaise.Data.SQLParser
 			}
 		}
 
-		public bool HasNext
-		{
-			get
-			{
-				return (m_next != null);
-			}
-		}
+		#region ChainedNode members
 
-		public Table Next
-		{
-			get
-			{
-				return m_next;
-			}
-		}
-
-		/// <summary>
-		/// Appends at the end of the chain, so items keep their source order; a null tail is
-		/// rejected.
-		/// </summary>
-		public void Add(Table tail)
-		{
-			if (tail == null)
-			{
-				throw new ArgumentNullException("tail");
-			}
-
-			if (m_next == null)
-			{
-				m_next = tail;
-			}
-			else
-			{
-				m_next.Add(tail);
-			}
-		}
-
-		#region INode members
-
-		public INode Clone()
+		protected override Table CloneNode()
 		{
 			Table n = new Table(NodeUtil.Clone(m_source));
 			n.Alias = NodeUtil.Clone(m_alias);
 			n.JoinType = m_joinType;
 			n.JoinCondition = NodeUtil.Clone(m_joinCondition);
-			if (m_next != null)
-			{
-				n.Add((Table) m_next.Clone());
-			}
 			return n;
 		}
 
-		public void Traverse(IVisitor visitor)
+		protected override void TraverseChildren(IVisitor visitor)
 		{
-			if (visitor == null)
-			{
-				throw new ArgumentNullException("visitor");
-			}
-
-			visitor.PerformBefore(this);
 			NodeUtil.Traverse(m_source, visitor);
 			NodeUtil.Traverse(m_alias, visitor);
 			NodeUtil.Traverse(m_joinCondition, visitor);
-			visitor.PerformAfter(this);
-
-			// The items of a list are siblings: each closes its visit before the next one.
-			if (m_next != null)
-			{
-				m_next.Traverse(visitor);
-			}
 		}
 
 		#endregion
