@@ -5,15 +5,11 @@ namespace PritaNor.Blaise.Data.SQLParser
 	/// <summary>
 	/// An expression or subquery in parentheses; Spaced puts blanks inside them when written out.
 	/// </summary>
-	public sealed class BracketedExpression : IExpression
+	public sealed class BracketedExpression : ExpressionNode
 	{
 		private readonly INode m_expression;
 
 		private bool m_spaced;
-
-		private ExpressionOperator m_operator;
-
-		private bool m_isBracketed;
 
 		public BracketedExpression(INode expression)
 		{
@@ -40,42 +36,18 @@ namespace PritaNor.Blaise.Data.SQLParser
 			}
 		}
 
-		public ExpressionOperator Operator
-		{
-			get
-			{
-				return m_operator;
-			}
-			set
-			{
-				m_operator = value;
-			}
-		}
-
-		public bool IsBracketed
-		{
-			get
-			{
-				return m_isBracketed;
-			}
-			set
-			{
-				m_isBracketed = value;
-			}
-		}
-
 		#region INode members
 
-		public INode Clone()
+		public override INode Clone()
 		{
 			BracketedExpression n = new BracketedExpression(NodeUtil.Clone(m_expression));
 			n.Spaced = m_spaced;
-			n.Operator = m_operator;
-			n.IsBracketed = m_isBracketed;
+			n.Operator = Operator;
+			n.IsBracketed = IsBracketed;
 			return n;
 		}
 
-		public void Traverse(IVisitor visitor)
+		public override void Traverse(IVisitor visitor)
 		{
 			if (visitor == null)
 			{

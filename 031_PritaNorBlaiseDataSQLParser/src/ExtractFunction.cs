@@ -5,15 +5,11 @@ namespace PritaNor.Blaise.Data.SQLParser
 	/// <summary>
 	/// EXTRACT(unit FROM source).
 	/// </summary>
-	public sealed class ExtractFunction : IExpression
+	public sealed class ExtractFunction : ExpressionNode
 	{
 		private readonly DateTimeUnit m_unit;
 
 		private readonly IExpression m_source;
-
-		private ExpressionOperator m_operator;
-
-		private bool m_isBracketed;
 
 		public ExtractFunction(DateTimeUnit unit, IExpression source)
 		{
@@ -37,41 +33,17 @@ namespace PritaNor.Blaise.Data.SQLParser
 			}
 		}
 
-		public ExpressionOperator Operator
-		{
-			get
-			{
-				return m_operator;
-			}
-			set
-			{
-				m_operator = value;
-			}
-		}
-
-		public bool IsBracketed
-		{
-			get
-			{
-				return m_isBracketed;
-			}
-			set
-			{
-				m_isBracketed = value;
-			}
-		}
-
 		#region INode members
 
-		public INode Clone()
+		public override INode Clone()
 		{
 			ExtractFunction n = new ExtractFunction(m_unit, NodeUtil.Clone(m_source));
-			n.Operator = m_operator;
-			n.IsBracketed = m_isBracketed;
+			n.Operator = Operator;
+			n.IsBracketed = IsBracketed;
 			return n;
 		}
 
-		public void Traverse(IVisitor visitor)
+		public override void Traverse(IVisitor visitor)
 		{
 			if (visitor == null)
 			{

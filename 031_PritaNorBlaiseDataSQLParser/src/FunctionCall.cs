@@ -5,7 +5,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 	/// <summary>
 	/// A call of a function by name, with its argument list, or * as in COUNT(*), and DISTINCT.
 	/// </summary>
-	public sealed class FunctionCall : IExpression
+	public sealed class FunctionCall : ExpressionNode
 	{
 		private readonly string m_name;
 
@@ -14,10 +14,6 @@ namespace PritaNor.Blaise.Data.SQLParser
 		private Wildcard m_star;
 
 		private bool m_distinct;
-
-		private ExpressionOperator m_operator;
-
-		private bool m_isBracketed;
 
 		public FunctionCall(string name)
 		{
@@ -68,44 +64,20 @@ namespace PritaNor.Blaise.Data.SQLParser
 			}
 		}
 
-		public ExpressionOperator Operator
-		{
-			get
-			{
-				return m_operator;
-			}
-			set
-			{
-				m_operator = value;
-			}
-		}
-
-		public bool IsBracketed
-		{
-			get
-			{
-				return m_isBracketed;
-			}
-			set
-			{
-				m_isBracketed = value;
-			}
-		}
-
 		#region INode members
 
-		public INode Clone()
+		public override INode Clone()
 		{
 			FunctionCall n = new FunctionCall(m_name);
 			n.ExpressionArguments = NodeUtil.Clone(m_expressionArguments);
 			n.Star = m_star;
 			n.Distinct = m_distinct;
-			n.Operator = m_operator;
-			n.IsBracketed = m_isBracketed;
+			n.Operator = Operator;
+			n.IsBracketed = IsBracketed;
 			return n;
 		}
 
-		public void Traverse(IVisitor visitor)
+		public override void Traverse(IVisitor visitor)
 		{
 			if (visitor == null)
 			{

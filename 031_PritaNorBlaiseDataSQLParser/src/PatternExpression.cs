@@ -5,15 +5,11 @@ namespace PritaNor.Blaise.Data.SQLParser
 	/// <summary>
 	/// The pattern of a LIKE, with its ESCAPE character expression when given.
 	/// </summary>
-	public sealed class PatternExpression : IExpression
+	public sealed class PatternExpression : ExpressionNode
 	{
 		private readonly IExpression m_expression;
 
 		private IExpression m_escape;
-
-		private ExpressionOperator m_operator;
-
-		private bool m_isBracketed;
 
 		public PatternExpression(IExpression expression)
 		{
@@ -40,42 +36,18 @@ namespace PritaNor.Blaise.Data.SQLParser
 			}
 		}
 
-		public ExpressionOperator Operator
-		{
-			get
-			{
-				return m_operator;
-			}
-			set
-			{
-				m_operator = value;
-			}
-		}
-
-		public bool IsBracketed
-		{
-			get
-			{
-				return m_isBracketed;
-			}
-			set
-			{
-				m_isBracketed = value;
-			}
-		}
-
 		#region INode members
 
-		public INode Clone()
+		public override INode Clone()
 		{
 			PatternExpression n = new PatternExpression(NodeUtil.Clone(m_expression));
 			n.Escape = NodeUtil.Clone(m_escape);
-			n.Operator = m_operator;
-			n.IsBracketed = m_isBracketed;
+			n.Operator = Operator;
+			n.IsBracketed = IsBracketed;
 			return n;
 		}
 
-		public void Traverse(IVisitor visitor)
+		public override void Traverse(IVisitor visitor)
 		{
 			if (visitor == null)
 			{

@@ -5,7 +5,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 	/// <summary>
 	/// A comparison with a quantified subquery: Left Operator ALL|ANY (subquery).
 	/// </summary>
-	public sealed class PredicateExpression : IExpression
+	public sealed class PredicateExpression : ExpressionNode
 	{
 		private readonly IExpression m_left;
 
@@ -14,10 +14,6 @@ namespace PritaNor.Blaise.Data.SQLParser
 		private readonly PredicateQuantifier m_quantifier;
 
 		private readonly BracketedExpression m_right;
-
-		private ExpressionOperator m_operator;
-
-		private bool m_isBracketed;
 
 		public PredicateExpression(IExpression left, ExpressionOperator comparison, PredicateQuantifier quantifier, BracketedExpression right)
 		{
@@ -59,41 +55,17 @@ namespace PritaNor.Blaise.Data.SQLParser
 			}
 		}
 
-		public ExpressionOperator Operator
-		{
-			get
-			{
-				return m_operator;
-			}
-			set
-			{
-				m_operator = value;
-			}
-		}
-
-		public bool IsBracketed
-		{
-			get
-			{
-				return m_isBracketed;
-			}
-			set
-			{
-				m_isBracketed = value;
-			}
-		}
-
 		#region INode members
 
-		public INode Clone()
+		public override INode Clone()
 		{
 			PredicateExpression n = new PredicateExpression(NodeUtil.Clone(m_left), m_comparison, m_quantifier, NodeUtil.Clone(m_right));
-			n.Operator = m_operator;
-			n.IsBracketed = m_isBracketed;
+			n.Operator = Operator;
+			n.IsBracketed = IsBracketed;
 			return n;
 		}
 
-		public void Traverse(IVisitor visitor)
+		public override void Traverse(IVisitor visitor)
 		{
 			if (visitor == null)
 			{

@@ -5,7 +5,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 	/// <summary>
 	/// CAST(expression AS type), with the precisions given in parentheses after the type (0 when none).
 	/// </summary>
-	public sealed class TypeCast : IExpression
+	public sealed class TypeCast : ExpressionNode
 	{
 		private readonly IExpression m_expression;
 
@@ -14,10 +14,6 @@ namespace PritaNor.Blaise.Data.SQLParser
 		private int m_precision;
 
 		private int m_secondPrecision;
-
-		private ExpressionOperator m_operator;
-
-		private bool m_isBracketed;
 
 		public TypeCast(IExpression expression, string typeName)
 		{
@@ -65,43 +61,19 @@ namespace PritaNor.Blaise.Data.SQLParser
 			}
 		}
 
-		public ExpressionOperator Operator
-		{
-			get
-			{
-				return m_operator;
-			}
-			set
-			{
-				m_operator = value;
-			}
-		}
-
-		public bool IsBracketed
-		{
-			get
-			{
-				return m_isBracketed;
-			}
-			set
-			{
-				m_isBracketed = value;
-			}
-		}
-
 		#region INode members
 
-		public INode Clone()
+		public override INode Clone()
 		{
 			TypeCast n = new TypeCast(NodeUtil.Clone(m_expression), m_typeName);
 			n.Precision = m_precision;
 			n.SecondPrecision = m_secondPrecision;
-			n.Operator = m_operator;
-			n.IsBracketed = m_isBracketed;
+			n.Operator = Operator;
+			n.IsBracketed = IsBracketed;
 			return n;
 		}
 
-		public void Traverse(IVisitor visitor)
+		public override void Traverse(IVisitor visitor)
 		{
 			if (visitor == null)
 			{
