@@ -6,15 +6,11 @@ namespace PritaNor.Blaise.Data.SQLParser
 	/// An operator with its operands: Left Operator Right for a binary one, Operator Right
 	/// for NOT or a sign, and a lone term with only Right filled.
 	/// </summary>
-	public sealed class Expression : IExpression
+	public sealed class Expression : ExpressionNode
 	{
 		private INode m_left;
 
-		private ExpressionOperator m_operator;
-
 		private INode m_right;
-
-		private bool m_isBracketed;
 
 		public Expression()
 		{
@@ -32,18 +28,6 @@ namespace PritaNor.Blaise.Data.SQLParser
 			}
 		}
 
-		public ExpressionOperator Operator
-		{
-			get
-			{
-				return m_operator;
-			}
-			set
-			{
-				m_operator = value;
-			}
-		}
-
 		public INode Right
 		{
 			get
@@ -56,18 +40,6 @@ namespace PritaNor.Blaise.Data.SQLParser
 			}
 		}
 
-		public bool IsBracketed
-		{
-			get
-			{
-				return m_isBracketed;
-			}
-			set
-			{
-				m_isBracketed = value;
-			}
-		}
-
 		/// <summary>
 		/// True when the expression joins two search conditions with AND or OR; its operands are
 		/// then conditions themselves.
@@ -76,30 +48,30 @@ namespace PritaNor.Blaise.Data.SQLParser
 		{
 			get
 			{
-				return m_operator == ExpressionOperator.And || m_operator == ExpressionOperator.Or;
+				return Operator == ExpressionOperator.And || Operator == ExpressionOperator.Or;
 			}
 		}
 
 		public Expression(INode left, ExpressionOperator op, INode right)
 		{
 			m_left = left;
-			m_operator = op;
+			Operator = op;
 			m_right = right;
 		}
 
 		#region INode members
 
-		public INode Clone()
+		public override INode Clone()
 		{
 			Expression n = new Expression();
 			n.Left = NodeUtil.Clone(m_left);
-			n.Operator = m_operator;
+			n.Operator = Operator;
 			n.Right = NodeUtil.Clone(m_right);
-			n.IsBracketed = m_isBracketed;
+			n.IsBracketed = IsBracketed;
 			return n;
 		}
 
-		public void Traverse(IVisitor visitor)
+		public override void Traverse(IVisitor visitor)
 		{
 			if (visitor == null)
 			{
