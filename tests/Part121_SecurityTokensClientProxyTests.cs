@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using System.ServiceModel;
 using PritaNor.Blaise.Security.DataContract.Tokens;
 using PritaNor.Blaise.Security.Tokens.ClientProxy;
@@ -15,10 +13,7 @@ namespace PritaNor.Blaise.Tests.Security
         /// </summary>
         internal static SecurityTokenService StartTokenService(out int port)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            port = TestPorts.Free();
             var service = new SecurityTokenService("anna", "pw");
             service.Open(port);
             return service;

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Threading;
@@ -88,10 +86,7 @@ namespace PritaNor.Blaise.Tests.Shared.ServiceModelEx
 
         public Part130_ServiceModelExTests()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            _address = "http://localhost:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/Echo";
-            listener.Stop();
+            _address = "http://localhost:" + TestPorts.Free() + "/Echo";
             _host = new ServiceHost(typeof(EchoService));
             _host.AddServiceEndpoint(typeof(IEchoService), new LargeMessageBasicHttpBinding(BasicHttpSecurityMode.None), _address + "Large");
             _host.AddServiceEndpoint(typeof(IEchoService), new LargeMessageBasicSecureHttpBinding(), _address + "Secure");
