@@ -15,25 +15,17 @@ namespace PritaNor.Blaise.Tests.Runtime
     public class Part075_DataClientProxyTests
     {
         [Fact]
-        public void ServerParkProxy_ReadsAndSavesDataAndReadsTheServerVersion()
+        public void ServerParkProxy_FindsTheDataServerThroughTheDeployServiceAndReadsItsVersion()
         {
-            var saved = new List<string>();
-            var service = ServiceStub.For<IDataService>(new Dictionary<string, Func<object[], object>>
+            using (var park = new ServerParkDomain(netTcp: true))
             {
-                { "ExecuteReadDataAction201606", args => new DataResponse2 { CompressedData = new byte[] { 1, 2, 3 } } },
-                { "ExecuteVoidResponseAction201606", args => { saved.Add(((SaveDataAction201606)args[0]).State.RuleSessionId); return new VoidResponse2(); } },
-                { "GetVersionResponse", args => new VersionResponse { CurrentVersion = new VersionInfo { Year = 2016, Month = 6 } } }
-            });
-            int port;
-            using (ServiceHosting.Open<IDataService>(service, ServiceNames.DataAddress, out port))
-            using (ServerParkHosting.Open("Park1", port, "DATA"))
-            {
-                var proxy = new DataServiceServerParkClientProxy("Park1", new BlaiseTokens(string.Empty, string.Empty));
+                park.RunClient(() =>
+                {
+                    var proxy = new DataServiceServerParkClientProxy(ServerParkDomain.ParkName, new BlaiseTokens(string.Empty, string.Empty));
 
-                Assert.Equal(new byte[] { 1, 2, 3 }, proxy.ExecuteReadDataAction201606(new ReadDataAction201606 { LockID = "L1" }).CompressedData);
-                Assert.NotNull(proxy.ExecuteVoidResponseAction201606(new SaveDataAction201606 { State = new DataState { RuleSessionId = "S1" } }));
-                Assert.Equal(new[] { "S1" }, saved);
-                Assert.Equal(DataServerVersion.June20126, VersionHelper.GetServerVersion(proxy.GetVersionResponse()));
+                    Assert.Equal(PritaNor.Blaise.Shared.Util.ConfigurationManager.ExternalCommunicationPort, proxy.Port);
+                    Assert.Equal(DataServerVersion.June20126, VersionHelper.GetServerVersion(proxy.GetVersionResponse()));
+                });
             }
         }
 

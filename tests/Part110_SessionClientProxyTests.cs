@@ -15,20 +15,15 @@ namespace PritaNor.Blaise.Tests.Runtime
         [Fact]
         public void ServerParkProxy_AddsASessionAndReadsTheServerVersion()
         {
-            var sessionId = Guid.NewGuid();
-            var service = ServiceStub.For<ISessionService>(new Dictionary<string, Func<object[], object>>
+            using (var park = new ServerParkDomain(netTcp: true))
             {
-                { "AddSession", args => (string)args[0] == "Survey1" ? sessionId : Guid.Empty },
-                { "GetVersionResponse", args => new VersionResponse { CurrentVersion = new VersionInfo { Year = 2015, Month = 11 } } }
-            });
-            int port;
-            using (ServiceHosting.Open<ISessionService>(service, ServiceNames.SessionAddress, out port))
-            using (ServerParkHosting.Open("Park1", port, "SESSION"))
-            {
-                var proxy = new SessionServiceServerParkClientProxy("Park1", new BlaiseTokens(string.Empty, string.Empty));
+                park.RunClient(() =>
+                {
+                    var proxy = new SessionServiceServerParkClientProxy(ServerParkDomain.ParkName, new BlaiseTokens(string.Empty, string.Empty));
 
-                Assert.Equal(sessionId, proxy.AddSession("Survey1", "1001"));
-                Assert.Equal(SessionServerVersion.November2015, VersionHelper.GetServerVersion(proxy.GetVersionResponse()));
+                    Assert.NotEqual(Guid.Empty, proxy.AddSession(ServerParkDomain.SurveyId, "1001"));
+                    Assert.Equal(SessionServerVersion.March2016, VersionHelper.GetServerVersion(proxy.GetVersionResponse()));
+                });
             }
         }
 

@@ -5,12 +5,8 @@ using System.Linq;
 using System.Security;
 using PritaNor.Blaise.Administer.DataContract.Deploy;
 using PritaNor.Blaise.Administer.Deploy.DataLayer;
-using PritaNor.Blaise.Administer.Deploy.IServiceContract;
-using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
-using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.ServerManagerComponent;
-using PritaNor.Blaise.Stubs.SecurityTokenService;
 using Xunit;
 
 namespace PritaNor.Blaise.Tests.ServerManager
@@ -50,23 +46,12 @@ namespace PritaNor.Blaise.Tests.ServerManager
         [Fact]
         public void ConnectLogsOnAtTheTokenServiceAndAsksTheDeployServiceForItsVersion()
         {
-            int port = TestPorts.Free();
-            var deploy = ServiceStub.For<IDeployService>(new Dictionary<string, Func<object[], object>>
+            using (var park = new ServerParkDomain())
             {
-                { "IsInteractiveConnectionAllowed", args => true },
-                { "GetVersionResponse", args => new VersionResponse { CurrentVersion = new VersionInfo { Year = 2016, Month = 4 } } }
-            });
-            using (var sts = new SecurityTokenService("anna", "pw"))
-            using (var host = new System.ServiceModel.ServiceHost(deploy))
-            {
-                sts.Open(port);
-                host.Description.Behaviors.Find<System.ServiceModel.ServiceBehaviorAttribute>().InstanceContextMode = System.ServiceModel.InstanceContextMode.Single;
-                host.AddServiceEndpoint(typeof(IDeployService), new System.ServiceModel.BasicHttpBinding(), string.Format(ServiceNames.DeployAddress, "localhost", port));
-                host.Open();
                 var manager = new ServerManagerImplementation();
 
-                Assert.Equal(ConnectionResult.Failure, manager.Connect("localhost", port, "anna", Secure("wrong"), false, false, false));
-                Assert.Equal(ConnectionResult.Success, manager.Connect("localhost", port, "anna", Secure("pw"), false, false, false));
+                Assert.Equal(ConnectionResult.Failure, manager.Connect("localhost", park.ManagementPort, ServerParkDomain.User, Secure("wrong"), false, false, false));
+                Assert.Equal(ConnectionResult.Success, manager.Connect("localhost", park.ManagementPort, ServerParkDomain.User, Secure(ServerParkDomain.Password), false, false, false));
                 Assert.Equal(SupportVersion.March201603, manager.DeployVersion);
             }
         }

@@ -3,56 +3,124 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using PritaNor.Blaise.Administer.Deploy.IServiceContract;
+using System.Diagnostics;
+using PritaNor.Blaise.ServerManagerComponent;
 using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
-using PritaNor.Blaise.Stubs.SecurityTokenService;
 using PritaNor.Blaise.Administer.DataContract.Deploy;
 using PritaNor.Blaise.Administer.Package;
 using PritaNor.Blaise.Shared.App;
+using PritaNor.Blaise.Shared.Util;
+using PritaNor.Blaise.Administer.Deploy.BusinessLogic;
+using PritaNor.Blaise.Administer.Deploy.DataLayer;
+using PritaNor.Blaise.Administer.Notify.BusinessLogic;
+using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using Xunit;
 using SurveyInfo = PritaNor.Blaise.Shared.App.SurveyInfo;
 using File = System.IO.File;
 
 namespace PritaNor.Blaise.Tests.Shared.App
 {
-    public class Part123_SharedAppTests
+    public class Part123_SharedAppTests : IDisposable
     {
-        [Fact]
-        public void AdminLogicLoad_ListsTheSurveysOfTheDeployServiceOnThisMachine()
-        {
-            int port = TestPorts.Free();
-            var deploy = ServiceStub.For<IDeployService>(new Dictionary<string, Func<object[], object>>
-            {
-                { "IsInteractiveConnectionAllowed", args => true },
-                { "GetVersionResponse", args => new VersionResponse { CurrentVersion = new VersionInfo { Year = 2016, Month = 4 } } },
-                { "GetListOfInstruments", args => new[] { new InstrumentMeta { InstrumentName = "Survey1", ServerPark = "North" } } }
-            });
-            using (var sts = new SecurityTokenService("anna", "pw"))
-            using (var host = new System.ServiceModel.ServiceHost(deploy))
-            {
-                sts.Open(port);
-                host.Description.Behaviors.Find<System.ServiceModel.ServiceBehaviorAttribute>().InstanceContextMode = System.ServiceModel.InstanceContextMode.Single;
-                host.AddServiceEndpoint(typeof(IDeployService), new System.ServiceModel.BasicHttpBinding(), string.Format(ServiceNames.DeployAddress, "localhost", port));
-                host.Open();
-                var password = new System.Security.SecureString();
-                foreach (char c in "pw") password.AppendChar(c);
-                AdminLogic.ServerManager.Connect("http", "localhost", port, "anna", password);
-                var loaded = new ManualResetEvent(false);
-                AdminLogicLoadEventArgs result = null;
-                EventHandler<AdminLogicLoadEventArgs> handler = (sender, e) => { result = e; loaded.Set(); };
-                AdminLogic.Instance.OnAdminLogicLoaded += handler;
-                try
-                {
-                    AdminLogic.Instance.Load("localhost", port, port, 5);
+        // The server manager and configuration files the app's logic sets for the whole process.
+        readonly string _configurationFile = ConfigurationLogic.ConfigurationDataFileName, _serverManagerFile = ServerParkDefinitionLogic.DatabaseFile;
+        readonly Dictionary<string, Tuple<string, int>> _roots = NotifyLogic.RootFolder, _packageRoots = InstrumentDeployPackageManager.RootFolder;
 
-                    Assert.True(loaded.WaitOne(20000));
-                    Assert.Equal(new[] { "Survey1" }, result.Surveys.Where(s => s.SurveyState == SurveyState.InstalledOnServer).Select(s => s.Name));
-                }
-                finally
+        public void Dispose()
+        {
+            ConfigurationLogic.ConfigurationDataFileName = _configurationFile;
+            ServerParkDefinitionLogic.DatabaseFile = _serverManagerFile;
+            NotifyLogic.RootFolder = _roots;
+            InstrumentDeployPackageManager.RootFolder = _packageRoots;
+        }
+
+        static System.Security.SecureString Secure(string text)
+        {
+            var result = new System.Security.SecureString();
+            foreach (char c in text) result.AppendChar(c);
+            return result;
+        }
+
+        /// <summary>
+        /// A park with the survey deployed, the app logged on at it and its surveys loaded, as MainActivity
+        /// connects.
+        /// </summary>
+        static ServerParkDomain ConnectAndLoad(out AdminLogicLoadEventArgs loaded)
+        {
+            var park = new ServerParkDomain();
+            Assert.Equal(ConnectionResult.Success, AdminLogic.ServerManager.Connect("http", "localhost", park.ExternalPort, ServerParkDomain.User, Secure(ServerParkDomain.Password)));
+            var done = new ManualResetEvent(false);
+            AdminLogicLoadEventArgs result = null;
+            EventHandler<AdminLogicLoadEventArgs> handler = (sender, e) => { result = e; done.Set(); };
+            AdminLogic.Instance.OnAdminLogicLoaded += handler;
+            AdminLogic.Instance.Load("localhost", park.ExternalPort, park.ManagementPort, 5);
+            Assert.True(done.WaitOne(30000));
+            AdminLogic.Instance.OnAdminLogicLoaded -= handler;
+            loaded = result;
+            return park;
+        }
+
+        /// <summary>
+        /// Downloads the survey's package from the park and installs it, as 098's InstallSurveyTask does; gives
+        /// what InstallSurvey gives (null when installed).
+        /// </summary>
+        static string InstallSurvey(ServerParkDomain park, SurveyInfo survey)
+        {
+            int managementPort = ConfigurationManager.ManagementCommunicationPort;
+            ConfigurationManager.ManagementCommunicationPort = park.ManagementPort;
+            try
+            {
+                survey.RemoteHost = ConfigurationManager.HostAddress;
+                survey.Port = ConfigurationManager.ManagementCommunicationPort;
+                survey.Binding = ConfigurationManager.ExternalBinding;
+                string installed = "not downloaded";
+                new DownloadPackageTask(survey).Execute((result, overwriteExisting, calledFromOutside, fileName, getAppPackage, exception, surveyInfo) =>
                 {
-                    AdminLogic.Instance.OnAdminLogicLoaded -= handler;
-                }
+                    Assert.Null(exception);
+                    Assert.True(new FileInfo(fileName).Length > 0);
+                    AdminLogic.ReadManifest(fileName);
+                    installed = AdminLogic.Instance.InstallSurvey(surveyInfo, fileName);
+                }, true, true, true);
+                return installed;
+            }
+            finally
+            {
+                ConfigurationManager.ManagementCommunicationPort = managementPort;
+            }
+        }
+
+        [Fact]
+        public void ConnectAndLoad_LogsOnAtTheParkAndListsItsSurveys()
+        {
+            AdminLogicLoadEventArgs loaded;
+            using (var park = ConnectAndLoad(out loaded))
+            {
+                var trace = new StringWriter();
+                var listener = new TextWriterTraceListener(trace);
+                Trace.Listeners.Add(listener);
+                ConnectionResult refused = AdminLogic.ServerManager.Connect("http", "localhost", park.ExternalPort, ServerParkDomain.User, Secure("wrong"));
+                Trace.Listeners.Remove(listener);
+
+                Assert.Equal(ConnectionResult.Failure, refused);
+                Assert.Contains("Invalid username/password combination", trace.ToString());
+                Assert.Null(loaded.Error);
+                Assert.Equal(new[] { ServerParkDomain.ParkName }, AdminLogic.ServerManager.ServerParks.Select(p => p.Name));
+                // (listed from the server: only the server gives an install date there, also for a survey this device installed)
+                Assert.Equal(new[] { "Survey" }, loaded.Surveys.Where(s => s.ServerInstallDate != default(DateTime)).Select(s => s.Name));
+            }
+        }
+
+        [Fact]
+        public void InstallSurvey_DownloadsThePackageFromTheParkAndInstallsIt()
+        {
+            AdminLogicLoadEventArgs loaded;
+            using (var park = ConnectAndLoad(out loaded))
+            {
+                SurveyInfo survey = loaded.Surveys.Single(s => s.Name == "Survey");
+
+                Assert.Null(InstallSurvey(park, survey));
+                Assert.True(File.Exists(AdminLogic.Instance.GetDataFileName(survey)));
             }
         }
 

@@ -26,11 +26,20 @@ namespace PritaNor.Blaise.Administer.Deploy.ClientProxy
         }
 
         /// <summary>
-        /// The TCP binding once SetupTcp has run; otherwise the http binding of the base class.
+        /// The TCP binding once SetupTcp has run; otherwise the http binding of the base class. It is sent
+        /// without its transaction flow element (the binding flows no transactions): under Mono that element
+        /// leaves an ambient transaction on the calling thread, and that thread's SQLite connections enlist in
+        /// it and keep their files locked.
         /// </summary>
         protected override Binding CreateBinding()
         {
-            return _tcpBinding ?? base.CreateBinding();
+            if (_tcpBinding == null)
+            {
+                return base.CreateBinding();
+            }
+            BindingElementCollection elements = _tcpBinding.CreateBindingElements();
+            elements.Remove<TransactionFlowBindingElement>();
+            return new CustomBinding(elements) { Name = _tcpBinding.Name, SendTimeout = _tcpBinding.SendTimeout, ReceiveTimeout = _tcpBinding.ReceiveTimeout };
         }
     }
 }

@@ -21,7 +21,7 @@ namespace PritaNor.Blaise.Stubs.SecurityTokenService
     {
         private readonly object _syncLock = new object();
         private readonly HashSet<string> _refreshTokens = new HashSet<string>(StringComparer.Ordinal);
-        private ServiceHost _host;
+        private readonly List<ServiceHost> _hosts = new List<ServiceHost>();
 
         public SecurityTokenService(string userName, string password)
         {
@@ -37,24 +37,28 @@ namespace PritaNor.Blaise.Stubs.SecurityTokenService
         public string Password { get; private set; }
 
         /// <summary>
-        /// Starts listening on localhost at the given port with a plain basic http binding.
+        /// Starts listening on localhost at the given ports with a plain basic http binding (one host for each
+        /// port: Mono's ServiceHost listens only on the port of its first http endpoint).
         /// </summary>
-        public void Open(int port)
+        public void Open(params int[] ports)
         {
-            string address = string.Format(ServiceNames.SecurityTokenServiceAddress, "localhost", port);
-            _host = new ServiceHost(this);
-            _host.AddServiceEndpoint(typeof(ISecurityTokenService), new BasicHttpBinding(BasicHttpSecurityMode.None), address);
-            _host.Description.Behaviors.Add(new FaultCodeBehavior());
-            _host.Open();
+            foreach (int port in ports)
+            {
+                var host = new ServiceHost(this);
+                host.AddServiceEndpoint(typeof(ISecurityTokenService), new BasicHttpBinding(BasicHttpSecurityMode.None), string.Format(ServiceNames.SecurityTokenServiceAddress, "localhost", port));
+                host.Description.Behaviors.Add(new FaultCodeBehavior());
+                host.Open();
+                _hosts.Add(host);
+            }
         }
 
         public void Dispose()
         {
-            if (_host != null)
+            foreach (ServiceHost host in _hosts)
             {
-                _host.Close();
-                _host = null;
+                host.Close();
             }
+            _hosts.Clear();
         }
 
         /// <summary>
