@@ -99,6 +99,42 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
         }
 
         [Fact]
+        public void Version4SpecificationFileIsImportedWithItsTimesRescaled()
+        {
+            var register = new Register("");
+            register.WriteString("SurveyDescription", "Labour force");
+            register.OpenKey("\\DaybatchParameters", true);
+            register.WriteInteger("DaybatchSize", 30);
+            register.OpenKey("\\TimeZoneCollection", true);
+            register.WriteInteger("DoNotCallAfter", 541);
+            register.WriteEncryptedInteger("AppointmentGrace", 9, "key"); // hidden values are not read
+            register.OpenKey("\\SchedulerParameters\\2", true);
+            register.WriteString("Name", "SoftAppointment");
+            register.OpenKey("\\SchedulerParameters\\10", true);
+            register.WriteString("Name", "HardAppointment");
+            register.OpenKey("\\TimeSliceCollection\\Sets\\1", true);
+            register.WriteString("Code", "EV");
+            register.OpenKey("Slices\\1", true);
+            register.WriteString("Days", "0111110");
+            register.WriteInteger("StartTime", 217);
+            var fileName = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".bts");
+            using (var file = File.Create(fileName))
+            {
+                register.SaveToStream(file);
+            }
+
+            var specification = CatiSpecificationHelper.GetCatiSpecification(fileName);
+            Assert.Equal("Labour force", specification.SurveyDescription);
+            Assert.Equal(30, specification.DaybatchParameters.DaybatchSize);
+            Assert.Equal(2701, specification.TimeZoneCollection.DoNotCallAfter);
+            Assert.Equal(new Spec.TimeZoneCollection().AppointmentGrace, specification.TimeZoneCollection.AppointmentGrace);
+            Assert.Equal(new[] { "SoftAppointment", "HardAppointment" }, specification.SchedulerParameters.Select(p => p.Name));
+            var slice = specification.TimeSliceCollection.GetTimeSliceSet("EV").Slices.Single();
+            Assert.Equal(1081, slice.StartTime);
+            Assert.Equal(5, slice.WeekDays.Count);
+        }
+
+        [Fact]
         public void SummaryShowsWhoTreatsWhichCase()
         {
             var instrumentId = Guid.NewGuid();
