@@ -155,4 +155,38 @@ namespace PritaNor.Blaise.Tests.Data.DAL
             conn.Dispose();
         }
     }
+
+    [Collection(NetTcpLast.Name)]
+    public class Part024_DALAfterNetTcpTests : IDisposable
+    {
+        readonly string _file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
+
+        public void Dispose() { File.Delete(_file); }
+
+        // Mono's net.tcp leaves an ambient transaction on the thread that opens a channel; the
+        // connection does not enlist in it, so what it writes stays written.
+        [Fact]
+        public void WritesAfterANetTcpChannelOnTheThreadAreKept()
+        {
+            using (ServerParkHosting.Open("Park", TestPorts.Free(), "DATA"))
+            {
+                var conn = new SQLiteConnection("data source=" + _file, false);
+                var create = conn.CommandBuilder.CreateCreateTable();
+                create.ObjectName = "Person";
+                create.Columns.Add("Name", new ColumnDefinition(DataTypeEnum.String, 40), false);
+                conn.ExecuteNonQuery(create);
+                var insert = conn.CommandBuilder.CreateInsert();
+                insert.TableName = "Person";
+                insert.Values.Add("Name", new Constant("Ann"));
+                conn.ExecuteNonQuery(insert);
+                conn.Dispose();
+            }
+            var read = new SQLiteConnection("data source=" + _file, false);
+            var select = read.CommandBuilder.CreateSelect();
+            select.Select.Add("Name");
+            select.From.Add("Person");
+            Assert.Equal("Ann", read.ExecuteDataTable(select).Rows[0]["Name"]);
+            read.Dispose();
+        }
+    }
 }

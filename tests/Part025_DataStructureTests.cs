@@ -52,6 +52,24 @@ namespace PritaNor.Blaise.Tests
             return record;
         }
 
+        // A model with an array of blocks (Calls: ARRAY[1..2] OF BCall): each element is a block
+        // whose fields are found by their names in it.
+        [Fact]
+        public void FieldsOfABlockInAnArrayAreFoundInIt()
+        {
+            M.IDataModel model = M.MetaFactory.CreateDataModel();
+            model.Name = "Survey";
+            var call = (M.IMetaNameScope)model.Definitions.Add("BCall", M.DefinitionStructure.Block);
+            ((M.IFieldDefinition)call.Definitions.Add("WhoMade", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
+            ((M.IFieldDefinition)model.Definitions.Add("Calls", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateArrayType(1, 2, M.MetaFactory.CreateNameType("BCall"));
+            IDataRecord record = DataFactory.GetDataRecord((IPreparedDatamodel)PreparedDatamodelCreator.Convert(model));
+
+            var second = (IBlockField)((IArrayField)record.GetField("Calls"))[2];
+            IField whoMade;
+            Assert.True(second.TryGetField("WhoMade", out whoMade));
+            Assert.Same(whoMade, second.GetField("WhoMade"));
+        }
+
         [Theory]
         [InlineData("30", RouteStatus.Ask)]
         [InlineData("17", RouteStatus.OffRoute)]

@@ -105,6 +105,46 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             ISearchResult found = accessor.SearchRecords("A", "ByName", 10, new[] { "Name" }, null);
             Assert.Equal("Ann", ((IDataValue<string>)found.DataRows.Single().First()).Value);
         }
+        // A record keyed by its primary key (Name) is stored under it, and a query after a key value
+        // ([KeyName] = 'PRIMARY' AND [KeyValue] > ..., as 063 pages through the cases) gives the rest.
+        [Fact]
+        public void RecordsAreStoredByTheirPrimaryKeyAndQueriedAfterAKeyValue()
+        {
+            M.IDataModel model = M.MetaFactory.CreateDataModel();
+            model.Name = "Survey";
+            ((M.IFieldDefinition)model.Definitions.Add("Name", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
+            var name = (M.IAtomicNameExpression)model.Definitions.CreateExpression(M.ExpressionStructure.Name);
+            name.Name = "Name";
+            model.KeyDefinitions.Add(M.KeyStructure.Primary).FieldNames.Add(name);
+            var compressed = new MemoryStream();
+            PreparedDatamodelCreator.Convert(model).WriteCompressedToStream(compressed);
+            string bmix = Path.Combine(_dir, "Survey.bmix"), bdix = Path.Combine(_dir, "Survey.bdix");
+            var factory = new DataLayer.ManagerFactory(bmix, true, true, false);
+            factory.BeginWrite();
+            factory.ModelInfoManager.WriteModelInfo(new DataLayer.ModelInfo { MetaXml = new byte[1], PreparedMetaXml = compressed.ToArray(), Version = 20 });
+            factory.CommitWrite();
+            DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(bmix, Path.Combine(_dir, "Survey.bdbx"), bdix));
+            var accessor = new RecordAccessor { DataFileName = bdix };
+            string annKey = null;
+            foreach (var person in new[] { "Ann", "Bob", "Cid" })
+            {
+                DS.IDataRecord record = accessor.Connection.GetDataRecord();
+                ((DS.IDataField)record.GetField("Name")).Value.Assign("'" + person + "'");
+                var data = new MemoryStream();
+                record.WriteCompressedData(data);
+                accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, record.Keys.First().Fields, null);
+                annKey = annKey ?? record.Keys.First().KeyValue;
+            }
+
+            var result = accessor.ExecuteQuery(new PritaNor.Blaise.Data.Shared.QuerySettings { RecordFilter = "[KeyName]='PRIMARY' AND [KeyValue] > '" + annKey + "'", IncludeDataStream = true }, null);
+            Assert.Equal(new[] { "Bob", "Cid" }, result.DataRows.Select(row =>
+            {
+                DS.IDataRecord read = accessor.Connection.GetDataRecord();
+                read.ReadCompressedData(new MemoryStream((byte[])row.First()));
+                return ((IDataValue<string>)((DS.IDataField)read.GetField("Name")).Value).Value;
+            }));
+        }
+
         // An integer field's value is a decimal value (026); QueryData filled it as an int value.
         [Fact]
         public void QueryDataGivesTheRowsAsFieldValues()

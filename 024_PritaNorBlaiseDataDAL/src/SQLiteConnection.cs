@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Text.RegularExpressions;
+using System.Transactions;
 using Mono.Data.Sqlite;
 
 namespace PritaNor.Blaise.Data.DAL
@@ -20,6 +21,19 @@ namespace PritaNor.Blaise.Data.DAL
 			SqliteConnectionStringBuilder csb = new SqliteConnectionStringBuilder(connectionString);
 			csb.SyncMode = syncWithFileSystem ? SynchronizationModes.Full : SynchronizationModes.Off;
 			Connection = new SqliteConnection(csb.ConnectionString);
+		}
+
+		/// <summary>
+		/// No code here uses ambient transactions, but Mono's net.tcp channels leave one on the
+		/// thread that opens them (completed once they close): the provider would enlist in it, so
+		/// that writes are rolled back, or refuse to open. The connection opens outside it.
+		/// </summary>
+		public override void OpenConnection()
+		{
+			using (new TransactionScope(TransactionScopeOption.Suppress))
+			{
+				base.OpenConnection();
+			}
 		}
 
 		public override CommandBuilderBase CommandBuilder

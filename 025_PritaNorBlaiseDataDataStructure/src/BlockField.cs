@@ -260,7 +260,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// <returns>The object with the specified name or null if not found</returns>
         public IField GetField(string name)
         {
-            return _datablock.GetObject(ObjectStructure.DataModel, name) as IField;
+            return _datablock.GetObject(ObjectStructure.Field, name) as IField;
         }
 
         /// <summary>
@@ -590,7 +590,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// <remarks>May be used if GetField(string fullname) raises exceptions or other, when depending reasons/clients in system requires it</remarks>
         public IField GetFieldByID(string id)
         {
-            return _datablock.GetObjectByID(ObjectStructure.DataModel, id) as IField;
+            return _datablock.GetObjectByID(ObjectStructure.Field, id) as IField;
         }
 
         /// <summary>
@@ -646,7 +646,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             }
             else
             {
-                field = this._datablock.GetObject(ObjectStructure.DataModel, name, false) as IField;
+                field = this._datablock.GetObject(ObjectStructure.Field, name, false) as IField;
             }
             return field != null;
         }

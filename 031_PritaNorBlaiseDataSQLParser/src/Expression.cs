@@ -41,16 +41,23 @@ namespace PritaNor.Blaise.Data.SQLParser
 		}
 
 		/// <summary>
-		/// True when the expression joins two search conditions with AND or OR; its operands are
-		/// then conditions themselves.
+		/// True when the expression is a search condition: two conditions joined by AND or OR, or
+		/// a comparison or predicate of terms (029 walks a condition whose left side is not
+		/// composed as one comparison); false for a term (a lone value, a sign, arithmetic).
 		/// </summary>
 		public bool IsComposed
 		{
 			get
 			{
-				return Operator == ExpressionOperator.And || Operator == ExpressionOperator.Or;
+				return Array.IndexOf(Conditions, Operator) >= 0;
 			}
 		}
+
+		private static readonly ExpressionOperator[] Conditions = { ExpressionOperator.And, ExpressionOperator.Or,
+			ExpressionOperator.Equal, ExpressionOperator.NotEqual, ExpressionOperator.Less, ExpressionOperator.LessOrEqual,
+			ExpressionOperator.Greater, ExpressionOperator.GreaterOrEqual, ExpressionOperator.Like, ExpressionOperator.NotLike,
+			ExpressionOperator.In, ExpressionOperator.NotIn, ExpressionOperator.IsNull, ExpressionOperator.IsNotNull,
+			ExpressionOperator.Between, ExpressionOperator.Exists };
 
 		public Expression(INode left, ExpressionOperator op, INode right)
 		{

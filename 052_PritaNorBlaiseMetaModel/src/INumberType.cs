@@ -9,7 +9,7 @@ namespace PritaNor.Blaise.Meta.Model
   /// <summary>
   /// Numeric type with optional decimals, a length and ranges.
   /// </summary>
-  public interface INumberType : IBlaiseType, IValueType, IConvertibleValueType
+  public interface INumberType : IBlaiseType, IValueType, IConvertibleValueType, IIndexType
   {
     /// <summary>
     /// Null means no number of decimals is set.
