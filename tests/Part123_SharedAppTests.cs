@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Threading;
 using PritaNor.Blaise.Administer.Deploy.IServiceContract;
@@ -9,10 +10,18 @@ using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Stubs.SecurityTokenService;
 using PritaNor.Blaise.Administer.DataContract.Deploy;
 using PritaNor.Blaise.Administer.Package;
+using PritaNor.Blaise.Data.DataValues;
+using PritaNor.Blaise.Data.Provider;
+using PritaNor.Blaise.Data.Shared;
+using PritaNor.Blaise.Layout.InstrumentDefinition;
+using PritaNor.Blaise.Layout.InstrumentDefinition.XmlSerializers;
+using PritaNor.Blaise.Runtime.InstrumentDefinition.ServiceContract;
 using PritaNor.Blaise.Shared.App;
 using Xunit;
 using SurveyInfo = PritaNor.Blaise.Shared.App.SurveyInfo;
 using File = System.IO.File;
+using IDataField = PritaNor.Blaise.Data.DataStructure.IDataField;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 namespace PritaNor.Blaise.Tests.Shared.App
 {
@@ -95,6 +104,43 @@ namespace PritaNor.Blaise.Tests.Shared.App
             finally
             {
                 Directory.Delete(folder, true);
+            }
+        }
+
+        // The sample survey (samples/Sample.bpkg) installed as the app installs a package: the
+        // instrument definition service reads its model and its first page, and its .bdbx keeps a case.
+        [Fact]
+        public void InstallSurvey_TheSampleSurveyIsReadByTheDefinitionServiceAndStoresACase()
+        {
+            string package = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bpkg");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "Sample.bpkg"), package);
+            AdminLogic.ServerManager.ServerParks = new IServerParkDefinition[] { new ServerParkDefinition { Name = "LocalDevelopment" } };
+            AdminLogic.ServerManager.UpdateDB(true);
+            var survey = new SurveyInfo(SurveyState.InstalledOnClient);
+            AdminLogic.Instance.InstallSurvey(survey, package);
+            try
+            {
+                var id = Guid.Parse(survey.Id);
+                var service = new InstrumentDefinitionService();
+                Assert.NotEmpty(service.GetStreamedDatamodel(id, "LocalDevelopment").MetaXml);
+                var state = service.InitializeInstrumentDefinitionState(new InstrumentDefinitionState { InstrumentId = id, ParallelName = "" }, false, null, null);
+                byte[] content = service.GetStreamedInterviewPage(state, "Name").Page;
+                var page = (PageDefinition)PageDefinitionSerializer.GetXmlSerializer().Deserialize(new GZipStream(new MemoryStream(content), CompressionMode.Decompress));
+                Assert.Equal("What is your name?", page.FindFieldDefinition("Name").GetRoleText("Question").Text);
+
+                var accessor = new RecordAccessor { DataFileName = AdminLogic.Instance.GetDataFileName(survey) };
+                IDataRecord record = accessor.Connection.GetDataRecord();
+                ((IDataField)record.GetField("Name")).Value.Assign("'Ann'");
+                var data = new MemoryStream();
+                record.WriteCompressedData(data);
+                int formID = accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, new IFieldData[0], null);
+                IDataRecord read = accessor.Connection.GetDataRecord();
+                read.ReadCompressedData(new MemoryStream(accessor.ReadCompressedData(formID)));
+                Assert.Equal("Ann", ((IDataValue<string>)((IDataField)read.GetField("Name")).Value).Value);
+            }
+            finally
+            {
+                AdminLogic.Instance.RemoveLocalSurvey(survey);
             }
         }
 

@@ -11,7 +11,7 @@ namespace PritaNor.Blaise.Tests.Shared.Util
         public void ServerFoldersComeFromTheAppSettings()
         {
             var config = ServerConfigBase.Instance;
-            string root = Path.Combine("BlaiseTests/Deploy", "Settings");
+            string root = Path.GetFullPath(Path.Combine("BlaiseTests/Deploy", "Settings"));
 
             Assert.Equal(root, config.GetAppRootFolder());
             Assert.Equal(Path.Combine(root, "ServerManager.db"), config.GetServerManagerDatabaseFileName());

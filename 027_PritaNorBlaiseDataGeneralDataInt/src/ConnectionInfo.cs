@@ -136,7 +136,7 @@ namespace PritaNor.Blaise.Data.GeneralDataInterface
       {
         return _dataSource == DataSourceTypeEnum.Excel || _dataSource == DataSourceTypeEnum.XML ||
           _dataSource == DataSourceTypeEnum.Access || _dataSource == DataSourceTypeEnum.CSV ||
-          _dataSource == DataSourceTypeEnum.SQLiteFile;
+          _dataSource == DataSourceTypeEnum.SQLiteFile || _dataSource == DataSourceTypeEnum.SQLite;
       }
     }
     #endregion
@@ -175,6 +175,7 @@ namespace PritaNor.Blaise.Data.GeneralDataInterface
           case DataSourceTypeEnum.Excel:
           case DataSourceTypeEnum.XML:
           case DataSourceTypeEnum.SQLiteFile:
+          case DataSourceTypeEnum.SQLite:
             var csb = new BlaiseConnectionStringBuilder(cs);
             if (!string.IsNullOrWhiteSpace(csb.DataSource) && !Path.IsPathRooted(csb.DataSource))
             {
@@ -207,6 +208,7 @@ namespace PritaNor.Blaise.Data.GeneralDataInterface
             case DataSourceTypeEnum.Excel:
             case DataSourceTypeEnum.XML:
             case DataSourceTypeEnum.SQLiteFile:
+            case DataSourceTypeEnum.SQLite:
               if (!string.IsNullOrWhiteSpace(csb.DataSource) && !Path.IsPathRooted(csb.DataSource))
               {
                 csb.DataSource = Path.Combine(Path.GetDirectoryName(this._dataInterface.FileName), csb.DataSource);

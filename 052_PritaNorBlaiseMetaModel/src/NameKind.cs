@@ -33,7 +33,6 @@ namespace PritaNor.Blaise.Meta.Model
         ClassificationEnumerationOption = 2097152,
         PrimitiveSpecialAnswer = 4194304,
         FunctionParameter = 8388608,
-        Rule = 16777216,
         Variable = 33554432,
         ExternalResourceVariable = 67108864,
         SubConstant = 134217728

@@ -28,13 +28,14 @@ namespace PritaNor.Blaise.Shared.Util
         public KeyValueConfigurationCollection Config { get; private set; }
 
         /// <summary>
-        /// The "Settings" folder below DeployFolder, which holds the databases of this machine;
-        /// null when DeployFolder is not set.
+        /// The "Settings" folder below DeployFolder, which holds the databases of this machine, as a
+        /// full path (122 combines it with the database names, which start with it); null when
+        /// DeployFolder is not set.
         /// </summary>
         public string GetAppRootFolder()
         {
             string deployFolder = Config["DeployFolder"];
-            return deployFolder == null ? null : Path.Combine(deployFolder, FolderNames.Settings);
+            return deployFolder == null ? null : Path.GetFullPath(Path.Combine(deployFolder, FolderNames.Settings));
         }
 
         /// <summary>

@@ -589,7 +589,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 			case NameKind.FunctionParameter:
 			case NameKind.Group:
 			case NameKind.Procedure:
-			case NameKind.Rule:
+			case NameKind.Check:
 			case NameKind.Variable:
 			case NameKind.ExternalResourceVariable:
 			case NameKind.SubConstant:

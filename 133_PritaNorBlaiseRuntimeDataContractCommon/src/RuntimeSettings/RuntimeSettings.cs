@@ -12,7 +12,11 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings
         [EnumMember] All,
         [EnumMember] Editable,
 
-        NoPageRefresh = Editable
+        NoPageRefresh = Editable,
+
+        // The data-entry settings' modes (033), which 099 converts by name.
+        [EnumMember] QuestionChange = 2,
+        [EnumMember] PageSwitch
     }
 
     /// <summary>
