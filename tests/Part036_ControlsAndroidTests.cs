@@ -136,6 +136,25 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
             Assert.Same(rows[1].Single(), selected.Values.Single());
         }
 
+        [Fact]
+        public void ImageCategoryRadioButton_Clicked_AnswersItsCodeAndShowsCheckedUntilAnotherIsChosen()
+        {
+            var type = new EnumerationType();
+            type.Categories.Add(new PritaNor.Blaise.Meta.ValueTypes.Category { Code = 1, Name = "Yes" });
+            type.Categories.Add(new PritaNor.Blaise.Meta.ValueTypes.Category { Code = 2, Name = "No" });
+            var field = new DataField("Agree", type, false, false);
+            var yes = new BlaiseImageCategoryRadioButton(new Activity(), field.GetCategory(1), new CategoryRadioButton201606());
+            var no = new BlaiseImageCategoryRadioButton(new Activity(), field.GetCategory(2), new CategoryRadioButton201606());
+
+            yes.PerformClick();
+            Assert.Equal(1, field.EnumerationValue);
+            Assert.True(yes.Checked);
+
+            no.PerformClick();
+            Assert.False(yes.Checked);
+            Assert.True(no.Checked);
+        }
+
         private class Row : List<IDataValue>, IDataRow
         {
         }

@@ -59,7 +59,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface ICategoryButton : ICategoryControl
+    public interface ICategoryButton : ICategoryControl, IHasGetHorizontalTextAlignment
     {
     }
 
@@ -311,7 +311,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface ISpecialAnswerButton : ISpecialAnswerControl
+    public interface ISpecialAnswerButton : ISpecialAnswerControl, IHasGetHorizontalTextAlignment
     {
     }
 
