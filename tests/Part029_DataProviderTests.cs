@@ -30,9 +30,14 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             model.Name = "Survey";
             ((M.IFieldDefinition)model.Definitions.Add("Name", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
             ((M.IFieldDefinition)model.Definitions.Add("Age", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateRangeType(0, 120);
-            var compressed = new MemoryStream();
             IPreparedDatamodel prepared = PreparedDatamodelCreator.Convert(model);
             prepared.Keys.Add("ByName", new System.Collections.Generic.List<string> { "Name" });
+            return WritePreparedFile(prepared);
+        }
+
+        private string WritePreparedFile(IPreparedDatamodel prepared)
+        {
+            var compressed = new MemoryStream();
             prepared.WriteCompressedToStream(compressed);
             string bmix = Path.Combine(_dir, "Survey.bmix");
             var factory = new DataLayer.ManagerFactory(bmix, true, true, false);
@@ -49,13 +54,7 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             model.Name = "Survey";
             ((M.IFieldDefinition)model.Definitions.Add("Name", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
             ((M.IFieldDefinition)model.Definitions.Add("Age", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateRangeType(0, 120);
-            var compressed = new MemoryStream();
-            PreparedDatamodelCreator.Convert(model).WriteCompressedToStream(compressed);
-            string bmix = Path.Combine(_dir, "Survey.bmix"), bdix = Path.Combine(_dir, "Survey.bdix");
-            var factory = new DataLayer.ManagerFactory(bmix, true, true, false);
-            factory.BeginWrite();
-            factory.ModelInfoManager.WriteModelInfo(new DataLayer.ModelInfo { MetaXml = new byte[1], PreparedMetaXml = compressed.ToArray(), Version = 20 });
-            factory.CommitWrite();
+            string bmix = WritePreparedFile(PreparedDatamodelCreator.Convert(model)), bdix = Path.Combine(_dir, "Survey.bdix");
             File.WriteAllText(Path.Combine(_dir, "Survey.txt"), data);
             DataInterfaceFactory.CreateBlaiseDataInterface(bmix, Path.Combine(_dir, "Survey.txt"), bdix, null, DataSourceTypeEnum.Text);
             return bdix;
@@ -116,13 +115,7 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             var name = (M.IAtomicNameExpression)model.Definitions.CreateExpression(M.ExpressionStructure.Name);
             name.Name = "Name";
             model.KeyDefinitions.Add(M.KeyStructure.Primary).FieldNames.Add(name);
-            var compressed = new MemoryStream();
-            PreparedDatamodelCreator.Convert(model).WriteCompressedToStream(compressed);
-            string bmix = Path.Combine(_dir, "Survey.bmix"), bdix = Path.Combine(_dir, "Survey.bdix");
-            var factory = new DataLayer.ManagerFactory(bmix, true, true, false);
-            factory.BeginWrite();
-            factory.ModelInfoManager.WriteModelInfo(new DataLayer.ModelInfo { MetaXml = new byte[1], PreparedMetaXml = compressed.ToArray(), Version = 20 });
-            factory.CommitWrite();
+            string bmix = WritePreparedFile(PreparedDatamodelCreator.Convert(model)), bdix = Path.Combine(_dir, "Survey.bdix");
             DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(bmix, Path.Combine(_dir, "Survey.bdbx"), bdix));
             var accessor = new RecordAccessor { DataFileName = bdix };
             string annKey = null;
