@@ -220,7 +220,7 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
             });
             try
             {
-                // CatiActionCreator builds this (internal) action for a SelectDialHistoryQuery; it is out of the build
+                // CatiActionCreator builds this (internal) action for a SelectDialHistoryQuery; made here over this test's own daybatch file
                 var type = typeof(ICatiActionCreator).Assembly.GetType("PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.QueryResponseDoActions.DoSelectDialHistoryQueryResponseAction");
                 var doAction = (IDoAction<Contract.IQueryResponse>)Activator.CreateInstance(type, true);
                 type.GetProperty("Action").SetValue(doAction, new Contract.Actions.SelectDialHistoryQueryResponseAction201606 { Settings = new Contract.Actions.QuerySettings { TableName = "DialHistory" } });

@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Runtime.Cati.ClientProxy;
 using PritaNor.Blaise.Runtime.Cati.IServiceContract;
+using PritaNor.Blaise.Runtime.Cati.ServiceContract;
+using PritaNor.Blaise.Runtime.DataContract.Cati;
+using PritaNor.Blaise.Runtime.DataContract.Cati.Actions;
+using PritaNor.Blaise.Runtime.DataContract.Common.DataKey;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Security;
 using Xunit;
@@ -30,6 +34,24 @@ namespace PritaNor.Blaise.Tests.Runtime
 
                 Assert.Equal(CatiServerVersion.June2016, VersionHelper.GetServerVersion(dataProxy.GetVersionResponse()));
                 Assert.Equal(CatiServerVersion.June2016, VersionHelper.GetServerVersion(managementProxy.GetVersionResponse()));
+            }
+        }
+
+        [Fact]
+        public void DataProxy_GetsACaseOfTheDaybatchFromTheCatiService()
+        {
+            using (var survey = new PritaNor.Blaise.Tests.Runtime.Cati.CatiSurvey("7,52,Oslo"))
+            {
+                var service = new CatiDataService();
+                service.SendVoidResponse201606(new CreateDaybatchAction201606 { MainInstrumentId = survey.InstrumentId, ServerPark = PritaNor.Blaise.Tests.Runtime.Cati.CatiSurvey.Park });
+                int port;
+                using (ServiceHosting.Open<ICatiDataService>(service, ServiceNames.CatiDataAddress, out port))
+                {
+                    var proxy = new CatiDataServiceClientProxy("http", "localhost", port, new BlaiseTokens(string.Empty, string.Empty));
+
+                    var selected = proxy.GetActionResponse201606(new SelectFormAction201606 { MainInstrumentId = survey.InstrumentId, ServerPark = PritaNor.Blaise.Tests.Runtime.Cati.CatiSurvey.Park, State = new CatiState { InterviewerName = "anna" } });
+                    Assert.Equal("7", ((KeyValueKey)selected.KeyValue).KeyValue.Trim());
+                }
             }
         }
 

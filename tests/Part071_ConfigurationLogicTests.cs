@@ -25,6 +25,7 @@ namespace PritaNor.Blaise.Tests
             string folder = reader.GetAppSettingsValue("DeployFolder");
             Directory.CreateDirectory(folder);
             File.Delete(Path.Combine(folder, reader.GetAppSettingsValue("ConfigurationDatabase")));
+            ConfigurationLogic.ConfigurationDataFileName = null; // the configured one, also after a test that set another (122's Initialize)
 
             var logic = new ConfigurationLogic();
             logic.SetInstrumentConfiguration(Survey("Census", "id-census"));

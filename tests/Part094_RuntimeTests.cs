@@ -145,4 +145,22 @@ public class CalculatorClient : ClientBase<ICalculator>, ICalculator
             }
         }
     }
+
+    [Collection(NetTcpLast.Name)]
+    public class Part094_ProxyManagerTests
+    {
+        // A park whose CATI server is this machine gets the CATI service in-process.
+        [Fact]
+        public void CatiProxyOfAParkOnThisMachineIsTheInProcessService()
+        {
+            using (ServerParkHosting.Open("LocalPark", TestPorts.Free(), "CATI"))
+            {
+                PritaNor.Blaise.Runtime.Cati.ClientProxy.CatiServerVersion version;
+                var proxy = PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.ProxyManager.CreateCatiProxy("LocalPark", false, out version);
+
+                Assert.IsType<PritaNor.Blaise.Runtime.Cati.ServiceContract.CatiDataService>(proxy);
+                Assert.Equal(PritaNor.Blaise.Runtime.Cati.ClientProxy.CatiServerVersion.Direct, version);
+            }
+        }
+    }
 }

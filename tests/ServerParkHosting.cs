@@ -17,6 +17,14 @@ namespace PritaNor.Blaise.Tests
     {
         public static ServiceHost Open(string parkName, int serverPort, params string[] roles)
         {
+            return Open(null, parkName, serverPort, roles);
+        }
+
+        /// <summary>
+        /// Listening on the net.tcp port of a PortSharing on the management port.
+        /// </summary>
+        public static ServiceHost Open(PortSharing sharing, string parkName, int serverPort, params string[] roles)
+        {
             var park = new ServerParkDefinition201603
             {
                 Name = parkName,
@@ -29,8 +37,9 @@ namespace PritaNor.Blaise.Tests
             });
             var host = new ServiceHost(service);
             host.Description.Behaviors.Find<ServiceBehaviorAttribute>().InstanceContextMode = InstanceContextMode.Single;
-            host.AddServiceEndpoint(typeof(IDeployService), new NetTcpBinding(SecurityMode.None),
-                string.Format(ServiceNames.DeployAddress, "localhost", PritaNor.Blaise.Shared.Util.ConfigurationManager.ManagementCommunicationPort).Replace("http", "net.tcp"));
+            string address = string.Format(ServiceNames.DeployAddress, "localhost", PritaNor.Blaise.Shared.Util.ConfigurationManager.ManagementCommunicationPort).Replace("http", "net.tcp");
+            host.AddServiceEndpoint(typeof(IDeployService), new NetTcpBinding(SecurityMode.None), address,
+                new Uri(sharing == null ? address : string.Format(ServiceNames.DeployAddress, "localhost", sharing.NetTcpPort).Replace("http", "net.tcp")));
             host.Open();
             return host;
         }

@@ -13,6 +13,14 @@ namespace PritaNor.Blaise.Tests
         public static ServiceHost Open<TContract>(object service, string addressFormat, out int port, Binding binding = null)
         {
             port = TestPorts.Free();
+            return Open<TContract>(service, addressFormat, port, binding);
+        }
+
+        /// <summary>
+        /// On a given port, for several services of one server.
+        /// </summary>
+        public static ServiceHost Open<TContract>(object service, string addressFormat, int port, Binding binding = null)
+        {
             var host = new ServiceHost(service);
             host.Description.Behaviors.Find<ServiceBehaviorAttribute>().InstanceContextMode = InstanceContextMode.Single;
             host.Description.Behaviors.Find<ServiceBehaviorAttribute>().IncludeExceptionDetailInFaults = true;
