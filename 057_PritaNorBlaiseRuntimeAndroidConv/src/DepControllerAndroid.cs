@@ -86,11 +86,11 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
 			// The pools hold up to 500 items, created by hand and handed out in rotation. They are
 			// shared through Helper so controls built by the factory reuse the same objects.
 			RelativeLayoutParamsPool = new Pool<RelativeLayout.LayoutParams>(500,
-				(p) => new RelativeLayout.LayoutParams(0, 0), LoadingMode.Manual, AccessMode.Carousel);
+				(p) => new RelativeLayout.LayoutParams(0, 0), LoadingMode.Lazy, AccessMode.Circular);
 			ScrollViewLayoutParamsPool = new Pool<FrameLayout.LayoutParams>(500,
-				(p) => new FrameLayout.LayoutParams(0, 0), LoadingMode.Manual, AccessMode.Carousel);
-			ColumnPool = new Pool<MeasuredColumn>(500, (p) => new MeasuredColumn(null), LoadingMode.Manual, AccessMode.Carousel);
-			RowPool = new Pool<MeasuredRow>(500, (p) => new MeasuredRow(null), LoadingMode.Manual, AccessMode.Carousel);
+				(p) => new FrameLayout.LayoutParams(0, 0), LoadingMode.Lazy, AccessMode.Circular);
+			ColumnPool = new Pool<MeasuredColumn>(500, (p) => new MeasuredColumn(null), LoadingMode.Lazy, AccessMode.Circular);
+			RowPool = new Pool<MeasuredRow>(500, (p) => new MeasuredRow(null), LoadingMode.Lazy, AccessMode.Circular);
 			
 			_displayMetrics = new DisplayMetrics();
 			(_context as Activity).WindowManager.DefaultDisplay.GetMetrics(_displayMetrics);
@@ -386,18 +386,18 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
 					return; // in result page nothing to do here, hence return
 				}
 				if (action.Kind == ActionKind.Finish ||
-					action.Kind == ActionKind.Suspend ||
-					action.Kind == ActionKind.SignalRead ||
-					action.Kind == ActionKind.Go ||
-					action.Kind == ActionKind.Error ||
-					action.Kind == ActionKind.Accept ||
-					action.Kind == ActionKind.Toggle ||
-					action.Kind == ActionKind.Network)
+					action.Kind == ActionKind.Quit ||
+					action.Kind == ActionKind.SuppressSignal ||
+					action.Kind == ActionKind.GotoField ||
+					action.Kind == ActionKind.GotoGroup ||
+					action.Kind == ActionKind.NextPage ||
+					action.Kind == ActionKind.ToggleVisibility ||
+					action.Kind == ActionKind.GotoUri)
 				{
 					showIndicator = true;
 				}
-				else if (action.Kind == ActionKind.Signal ||
-					action.Kind == ActionKind.SetSort)
+				else if (action.Kind == ActionKind.SetDeviceFeatures ||
+					action.Kind == ActionKind.SetStyle)
 				{
 					showIndicator = false;
 				}

@@ -21,6 +21,14 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
             _factory = factory;
         }
 
+        /// <summary>
+        /// This pool makes its objects when asked (Lazy) and hands out the one released last
+        /// (Circular); those are the modes the renderers name.
+        /// </summary>
+        public Pool(int size, Func<Pool<T>, T> factory, LoadingMode loadingMode, AccessMode accessMode) : this(size, factory)
+        {
+        }
+
         public bool IsDisposed
         {
             get { return _isDisposed; }

@@ -18,7 +18,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
         {
             switch (survey.SurveyState)
             {
-                case SurveyState.Installed:
+                case SurveyState.InstalledOnServer:
                 {
                     if (survey.RunMode == RunMode.SelfAdministered)
                     { //If it is a remote installed
@@ -26,7 +26,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                     }
                     return Resource.Drawable.ic_survey_installed;
                     }
-                case SurveyState.Downloadable:
+                case SurveyState.InstalledOnClient:
                     return Resource.Drawable.ic_survey_installed_downloadable;
                 default:
                     // Details not available.

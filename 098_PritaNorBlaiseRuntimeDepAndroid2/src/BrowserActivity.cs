@@ -26,6 +26,8 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
+using DataFactory = PritaNor.Blaise.Runtime.Routing.DataFactory;
+using Convert = System.Convert;
 using static PritaNor.Blaise.Runtime.DepAndroid2.Util;
 
 namespace PritaNor.Blaise.Runtime.DepAndroid2
@@ -126,14 +128,14 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                                 if (pk != null)
                                 {
                                     schemaTable = _dataTable.ExtendedProperties["SchemaTable"] as SchemaTable;
-                                    if (schemaTable != null && schemaTable.GetFirstColumnByType(ColumnTypeEnum.Type125) != null)
+                                    if (schemaTable != null && schemaTable.GetFirstColumnByType(ColumnTypeEnum.DataStream) != null)
                                     {
                                         // The selected row's stored record bytes are loaded into
                                         // the data record before its key is read, so GetPrimaryKey
                                         // below and GetKeyValue see that row's values rather than
                                         // an empty record.
-                                        DataRecordHelper.SetRecordStream(dataRecord, dr[schemaTable.GetColumnIndex(null, ColumnTypeEnum.Type125,
-                                            FunctionTypeEnum.Return0None)] as byte[]);
+                                        DataRecordHelper.SetRecordStream(dataRecord, dr[schemaTable.GetColumnIndex(null, ColumnTypeEnum.DataStream,
+                                            FunctionTypeEnum.None)] as byte[]);
 
                                         // The key value is passed through Util.Parameters, which
                                         // StartSurvey is expected to read in order to open the
@@ -156,10 +158,10 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                             dr = _dataTable.Rows[sfDataGrid.SelectedIndex - 1];
                             pk = GetPrimaryKey(dataRecord);
                             schemaTable = _dataTable.ExtendedProperties["SchemaTable"] as SchemaTable;
-                            if (schemaTable != null && schemaTable.GetFirstColumnByType(ColumnTypeEnum.Type125) != null)
+                            if (schemaTable != null && schemaTable.GetFirstColumnByType(ColumnTypeEnum.DataStream) != null)
                             {
-                                DataRecordHelper.SetRecordStream(dataRecord, dr[schemaTable.GetColumnIndex(null, ColumnTypeEnum.Type125,
-                                    FunctionTypeEnum.Return0None)] as byte[]);
+                                DataRecordHelper.SetRecordStream(dataRecord, dr[schemaTable.GetColumnIndex(null, ColumnTypeEnum.DataStream,
+                                    FunctionTypeEnum.None)] as byte[]);
 
                                 if (pk != null)
                                 {
@@ -175,7 +177,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                                 else
                                 {
                                     // No primary key: attempt to find a column that matches the FormID column type
-                                    var columnInfo = schemaTable.GetColumnIndex(null, ColumnTypeEnum.Type3, FunctionTypeEnum.Return0None);
+                                    var columnInfo = schemaTable.GetColumnIndex(null, ColumnTypeEnum.FormID, FunctionTypeEnum.None);
                                     // Tables without a primary key are filtered on the FormID
                                     // column instead. When that column is missing too, dataFilter
                                     // stays null.
@@ -233,10 +235,10 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                 var dr = _dataTable.Rows[sfDataGrid.SelectedIndex - 1];
                 var pk = GetPrimaryKey(dataRecord);
                 var schemaTable = _dataTable.ExtendedProperties["SchemaTable"] as SchemaTable;
-                if (schemaTable != null && schemaTable.GetFirstColumnByType(ColumnTypeEnum.Type125) != null)
+                if (schemaTable != null && schemaTable.GetFirstColumnByType(ColumnTypeEnum.DataStream) != null)
                 {
-                    DataRecordHelper.SetRecordStream(dataRecord, dr[schemaTable.GetColumnIndex(null, ColumnTypeEnum.Type125,
-                        FunctionTypeEnum.Return0None)] as byte[]);
+                    DataRecordHelper.SetRecordStream(dataRecord, dr[schemaTable.GetColumnIndex(null, ColumnTypeEnum.DataStream,
+                        FunctionTypeEnum.None)] as byte[]);
                     if (pk != null)
                     {
                         var primaryKeyValue = pk.KeyValue;
@@ -291,10 +293,10 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                 {
                     if (field != null)
                     {
-                        columnInfo = schemaTable.GetColumnInfoForField(field.FullName, ColumnTypeEnum.Type12) as ColumnInfo;
+                        columnInfo = schemaTable.GetColumnInfoForField(field.FullName, ColumnTypeEnum.BlaiseFieldColumn) as ColumnInfo;
                         if (columnInfo != null)
                         {
-                            var dataColumn = dr[schemaTable.GetColumnIndex(field.FullName, ColumnTypeEnum.Type12, columnInfo.FunctionType)];
+                            var dataColumn = dr[schemaTable.GetColumnIndex(field.FullName, ColumnTypeEnum.BlaiseFieldColumn, columnInfo.FunctionType)];
                             if (dataColumn != null)
                             {
                                 if (!string.IsNullOrEmpty(keyValueBuilder.ToString()))
@@ -317,7 +319,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             {
                 // With no primary key, this only checks that a FormID column exists. It returns an
                 // empty string, so the caller sets no KeyValue.
-                columnInfo = schemaTable.GetFirstColumnByType(ColumnTypeEnum.Type3) as ColumnInfo;
+                columnInfo = schemaTable.GetFirstColumnByType(ColumnTypeEnum.FormID) as ColumnInfo;
                 if (columnInfo == null)
                 {
                     throw new ArgumentNullException("Could not find FormID column");
@@ -426,7 +428,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                 // when there is a mobile-data or Wi-Fi connection. The upload runs on a pool
                 // thread so the UI thread is not blocked.
                 if (surveyInfo.SyncDataWhenConnected &&
-                    surveyInfo.SurveyState == SurveyState.Closed)
+                    surveyInfo.SurveyState == SurveyState.InstalledOnClient)
                 {
                     if (Globals.NetworkState == NetworkState.ConnectedData ||
                         Globals.NetworkState == NetworkState.ConnectedWifi)
@@ -556,7 +558,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             // once, under its full name.
             foreach (var key in dataRecord.Keys)
             {
-                if (key.Definition.Kind != KeyKind.Route)
+                if (key.Definition.Kind != KeyKind.Trigram)
                 {
                     foreach (var field in key.Fields)
                     {
@@ -684,7 +686,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                         dataGrid.Columns.Clear();
                         foreach (var columnInfo in schemaTable.Columns.Values)
                         {
-                            if (columnInfo.ColumnType == ColumnTypeEnum.Type125)
+                            if (columnInfo.ColumnType == ColumnTypeEnum.DataStream)
                             {
                                 isBlobType = true;
                             }
@@ -708,7 +710,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                                         if (thisField != null)
                                         {
                                             DataType dataType = thisField.Value.DataType;
-                                            if ((dataType == DataType.Integer) || (dataType == DataType.Decimal))
+                                            if ((dataType == DataType.Integer) || (dataType == DataType.Real))
                                             {
                                                 infoColumnMessage.TextAlignment = Android.Views.GravityFlags.Right | Android.Views.GravityFlags.Center;
                                             }
@@ -735,7 +737,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                         var rowInfo = Activator.CreateInstance(rowInfoType);
                         foreach (var columnInfo in schemaTable.Columns.Values)
                         {
-                            if (columnInfo.ColumnType == ColumnTypeEnum.Type125)
+                            if (columnInfo.ColumnType == ColumnTypeEnum.DataStream)
                             {
                                 isBlobType = true;
                             }

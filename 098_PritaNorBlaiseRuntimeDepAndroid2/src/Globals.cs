@@ -95,7 +95,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 
         public static string AppIdentifier = null;
 
-        public static InvokeActionType ActionType = InvokeActionType.unknown;
+        public static InvokeActionType ActionType = InvokeActionType.None;
 
         public static string KeyValue = null;
 

@@ -13,6 +13,7 @@ using PritaNor.Blaise.Security;
 using PritaNor.Blaise.Security.DataContract.Tokens;
 using PritaNor.Blaise.Security.Tokens.ClientProxy;
 using SurveyInfo = PritaNor.Blaise.Shared.App.SurveyInfo;
+using File = System.IO.File;
 
 namespace PritaNor.Blaise.Runtime.DepAndroid2
 {
@@ -152,7 +153,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                         {
                             // Check if Installed survey exists
                             // If it does exist, it was already downloaded to local phone
-                            var x = AdminLogic.Instance.Surveys.FindAll(ss => (ss.SurveyState == SurveyState.Downloadable) && (ss.Id == _surveyInfo.Id));
+                            var x = AdminLogic.Instance.Surveys.FindAll(ss => (ss.SurveyState == SurveyState.InstalledOnClient) && (ss.Id == _surveyInfo.Id));
                             if ((x != null) && x.Count > 0)
                             {
                                 CanInstallSurveyDialog(manifest);
@@ -262,7 +263,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                 if (res == null)
                 {
                     _surveyInfo.Host = string.Empty;
-                    _surveyInfo.SurveyState = SurveyState.Downloadable;
+                    _surveyInfo.SurveyState = SurveyState.InstalledOnClient;
 
                     var pendingIntent = _surveyInfo.CreateIntent(_activity);
 

@@ -40,6 +40,8 @@ using SurveyInfo = PritaNor.Blaise.Shared.App.SurveyInfo;
 
 namespace PritaNor.Blaise.Runtime.DepAndroid2
 {
+    using Configuration = Android.Content.Res.Configuration;
+
     [Activity(MainLauncher = true, Icon = "@drawable/blaiseblue",
         Theme = "@style/AppTheme", Name = "com.blaise.depandroid.MainActivity")]
     [IntentFilter(new[] {"android.intent.action.VIEW"},
@@ -191,7 +193,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             if (e != null)
             {
                 var visibilityType = e.VisibilityType;
-                if (visibilityType == VisibilityType.Visible)
+                if (visibilityType == VisibilityType.Show)
                 {
                     if (Globals.Context is SurveyActivity)
                     {
@@ -244,7 +246,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             try
             {
                 if ((surveyInfo.SyncDataWhenConnected == true) &&
-                    (surveyInfo.SurveyState == SurveyState.StartedWithSql))
+                    (surveyInfo.SurveyState == SurveyState.InstalledOnClient))
                 {
                     // sync data.
                     if ((Globals.NetworkState == NetworkState.ConnectedData) ||
@@ -342,7 +344,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 
                     Intent.RemoveExtra("AppIdentifier");
                     Globals.ActionType = Util.GetAction(Intent);
-                    var surveyInfo = new SurveyInfo();
+                    var surveyInfo = new SurveyInfo(SurveyState.Unknown);
                     string mess;
                     if (Util.FillRuntimeParameters(this, Intent, surveyInfo))
                     {
@@ -370,7 +372,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                         switch (Globals.ActionType)
                         {
                             case InvokeActionType.StartSurvey:
-                                if ((Globals.DepControllerAndroid != null) && !Globals.DepControllerAndroid.IsActiveSurvey)
+                                if ((Globals.DepControllerAndroid == null) || !Globals.DepControllerAndroid.IsActiveSurvey)
                                 {
                                     Globals.Context = this;
                                     CreateDepController();
@@ -578,7 +580,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                 AdminLogic.Instance.OnDisplayProgress += Handle_DisplayProgress;
 
                 // fill surveyList
-                var surveys = AdminLogic.Instance.Surveys.FindAll(x=>x.SurveyState == SurveyState.StartedWithSql || x.SurveyState == SurveyState.Installed);
+                var surveys = AdminLogic.Instance.Surveys.FindAll(x=>x.SurveyState == SurveyState.InstalledOnClient || x.SurveyState == SurveyState.InstalledOnServer);
                 if (surveys != null)
                 {
                     FillSurveyAdapter(surveys.ToArray());

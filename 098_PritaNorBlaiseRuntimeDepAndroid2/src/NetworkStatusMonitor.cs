@@ -35,8 +35,8 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 			// connecting already counts as online.
 			if (networkInfo != null && networkInfo.IsConnectedOrConnecting)
 			{
-				// Every connected type other than Wi-Fi, such as ethernet, is reported as Phone.
-				_state = networkInfo.Type == ConnectivityType.Wifi ? NetworkState.WiFi : NetworkState.Phone;
+				// Every connected type other than Wi-Fi, such as ethernet, is reported as ConnectedData.
+				_state = networkInfo.Type == ConnectivityType.Wifi ? NetworkState.ConnectedWifi : NetworkState.ConnectedData;
 			}
 			else
 			{

@@ -23,6 +23,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Security;
 using System.Threading;
+using Convert = System.Convert;
 
 namespace PritaNor.Blaise.Runtime.DepAndroid2
 {
@@ -636,7 +637,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                         var editDateTextBox = Globals.DepControllerAndroid.ActiveControl as BlaiseDateTextBox;
                         // A date field without an answer opens the picker on today's date.
                         DateTime date = DateTime.Now;
-                        if (((BlaiseTextBox)editDateTextBox).Field.DataValue.AnswerStatus == AnswerStatus.Value)
+                        if (((BlaiseTextBox)editDateTextBox).Field.DataValue.AnswerStatus == AnswerStatus.Response)
                         {
                             date = ((DateValue)((BlaiseTextBox)editDateTextBox).Field.DataValue).Value;
                         }
@@ -769,7 +770,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 
             if (editDateTextBox != null)
             {
-                ((BlaiseTextBox)editDateTextBox).Field.DataValue.AnswerStatus = AnswerStatus.Value;
+                ((BlaiseTextBox)editDateTextBox).Field.DataValue.AnswerStatus = AnswerStatus.Response;
                 ((DateValue)((BlaiseTextBox)editDateTextBox).Field.DataValue).Value = e.Date;
             }
         }
@@ -786,7 +787,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             if (control != null)
             {
                 ((ClassificationValue)((BlaiseTextBox)control).Field.DataValue).Value = e.ClassificationItem.Code;
-                ((BlaiseTextBox)control).Field.DataValue.AnswerStatus = AnswerStatus.Value;
+                ((BlaiseTextBox)control).Field.DataValue.AnswerStatus = AnswerStatus.Response;
             }
         }
 

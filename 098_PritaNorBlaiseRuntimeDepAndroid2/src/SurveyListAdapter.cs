@@ -91,7 +91,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 
             // Downloadable rows show InstallDate, self-administered ones ServerInstallDate; both
             // string resources take date then time as {0} and {1}.
-            if (surveyInfo.SurveyState == SurveyState.Downloadable)
+            if (surveyInfo.SurveyState == SurveyState.InstalledOnClient)
             {
                 holder.SurveyDetailsTextView.Text = string.Format(Context.GetString(Resource.String.lblDownloadableText),
                     surveyInfo.InstallDate.ToShortDateString(), surveyInfo.InstallDate.ToShortTimeString());

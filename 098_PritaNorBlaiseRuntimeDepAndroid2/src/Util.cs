@@ -644,7 +644,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 
         public static string SurveyStateToString(Android.Content.Context context, SurveyInfo surveyInfo)
         {
-            if (surveyInfo.SurveyState == SurveyState.Installed)
+            if (surveyInfo.SurveyState == SurveyState.InstalledOnServer)
             {
                 if (surveyInfo.RunMode == RunMode.ThinClient)
                 {
@@ -655,7 +655,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                     return context.GetString(Resource.String.msgDownload);
                 }
             }
-            else if (surveyInfo.SurveyState == SurveyState.Available)
+            else if (surveyInfo.SurveyState == SurveyState.InstalledOnClient)
             {
                 return context.GetString(Resource.String.msgAvailable);
             }

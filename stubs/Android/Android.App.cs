@@ -71,6 +71,9 @@ namespace Android.App
         public string Title { get; set; }
         public int ThemeResId { get; private set; }
 
+        /// <summary>The activity that started this one for a result; null when it was not started for one.</summary>
+        public ComponentName CallingActivity { get { return _caller != null && _requestCode >= 0 ? new ComponentName(_caller, _caller.GetType()) : null; } }
+
         /// <summary>Starts this activity for an intent, as Android does when the intent names its class.</summary>
         public void Launch(Intent intent, Activity caller, int requestCode = -1)
         {
@@ -187,7 +190,11 @@ namespace Android.App
         {
             var menu = new ContextMenu(this);
             OnCreateContextMenu(menu, view, view.ContextMenuInfo);
-            menu.ItemClicked = item => OnContextItemSelected(item);
+            menu.ItemClicked = item =>
+            {
+                ContextMenu.Current = null;
+                return OnContextItemSelected(item);
+            };
             ContextMenu.Current = menu;
         }
 
@@ -473,6 +480,9 @@ namespace Android.App
     public class DialogFragment : Fragment
     {
         public Dialog Dialog { get; private set; }
+        public DialogFragmentStyle Style { get; private set; }
+
+        public void SetStyle(DialogFragmentStyle style, int theme) { Style = style; }
 
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) { return new Dialog(Activity); }
 
@@ -496,6 +506,14 @@ namespace Android.App
         {
             Dialog?.Dismiss();
         }
+    }
+
+    public enum DialogFragmentStyle
+    {
+        Normal = 0,
+        NoTitle = 1,
+        NoFrame = 2,
+        NoInput = 3,
     }
 
     public class FragmentManager : Java.Lang.Object

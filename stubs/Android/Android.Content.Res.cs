@@ -28,6 +28,23 @@ namespace Android.Content.Res
         public int ScreenHeightDp { get; set; } = 1920;
     }
 
+    /// <summary>The app's assets, built into the assembly as "Assets/<name>"; an asset that is not there throws.</summary>
+    public sealed class AssetManager : Java.Lang.Object
+    {
+        internal static readonly AssetManager Instance = new AssetManager();
+
+        public Stream Open(string fileName)
+        {
+            Assembly app = ResourceIdManager.ApplicationResource?.Assembly;
+            Stream stream = app?.GetManifestResourceStream("Assets/" + fileName);
+            if (stream == null)
+            {
+                throw new Java.IO.FileNotFoundException(fileName);
+            }
+            return stream;
+        }
+    }
+
     /// <summary>Colours by state set, in order.</summary>
     public class ColorStateList : Java.Lang.Object
     {

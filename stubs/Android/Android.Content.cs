@@ -29,6 +29,7 @@ namespace Android.Content
         public abstract string PackageName { get; }
         public abstract PM.PackageManager PackageManager { get; }
         public abstract ContentResolver ContentResolver { get; }
+        public Res.AssetManager Assets { get { return Res.AssetManager.Instance; } }
         public abstract void StartActivity(Intent intent);
         public abstract object GetSystemService(string name);
         public abstract ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode);
@@ -114,6 +115,20 @@ namespace Android.Content
 
     public class ContentResolver : Java.Lang.Object
     {
+    }
+
+    /// <summary>Names an activity by the package it belongs to.</summary>
+    public sealed class ComponentName : Java.Lang.Object
+    {
+        public ComponentName(Context context, Type type) { PackageName = context.PackageName; ClassName = type.FullName; }
+
+        public string PackageName { get; private set; }
+        public string ClassName { get; private set; }
+    }
+
+    public class ActivityNotFoundException : Java.Lang.RuntimeException
+    {
+        public ActivityNotFoundException(string message) : base(message) { }
     }
 
     public enum FileCreationMode

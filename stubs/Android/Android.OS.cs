@@ -27,6 +27,7 @@ namespace Android.OS
         public int GetInt(string key) { object value; return _values.TryGetValue(key, out value) && value is int ? (int)value : 0; }
         public bool GetBoolean(string key) { object value; return _values.TryGetValue(key, out value) && value is bool && (bool)value; }
         public bool ContainsKey(string key) { return _values.ContainsKey(key); }
+        public ICollection<string> KeySet() { return _values.Keys; }
         public IList<string> GetStringArrayList(string key) { object value; return _values.TryGetValue(key, out value) ? value as IList<string> : null; }
     }
 

@@ -37,6 +37,15 @@ namespace Android.Net
             return end < 0 ? _text.Substring(start) : _text.Substring(start, end - start);
         }
 
+        public ICollection<string> QueryParameterNames
+        {
+            get
+            {
+                return _uri == null || _uri.Query.Length == 0 ? new List<string>()
+                    : _uri.Query.Substring(1).Split('&').Select(pair => System.Uri.UnescapeDataString(pair.Split('=')[0])).Distinct().ToList();
+            }
+        }
+
         public string GetQueryParameter(string key)
         {
             if (_uri == null || _uri.Query.Length == 0)

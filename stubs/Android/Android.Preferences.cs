@@ -182,10 +182,69 @@ namespace Android.Preferences
             SetContentView(Android.Resource.Layout.PreferenceListContent);
         }
 
+        /// <summary>Reads the screen and shows its settings, one row each, in the activity's list.</summary>
         public void AddPreferencesFromResource(int preferencesResId)
         {
             PreferenceScreen = (PreferenceScreen)Create(Resources.GetXml(preferencesResId));
             Preferences.PreferenceManager.SetDefaultValues(this, preferencesResId, false);
+            var list = FindViewById<ListView>(Android.Resource.Id.List);
+            if (list != null)
+            {
+                var rows = new PreferenceRows(this, Leaves(PreferenceScreen).ToList());
+                list.Adapter = rows;
+                list.ItemClick += (sender, e) => Edit(rows.Items[e.Position]);
+            }
+        }
+
+        private static IEnumerable<Preference> Leaves(Preference preference)
+        {
+            var group = preference as PreferenceGroup;
+            return group == null ? new[] { preference } : Enumerable.Range(0, group.PreferenceCount).SelectMany(i => Leaves(group.GetPreference(i)));
+        }
+
+        /// <summary>
+        /// A tap on a setting: a check box setting flips; a text setting opens a dialog with its edit text, whose
+        /// OK stores the text.
+        /// </summary>
+        private void Edit(Preference preference)
+        {
+            var checkBox = preference as CheckBoxPreference;
+            var editText = preference as EditTextPreference;
+            if (checkBox != null)
+            {
+                checkBox.Checked = !checkBox.Checked;
+            }
+            else if (editText != null)
+            {
+                editText.EditText.Text = editText.Text ?? string.Empty;
+                new AlertDialog.Builder(this).SetTitle(preference.Title).SetView(editText.EditText)
+                    .SetPositiveButton("OK", (sender, e) => editText.Text = editText.EditText.Text)
+                    .SetNegativeButton("Cancel", (sender, e) => { })
+                    .Show();
+                editText.EditText.RequestFocus();
+            }
+        }
+
+        /// <summary>The settings as list rows: the title, then the summary.</summary>
+        private sealed class PreferenceRows : BaseAdapter
+        {
+            private readonly Context _context;
+
+            public PreferenceRows(Context context, List<Preference> items) { _context = context; Items = items; }
+
+            public List<Preference> Items { get; private set; }
+
+            public override int Count { get { return Items.Count; } }
+            public override Java.Lang.Object GetItem(int position) { return Items[position]; }
+            public override long GetItemId(int position) { return position; }
+
+            public override Android.Views.View GetView(int position, Android.Views.View convertView, Android.Views.ViewGroup parent)
+            {
+                var row = new LinearLayout(_context);
+                row.AddView(new TextView(_context) { Text = Items[position].Title ?? string.Empty });
+                row.AddView(new TextView(_context) { Text = Items[position].Summary ?? string.Empty });
+                return row;
+            }
         }
 
         public Preference FindPreference(string key) { return PreferenceScreen?.FindPreference(key); }

@@ -43,6 +43,12 @@ namespace Android.Support.V4.App
         public TaskStackBuilder AddNextIntent(Intent nextIntent) { _intent = nextIntent; return this; }
         public PendingIntent GetPendingIntent(int requestCode, int flags) { return PendingIntent.GetActivity(_context, requestCode, _intent, (PendingIntentFlags)flags); }
     }
+
+    public static class NavUtils
+    {
+        /// <summary>Goes up from the activity: it finishes, and the one below it shows again.</summary>
+        public static void NavigateUpTo(Android.App.Activity sourceActivity, Intent upIntent) { sourceActivity.Finish(); }
+    }
 }
 
 namespace Android.Support.V4.Content

@@ -2,12 +2,15 @@
 // app's Application class (the one marked [Application]) and its main launcher activity ([Activity(MainLauncher = true)]),
 // runs their lifecycle through the Android stand-in, then delivers what a person does, one command a line (from the
 // arguments, else from standard input):
-//   tap <id>      clicks the view with that Resource.Id name in the top activity (or the shown dialog)
-//   longtap <id>  long-clicks it
-//   menu <id>     picks that options-menu item
-//   open <uri>    delivers a VIEW intent (e.g. com.blaise.dataentry://StartApp) to the activity whose intent filter takes it
-//   back          presses the back key
-//   show          prints the top activity, its title, the shown dialog and the toasts
+//   tap <id|text>      clicks the view with that Resource.Id name in the top activity (or the shown dialog); else
+//                      the dialog button, menu item, list item or view that shows that text
+//   longtap <id|text>  long-clicks it
+//   type <text>        enters the text in the field that has the focus (else the first field on screen)
+//   menu <id>          picks that options-menu item
+//   open <uri>         delivers a VIEW intent (e.g. com.blaise.dataentry://StartApp) to the activity whose intent filter takes it
+//   back               presses the back key
+//   show               prints the top activity, its title, the shown dialog or menu, the toasts and the texts and
+//                      values on screen
 //   quit
 using System;
 using System.Collections.Generic;
@@ -24,23 +27,46 @@ namespace PritaNor.Blaise.AppLauncher
     public static class Launcher
     {
         private static Assembly _app;
+        private static Type[] _types;
         private static Type _ids;
         private static int _toastsPrinted;
 
+        /// <summary>Where the launcher writes what is on screen; a test may point it elsewhere.</summary>
+        public static TextWriter Out { get; set; } = Console.Out;
+
         public static int Main(string[] args)
         {
-            _app = typeof(PritaNor.Blaise.Shared.App.SurveyInfo).Assembly;
-            Type[] types = _app.GetTypes();
-            Type main = types.FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t)
-                && t.GetCustomAttributes<ActivityAttribute>().Any(a => a.MainLauncher));
-            if (main == null)
+            if (!Start())
             {
                 Console.Error.WriteLine("No main launcher activity in " + _app.GetName().Name + " (part 098 is not in the build yet).");
                 return 1;
             }
+            IEnumerable<string> commands = args.Length > 0 ? args : ReadLines(Console.In);
+            foreach (string line in commands)
+            {
+                if (line.Trim() == "quit")
+                {
+                    break;
+                }
+                Run(line);
+            }
+            return 0;
+        }
+
+        /// <summary>Creates the application and starts the main launcher activity; false when the app has none.</summary>
+        public static bool Start()
+        {
+            _app = typeof(PritaNor.Blaise.Shared.App.SurveyInfo).Assembly;
+            _types = _app.GetTypes();
+            Type main = _types.FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t)
+                && t.GetCustomAttributes<ActivityAttribute>().Any(a => a.MainLauncher));
+            if (main == null)
+            {
+                return false;
+            }
             _ids = _app.GetType(main.Namespace + ".Resource+Id");
 
-            Type applicationType = types.FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && t.IsDefined(typeof(ApplicationAttribute)));
+            Type applicationType = _types.FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && t.IsDefined(typeof(ApplicationAttribute)));
             var application = applicationType != null ? (Application)Activator.CreateInstance(applicationType) : new Application();
             Application.Context = application;
             application.OnCreate();
@@ -48,30 +74,7 @@ namespace PritaNor.Blaise.AppLauncher
             var activity = (Activity)Activator.CreateInstance(main);
             activity.Launch(new Intent(application, main) { Action = "android.intent.action.MAIN" }, null);
             Show();
-
-            IEnumerable<string> commands = args.Length > 0 ? args : ReadLines(Console.In);
-            foreach (string line in commands)
-            {
-                string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
-                if (words.Length == 0)
-                {
-                    continue;
-                }
-                if (words[0] == "quit")
-                {
-                    break;
-                }
-                try
-                {
-                    Run(words[0], words.Length > 1 ? words[1] : null, types);
-                }
-                catch (Exception e)
-                {
-                    Console.WriteLine("! " + e.GetType().Name + ": " + e.Message);
-                }
-                PrintToasts();
-            }
-            return 0;
+            return true;
         }
 
         private static IEnumerable<string> ReadLines(TextReader reader)
@@ -83,22 +86,44 @@ namespace PritaNor.Blaise.AppLauncher
             }
         }
 
-        private static void Run(string command, string argument, Type[] types)
+        /// <summary>Delivers one command line; a failure is printed, as the app would show nothing for it.</summary>
+        public static void Run(string line)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return;
+            }
+            try
+            {
+                Run(words[0], words.Length > 1 ? words[1] : null);
+            }
+            catch (Exception e)
+            {
+                Out.WriteLine("! " + e.GetType().Name + ": " + e.Message);
+            }
+            PrintToasts();
+        }
+
+        private static void Run(string command, string argument)
         {
             Activity top = Activity.Running.LastOrDefault();
             switch (command)
             {
                 case "tap":
-                    Console.WriteLine(FindView(top, argument).PerformClick() ? "tapped " + argument : "nothing handles a tap on " + argument);
+                    Out.WriteLine(Tap(top, argument, false) ? "tapped " + argument : "nothing handles a tap on " + argument);
                     break;
                 case "longtap":
-                    Console.WriteLine(FindView(top, argument).PerformLongClick() ? "long-tapped " + argument : "nothing handles a long tap on " + argument);
+                    Out.WriteLine(Tap(top, argument, true) ? "long-tapped " + argument : "nothing handles a long tap on " + argument);
+                    break;
+                case "type":
+                    TypeText(top, argument ?? string.Empty);
                     break;
                 case "menu":
-                    top.PerformOptionsItem(Id(argument));
+                    top.PerformOptionsItem(Id(argument) ?? throw new ArgumentException("no Resource.Id named " + argument));
                     break;
                 case "open":
-                    Open(Android.Net.Uri.Parse(argument), types);
+                    Open(Android.Net.Uri.Parse(argument));
                     break;
                 case "back":
                     top.OnBackPressed();
@@ -107,7 +132,7 @@ namespace PritaNor.Blaise.AppLauncher
                     Show();
                     break;
                 default:
-                    Console.WriteLine("commands: tap <id>, longtap <id>, menu <id>, open <uri>, back, show, quit");
+                    Out.WriteLine("commands: tap <id|text>, longtap <id|text>, type <text>, menu <id>, open <uri>, back, show, quit");
                     break;
             }
         }
@@ -116,15 +141,15 @@ namespace PritaNor.Blaise.AppLauncher
         /// Android starts the activity whose intent filter names the uri's scheme and host (any host where the
         /// filter names none); each start makes a new instance.
         /// </summary>
-        private static void Open(Android.Net.Uri uri, Type[] types)
+        private static void Open(Android.Net.Uri uri)
         {
             var target = new System.Uri(uri.ToString());
-            Type activityType = types.FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t)
+            Type activityType = _types.FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t)
                 && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => string.Equals(f.DataScheme, target.Scheme, StringComparison.OrdinalIgnoreCase)
                     && (f.DataHost == null || string.Equals(f.DataHost, target.Host, StringComparison.OrdinalIgnoreCase))));
             if (activityType == null)
             {
-                Console.WriteLine("no activity takes " + uri);
+                Out.WriteLine("no activity takes " + uri);
                 return;
             }
             var activity = (Activity)Activator.CreateInstance(activityType);
@@ -132,37 +157,190 @@ namespace PritaNor.Blaise.AppLauncher
             Show();
         }
 
-        private static int Id(string name)
+        private static int? Id(string name)
         {
-            FieldInfo field = _ids?.GetField(name);
-            if (field == null)
-            {
-                throw new ArgumentException("no Resource.Id named " + name);
-            }
-            return (int)field.GetValue(null);
+            FieldInfo field = _ids?.GetField(name ?? string.Empty);
+            return field == null ? (int?)null : (int)field.GetValue(null);
         }
 
-        private static View FindView(Activity top, string name)
+        private static bool DialogShown { get { return Dialog.Current != null && Dialog.Current.IsShowing; } }
+
+        /// <summary>What the person sees: the shown dialog, else the top activity's content.</summary>
+        private static View Screen(Activity top)
         {
-            int id = Id(name);
-            View view = (Dialog.Current != null && Dialog.Current.IsShowing ? Dialog.Current.FindViewById(id) : null) ?? top?.FindViewById(id);
-            if (view == null)
+            return DialogShown ? Dialog.Current.Window.DecorView : top?.Window.DecorView;
+        }
+
+        /// <summary>
+        /// A view with that Resource.Id name, else what shows that text: a button of the shown dialog, an item of
+        /// the open context menu, a list item, a view, an item of a toolbar's menu.
+        /// </summary>
+        private static bool Tap(Activity top, string target, bool longTap)
+        {
+            int? id = Id(target);
+            View byId = id == null ? null : (DialogShown ? Dialog.Current.FindViewById(id.Value) : null) ?? top?.FindViewById(id.Value);
+            if (byId != null)
             {
-                throw new ArgumentException("no view " + name + " on screen");
+                return longTap ? byId.PerformLongClick() : byId.PerformClick();
             }
-            return view;
+            var alert = DialogShown ? Dialog.Current as AlertDialog : null;
+            Button button = alert == null ? null : new[] { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral }
+                .Select(b => alert.GetButton((int)b)).FirstOrDefault(b => b != null && Shows(b, target));
+            if (button != null)
+            {
+                return button.PerformClick();
+            }
+            IMenuItem contextItem = ContextMenu.Current == null ? null : Items(ContextMenu.Current).FirstOrDefault(i => Same(i.TitleFormatted, target));
+            if (contextItem != null)
+            {
+                return ContextMenu.Current.PerformIdentifierAction(contextItem.ItemId, 0);
+            }
+            foreach (View view in Views(Screen(top)))
+            {
+                var list = view as AdapterView;
+                if (list != null)
+                {
+                    int count = list is ListView ? ((ListView)list).Adapter?.Count ?? 0 : 0;
+                    for (int position = 0; position < count; position++)
+                    {
+                        View item = list.GetItemView(position);
+                        if (Views(item).Any(v => Shows(v, target)))
+                        {
+                            return longTap ? list.PerformItemLongClick(position) : list.PerformItemClick(item, position, position);
+                        }
+                    }
+                }
+                else if (Shows(view, target))
+                {
+                    return longTap ? view.PerformLongClick() : view.PerformClick();
+                }
+            }
+            foreach (var toolbar in Views(Screen(top)).OfType<Android.Support.V7.Widget.Toolbar>())
+            {
+                IMenuItem item = Items(toolbar.Menu).FirstOrDefault(i => Same(i.TitleFormatted, target));
+                if (item != null)
+                {
+                    return toolbar.Menu.PerformIdentifierAction(item.ItemId, 0);
+                }
+            }
+            throw new ArgumentException("no view " + target + " on screen");
+        }
+
+        /// <summary>Enters the text as the field's content, key by key, in the focused field or else the first one.</summary>
+        private static void TypeText(Activity top, string text)
+        {
+            View screen = Screen(top);
+            EditText field = screen?.FindFocus() as EditText ?? Views(screen).OfType<EditText>().FirstOrDefault();
+            if (field == null)
+            {
+                throw new ArgumentException("no field on screen");
+            }
+            field.RequestFocus();
+            field.Text = string.Empty;
+            field.PerformTyping(text);
+            Out.WriteLine("typed " + text);
+        }
+
+        private static IEnumerable<IMenuItem> Items(IMenu menu)
+        {
+            return Enumerable.Range(0, menu.Size()).Select(menu.GetItem).Where(i => i.IsVisible);
+        }
+
+        /// <summary>The view and the views inside it that are not gone, in the order they are laid out.</summary>
+        private static IEnumerable<View> Views(View view)
+        {
+            if (view == null || view.Visibility == ViewStates.Gone)
+            {
+                yield break;
+            }
+            yield return view;
+            var group = view as ViewGroup;
+            for (int i = 0; group != null && i < group.ChildCount; i++)
+            {
+                foreach (View child in Views(group.GetChildAt(i)))
+                {
+                    yield return child;
+                }
+            }
+        }
+
+        private static bool Shows(View view, string text)
+        {
+            var textView = view as TextView;
+            return textView != null && !(textView is EditText) && Same(textView.Text, text);
+        }
+
+        private static bool Same(string shown, string text)
+        {
+            return shown != null && string.Equals(shown.Trim(), text?.Trim(), StringComparison.OrdinalIgnoreCase);
         }
 
         private static void Show()
         {
             Activity top = Activity.Running.LastOrDefault();
-            Console.WriteLine(top == null ? "no activity running" : "activity: " + top.GetType().Name + (string.IsNullOrEmpty(top.Title) ? "" : " \"" + top.Title + "\""));
-            if (Dialog.Current != null && Dialog.Current.IsShowing)
+            Out.WriteLine(top == null ? "no activity running" : "activity: " + top.GetType().Name + (string.IsNullOrEmpty(top.Title) ? "" : " \"" + top.Title + "\""));
+            if (DialogShown)
             {
                 var alert = Dialog.Current as AlertDialog;
-                Console.WriteLine("dialog: " + Dialog.Current.Title + (alert != null && !string.IsNullOrEmpty(alert.Message) ? " - " + alert.Message : ""));
+                Out.WriteLine("dialog: " + Dialog.Current.Title + (alert != null && !string.IsNullOrEmpty(alert.Message) ? " - " + alert.Message : ""));
+                if (alert != null)
+                {
+                    string buttons = string.Join(" | ", new[] { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral }
+                        .Select(b => alert.GetButton((int)b)).Where(b => b != null).Select(b => b.Text));
+                    if (buttons.Length > 0)
+                    {
+                        Out.WriteLine("buttons: " + buttons);
+                    }
+                }
+            }
+            if (ContextMenu.Current != null)
+            {
+                Out.WriteLine("menu: " + ContextMenu.Current.HeaderTitle + " - " + string.Join(" | ", Items(ContextMenu.Current).Select(i => i.TitleFormatted)));
             }
             PrintToasts();
+            foreach (string line in Describe(Screen(top)))
+            {
+                Out.WriteLine("  " + line);
+            }
+        }
+
+        /// <summary>One line for each text and value shown: fields in [brackets], check boxes and radio buttons as (x) or ( ).</summary>
+        private static IEnumerable<string> Describe(View screen)
+        {
+            foreach (View view in Views(screen))
+            {
+                var toolbar = view as Android.Support.V7.Widget.Toolbar;
+                var list = view as ListView;
+                PropertyInfo checkedProperty = view.GetType().GetProperty("Checked", typeof(bool));
+                if (toolbar != null)
+                {
+                    string items = string.Join(" | ", Items(toolbar.Menu).Select(i => i.TitleFormatted));
+                    if (!string.IsNullOrEmpty(toolbar.Title) || items.Length > 0)
+                    {
+                        yield return "bar: " + toolbar.Title + (items.Length > 0 ? " - " + items : "");
+                    }
+                }
+                else if (list != null)
+                {
+                    for (int position = 0; position < (list.Adapter?.Count ?? 0); position++)
+                    {
+                        yield return "item: " + string.Join(" / ", Views(list.GetItemView(position)).OfType<TextView>()
+                            .Select(t => t.Text).Where(t => !string.IsNullOrEmpty(t)));
+                    }
+                }
+                else if (view is EditText)
+                {
+                    yield return "[" + ((EditText)view).Text + "]";
+                }
+                else if (checkedProperty != null)
+                {
+                    yield return ((bool)checkedProperty.GetValue(view) ? "(x) " : "( ) ") + (view as TextView)?.Text;
+                }
+                else if (view is TextView && !string.IsNullOrEmpty(((TextView)view).Text))
+                {
+                    yield return ((TextView)view).Text;
+                }
+            }
         }
 
         private static void PrintToasts()
@@ -171,7 +349,7 @@ namespace PritaNor.Blaise.AppLauncher
             {
                 for (; _toastsPrinted < Toast.Shown.Count; _toastsPrinted++)
                 {
-                    Console.WriteLine("toast: " + Toast.Shown[_toastsPrinted]);
+                    Out.WriteLine("toast: " + Toast.Shown[_toastsPrinted]);
                 }
             }
         }
