@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using PritaNor.Blaise.Administer.DataContract.Deploy;
+using PritaNor.Blaise.Administer.Deploy.BusinessLogic;
+using PritaNor.Blaise.Administer.ServerParkLogic;
 using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Security;
 using PritaNor.Blaise.Security.ClientProxy;
@@ -144,6 +147,26 @@ namespace PritaNor.Blaise.Tests.Security
 
             int index = request.Headers.FindHeader("Authorization", "http://schemas.surveyplatform.example/2016/06/authheader");
             Assert.Equal(expectedHeader, index < 0 ? null : request.Headers.GetHeader<string>(index));
+        }
+
+        // The in-process data entry finds a park where 012's ServerParkDefinitionLogic keeps the parks of the
+        // deploy folder's settings.
+        [Fact]
+        public void ServerParkReadLogic_ReadsTheParkThatServerParkDefinitionLogicStored()
+        {
+            string databaseFile = ServerParkDefinitionLogic.DatabaseFile;
+            ServerParkDefinitionLogic.DatabaseFile = null;
+            try
+            {
+                string name = "Park" + System.Guid.NewGuid().ToString("N");
+                new ServerParkDefinitionLogic().CreateServerParkDefinition(new ServerParkDefinition201603 { Name = name, Location = "Surveys", LoadBalancer = "http://localhost:8033", MasterAddress = "", Servers = new ServerDefinition3[0] });
+
+                Assert.Equal(name, ServerParkDefinitionProvider.GetServerParkdefinition(name, false).Name);
+            }
+            finally
+            {
+                ServerParkDefinitionLogic.DatabaseFile = databaseFile;
+            }
         }
     }
 }

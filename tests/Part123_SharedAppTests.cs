@@ -112,12 +112,7 @@ namespace PritaNor.Blaise.Tests.Shared.App
         [Fact]
         public void InstallSurvey_TheSampleSurveyIsReadByTheDefinitionServiceAndStoresACase()
         {
-            string package = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bpkg");
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "Sample.bpkg"), package);
-            AdminLogic.ServerManager.ServerParks = new IServerParkDefinition[] { new ServerParkDefinition { Name = "LocalDevelopment" } };
-            AdminLogic.ServerManager.UpdateDB(true);
-            var survey = new SurveyInfo(SurveyState.InstalledOnClient);
-            AdminLogic.Instance.InstallSurvey(survey, package);
+            SurveyInfo survey = InstallSample();
             try
             {
                 var id = Guid.Parse(survey.Id);
@@ -129,11 +124,7 @@ namespace PritaNor.Blaise.Tests.Shared.App
                 Assert.Equal("What is your name?", page.FindFieldDefinition("Name").GetRoleText("Question").Text);
 
                 var accessor = new RecordAccessor { DataFileName = AdminLogic.Instance.GetDataFileName(survey) };
-                IDataRecord record = accessor.Connection.GetDataRecord();
-                ((IDataField)record.GetField("Name")).Value.Assign("'Ann'");
-                var data = new MemoryStream();
-                record.WriteCompressedData(data);
-                int formID = accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, new IFieldData[0], null);
+                int formID = StoreCase(accessor, "'Ann'");
                 IDataRecord read = accessor.Connection.GetDataRecord();
                 read.ReadCompressedData(new MemoryStream(accessor.ReadCompressedData(formID)));
                 Assert.Equal("Ann", ((IDataValue<string>)((IDataField)read.GetField("Name")).Value).Value);
@@ -142,6 +133,50 @@ namespace PritaNor.Blaise.Tests.Shared.App
             {
                 AdminLogic.Instance.RemoveLocalSurvey(survey);
             }
+        }
+
+        // The app's case browser lists the stored cases: answers kept only in the record stream are read from it.
+        [Fact]
+        public void GetData_OfTheSampleSurvey_ListsAStoredCasesAnswersFromItsRecordStream()
+        {
+            SurveyInfo survey = InstallSample();
+            try
+            {
+                StoreCase(new RecordAccessor { DataFileName = AdminLogic.Instance.GetDataFileName(survey) }, "'Ann'", "33");
+
+                System.Data.DataRow row = AdminLogic.Instance.GetData(survey, new[] { "Name", "Age" }, null, null, true).Rows.Cast<System.Data.DataRow>().Single();
+
+                Assert.Equal(new[] { "Ann", "33" }, new[] { row["Name"], row["Age"] }.Select(System.Convert.ToString));
+            }
+            finally
+            {
+                AdminLogic.Instance.RemoveLocalSurvey(survey);
+            }
+        }
+
+        private static SurveyInfo InstallSample()
+        {
+            string package = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bpkg");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "Sample.bpkg"), package);
+            AdminLogic.ServerManager.ServerParks = new IServerParkDefinition[] { new ServerParkDefinition { Name = "LocalDevelopment" } };
+            AdminLogic.ServerManager.UpdateDB(true);
+            var survey = new SurveyInfo(SurveyState.InstalledOnClient);
+            AdminLogic.Instance.InstallSurvey(survey, package);
+            return survey;
+        }
+
+        /// <summary>Stores a case of the sample with these Name and Age answers; its FormID.</summary>
+        private static int StoreCase(RecordAccessor accessor, string name, string age = null)
+        {
+            IDataRecord record = accessor.Connection.GetDataRecord();
+            ((IDataField)record.GetField("Name")).Value.Assign(name);
+            if (age != null)
+            {
+                ((IDataField)record.GetField("Age")).Value.Assign(age);
+            }
+            var data = new MemoryStream();
+            record.WriteCompressedData(data);
+            return accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, new IFieldData[0], null);
         }
 
         [Theory]

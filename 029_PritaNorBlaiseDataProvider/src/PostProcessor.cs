@@ -62,7 +62,7 @@ namespace PritaNor.Blaise.Data.Provider
       bool skipDataStream = !postQueryItems.RecordStreamRequested && postQueryItems.SelectClausePostQueryItems.Count > 0;
 
       InitColumns(resultset, dt, schemaTable, postQueryItems, dataRecord, skipDataStream);
-      int rowIndexDataStream = schemaTable.GetFirstColumnIndexByType(ColumnTypeEnum.RecordStream);
+      int rowIndexDataStream = schemaTable.GetFirstColumnIndexByType(ColumnTypeEnum.DataStream);
       resultset.Data = new object[dt.Rows.Count, resultset.Meta.Length];
 
       int idx = 0;
@@ -105,9 +105,9 @@ namespace PritaNor.Blaise.Data.Provider
       {
         dataField = null;
         Type type = typeof(System.String);
-        // Normal columns stay string typed. Other columns take the field's type, with the name
+        // Status columns stay string typed. Other columns take the field's type, with the name
         // variant for Name functions, or a system type when no field is named.
-        if (col.ColumnType != ColumnTypeEnum.Normal)
+        if (col.ColumnType != ColumnTypeEnum.ScalarStatus)
         {
           if (!string.IsNullOrWhiteSpace(col.FieldName))
           {
@@ -129,7 +129,7 @@ namespace PritaNor.Blaise.Data.Provider
         }
 
         // in case we skip the datastream for post processing we need to take extra care.
-        if (!skipDataStream || col.ColumnType != ColumnTypeEnum.RecordStream)
+        if (!skipDataStream || col.ColumnType != ColumnTypeEnum.DataStream)
         {
           FillColumn(resultset, idx, col.ColumnName, col.ColumnName, type, -1);
           idx++;
@@ -208,9 +208,9 @@ namespace PritaNor.Blaise.Data.Provider
           switch (item.FunctionType)
           {
             case FunctionTypeEnum.Status:
-              // Status items resolve against Normal columns, all others against Reference columns.
+              // Status items resolve against status columns, all others against data row columns.
               // A position equal to the stream index writes nothing.
-              position = schemaTable.GetColumnIndex(item.Name, ColumnTypeEnum.Normal, item.FunctionType);
+              position = schemaTable.GetColumnIndex(item.Name, ColumnTypeEnum.ScalarStatus, item.FunctionType);
               if (position < streamColumnIndex)
               {
                 resultset.Data[rowIndex, position] = DataRecordHelper.GetStatus(item.Name, dataRecord);
@@ -228,7 +228,7 @@ namespace PritaNor.Blaise.Data.Provider
               }
               break;
             case FunctionTypeEnum.CodeName:
-              position = (int)schemaTable.GetColumnIndex(item.Name, ColumnTypeEnum.Reference, item.FunctionType);
+              position = (int)schemaTable.GetColumnIndex(item.Name, ColumnTypeEnum.DataRow, item.FunctionType);
               if (position < streamColumnIndex)
               {
                 resultset.Data[rowIndex, position] = DataRecordHelper.GetCodeName(item.Name, dataRecord);
@@ -246,7 +246,7 @@ namespace PritaNor.Blaise.Data.Provider
               }
               break;
             default:
-              position = schemaTable.GetColumnIndex(item.Name, ColumnTypeEnum.Reference, item.FunctionType);
+              position = schemaTable.GetColumnIndex(item.Name, ColumnTypeEnum.DataRow, item.FunctionType);
               if (position < streamColumnIndex)
               {
                 resultset.Data[rowIndex, position] = DataRecordHelper.GetValue(item.Name, dataRecord);

@@ -745,7 +745,8 @@ namespace PritaNor.Blaise.Data.Provider
             // Try to find the best column
             Column bestColumn = null;
             // Status looks for the item's status column, codename for its enumeration stream
-            // column, and everything else for its data row column. Only a missing status column
+            // column, and everything else for its data row column (an item kept only in the record
+            // stream, for the stream column). Only a missing status column
             // gets its own message; every other miss fails below.
             switch (functionType)
             {
@@ -760,7 +761,8 @@ namespace PritaNor.Blaise.Data.Provider
                     bestColumn = this._dataInterface.FindBestColumn(name, PritaNor.Blaise.Data.Shared.ColumnTypeEnum.DataStream, ref itemMapping);
                     break;
                 default:
-                    bestColumn = this._dataInterface.FindBestColumn(name, PritaNor.Blaise.Data.Shared.ColumnTypeEnum.DataRow, ref itemMapping);
+                    bestColumn = this._dataInterface.FindBestColumn(name, PritaNor.Blaise.Data.Shared.ColumnTypeEnum.DataRow, ref itemMapping)
+                        ?? this._dataInterface.FindBestColumn(name, PritaNor.Blaise.Data.Shared.ColumnTypeEnum.DataStream, ref itemMapping);
                     break;
             }
 

@@ -3,7 +3,7 @@
 // runs their lifecycle through the Android stand-in, then delivers what a person does, one command a line (from the
 // arguments, else from standard input):
 //   tap <id|text>      clicks the view with that Resource.Id name in the top activity (or the shown dialog); else
-//                      the dialog button, menu item, list item or view that shows that text
+//                      the dialog button, menu item, list item, grid row or view that shows that text
 //   longtap <id|text>  long-clicks it
 //   type <text>        enters the text in the field that has the focus (else the first field on screen)
 //   menu <id>          picks that options-menu item
@@ -21,6 +21,7 @@ using Android.App;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
+using Syncfusion.SfDataGrid;
 
 namespace PritaNor.Blaise.AppLauncher
 {
@@ -71,10 +72,25 @@ namespace PritaNor.Blaise.AppLauncher
             Application.Context = application;
             application.OnCreate();
 
+            int busyBefore = BusyThreads();
             var activity = (Activity)Activator.CreateInstance(main);
             activity.Launch(new Intent(application, main) { Action = "android.intent.action.MAIN" }, null);
+            Settle(busyBefore);
             Show();
             return true;
+        }
+
+        /// <summary>Ends the app as Android does when its process goes: every running activity finishes, top first.</summary>
+        public static void Stop()
+        {
+            if (DialogShown)
+            {
+                Dialog.Current.Dismiss();
+            }
+            for (Activity top = Activity.Running.LastOrDefault(); top != null; top = Activity.Running.LastOrDefault())
+            {
+                top.Finish();
+            }
         }
 
         private static IEnumerable<string> ReadLines(TextReader reader)
@@ -94,6 +110,7 @@ namespace PritaNor.Blaise.AppLauncher
             {
                 return;
             }
+            int busyBefore = BusyThreads();
             try
             {
                 Run(words[0], words.Length > 1 ? words[1] : null);
@@ -102,7 +119,30 @@ namespace PritaNor.Blaise.AppLauncher
             {
                 Out.WriteLine("! " + e.GetType().Name + ": " + e.Message);
             }
+            Settle(busyBefore);
             PrintToasts();
+        }
+
+        /// <summary>
+        /// Waits, as a person waits for the app, until the work the command set going in the background is done:
+        /// no more pool threads busy than before it (for a moment), at most a minute.
+        /// </summary>
+        private static void Settle(int busyBefore)
+        {
+            DateTime end = DateTime.Now.AddMinutes(1);
+            for (int quiet = 0; quiet < 4 && DateTime.Now < end; )
+            {
+                System.Threading.Thread.Sleep(50);
+                quiet = BusyThreads() <= busyBefore ? quiet + 1 : 0;
+            }
+        }
+
+        private static int BusyThreads()
+        {
+            int workers, ports, maxWorkers, maxPorts;
+            System.Threading.ThreadPool.GetAvailableThreads(out workers, out ports);
+            System.Threading.ThreadPool.GetMaxThreads(out maxWorkers, out maxPorts);
+            return maxWorkers - workers + maxPorts - ports;
         }
 
         private static void Run(string command, string argument)
@@ -197,6 +237,13 @@ namespace PritaNor.Blaise.AppLauncher
             }
             foreach (View view in Views(Screen(top)))
             {
+                var grid = view as SfDataGrid;
+                int row = grid == null ? -1 : GridRows(grid).TakeWhile(r => !Cells(grid, r).Any(c => Same(c, target))).Count();
+                if (grid != null && row < GridRows(grid).Count())
+                {
+                    grid.PerformSelect(row + 1);
+                    return true;
+                }
                 var list = view as AdapterView;
                 if (list != null)
                 {
@@ -239,6 +286,17 @@ namespace PritaNor.Blaise.AppLauncher
             field.Text = string.Empty;
             field.PerformTyping(text);
             Out.WriteLine("typed " + text);
+        }
+
+        private static IEnumerable<object> GridRows(SfDataGrid grid)
+        {
+            return (grid.ItemsSource as System.Collections.IEnumerable)?.Cast<object>() ?? Enumerable.Empty<object>();
+        }
+
+        /// <summary>A row's values in the grid's columns, each read from the row's property that the column maps.</summary>
+        private static IEnumerable<string> Cells(SfDataGrid grid, object row)
+        {
+            return grid.Columns.Select(c => Convert.ToString(row.GetType().GetProperty(c.MappingName)?.GetValue(row)));
         }
 
         private static IEnumerable<IMenuItem> Items(IMenu menu)
@@ -311,6 +369,7 @@ namespace PritaNor.Blaise.AppLauncher
             {
                 var toolbar = view as Android.Support.V7.Widget.Toolbar;
                 var list = view as ListView;
+                var grid = view as SfDataGrid;
                 PropertyInfo checkedProperty = view.GetType().GetProperty("Checked", typeof(bool));
                 if (toolbar != null)
                 {
@@ -318,6 +377,14 @@ namespace PritaNor.Blaise.AppLauncher
                     if (!string.IsNullOrEmpty(toolbar.Title) || items.Length > 0)
                     {
                         yield return "bar: " + toolbar.Title + (items.Length > 0 ? " - " + items : "");
+                    }
+                }
+                else if (grid != null)
+                {
+                    yield return "grid: " + string.Join(" | ", grid.Columns.Select(c => c.HeaderText));
+                    foreach (object row in GridRows(grid))
+                    {
+                        yield return "row: " + string.Join(" | ", Cells(grid, row));
                     }
                 }
                 else if (list != null)
