@@ -154,6 +154,26 @@ namespace PritaNor.Blaise.Tests.Shared.App
             }
         }
 
+        // The app's "Delete survey data": the stored cases go, and the count the app shows says so.
+        [Fact]
+        public void DeleteLocalData_OfTheSampleSurvey_LeavesNoCase()
+        {
+            SurveyInfo survey = InstallSample();
+            try
+            {
+                StoreCase(new RecordAccessor { DataFileName = AdminLogic.Instance.GetDataFileName(survey) }, "'Ann'");
+                Assert.Equal(1, AdminLogic.GetLocalDataCount(survey));
+
+                Assert.True(AdminLogic.Instance.DeleteLocalData(survey));
+
+                Assert.Equal(0, AdminLogic.GetLocalDataCount(survey));
+            }
+            finally
+            {
+                AdminLogic.Instance.RemoveLocalSurvey(survey);
+            }
+        }
+
         private static SurveyInfo InstallSample()
         {
             string package = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bpkg");

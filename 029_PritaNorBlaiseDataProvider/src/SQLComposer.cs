@@ -2680,7 +2680,7 @@ namespace PritaNor.Blaise.Data.Provider
 
         /// <summary>
         /// Builds a delete as a sequence that must run in this order. First, insert one marker row
-        /// per record to delete into the audit table: a fresh guid plus the record key, selected
+        /// per record to delete into the Dml (marker) table: a fresh guid plus the record key, selected
         /// with the user's WHERE. Next, delete from every record table the rows whose key matches a
         /// marker row with that guid. Last, remove the marker rows. Without a WHERE every record
         /// table is emptied. The generic layout deletes straight from the DataRow table.
@@ -2690,7 +2690,7 @@ namespace PritaNor.Blaise.Data.Provider
             List<StatementBase> dataSqlStatements = new List<StatementBase>();
             if (this._dataInterface.DataPartitionType != DataPartitionTypeEnum.GenericStream)
             {
-                Table table = this._blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.Audit);
+                Table table = this._blaiseConnection.DataInterface.GetFirstTableByType(Table.TableTypeEnum.Dml);
                 if (table != null)
                 {
                     if (statement.Where != null)
@@ -2792,7 +2792,7 @@ namespace PritaNor.Blaise.Data.Provider
                                                         break;
                                                     }
                                                 }
-                                                subSelectStatement.Where.And(new ConditionEqual(new Identifier(string.Format("{0}.{1}", "dml", table.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.AuxFieldsName).Name)), new Literal(guidString.QuotedValue)));
+                                                subSelectStatement.Where.And(new ConditionEqual(new Identifier(string.Format("{0}.{1}", "dml", table.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.GUID).Name)), new Literal(guidString.QuotedValue)));
                                                 // Each key column the target table also has links
                                                 // the marker row to the target row by the unaliased
                                                 // table name.
@@ -2814,7 +2814,7 @@ namespace PritaNor.Blaise.Data.Provider
                         // The marker rows go last, once every table delete has used them.
                         DeleteStatementBase deleteAuditStatement = this._blaiseConnection.CommandBuilder.CreateDelete();
                         deleteAuditStatement.TableName = table.Name;
-                        deleteAuditStatement.Where.And(new ConditionEqual(new Identifier(table.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.AuxFieldsName).Name), new Literal(guidString.QuotedValue)));
+                        deleteAuditStatement.Where.And(new ConditionEqual(new Identifier(table.Columns.GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.GUID).Name), new Literal(guidString.QuotedValue)));
                         dataSqlStatements.Add(deleteAuditStatement);
                     }
                     else

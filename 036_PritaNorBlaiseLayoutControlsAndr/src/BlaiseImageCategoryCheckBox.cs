@@ -5,9 +5,9 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 namespace PritaNor.Blaise.Layout.ControlsAndroid
 {
   /// <summary>
-  /// A category shown as a check box image: a click answers it as the category button does (sets the
-  /// enumeration's code, or adds or removes the code in a set), and it shows checked while the field
-  /// holds the code.
+  /// A category shown as a check box image beside its text: a click answers it as the category button
+  /// does (sets the enumeration's code, or adds or removes the code in a set), and it shows checked while
+  /// the field holds the code.
   /// </summary>
   public class BlaiseImageCategoryCheckBox : BlaiseCategoryButton
   {
@@ -16,6 +16,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
     public BlaiseImageCategoryCheckBox(Context context, BaseCategory category, IBaseControl baseControl) : base(context, category, baseControl)
     {
       _category = category;
+      Text = category.Text;
     }
 
     public bool Checked

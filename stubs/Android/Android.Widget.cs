@@ -767,7 +767,7 @@ namespace Android.Widget
         public override IListAdapter Adapter
         {
             get { return _adapter; }
-            set { _adapter = value; _checked.Clear(); }
+            set { _adapter = value; _checked.Clear(); SelectedItemPosition = -1; }
         }
 
         public ChoiceMode ChoiceMode { get; set; }

@@ -436,6 +436,11 @@ namespace PritaNor.Blaise.Data.Interface
                     return bestColumn;
                 }
             }
+            // [COUNT] is the number of records, a column that no table holds.
+            if (string.Equals(fieldName, "[COUNT]", StringComparison.OrdinalIgnoreCase))
+            {
+                return new Column("COUNT(*)", ColumnTypeEnum.FlatCount);
+            }
             // A reserved name in brackets ("[FORMID]", "[DATASTREAM]") stands for the column of its kind.
             ColumnTypeEnum reservedColumnType;
             if (fieldName.StartsWith("[") && Enum.TryParse(fieldName.Trim('[', ']').Replace("_", ""), true, out reservedColumnType))

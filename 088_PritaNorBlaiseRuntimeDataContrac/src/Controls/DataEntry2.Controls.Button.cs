@@ -518,6 +518,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     [DataContract( Namespace = "http://www.blaise.com/dataentry/2016/06" )]
     public class Button201606 : ActionsControl201606,
         IButton,
+        IHasGetText,
         IHasFont,
         IHasFontName,
         IHasVerticalTextAlignmentDefined,

@@ -3,7 +3,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     // The control interfaces the controls of this namespace name. Each one groups the interfaces
     // of its kind of control; the members come from the interfaces it extends.
 
-    public interface IActionsControl : IBaseControl
+    public interface IActionsControl : IBaseControl, Common.EventHandling.IHasGetOnClick
     {
     }
 
