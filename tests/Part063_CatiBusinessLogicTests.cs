@@ -16,6 +16,14 @@ using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Security.DataContract.Management;
 using PritaNor.Blaise.Security.Management.IServiceContract;
 using PritaNor.Blaise.Shared.AssemblyConfiguration;
+using PritaNor.Blaise.Data.Factory;
+using PritaNor.Blaise.Data.Provider;
+using PritaNor.Blaise.Data.Shared;
+using PritaNor.Blaise.Meta.Runtime;
+using PritaNor.Blaise.Runtime.Data.ServiceContract;
+using DataLayer = PritaNor.Blaise.Meta.ModelInfo.DataLayer;
+using DS = PritaNor.Blaise.Data.DataStructure;
+using M = PritaNor.Blaise.Meta.Model;
 using Xunit;
 using Contract = PritaNor.Blaise.Runtime.DataContract.Cati;
 using Spec = PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification;
@@ -198,6 +206,103 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
             finally
             {
                 configuration.DeleteInstrumentConfiguration(instrumentId.ToString());
+            }
+        }
+
+        static void Field(M.IMetaDefinitionCollection owner, string name, M.IBlaiseType type)
+        {
+            ((M.IFieldDefinition)owner.Add(name, M.DefinitionStructure.Field)).BlaiseType = type;
+        }
+
+        // A block type with one field, named as the type of a field.
+        static M.INameType Block(M.IDataModel model, string name, string field, M.IBlaiseType type)
+        {
+            Field(((M.IBlockDefinition)model.Definitions.Add(name, M.DefinitionStructure.Block)).Definitions, field, type);
+            return M.MetaFactory.CreateNameType(name);
+        }
+
+        // A survey (Phone, Region North/South, Age and the CATI block's call and dial arrays) whose .bmix
+        // holds the source and the prepared model, with one case per (phone, region, age) in its
+        // database, configured as an instrument.
+        static InstrumentConfiguration SurveyWithCases(params string[][] cases)
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            M.IDataModel model = M.MetaFactory.CreateDataModel();
+            model.Name = "Calls";
+            Field(model.Definitions, "Phone", M.MetaFactory.CreateStringType(20));
+            var region = M.MetaFactory.CreateEnumerationType();
+            region.Categories.Add("North");
+            region.Categories.Add("South");
+            Field(model.Definitions, "Region", region);
+            Field(model.Definitions, "Age", M.MetaFactory.CreateRangeType(0, 120));
+            var calls = Block(model, "TCatiCall", "RegsCalls", M.MetaFactory.CreateArrayType(1, 5, Block(model, "TCall", "NrOfDials", M.MetaFactory.CreateRangeType(0, 99))));
+            var slices = Block(model, "TCatiSlices", "DialData", M.MetaFactory.CreateArrayType(1, 5, Block(model, "TDial", "WeekDay", M.MetaFactory.CreateRangeType(1, 7))));
+            var cati = (M.IBlockDefinition)model.Definitions.Add("TCatiMana", M.DefinitionStructure.Block);
+            Field(cati.Definitions, "CatiCall", calls);
+            Field(cati.Definitions, "CatiSlices", slices);
+            Field(model.Definitions, "CatiMana", M.MetaFactory.CreateNameType("TCatiMana"));
+            var phone = (M.IAtomicNameExpression)model.Definitions.CreateExpression(M.ExpressionStructure.Name);
+            phone.Name = "Phone";
+            model.KeyDefinitions.Add("PRIMARY").FieldNames.Add(phone);
+            var source = new MemoryStream();
+            model.WriteCompressedToStream(M.MetaFactory.CreateDocumentSettings(), source);
+            var prepared = new MemoryStream();
+            IPreparedDatamodel preparedModel = PreparedDatamodelCreator.Convert(model);
+            preparedModel.WriteCompressedToStream(prepared);
+            string bmix = Path.Combine(folder, "Calls.bmix"), bdix = Path.Combine(folder, "Calls.bdix");
+            var factory = new DataLayer.ManagerFactory(bmix, true, true, false);
+            factory.BeginWrite();
+            factory.ModelInfoManager.WriteModelInfo(new DataLayer.ModelInfo { MetaXml = source.ToArray(), PreparedMetaXml = prepared.ToArray(), Version = 20 });
+            factory.CommitWrite();
+            DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(bmix, Path.Combine(folder, "Calls.bdbx"), bdix));
+            var accessor = new RecordAccessor { DataFileName = bdix };
+            foreach (var values in cases)
+            {
+                DS.IDataRecord record = accessor.Connection.GetDataRecord();
+                ((DS.IDataField)record.GetField("Phone")).Value.Assign("'" + values[0] + "'");
+                ((DS.IDataField)record.GetField("Region")).Value.Assign(values[1]);
+                ((DS.IDataField)record.GetField("Age")).Value.Assign(values[2]);
+                var data = new MemoryStream();
+                record.WriteCompressedData(data);
+                accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, record.Keys.First().Fields, null);
+            }
+            var configuration = new InstrumentConfiguration
+            {
+                InstrumentName = "Calls", InstrumentId = Guid.NewGuid().ToString(), ServerParkName = "Park", SurveyRoot = "Surveys/Calls",
+                MetaFileName = bmix, DataFileName = bdix, ResourceFileName = "Calls.blrd", InitialLayoutSetGroupName = "Default",
+                CaseManagementMode = CaseManagementMode.InDaybatch
+            };
+            Directory.CreateDirectory(new ConfigurationFileReader(typeof(ConfigurationLogic).Assembly).GetAppSettingsValue("DeployFolder"));
+            new ConfigurationLogic().SetInstrumentConfiguration(configuration);
+            return configuration;
+        }
+
+        // The creator reads every case of the survey's data file and lets through the select
+        // expression only the cases it matches; an expression that does not parse lets every case pass.
+        [Theory]
+        [InlineData("Region = South AND Age > 30", new[] { "222" })]
+        [InlineData("Region = ", new[] { "111", "222", "333" })]
+        public void DaybatchHoldsTheCasesTheSelectExpressionMatches(string selectExpression, string[] expected)
+        {
+            var configuration = SurveyWithCases(new[] { "111", "1", "40" }, new[] { "222", "2", "40" }, new[] { "333", "2", "20" });
+            var specification = new Spec.CatiSpecification();
+            specification.SurveyDaysCollection.SurveyDays.Add(new Spec.SurveyDay { Date = new JulianDate(Today), Active = true });
+            specification.FieldSelection.Add(new Spec.FieldSelectionItem { Name = "Phone", Function = Spec.Enums.FieldSelectionFunction.Telephone });
+            specification.SelectFieldsCollection.SelectExpression = selectExpression;
+            var daybatch = NewDaybatchFile(new Guid(configuration.InstrumentId));
+            var cases = new CaseDataProvider((IPreparedDatamodel)PritaNor.Blaise.Meta.Caching.CacheContext.CacheInstance.GetMetaEntity(configuration.MetaFileName, true),
+                new DataService(), null, configuration);
+            try
+            {
+                var creator = new DaybatchCreator(new JulianDate(Today), specification, cases, daybatch, configuration, null);
+
+                Assert.Equal(CreateDaybatchResult.Success, creator.Create());
+                Assert.Equal(expected, daybatch.GetEntries().Select(e => e.PrimaryKey.Trim()).OrderBy(k => k)); // key values are padded to the key field's width
+            }
+            finally
+            {
+                new ConfigurationLogic().DeleteInstrumentConfiguration(configuration.InstrumentId);
             }
         }
     }

@@ -41,14 +41,15 @@ namespace PritaNor.Blaise.Data.SQLParser
 		}
 
 		/// <summary>
-		/// True when the expression joins two search conditions with AND or OR; its operands are
-		/// then conditions themselves.
+		/// True when the expression joins two operands (Left Operator Right): two search
+		/// conditions with AND or OR, or the two sides of a comparison. 029 walks the WHERE tree
+		/// down through composed expressions until the left operand is a lone term.
 		/// </summary>
 		public bool IsComposed
 		{
 			get
 			{
-				return Operator == ExpressionOperator.And || Operator == ExpressionOperator.Or;
+				return m_left != null;
 			}
 		}
 

@@ -13,7 +13,7 @@ namespace PritaNor.Blaise.Meta.Model
     /// Model type for a numeric field; one RealType holds the decimals, length and ranges, and an
     /// IntegerType view is built from it when Decimals is 0.
     /// </summary>
-    public class NumberType: BaseType, INumberType
+    public class NumberType: BaseType, INumberType, IIndexType
     {
         #region Xml Serialization
 

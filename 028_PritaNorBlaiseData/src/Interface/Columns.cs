@@ -66,12 +66,15 @@ namespace PritaNor.Blaise.Data.Interface
             return null;
         }
 
+        /// <summary>
+        /// The column of a field's value, or the key column (QuestionName) that holds a key field.
+        /// </summary>
         public Column GetBlaiseFieldColumn(string fieldName)
         {
             foreach (Column column in Values)
             {
                 if ((string.Compare(column.FieldName, fieldName, true) == 0) 
-                    && (column.ColumnType == ColumnTypeEnum.BlaiseFieldColumn))
+                    && (column.ColumnType == ColumnTypeEnum.BlaiseFieldColumn || column.ColumnType == ColumnTypeEnum.QuestionName))
                 {
                     return column;
                 }

@@ -37,9 +37,9 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		internal void Init(Model.IAtomicNameExpression oldNameExpression)
 		{
 			Value = ExtractEnumValue(oldNameExpression);
-			// The type name is set only when the type is itself an enumeration, not when it
-			// reaches one through unfolding.
-			if (oldNameExpression.BlaiseType.TypeStructure == Structure.Enumeration)
+			// The type name is set only when the type is a named type; an enumeration written
+			// in place has no name to convert.
+			if (oldNameExpression.BlaiseType.TypeStructure == Structure.Name)
 			{
 				(this as ISetTypeName).SetTypeName(BaseTypeName.Convert(oldNameExpression.BlaiseType as INameType));
 			}
