@@ -212,8 +212,11 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
     [Collection(NetTcpLast.Name)]
     public class Part066_CatiServiceTests
     {
-        [Fact]
-        public void DaybatchHoldsTheCasesThatTheSelectExpressionPicks()
+        // An expression that does not parse lets every case pass.
+        [Theory]
+        [InlineData("Age > 40 AND City = 'Bergen'", new[] { "2", "3" })]
+        [InlineData("Age > ", new[] { "1", "2", "3" })]
+        public void DaybatchHoldsTheCasesThatTheSelectExpressionPicks(string selectExpression, string[] expected)
         {
             using (var survey = new CatiSurvey("1,34,Oslo", "2,61,Bergen", "3,45,Bergen"))
             {
@@ -221,12 +224,12 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
                 new CatiDataService().SendVoidResponse201606(new SetCatiSpecificationSelectFieldSettingsAction
                 {
                     MainInstrumentId = survey.InstrumentId, ServerPark = CatiSurvey.Park,
-                    SelectFieldSettings = new SetSelectFieldsSettings { SelectExpression = "Age > 40 AND City = 'Bergen'", Fields = new List<SetSelectField>() }
+                    SelectFieldSettings = new SetSelectFieldsSettings { SelectExpression = selectExpression, Fields = new List<SetSelectField>() }
                 });
                 new CatiDataService().SendVoidResponse201606(new CreateDaybatchAction201606 { MainInstrumentId = survey.InstrumentId, ServerPark = CatiSurvey.Park });
 
                 var daybatch = survey.Daybatch();
-                Assert.Equal(new[] { "2", "3" }, daybatch.Rows.Cast<DataRow>().Select(r => ((string)r["PrimaryKeyValue"]).Trim()).OrderBy(k => k));
+                Assert.Equal(expected, daybatch.Rows.Cast<DataRow>().Select(r => ((string)r["PrimaryKeyValue"]).Trim()).OrderBy(k => k));
             }
         }
 
