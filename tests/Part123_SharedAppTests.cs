@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Threading;
 using System.Diagnostics;
@@ -9,6 +10,12 @@ using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Administer.DataContract.Deploy;
 using PritaNor.Blaise.Administer.Package;
+using PritaNor.Blaise.Data.DataValues;
+using PritaNor.Blaise.Data.Provider;
+using PritaNor.Blaise.Data.Shared;
+using PritaNor.Blaise.Layout.InstrumentDefinition;
+using PritaNor.Blaise.Layout.InstrumentDefinition.XmlSerializers;
+using PritaNor.Blaise.Runtime.InstrumentDefinition.ServiceContract;
 using PritaNor.Blaise.Shared.App;
 using PritaNor.Blaise.Shared.Util;
 using PritaNor.Blaise.Administer.Deploy.BusinessLogic;
@@ -18,6 +25,8 @@ using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using Xunit;
 using SurveyInfo = PritaNor.Blaise.Shared.App.SurveyInfo;
 using File = System.IO.File;
+using IDataField = PritaNor.Blaise.Data.DataStructure.IDataField;
+using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 namespace PritaNor.Blaise.Tests.Shared.App
 {
@@ -164,6 +173,98 @@ namespace PritaNor.Blaise.Tests.Shared.App
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        // The sample survey (samples/Sample.bpkg) installed as the app installs a package: the
+        // instrument definition service reads its model and its first page, and its .bdbx keeps a case.
+        [Fact]
+        public void InstallSurvey_TheSampleSurveyIsReadByTheDefinitionServiceAndStoresACase()
+        {
+            SurveyInfo survey = InstallSample();
+            try
+            {
+                var id = Guid.Parse(survey.Id);
+                var service = new InstrumentDefinitionService();
+                Assert.NotEmpty(service.GetStreamedDatamodel(id, "LocalDevelopment").MetaXml);
+                var state = service.InitializeInstrumentDefinitionState(new InstrumentDefinitionState { InstrumentId = id, ParallelName = "" }, false, null, null);
+                byte[] content = service.GetStreamedInterviewPage(state, "Name").Page;
+                var page = (PageDefinition)PageDefinitionSerializer.GetXmlSerializer().Deserialize(new GZipStream(new MemoryStream(content), CompressionMode.Decompress));
+                Assert.Equal("What is your name?", page.FindFieldDefinition("Name").GetRoleText("Question").Text);
+
+                var accessor = new RecordAccessor { DataFileName = AdminLogic.Instance.GetDataFileName(survey) };
+                int formID = StoreCase(accessor, "'Ann'");
+                IDataRecord read = accessor.Connection.GetDataRecord();
+                read.ReadCompressedData(new MemoryStream(accessor.ReadCompressedData(formID)));
+                Assert.Equal("Ann", ((IDataValue<string>)((IDataField)read.GetField("Name")).Value).Value);
+            }
+            finally
+            {
+                AdminLogic.Instance.RemoveLocalSurvey(survey);
+            }
+        }
+
+        // The app's case browser lists the stored cases: answers kept only in the record stream are read from it.
+        [Fact]
+        public void GetData_OfTheSampleSurvey_ListsAStoredCasesAnswersFromItsRecordStream()
+        {
+            SurveyInfo survey = InstallSample();
+            try
+            {
+                StoreCase(new RecordAccessor { DataFileName = AdminLogic.Instance.GetDataFileName(survey) }, "'Ann'", "33");
+
+                System.Data.DataRow row = AdminLogic.Instance.GetData(survey, new[] { "Name", "Age" }, null, null, true).Rows.Cast<System.Data.DataRow>().Single();
+
+                Assert.Equal(new[] { "Ann", "33" }, new[] { row["Name"], row["Age"] }.Select(System.Convert.ToString));
+            }
+            finally
+            {
+                AdminLogic.Instance.RemoveLocalSurvey(survey);
+            }
+        }
+
+        // The app's "Delete survey data": the stored cases go, and the count the app shows says so.
+        [Fact]
+        public void DeleteLocalData_OfTheSampleSurvey_LeavesNoCase()
+        {
+            SurveyInfo survey = InstallSample();
+            try
+            {
+                StoreCase(new RecordAccessor { DataFileName = AdminLogic.Instance.GetDataFileName(survey) }, "'Ann'");
+                Assert.Equal(1, AdminLogic.GetLocalDataCount(survey));
+
+                Assert.True(AdminLogic.Instance.DeleteLocalData(survey));
+
+                Assert.Equal(0, AdminLogic.GetLocalDataCount(survey));
+            }
+            finally
+            {
+                AdminLogic.Instance.RemoveLocalSurvey(survey);
+            }
+        }
+
+        private static SurveyInfo InstallSample()
+        {
+            string package = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bpkg");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "Sample.bpkg"), package);
+            AdminLogic.ServerManager.ServerParks = new IServerParkDefinition[] { new ServerParkDefinition { Name = "LocalDevelopment" } };
+            AdminLogic.ServerManager.UpdateDB(true);
+            var survey = new SurveyInfo(SurveyState.InstalledOnClient);
+            AdminLogic.Instance.InstallSurvey(survey, package);
+            return survey;
+        }
+
+        /// <summary>Stores a case of the sample with these Name and Age answers; its FormID.</summary>
+        private static int StoreCase(RecordAccessor accessor, string name, string age = null)
+        {
+            IDataRecord record = accessor.Connection.GetDataRecord();
+            ((IDataField)record.GetField("Name")).Value.Assign(name);
+            if (age != null)
+            {
+                ((IDataField)record.GetField("Age")).Value.Assign(age);
+            }
+            var data = new MemoryStream();
+            record.WriteCompressedData(data);
+            return accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, new IFieldData[0], null);
         }
 
         [Theory]

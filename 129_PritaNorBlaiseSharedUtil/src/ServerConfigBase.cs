@@ -28,8 +28,8 @@ namespace PritaNor.Blaise.Shared.Util
         public KeyValueConfigurationCollection Config { get; private set; }
 
         /// <summary>
-        /// The "Settings" folder below DeployFolder, which holds the databases of this machine, as a full
-        /// path (122 combines it with the file names below, which then must be full paths too); null when
+        /// The "Settings" folder below DeployFolder, which holds the databases of this machine, as a
+        /// full path (122 combines it with the database names, which start with it); null when
         /// DeployFolder is not set.
         /// </summary>
         public string GetAppRootFolder()

@@ -112,9 +112,7 @@ namespace PritaNor.Blaise.Stubs.ServerPark
             string tcpPort = ConfigurationManager.AppSettings["DeployTcpPort"];
             if (!string.IsNullOrEmpty(tcpPort))
             {
-                // NetTcpBinding's elements without its transaction flow, which under Mono leaves an ambient
-                // transaction on the thread that opens the host, and SQLite connections enlist in it.
-                Host(deploy, typeof(IDeployService), ServiceNames.DeployAddress.Replace("http", "net.tcp"), new CustomBinding(new BinaryMessageEncodingBindingElement(), new TcpTransportBindingElement { MaxReceivedMessageSize = int.MaxValue }), int.Parse(tcpPort));
+                Host(deploy, typeof(IDeployService), ServiceNames.DeployAddress.Replace("http", "net.tcp"), new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue }, int.Parse(tcpPort));
             }
             _tokenService.Open(external, management);
             foreach (ServiceHostBase host in _hosts)
