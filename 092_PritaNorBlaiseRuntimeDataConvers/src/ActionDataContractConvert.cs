@@ -197,7 +197,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
             return Implementation.Convert4(actionsEvent, rootID, rootPrefix);
         }
 
-        static public ActionsEventHandler3 Convert3(Layout.Actions.ActionsEventHandler actionsEvent, string rootID, string rootPrefix)
+        static public ActionsEventHandler3 Convert3(this Layout.Actions.ActionsEventHandler actionsEvent, string rootID, string rootPrefix)
         {
             return Implementation.Convert3(actionsEvent, rootID, rootPrefix);
         }

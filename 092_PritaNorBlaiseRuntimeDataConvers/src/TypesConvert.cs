@@ -19,7 +19,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
         /// Produces the first exchange format, which carries no pixel size for image brushes. A
         /// null brush, or a BrushType not handled here, yields null rather than throwing.
         /// </summary>
-        public static Runtime.DataContract.Layout.Types.Brush Convert(Brush brush)
+        public static Runtime.DataContract.Layout.Types.Brush Convert(this Brush brush)
         {
             if (brush != null)
             {
@@ -58,7 +58,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
         /// brushes, where PixelHeight and PixelWidth are also copied. Solid and gradient brushes
         /// map the same way in both. A null brush, or a BrushType not handled here, yields null.
         /// </summary>
-        public static Runtime.DataContract.Layout.Types.Brush2 Convert2(Brush brush)
+        public static Runtime.DataContract.Layout.Types.Brush2 Convert2(this Brush brush)
         {
             if (brush != null)
             {
@@ -93,7 +93,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
             return null;
         }
 
-        public static Runtime.DataContract.Layout.Types.HorizontalAlignment  Convert(Layout.Types.HorizontalAlignment value)
+        public static Runtime.DataContract.Layout.Types.HorizontalAlignment  Convert(this Layout.Types.HorizontalAlignment value)
         {
             switch (value)
             {
@@ -130,7 +130,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
             return Convert(value.HasValue ? value.Value : controlAligment);
         }
 
-        public static Runtime.DataContract.Layout.Types.VerticalAlignment Convert(Layout.Types.VerticalAlignment value)
+        public static Runtime.DataContract.Layout.Types.VerticalAlignment Convert(this Layout.Types.VerticalAlignment value)
         {
             // Enum.Parse by member name. The two enums must share member names, and their numeric
             // values may differ. A source value with no defined name makes Enum.GetName return
@@ -139,7 +139,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
             return (Runtime.DataContract.Layout.Types.VerticalAlignment)Enum.Parse(typeof(Runtime.DataContract.Layout.Types.VerticalAlignment), Enum.GetName(typeof(Layout.Types.VerticalAlignment), value));
         }
 
-        public static Runtime.DataContract.Layout.Types.Orientation Convert(Layout.Types.Orientation value)
+        public static Runtime.DataContract.Layout.Types.Orientation Convert(this Layout.Types.Orientation value)
         {
             switch (value)
             {
@@ -168,14 +168,14 @@ namespace PritaNor.Blaise.Runtime.DataConversion
             return Runtime.DataContract.Layout.Types.TickPlacement.Both;
         }
 
-        public static Runtime.DataContract.Layout.Types.LineStyle Convert(Layout.Types.LineStyle value)
+        public static Runtime.DataContract.Layout.Types.LineStyle Convert(this Layout.Types.LineStyle value)
         {
             // Same name-based mapping as VerticalAlignment. A style name that exists only on the
             // layout side throws instead of falling back to a default.
             return (Runtime.DataContract.Layout.Types.LineStyle)Enum.Parse(typeof(Runtime.DataContract.Layout.Types.LineStyle), Enum.GetName(typeof(Layout.Types.LineStyle), value));
         }
 
-        public static Runtime.DataContract.Layout.Types.ScrollBarVisibility Convert(Layout.Types.ScrollBarVisibility value)
+        public static Runtime.DataContract.Layout.Types.ScrollBarVisibility Convert(this Layout.Types.ScrollBarVisibility value)
         {
             // Name-based mapping, so renaming a member on only one side makes this throw at
             // runtime and not at compile time.
@@ -189,7 +189,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
             return (Runtime.DataContract.Layout.Types.ScrollBars)Enum.Parse(typeof(Layout.Types.ScrollBars), Enum.GetName(typeof(Layout.Types.ScrollBars), source));
         }
 
-        public static Runtime.DataContract.Layout.Types.Unit Convert(Layout.Types.Unit unit)
+        public static Runtime.DataContract.Layout.Types.Unit Convert(this Layout.Types.Unit unit)
         {
             // The unit type is matched by name and the value is copied unchanged. The reverse
             // conversion at 928 uses the same name matching, so a round trip keeps both the type
@@ -201,7 +201,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
                 };
         }
 
-        public static Runtime.DataContract.Layout.Types.GridUnit Convert(Layout.Types.GridUnit unit)
+        public static Runtime.DataContract.Layout.Types.GridUnit Convert(this Layout.Types.GridUnit unit)
         {
             // An Auto grid unit always leaves with Value 1, whatever value the layout unit
             // carried, so two Auto units always compare equal on the exchange side. Every other
@@ -219,7 +219,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
                 };
         }
 
-        public static Runtime.DataContract.Layout.Types.Stretch Convert(Layout.Types.Stretch value)
+        public static Runtime.DataContract.Layout.Types.Stretch Convert(this Layout.Types.Stretch value)
         {
             switch (value)
             {
@@ -242,17 +242,17 @@ namespace PritaNor.Blaise.Runtime.DataConversion
             return (Runtime.DataContract.Layout.Types.Visibility)Enum.Parse(typeof(Runtime.DataContract.Layout.Types.Visibility), Enum.GetName(typeof(Layout.Types.Visibility), value));
         }
 
-        public static Runtime.DataContract.Layout.Types.Thickness Convert(Layout.Types.Thickness value)
+        public static Runtime.DataContract.Layout.Types.Thickness Convert(this Layout.Types.Thickness value)
         {
             return new Runtime.DataContract.Layout.Types.Thickness { Bottom = value.Bottom, Left = value.Left, Right = value.Right, Top = value.Top };
         }
 
-        public static Runtime.DataContract.Layout.Types.CornerRadius Convert(Layout.Types.CornerRadius value)
+        public static Runtime.DataContract.Layout.Types.CornerRadius Convert(this Layout.Types.CornerRadius value)
         {
             return new Runtime.DataContract.Layout.Types.CornerRadius { TopLeft = value.TopLeft, TopRight = value.TopRight, BottomLeft = value.BottomLeft, BottomRight = value.BottomRight };
         }
 
-        public static Runtime.DataContract.Layout.Types.DateControlAppearance Convert(Layout.Types.DateControlAppearance value)
+        public static Runtime.DataContract.Layout.Types.DateControlAppearance Convert(this Layout.Types.DateControlAppearance value)
         {
             switch (value)
             {
@@ -270,13 +270,13 @@ namespace PritaNor.Blaise.Runtime.DataConversion
             return Runtime.DataContract.Layout.Types.DateControlAppearance.Standard;
         }
 
-        public static Runtime.DataContract.Layout.Types.TimeControlAppearance Convert(Layout.Types.TimeControlAppearance value)
+        public static Runtime.DataContract.Layout.Types.TimeControlAppearance Convert(this Layout.Types.TimeControlAppearance value)
         {
             // Name-based mapping, which throws for any member missing on the exchange side.
             return (Runtime.DataContract.Layout.Types.TimeControlAppearance)Enum.Parse(typeof(Runtime.DataContract.Layout.Types.TimeControlAppearance), Enum.GetName(typeof(Layout.Types.TimeControlAppearance), value));
         }
 
-        public static Runtime.DataContract.Layout.Types.Color Convert(Layout.Types.Color color)
+        public static Runtime.DataContract.Layout.Types.Color Convert(this Layout.Types.Color color)
         {
             return new Runtime.DataContract.Layout.Types.Color
             {
@@ -329,7 +329,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
             return gradientStops;
         }
 
-        public static Runtime.DataContract.Layout.Types.GridType Convert(Layout.Types.GridType gridType)
+        public static Runtime.DataContract.Layout.Types.GridType Convert(this Layout.Types.GridType gridType)
         {
             return (Runtime.DataContract.Layout.Types.GridType)Enum.Parse(typeof(Runtime.DataContract.Layout.Types.GridType), Enum.GetName(typeof(Layout.Types.GridType), gridType));
         }
@@ -354,7 +354,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
         /// A null font gives null. Every font property is read through TypedValue, so the
         /// UseCurrent and UseExplicit flags are dropped and only the effective values are kept.
         /// </summary>
-        public static FontInfo Convert(StyleableFontDefinition font)
+        public static FontInfo Convert(this StyleableFontDefinition font)
         {
             if (font != null)
             {

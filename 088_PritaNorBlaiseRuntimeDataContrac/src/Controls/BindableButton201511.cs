@@ -15,7 +15,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     [KnownType(typeof(LanguageButton201511))]
     [KnownType(typeof(ParallelButton201511))]
     [KnownType(typeof(SuppressButton201511))]
-    public abstract class BindableButton201511 : BaseControl201511, IBindableButton5
+    public abstract class BindableButton201511 : BaseControl201511, IBindableButton5, IHasFont
     {
         [DataMember]
         public HorizontalAlignment HorizontalTextAlignment { get; set; }

@@ -16,7 +16,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     [KnownType(typeof(ParallelButton201603))]
     [KnownType(typeof(LanguageButton201603))]
 
-    public abstract class BindableButton201603 : BaseControl201603, IBindableButton5
+    public abstract class BindableButton201603 : BaseControl201603, IBindableButton5, IHasFont
     {
         [DataMember]
         public HorizontalAlignment HorizontalTextAlignment { get; set; }

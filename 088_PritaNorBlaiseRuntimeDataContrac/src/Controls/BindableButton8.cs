@@ -16,7 +16,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     [KnownType(typeof(LanguageButton8))]
     [KnownType(typeof(SuppressButton8))]
     [KnownType(typeof(ParallelButton8))]
-    public abstract class BindableButton8 : BaseControl8, IBindableButton5
+    public abstract class BindableButton8 : BaseControl8, IBindableButton5, IHasFont
     {
         [DataMember]
         public HorizontalAlignment HorizontalTextAlignment { get; set; }

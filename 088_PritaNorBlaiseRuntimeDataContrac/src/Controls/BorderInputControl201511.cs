@@ -7,7 +7,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     /// Contract for the 2015/11 format; a missing border value reads as null and so as undefined.
     /// </summary>
     [DataContract(Namespace = "http://www.blaise.com/dataentry/2015/11")]
-    public abstract class BorderInputControl201511 : InputControl201511, IBorderInputControl
+    public abstract class BorderInputControl201511 : InputControl201511, IBorderInputControlExplicit
     {
         [DataMember]
         public Color BorderColor { get; set; }

@@ -7,7 +7,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     /// Contract for the 2016/03 format; a missing border value reads as null and so as undefined.
     /// </summary>
     [DataContract(Namespace = "http://www.blaise.com/dataentry/2016/03")]
-    public abstract class BorderInputControl201603 : InputControl201603, IBorderInputControl
+    public abstract class BorderInputControl201603 : InputControl201603, IBorderInputControlExplicit
     {
         [DataMember]
         public Color BorderColor { get; set; }

@@ -9,7 +9,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     /// deserialize as null.
     /// </summary>
     [DataContract(Namespace = "http://www.blaise.com/dataentry/2014/12")]
-    public abstract class BorderInputControl7 : InputControl7, IBorderInputControl
+    public abstract class BorderInputControl7 : InputControl7, IBorderInputControlExplicit
     {
         [DataMember]
         public Color BorderColor { get; set; }

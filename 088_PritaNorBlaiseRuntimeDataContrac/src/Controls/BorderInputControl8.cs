@@ -8,7 +8,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     /// undefined.
     /// </summary>
     [DataContract(Namespace = "http://www.blaise.com/dataentry/2015/06")]
-    public abstract class BorderInputControl8 : InputControl8, IBorderInputControl
+    public abstract class BorderInputControl8 : InputControl8, IBorderInputControlExplicit
     {
         [DataMember]
         public Color BorderColor { get; set; }

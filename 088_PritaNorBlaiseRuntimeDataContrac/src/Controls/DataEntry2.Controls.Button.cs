@@ -14,7 +14,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     /// </summary>
     [DataContract( Namespace = "http://www.blaise.com/dataentry/2015/06" )]
     public class Button8 : ActionsControl8,
-        IButton5
+        IButton5, IHasFont
     {
         #region Control Members
 
@@ -197,7 +197,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     /// </summary>
     [DataContract( Namespace = "http://www.blaise.com/dataentry/2015/11" )]
     public class Button201511 : ActionsControl201511,
-    IButton5
+    IButton5, IHasFont
     {
         #region Control Members
 
@@ -358,7 +358,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     /// </summary>
     [DataContract( Namespace = "http://www.blaise.com/dataentry/2016/03" )]
     public class Button201603 : ActionsControl201603,
-    IButton5
+    IButton5, IHasFont
     {
         #region Control Members
 

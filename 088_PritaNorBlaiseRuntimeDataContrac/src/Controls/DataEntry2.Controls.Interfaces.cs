@@ -23,7 +23,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface IBaseInvolvedFieldsControl : IBaseControl
+    public interface IBaseInvolvedFieldsControl : IBaseControl, IHasFont
     {
     }
 
@@ -35,11 +35,15 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface IBindableButton5 : IBindableButton
+    public interface IBindableButton5 : IBindableButton, IHasHorizontalTextAlignment, IHasVerticalTextAlignment, IHasTextMargin, IHasCornerRadius, IHasBorderColor, IHasBorderWidth2
     {
     }
 
     public interface IBorderInputControl : IInputControl
+    {
+    }
+
+    public interface IBorderInputControlExplicit : IBorderInputControl, IInputControlExplicit, IHasBorderColor, IHasBorderWidth2
     {
     }
 
@@ -55,7 +59,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface IButtonExplicit : IButton, IActionsControlExplicit
+    public interface IButtonExplicit : IButton, IActionsControlExplicit, IHasBorderColor
     {
     }
 
@@ -131,12 +135,13 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface IErrorTextControlExplicit : IErrorTextControl, IBaseControlExplicit
+    public interface IErrorTextControlExplicit : IErrorTextControl, IBaseControlExplicit, IHasHorizontalTextAlignmentBase
     {
     }
 
     public interface IExplicitGroupErrorText : IBaseControl
     {
+        DataContract.DataEntry.GroupReference Reference { get; set; }
     }
 
     public interface IGridExplicit : IGrid, IControlContainerExplicit
@@ -167,7 +172,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface IIndexControl : IBaseControl
+    public interface IIndexControl : IBaseControl, IHasFont
     {
     }
 
@@ -259,7 +264,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface IPanelExplicit : IPanel, IControlContainerExplicit
+    public interface IPanelExplicit : IPanel, IControlContainerExplicit, IHasBorderWidth2, IHasBorderColor
     {
     }
 
@@ -275,7 +280,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface IParallelTabs : IBaseControl
+    public interface IParallelTabs : IBaseControl, IHasFont
     {
     }
 
@@ -295,7 +300,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface IRouteItemsErrorTextExplicit : IRouteItemsErrorText, IBaseControlExplicit
+    public interface IRouteItemsErrorTextExplicit : IRouteItemsErrorText, IBaseControlExplicit, IHasHorizontalTextAlignmentBase
     {
     }
 
@@ -343,7 +348,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface ITableControlExplicit : ITableControl, IControlContainerExplicit
+    public interface ITableControlExplicit : ITableControl, IControlContainerExplicit, IHasGridLines, IHasBorderWidth2, IHasBorderColor
     {
     }
 
@@ -363,7 +368,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface ITextControlExplicit : ITextControl, IBaseControlExplicit
+    public interface ITextControlExplicit : ITextControl, IBaseControlExplicit, IHasHorizontalTextAlignmentBase
     {
     }
 

@@ -19,6 +19,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
     using PageErrorText = PritaNor.Blaise.Layout.Controls.PageErrorText;
     using RouteItemsErrorText = PritaNor.Blaise.Layout.Controls.RouteItemsErrorText;
     using PropertyStyle = PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle;
+    using BaseControl = PritaNor.Blaise.Layout.Controls.BaseControl;
 
     public static partial class ResponseTransformer
     {

@@ -36,7 +36,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     foreach (var c in layoutGrid.Children)
                     {
                         var child = ResponseTransformer.Convert(c);
-                        // A null child means a trigger or other logical element. It is skipped
+                        // A null child means a runtime item or other logical element. It is skipped
                         // rather than stored, so Children never holds null entries and may end up
                         // shorter than the layout's child list.
                         if (child != null)
@@ -55,7 +55,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     ResponseTransformer.CopyTo(layoutPanel, panel);
                     if (layoutPanel.Child != null)
                     {
-                        // A panel whose child converts to null (a trigger) ends up with a null
+                        // A panel whose child converts to null (a runtime item) ends up with a null
                         // Child, the same as a panel with no child.
                         panel.Child = ResponseTransformer.Convert(layoutPanel.Child);
                     }
@@ -183,14 +183,14 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                 // All these kinds are sent as a plain text control carrying only their text. The
                 // cast assumes each of them derives from the layout TextControl. If one does not,
                 // the cast gives null and reading Text throws.
-                case ControlKind.Table:
-                case ControlKind.TextBox:
-                case ControlKind.HtmlBox:
-                case ControlKind.Text:
-                case ControlKind.Pager:
-                case ControlKind.FixedRowsTable:
-                case ControlKind.ResponseControl:
-                case ControlKind.ResponseCheckBox:
+                case ControlKind.CategoryText:
+                case ControlKind.DatamodelText:
+                case ControlKind.FieldText:
+                case ControlKind.GroupText:
+                case ControlKind.Label:
+                case ControlKind.PageIndex:
+                case ControlKind.SpecialAnswerText:
+                case ControlKind.SystemErrorText:
                     var layoutTextControl = control as PritaNor.Blaise.Layout.Controls.TextControl;
                     var contractTextControl = new PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.TextControl();
                     ResponseTransformer.CopyTo(layoutTextControl, contractTextControl);
@@ -250,12 +250,12 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     ResponseTransformer.CopyTo(layoutRectangle, contractRectangle);
                     result = contractRectangle;
                     break;
-                case ControlKind.Trigger:
-                case ControlKind.DataTrigger:
-                case ControlKind.EventTrigger:
-                case ControlKind.MultiTrigger:
-                case ControlKind.MultiDataTrigger:
-                    // Triggers are purely logical and have no screen form, so result stays null.
+                case ControlKind.RuntimeItem:
+                case ControlKind.RuntimeGrid:
+                case ControlKind.RuntimeChoice:
+                case ControlKind.UserDefinedPlaceholder:
+                case ControlKind.RouteItemsArea:
+                    // Runtime items and placeholders are purely logical and have no screen form, so result stays null.
                     // Callers must accept a null return, as the grid loop does by dropping null
                     // children.
                     break;
@@ -265,8 +265,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     // page.
                     throw new ArgumentException(string.Format("ResponseTransformer.Convert: Unexpected control of kind {0} in page", control.Kind));
             }
-            // Runs for every kind, including trigger kinds, whose result is still null. The cast
-            // then yields null and the copy does nothing, so triggers come back as null. Position,
+            // Runs for every kind, including the runtime item kinds, whose result is still null. The cast
+            // then yields null and the copy does nothing, so those come back as null. Position,
             // margin, alignment, visibility and size are applied here after the kind-specific
             // copy, so any of those fields set in a case above are overwritten.
             ResponseTransformer.CopyTo(control, result as IBaseControlExplicit);
@@ -276,7 +276,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
         /// <summary>
         /// Copy from PritaNor.Blaise.Layout.Controls.BaseControl to PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IBaseControl
         /// </summary>
-        private static void CopyTo(PritaNor.Blaise.Layout.Controls.BaseControl control, IBaseControl target, List<PropertyStyle> propertyStyles)
+        private static void CopyTo(this PritaNor.Blaise.Layout.Controls.BaseControl control, IBaseControl target, List<PropertyStyle> propertyStyles)
         {
             // Grid placement is read through the getters and unwrapped with Value, so every
             // control is expected to have a resolved row, column and span by this point.
@@ -328,10 +328,10 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
         /// <summary>
         /// Copy from PritaNor.Blaise.Layout.Controls.BaseControl to PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IBaseControlExplicit
         /// </summary>
-        private static void CopyTo(PritaNor.Blaise.Layout.Controls.BaseControl control, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IBaseControlExplicit target)
+        private static void CopyTo(this PritaNor.Blaise.Layout.Controls.BaseControl control, PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IBaseControlExplicit target)
         {
             // Null means the contract type does not implement the explicit interface, or the
-            // control was a trigger. Nothing is copied in either case.
+            // control was a runtime item. Nothing is copied in either case.
             if (target != null)
             {
                 // Placement, ID and visibility are copied first, with no style list.

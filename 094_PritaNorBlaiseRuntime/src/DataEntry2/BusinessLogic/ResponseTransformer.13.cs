@@ -178,7 +178,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
           ((PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasBorderColor) target).BorderColor = PritaNor.Blaise.Runtime.DataConversion.TypesConvert.Convert(source.BorderColor.TypedValue);
           // The target is passed with "as", so a target without IHasFont gets a null argument
           // here.
-          ResponseTransformer.CopyFont((PritaNor.Blaise.Layout.Controls.BaseControl) source, target as PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasFont);
+          ResponseTransformer.CopyFont(source, target as PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasFont);
         }
 
         /// <summary>
@@ -194,7 +194,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
           ResponseTransformer.CopyHorizontalTextAlignment(source.HorizontalTextAlignment, propertyStyles);
           ResponseTransformer.CopyVerticalTextAlignment(source.VerticalTextAlignment, propertyStyles);
           ResponseTransformer.CopyBorder(source.BorderWidth, source.BorderColor, propertyStyles);
-          ResponseTransformer.CopyFont((PritaNor.Blaise.Layout.Controls.BaseControl) source, target as PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasFont);
+          ResponseTransformer.CopyFont(source, target as PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.IHasFont);
         }
 
         /// <summary>

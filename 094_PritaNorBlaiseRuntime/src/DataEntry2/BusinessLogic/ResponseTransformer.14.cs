@@ -563,7 +563,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
         /// Sets horizontal alignment without checking UseCurrent, so a button always gets the
         /// source value.
         /// </summary>
-        private static void CopyTo(Layout.Controls.BindableButton source, Contract.DataEntry2.Controls.IBindableButton5 target)
+        private static void CopyTo(this Layout.Controls.BindableButton source, Contract.DataEntry2.Controls.IBindableButton5 target)
         {
             CopyTo(source, (Contract.DataEntry2.Controls.IBaseControlExplicit)target);
 

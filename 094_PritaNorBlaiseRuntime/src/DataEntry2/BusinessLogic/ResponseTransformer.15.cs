@@ -26,7 +26,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
     /// other attributes go through TypesConvert. Rows keep the order of table.Rows and columns the
     /// order returned by GetColumns; an empty source gives an empty list, never null.
     /// </summary>
-    private static Table201511 Convert201511(LayoutTextMarkup.Table table)
+    private static Table201511 Convert201511(this LayoutTextMarkup.Table table)
     {
       Table201511 result = new Table201511
         {
@@ -61,7 +61,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
     /// Version 8 table. It keeps the same attribute mapping as 201511, with version 8 row and
     /// column types.
     /// </summary>
-    private static Table8 Convert8(LayoutTextMarkup.Table table)
+    private static Table8 Convert8(this LayoutTextMarkup.Table table)
     {
       Table8 result = new Table8
       {
@@ -95,7 +95,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
     /// through Convert6 into TableColumn2, so this format shares its column shape with the version
     /// 6 table. A change to Convert6 for columns alters both formats.
     /// </summary>
-    private static Table3 Convert7(LayoutTextMarkup.Table table)
+    private static Table3 Convert7(this LayoutTextMarkup.Table table)
     {
       Table3 result = new Table3
       {
@@ -130,7 +130,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
     /// Version 6 table: same table attributes as the later formats, but the rows take the font
     /// definition and alignment so every cell paragraph can be styled from the caller's defaults.
     /// </summary>
-    private static Table2 Convert6(LayoutTextMarkup.Table table, LayoutTypes.StyleableFontDefinition fontDefinition, LayoutTypes.HorizontalAlignment alignment)
+    private static Table2 Convert6(this LayoutTextMarkup.Table table, LayoutTypes.StyleableFontDefinition fontDefinition, LayoutTypes.HorizontalAlignment alignment)
     {
       Table2 result = new Table2
         {
@@ -164,7 +164,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
     /// as it does for the rows, columns and cells of this format. The font definition and alignment
     /// only reach the cell paragraphs; the table itself does not use them.
     /// </summary>
-    private static Table Convert5(LayoutTextMarkup.Table table, LayoutTypes.StyleableFontDefinition fontDefinition, LayoutTypes.HorizontalAlignment alignment)
+    private static Table Convert5(this LayoutTextMarkup.Table table, LayoutTypes.StyleableFontDefinition fontDefinition, LayoutTypes.HorizontalAlignment alignment)
     {
       Table result = new Table
       {
@@ -198,7 +198,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
     /// Column conversions only carry Width and Background; the column index lives on each cell, not
     /// on the column.
     /// </summary>
-    private static TableColumn201606 Convert201606(LayoutTextMarkup.TableColumn column)
+    private static TableColumn201606 Convert201606(this LayoutTextMarkup.TableColumn column)
     {
       return new TableColumn201606
         {
@@ -206,7 +206,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
           Background = TypesConvert.Convert2(column.Background)
         };
     }
-    private static TableColumn201603 Convert201603(LayoutTextMarkup.TableColumn column)
+    private static TableColumn201603 Convert201603(this LayoutTextMarkup.TableColumn column)
     {
       return new TableColumn201603
         {
@@ -255,7 +255,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
     /// Row background plus its cells in source order. A cell's position comes from its own
     /// ColumnIndex and spans, so a row may hold fewer cells than there are columns.
     /// </summary>
-    private static TableRow201606 Convert201606(LayoutTextMarkup.TableRow row)
+    private static TableRow201606 Convert201606(this LayoutTextMarkup.TableRow row)
     {
       TableRow201606 result = new TableRow201606 { Background = TypesConvert.Convert2(row.Background) };
 
@@ -268,7 +268,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 
       return result;
     }
-    private static TableRow201603 Convert201603(LayoutTextMarkup.TableRow row)
+    private static TableRow201603 Convert201603(this LayoutTextMarkup.TableRow row)
     {
       TableRow201603 result = new TableRow201603 { Background = TypesConvert.Convert2(row.Background) };
 

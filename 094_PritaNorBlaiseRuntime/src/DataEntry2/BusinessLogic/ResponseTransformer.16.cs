@@ -14,7 +14,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
         /// Newest paragraph format. A non-empty SimpleText is sent on its own and Runs is left
         /// unset, so a client reads one or the other, never both.
         /// </summary>
-        private static Paragraph201606 Convert201606(LayoutParagraph paragraph)
+        private static Paragraph201606 Convert201606(this LayoutParagraph paragraph)
         {
             var result = new Paragraph201606
             {
@@ -41,7 +41,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             return result;
         }
 
-        private static Paragraph201603 Convert201603(LayoutParagraph paragraph)
+        private static Paragraph201603 Convert201603(this LayoutParagraph paragraph)
         {
             var result = new Paragraph201603
             {
@@ -66,7 +66,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             return result;
         }
 
-        private static Paragraph201511 Convert201511(LayoutParagraph paragraph)
+        private static Paragraph201511 Convert201511(this LayoutParagraph paragraph)
         {
             var result = new Paragraph201511
             {
@@ -91,7 +91,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             return result;
         }
 
-        private static Paragraph8 Convert8(LayoutParagraph paragraph)
+        private static Paragraph8 Convert8(this LayoutParagraph paragraph)
         {
             var result = new Paragraph8
             {
@@ -116,7 +116,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             return result;
         }
 
-        private static Paragraph7 Convert7(LayoutParagraph paragraph)
+        private static Paragraph7 Convert7(this LayoutParagraph paragraph)
         {
             var result = new Paragraph7
             {
@@ -145,7 +145,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
         /// From this format down, paragraphs always carry runs and never SimpleText, so the run
         /// conversion below must cover all text.
         /// </summary>
-        private static Paragraph6 Convert6(LayoutParagraph paragraph, StyleableFontDefinition fontDefinition, HorizontalAlignment alignment)
+        private static Paragraph6 Convert6(this LayoutParagraph paragraph, StyleableFontDefinition fontDefinition, HorizontalAlignment alignment)
         {
             // The passed alignment is combined with the paragraph's own, unlike the newer formats,
             // which use only the paragraph's alignment.
@@ -165,7 +165,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             return result;
         }
 
-        private static Paragraph5 Convert5(LayoutParagraph paragraph, StyleableFontDefinition fontDefinition, HorizontalAlignment alignment)
+        private static Paragraph5 Convert5(this LayoutParagraph paragraph, StyleableFontDefinition fontDefinition, HorizontalAlignment alignment)
         {
             var result = new Paragraph5
             {
@@ -186,7 +186,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
         /// <summary>
         /// Formats 4 and older also carry TabCount, which the newer formats do not.
         /// </summary>
-        private static Paragraph4 Convert4(LayoutParagraph paragraph, HorizontalAlignment alignment)
+        private static Paragraph4 Convert4(this LayoutParagraph paragraph, HorizontalAlignment alignment)
         {
             var result = new Paragraph4
             {
@@ -205,7 +205,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             return result;
         }
 
-        private static Paragraph3 Convert3(LayoutParagraph paragraph, HorizontalAlignment alignment)
+        private static Paragraph3 Convert3(this LayoutParagraph paragraph, HorizontalAlignment alignment)
         {
             var result = new Paragraph3
             {
@@ -224,7 +224,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             return result;
         }
 
-        private static Paragraph2 Convert2(LayoutParagraph paragraph, HorizontalAlignment alignment)
+        private static Paragraph2 Convert2(this LayoutParagraph paragraph, HorizontalAlignment alignment)
         {
             var result = new Paragraph2
             {
@@ -243,7 +243,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             return result;
         }
 
-        private static Paragraph Convert(LayoutParagraph paragraph, HorizontalAlignment alignment)
+        private static Paragraph Convert(this LayoutParagraph paragraph, HorizontalAlignment alignment)
         {
             var result = new Paragraph
             {
@@ -506,9 +506,9 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             var elements = new List<RunElement>();
             foreach (var element in run.Elements)
             {
-                // LayoutText elements are skipped in the oldest format; in the newer ones, which
+                // Hyperlink elements are skipped in the oldest format; in the newer ones, which
                 // elements are dropped is decided by their element converters.
-                if (element.Kind != LayoutElementKind.LayoutText)
+                if (element.Kind != LayoutElementKind.Hyperlink)
                 {
                     elements.Add(Convert(element));
                 }

@@ -310,14 +310,14 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                 // All of these kinds become a TextControl201603. The input is cast to TextControl,
                 // so for any of these kinds whose class does not derive from TextControl, input is
                 // null and reading input.Text throws NullReferenceException.
-                case Blaise.Layout.Controls.ControlKind.HTMLFormat:
-                case Blaise.Layout.Controls.ControlKind.ListBox:
-                case Blaise.Layout.Controls.ControlKind.NestedContentArea:
-                case Blaise.Layout.Controls.ControlKind.NestedCompoundPanel:
-                case Blaise.Layout.Controls.ControlKind.Numberbox:
-                case Blaise.Layout.Controls.ControlKind.TextControl:
-                case Blaise.Layout.Controls.ControlKind.Textbox:
-                case Blaise.Layout.Controls.ControlKind.Volume:
+                case Blaise.Layout.Controls.ControlKind.CategoryText:
+                case Blaise.Layout.Controls.ControlKind.DatamodelText:
+                case Blaise.Layout.Controls.ControlKind.FieldText:
+                case Blaise.Layout.Controls.ControlKind.GroupText:
+                case Blaise.Layout.Controls.ControlKind.Label:
+                case Blaise.Layout.Controls.ControlKind.PageIndex:
+                case Blaise.Layout.Controls.ControlKind.SpecialAnswerText:
+                case Blaise.Layout.Controls.ControlKind.SystemErrorText:
                     {
                         var output = new TextControl201603();
                         var input = control as TextControl;

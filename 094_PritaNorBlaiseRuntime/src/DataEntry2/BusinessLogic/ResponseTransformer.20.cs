@@ -423,7 +423,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
         /// <summary>
         /// Adds group references to the version 2 set. The group type here has no version suffix.
         /// </summary>
-        private static ObjectReference3 Convert3(Layout.RenderDefinition.ObjectReference value)
+        private static ObjectReference3 Convert3(this Layout.RenderDefinition.ObjectReference value)
         {
             if (value == null) return null;
                 switch (value.ObjectKind)
@@ -524,7 +524,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     };
                 // Carries the field name, the category code and the property name, all three
                 // together.
-                case Layout.RenderDefinition.ObjectKind.FieldPropertyCategoryReference:
+                case Layout.RenderDefinition.ObjectKind.FieldPropertyCategory:
                     var fieldPropertyCategoryReference = (Layout.RenderDefinition.FieldPropertyCategoryReference)value;
 
                     return new FieldPropertyCategoryReference
@@ -551,7 +551,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
         /// Returns an array of the same length and order as the list. An empty list gives an empty
         /// array. Any unmappable kind throws instead of being skipped.
         /// </summary>
-        private static Common.ErrorElement.ErrorKindFilter[] Convert(List<PritaNor.Blaise.Layout.RenderInformation.ErrorKind> value)
+        private static Common.ErrorElement.ErrorKindFilter[] Convert(this List<PritaNor.Blaise.Layout.RenderInformation.ErrorKind> value)
         {
             var result = new Common.ErrorElement.ErrorKindFilter[value.Count];
 

@@ -276,14 +276,14 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                 // tell them apart by transfer type. The cast below needs every one of these layout
                 // types to be a TextControl. Adding a kind here whose layout class is not one
                 // throws InvalidCastException at run time.
-                case ControlKind.Custom:
-                case ControlKind.DataField:
-                case ControlKind.Instruction:
-                case ControlKind.CustomInstruction:
-                case ControlKind.ResponseText:
-                case ControlKind.ResponseTitle:
+                case ControlKind.CategoryText:
+                case ControlKind.DatamodelText:
+                case ControlKind.FieldText:
+                case ControlKind.GroupText:
+                case ControlKind.Label:
+                case ControlKind.PageIndex:
                 case ControlKind.SpecialAnswerText:
-                case ControlKind.StyledGrid:
+                case ControlKind.SystemErrorText:
                     var stetcherText = new TextControl201511();
                     var textControl = (TextControl) control;
                     CopyTo(textControl, stetcherText);
@@ -370,7 +370,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     stetcherControl = stetcherRectangleControl;
                     break;
                 //EnumerationTextbox
-                case ControlKind.EnumerationTextbox:
+                case ControlKind.EnumerationTextBox:
                     var stetcherEnumerationTextBoxControl = new EnumerationTextBox201511();
                     var enumerationTextBoxControl = (EnumerationTextBox) control;
                     CopyTo(enumerationTextBoxControl, stetcherEnumerationTextBoxControl);
@@ -381,7 +381,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     stetcherControl = stetcherEnumerationTextBoxControl;
                     break;
                 //SetTextbox
-                case ControlKind.SetTextbox:
+                case ControlKind.SetTextBox:
                     var stetcherSetTextbox = new SetTextBox201511();
                     var setTextbox = (SetTextBox) control;
                     CopyTo(setTextbox, stetcherSetTextbox);
@@ -391,7 +391,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     stetcherControl = stetcherSetTextbox;
                     break;
                 //LookupTextBox
-                case ControlKind.LookupTextbox:
+                case ControlKind.LookupTextBox:
                     var stetcherLookupTextBoxControl = new LookupTextBox201511();
                     var lookupTextBoxControl = (LookupTextBox) control;
                     CopyTo(lookupTextBoxControl, stetcherLookupTextBoxControl);

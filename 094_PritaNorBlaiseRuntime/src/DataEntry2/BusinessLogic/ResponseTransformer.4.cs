@@ -255,7 +255,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         transform = dataContractAnswer;
                         break;
                     }
-                case PritaNor.Blaise.Layout.Controls.ControlKind.ErrorTextControl:
+                case PritaNor.Blaise.Layout.Controls.ControlKind.ErrorText:
                     {
                         PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.ErrorTextControl8 dataContractAnswer = new ErrorTextControl8();
                         var layoutControl = control as PritaNor.Blaise.Layout.Controls.ErrorText;
@@ -277,14 +277,14 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     }
                 // All of these text kinds share one TextControl8 transfer shape, and each must be
                 // a TextControl in the layout for the cast to succeed.
-                case PritaNor.Blaise.Layout.Controls.ControlKind.InlineQuestion:
-                case PritaNor.Blaise.Layout.Controls.ControlKind.QuestionTextControl:
-                case PritaNor.Blaise.Layout.Controls.ControlKind.CheckBoxAnswerLabel:
-                case PritaNor.Blaise.Layout.Controls.ControlKind.RadioButtonAnswerLabel:
+                case PritaNor.Blaise.Layout.Controls.ControlKind.CategoryText:
+                case PritaNor.Blaise.Layout.Controls.ControlKind.DatamodelText:
+                case PritaNor.Blaise.Layout.Controls.ControlKind.FieldText:
+                case PritaNor.Blaise.Layout.Controls.ControlKind.GroupText:
                 case PritaNor.Blaise.Layout.Controls.ControlKind.SpecialAnswerText:
-                case PritaNor.Blaise.Layout.Controls.ControlKind.NextButtonLabel:
-                case PritaNor.Blaise.Layout.Controls.ControlKind.PreviousButtonLabel:
-                case PritaNor.Blaise.Layout.Controls.ControlKind.LabelControl:
+                case PritaNor.Blaise.Layout.Controls.ControlKind.PageIndex:
+                case PritaNor.Blaise.Layout.Controls.ControlKind.SystemErrorText:
+                case PritaNor.Blaise.Layout.Controls.ControlKind.Label:
                     {
                         PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.TextControl8 dataContractAnswer = new TextControl8();
                         var layoutControl = control as PritaNor.Blaise.Layout.Controls.TextControl;
@@ -374,7 +374,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         transform = dataContractAnswer;
                         break;
                     }
-                case PritaNor.Blaise.Layout.Controls.ControlKind.EnumerationTextbox:
+                case PritaNor.Blaise.Layout.Controls.ControlKind.EnumerationTextBox:
                     {
                         PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.EnumerationTextBox8 dataContractAnswer = new EnumerationTextBox8();
                         var layoutControl = control as PritaNor.Blaise.Layout.Controls.EnumerationTextBox;
@@ -386,7 +386,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         transform = dataContractAnswer;
                         break;
                     }
-                case PritaNor.Blaise.Layout.Controls.ControlKind.SetTextbox:
+                case PritaNor.Blaise.Layout.Controls.ControlKind.SetTextBox:
                     {
                         PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.SetTextBox8 dataContractAnswer = new SetTextBox8();
                         var layoutControl = control as PritaNor.Blaise.Layout.Controls.SetTextBox;
@@ -396,7 +396,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         transform = dataContractAnswer;
                         break;
                     }
-                case PritaNor.Blaise.Layout.Controls.ControlKind.LookupTextbox:
+                case PritaNor.Blaise.Layout.Controls.ControlKind.LookupTextBox:
                     {
                         PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls.LookupTextBox8 dataContractAnswer = new LookupTextBox8();
                         var layoutControl = control as PritaNor.Blaise.Layout.Controls.LookupTextBox;

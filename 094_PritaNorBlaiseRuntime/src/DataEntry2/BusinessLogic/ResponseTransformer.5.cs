@@ -145,7 +145,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     break;
                 // The input controls below all carry a watermark text and a watermark font. The
                 // font is looked up by its definition, not copied as a name.
-                case ControlKind.ClassificationInput:
+                case ControlKind.ClassificationControl:
                     var classification2 = new ClassificationControl7();
                     var classification = control as ClassificationControl;
                     CopyTo(classification, classification2);
@@ -153,7 +153,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     classification2.WatermarkFont = TypesConvert.Convert(classification.WatermarkFontName.FontDefinition);
                     result = classification2;
                     break;
-                case ControlKind.DateInput:
+                case ControlKind.DateControl:
                     var dateBox2 = new DateControl7();
                     var dateBox = control as DateControl;
                     CopyTo(dateBox, dateBox2);
@@ -162,7 +162,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     dateBox2.Appearance = TypesConvert.Convert(dateBox.Appearance.TypedValue);
                     result = dateBox2;
                     break;
-                case ControlKind.ComboBoxEdit:
+                case ControlKind.DropDownList:
                     var dropDown2 = new DropDownList7();
                     var dropDown = control as DropDownList;
                     CopyTo(dropDown, dropDown2);
@@ -173,7 +173,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     dropDown2.RichTextItems = Convert7(dropDown.RichTextItems).ToArray();
                     result = dropDown2;
                     break;
-                case ControlKind.LookupInput:
+                case ControlKind.LookupControl:
                     var lookup2 = new LookupControl7();
                     var lookup = control as LookupControl;
                     CopyTo(lookup, lookup2);
@@ -181,7 +181,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     lookup2.WatermarkFont = TypesConvert.Convert(lookup.WatermarkFontName.FontDefinition);
                     result = lookup2;
                     break;
-                case ControlKind.NumberInput:
+                case ControlKind.NumberTextBox:
                     var numberBox2 = new NumberTextBox7();
                     var numberBox = control as NumberTextBox;
                     CopyTo(numberBox, numberBox2);
@@ -189,7 +189,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     numberBox2.WatermarkFont = TypesConvert.Convert(numberBox.WatermarkFontName.FontDefinition);
                     result = numberBox2;
                     break;
-                case ControlKind.TextInput:
+                case ControlKind.StringTextBox:
                     var textBox2 = new StringTextBox7();
                     var textBox = control as StringTextBox;
                     CopyTo(textBox, textBox2);
@@ -199,7 +199,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     textBox2.PasswordChar = textBox.PasswordChar.TypedValue;
                     result = textBox2;
                     break;
-                case ControlKind.TimeInput:
+                case ControlKind.TimeControl:
                     var timeBox2 = new TimeControl7();
                     var timeBox = control as TimeControl;
                     CopyTo(timeBox, timeBox2);
@@ -231,7 +231,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     break;
                 // The Response kind is read from the layout as a radio button, but it is sent as a
                 // general response control.
-                case ControlKind.Response:
+                case ControlKind.ResponseRadioButton:
                     var response2 = new ResponseControl7();
                     var response = control as ResponseRadioButton;
                     CopyTo(response, response2);
@@ -255,21 +255,21 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     break;
                 // Several text-like kinds share one contract type. On screen they are told apart
                 // only by the properties that CopyTo sets.
-                case ControlKind.FieldCaption:
+                case ControlKind.CategoryText:
                 case ControlKind.FieldText:
-                case ControlKind.FieldInstructions:
-                case ControlKind.FieldValue:
-                case ControlKind.PageCaption:
-                case ControlKind.QuestionText:
-                case ControlKind.QuestionNumber:
-                case ControlKind.NumberLabel:
+                case ControlKind.DatamodelText:
+                case ControlKind.GroupText:
+                case ControlKind.Label:
+                case ControlKind.PageIndex:
+                case ControlKind.SpecialAnswerText:
+                case ControlKind.SystemErrorText:
                     var textControl2 = new TextControl7();
                     var textControl = control as TextControl;
                     CopyTo(textControl, textControl2);
                     textControl2.Text = Convert7(textControl.Text.TypedValue);
                     result = textControl2;
                     break;
-                case ControlKind.Image:
+                case ControlKind.ImageControl:
                     var image2 = new ImageControl7();
                     var image = control as ImageControl;
                     CopyTo(image, image2);

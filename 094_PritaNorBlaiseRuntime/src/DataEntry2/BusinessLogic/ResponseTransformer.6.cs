@@ -17,6 +17,18 @@ using PritaNor.Blaise.Meta.ModelInfo;
 using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using BaseControl = PritaNor.Blaise.Layout.Controls.BaseControl;
+using CategoryButton = PritaNor.Blaise.Layout.Controls.CategoryButton;
+using CategoryCheckBox = PritaNor.Blaise.Layout.Controls.CategoryCheckBox;
+using CategoryRadioButton = PritaNor.Blaise.Layout.Controls.CategoryRadioButton;
+using ClassificationControl = PritaNor.Blaise.Layout.Controls.ClassificationControl;
+using ControlKind = PritaNor.Blaise.Layout.Controls.ControlKind;
+using Ellipse = PritaNor.Blaise.Layout.Controls.Ellipse;
+using Grid = PritaNor.Blaise.Layout.Controls.Grid;
+using LanguageSelector = PritaNor.Blaise.Layout.Controls.LanguageSelector;
+using Panel = PritaNor.Blaise.Layout.Controls.Panel;
+using ParallelTabs = PritaNor.Blaise.Layout.Controls.ParallelTabs;
+using Rectangle = PritaNor.Blaise.Layout.Controls.Rectangle;
+using HorizontalAlignment = PritaNor.Blaise.Layout.Types.HorizontalAlignment;
 
 namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 {
@@ -130,7 +142,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 						result = rb;
 					}
 					break;
-				case ControlKind.ClassificationInput:
+				case ControlKind.ClassificationControl:
 					{
 						ClassificationControl6 classification = new ClassificationControl6();
 						var inputControl = control as ClassificationControl;
@@ -167,7 +179,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 						result = text;
 					}
 					break;
-				case ControlKind.DateInput:
+				case ControlKind.DateControl:
 					{
 						DateControl6 date = new DateControl6();
 						var dateControl = control as PritaNor.Blaise.Layout.Controls.DateControl;
@@ -180,7 +192,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 						result = date;
 					}
 					break;
-				case ControlKind.TimeInput:
+				case ControlKind.TimeControl:
 					{
 						TimeControl6 time = new TimeControl6();
 						var timeControl = control as PritaNor.Blaise.Layout.Controls.TimeControl;
@@ -255,14 +267,14 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 					break;
 				// All plain text kinds share TextControl6; each of these kinds must be a
 				// TextControl at runtime or the cast below yields null.
-				case ControlKind.TextBlock:
+				case ControlKind.CategoryText:
 				case ControlKind.Label:
-				case ControlKind.ScreenReaderText:
-				case ControlKind.Hint:
-				case ControlKind.Response:
-				case ControlKind.Image:
-				case ControlKind.Common:
-				case ControlKind.Classification:
+				case ControlKind.DatamodelText:
+				case ControlKind.FieldText:
+				case ControlKind.GroupText:
+				case ControlKind.PageIndex:
+				case ControlKind.SpecialAnswerText:
+				case ControlKind.SystemErrorText:
 					{
 						TextControl6 text = new TextControl6();
 						var textControl = control as PritaNor.Blaise.Layout.Controls.TextControl;

@@ -232,14 +232,14 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 				// These eight kinds all share one text control description. Each is cast to
 				// TextControl, so any of them that is not a TextControl yields null here and fails
 				// on the Text access below.
-				case PritaNor.Blaise.Layout.Controls.ControlKind.Literal:
-				case PritaNor.Blaise.Layout.Controls.ControlKind.ScreenReaderOnlyLabel:
-				case PritaNor.Blaise.Layout.Controls.ControlKind.SetControl:
+				case PritaNor.Blaise.Layout.Controls.ControlKind.CategoryText:
+				case PritaNor.Blaise.Layout.Controls.ControlKind.DatamodelText:
+				case PritaNor.Blaise.Layout.Controls.ControlKind.FieldText:
 				case PritaNor.Blaise.Layout.Controls.ControlKind.Label:
-				case PritaNor.Blaise.Layout.Controls.ControlKind.NumberSlider:
-				case PritaNor.Blaise.Layout.Controls.ControlKind.TextBlock:
+				case PritaNor.Blaise.Layout.Controls.ControlKind.GroupText:
+				case PritaNor.Blaise.Layout.Controls.ControlKind.PageIndex:
 				case PritaNor.Blaise.Layout.Controls.ControlKind.SpecialAnswerText:
-				case PritaNor.Blaise.Layout.Controls.ControlKind.EnumerationControl:
+				case PritaNor.Blaise.Layout.Controls.ControlKind.SystemErrorText:
 					Controls.TextControl4 textControl1 = new Controls.TextControl4();
 					var textControl = control as Layout.Controls.TextControl;
 					CopyTo(textControl, (Controls.ITextControlExplicit)textControl1);
@@ -259,7 +259,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 					result = imageControl1;
 					break;
 
-				case PritaNor.Blaise.Layout.Controls.ControlKind.HyperLink:
+				case PritaNor.Blaise.Layout.Controls.ControlKind.Hyperlink:
 					Controls.HyperLink4 hyperLink1 = new Controls.HyperLink4();
 					var hyperLink = control as Layout.Controls.Hyperlink;
 					CopyTo(hyperLink, (Controls.IHyperLinkExplicit)hyperLink1);
@@ -345,10 +345,9 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 					result = lookupTextBox;
 					break;
 
-				case PritaNor.Blaise.Layout.Controls.ControlKind.NumberSliderInputControl:
+				case PritaNor.Blaise.Layout.Controls.ControlKind.NumberSlider:
 					Controls.NumberSlider4 numberSlider = new Controls.NumberSlider4();
 					// Only the shared input-control properties are copied for the slider input.
-					// The plain NumberSlider kind is instead sent as a text control above.
 					CopyTo(control as InputControl, (Controls.IInputControlExplicit)numberSlider);
 					result = numberSlider;
 					break;

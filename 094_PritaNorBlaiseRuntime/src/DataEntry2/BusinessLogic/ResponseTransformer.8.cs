@@ -234,25 +234,23 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     cb.CornerRadius = cbControl.CornerRadius.TypedValue.Convert();
                     result = cb;
                     break;
-                // Tables, columns, rows, cells, resource text, text blocks, labels and titles all
-                // arrive as TextControl and are sent as a plain TextControl3 with text only; any
-                // structure particular to tables, rows or cells is not carried over here, and none
-                // of these kinds gets children from this method.
-                case Layout.Controls.ControlKind.Table:
-                case Layout.Controls.ControlKind.Column:
-                case Layout.Controls.ControlKind.Row:
-                case Layout.Controls.ControlKind.Cell:
-                case Layout.Controls.ControlKind.ResourceText:
-                case Layout.Controls.ControlKind.TextBlock:
+                // The text kinds all arrive as TextControl and are sent as a plain TextControl3
+                // with text only, and none of these kinds gets children from this method.
+                case Layout.Controls.ControlKind.CategoryText:
+                case Layout.Controls.ControlKind.DatamodelText:
+                case Layout.Controls.ControlKind.FieldText:
+                case Layout.Controls.ControlKind.GroupText:
+                case Layout.Controls.ControlKind.PageIndex:
+                case Layout.Controls.ControlKind.SpecialAnswerText:
                 case Layout.Controls.ControlKind.Label:
-                case Layout.Controls.ControlKind.Title:
+                case Layout.Controls.ControlKind.SystemErrorText:
                     var tc3 = new TextControl3();
                     var t = control as TextControl;
                     CopyTo(t, tc3);
                     tc3.Text = t.Text.TypedValue.Convert3(); 
                     result = tc3;
                     break;
-                case Layout.Controls.ControlKind.Image:
+                case Layout.Controls.ControlKind.ImageControl:
                     var ic = new ImageControl3();
                     var i = control as ImageControl;
                     CopyTo(i, ic);

@@ -17,6 +17,32 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
   using PritaNor.Blaise.Runtime.DataContract.Data;
   using PritaNor.Blaise.Runtime.DataConversion;
   using BaseControl = PritaNor.Blaise.Layout.Controls.BaseControl;
+  using Button = PritaNor.Blaise.Layout.Controls.Button;
+  using CategoryButton = PritaNor.Blaise.Layout.Controls.CategoryButton;
+  using CategoryCheckBox = PritaNor.Blaise.Layout.Controls.CategoryCheckBox;
+  using CategoryRadioButton = PritaNor.Blaise.Layout.Controls.CategoryRadioButton;
+  using ClassificationControl = PritaNor.Blaise.Layout.Controls.ClassificationControl;
+  using ControlKind = PritaNor.Blaise.Layout.Controls.ControlKind;
+  using DateControl = PritaNor.Blaise.Layout.Controls.DateControl;
+  using DropDownList = PritaNor.Blaise.Layout.Controls.DropDownList;
+  using Ellipse = PritaNor.Blaise.Layout.Controls.Ellipse;
+  using Grid = PritaNor.Blaise.Layout.Controls.Grid;
+  using ImageControl = PritaNor.Blaise.Layout.Controls.ImageControl;
+  using InputControl = PritaNor.Blaise.Layout.Controls.InputControl;
+  using LanguageSelector = PritaNor.Blaise.Layout.Controls.LanguageSelector;
+  using Line = PritaNor.Blaise.Layout.Controls.Line;
+  using LookupControl = PritaNor.Blaise.Layout.Controls.LookupControl;
+  using NumberTextBox = PritaNor.Blaise.Layout.Controls.NumberTextBox;
+  using Panel = PritaNor.Blaise.Layout.Controls.Panel;
+  using ParallelTabs = PritaNor.Blaise.Layout.Controls.ParallelTabs;
+  using Rectangle = PritaNor.Blaise.Layout.Controls.Rectangle;
+  using SpecialAnswerButton = PritaNor.Blaise.Layout.Controls.SpecialAnswerButton;
+  using SpecialAnswerCheckBox = PritaNor.Blaise.Layout.Controls.SpecialAnswerCheckBox;
+  using SpecialAnswerRadioButton = PritaNor.Blaise.Layout.Controls.SpecialAnswerRadioButton;
+  using StringTextBox = PritaNor.Blaise.Layout.Controls.StringTextBox;
+  using SuppressButton = PritaNor.Blaise.Layout.Controls.SuppressButton;
+  using TextControl = PritaNor.Blaise.Layout.Controls.TextControl;
+  using TimeControl = PritaNor.Blaise.Layout.Controls.TimeControl;
 
   public static partial class ResponseTransformer
         {
@@ -124,7 +150,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     // The input controls (classification, date, lookup, number, string, time,
                     // enumeration, set, lookup text box) all follow the same pattern: CopyTo, then
                     // the watermark text and its font resolved from the watermark font name.
-                    case ControlKind.Classification:
+                    case ControlKind.ClassificationControl:
                         ClassificationControl classificationControl = control as ClassificationControl;
                         ClassificationControl2 classificationControlDataContract = new ClassificationControl2();
                         CopyTo(classificationControl, classificationControlDataContract);
@@ -132,7 +158,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         classificationControlDataContract.WatermarkFont = TypesConvert.Convert(classificationControl.WatermarkFontName.FontDefinition);
                         controlDataContract = classificationControlDataContract;
                         break;
-                    case ControlKind.Date:
+                    case ControlKind.DateControl:
                         DateControl dateControl = control as DateControl;
                         DateControl2 dateControlDataContract = new DateControl2();
                         CopyTo(dateControl, dateControlDataContract);
@@ -231,14 +257,14 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     // All label kinds share one TextControl2 transfer shape; the client sees only
                     // the text and the copied common properties, so the kind distinction is
                     // carried, if at all, by CopyTo.
-                    case ControlKind.NumberLabel:
-                    case ControlKind.StringLabel:
-                    case ControlKind.ClassificationLabel:
-                    case ControlKind.DateLabel:
-                    case ControlKind.TimeLabel:
+                    case ControlKind.DatamodelText:
+                    case ControlKind.FieldText:
+                    case ControlKind.GroupText:
+                    case ControlKind.PageIndex:
+                    case ControlKind.SystemErrorText:
                     case ControlKind.Label:
-                    case ControlKind.SpecialAnswerLabel:
-                    case ControlKind.CategoryLabel:
+                    case ControlKind.SpecialAnswerText:
+                    case ControlKind.CategoryText:
                         TextControl textControl = control as TextControl;
                         TextControl2 textControlDataContract = new TextControl2();
                         CopyTo(textControl, textControlDataContract);

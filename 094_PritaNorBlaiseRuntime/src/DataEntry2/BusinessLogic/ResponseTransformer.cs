@@ -212,7 +212,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             }
         }
 
-        private static void CopyHorizontalTextAlignment(Property<HorizontalAlignment> textAlignment, List<PropertyStyle> propertyStyles)
+        private static void CopyHorizontalTextAlignment(this Property<HorizontalAlignment> textAlignment, List<PropertyStyle> propertyStyles)
         {
             if (!textAlignment.UseControlStyle)
             {
@@ -229,7 +229,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             }
         }
 
-        private static void CopyVerticalTextAlignment(Property<VerticalAlignment> textAlignment, List<PropertyStyle> propertyStyles)
+        private static void CopyVerticalTextAlignment(this Property<VerticalAlignment> textAlignment, List<PropertyStyle> propertyStyles)
         {
             if (!textAlignment.UseControlStyle)
             {

@@ -240,14 +240,14 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 
                 // All of these kinds map to TextControl5, which means every one of them must be a
                 // Blaise TextControl, or a subclass of it. Otherwise the cast below returns null.
-                case Blaise.Layout.Controls.ControlKind.TextControl:
-                case Blaise.Layout.Controls.ControlKind.DateTime:
-                case Blaise.Layout.Controls.ControlKind.ErrorMessage:
-                case Blaise.Layout.Controls.ControlKind.Status:
-                case Blaise.Layout.Controls.ControlKind.NumericLabel:
-                case Blaise.Layout.Controls.ControlKind.CalendarMonthHeader:
-                case Blaise.Layout.Controls.ControlKind.CalendarMonthLabel:
-                case Blaise.Layout.Controls.ControlKind.ProgressBar:
+                case Blaise.Layout.Controls.ControlKind.CategoryText:
+                case Blaise.Layout.Controls.ControlKind.DatamodelText:
+                case Blaise.Layout.Controls.ControlKind.FieldText:
+                case Blaise.Layout.Controls.ControlKind.GroupText:
+                case Blaise.Layout.Controls.ControlKind.Label:
+                case Blaise.Layout.Controls.ControlKind.PageIndex:
+                case Blaise.Layout.Controls.ControlKind.SpecialAnswerText:
+                case Blaise.Layout.Controls.ControlKind.SystemErrorText:
                     var textControl5 = new TextControl5();
                     var textControl = control as Blaise.Layout.Controls.TextControl;
                     CopyTo(textControl, textControl5);
@@ -320,7 +320,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     layoutControl5 = rectangle5;
                     break;
 
-                case Blaise.Layout.Controls.ControlKind.EnumerationTextBoxControlKind:
+                case Blaise.Layout.Controls.ControlKind.EnumerationTextBox:
                     var enumerationTextBox5 = new EnumerationTextBox5();
                     var enumerationTextBoxControl = control as Blaise.Layout.Controls.EnumerationTextBox;
                     CopyTo(enumerationTextBoxControl, enumerationTextBox5);
@@ -329,7 +329,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     layoutControl5 = enumerationTextBox5;
                     break;
 
-                case Blaise.Layout.Controls.ControlKind.SetTextBoxControlKind:
+                case Blaise.Layout.Controls.ControlKind.SetTextBox:
                     var setTextBox5 = new SetTextBox5();
                     var setTextBoxControl = control as Blaise.Layout.Controls.SetTextBox;
                     CopyTo(setTextBoxControl, setTextBox5);
@@ -338,7 +338,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     layoutControl5 = setTextBox5;
                     break;
 
-                case Blaise.Layout.Controls.ControlKind.LookupTextBoxControlKind:
+                case Blaise.Layout.Controls.ControlKind.LookupTextBox:
                     var lookupTextBox5 = new LookupTextBox5();
                     var lookupTextBoxControl = control as Blaise.Layout.Controls.LookupTextBox;
                     CopyTo(lookupTextBoxControl, lookupTextBox5);
@@ -351,7 +351,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     layoutControl5 = lookupTextBox5;
                     break;
 
-                case Blaise.Layout.Controls.ControlKind.NumberSliderControlKind:
+                case Blaise.Layout.Controls.ControlKind.NumberSlider:
                     // This is the only case where the cast comes before the object is created.
                     // CopyTo is called through the InputControl base type, so only the
                     // input-control properties are copied by CopyTo here.
@@ -362,7 +362,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     numberSlider5.WatermarkFont = TypesConvert.Convert(numberSliderControl.WatermarkFontName.FontDefinition);
                     layoutControl5 = numberSlider5;
                     break;
-                case Blaise.Layout.Controls.ControlKind.IndexControlKind:
+                case Blaise.Layout.Controls.ControlKind.IndexControl:
                     var indexControl5 = new IndexControl5();
                     var indexControl = control as Blaise.Layout.Controls.IndexControl;
                     CopyTo(indexControl, indexControl5);
@@ -372,7 +372,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     layoutControl5 = indexControl5;
                     break;
 
-                case Blaise.Layout.Controls.ControlKind.LanguageButtonControlKind:
+                case Blaise.Layout.Controls.ControlKind.LanguageButton:
                     var languageButton5 = new LanguageButton5();
                     var langButtonControl = control as Blaise.Layout.Controls.LanguageButton;
                     CopyTo(langButtonControl, languageButton5);
@@ -383,7 +383,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     layoutControl5 = languageButton5;
                     break;
 
-                case Blaise.Layout.Controls.ControlKind.ParallelButtonControlKind:
+                case Blaise.Layout.Controls.ControlKind.ParallelButton:
                     var parallelButton5 = new ParallelButton5();
                     var parallelButtonControl = control as Blaise.Layout.Controls.ParallelButton;
                     CopyTo(parallelButtonControl, parallelButton5);
@@ -391,7 +391,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     layoutControl5 = parallelButton5;
                     break;
 
-                case Blaise.Layout.Controls.ControlKind.IndexItemButtonControlKind:
+                case Blaise.Layout.Controls.ControlKind.IndexItemButton:
                     var indexItemButton = new IndexItemButton5();
                     var indexItemButtonControl = control as Blaise.Layout.Controls.IndexItemButton;
                     CopyTo(indexItemButtonControl, indexItemButton);
