@@ -63,7 +63,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface ICategoryButton : ICategoryControl
+    public interface ICategoryButton : ICategoryControl, IHasGetHorizontalTextAlignment
     {
     }
 
@@ -316,7 +316,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     {
     }
 
-    public interface ISpecialAnswerButton : ISpecialAnswerControl
+    public interface ISpecialAnswerButton : ISpecialAnswerControl, IHasGetHorizontalTextAlignment
     {
     }
 
