@@ -10,7 +10,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     /// watermark font name.
     /// </summary>
     [DataContract(Namespace = "http://www.blaise.com/dataentry/2016/06")]
-    public class SetTextBox201606 : BorderInputControl201606, ISetTextBox, IHasWaterMarkFontName
+    public class SetTextBox201606 : BorderInputControl201606, ISetTextBox, IHasWatermark, IHasWaterMarkFontName
     {
         /// <summary>
         /// Serialized so the kind appears in stored data, but the empty setter discards the read
