@@ -51,5 +51,7 @@ namespace PritaNor.Blaise.Layout.Actions
         // call-center actions that need the session (094 DoPageResponseAction)
         GetCatiQuestionnaireInfo,
         GetCatiListInfo,
+        // names a control like ToggleVisibility (094 TemplateExpander rewires its control name)
+        CarryForwardByKey,
     }
 }

@@ -93,5 +93,10 @@ namespace PritaNor.Blaise.Layout.Controls
         InvolvedFieldsControl,
         GroupInvolvedFieldsControl,
         PageInvolvedFieldsControl,
+        // interview-state and decision controls 094's TemplateExpander binds (no control class of these kinds yet)
+        ProgressBar,
+        Timer,
+        StateIndicator,
+        DecisionDetails,
     }
 }

@@ -224,6 +224,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.EventHandling
         DialNumber,
 
         // The names 092 uses
-        AssignFieldValue = AssignField, AssignFieldPropertyValue = AssignFieldProperty, ConditionalAction = Conditional
+        AssignFieldValue = AssignField, AssignFieldPropertyValue = AssignFieldProperty, ConditionalAction = Conditional,
+
+        // Special actions 094's multi-page action looks for (no converter yields them yet)
+        BackToStart = DialNumber + 1, EnterUrlRespondent, EnterUrlInterviewer, ExitMainSurvey
     }
 }

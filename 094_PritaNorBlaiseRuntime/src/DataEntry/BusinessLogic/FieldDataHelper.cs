@@ -142,7 +142,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
         /// </summary>
         /// <param name="fields">IEnumerable of ValidatedField2</param>
         /// <returns>List of FieldData</returns>
-        public static List<FieldData> ExtractFieldDataList(IEnumerable<ValidatedField2> fields)
+        public static List<FieldData> ExtractFieldDataList(IEnumerable<PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces.IValidatedField2> fields)
         {
             List<FieldData> fieldDataList = null;
             if (null != fields)
@@ -185,7 +185,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
         /// </summary>
         /// <param name="field">ValidatedField2</param>
         /// <returns>FieldData</returns>
-        static FieldData ExtractFieldData(ValidatedField2 field)
+        static FieldData ExtractFieldData(PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces.IValidatedField2 field)
         {
             if (field == null)
                 throw new System.ArgumentNullException("field");

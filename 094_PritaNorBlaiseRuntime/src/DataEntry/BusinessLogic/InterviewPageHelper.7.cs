@@ -59,7 +59,8 @@ using PritaNor.Blaise.Runtime.DataContract.Common.Values;
 
 using NumberRange = PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues.NumberRange;
 using IHasRoleTexts = PritaNor.Blaise.Layout.RenderInformation.IHasRoleTexts;
-using ILookupInformation = PritaNor.Blaise.Data.Shared.ILookupInformation;
+using ILookupInformation = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.ILookupInformation;
+using LookupInformation = PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.LookupInformation;
 using RouteItem = PritaNor.Blaise.Layout.RenderInformation.RouteItem;
 using ClassificationField = PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields.ClassificationField;
 using AnswerStatus = PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues.AnswerStatus;
@@ -375,7 +376,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 		private static void FillSetField (SetType setFieldDefinition, IValidatedField validatedField, ISetField field) 
 		{
             field.Answer = (validatedField != null ? validatedField.Answer : new ListOfIntegersAnswerValue { Status = default(AnswerStatus) }) as ListOfIntegersAnswerValue;
-			field.Cardinality = setFieldDefinition.Cardinality;
+			field.Cardinality = setFieldDefinition.Cardinality.ToInt();
 		}
 
 		private static void FillField (DataField baseFieldDefinition, IValidatedField validatedField, IBaseField field, bool addRoleTexts) 

@@ -275,7 +275,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 							var rangeVal = valError as RangeValidationError2;
 							if (rangeVal != null)
 							{
-								var retValError = new RangeErrorElement { OutOfRangeValue = rangeVal.OutOfRangeValue };
+								var retValError = new RangeErrorElement { OutOfRangeValue = new StringObjectValue { Value = rangeVal.OutOfRangeValue } };
 								ret.Add(retValError);
 							}
 							break;
@@ -385,7 +385,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 							var rangeVal = valError as RangeValidationError2;
 							if (rangeVal != null)
 							{
-								var retValError = new RangeErrorElement2 { OutOfRangeValue = rangeVal.OutOfRangeValue };
+								var retValError = new RangeErrorElement2 { OutOfRangeValue = new StringObjectValue { Value = rangeVal.OutOfRangeValue } };
 								ret.Add(retValError);
 							}
 							break;

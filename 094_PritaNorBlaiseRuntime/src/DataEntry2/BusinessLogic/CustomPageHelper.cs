@@ -183,6 +183,24 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
         }
 
         /// <summary>
+        /// Fills the interview page with the error page: every system error text of the page shows
+        /// the error message, whose text markup is then expanded with the rest of the page.
+        /// </summary>
+        /// <param name="interviewPage">The page to fill.</param>
+        /// <param name="pageDefinition">The error page definition.</param>
+        /// <param name="interviewState">The interview state.</param>
+        /// <param name="errorMessage">The error message.</param>
+        internal static void FillErrorPage(IInterviewPage interviewPage, CustomPageDefinition pageDefinition, InterviewState interviewState, string errorMessage)
+        {
+            foreach (var control in pageDefinition.Control.GetControls(c => c.Kind == ControlKind.SystemErrorText, true))
+            {
+                (control as SystemErrorText).Text.SetTypedExplicit(new PritaNor.Blaise.Layout.TextMarkup.RichText(errorMessage ?? string.Empty));
+            }
+            FillPageDefinition(pageDefinition, interviewState);
+            FillInterviewPage(interviewPage, pageDefinition);
+        }
+
+        /// <summary>
         /// Fills the interview page, page definition and interview state.
         /// </summary>
         /// <param name="filledPageDefinition">The filled page definition.</param>

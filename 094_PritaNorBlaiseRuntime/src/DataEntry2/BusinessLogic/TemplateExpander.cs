@@ -91,9 +91,9 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             switch (instrumentControl.Kind)
             {
                 // controls that show the state of the interview
-                case ControlKind.Breadcrumb:
+                case ControlKind.CrumbBar:
                 case ControlKind.ProgressBar:
-                case ControlKind.PageNavigator:
+                case ControlKind.PageIndex:
                 case ControlKind.Timer:
                 case ControlKind.StateIndicator:
                     return new InterviewStateReference();
@@ -144,7 +144,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                             // HideSpecialAnswerFirstTime is set, and hidden once the answer status
                             // is Ok when HideSpecialAnswerWhenResponse is set.
                             return (!settings.HideSpecialAnswerFirstTime || field.IsVisited) &&
-                                (!settings.HideSpecialAnswerWhenResponse || field.DataValue.AnswerStatus != AnswerStatus.Ok);
+                                (!settings.HideSpecialAnswerWhenResponse || field.DataValue.AnswerStatus != AnswerStatus.Response);
                         }
 
                         // A special answer that cannot be found is never shown.
@@ -949,7 +949,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                                     // settings require.
                                     if (field != null && field.AnswerStatus != AnswerStatus.Empty &&
                                         (settings.HideSpecialAnswerFirstTime && !field.IsVisited ||
-                                        settings.HideSpecialAnswerWhenResponse && field.AnswerStatus == AnswerStatus.Ok))
+                                        settings.HideSpecialAnswerWhenResponse && field.AnswerStatus == AnswerStatus.Response))
                                     {
                                         ((DropDownList)control).HideSpecialAnswers();
                                     }

@@ -50,7 +50,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
             if (_compressedData == null)
             {
                 // Don't need view data if we've already got the compressed data
-                CheckInterviewState((Action.State));
+                CheckInterviewState((Action.State), false);
             }
 
             IVoidResponse dataResponse = null;
@@ -327,11 +327,11 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
                 };
                 // Validation with checks included supplies the fields, checks, compressed data,
                 // validation status and active mode that are sent to the data service.
-                var validatedFieldsResponse = ((PritaNor.Blaise.Runtime.Rules.IServiceContract.IRulesServiceNovember2015) CreateRulesProxy())
-                    .GetValidatedFields5(validateRecordAction);
+                var validatedFieldsResponse = CreateRulesProxy()
+                    .GetValidatedFields201606(validateRecordAction);
                 if (validatedFieldsResponse != null &&
                     validatedFieldsResponse.Result != null &&
-                    validatedFieldsResponse.Result.Result == ResultCode.Success)
+                    validatedFieldsResponse.Result.Result == (int)ResultCode.Success)
                 {
 
                     action.Fields = FieldDataHelper.ExtractFieldDataList(validatedFieldsResponse.ValidatedFields);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 using PritaNor.Blaise.Instrument.Settings;
 using PritaNor.Blaise.Layout.InstrumentDefinition;
@@ -118,6 +119,85 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
         public void ExecuteAction(IPageResponse response)
         {
             ExecuteAction(response, null);
+        }
+
+        /// <summary>
+        /// Starts the interview: the client is checked, the state is filled from the instrument
+        /// definition, login and settings are checked, and the response gets the start page. With
+        /// key values a rules session is started for the key, which resumes a saved session or
+        /// loads or creates the record; without them the start parallel opens at its start field.
+        /// sessionStateId names the session whose server variables move to the new session.
+        /// </summary>
+        internal void ExecuteAction(IPageResponse response, string sessionStateId)
+        {
+            var interviewState = Action.State;
+            response.InterviewState = interviewState;
+
+            string errorMessage;
+            bool isWebClient;
+            int resultCode = CheckClientFeatures(Action.Features, out errorMessage, out isWebClient);
+            bool hasIntroPage = false;
+            if (resultCode == 0)
+            {
+                hasIntroPage = InitState(interviewState);
+                resultCode = CheckInterviewState(interviewState, true, out errorMessage, RunsInClient);
+            }
+            if (resultCode != 0)
+            {
+                response.GetResult().SetResult(resultCode);
+                response.GetResult().ErrorMessage = errorMessage;
+                return;
+            }
+
+            IInstrumentConfiguration configuration;
+            var dataEntrySettings = GetDataEntrySettings(interviewState, out configuration);
+            string instrumentURL;
+            string webDataEntryClient;
+            if (!UpdateInstrumentUrl(configuration, response, isWebClient, true, out instrumentURL, out webDataEntryClient))
+            {
+                return;
+            }
+            var hasInstrumentURL = response as IHasInstrumentURL;
+            if (hasInstrumentURL != null)
+            {
+                hasInstrumentURL.InstrumentURL = instrumentURL;
+                hasInstrumentURL.WebDataEntryClient = webDataEntryClient;
+            }
+
+            // A start parallel named by the client wins over the one of the settings.
+            string parallelName = string.IsNullOrEmpty(Action.StartParallelName) ? null : Action.StartParallelName;
+            if (Action.KeyValues != null && Action.KeyValues.Any())
+            {
+                var startSessionAction = new KeyValueResponseAction201606
+                {
+                    ActionType = PritaNor.Blaise.Runtime.DataContract.Rules.Actions.ActionType.StartSession,
+                    State = CreateRulesState(interviewState),
+                    ActiveMode = interviewState.LayoutSetGroupName,
+                    KeyValues = Action.KeyValues,
+                    TryObtainSession = true
+                };
+                var keyValueResponse = CreateRulesProxy().ExecuteKeyValueAction201606(startSessionAction);
+                if (keyValueResponse.GetResult().IsSucceeded && keyValueResponse.RulesState != null && !keyValueResponse.SessionDataObtained)
+                {
+                    interviewState.RuleSessionId = keyValueResponse.RulesState.RuleSessionId;
+                }
+                FillKeyValueDeterminedResponse(interviewState, keyValueResponse, response, Action.StartFields, Action.AssignMode,
+                    parallelName, hasIntroPage, sessionStateId, Action.Features);
+            }
+            else
+            {
+                var rawFields = Action.AssignMode != FieldsAssignMode.DoNotAssignFields ? Action.StartFields : null;
+                FillStartParallelResponse(interviewState, parallelName ?? dataEntrySettings.StartParallelName, dataEntrySettings.StartFieldAction,
+                    null, rawFields, PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FormStatus.Unknown, null, response, hasIntroPage, UseDirectAccess);
+                if (response.InterviewState != null)
+                {
+                    MoveServerVariables(sessionStateId, response.InterviewState.RuleSessionId);
+                }
+                if (hasIntroPage)
+                {
+                    SwitchToIntroPageIfNeeded(response, Action.Features);
+                }
+            }
         }
 
         /// <summary>

@@ -41,6 +41,28 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
     using PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidResponseActions;
     using PritaNor.Blaise.Shared.Collections;
     using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
+    using ActionKind = PritaNor.Blaise.Layout.Actions.ActionKind;
+    using ActionsEventHandler = PritaNor.Blaise.Layout.Actions.ActionsEventHandler;
+    using SetParallelAction = PritaNor.Blaise.Layout.Actions.SetParallelAction;
+    using ShowCustomPageAction = PritaNor.Blaise.Layout.Actions.ShowCustomPageAction;
+    using StartSurveyAction = PritaNor.Blaise.Layout.Actions.StartSurveyAction;
+    using DialNumberAction = PritaNor.Blaise.Layout.Actions.DialNumberAction;
+    using AssignFieldAction = PritaNor.Blaise.Layout.Actions.AssignFieldAction;
+    using SetDataEntrySettingsAction = PritaNor.Blaise.Layout.Actions.SetDataEntrySettingsAction;
+    using SetLanguageAction = PritaNor.Blaise.Layout.Actions.SetLanguageAction;
+    using SetLayoutSetGroupAction = PritaNor.Blaise.Layout.Actions.SetLayoutSetGroupAction;
+    using SetLayoutSetAction = PritaNor.Blaise.Layout.Actions.SetLayoutSetAction;
+    using SetDeviceFeaturesAction = PritaNor.Blaise.Layout.Actions.SetDeviceFeaturesAction;
+    using SetStyleAction = PritaNor.Blaise.Layout.Actions.SetStyleAction;
+    using GotoFieldAction = PritaNor.Blaise.Layout.Actions.GotoFieldAction;
+    using SuppressSignalAction = PritaNor.Blaise.Layout.Actions.SuppressSignalAction;
+    using GotoBlockFieldAction = PritaNor.Blaise.Layout.Actions.GotoBlockFieldAction;
+    using GotoGroupAction = PritaNor.Blaise.Layout.Actions.GotoGroupAction;
+    using IAction = PritaNor.Blaise.Runtime.DataContract.Common.EventHandling.IAction;
+    using ActionType2 = PritaNor.Blaise.Runtime.DataContract.Rules.Actions.ActionType2;
+    using ICloseSessionAction = PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.ICloseSessionAction;
+    using VoidResponse = PritaNor.Blaise.Runtime.DataContract.DataEntry2.VoidResponse;
+    using SetDialedNumberAction201606 = PritaNor.Blaise.Runtime.DataContract.Cati.Actions.SetDialedNumberAction201606;
 
     internal class DoMultiPageAction : DoPageResponseAction<IMultiPageAction>
     {
@@ -94,10 +116,10 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         ++count;
                         switch (ActionDataContractConvert.GetActionKind(a))
                         {
-                            case ActionKind201606.ExitSurvey:
-                            case ActionKind201606.EndSession:
+                            case ActionKind201606.Quit:
+                            case ActionKind201606.Finish:
                             case ActionKind201606.BackToStart:
-                            case ActionKind201606.OpenUrl:
+                            case ActionKind201606.GotoUri:
                                 specialSituation = true;
                                 break;
                             case ActionKind201606.StartSurvey:
@@ -167,7 +189,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         }, delegate(ActionsElement a)
                         {
                             return a.ID.Equals(controlID);
-                        }, true, ref aelements);
+                        }, true, out aelements);
                         if (controls.Count > 0)
                         {
                             ActionsEventHandler handler = controls[0].Events.FirstOrDefault() as ActionsEventHandler;
@@ -265,7 +287,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
         public override void ExecuteAction(IPageResponse response)
         {
             string message;
-            if (!(this._actions.Count == 1 && this._actions[0].Kind == ActionKind.SurveyAction))
+            if (!(this._actions.Count == 1 && this._actions[0].Kind == ActionKind.StartSurvey))
             {
                 int stateCheck = CheckInterviewState(this.Action.State, false, out message, false);
                 if (stateCheck != 0)
@@ -341,7 +363,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                 // A save right after a non-routing step, with client data not yet processed, first
                 // sends that data to the rules service. Without this the save would store answers
                 // the rules session has not yet received.
-                if (routeAction == null && moveNext && peekAction.Current.Kind == ActionKind.SaveAction && !dataIsProcessed)
+                if (routeAction == null && moveNext && peekAction.Current.Kind == ActionKind.Save && !dataIsProcessed)
                 {
                     if (!string.IsNullOrEmpty(currentState.CurrentFieldName))
                     {
@@ -379,7 +401,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                 // cache and resumes the target block at its stored field. When no field is stored,
                 // it starts at the first field on its route. The comparison ignores case, so
                 // switching to the current parallel does nothing.
-                if (moveNext && peekAction.Current.Kind == ActionKind.SetParallelAction)
+                if (moveNext && peekAction.Current.Kind == ActionKind.SetParallel)
                 {
                     if (fieldNameResponse == null || fieldNameResponse.GetResult().IsSucceeded)
                     {
@@ -429,15 +451,15 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                 {
                     switch (peekAction.Current.Kind)
                     {
-                        case ActionKind.LockSessionAction:
+                        case ActionKind.Quit:
                             lockSession = true;
                             break;
-                        case ActionKind.ShareState:
+                        case ActionKind.Finish:
                             // Sharing state ends the session as navigation only when no valid
                             // field is known.
                             navigation = string.IsNullOrEmpty(lastValidState.CurrentFieldName);
                             break;
-                        case ActionKind.SaveAction:
+                        case ActionKind.Save:
                             DataContract.DataEntry.Actions.SaveDataAction2 saveDataAction2 = new DataContract.DataEntry.Actions.SaveDataAction2()
                             {
                                 State = currentState,
@@ -466,7 +488,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                                 lastValidState.FormID = currentState.FormID;
                             }
                             break;
-                        case ActionKind.ShowResult:
+                        case ActionKind.ShowCustomPage:
                             // The custom page is only noted here and built after the loop, so
                             // actions later in the list still run first.
                             customPage = (peekAction.Current as ShowCustomPageAction).PageKindName.TypedValue;
@@ -476,7 +498,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         // GUID ID or an InstrumentName parameter) builds the start page of the new
                         // survey into the response and returns at once. Without one the response
                         // is marked as an error and the remaining actions still run.
-                        case ActionKind.SurveyAction:
+                        case ActionKind.StartSurvey:
                             StartSurveyAction surveyAction = peekAction.Current as StartSurveyAction;
                             string instrumentIDValue = surveyAction.InstrumentID.TypedValue;
                             string instrumentNameValue = null;
@@ -568,7 +590,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                                 response.GetResult().ErrorMessage = "Invalid Survey ID";
                             }
                             break;
-                        case ActionKind.RunElement:
+                        case ActionKind.ProcedureCall:
                             ProcedureCallAction call = peekAction.Current as ProcedureCallAction;
                             Expression expression = call.Expression.TypedValue;
                             if (expression != null)
@@ -897,7 +919,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                 switch (peekAction.Current.Kind)
                 {
                     #region  Field assignment.
-                    case ActionKind.AssignFieldAction:
+                    case ActionKind.AssignField:
                         // Once a route action is chosen, later assignments are not collected here.
                         // In practice the loop exits as soon as routeAction is set, so this branch
                         // runs only while no navigation has been found.
@@ -924,7 +946,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         break;
                     #endregion
                     #region  Layout wide settings.
-                    case ActionKind.SetDataEntrySettingsAction:
+                    case ActionKind.SetDataEntrySettings:
                         string dataEntrySettings = (peekAction.Current as SetDataEntrySettingsAction).DataEntrySettings.TypedValue;
                         // Setting changes are compared without regard to case, and only a real
                         // change sets dataChanged. Repeating the current value therefore causes no
@@ -939,7 +961,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         }
                         anyKind = true;
                         break;
-                    case ActionKind.SetLanguageAction:
+                    case ActionKind.SetLanguage:
                         string language = (peekAction.Current as SetLanguageAction).Language.TypedValue;
                         if (!StringComparer.OrdinalIgnoreCase.Equals(language, currentState.LanguageName))
                         {
@@ -948,7 +970,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         }
                         anyKind = true;
                         break;
-                    case ActionKind.SetLayoutSetGroupAction:
+                    case ActionKind.SetLayoutSetGroup:
                         string layoutSetGroup = (peekAction.Current as SetLayoutSetGroupAction).LayoutSetGroupName.TypedValue;
                         if (!StringComparer.OrdinalIgnoreCase.Equals(layoutSetGroup, currentState.LayoutSetGroupName))
                         {
@@ -957,7 +979,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         }
                         anyKind = true;
                         break;
-                    case ActionKind.SetLayoutSetAction:
+                    case ActionKind.SetLayoutSet:
                         string layoutSet = (peekAction.Current as SetLayoutSetAction).LayoutSetName.TypedValue;
                         if (!StringComparer.OrdinalIgnoreCase.Equals(layoutSet, currentState.ActualLayoutSetName))
                         {
@@ -978,7 +1000,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                             dataChanged = true;
                         anyKind = true;
                         break;
-                    case ActionKind.SetStyleAction:
+                    case ActionKind.SetStyle:
                         string style = (peekAction.Current as SetStyleAction).StyleName.TypedValue;
                         if (!StringComparer.OrdinalIgnoreCase.Equals(style, currentState.StyleName))
                         {
@@ -989,7 +1011,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         break;
                     #endregion
                     #region  Page navigation.
-                    case ActionKind.FirstField:
+                    case ActionKind.FirstPage:
                         routeAction = new FirstFieldOnRouteAction201603();
                         anyKind = true;
                         // The direction is set by the first navigation action only;
@@ -997,7 +1019,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         // follows the first move.
                         UpdateNavigagationDirection(ref direction, NavigationDirection.Backward);
                         break;
-                    case ActionKind.NextField:
+                    case ActionKind.NextPage:
                         // Next field starts from the last routed field submitted on the current
                         // page rather than from the focused field. When the page has no submitted
                         // data or no such field, the focused field is used.
@@ -1027,7 +1049,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         routeAction = new NextFieldOnRouteAction201603() { CurrentFieldName = currentFieldName };
                         anyKind = true;
                         break;
-                    case ActionKind.NextQuestion:
+                    case ActionKind.NextField:
                         routeAction = new NextFieldOnRouteAction201603() { CurrentFieldName = currentState.CurrentFieldName };
                         UpdateNavigagationDirection(ref direction, NavigationDirection.Forward);
                         if (previousPageIndex == 0 && !String.IsNullOrEmpty(currentState.CurrentFieldName))
@@ -1056,7 +1078,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         break;
                     // Current field re-routes to the field in the state. With an empty state it
                     // asks for the last field on the route instead.
-                    case ActionKind.CurrentField:
+                    case ActionKind.CurrentPage:
                         if (!String.IsNullOrEmpty(currentState.CurrentFieldName))
                         {
                             routeAction = new GoToFieldAction201603()
@@ -1071,7 +1093,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         }
                         anyKind = true;
                         break;
-                    case ActionKind.PreviousQuestion:
+                    case ActionKind.PreviousPage:
                         string prevFieldName = currentState.CurrentFieldName;
                         if (!String.IsNullOrEmpty(currentState.CurrentFieldName))
                         {
@@ -1089,12 +1111,12 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         routeAction = new PreviousFieldOnRouteAction201603() { CurrentFieldName = prevFieldName };
                         anyKind = true;
                         break;
-                    case ActionKind.LastField:
+                    case ActionKind.LastPage:
                         routeAction = new LastFieldOnRouteAction201603();
                         UpdateNavigagationDirection(ref direction, NavigationDirection.Forward);
                         anyKind = true;
                         break;
-                    case ActionKind.GoToFieldAction:
+                    case ActionKind.GotoField:
                         GotoFieldAction gFA = peekAction.Current as GotoFieldAction;
                         routeAction = new GoToFieldAction201603()
                         {
@@ -1108,7 +1130,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         routeAction = new PritaNor.Blaise.Runtime.DataContract.Rules.Actions.SuppressSignalAction201603() { CheckName = cA.CheckName.TypedValue, CurrentFieldName = currentState.CurrentFieldName };
                         anyKind = true;
                         break;
-                    case ActionKind.GotoBlockFieldAction:
+                    case ActionKind.GotoBlockField:
                         GotoBlockFieldAction gBlFA = peekAction.Current as GotoBlockFieldAction;
                         routeAction = new GotoBlockFieldChildAction201603()
                         {
@@ -1117,7 +1139,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         };
                         anyKind = true;
                         break;
-                    case ActionKind.GotoRosterAction:
+                    case ActionKind.GotoGroup:
                         GotoGroupAction gA = peekAction.Current as GotoGroupAction;
                         routeAction = new GotoGroupChildAction201603()
                         {
@@ -1126,7 +1148,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                         };
                         anyKind = true;
                         break;
-                    case ActionKind.QuitParallel:
+                    case ActionKind.GotoParallelEnd:
                         // Quitting a parallel goes to the last field on the route with permission
                         // to leave the parallel block.
                         routeAction = new LastFieldOnRouteAction201603() { AllowLeaveParallel = true };

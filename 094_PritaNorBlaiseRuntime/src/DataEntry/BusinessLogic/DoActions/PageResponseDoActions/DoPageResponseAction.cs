@@ -518,7 +518,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
 
             if (IsPrimaryKeyParallel(interviewState))
             {
-                FillKeyValueDeterminedResponse(interviewState, GetKeyValueResponse(interviewState), response);
+                FillKeyValueDeterminedResponse(interviewState, GetKeyValueResponse(interviewState), response, null, FieldsAssignMode.DoNotAssignFields, null, false);
             }
             else
             {

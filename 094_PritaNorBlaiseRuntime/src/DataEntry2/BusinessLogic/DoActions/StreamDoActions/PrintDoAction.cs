@@ -24,6 +24,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using BaseControl = PritaNor.Blaise.Layout.Controls.BaseControl;
 using ParallelInfo = PritaNor.Blaise.Layout.RenderInformation.ParallelInfo;
+using NavigationDirection = PritaNor.Blaise.Layout.Shared.NavigationDirection;
 
 #endregion
 
@@ -121,11 +122,11 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DoActions.StreamDoAct
       {
         parallel = interviewState.ParallelName;
         interviewState.ParallelName = string.Empty;
-        printAction.PageRange = PageRange.Two;
+        printAction.PageRange = PageRange.AllPages;
       }
 
       // Data entry settings are only switched for full-range printing.
-      if (printAction.PageRange == PageRange.Two && !string.IsNullOrEmpty(printAction.DataEntrySettings))
+      if (printAction.PageRange == PageRange.AllPages && !string.IsNullOrEmpty(printAction.DataEntrySettings))
       {
         interviewState.DataEntrySettingsName = printAction.DataEntrySettings;
       }
@@ -222,7 +223,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DoActions.StreamDoAct
 
       // Full range, or a known current field, walks pages through the route; otherwise only the
       // base page is printed.
-      if (printAction.PageRange == PageRange.Two || !string.IsNullOrEmpty(interviewState.CurrentFieldName))
+      if (printAction.PageRange == PageRange.AllPages || !string.IsNullOrEmpty(interviewState.CurrentFieldName))
       {
         bool stop = false;
 
@@ -230,7 +231,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DoActions.StreamDoAct
         {
           // One pass per parallel; a failed walk or a single-page range ends the loop.
           stop = !AddParallelPages(creator, interviewState, insertIndex, endOfInterview, out renderState) ||
-                 printAction.PageRange == PageRange.OneOnly;
+                 printAction.PageRange == PageRange.CurrentPage;
 
           if (!stop && printAction.IncludeParallels && renderState != null)
           {
@@ -258,7 +259,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DoActions.StreamDoAct
           AddParallelPages(creator, interviewState, 0, endOfInterview, out renderState);
         }
 
-        if (printAction.IncludeCurrentParallel && printAction.PageRange == PageRange.Two && parallel != null)
+        if (printAction.IncludeCurrentParallel && printAction.PageRange == PageRange.AllPages && parallel != null)
         {
           // The original parallel is added at the end only if none of the include options already
           // printed it.
@@ -366,7 +367,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DoActions.StreamDoAct
     {
       var action = Action as PrintAction;
       bool result = true;
-      if (action.PageRange == PageRange.Two)
+      if (action.PageRange == PageRange.AllPages)
       {
         // perform route to the last field of this interview
         FieldNameResponse result2 = ExecuteRouteAction(interviewState, new LastFieldOnRouteAction3(), sessionIsFinished);
@@ -405,7 +406,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DoActions.StreamDoAct
               creator.InsertPage(page, renderState, insertIndex);
 
               // handleiteration
-              if (action.PageRange == PageRange.OneOnly)
+              if (action.PageRange == PageRange.CurrentPage)
               {
                 exit = true;
                 result = true;
@@ -483,10 +484,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DoActions.StreamDoAct
           result.Width = 215.9f;
           break;
         }
-        case PaperSize.Legal:
+        case PaperSize.Tabloid:
         {
-          // These values are wider than the usual Legal sheet; keep them as they are unless the
-          // output layout is changed too.
           result.Height = 432; // 17 inches
           result.Width = 279; // 11 inches
           break;
@@ -583,7 +582,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DoActions.StreamDoAct
       Dictionary<string, PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces.IValidatedField2> data;
       ActionResult2 result2;
       // Always asks for the page at the current field, offset 0, going forward.
-      var result = GetFilledPageDefinition(interviewState, 0, NavigationDirection.Next, out renderState, out resolver, out data, out result2, null, sessionIsFinished);
+      var result = GetFilledPageDefinition(interviewState, 0, NavigationDirection.Forward, out renderState, out resolver, out data, out result2, null, sessionIsFinished);
       return result;
     }
   }
