@@ -584,6 +584,11 @@ namespace PritaNor.Blaise.Data.Provider
                                 }
                                 readAdapter.Update(blaiseDataSet, true, false);
                                 break;
+                            case DataPartitionTypeEnum.Stream:
+                                // 028's stream partition keeps the whole record in its form row, as
+                                // WriteCompressedData stores it.
+                                formID = WriteCompressedData(DataRecordHelper.GetRecordStream(blaiseRecord).ToArray(), validationStatus, key.Fields, formID, false, dataEntryStatus, activeMode);
+                                break;
                             default:
                                 throw new NotImplementedException("WriteRecord is not implemented yet for this data partition type");
                         }
@@ -657,6 +662,9 @@ namespace PritaNor.Blaise.Data.Provider
                                     }
                                 }
                                 ReadAdapter.Update(blaiseDataSet, true, false);
+                                break;
+                            case DataPartitionTypeEnum.Stream:
+                                formID = WriteCompressedData(DataRecordHelper.GetRecordStream(blaiseRecord).ToArray(), validationStatus, null, formID, false, dataEntryStatus, activeMode);
                                 break;
                             default:
                                 throw new NotImplementedException("WriteRecord is not implemented yet for this data partition type");

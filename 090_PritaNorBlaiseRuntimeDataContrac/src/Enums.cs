@@ -205,6 +205,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Bottom,
         [EnumMember]
         Stretch,
+        // A text alignment the control leaves to its style (035's text controls start with it)
+        [EnumMember]
+        NotSet,
     }
 
     [DataContract(Namespace = @"http://www.blaise.com/layout/2013/03")]

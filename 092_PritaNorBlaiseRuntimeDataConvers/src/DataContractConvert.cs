@@ -216,11 +216,30 @@ namespace PritaNor.Blaise.Runtime.DataConversion
                     break;
                 case FieldDefinitionType.Enumeration:
                     {
+                        // One code, as the enumeration fields of the pages (087) and the rules
+                        // (106) carry it.
+                        IntegerAnswerValue typedRet = new IntegerAnswerValue();
+                        if (value.AnswerStatus == AnswerStatus.Response)
+                        {
+                            typedRet.AnswerValue = new DataContract.Common.Values.ObjectValues.IntegerObjectValue();
+                            var typedValue = value as IDataValue<int>;
+                            if (typedValue != null)
+                            {
+                                typedRet.AnswerValue.Value = typedValue.Value;
+                                typedRet.Status = DataContract.Common.Values.AnswerValues.AnswerStatus.Normal;
+                            }
+                        }
+
+                        ret = typedRet;
+                    }
+                    break;
+                case FieldDefinitionType.Set:
+                    {
                         ListOfIntegersAnswerValue typedRet = new ListOfIntegersAnswerValue();
                         if (value.AnswerStatus == AnswerStatus.Response)
                         {
                             typedRet.AnswerValue = new DataContract.Common.Values.ObjectValues.ListOfIntegersObjectValue();
-                            // An enumeration answer is an int array, so one field can hold several
+                            // A set answer is an int array, so one field can hold several
                             // selected codes.
                             var typedValue = value as IDataValue<int[]>;
                             if (typedValue != null)

@@ -204,9 +204,11 @@ namespace PritaNor.Blaise.Runtime.DataConversion
         public static Runtime.DataContract.Layout.Types.GridUnit Convert(this Layout.Types.GridUnit unit)
         {
             // An Auto grid unit always leaves with Value 1, whatever value the layout unit
-            // carried, so two Auto units always compare equal on the exchange side. Every other
-            // unit type keeps its own value and is mapped by enum member name.
-            return unit.UnitType == Layout.Types.GridUnitType.Auto ?
+            // carried, so two Auto units always compare equal on the exchange side; a row or
+            // column the layout leaves Undefined (035's templates and new rows) sizes to its
+            // content as Auto. Every other unit type keeps its own value and is mapped by enum
+            // member name.
+            return unit.UnitType == Layout.Types.GridUnitType.Auto || unit.UnitType == Layout.Types.GridUnitType.Undefined ?
                 new Runtime.DataContract.Layout.Types.GridUnit
                 {
                     UnitType = Runtime.DataContract.Layout.Types.GridUnitType.Auto,

@@ -520,6 +520,9 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
             Error retVal = new Error();
             switch (errorElement.KindOfError)
             {
+                case KindOfError.Route:
+                    retVal.ErrorKind = ErrorKind.Route;
+                    break;
                 case KindOfError.Runtime:
                     retVal.ErrorKind = ErrorKind.EngineError;
                     break;
@@ -569,6 +572,9 @@ namespace PritaNor.Blaise.Runtime.RenderInformation.Shared
             Error retVal = new Error();
             switch (errorElement.KindOfError)
             {
+                case KindOfError.Route:
+                    retVal.ErrorKind = ErrorKind.Route;
+                    break;
                 case KindOfError.Runtime:
                     retVal.ErrorKind = ErrorKind.EngineError;
                     break;

@@ -401,9 +401,10 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 
                 case VDataValues.DataType.Integer:
 
-                    // decimal.MinValue marks that no real value was found, so a source that is not
-                    // a decimal real leaves the integer field unchanged; a genuine value of
-                    // decimal.MinValue is ignored the same way.
+                    // decimal.MinValue marks that no value was found, so a source that is neither a
+                    // decimal real nor an integer (the form 092 sends integer answers in) leaves
+                    // the integer field unchanged; a genuine value of decimal.MinValue is ignored
+                    // the same way.
                     decimal decimalValue = decimal.MinValue;
                     IDataValue<decimal> intDataValue;
                     if (baseObjectValue.DataType == ValueDataType.Decimal)
@@ -412,6 +413,10 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
                         {
                             decimalValue = ((DecimalObjectValue)baseObjectValue).Value;
                         }
+                    }
+                    else if (baseObjectValue is IntegerObjectValue)
+                    {
+                        decimalValue = ((IntegerObjectValue)baseObjectValue).Value;
                     }
 
                     intDataValue = iDataValue as IDataValue<decimal>;

@@ -16,6 +16,12 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
         // action's DataFormat to these by name
         Record = 2,
         Compressed = 3,
+        // the contract's other formats 094 asks records in (saves, sessions); the engine gives
+        // their fields as for Record
+        Internal = 4,
+        Blaise = 5,
+        XML = 6,
+        STIX = 7,
     }
 
     /// <summary>

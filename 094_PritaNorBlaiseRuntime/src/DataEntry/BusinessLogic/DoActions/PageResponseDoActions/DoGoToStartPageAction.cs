@@ -164,39 +164,43 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                 hasInstrumentURL.WebDataEntryClient = webDataEntryClient;
             }
 
-            // A start parallel named by the client wins over the one of the settings.
+            // A rules session is started for the key values, or, without them, for a new form
+            // that gets the start fields. A start parallel named by the client wins over the one of
+            // the settings.
             string parallelName = string.IsNullOrEmpty(Action.StartParallelName) ? null : Action.StartParallelName;
-            if (Action.KeyValues != null && Action.KeyValues.Any())
+            bool hasKeyValues = Action.KeyValues != null && Action.KeyValues.Any();
+            var startSessionAction = new KeyValueResponseAction201606
             {
-                var startSessionAction = new KeyValueResponseAction201606
-                {
-                    ActionType = PritaNor.Blaise.Runtime.DataContract.Rules.Actions.ActionType.StartSession,
-                    State = CreateRulesState(interviewState),
-                    ActiveMode = interviewState.LayoutSetGroupName,
-                    KeyValues = Action.KeyValues,
-                    TryObtainSession = true
-                };
-                var keyValueResponse = CreateRulesProxy().ExecuteKeyValueAction201606(startSessionAction);
-                if (keyValueResponse.GetResult().IsSucceeded && keyValueResponse.RulesState != null && !keyValueResponse.SessionDataObtained)
+                ActionType = PritaNor.Blaise.Runtime.DataContract.Rules.Actions.ActionType.StartSession,
+                State = CreateRulesState(interviewState),
+                ActiveMode = interviewState.LayoutSetGroupName,
+                KeyValues = hasKeyValues ? Action.KeyValues : null,
+                RawFields = !hasKeyValues && Action.AssignMode != FieldsAssignMode.DoNotAssignFields ? Action.StartFields : null,
+                TryObtainSession = true
+            };
+            var keyValueResponse = CreateRulesProxy().ExecuteKeyValueAction201606(startSessionAction);
+            if (hasKeyValues)
+            {
+                if (keyValueResponse.GetResult().IsSucceeded && !keyValueResponse.SessionDataObtained)
                 {
                     interviewState.RuleSessionId = keyValueResponse.RulesState.RuleSessionId;
                 }
                 FillKeyValueDeterminedResponse(interviewState, keyValueResponse, response, Action.StartFields, Action.AssignMode,
                     parallelName, hasIntroPage, sessionStateId, Action.Features);
+                return;
             }
-            else
+            if (!keyValueResponse.GetResult().IsSucceeded)
             {
-                var rawFields = Action.AssignMode != FieldsAssignMode.DoNotAssignFields ? Action.StartFields : null;
-                FillStartParallelResponse(interviewState, parallelName ?? dataEntrySettings.StartParallelName, dataEntrySettings.StartFieldAction,
-                    null, rawFields, PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FormStatus.Unknown, null, response, hasIntroPage, UseDirectAccess);
-                if (response.InterviewState != null)
-                {
-                    MoveServerVariables(sessionStateId, response.InterviewState.RuleSessionId);
-                }
-                if (hasIntroPage)
-                {
-                    SwitchToIntroPageIfNeeded(response, Action.Features);
-                }
+                response.GetResult().SetResult(keyValueResponse.GetResult());
+                return;
+            }
+            FillStateFromRulesState(interviewState, keyValueResponse.RulesState);
+            MoveServerVariables(sessionStateId, interviewState.RuleSessionId);
+            FillStartParallelResponse(interviewState, parallelName ?? dataEntrySettings.StartParallelName, dataEntrySettings.StartFieldAction,
+                null, null, PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FormStatus.Unknown, null, response, hasIntroPage, UseDirectAccess);
+            if (hasIntroPage)
+            {
+                SwitchToIntroPageIfNeeded(response, Action.Features);
             }
         }
 

@@ -757,11 +757,11 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                 lastValidState.StyleName = currentState.StyleName;
                 BaseDoAction<IMultiPageAction, PageResponse>.RulesResponseFieldNameEmptyAction2 alternativeResponse
                     = null;
-                // Only a last-question or go-to-field move can run past the end of a parallel. For
-                // those, an alternative response is prepared for when the rules result has no
-                // field name.
+                // Only a next-field, last-question or go-to-field move can run past the end of a
+                // parallel. For those, an alternative response is prepared for when the rules
+                // result has no field name.
                 if (actionFound != null && // Something has been found that can cause a jump to another page.
-                        (actionFound.ActionType == ActionType2.LastFieldOnRoute || actionFound.ActionType == ActionType2.GoToField))
+                        (actionFound.ActionType == ActionType2.NextFieldOnRoute || actionFound.ActionType == ActionType2.LastFieldOnRoute || actionFound.ActionType == ActionType2.GoToField))
                 {
                     alternativeResponse = this.GetFeaturesEndOfParallelResponse(this.Action.Features, currentFieldName);
                 }
