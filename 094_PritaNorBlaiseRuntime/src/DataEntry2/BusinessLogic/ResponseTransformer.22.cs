@@ -97,112 +97,57 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                         result = output;
                         break;
                     }
-                // The input controls share the input-control copy (reference, system texts, font,
-                // auto-enter, value-changed actions and, for bordered ones, border, corner radius
-                // and text margin); the watermark font goes by name when the source has a combined
+                // The watermark font of an input control goes by name when the source has a combined
                 // one, as the control font does.
                 case LayoutControls.ControlKind.ClassificationControl:
-                    {
-                        var output = new ClassificationControl201606();
-                        var input = control as LayoutControls.ClassificationControl;
-                        CopyTo(input, (IInputControl)output, propertyStyles);
-                        output.Watermark = input.WatermarkDefinition;
-                        CopyWatermarkFont(input, output);
-                        result = output;
-                        break;
-                    }
+                    result = ConvertInput201606(control, new ClassificationControl201606(), propertyStyles);
+                    break;
                 case LayoutControls.ControlKind.DateControl:
                     {
-                        var output = new DateControl201606();
-                        var input = control as LayoutControls.DateControl;
-                        CopyTo(input, (IInputControl)output, propertyStyles);
-                        output.Watermark = input.WatermarkDefinition;
-                        CopyWatermarkFont(input, output);
-                        output.Appearance = TypesConvert.Convert(input.Appearance.TypedValue);
+                        var output = ConvertInput201606(control, new DateControl201606(), propertyStyles);
+                        output.Appearance = TypesConvert.Convert((control as LayoutControls.DateControl).Appearance.TypedValue);
                         result = output;
                         break;
                     }
                 case LayoutControls.ControlKind.DropDownList:
                     {
-                        var output = new DropDownList201606();
+                        var output = ConvertInput201606(control, new DropDownList201606(), propertyStyles);
                         var input = control as LayoutControls.DropDownList;
-                        CopyTo(input, (IInputControl)output, propertyStyles);
-                        output.Watermark = input.WatermarkDefinition;
-                        CopyWatermarkFont(input, output);
                         output.RichTextItems = Convert201606(input.RichTextItems).ToArray();
                         output.ExcludeSpecialAnswers = input.ExcludeSpecialAnswers.TypedValue;
                         result = output;
                         break;
                     }
                 case LayoutControls.ControlKind.LookupControl:
-                    {
-                        var output = new LookupControl201606();
-                        var input = control as LayoutControls.LookupControl;
-                        CopyTo(input, (IInputControl)output, propertyStyles);
-                        output.Watermark = input.WatermarkDefinition;
-                        CopyWatermarkFont(input, output);
-                        result = output;
-                        break;
-                    }
+                    result = ConvertInput201606(control, new LookupControl201606(), propertyStyles);
+                    break;
                 case LayoutControls.ControlKind.NumberTextBox:
-                    {
-                        var output = new NumberTextBox201606();
-                        var input = control as LayoutControls.NumberTextBox;
-                        CopyTo(input, (IInputControl)output, propertyStyles);
-                        output.Watermark = input.WatermarkDefinition;
-                        CopyWatermarkFont(input, output);
-                        result = output;
-                        break;
-                    }
+                    result = ConvertInput201606(control, new NumberTextBox201606(), propertyStyles);
+                    break;
                 case LayoutControls.ControlKind.StringTextBox:
                     {
-                        var output = new StringTextBox201606();
-                        var input = control as LayoutControls.StringTextBox;
-                        CopyTo(input, (IInputControl)output, propertyStyles);
-                        output.Watermark = input.WatermarkDefinition;
-                        CopyWatermarkFont(input, output);
-                        output.PasswordChar = input.PasswordChar.TypedValue;
+                        var output = ConvertInput201606(control, new StringTextBox201606(), propertyStyles);
+                        output.PasswordChar = (control as LayoutControls.StringTextBox).PasswordChar.TypedValue;
                         result = output;
                         break;
                     }
                 case LayoutControls.ControlKind.TimeControl:
                     {
-                        var output = new TimeControl201606();
-                        var input = control as LayoutControls.TimeControl;
-                        CopyTo(input, (IInputControl)output, propertyStyles);
-                        output.Watermark = input.WatermarkDefinition;
-                        CopyWatermarkFont(input, output);
-                        output.Appearance = TypesConvert.Convert(input.Appearance.TypedValue);
+                        var output = ConvertInput201606(control, new TimeControl201606(), propertyStyles);
+                        output.Appearance = TypesConvert.Convert((control as LayoutControls.TimeControl).Appearance.TypedValue);
                         result = output;
                         break;
                     }
                 case LayoutControls.ControlKind.EnumerationTextBox:
-                    {
-                        var output = new EnumerationTextBox201606();
-                        var input = control as LayoutControls.EnumerationTextBox;
-                        CopyTo(input, (IInputControl)output, propertyStyles);
-                        output.Watermark = input.WatermarkDefinition;
-                        CopyWatermarkFont(input, output);
-                        result = output;
-                        break;
-                    }
+                    result = ConvertInput201606(control, new EnumerationTextBox201606(), propertyStyles);
+                    break;
                 case LayoutControls.ControlKind.SetTextBox:
-                    {
-                        var output = new SetTextBox201606();
-                        var input = control as LayoutControls.SetTextBox;
-                        CopyTo(input, (IInputControl)output, propertyStyles);
-                        output.Watermark = input.WatermarkDefinition;
-                        CopyWatermarkFont(input, output);
-                        result = output;
-                        break;
-                    }
+                    result = ConvertInput201606(control, new SetTextBox201606(), propertyStyles);
+                    break;
                 case LayoutControls.ControlKind.LookupTextBox:
                     {
-                        var output = new LookupTextBox201606();
+                        var output = ConvertInput201606(control, new LookupTextBox201606(), propertyStyles);
                         var input = control as LayoutControls.LookupTextBox;
-                        CopyTo(input, (IInputControl)output, propertyStyles);
-                        output.Watermark = input.WatermarkDefinition;
-                        CopyWatermarkFont(input, output);
                         output.MaximumResultCount = input.MaximumResultCount.TypedValue.Value;
                         output.ShowHeaders = input.ShowHeaders.TypedValue;
                         result = output;
@@ -210,11 +155,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                     }
                 case LayoutControls.ControlKind.NumberSlider:
                     {
-                        var output = new NumberSlider201606();
+                        var output = ConvertInput201606(control, new NumberSlider201606(), propertyStyles);
                         var input = control as LayoutControls.NumberSlider;
-                        CopyTo(input, (IInputControl)output, propertyStyles);
-                        output.Watermark = input.WatermarkDefinition;
-                        CopyWatermarkFont(input, output);
                         output.LabelInterval = input.GetLabelInterval();
                         output.Orientation = TypesConvert.Convert(input.Orientation.TypedValue);
                         output.TickPlacement = TypesConvert.Convert(input.TickPlacement.TypedValue);
@@ -537,6 +479,21 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             result.StylableProperties = propertyStyles.ToArray();
 
             return result;
+        }
+
+        /// <summary>
+        /// The part every input control shares: the input-control copy (reference, system texts,
+        /// font, auto-enter, value-changed actions and, for bordered ones, border, corner radius
+        /// and text margin), the watermark and its font.
+        /// </summary>
+        private static T ConvertInput201606<T>(LayoutControls.BaseControl control, T output, List<PropertyStyle> propertyStyles)
+            where T : BaseControl201606, IInputControl, IHasWatermark
+        {
+            var input = control as LayoutControls.WatermarkInputControl;
+            CopyTo(input, (IInputControl)output, propertyStyles);
+            output.Watermark = input.WatermarkDefinition;
+            CopyWatermarkFont(input, output);
+            return output;
         }
 
         /// <summary>
