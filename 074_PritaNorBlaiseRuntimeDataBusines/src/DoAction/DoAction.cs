@@ -324,6 +324,11 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 							integerValue = decimalObjectValue.Value;
 						}
 					}
+					else if (baseObjectValue is IntegerObjectValue)
+					{
+						// the form 092 sends integer answers in
+						integerValue = ((IntegerObjectValue)baseObjectValue).Value;
+					}
 
 					IntegerValue integerIDataValue = iDataValue as IntegerValue;
 					if ((integerIDataValue != null) && (integerValue != new decimal(-1, -1, -1, true, 0)))

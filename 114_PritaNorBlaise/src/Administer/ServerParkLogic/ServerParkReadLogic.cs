@@ -37,9 +37,10 @@ namespace PritaNor.Blaise.Administer.ServerParkLogic
             var config = CreateConfigurationFileReader();
             var deployFolder = config.GetAppSettingsValue("DeployFolder");
             string databaseName = config.GetAppSettingsValue("ServerManagerDatabase");
-            // For example, DeployFolder "C:\d" and ServerManagerDatabase "park.db" combine to
-            // "C:\d\park.db".
-            return Path.Combine(deployFolder, databaseName);
+            // The database lies in the Settings folder of DeployFolder, where 012 and the server
+            // manager (122) keep it: DeployFolder "C:\d" and ServerManagerDatabase "park.db" give
+            // "C:\d\Settings\park.db".
+            return Path.Combine(deployFolder, "Settings", databaseName);
         }
 
         public virtual IDeployManagerFactory CreateManagerFactory()
