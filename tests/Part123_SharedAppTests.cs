@@ -141,6 +141,8 @@ namespace PritaNor.Blaise.Tests.Shared.App
             finally
             {
                 AdminLogic.Instance.RemoveLocalSurvey(survey);
+                // the install pointed the configuration at the park's settings folder
+                PritaNor.Blaise.Runtime.Configuration.BusinessLogic.ConfigurationLogic.ConfigurationDataFileName = null;
             }
         }
 
