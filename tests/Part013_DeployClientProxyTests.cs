@@ -41,16 +41,13 @@ namespace PritaNor.Blaise.Tests.Administer
         [Fact]
         public void SetupTcp_CallsTheServiceOverNetTcp()
         {
-            using (var park = new ServerParkDomain(netTcp: true))
+            using (var park = new ServerParkDomain())
             {
-                park.RunClient(() =>
-                {
-                    var proxy = new DeployServiceClientProxy(NoTokens);
+                var proxy = new DeployServiceClientProxy("localhost", park.ManagementPort, NoTokens);
 
-                    proxy.SetupTcp("Blaise Administer", 1200000, 1200000);
+                proxy.SetupTcp("Blaise Administer", 1200000, 1200000);
 
-                    Assert.Equal(ServerType.Master, proxy.GetServerType());
-                });
+                Assert.Equal(ServerType.Master, proxy.GetServerType());
             }
         }
     }

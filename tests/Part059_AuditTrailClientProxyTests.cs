@@ -34,7 +34,7 @@ namespace PritaNor.Blaise.Tests.Runtime
         [Fact]
         public void ServerParkProxy_FindsTheAuditTrailServerThroughTheDeployService()
         {
-            using (var park = new ServerParkDomain(netTcp: true))
+            using (var park = new ServerParkDomain())
             {
                 park.RunClient(() =>
                 {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Runtime.Cati.ClientProxy;
 using PritaNor.Blaise.Runtime.Cati.IServiceContract;
@@ -16,24 +15,20 @@ namespace PritaNor.Blaise.Tests.Runtime
     [Collection(NetTcpLast.Name)]
     public class Part064_CatiClientProxyTests
     {
+        // The proxy finds the park's CATI server through the park's deploy service and reaches its service
+        // (066, hosted by the server park stand-in).
         [Fact]
-        public void Proxies_ReadTheVersionOfTheDataAndManagementServices()
+        public void DataProxy_ReachesTheCatiServiceOfTheServerPark()
         {
-            var version = new Dictionary<string, Func<object[], object>>
+            using (var park = new ServerParkDomain())
             {
-                { "GetVersionResponse", args => new VersionResponse { CurrentVersion = new VersionInfo { Year = 2016, Month = 6 } } }
-            };
-            int dataPort, managementPort;
-            using (ServiceHosting.Open<ICatiDataService>(ServiceStub.For<ICatiDataService>(version), ServiceNames.CatiDataAddress, out dataPort))
-            using (ServiceHosting.Open<ICatiManagementService>(ServiceStub.For<ICatiManagementService>(version), ServiceNames.CatiManagementAddress, out managementPort))
-            using (ServerParkHosting.Open("Park1", managementPort, "CATI"))
-            {
-                var tokens = new BlaiseTokens(string.Empty, string.Empty);
-                var dataProxy = new CatiDataServiceClientProxy("http", "localhost", dataPort, tokens);
-                var managementProxy = new CatiManagementServiceClientProxy("Park1", tokens);
+                park.RunClient(() =>
+                {
+                    var proxy = new CatiDataServiceClientProxy(ServerParkDomain.ParkName, new BlaiseTokens(string.Empty, string.Empty), true);
 
-                Assert.Equal(CatiServerVersion.June2016, VersionHelper.GetServerVersion(dataProxy.GetVersionResponse()));
-                Assert.Equal(CatiServerVersion.June2016, VersionHelper.GetServerVersion(managementProxy.GetVersionResponse()));
+                    Assert.Equal(PritaNor.Blaise.Shared.Util.ConfigurationManager.ExternalCommunicationPort, proxy.Port);
+                    Assert.Equal(CatiServerVersion.March2016, VersionHelper.GetServerVersion(proxy.GetVersionResponse()));
+                });
             }
         }
 

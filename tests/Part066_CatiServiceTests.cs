@@ -24,6 +24,7 @@ using PritaNor.Blaise.Runtime.Session.IServiceContract;
 using PritaNor.Blaise.Runtime.Session.ServiceContract;
 using PritaNor.Blaise.Security.DataContract.Management;
 using PritaNor.Blaise.Security.Management.IServiceContract;
+using PritaNor.Blaise.Stubs.ServerPark;
 using Xunit;
 using QuerySettings = PritaNor.Blaise.Runtime.DataContract.Cati.Actions.QuerySettings;
 using DataLayer = PritaNor.Blaise.Meta.ModelInfo.DataLayer;

@@ -17,7 +17,7 @@ namespace PritaNor.Blaise.Tests.Runtime
         [Fact]
         public void ServerParkProxy_FindsTheDataServerThroughTheDeployServiceAndReadsItsVersion()
         {
-            using (var park = new ServerParkDomain(netTcp: true))
+            using (var park = new ServerParkDomain())
             {
                 park.RunClient(() =>
                 {

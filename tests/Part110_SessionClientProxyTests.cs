@@ -15,7 +15,7 @@ namespace PritaNor.Blaise.Tests.Runtime
         [Fact]
         public void ServerParkProxy_AddsASessionAndReadsTheServerVersion()
         {
-            using (var park = new ServerParkDomain(netTcp: true))
+            using (var park = new ServerParkDomain())
             {
                 park.RunClient(() =>
                 {

@@ -15,8 +15,7 @@ namespace PritaNor.Blaise.Tests
 {
     /// <summary>
     /// The server park stand-in (stubs/ServerPark) started in a domain of its own, as a park on another machine:
-    /// its own deploy folder and free ports, the tests' other settings; the survey below is deployed to it. With
-    /// net.tcp, its deploy service also listens on a free port for 008's lookup (see RunClient).
+    /// its own deploy folder and free ports, the tests' other settings; the survey below is deployed to it.
     /// </summary>
     internal sealed class ServerParkDomain : IDisposable
     {
@@ -25,19 +24,14 @@ namespace PritaNor.Blaise.Tests
         public readonly int ExternalPort = TestPorts.Free(), ManagementPort = TestPorts.Free();
         public readonly string DeployFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         public readonly ServerPark Park;
-        private readonly int _tcpPort;
 
-        public ServerParkDomain(bool netTcp = false)
+        public ServerParkDomain()
         {
             var settings = new Dictionary<string, string>
             {
                 { "DeployFolder", DeployFolder }, { "ExternalCommunicationPort", ExternalPort.ToString() }, { "ManagementCommunicationPort", ManagementPort.ToString() },
                 { "ServerParkName", ParkName }, { "ServerParkUser", User }, { "ServerParkPassword", Password }
             };
-            if (netTcp)
-            {
-                settings["DeployTcpPort"] = (_tcpPort = TestPorts.Free()).ToString();
-            }
             AppDomain domain = CreateDomain("ServerPark", settings);
             domain.DoCallBack(SurveyPackage);
             Park = (ServerPark)domain.CreateInstanceAndUnwrap(typeof(ServerPark).Assembly.FullName, typeof(ServerPark).FullName);
@@ -45,14 +39,34 @@ namespace PritaNor.Blaise.Tests
         }
 
         /// <summary>
-        /// Runs a test's client code in a domain of its own, configured as a client machine of this park: its
-        /// ManagementCommunicationPort is the port of the park's deploy service over net.tcp (008 finds the park
-        /// there) and its ExternalCommunicationPort the park's external port. (Mono rereads no configuration while
-        /// the tests run.)
+        /// Runs a test's client code in a domain of its own, configured as a machine of this park: its
+        /// ManagementCommunicationPort and ExternalCommunicationPort are the park's, so 008 finds the park's
+        /// deploy service on this machine's management port. (Mono rereads no configuration while the tests run.)
         /// </summary>
         public void RunClient(CrossAppDomainDelegate client)
         {
-            CreateDomain("Client", new Dictionary<string, string> { { "ManagementCommunicationPort", _tcpPort.ToString() }, { "ExternalCommunicationPort", ExternalPort.ToString() } }).DoCallBack(client);
+            CreateDomain("Client", new Dictionary<string, string> { { "ManagementCommunicationPort", ManagementPort.ToString() }, { "ExternalCommunicationPort", ExternalPort.ToString() } }).DoCallBack(new ClientCall { Client = client }.Run);
+        }
+
+        /// <summary>
+        /// Reports what fails in the client's domain with an exception that crosses domains (xunit's do not).
+        /// </summary>
+        [Serializable]
+        private class ClientCall
+        {
+            public CrossAppDomainDelegate Client;
+
+            public void Run()
+            {
+                try
+                {
+                    Client();
+                }
+                catch (Exception e)
+                {
+                    throw new InvalidOperationException(e.GetType().Name + ": " + e.Message);
+                }
+            }
         }
 
         private AppDomain CreateDomain(string name, Dictionary<string, string> settings)

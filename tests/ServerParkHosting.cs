@@ -1,21 +1,26 @@
 using System;
-using System.Collections.Generic;
+using System.IO;
 using System.ServiceModel;
 using PritaNor.Blaise.Administer.DataContract.Deploy;
+using PritaNor.Blaise.Administer.Deploy.BusinessLogic;
 using PritaNor.Blaise.Administer.Deploy.IServiceContract;
 using PritaNor.Blaise.Constants;
-using PritaNor.Blaise.Runtime.DataContract.Common.State;
+using PritaNor.Blaise.Stubs.ServerPark;
 
 namespace PritaNor.Blaise.Tests
 {
     /// <summary>
-    /// The deploy service of this machine, as the server-park proxies (113) reach it: over
-    /// net.tcp on the ManagementCommunicationPort of the tests' app.config, giving one server park
-    /// whose single server holds the given roles on the given port.
+    /// The server park stand-in's deploy service on this machine, as the server-park proxies (113) reach it:
+    /// over net.tcp on the ManagementCommunicationPort of the tests' configuration, with one server park,
+    /// defined through 012 in a database of its own, whose single server holds the given roles on the given
+    /// port (services the test hosts itself).
     /// </summary>
-    internal static class ServerParkHosting
+    internal sealed class ServerParkHosting : IDisposable
     {
-        public static ServiceHost Open(string parkName, int serverPort, params string[] roles)
+        readonly string _databaseFile = ServerParkDefinitionLogic.DatabaseFile;
+        ServiceHost _host;
+
+        public static ServerParkHosting Open(string parkName, int serverPort, params string[] roles)
         {
             return Open(null, parkName, serverPort, roles);
         }
@@ -23,25 +28,30 @@ namespace PritaNor.Blaise.Tests
         /// <summary>
         /// Listening on the net.tcp port of a PortSharing on the management port.
         /// </summary>
-        public static ServiceHost Open(PortSharing sharing, string parkName, int serverPort, params string[] roles)
+        public static ServerParkHosting Open(PortSharing sharing, string parkName, int serverPort, params string[] roles)
         {
-            var park = new ServerParkDefinition201603
+            var hosting = new ServerParkHosting();
+            ServerParkDefinitionLogic.DatabaseFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "ServerManager.db");
+            new ServerParkDefinitionLogic().CreateServerParkDefinition(new ServerParkDefinition201603
             {
                 Name = parkName,
-                Servers = new[] { new ServerDefinition3 { Name = "localhost", Port = serverPort, Binding = "http", Roles = roles } }
-            };
-            var service = ServiceStub.For<IDeployService>(new Dictionary<string, Func<object[], object>>
-            {
-                { "GetVersionResponse", args => new VersionResponse { CurrentVersion = new VersionInfo { Year = 2016, Month = 3 } } },
-                { "GetServerParkDefinition201603", args => ((ServerParkDefinition201603)args[0]).Name == parkName ? park : null }
+                Location = Path.GetTempPath(),
+                MasterAddress = string.Empty,
+                Servers = new[] { new ServerDefinition3 { Name = "localhost", IPAddressV4 = string.Empty, IPAddressV6 = string.Empty, Port = serverPort, Binding = "http", Roles = roles } }
             });
-            var host = new ServiceHost(service);
-            host.Description.Behaviors.Find<ServiceBehaviorAttribute>().InstanceContextMode = InstanceContextMode.Single;
+            hosting._host = new ServiceHost(new DeployService());
+            hosting._host.Description.Behaviors.Find<ServiceBehaviorAttribute>().InstanceContextMode = InstanceContextMode.Single;
             string address = string.Format(ServiceNames.DeployAddress, "localhost", PritaNor.Blaise.Shared.Util.ConfigurationManager.ManagementCommunicationPort).Replace("http", "net.tcp");
-            host.AddServiceEndpoint(typeof(IDeployService), new NetTcpBinding(SecurityMode.None), address,
+            hosting._host.AddServiceEndpoint(typeof(IDeployService), new NetTcpBinding(SecurityMode.None), address,
                 new Uri(sharing == null ? address : string.Format(ServiceNames.DeployAddress, "localhost", sharing.NetTcpPort).Replace("http", "net.tcp")));
-            host.Open();
-            return host;
+            hosting._host.Open();
+            return hosting;
+        }
+
+        public void Dispose()
+        {
+            _host.Close();
+            ServerParkDefinitionLogic.DatabaseFile = _databaseFile;
         }
     }
 }

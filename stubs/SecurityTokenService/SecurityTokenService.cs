@@ -37,19 +37,16 @@ namespace PritaNor.Blaise.Stubs.SecurityTokenService
         public string Password { get; private set; }
 
         /// <summary>
-        /// Starts listening on localhost at the given ports with a plain basic http binding (one host for each
-        /// port: Mono's ServiceHost listens only on the port of its first http endpoint).
+        /// Starts listening on localhost at the given port with a plain basic http binding; each call adds a
+        /// port (a host of its own: Mono's ServiceHost listens only on the port of its first http endpoint).
         /// </summary>
-        public void Open(params int[] ports)
+        public void Open(int port)
         {
-            foreach (int port in ports)
-            {
-                var host = new ServiceHost(this);
-                host.AddServiceEndpoint(typeof(ISecurityTokenService), new BasicHttpBinding(BasicHttpSecurityMode.None), string.Format(ServiceNames.SecurityTokenServiceAddress, "localhost", port));
-                host.Description.Behaviors.Add(new FaultCodeBehavior());
-                host.Open();
-                _hosts.Add(host);
-            }
+            var host = new ServiceHost(this);
+            host.AddServiceEndpoint(typeof(ISecurityTokenService), new BasicHttpBinding(BasicHttpSecurityMode.None), string.Format(ServiceNames.SecurityTokenServiceAddress, "localhost", port));
+            host.Description.Behaviors.Add(new FaultCodeBehavior());
+            host.Open();
+            _hosts.Add(host);
         }
 
         public void Dispose()

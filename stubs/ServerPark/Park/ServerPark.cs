@@ -8,8 +8,7 @@
 // Settings are the app settings of the running program: DeployFolder, ServerManagerDatabase,
 // ConfigurationDatabase, ExternalCommunicationPort, ManagementCommunicationPort and ExternalBinding as the
 // project reads them, and ServerParkName, ServerParkUser and ServerParkPassword (the one user the token service
-// knows). DeployTcpPort, when set, adds the deploy service over net.tcp for 008's lookup: Mono cannot share the
-// management port between http and net.tcp, so the callers' own ManagementCommunicationPort names that port.
+// knows).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,6 +28,8 @@ using PritaNor.Blaise.Administer.Package.IServiceContract;
 using PritaNor.Blaise.Constants;
 using PritaNor.Blaise.Runtime.AuditTrail.IServiceContract;
 using PritaNor.Blaise.Runtime.AuditTrail.ServiceContract;
+using PritaNor.Blaise.Runtime.Cati.IServiceContract;
+using PritaNor.Blaise.Runtime.Cati.ServiceContract;
 using PritaNor.Blaise.Runtime.Classification.IServiceContract;
 using PritaNor.Blaise.Runtime.Classification.ServiceContract;
 using PritaNor.Blaise.Runtime.Data.IServiceContract;
@@ -52,6 +53,7 @@ namespace PritaNor.Blaise.Stubs.ServerPark
     {
         private readonly List<ServiceHostBase> _hosts = new List<ServiceHostBase>();
         private SecurityTokenService.SecurityTokenService _tokenService;
+        private PortSharing _sharing;
 
         /// <summary>
         /// The name of the park, from the setting ServerParkName.
@@ -94,27 +96,27 @@ namespace PritaNor.Blaise.Stubs.ServerPark
 
             // Each service listens where its callers look for it: the ADMIN server's services on the management
             // port, the other roles' on the external port, where the app also logs on and reads the park; the
-            // app sends a survey's data to the port it installed the survey from (the management port).
+            // app sends a survey's data to the port it installed the survey from (the management port). The
+            // management port carries http and, for 008's lookup, the deploy service over net.tcp.
+            _sharing = new PortSharing(management);
             _tokenService = new SecurityTokenService.SecurityTokenService(ConfigurationManager.AppSettings["ServerParkUser"], ConfigurationManager.AppSettings["ServerParkPassword"]);
             var deploy = new DeployService();
-            Host(deploy, typeof(IDeployService), ServiceNames.DeployAddress, external, management);
-            Host(new NotifyService(), typeof(INotifyService), ServiceNames.NotifyAddress, management);
+            Host(deploy, typeof(IDeployService), ServiceNames.DeployAddress, external, _sharing.HttpPort);
+            Host(deploy, typeof(IDeployService), ServiceNames.DeployAddress.Replace("http", "net.tcp"), new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue }, management);
+            Host(new NotifyService(), typeof(INotifyService), ServiceNames.NotifyAddress, _sharing.HttpPort);
             Host(new LoadBalancerService(), typeof(ILoadBalancerService), ServiceNames.LoadBalancerAddress.Replace("{0}", "http://{0}:{1}"), external);
-            Host(new DataService(), typeof(IDataService), ServiceNames.DataAddress, external, management);
+            Host(new DataService(), typeof(IDataService), ServiceNames.DataAddress, external, _sharing.HttpPort);
             Host(new SessionService(), typeof(ISessionService), ServiceNames.SessionAddress, external);
             Host(new AuditTrailService(), typeof(IAuditTrailService), ServiceNames.AuditTrailAddress, external);
             Host(new ResourceService(), typeof(IResourceService), ServiceNames.Resource2Address, external);
             Host(new ClassificationService(), typeof(IClassificationService), ServiceNames.ClassificationAddress, external);
             Host(new InstrumentDefinitionService(), typeof(IInstrumentDefinitionService), ServiceNames.InstrumentDefinitionAddress, external);
+            Host(new CatiDataService(), typeof(ICatiDataService), ServiceNames.CatiDataAddress, external);
             var packages = new WebServiceHost(new PackageService());
-            packages.AddServiceEndpoint(typeof(IPackageService), new WebHttpBinding(), string.Format(ServiceNames.PackageAddress, "http://localhost:" + management));
+            packages.AddServiceEndpoint(typeof(IPackageService), new WebHttpBinding(), string.Format(ServiceNames.PackageAddress, "http://localhost:" + _sharing.HttpPort));
             _hosts.Add(packages);
-            string tcpPort = ConfigurationManager.AppSettings["DeployTcpPort"];
-            if (!string.IsNullOrEmpty(tcpPort))
-            {
-                Host(deploy, typeof(IDeployService), ServiceNames.DeployAddress.Replace("http", "net.tcp"), new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue }, int.Parse(tcpPort));
-            }
-            _tokenService.Open(external, management);
+            _tokenService.Open(external);
+            _tokenService.Open(_sharing.HttpPort);
             foreach (ServiceHostBase host in _hosts)
             {
                 host.Open();
@@ -176,6 +178,7 @@ namespace PritaNor.Blaise.Stubs.ServerPark
             if (_tokenService != null)
             {
                 _tokenService.Dispose();
+                _sharing.Dispose();
                 _tokenService = null;
             }
         }
@@ -205,7 +208,15 @@ namespace PritaNor.Blaise.Stubs.ServerPark
                 behavior.InstanceContextMode = InstanceContextMode.Single;
                 behavior.ConcurrencyMode = ConcurrencyMode.Multiple;
                 behavior.IncludeExceptionDetailInFaults = true;
-                host.AddServiceEndpoint(contract, binding, string.Format(addressFormat, "localhost", port));
+                string address = string.Format(addressFormat, "localhost", port);
+                if (binding is NetTcpBinding)
+                {
+                    host.AddServiceEndpoint(contract, binding, address, new Uri(string.Format(addressFormat, "localhost", _sharing.NetTcpPort)));
+                }
+                else
+                {
+                    host.AddServiceEndpoint(contract, binding, address);
+                }
                 _hosts.Add(host);
             }
         }

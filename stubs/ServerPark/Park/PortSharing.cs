@@ -1,20 +1,17 @@
+// Stand-in for a server's port sharing (the park's hosts listen for http and net.tcp on one port; Mono's listeners
+// cannot share a port): one localhost port whose connections go on to the net.tcp or the http port behind it by
+// their first byte (a net.tcp preamble starts with 0, an http request with a letter).
 using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 
-namespace PritaNor.Blaise.Tests
+namespace PritaNor.Blaise.Stubs.ServerPark
 {
-    /// <summary>
-    /// One localhost port for a net.tcp and an http service, as a server's port sharing gives it
-    /// (Mono's listeners cannot share a port): each connection goes on to the net.tcp or the http
-    /// port behind it by its first byte (a net.tcp preamble starts with 0, an http request with a
-    /// letter).
-    /// </summary>
-    internal sealed class PortSharing : IDisposable
+    public sealed class PortSharing : IDisposable
     {
         readonly TcpListener _listener;
-        public readonly int NetTcpPort = TestPorts.Free(), HttpPort = TestPorts.Free();
+        public readonly int NetTcpPort = Free(), HttpPort = Free();
 
         public PortSharing(int port)
         {
@@ -47,6 +44,15 @@ namespace PritaNor.Blaise.Tests
         public void Dispose()
         {
             _listener.Stop();
+        }
+
+        static int Free()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
     }
 }
