@@ -32,9 +32,9 @@ namespace PritaNor.Blaise.Tests.Administer
                 asyncProxy.GetListOfInstrumentsAsync(null);
 
                 Assert.Equal(ServerType.Master, proxy.GetServerType());
-                Assert.Equal("Survey", proxy.GetListOfInstruments().Single().InstrumentName);
+                Assert.Equal("Sample", proxy.GetListOfInstruments().Single().InstrumentName);
                 Assert.True(done.WaitOne(10000));
-                Assert.Equal("Survey", instruments.Single().InstrumentName);
+                Assert.Equal("Sample", instruments.Single().InstrumentName);
             }
         }
 

@@ -20,7 +20,7 @@ namespace PritaNor.Blaise.Tests.Administer
                 proxy.GetAllPackagesAsync(null);
 
                 Assert.True(done.WaitOne(10000));
-                Assert.Equal(new[] { "Survey.bpkg" }, packages);
+                Assert.Equal(new[] { "Sample.bpkg" }, packages);
             }
         }
     }

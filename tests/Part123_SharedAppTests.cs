@@ -116,7 +116,7 @@ namespace PritaNor.Blaise.Tests.Shared.App
                 Assert.Null(loaded.Error);
                 Assert.Equal(new[] { ServerParkDomain.ParkName }, AdminLogic.ServerManager.ServerParks.Select(p => p.Name));
                 // (listed from the server: only the server gives an install date there, also for a survey this device installed)
-                Assert.Equal(new[] { "Survey" }, loaded.Surveys.Where(s => s.ServerInstallDate != default(DateTime)).Select(s => s.Name));
+                Assert.Equal(new[] { "Sample" }, loaded.Surveys.Where(s => s.ServerInstallDate != default(DateTime)).Select(s => s.Name));
             }
         }
 
@@ -126,11 +126,85 @@ namespace PritaNor.Blaise.Tests.Shared.App
             AdminLogicLoadEventArgs loaded;
             using (var park = ConnectAndLoad(out loaded))
             {
-                SurveyInfo survey = loaded.Surveys.Single(s => s.Name == "Survey");
+                SurveyInfo survey = loaded.Surveys.Single(s => s.Name == "Sample");
 
                 Assert.Null(InstallSurvey(park, survey));
                 Assert.True(File.Exists(AdminLogic.Instance.GetDataFileName(survey)));
+                AdminLogic.Instance.RemoveLocalSurvey(survey);
             }
+        }
+
+        [Fact]
+        public void UploadData_SendsTheCasesEnteredOnTheDeviceToTheParksDataFile()
+        {
+            AdminLogicLoadEventArgs loaded;
+            using (var park = ConnectAndLoad(out loaded))
+            {
+                SurveyInfo survey = loaded.Surveys.Single(s => s.Name == "Sample");
+                Assert.Null(InstallSurvey(park, survey));
+                try
+                {
+                    AdminLogic.Instance.DeleteLocalData(survey);
+                    var device = new RecordAccessor { DataFileName = AdminLogic.Instance.GetDataFileName(survey) };
+                    StoreCase(device, "'Ann'");
+                    StoreCase(device, "'Bob'");
+
+                    Assert.Equal(2, AdminLogic.Instance.UploadData(survey));
+                    Assert.Equal(new[] { "Ann", "Bob" }, Names(park.Park.GetDataFileName("Sample")));
+                }
+                finally
+                {
+                    AdminLogic.Instance.RemoveLocalSurvey(survey);
+                }
+            }
+        }
+
+        [Fact]
+        public void DownloadCases_WithARecordFilterBringsOnlyTheMatchingCasesToTheDevice()
+        {
+            AdminLogicLoadEventArgs loaded;
+            using (var park = ConnectAndLoad(out loaded))
+            {
+                SurveyInfo survey = loaded.Surveys.Single(s => s.Name == "Sample");
+                Assert.Null(InstallSurvey(park, survey));
+                try
+                {
+                    AdminLogic.Instance.DeleteLocalData(survey);
+                    var server = new RecordAccessor { DataFileName = park.Park.GetDataFileName("Sample") };
+                    StoreCase(server, "'Ann'");
+                    StoreCase(server, "'Bob'");
+                    int updated;
+
+                    // (the sample has no key, so its cases are told apart by their form id)
+                    AdminLogic.Instance.DownloadCases(survey, "[FORMID] = 2", true, out updated);
+
+                    Assert.Equal(new[] { "Bob" }, Names(AdminLogic.Instance.GetDataFileName(survey)));
+                }
+                finally
+                {
+                    AdminLogic.Instance.RemoveLocalSurvey(survey);
+                }
+            }
+        }
+
+        /// <summary>The Name answers of the sample's cases in a data file, in order.</summary>
+        static string[] Names(string dataFile)
+        {
+            var names = new List<string>();
+            using (var connection = new BlaiseConnection(dataFile))
+            {
+                connection.Open();
+                System.Data.IDbCommand command = connection.CreateCommand();
+                command.CommandText = "SELECT Name FROM Sample";
+                using (System.Data.IDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        names.Add(System.Convert.ToString(reader[0]));
+                    }
+                }
+            }
+            return names.OrderBy(name => name).ToArray();
         }
 
         [Fact]

@@ -1,25 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Xml.Linq;
-using File = System.IO.File;
-using PritaNor.Blaise.Administer.Package;
-using PritaNor.Blaise.Data.Factory;
-using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Stubs.ServerPark;
-using DataLayer = PritaNor.Blaise.Meta.ModelInfo.DataLayer;
-using M = PritaNor.Blaise.Meta.Model;
 
 namespace PritaNor.Blaise.Tests
 {
     /// <summary>
     /// The server park stand-in (stubs/ServerPark) started in a domain of its own, as a park on another machine:
-    /// its own deploy folder and free ports, the tests' other settings; the survey below is deployed to it.
+    /// its own deploy folder and free ports, the tests' other settings; the sample survey (samples/Sample.bpkg) is
+    /// deployed to it.
     /// </summary>
     internal sealed class ServerParkDomain : IDisposable
     {
-        public const string ParkName = "Park1", User = "anna", Password = "pw", SurveyId = "5d0c3b1e-2f6a-4c1b-9a57-3e2f1d4c6b01";
+        public const string ParkName = "Park1", User = "anna", Password = "pw", SurveyId = "8f3b6c2e-1d4a-4b7e-9c5f-2a6e0d9b1f47";
 
         public readonly int ExternalPort = TestPorts.Free(), ManagementPort = TestPorts.Free();
         public readonly string DeployFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
@@ -32,10 +26,8 @@ namespace PritaNor.Blaise.Tests
                 { "DeployFolder", DeployFolder }, { "ExternalCommunicationPort", ExternalPort.ToString() }, { "ManagementCommunicationPort", ManagementPort.ToString() },
                 { "ServerParkName", ParkName }, { "ServerParkUser", User }, { "ServerParkPassword", Password }
             };
-            AppDomain domain = CreateDomain("ServerPark", settings);
-            domain.DoCallBack(SurveyPackage);
-            Park = (ServerPark)domain.CreateInstanceAndUnwrap(typeof(ServerPark).Assembly.FullName, typeof(ServerPark).FullName);
-            Park.Open(Path.Combine(DeployFolder, "Packages"));
+            Park = (ServerPark)CreateDomain("ServerPark", settings).CreateInstanceAndUnwrap(typeof(ServerPark).Assembly.FullName, typeof(ServerPark).FullName);
+            Park.Open(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples"));
         }
 
         /// <summary>
@@ -90,47 +82,6 @@ namespace PritaNor.Blaise.Tests
             string configFile = Path.Combine(DeployFolder, name + ".config");
             config.Save(configFile);
             return AppDomain.CreateDomain(name, null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = configFile });
-        }
-
-        /// <summary>
-        /// A survey package built from a folder (Survey: Id, its primary key, then Name and City, over a SQLite
-        /// data file), written by the park's domain as Packages/Survey.bpkg in its deploy folder.
-        /// </summary>
-        private static void SurveyPackage()
-        {
-            string folder = Path.Combine(System.Configuration.ConfigurationManager.AppSettings["DeployFolder"], "Packages");
-            string source = Path.Combine(folder, "Survey");
-            Directory.CreateDirectory(source);
-            M.IDataModel model = M.MetaFactory.CreateDataModel();
-            model.Name = "Survey";
-            M.IStatementCollection statements = model.GetStatements(true);
-            foreach (string field in new[] { "Id", "Name", "City" })
-            {
-                ((M.IFieldDefinition)model.Definitions.Add(field, M.DefinitionStructure.Field)).BlaiseType = field == "Id" ? M.MetaFactory.CreateRangeType(1, 9999) : M.MetaFactory.CreateStringType(20);
-                ((M.IRouteStatement)statements.Add(M.StatementStructure.Route)).MainField = Name(model, field);
-            }
-            model.KeyDefinitions.Add(M.KeyStructure.Primary).FieldNames.Add(Name(model, "Id"));
-            var compressed = new MemoryStream();
-            ((IBasePreparedMetaEntity)PreparedDatamodelCreator.Convert(model)).WriteCompressedToStream(compressed);
-            var factory = new DataLayer.ManagerFactory(Path.Combine(source, "Survey.bmix"), true, true, false);
-            factory.BeginWrite();
-            factory.ModelInfoManager.WriteModelInfo(new DataLayer.ModelInfo { MetaXml = new byte[1], PreparedMetaXml = compressed.ToArray(), Version = 20 });
-            factory.CommitWrite();
-            DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(Path.Combine(source, "Survey.bmix"), Path.Combine(source, "Survey.bdbx"), Path.Combine(source, "Survey.bdix")));
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources.blrd"), Path.Combine(source, "Survey.blrd"));
-            Manifest manifest = Manifest.Construct("Survey", SurveyId).WithFiles(Directory.GetFiles(source).Select(Path.GetFileName))
-                .WithMetaFile("Survey.bmix").WithDataFile("Survey.bdix").WithResourceFile("Survey.blrd");
-            manifest.RuntimeConfiguration.InitialLayoutSetGroupName = manifest.RuntimeConfiguration.InitialDataEntrySettingsName = "Default";
-            manifest.GenerateXml().Save(Path.Combine(source, "Survey.manifest"));
-            IO.PackageFolder(Path.Combine(folder, "Survey.bpkg"), source);
-            Directory.Delete(source, true);
-        }
-
-        private static M.IAtomicNameExpression Name(M.IDataModel model, string name)
-        {
-            var result = (M.IAtomicNameExpression)model.Definitions.CreateExpression(M.ExpressionStructure.Name);
-            result.Name = name;
-            return result;
         }
 
         public string ExternalAddress { get { return "http://localhost:" + ExternalPort; } }

@@ -1734,7 +1734,11 @@ namespace PritaNor.Blaise.Data.Provider
                                         (value as IDataValue<decimal>).Value = Convert.ToInt64(item);
                                         break;
                                     default:
+                                        // A value of the item's kind, holding the item.
                                         value = DataRecordHelper.CreateValue(item);
+                                        if (value is IDataValue<decimal>) (value as IDataValue<decimal>).Value = Convert.ToDecimal(item);
+                                        else if (value is IDataValue<string>) (value as IDataValue<string>).Value = Convert.ToString(item);
+                                        else if (value is IDataValue<DateTime>) (value as IDataValue<DateTime>).Value = Convert.ToDateTime(item);
                                         break;
                                 }
                                 blaiseDataRow.Add(value);
@@ -1996,7 +2000,11 @@ namespace PritaNor.Blaise.Data.Provider
                                         value = item;
                                         break;
                                     default:
+                                        // A value of the item's kind, holding the item.
                                         value = DataRecordHelper.CreateValue(item);
+                                        if (value is IDataValue<decimal>) (value as IDataValue<decimal>).Value = Convert.ToDecimal(item);
+                                        else if (value is IDataValue<string>) (value as IDataValue<string>).Value = Convert.ToString(item);
+                                        else if (value is IDataValue<DateTime>) (value as IDataValue<DateTime>).Value = Convert.ToDateTime(item);
                                         break;
                                 }
                                 blaiseDataRow.Add(value);

@@ -51,7 +51,7 @@ namespace PritaNor.Blaise.Shared.App
                 // Stores mode is on when the first display table has a DataStream column, and it
                 // sets IncludeCollectMode on the query. If there is no display table, this call
                 // throws.
-                storesMode = connection.DataInterface.GetFirstTableByType(Data.Interface.Table.TableTypeEnum.Data).GetFirstColumnByType(Data.Shared.ColumnTypeEnum.DataStream) != null;
+                storesMode = connection.DataInterface.GetFirstTableByType(Data.Interface.Table.TableTypeEnum.FormInfo).GetFirstColumnByType(Data.Shared.ColumnTypeEnum.DataStream) != null;
 
                 // Only primary key field names go to the server as the field filter. Secondary and
                 // AutoAudit keys are not included.

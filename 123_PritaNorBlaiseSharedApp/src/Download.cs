@@ -52,7 +52,7 @@ namespace PritaNor.Blaise.Shared.App
 
                 // The record table is looked up by type. The first matching table and column are
                 // used.
-                var recordColumn = connection.DataInterface.GetFirstTableByType(PritaNor.Blaise.Data.Interface.Table.TableTypeEnum.Data).GetFirstColumnByType(ColumnTypeEnum.RecordStream);
+                var recordColumn = connection.DataInterface.GetFirstTableByType(PritaNor.Blaise.Data.Interface.Table.TableTypeEnum.FormInfo).GetFirstColumnByType(ColumnTypeEnum.RecordStream);
 
                 // A record-type column in the record table switches the query to stores mode. That
                 // mode only adds the collect mode to the columns the server returns.
@@ -147,7 +147,7 @@ namespace PritaNor.Blaise.Shared.App
                                     break;
                                 case ColumnType2.ValidationStatus:
                                     // Status value.
-                                    status = (PritaNor.Blaise.Data.Shared.ValidationStatus)Convert.ToInt32(((d as DataValueCell).Value as DecimalAnswerValue).AnswerValue.Value);
+                                    status = (PritaNor.Blaise.Data.Shared.ValidationStatus)Convert.ToInt32(((d as DataValueCell).Value as IntegerAnswerValue).AnswerValue.Value);
                                     break;
                                 case ColumnType2.DataStream:
                                     // Actual data.

@@ -214,7 +214,7 @@ namespace PritaNor.Blaise.Shared.App
                 // storesMode is true only when the first relational table has an ActiveMode
                 // column. It decides whether MODE and SAVESTATUS are selected, and so it shifts
                 // every column index after VALIDATIONSTATUS.
-                storesMode = connection.DataInterface.GetFirstTableByType(PritaNor.Blaise.Data.Interface.Table.TableTypeEnum.Data).GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.ActiveMode) != null;
+                storesMode = connection.DataInterface.GetFirstTableByType(PritaNor.Blaise.Data.Interface.Table.TableTypeEnum.FormInfo).GetFirstColumnByType(PritaNor.Blaise.Data.Shared.ColumnTypeEnum.ActiveMode) != null;
                 if (storesMode)
                 {
                     sb.Append($" [VALIDATIONSTATUS], [MODE], [SAVESTATUS], [DATASTREAM] from `{connection.DataInterface.DataModel.Name}`");
