@@ -244,6 +244,30 @@ namespace PritaNor.Blaise.Tests.Shared.App
             }
         }
 
+        // MainActivity on the park's own machine loads without connecting: a survey the park deployed in the
+        // deploy folder holds no park definitions of its own and is listed with the device's park.
+        [Fact]
+        public void AdminLogicLoad_OnTheParksMachine_ListsASurveyWithoutParkDefinitionsOfItsOwn()
+        {
+            SurveyInfo survey = InstallSample();
+            try
+            {
+                File.Delete(PritaNor.Blaise.Shared.Util.ServerConfigBase.Instance.GetServerManagerDatabaseFileName(survey.Name));
+                var done = new ManualResetEvent(false);
+                EventHandler<AdminLogicLoadEventArgs> handler = (sender, e) => done.Set();
+                AdminLogic.Instance.OnAdminLogicLoaded += handler;
+                AdminLogic.Instance.Load("localhost", 0, 0, 2, false);
+                Assert.True(done.WaitOne(30000));
+                AdminLogic.Instance.OnAdminLogicLoaded -= handler;
+
+                Assert.Equal("LocalDevelopment", AdminLogic.Instance.GetSurveyInfo(survey.Id).ServerPark);
+            }
+            finally
+            {
+                AdminLogic.Instance.RemoveLocalSurvey(survey);
+            }
+        }
+
         private static SurveyInfo InstallSample()
         {
             string package = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bpkg");

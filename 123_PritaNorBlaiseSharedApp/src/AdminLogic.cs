@@ -216,6 +216,8 @@ namespace PritaNor.Blaise.Shared.App
                     surveyInfo.Host = null; // local
 
                     ServerManagerController localServerManager = new ServerManagerController();
+                    // A survey without parks of its own (deployed here by a park on this machine) keeps the device's.
+                    localServerManager.ServerParks = ServerManager.ServerParks;
                     localServerManager.LoadLocalServerParkDefinitions(surveyInfo.Name);
                     IServerParkDefinition serverparkmeta = localServerManager.GetServerParkDefinition(instrument.ServerParkName);
                     
