@@ -21,34 +21,30 @@ namespace PritaNor.Blaise.Tests.Administer
         [Fact]
         public void Proxies_ListTheInstrumentsAndReadTheServerType()
         {
-            using (var park = new ServerParkDomain())
-            {
-                var proxy = new DeployServiceClientProxy("localhost", park.ManagementPort, NoTokens);
-                var asyncProxy = new DeployServiceClientSuperProxy(new BasicHttpBinding(), string.Format(ServiceNames.DeployAddress, "localhost", park.ManagementPort), NoTokens);
-                var done = new ManualResetEvent(false);
-                InstrumentMeta[] instruments = null;
-                asyncProxy.GetListOfInstrumentsCompleted += (sender, e) => { instruments = e.Instruments; done.Set(); };
+            ServerParkDomain park = ServerParkDomain.Started;
+            var proxy = new DeployServiceClientProxy("localhost", park.ManagementPort, NoTokens);
+            var asyncProxy = new DeployServiceClientSuperProxy(new BasicHttpBinding(), string.Format(ServiceNames.DeployAddress, "localhost", park.ManagementPort), NoTokens);
+            var done = new ManualResetEvent(false);
+            InstrumentMeta[] instruments = null;
+            asyncProxy.GetListOfInstrumentsCompleted += (sender, e) => { instruments = e.Instruments; done.Set(); };
 
-                asyncProxy.GetListOfInstrumentsAsync(null);
+            asyncProxy.GetListOfInstrumentsAsync(null);
 
-                Assert.Equal(ServerType.Master, proxy.GetServerType());
-                Assert.Equal("Sample", proxy.GetListOfInstruments().Single().InstrumentName);
-                Assert.True(done.WaitOne(10000));
-                Assert.Equal("Sample", instruments.Single().InstrumentName);
-            }
+            Assert.Equal(ServerType.Master, proxy.GetServerType());
+            Assert.Equal("Sample", proxy.GetListOfInstruments().Single().InstrumentName);
+            Assert.True(done.WaitOne(10000));
+            Assert.Equal("Sample", instruments.Single().InstrumentName);
         }
 
         [Fact]
         public void SetupTcp_CallsTheServiceOverNetTcp()
         {
-            using (var park = new ServerParkDomain())
-            {
-                var proxy = new DeployServiceClientProxy("localhost", park.ManagementPort, NoTokens);
+            ServerParkDomain park = ServerParkDomain.Started;
+            var proxy = new DeployServiceClientProxy("localhost", park.ManagementPort, NoTokens);
 
-                proxy.SetupTcp("Blaise Administer", 1200000, 1200000);
+            proxy.SetupTcp("Blaise Administer", 1200000, 1200000);
 
-                Assert.Equal(ServerType.Master, proxy.GetServerType());
-            }
+            Assert.Equal(ServerType.Master, proxy.GetServerType());
         }
     }
 }

@@ -10,18 +10,16 @@ namespace PritaNor.Blaise.Tests.Administer
         [Fact]
         public void AsyncProxy_ListsThePackagesOverRest()
         {
-            using (var park = new ServerParkDomain())
-            {
-                var proxy = new PackageServiceClientProxy(new WebHttpBinding(), "http://localhost:" + park.ManagementPort);
-                var done = new ManualResetEvent(false);
-                string[] packages = null;
-                proxy.GetAllPackagesCompleted += (sender, e) => { packages = e.Result; done.Set(); };
+            ServerParkDomain park = ServerParkDomain.Started;
+            var proxy = new PackageServiceClientProxy(new WebHttpBinding(), "http://localhost:" + park.ManagementPort);
+            var done = new ManualResetEvent(false);
+            string[] packages = null;
+            proxy.GetAllPackagesCompleted += (sender, e) => { packages = e.Result; done.Set(); };
 
-                proxy.GetAllPackagesAsync(null);
+            proxy.GetAllPackagesAsync(null);
 
-                Assert.True(done.WaitOne(10000));
-                Assert.Equal(new[] { "Sample.bpkg" }, packages);
-            }
+            Assert.True(done.WaitOne(10000));
+            Assert.Equal(new[] { "Sample.bpkg" }, packages);
         }
     }
 }

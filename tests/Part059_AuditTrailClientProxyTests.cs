@@ -15,36 +15,32 @@ namespace PritaNor.Blaise.Tests.Runtime
         [Fact]
         public void AsyncProxy_StoresTheKeyValueAndReportsItsCompletion()
         {
-            using (var park = new ServerParkDomain())
-            {
-                var tokens = new BlaiseTokens(string.Empty, string.Empty);
-                var asyncProxy = new AuditTrailServiceClientProxyAsync(new BasicHttpBinding(),
-                    new EndpointAddress(string.Format(ServiceNames.AuditTrailAddress, "localhost", park.ExternalPort)), tokens);
-                var done = new ManualResetEvent(false);
-                Exception error = new Exception("not completed");
-                asyncProxy.SpecifyKeyValueCompleted += (sender, e) => { error = e.Error; done.Set(); };
+            ServerParkDomain park = ServerParkDomain.Started;
+            var tokens = new BlaiseTokens(string.Empty, string.Empty);
+            var asyncProxy = new AuditTrailServiceClientProxyAsync(new BasicHttpBinding(),
+                new EndpointAddress(string.Format(ServiceNames.AuditTrailAddress, "localhost", park.ExternalPort)), tokens);
+            var done = new ManualResetEvent(false);
+            Exception error = new Exception("not completed");
+            asyncProxy.SpecifyKeyValueCompleted += (sender, e) => { error = e.Error; done.Set(); };
 
-                asyncProxy.SpecifyKeyValueAsync(Guid.NewGuid(), Guid.NewGuid(), "3003");
+            asyncProxy.SpecifyKeyValueAsync(Guid.NewGuid(), Guid.NewGuid(), "3003");
 
-                Assert.True(done.WaitOne(10000));
-                Assert.Null(error);
-            }
+            Assert.True(done.WaitOne(10000));
+            Assert.Null(error);
         }
 
         [Fact]
         public void ServerParkProxy_FindsTheAuditTrailServerThroughTheDeployService()
         {
-            using (var park = new ServerParkDomain())
+            ServerParkDomain park = ServerParkDomain.Started;
+            park.RunClient(() =>
             {
-                park.RunClient(() =>
-                {
-                    var proxy = new AuditTrailServiceServerParkClientProxy(ServerParkDomain.ParkName, new BlaiseTokens(string.Empty, string.Empty));
+                var proxy = new AuditTrailServiceServerParkClientProxy(ServerParkDomain.ParkName, new BlaiseTokens(string.Empty, string.Empty));
 
-                    proxy.SpecifyKeyValue201606(Guid.NewGuid(), Guid.NewGuid(), "2002");
+                proxy.SpecifyKeyValue201606(Guid.NewGuid(), Guid.NewGuid(), "2002");
 
-                    Assert.Equal(PritaNor.Blaise.Shared.Util.ConfigurationManager.ExternalCommunicationPort, proxy.Port);
-                });
-            }
+                Assert.Equal(PritaNor.Blaise.Shared.Util.ConfigurationManager.ExternalCommunicationPort, proxy.Port);
+            });
         }
     }
 }

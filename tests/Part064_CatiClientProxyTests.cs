@@ -20,16 +20,14 @@ namespace PritaNor.Blaise.Tests.Runtime
         [Fact]
         public void DataProxy_ReachesTheCatiServiceOfTheServerPark()
         {
-            using (var park = new ServerParkDomain())
+            ServerParkDomain park = ServerParkDomain.Started;
+            park.RunClient(() =>
             {
-                park.RunClient(() =>
-                {
-                    var proxy = new CatiDataServiceClientProxy(ServerParkDomain.ParkName, new BlaiseTokens(string.Empty, string.Empty), true);
+                var proxy = new CatiDataServiceClientProxy(ServerParkDomain.ParkName, new BlaiseTokens(string.Empty, string.Empty), true);
 
-                    Assert.Equal(PritaNor.Blaise.Shared.Util.ConfigurationManager.ExternalCommunicationPort, proxy.Port);
-                    Assert.Equal(CatiServerVersion.March2016, VersionHelper.GetServerVersion(proxy.GetVersionResponse()));
-                });
-            }
+                Assert.Equal(PritaNor.Blaise.Shared.Util.ConfigurationManager.ExternalCommunicationPort, proxy.Port);
+                Assert.Equal(CatiServerVersion.March2016, VersionHelper.GetServerVersion(proxy.GetVersionResponse()));
+            });
         }
 
         [Fact]

@@ -17,16 +17,14 @@ namespace PritaNor.Blaise.Tests.Runtime
         [Fact]
         public void ServerParkProxy_FindsTheDataServerThroughTheDeployServiceAndReadsItsVersion()
         {
-            using (var park = new ServerParkDomain())
+            ServerParkDomain park = ServerParkDomain.Started;
+            park.RunClient(() =>
             {
-                park.RunClient(() =>
-                {
-                    var proxy = new DataServiceServerParkClientProxy(ServerParkDomain.ParkName, new BlaiseTokens(string.Empty, string.Empty));
+                var proxy = new DataServiceServerParkClientProxy(ServerParkDomain.ParkName, new BlaiseTokens(string.Empty, string.Empty));
 
-                    Assert.Equal(PritaNor.Blaise.Shared.Util.ConfigurationManager.ExternalCommunicationPort, proxy.Port);
-                    Assert.Equal(DataServerVersion.June20126, VersionHelper.GetServerVersion(proxy.GetVersionResponse()));
-                });
-            }
+                Assert.Equal(PritaNor.Blaise.Shared.Util.ConfigurationManager.ExternalCommunicationPort, proxy.Port);
+                Assert.Equal(DataServerVersion.June20126, VersionHelper.GetServerVersion(proxy.GetVersionResponse()));
+            });
         }
 
         [Theory]

@@ -15,16 +15,14 @@ namespace PritaNor.Blaise.Tests.Runtime
         [Fact]
         public void ServerParkProxy_AddsASessionAndReadsTheServerVersion()
         {
-            using (var park = new ServerParkDomain())
+            ServerParkDomain park = ServerParkDomain.Started;
+            park.RunClient(() =>
             {
-                park.RunClient(() =>
-                {
-                    var proxy = new SessionServiceServerParkClientProxy(ServerParkDomain.ParkName, new BlaiseTokens(string.Empty, string.Empty));
+                var proxy = new SessionServiceServerParkClientProxy(ServerParkDomain.ParkName, new BlaiseTokens(string.Empty, string.Empty));
 
-                    Assert.NotEqual(Guid.Empty, proxy.AddSession(ServerParkDomain.SurveyId, "1001"));
-                    Assert.Equal(SessionServerVersion.March2016, VersionHelper.GetServerVersion(proxy.GetVersionResponse()));
-                });
-            }
+                Assert.NotEqual(Guid.Empty, proxy.AddSession(ServerParkDomain.SurveyId, "1001"));
+                Assert.Equal(SessionServerVersion.March2016, VersionHelper.GetServerVersion(proxy.GetVersionResponse()));
+            });
         }
 
         [Theory]

@@ -46,14 +46,12 @@ namespace PritaNor.Blaise.Tests.ServerManager
         [Fact]
         public void ConnectLogsOnAtTheTokenServiceAndAsksTheDeployServiceForItsVersion()
         {
-            using (var park = new ServerParkDomain())
-            {
-                var manager = new ServerManagerImplementation();
+            ServerParkDomain park = ServerParkDomain.Started;
+            var manager = new ServerManagerImplementation();
 
-                Assert.Equal(ConnectionResult.Failure, manager.Connect("localhost", park.ManagementPort, ServerParkDomain.User, Secure("wrong"), false, false, false));
-                Assert.Equal(ConnectionResult.Success, manager.Connect("localhost", park.ManagementPort, ServerParkDomain.User, Secure(ServerParkDomain.Password), false, false, false));
-                Assert.Equal(SupportVersion.March201603, manager.DeployVersion);
-            }
+            Assert.Equal(ConnectionResult.Failure, manager.Connect("localhost", park.ManagementPort, ServerParkDomain.User, Secure("wrong"), false, false, false));
+            Assert.Equal(ConnectionResult.Success, manager.Connect("localhost", park.ManagementPort, ServerParkDomain.User, Secure(ServerParkDomain.Password), false, false, false));
+            Assert.Equal(SupportVersion.March201603, manager.DeployVersion);
         }
     }
 }

@@ -57,7 +57,7 @@ namespace PritaNor.Blaise.Tests.Shared.App
         /// </summary>
         static ServerParkDomain ConnectAndLoad(out AdminLogicLoadEventArgs loaded)
         {
-            var park = new ServerParkDomain();
+            ServerParkDomain park = ServerParkDomain.Started;
             Assert.Equal(ConnectionResult.Success, AdminLogic.ServerManager.Connect("http", "localhost", park.ExternalPort, ServerParkDomain.User, Secure(ServerParkDomain.Password)));
             var done = new ManualResetEvent(false);
             AdminLogicLoadEventArgs result = null;
@@ -103,59 +103,54 @@ namespace PritaNor.Blaise.Tests.Shared.App
         public void ConnectAndLoad_LogsOnAtTheParkAndListsItsSurveys()
         {
             AdminLogicLoadEventArgs loaded;
-            using (var park = ConnectAndLoad(out loaded))
-            {
-                var trace = new StringWriter();
-                var listener = new TextWriterTraceListener(trace);
-                Trace.Listeners.Add(listener);
-                ConnectionResult refused = AdminLogic.ServerManager.Connect("http", "localhost", park.ExternalPort, ServerParkDomain.User, Secure("wrong"));
-                Trace.Listeners.Remove(listener);
+            ServerParkDomain park = ConnectAndLoad(out loaded);
+            var trace = new StringWriter();
+            var listener = new TextWriterTraceListener(trace);
+            Trace.Listeners.Add(listener);
+            ConnectionResult refused = AdminLogic.ServerManager.Connect("http", "localhost", park.ExternalPort, ServerParkDomain.User, Secure("wrong"));
+            Trace.Listeners.Remove(listener);
 
-                Assert.Equal(ConnectionResult.Failure, refused);
-                Assert.Contains("Invalid username/password combination", trace.ToString());
-                Assert.Null(loaded.Error);
-                Assert.Equal(new[] { ServerParkDomain.ParkName }, AdminLogic.ServerManager.ServerParks.Select(p => p.Name));
-                // (listed from the server: only the server gives an install date there, also for a survey this device installed)
-                Assert.Equal(new[] { "Sample" }, loaded.Surveys.Where(s => s.ServerInstallDate != default(DateTime)).Select(s => s.Name));
-            }
+            Assert.Equal(ConnectionResult.Failure, refused);
+            Assert.Contains("Invalid username/password combination", trace.ToString());
+            Assert.Null(loaded.Error);
+            Assert.Equal(new[] { ServerParkDomain.ParkName }, AdminLogic.ServerManager.ServerParks.Select(p => p.Name));
+            // (listed from the server: only the server gives an install date there, also for a survey this device installed)
+            Assert.Equal(new[] { "Sample" }, loaded.Surveys.Where(s => s.ServerInstallDate != default(DateTime)).Select(s => s.Name));
         }
 
         [Fact]
         public void InstallSurvey_DownloadsThePackageFromTheParkAndInstallsIt()
         {
             AdminLogicLoadEventArgs loaded;
-            using (var park = ConnectAndLoad(out loaded))
-            {
-                SurveyInfo survey = loaded.Surveys.Single(s => s.Name == "Sample");
+            ServerParkDomain park = ConnectAndLoad(out loaded);
+            SurveyInfo survey = loaded.Surveys.Single(s => s.Name == "Sample");
 
-                Assert.Null(InstallSurvey(park, survey));
-                Assert.True(File.Exists(AdminLogic.Instance.GetDataFileName(survey)));
-                AdminLogic.Instance.RemoveLocalSurvey(survey);
-            }
+            Assert.Null(InstallSurvey(park, survey));
+            Assert.True(File.Exists(AdminLogic.Instance.GetDataFileName(survey)));
+            AdminLogic.Instance.RemoveLocalSurvey(survey);
         }
 
         [Fact]
         public void UploadData_SendsTheCasesEnteredOnTheDeviceToTheParksDataFile()
         {
             AdminLogicLoadEventArgs loaded;
-            using (var park = ConnectAndLoad(out loaded))
+            ServerParkDomain park = ConnectAndLoad(out loaded);
+            SurveyInfo survey = loaded.Surveys.Single(s => s.Name == "Sample");
+            Assert.Null(InstallSurvey(park, survey));
+            try
             {
-                SurveyInfo survey = loaded.Surveys.Single(s => s.Name == "Sample");
-                Assert.Null(InstallSurvey(park, survey));
-                try
-                {
-                    AdminLogic.Instance.DeleteLocalData(survey);
-                    var device = new RecordAccessor { DataFileName = AdminLogic.Instance.GetDataFileName(survey) };
-                    StoreCase(device, "'Ann'");
-                    StoreCase(device, "'Bob'");
+                AdminLogic.Instance.DeleteLocalData(survey);
+                var device = new RecordAccessor { DataFileName = AdminLogic.Instance.GetDataFileName(survey) };
+                string ann = "Ann " + Guid.NewGuid().ToString("N"), bob = "Bob " + Guid.NewGuid().ToString("N");
+                StoreCase(device, "'" + ann + "'");
+                StoreCase(device, "'" + bob + "'");
 
-                    Assert.Equal(2, AdminLogic.Instance.UploadData(survey));
-                    Assert.Equal(new[] { "Ann", "Bob" }, Names(park.Park.GetDataFileName("Sample")));
-                }
-                finally
-                {
-                    AdminLogic.Instance.RemoveLocalSurvey(survey);
-                }
+                Assert.Equal(2, AdminLogic.Instance.UploadData(survey));
+                Assert.Subset(new HashSet<string>(Names(park.Park.GetDataFileName("Sample"))), new HashSet<string> { ann, bob });
+            }
+            finally
+            {
+                AdminLogic.Instance.RemoveLocalSurvey(survey);
             }
         }
 
@@ -163,27 +158,25 @@ namespace PritaNor.Blaise.Tests.Shared.App
         public void DownloadCases_WithARecordFilterBringsOnlyTheMatchingCasesToTheDevice()
         {
             AdminLogicLoadEventArgs loaded;
-            using (var park = ConnectAndLoad(out loaded))
+            ServerParkDomain park = ConnectAndLoad(out loaded);
+            SurveyInfo survey = loaded.Surveys.Single(s => s.Name == "Sample");
+            Assert.Null(InstallSurvey(park, survey));
+            try
             {
-                SurveyInfo survey = loaded.Surveys.Single(s => s.Name == "Sample");
-                Assert.Null(InstallSurvey(park, survey));
-                try
-                {
-                    AdminLogic.Instance.DeleteLocalData(survey);
-                    var server = new RecordAccessor { DataFileName = park.Park.GetDataFileName("Sample") };
-                    StoreCase(server, "'Ann'");
-                    StoreCase(server, "'Bob'");
-                    int updated;
+                AdminLogic.Instance.DeleteLocalData(survey);
+                var server = new RecordAccessor { DataFileName = park.Park.GetDataFileName("Sample") };
+                StoreCase(server, "'Ann'");
+                int bob = StoreCase(server, "'Bob'");
+                int updated;
 
-                    // (the sample has no key, so its cases are told apart by their form id)
-                    AdminLogic.Instance.DownloadCases(survey, "[FORMID] = 2", true, out updated);
+                // (the sample has no key, so its cases are told apart by their form id)
+                AdminLogic.Instance.DownloadCases(survey, "[FORMID] = " + bob, true, out updated);
 
-                    Assert.Equal(new[] { "Bob" }, Names(AdminLogic.Instance.GetDataFileName(survey)));
-                }
-                finally
-                {
-                    AdminLogic.Instance.RemoveLocalSurvey(survey);
-                }
+                Assert.Equal(new[] { "Bob" }, Names(AdminLogic.Instance.GetDataFileName(survey)));
+            }
+            finally
+            {
+                AdminLogic.Instance.RemoveLocalSurvey(survey);
             }
         }
 

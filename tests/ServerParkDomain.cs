@@ -11,7 +11,7 @@ namespace PritaNor.Blaise.Tests
     /// its own deploy folder and free ports, the tests' other settings; the sample survey (samples/Sample.bpkg) is
     /// deployed to it.
     /// </summary>
-    internal sealed class ServerParkDomain : IDisposable
+    internal sealed class ServerParkDomain
     {
         public const string ParkName = "Park1", User = "anna", Password = "pw", SurveyId = "8f3b6c2e-1d4a-4b7e-9c5f-2a6e0d9b1f47";
 
@@ -19,7 +19,15 @@ namespace PritaNor.Blaise.Tests
         public readonly string DeployFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         public readonly ServerPark Park;
 
-        public ServerParkDomain()
+        static readonly Lazy<ServerParkDomain> _started = new Lazy<ServerParkDomain>(() => new ServerParkDomain());
+
+        /// <summary>
+        /// The park of this test run: one, started on first use, as building the data entry service's host takes
+        /// a domain many seconds.
+        /// </summary>
+        public static ServerParkDomain Started { get { return _started.Value; } }
+
+        private ServerParkDomain()
         {
             var settings = new Dictionary<string, string>
             {
@@ -85,15 +93,5 @@ namespace PritaNor.Blaise.Tests
         }
 
         public string ExternalAddress { get { return "http://localhost:" + ExternalPort; } }
-
-        /// <summary>
-        /// The park's hosts close; its domain stays, as Mono crashes when a domain whose WCF hosts have run is
-        /// unloaded.
-        /// </summary>
-        public void Dispose()
-        {
-            Park.Dispose();
-            Directory.Delete(DeployFolder, true);
-        }
     }
 }

@@ -402,7 +402,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
         manager = CreateManager(serverDefinitions, serverPark, Tokens);
 
         // check server version of DataEntry
-        if (manager != null && DataEntryLogic.GetVersionInfo(manager.DataEntryEndPoint) == DataEntryLogic.ServerVersion.NotSupported)
+        if (manager != null && DataEntryLogic.GetVersionInfo(manager.DataEntryEndPoint) == DataEntryLogic.ServerVersion.Unknown)
         {
           logicCreated = true; // We use the flag to defer NotifyGetServerParkCompleted to the VersionResponseCompleted        
           DataEntryLogic logic = manager.CreateDataEntryLogic();

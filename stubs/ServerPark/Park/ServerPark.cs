@@ -35,6 +35,8 @@ using PritaNor.Blaise.Runtime.Classification.ServiceContract;
 using PritaNor.Blaise.Runtime.Data.IServiceContract;
 using PritaNor.Blaise.Runtime.Data.ServiceContract;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
+using PritaNor.Blaise.Runtime.DataEntry2.IServiceContract;
+using PritaNor.Blaise.Runtime.DataEntry2.ServiceContract;
 using PritaNor.Blaise.Runtime.InstrumentDefinition.IServiceContract;
 using PritaNor.Blaise.Runtime.InstrumentDefinition.ServiceContract;
 using PritaNor.Blaise.Runtime.Resource.IServiceContract;
@@ -112,6 +114,7 @@ namespace PritaNor.Blaise.Stubs.ServerPark
             Host(new ClassificationService(), typeof(IClassificationService), ServiceNames.ClassificationAddress, external);
             Host(new InstrumentDefinitionService(), typeof(IInstrumentDefinitionService), ServiceNames.InstrumentDefinitionAddress, external);
             Host(new CatiDataService(), typeof(ICatiDataService), ServiceNames.CatiDataAddress, external);
+            Host(new DataEntryService(), typeof(IDataEntryService), ServiceNames.DataEntry2Address, external);
             var packages = new WebServiceHost(new PackageService());
             packages.AddServiceEndpoint(typeof(IPackageService), new WebHttpBinding(), string.Format(ServiceNames.PackageAddress, "http://localhost:" + _sharing.HttpPort));
             _hosts.Add(packages);
