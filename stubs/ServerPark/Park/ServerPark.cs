@@ -15,7 +15,6 @@ using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using System.ServiceModel.Description;
 using System.ServiceModel.Web;
 using PritaNor.Blaise.Administer.DataContract.Deploy;
 using PritaNor.Blaise.Administer.Deploy.BusinessLogic;
@@ -45,7 +44,6 @@ using PritaNor.Blaise.Runtime.Session.IServiceContract;
 using PritaNor.Blaise.Runtime.Session.ServiceContract;
 using PritaNor.Blaise.ServerManagerComponent;
 using PritaNor.Blaise.Shared.ServiceModelEx;
-using PritaNor.Blaise.Stubs.SecurityTokenService;
 using ConfigurationManager = PritaNor.Blaise.Shared.Util.ConfigurationManager;
 using File = System.IO.File;
 
@@ -181,8 +179,8 @@ namespace PritaNor.Blaise.Stubs.ServerPark
             if (_tokenService != null)
             {
                 _tokenService.Dispose();
-                _sharing.Dispose();
                 _tokenService = null;
+                _sharing.Dispose();
             }
         }
 
@@ -212,6 +210,7 @@ namespace PritaNor.Blaise.Stubs.ServerPark
                 behavior.ConcurrencyMode = ConcurrencyMode.Multiple;
                 behavior.IncludeExceptionDetailInFaults = true;
                 string address = string.Format(addressFormat, "localhost", port);
+                // net.tcp listens behind the management port's sharing
                 if (binding is NetTcpBinding)
                 {
                     host.AddServiceEndpoint(contract, binding, address, new Uri(string.Format(addressFormat, "localhost", _sharing.NetTcpPort)));
