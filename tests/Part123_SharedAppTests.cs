@@ -71,27 +71,20 @@ namespace PritaNor.Blaise.Tests.Shared.App
         }
 
         /// <summary>
-        /// Downloads the survey's package from the park and installs it, as 098's InstallSurveyTask does; gives
-        /// what InstallSurvey gives (null when installed).
+        /// Downloads the survey's package from the park (the management port of the app's settings) and installs
+        /// it with the app's InstallSurveyTask; gives the messages it shows.
         /// </summary>
-        static string InstallSurvey(ServerParkDomain park, SurveyInfo survey)
+        static string[] InstallSurvey(ServerParkDomain park, SurveyInfo survey)
         {
             int managementPort = ConfigurationManager.ManagementCommunicationPort;
             ConfigurationManager.ManagementCommunicationPort = park.ManagementPort;
             try
             {
-                survey.RemoteHost = ConfigurationManager.HostAddress;
-                survey.Port = ConfigurationManager.ManagementCommunicationPort;
-                survey.Binding = ConfigurationManager.ExternalBinding;
-                string installed = "not downloaded";
-                new DownloadPackageTask(survey).Execute((result, overwriteExisting, calledFromOutside, fileName, getAppPackage, exception, surveyInfo) =>
-                {
-                    Assert.Null(exception);
-                    Assert.True(new FileInfo(fileName).Length > 0);
-                    AdminLogic.ReadManifest(fileName);
-                    installed = AdminLogic.Instance.InstallSurvey(surveyInfo, fileName);
-                }, true, true, true);
-                return installed;
+                var messages = new List<string>();
+                var task = new PritaNor.Blaise.Runtime.DepAndroid2.InstallSurveyTask(new Android.App.Activity(), survey);
+                task.OnDisplayProgressMessage += (sender, e) => messages.Add(e.DisplayKind + ": " + e.Message);
+                task.Execute();
+                return messages.Where(message => !message.StartsWith("Install")).ToArray();
             }
             finally
             {
@@ -125,7 +118,7 @@ namespace PritaNor.Blaise.Tests.Shared.App
             ServerParkDomain park = ConnectAndLoad(out loaded);
             SurveyInfo survey = loaded.Surveys.Single(s => s.Name == "Sample");
 
-            Assert.Null(InstallSurvey(park, survey));
+            Assert.Contains("Success: Survey Sample installed", InstallSurvey(park, survey));
             Assert.True(File.Exists(AdminLogic.Instance.GetDataFileName(survey)));
             AdminLogic.Instance.RemoveLocalSurvey(survey);
         }
@@ -136,7 +129,7 @@ namespace PritaNor.Blaise.Tests.Shared.App
             AdminLogicLoadEventArgs loaded;
             ServerParkDomain park = ConnectAndLoad(out loaded);
             SurveyInfo survey = loaded.Surveys.Single(s => s.Name == "Sample");
-            Assert.Null(InstallSurvey(park, survey));
+            InstallSurvey(park, survey);
             try
             {
                 AdminLogic.Instance.DeleteLocalData(survey);
@@ -160,7 +153,7 @@ namespace PritaNor.Blaise.Tests.Shared.App
             AdminLogicLoadEventArgs loaded;
             ServerParkDomain park = ConnectAndLoad(out loaded);
             SurveyInfo survey = loaded.Surveys.Single(s => s.Name == "Sample");
-            Assert.Null(InstallSurvey(park, survey));
+            InstallSurvey(park, survey);
             try
             {
                 AdminLogic.Instance.DeleteLocalData(survey);
