@@ -96,7 +96,7 @@ namespace PritaNor.Blaise.Tests.Runtime.DepAndroid2
             ((IDataField)record.GetField("Age")).Value.Assign(age);
             var data = new MemoryStream();
             record.WriteCompressedData(data);
-            accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, new IFieldData[0], null);
+            accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, record.Keys.First().Fields, null);
         }
 
         [Fact]
@@ -125,7 +125,7 @@ namespace PritaNor.Blaise.Tests.Runtime.DepAndroid2
         }
 
         [Fact]
-        public void Browse_ShowsTheStoredCaseInTheGrid()
+        public void Browse_ShowsTheStoredCaseInTheGrid_EditShowsItsAnswers_DeleteEmptiesTheGrid()
         {
             StoreCase("'Ann'", "33");
             Start();
@@ -134,6 +134,9 @@ namespace PritaNor.Blaise.Tests.Runtime.DepAndroid2
 
             Assert.Contains("grid: Name | Age | Employed | Occupation", browser);
             Assert.Contains("row: Ann | 33 |  | ", browser);
+            Assert.Contains("How old are you?\n  [33]", Do("tap Ann", "tap Edit", "show").Replace("\r", ""));
+            Assert.DoesNotContain("row: ", Do("back", "tap Ann", "tap Delete", "tap Yes", "show"));
+            Assert.Equal(0, AdminLogic.GetLocalDataCount(_survey));
         }
 
         [Fact]

@@ -162,7 +162,7 @@ namespace PritaNor.Blaise.Tests.Shared.App
                 int bob = StoreCase(server, "'Bob'");
                 int updated;
 
-                // (the sample has no key, so its cases are told apart by their form id)
+                // (the case picked by its form id)
                 AdminLogic.Instance.DownloadCases(survey, "[FORMID] = " + bob, true, out updated);
 
                 Assert.Equal(new[] { "Bob" }, Names(AdminLogic.Instance.GetDataFileName(survey)));
@@ -350,7 +350,7 @@ namespace PritaNor.Blaise.Tests.Shared.App
             }
             var data = new MemoryStream();
             record.WriteCompressedData(data);
-            return accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, new IFieldData[0], null);
+            return accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, record.Keys.First().Fields, null);
         }
 
         [Theory]

@@ -1066,11 +1066,15 @@ namespace PritaNor.Blaise.Data.Provider
                                 this._groupByPotentials.Add(identifier);
                                 columnInfo = new ColumnInfo();
                                 columnInfo.ColumnName = text;
-                                if (bestColumn.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.DataRow)
+                                // A field's own column (028 creates it as BlaiseFieldColumn, a key
+                                // field's as QuestionName) names its field; a key field's is the
+                                // row's KeyValue column, as the download (123) and the case browser
+                                // (098) read the key from it.
+                                if (bestColumn.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.BlaiseFieldColumn || bestColumn.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.QuestionName)
                                 {
                                     columnInfo.FieldName = name;
                                 }
-                                columnInfo.ColumnType = bestColumn.ColumnType;
+                                columnInfo.ColumnType = bestColumn.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.QuestionName ? PritaNor.Blaise.Data.Shared.ColumnTypeEnum.KeyValue : bestColumn.ColumnType;
                                 // schemaTable is null when called for a trigram index or a delete;
                                 // then only the select list is built.
                                 if (schemaTable != null)

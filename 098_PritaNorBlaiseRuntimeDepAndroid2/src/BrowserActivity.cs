@@ -293,10 +293,10 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                 {
                     if (field != null)
                     {
-                        columnInfo = schemaTable.GetColumnInfoForField(field.FullName, ColumnTypeEnum.BlaiseFieldColumn) as ColumnInfo;
+                        columnInfo = schemaTable.GetColumnInfoForField(field.FullName, ColumnTypeEnum.KeyValue) as ColumnInfo;
                         if (columnInfo != null)
                         {
-                            var dataColumn = dr[schemaTable.GetColumnIndex(field.FullName, ColumnTypeEnum.BlaiseFieldColumn, columnInfo.FunctionType)];
+                            var dataColumn = dr[schemaTable.GetColumnIndex(field.FullName, ColumnTypeEnum.KeyValue, columnInfo.FunctionType)];
                             if (dataColumn != null)
                             {
                                 if (!string.IsNullOrEmpty(keyValueBuilder.ToString()))

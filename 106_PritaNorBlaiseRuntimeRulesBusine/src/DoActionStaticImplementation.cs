@@ -222,9 +222,9 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 
             IUpdateField updateField = iUpdateRecord.UpdateFields.GetUpdateField(fieldData.BasicFieldDefinition.Name);
 
-            // A primary key field that is not yet answered is never overwritten; once answered, or
-            // for any non-key field, the incoming answer replaces the value.
-            if (updateField.Value.AnswerStatus == Data.DataValues.AnswerStatus.Response || !updateField.IsPrimaryKeyField)
+            // A primary key field keeps the answer it has (as 104's untyped assignment does); an
+            // empty one, or any non-key field, takes the incoming answer.
+            if (updateField.Value.AnswerStatus == Data.DataValues.AnswerStatus.Empty || !updateField.IsPrimaryKeyField)
             {
                 this.FillUpdateField(updateField, fieldData.Answer);
             }
@@ -274,7 +274,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
             
             // A field that is not an update field has no key flag, so it is always filled; the key
             // rule only protects update fields.
-            if (iFieldData.Value.AnswerStatus == Data.DataValues.AnswerStatus.Response || updateField == null || !updateField.IsPrimaryKeyField)
+            if (iFieldData.Value.AnswerStatus == Data.DataValues.AnswerStatus.Empty || updateField == null || !updateField.IsPrimaryKeyField)
             {
                 this.FillUpdateField(iFieldData, fieldData.Answer);
             }

@@ -65,9 +65,9 @@ namespace PritaNor.Blaise.Runtime.Routing.Parallels
             if (index >= 0)
                 {
                 int i = 0;
-                // Skips leading fields still marked ValueNotAsked; with fields 0..2 all asked and
-                // current 1, i stops at 0 and field 0 is returned.
-                while ((i <= index) && GetRouteField(i).Value.AnswerStatus == AnswerStatus.Empty) { i++; }
+                // Skips leading fields that are asked (hold an answer); with fields 0..2 all asked and
+                // current 1, i stops at 2 and field 2 is returned.
+                while ((i <= index) && GetRouteField(i).Value.AnswerStatus != AnswerStatus.Empty) { i++; }
                 // i past index means every field up to current was skipped, so the field after
                 // current, if any, comes next.
                 if (i > index)

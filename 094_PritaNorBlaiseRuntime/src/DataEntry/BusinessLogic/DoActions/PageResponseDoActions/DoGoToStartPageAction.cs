@@ -125,7 +125,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
         /// Starts the interview: the client is checked, the state is filled from the instrument
         /// definition, login and settings are checked, and the response gets the start page. With
         /// key values a rules session is started for the key, which resumes a saved session or
-        /// loads or creates the record; without them the start parallel opens at its start field.
+        /// loads or creates the record; without them the session's parallel opens at its start field.
         /// sessionStateId names the session whose server variables move to the new session.
         /// </summary>
         internal void ExecuteAction(IPageResponse response, string sessionStateId)
@@ -165,8 +165,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
             }
 
             // A rules session is started for the key values, or, without them, for a new form
-            // that gets the start fields. A start parallel named by the client wins over the one of
-            // the settings.
+            // that gets the start fields. A start parallel named by the client wins over the one the
+            // session opens (a keyed datamodel's key parallel PRIMARY, where the key is entered).
             string parallelName = string.IsNullOrEmpty(Action.StartParallelName) ? null : Action.StartParallelName;
             bool hasKeyValues = Action.KeyValues != null && Action.KeyValues.Any();
             var startSessionAction = new KeyValueResponseAction201606
@@ -183,7 +183,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
             {
                 if (keyValueResponse.GetResult().IsSucceeded && !keyValueResponse.SessionDataObtained)
                 {
-                    interviewState.RuleSessionId = keyValueResponse.RulesState.RuleSessionId;
+                    FillStateFromRulesState(interviewState, keyValueResponse.RulesState);
                 }
                 FillKeyValueDeterminedResponse(interviewState, keyValueResponse, response, Action.StartFields, Action.AssignMode,
                     parallelName, hasIntroPage, sessionStateId, Action.Features);
@@ -196,7 +196,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
             }
             FillStateFromRulesState(interviewState, keyValueResponse.RulesState);
             MoveServerVariables(sessionStateId, interviewState.RuleSessionId);
-            FillStartParallelResponse(interviewState, parallelName ?? dataEntrySettings.StartParallelName, dataEntrySettings.StartFieldAction,
+            FillStartParallelResponse(interviewState, parallelName ?? interviewState.ParallelName, dataEntrySettings.StartFieldAction,
                 null, null, PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine.FormStatus.Unknown, null, response, hasIntroPage, UseDirectAccess);
             if (hasIntroPage)
             {
