@@ -1967,6 +1967,7 @@ namespace PritaNor.Blaise.Layout.Resource.DataLayer
 		public List<ResourceMedium> LoadMedia(int versionNumber, MediumType mediumType, string resourceSetName="")
         {
             List<ResourceMedium> result = new List<ResourceMedium>();
+            if (ResourceMedia.GetTableName(mediumType) == "") return result; // "" is no table: Internet, Other, Screen and the presentation media store none
 
             try
             {
