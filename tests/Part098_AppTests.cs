@@ -105,7 +105,7 @@ namespace PritaNor.Blaise.Tests.Runtime.DepAndroid2
             Assert.Contains("item: Sample / Installed on", Start());
         }
 
-        // The route of the sample: Name, Age (0..120), Employed, and Occupation when employed; then the end page.
+        // The route of the sample: Name (its key), Age (0..120, the check 15 or older), Employed, and Occupation when employed; then the end page.
         [Fact]
         public void LongTapOnTheSurvey_RunsTheInterviewPageByPageAndReturnsToTheList()
         {
@@ -116,6 +116,7 @@ namespace PritaNor.Blaise.Tests.Runtime.DepAndroid2
             string outOfRange = Do("type 200", "tap Next", "show");
             Assert.Contains("Enter a numeric value between 0 and 120", outOfRange);
             Assert.Contains("How old are you?", outOfRange);
+            Assert.Contains("How old are you?\n  Respondents must be 15 years or older.", Do("type 12", "tap Next", "show").Replace("\r", ""));
             Assert.Contains("( ) Yes", Do("type 33", "tap Next", "show"));
             Assert.Contains("What is your occupation?", Do("tap Yes", "tap Next", "show"));
             Assert.Contains("The interview is complete", Do("type Baker", "tap Next", "show"));
