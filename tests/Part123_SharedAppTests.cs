@@ -111,6 +111,23 @@ namespace PritaNor.Blaise.Tests.Shared.App
             Assert.Equal(new[] { "Sample" }, loaded.Surveys.Where(s => s.ServerInstallDate != default(DateTime)).Select(s => s.Name));
         }
 
+        // The app logs on again when it reloads (after Remove survey): the list call of the earlier load is not
+        // repeated, since its answer reached an AdminLogic cleared for the new load and ended the app.
+        [Fact]
+        public void ConnectAgain_DoesNotRepeatTheEarlierLoadsListCall()
+        {
+            AdminLogicLoadEventArgs loaded;
+            ServerParkDomain park = ConnectAndLoad(out loaded);
+            var listedAgain = new ManualResetEvent(false);
+            EventHandler<AdminLogicLoadEventArgs> handler = (sender, e) => listedAgain.Set();
+            AdminLogic.Instance.OnAdminLogicLoaded += handler;
+            Assert.Equal(ConnectionResult.Success, AdminLogic.ServerManager.Connect("http", "localhost", park.ExternalPort, ServerParkDomain.User, Secure(ServerParkDomain.Password)));
+            bool repeated = listedAgain.WaitOne(3000);
+            AdminLogic.Instance.OnAdminLogicLoaded -= handler;
+
+            Assert.False(repeated);
+        }
+
         [Fact]
         public void InstallSurvey_DownloadsThePackageFromTheParkAndInstallsIt()
         {

@@ -266,6 +266,8 @@ namespace PritaNor.Blaise.ServerManagerComponent
                 // Check response
                 if (tokens.AccessToken != null)
                 {
+                    // A new log-on: the retries of calls made with the earlier tokens (and this manager's earlier subscription) are dropped
+                    BlaiseTokens.Current.DetachEventHandlers();
                     // Store in BlaiseTokens instance
                     BlaiseTokens.Current.UpdateTokens(tokens.AccessToken, tokens.RefreshToken);
 

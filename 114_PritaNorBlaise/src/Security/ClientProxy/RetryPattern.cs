@@ -6,7 +6,7 @@ namespace PritaNor.Blaise.Security.ClientProxy
 {
     /// <summary>
     /// Runs a proxy call once and runs it again with a freshly created proxy each time the tokens
-    /// change.
+    /// change, until a new log-on (ServerManagerImplementation) detaches the retry.
     /// </summary>
     public static class RetryPattern
     {
