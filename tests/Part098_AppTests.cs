@@ -159,7 +159,7 @@ namespace PritaNor.Blaise.Tests.Runtime.DepAndroid2
             StoreCase("'Ann'", "33");
             Start();
 
-            Do("tap Sample", "tap Delete survey data", "tap Delete survey data confirm ok");
+            Do("tap Sample", "tap Delete survey data", "tap Delete");
 
             Assert.Equal(0, AdminLogic.GetLocalDataCount(_survey));
         }
@@ -169,7 +169,7 @@ namespace PritaNor.Blaise.Tests.Runtime.DepAndroid2
         {
             Start();
 
-            string list = Do("tap Sample", "tap Remove survey", "tap Delete button", "show");
+            string list = Do("tap Sample", "tap Remove survey", "tap Remove", "show");
 
             Assert.DoesNotContain("item: Sample", list);
         }
