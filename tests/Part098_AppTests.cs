@@ -125,6 +125,18 @@ namespace PritaNor.Blaise.Tests.Runtime.DepAndroid2
             Assert.Equal(1, AdminLogic.GetLocalDataCount(_survey));
         }
 
+        // Back from an interview restarts the list, which lets the finished interview go, so a second one starts.
+        [Fact]
+        public void TwoInterviewsInOneSession_AreBothStored()
+        {
+            Start();
+            Do("longtap Sample", "type Ann", "tap Next", "type 33", "tap Next", "tap No", "tap Next", "back");
+
+            Assert.Contains("What is your name?", Do("longtap Sample", "show"));
+            Do("type Bob", "tap Next", "type 34", "tap Next", "tap No", "tap Next", "back");
+            Assert.Equal(2, AdminLogic.GetLocalDataCount(_survey));
+        }
+
         [Fact]
         public void Browse_ShowsTheStoredCaseInTheGrid_EditShowsItsAnswers_DeleteEmptiesTheGrid()
         {
@@ -138,6 +150,17 @@ namespace PritaNor.Blaise.Tests.Runtime.DepAndroid2
             Assert.Contains("How old are you?\n  [33]", Do("tap Ann", "tap Edit", "show").Replace("\r", ""));
             Assert.DoesNotContain("row: ", Do("back", "tap Ann", "tap Delete", "tap Yes", "show"));
             Assert.Equal(0, AdminLogic.GetLocalDataCount(_survey));
+        }
+
+        // Back from the interview restarts the browser, which loads its grid again.
+        [Fact]
+        public void Browse_AfterEdit_TheGridShowsTheNewAnswer()
+        {
+            StoreCase("'Ann'", "33");
+            Start();
+            Do("tap Sample", "tap Browse instrument", "tap Ann", "tap Edit", "type 44", "tap Next", "tap No", "tap Next");
+
+            Assert.Contains("row: Ann | 44 | 2 | ", Do("back", "show"));
         }
 
         [Fact]

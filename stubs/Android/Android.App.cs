@@ -37,8 +37,9 @@ namespace Android.App
     }
 
     /// <summary>
-    /// An activity: Launch runs OnCreate, OnStart, OnPostCreate and OnResume; Finish runs OnPause, OnStop and
-    /// OnDestroy and hands the result to the activity that started it for a result.
+    /// An activity: Launch runs OnCreate, OnStart, OnPostCreate and OnResume, and pauses and stops the activity it
+    /// covers; Finish runs OnPause, OnStop (unless it is stopped) and OnDestroy, hands the result to the activity that
+    /// started it for a result, and the activity below it comes back to the top: OnRestart, OnStart and OnResume.
     /// </summary>
     public class Activity : ContextThemeWrapper
     {
@@ -47,6 +48,7 @@ namespace Android.App
         private int _requestCode = -1;
         private Result _resultCode = Result.Canceled;
         private Intent _resultData;
+        private bool _stopped;
         private Window _window;
         private MenuInflater _menuInflater;
 
@@ -55,6 +57,8 @@ namespace Android.App
 
         /// <summary>Activities that are started and not yet finished, oldest first.</summary>
         public static List<Activity> Running { get; } = new List<Activity>();
+
+        private static Activity Top { get { return Running.Count > 0 ? Running[Running.Count - 1] : null; } }
 
         public Intent Intent { get; set; }
         public bool IsFinishing { get; private set; }
@@ -74,12 +78,17 @@ namespace Android.App
         /// <summary>The activity that started this one for a result; null when it was not started for one.</summary>
         public ComponentName CallingActivity { get { return _caller != null && _requestCode >= 0 ? new ComponentName(_caller, _caller.GetType()) : null; } }
 
-        /// <summary>Starts this activity for an intent, as Android does when the intent names its class.</summary>
+        /// <summary>
+        /// Starts this activity for an intent, as Android does when the intent names its class: the activity on top is
+        /// paused first and stopped once this one shows.
+        /// </summary>
         public void Launch(Intent intent, Activity caller, int requestCode = -1)
         {
             Intent = intent;
             _caller = caller;
             _requestCode = requestCode;
+            Activity covered = Top != null && !Top.IsFinishing ? Top : null;
+            covered?.OnPause();
             Running.Add(this);
             OnCreate(null);
             if (IsFinishing)
@@ -89,9 +98,15 @@ namespace Android.App
             OnStart();
             OnPostCreate(null);
             OnResume();
+            if (covered != null && !covered.IsFinishing)
+            {
+                covered._stopped = true;
+                covered.OnStop();
+            }
         }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
+        protected virtual void OnRestart() { }
         protected virtual void OnStart() { }
         protected virtual void OnPostCreate(Bundle savedInstanceState) { }
         public virtual void OnPostCreate(Bundle savedInstanceState, PersistableBundle persistentState) { }
@@ -150,14 +165,44 @@ namespace Android.App
                 return;
             }
             IsFinishing = true;
-            OnPause();
-            OnStop();
+            End();
+        }
+
+        /// <summary>Finishes this activity and those below it, top first, as the task ends: none of them comes back.</summary>
+        public void FinishAffinity()
+        {
+            List<Activity> task = Running.GetRange(0, Running.IndexOf(this) + 1).FindAll(a => !a.IsFinishing);
+            task.ForEach(a => a.IsFinishing = true);
+            task.Reverse();
+            task.ForEach(a => a.End());
+        }
+
+        /// <summary>Pauses, stops and destroys this activity; when it was on top, the one below comes back to the top.</summary>
+        private void End()
+        {
+            bool top = Top == this;
+            if (!_stopped)
+            {
+                OnPause();
+                OnStop();
+            }
             OnDestroy();
             IsDestroyed = true;
             Running.Remove(this);
+            Activity below = top && Top != null && !Top.IsFinishing ? Top : null;
+            if (below != null && below._stopped)
+            {
+                below._stopped = false;
+                below.OnRestart();
+                below.OnStart();
+            }
             if (_caller != null && _requestCode >= 0)
             {
                 _caller.OnActivityResult(_requestCode, _resultCode, _resultData);
+            }
+            if (below != null && Top == below)
+            {
+                below.OnResume();
             }
         }
 

@@ -80,7 +80,7 @@ namespace PritaNor.Blaise.AppLauncher
             return true;
         }
 
-        /// <summary>Ends the app as Android does when its process goes: every running activity finishes, top first.</summary>
+        /// <summary>Ends the app as Android does when its process goes: every running activity finishes, top first, and none comes back.</summary>
         public static void Stop()
         {
             if (DialogShown)
@@ -89,7 +89,7 @@ namespace PritaNor.Blaise.AppLauncher
             }
             for (Activity top = Activity.Running.LastOrDefault(); top != null; top = Activity.Running.LastOrDefault())
             {
-                top.Finish();
+                top.FinishAffinity();
             }
         }
 
@@ -221,7 +221,8 @@ namespace PritaNor.Blaise.AppLauncher
             View byId = id == null ? null : (DialogShown ? Dialog.Current.FindViewById(id.Value) : null) ?? top?.FindViewById(id.Value);
             if (byId != null)
             {
-                return longTap ? byId.PerformLongClick() : byId.PerformClick();
+                // A tap on a text field gives it the focus, which handles the tap.
+                return longTap ? byId.PerformLongClick() : (byId is EditText && byId.RequestFocus()) | byId.PerformClick();
             }
             var alert = DialogShown ? Dialog.Current as AlertDialog : null;
             Button button = alert == null ? null : new[] { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral }
