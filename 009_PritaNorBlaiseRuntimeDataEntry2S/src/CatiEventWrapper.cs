@@ -38,10 +38,12 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ServerEvents
 			{
 				using (XmlReader xmlReader = XmlReader.Create(reader))
 				{
-					// Handlers are added on every call, so a serializer that is passed in and
-					// reused collects one more empty handler each time.
-					serializer.UnknownAttribute += (s, e) => { }; //XmlAttributes added in the future are not fatal
-					serializer.UnknownElement += (s, e) => { }; //XmlElements added in the future are not fatal
+					// Handlers are removed before being added, so a serializer that is passed in and
+					// reused keeps a single empty handler of each kind.
+					serializer.UnknownAttribute -= IgnoreUnknownAttribute;
+					serializer.UnknownAttribute += IgnoreUnknownAttribute; //XmlAttributes added in the future are not fatal
+					serializer.UnknownElement -= IgnoreUnknownElement;
+					serializer.UnknownElement += IgnoreUnknownElement; //XmlElements added in the future are not fatal
 
 					// CanDeserialize checks only the root element, so malformed content further in
 					// can still throw from Deserialize.
@@ -55,6 +57,14 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ServerEvents
 					return null;
 				}
 			}
+		}
+
+		private static void IgnoreUnknownAttribute(object sender, XmlAttributeEventArgs e)
+		{
+		}
+
+		private static void IgnoreUnknownElement(object sender, XmlElementEventArgs e)
+		{
 		}
 
 		/// <summary>

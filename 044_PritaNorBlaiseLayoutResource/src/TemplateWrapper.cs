@@ -325,9 +325,12 @@ namespace PritaNor.Blaise.Layout.Resource
                 using (var xtr = XmlReader.Create(textReader))
                 {
                     // Empty handlers let unknown attributes and elements be skipped instead of
-                    // failing the whole template.
-                    serializer.UnknownAttribute += (s, e) => { };
-                    serializer.UnknownElement += (s, e) => { };
+                    // failing the whole template. They are removed before being added, so a
+                    // serializer that is passed in and reused keeps one of each.
+                    serializer.UnknownAttribute -= IgnoreUnknownAttribute;
+                    serializer.UnknownAttribute += IgnoreUnknownAttribute;
+                    serializer.UnknownElement -= IgnoreUnknownElement;
+                    serializer.UnknownElement += IgnoreUnknownElement;
                     try
                     {
                         var template = ((TemplateWrapper)serializer.Deserialize(xtr)).Template;
@@ -359,6 +362,14 @@ namespace PritaNor.Blaise.Layout.Resource
             defaultTemplate.Xml = FormatXml(xml);
             defaultTemplate.ErrorMessage = msg;
             return defaultTemplate;
+        }
+
+        private static void IgnoreUnknownAttribute(object sender, XmlAttributeEventArgs e)
+        {
+        }
+
+        private static void IgnoreUnknownElement(object sender, XmlElementEventArgs e)
+        {
         }
 
         /// <summary>

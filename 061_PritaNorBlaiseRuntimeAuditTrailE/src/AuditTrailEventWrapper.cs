@@ -54,10 +54,12 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.Events
             {
                 using (XmlReader reader = XmlReader.Create(sr))
                 {
-                    // Handlers are added on every call, so a shared serializer collects one more
-                    // empty handler each time it is used.
-                    serializer.UnknownAttribute += (s, e) => { };
-                    serializer.UnknownElement += (s, e) => { };
+                    // Handlers are removed before being added, so a shared serializer keeps a
+                    // single empty handler of each kind.
+                    serializer.UnknownAttribute -= IgnoreUnknownAttribute;
+                    serializer.UnknownAttribute += IgnoreUnknownAttribute;
+                    serializer.UnknownElement -= IgnoreUnknownElement;
+                    serializer.UnknownElement += IgnoreUnknownElement;
                     // When the root element is not AuditTrailEventWrapper, null is returned
                     // instead of throwing.
                     if (serializer.CanDeserialize(reader))
@@ -71,6 +73,14 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.Events
                     }
                 }
             }
+        }
+
+        private static void IgnoreUnknownAttribute(object sender, XmlAttributeEventArgs e)
+        {
+        }
+
+        private static void IgnoreUnknownElement(object sender, XmlElementEventArgs e)
+        {
         }
 
         /// <summary>
