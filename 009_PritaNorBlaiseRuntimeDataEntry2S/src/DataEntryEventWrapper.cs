@@ -37,19 +37,29 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ServerEvents
 			{
 				using (XmlReader xmlReader = XmlReader.Create(reader))
 				{
-					// Every call adds another handler to the same serializer when one is passed in
-					// and reused.
-					serializer.UnknownAttribute += (s, e) => { }; //XmlAttributes added in the future are not fatal
-					serializer.UnknownElement += (s, e) => { }; //XmlElements added in the future are not fatal
+					// The handlers are removed again after each call, so a reused serializer
+					// does not collect them.
+					XmlAttributeEventHandler onUnknownAttribute = (s, e) => { };
+					XmlElementEventHandler onUnknownElement = (s, e) => { };
+					serializer.UnknownAttribute += onUnknownAttribute; //XmlAttributes added in the future are not fatal
+					serializer.UnknownElement += onUnknownElement; //XmlElements added in the future are not fatal
 
-					// CanDeserialize checks only the root name. Invalid content inside the root
-					// can still throw.
-					if (serializer.CanDeserialize(xmlReader))
+					try
 					{
-						return ((DataEntryEventWrapper)serializer.Deserialize(xmlReader)).DataEntryEvent;
-					}
+						// CanDeserialize checks only the root name. Invalid content inside the root
+						// can still throw.
+						if (serializer.CanDeserialize(xmlReader))
+						{
+							return ((DataEntryEventWrapper)serializer.Deserialize(xmlReader)).DataEntryEvent;
+						}
 
-					return null;
+						return null;
+					}
+					finally
+					{
+						serializer.UnknownAttribute -= onUnknownAttribute;
+						serializer.UnknownElement -= onUnknownElement;
+					}
 				}
 			}
 		}
