@@ -80,12 +80,16 @@ namespace PritaNor.Blaise.Administer.DataContract.Deploy
             {
                 return string.Format("http://[{0}]:{1}/{2}", ExternalName, Port, location);
             }
+            if (!string.IsNullOrWhiteSpace(ExternalName))
+            {
+                return string.Format("http://{0}:{1}/{2}", ExternalName, Port, location);
+            }
             return string.Format("http://{0}:{1}/{2}", Name, Port, location);
         }
 
         /// <summary>
-        /// ServerName prefers ExternalName, but the address host follows the rule in
-        /// CreateExternalWCFAddress, so the two can differ.
+        /// ServerName prefers ExternalName, as the address host in CreateExternalWCFAddress
+        /// does.
         /// </summary>
         public EndPointInfo CreateEndPointInfo(string path, string roleName)
         {
