@@ -99,12 +99,12 @@ namespace PritaNor.Blaise.Administer.DataContract.Deploy
                 binding = Binding;
             }
             // Only an ExternalName that equals the IPv6 address is bracketed and used as the host;
-            // otherwise Name is used.
+            // otherwise ExternalName is used, or Name when ExternalName is blank.
             if (!string.IsNullOrWhiteSpace(ExternalName) && ExternalName == IPAddressV6)
             {
                 return string.Format("{3}://[{0}]:{1}/{2}", ExternalName, Port, location, binding);
             }
-            return string.Format("{3}://{0}:{1}/{2}", Name, Port, location, binding);
+            return string.Format("{3}://{0}:{1}/{2}", string.IsNullOrWhiteSpace(ExternalName) ? Name : ExternalName, Port, location, binding);
         }
 
         /// <summary>
