@@ -1457,7 +1457,7 @@ namespace PritaNor.Blaise.Administer.Deploy.BusinessLogic
                       // external port
                       Trace.TraceWarning("Machine [{1}] in serverpark [{0}] needs to update [{4}] from binding [{2}] to [{3}]", park.Name, server.Name, server.Binding, externalbinding, role);
                       BlaiseServerParkTrace.TraceInformation("VerifyAndCorrectBindings: Machine [{1}] in serverpark [{0}] needs to update [{4}] from binding [{2}] to [{3}]", park.Name, server.Name, server.Binding, externalbinding, role);
-                      UpdateRolesBinding(externalbinding, NewListOfServers, server, "DATAENTRY", "RESOURCE", "AUDITTRAIL", "DATA", "SESSION");
+                      UpdateRolesBinding(externalbinding, NewListOfServers, server, "DATAENTRY", "RESOURCE", "AUDITTRAIL", "DATA", "SESSION", "CATI");
                       dataentrychanged = true;
                       server.Status = "Binding mismatch";
                       // mark park as we need to update the communication port
