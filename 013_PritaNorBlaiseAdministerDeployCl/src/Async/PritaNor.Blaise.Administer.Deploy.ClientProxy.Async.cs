@@ -10,6 +10,7 @@ namespace PritaNor.Blaise.Administer.Deploy.ClientProxy.Async {
         }
         public PritaNor.Blaise.Administer.DataContract.Deploy.ServerParkDefinition2[] AllServerParkDefinitions {
             get {
+                base.RaiseExceptionIfNecessary();
                 if ((this.results == null)) {
                     return null;
                 }
@@ -27,6 +28,7 @@ namespace PritaNor.Blaise.Administer.Deploy.ClientProxy.Async {
         }
         public PritaNor.Blaise.Administer.DataContract.Deploy.InstrumentMeta[] Instruments {
             get {
+                base.RaiseExceptionIfNecessary();
                 if ((this.results == null)) {
                     return null;
                 }
