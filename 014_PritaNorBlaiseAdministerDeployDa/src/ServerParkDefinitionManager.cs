@@ -412,11 +412,12 @@ namespace PritaNor.Blaise.Administer.Deploy.DataLayer
 
                 // Masteraddress is added as not null, so a default is needed for existing rows.
                 // That default is the MasterAddress setting, with single quotes doubled so the
-                // value stays a valid SQL literal. If the setting is missing, no column is added
-                // here.
+                // value stays a valid SQL literal. If the setting is missing, the default is
+                // empty.
                 if (!CheckColumnInTable(tableName, "Masteraddress", schema))
                 {
                     var master = connection.ServerManagerDatabase().GetSetting(MasterAddressKey);
+                    if (master == null) master = new Setting { Key = MasterAddressKey, Value = string.Empty };
                     if (master != null)
                     {
                         using (var cmd = connection.CreateCommand())
@@ -440,20 +441,16 @@ namespace PritaNor.Blaise.Administer.Deploy.DataLayer
                     }
                     CreateParkTable(connection);
 
-                    var insert = connection.CommandBuilder.CreateInsert();
-                    insert.SelectStatement = connection.CommandBuilder.CreateSelect();
-                    insert.SelectStatement.From.Add("Park_old");
-                    insert.SelectStatement.Select.Add("Id").
-                        Add("Name").
-                        Add("Masteraddress").
-                        Add("Loadbalancer");
-                    insert.TableName = "Park";
-
-                    connection.ExecuteNonQuery(insert, false);
+                    using (var cmd = connection.CreateCommand())
+                    {
+                        cmd.CommandText = "INSERT INTO [Park] (Id, Name, Masteraddress, Loadbalancer, RunMode, IsPublic, SessionMode, AuditTrailMode, DeleteDataAfterUpload, SyncDataWhenConnected, SyncSurveysWhenConnected) " +
+                            "SELECT Id, Name, Masteraddress, Loadbalancer, 0, 1, 1, 1, 0, 0, 0 FROM [Park_old]";
+                        connection.ExecuteNonQuery(cmd, false);
+                    }
 
                     var selectLocation = connection.CommandBuilder.CreateSelect();
                     selectLocation.From.Add("Park_old");
-                    selectLocation.Select.Add("Location").AddTop(1);
+                    selectLocation.Select.Add("Location");
 
                     var location = (string)connection.ExecuteScalar(selectLocation, false);
                     var insertRoot = connection.CommandBuilder.CreateInsert();
@@ -468,6 +465,8 @@ namespace PritaNor.Blaise.Administer.Deploy.DataLayer
                     drop.ObjectName = "Park_old";
 
                     connection.ExecuteNonQuery(drop, false);
+
+                    schema = connection.GetSchema(PritaNor.Blaise.Data.DAL.ConnectionBase.SchemaTypeEnum.Columns, null);
                 }
                 // Each added flag column has a not-null default, so parks that already exist get
                 // the same values the Map fallbacks use: RunMode 0, IsPublic 1, SessionMode 1,
