@@ -95,9 +95,9 @@ namespace PritaNor.Blaise.Administer.Package
 
             foreach (var directory in Directory.GetDirectories(sourceFolder))
             {
-                // GetFileNameWithoutExtension drops anything from the last dot, so a folder "a.b"
-                // is stored in the archive as "a".
-                var nextDirectory = Path.GetFileNameWithoutExtension(directory);
+                // GetFileName keeps the whole folder name, so a folder "a.b" is stored in the
+                // archive as "a.b".
+                var nextDirectory = Path.GetFileName(directory);
                 // Builds nested names without doubling the separator: the root "\\" plus "sub"
                 // gives "\\sub", then "\\sub" plus "\\deep" gives "\\sub\\deep".
                 if (relativeFolder != "\\")
@@ -1180,12 +1180,11 @@ namespace PritaNor.Blaise.Administer.Package
                 // add all files and the manifest to the package file
                 var extractedFiles = Directory.EnumerateFiles(workingFolder, "*.*", SearchOption.AllDirectories).ToArray();
 
-                Dictionary<string, string> files = new Dictionary<string, string>();
+                Dictionary<string, string> files = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
                 foreach (var extractedFile in extractedFiles)
                 {
-                    // Keys keep the folder but lower-case the file name. Lookups below use the
-                    // manifest name as given, so a name with capitals finds no key and throws
-                    // KeyNotFoundException.
+                    // Keys keep the folder but lower-case the file name. Keys are compared
+                    // ignoring case, so lookups below by the manifest name as given still match.
                     files.Add(
                         Path.Combine(Path.GetDirectoryName(extractedFile), Path.GetFileName(extractedFile).ToLower()),
                         extractedFile);
