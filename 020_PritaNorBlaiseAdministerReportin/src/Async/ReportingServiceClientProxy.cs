@@ -135,11 +135,13 @@ namespace PritaNor.Blaise.Administer.Reporting.ClientProxy.Async
                 onDataReportingCompletedDelegate = OnGetVersionResponseCompleted;
             }
 
-            // The handler is added and never removed, so each call that passes one adds another
-            // subscription and every later completion fires all of them.
+            // The handler removes itself when it runs, so it sees one completion and does not
+            // pile up across calls.
             if (eventHandler != null)
             {
-                GetVersionResponseCompleted += eventHandler;
+                EventHandler<GetVersionResponseCompletedEventArgs> once = null;
+                once = (sender, e) => { GetVersionResponseCompleted -= once; eventHandler(sender, e); };
+                GetVersionResponseCompleted += once;
             }
 
             // No input values: OnBeginGetVersionResponse ignores inValues.
@@ -225,10 +227,12 @@ namespace PritaNor.Blaise.Administer.Reporting.ClientProxy.Async
                 onReportingInfoCompletedDelegate = OnGetReportingInfoForSurveyCompleted;
             }
 
-            // As with the version call, handlers add up across calls.
+            // As with the version call, the handler runs for one completion only.
             if (eventHandler != null)
             {
-                GetReportingInfoForSurveyCompleted += eventHandler;
+                EventHandler<GetReportingInfoForSurveyCompletedEventArgs> once = null;
+                once = (sender, e) => { GetReportingInfoForSurveyCompleted -= once; eventHandler(sender, e); };
+                GetReportingInfoForSurveyCompleted += once;
             }
 
             // The array order here must match the indexes read in

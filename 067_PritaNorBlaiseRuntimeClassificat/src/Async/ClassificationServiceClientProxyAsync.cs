@@ -143,7 +143,10 @@ namespace PritaNor.Blaise.Runtime.Classification.ClientProxy.Async
 
             if (eventHandler != null)
             {
-                GetChildItemsCompleted += eventHandler;
+                // The handler removes itself when it runs, so it does not pile up across calls.
+                EventHandler<GetClassificationItemsCompletedEventArgs> once = null;
+                once = (sender, e) => { GetChildItemsCompleted -= once; eventHandler(sender, e); };
+                GetChildItemsCompleted += once;
             }
 
             Execute(onBeginClassificationCallDelegate
@@ -260,7 +263,10 @@ namespace PritaNor.Blaise.Runtime.Classification.ClientProxy.Async
 
             if (eventHandler != null)
             {
-                GetAncestorItemsCompleted += eventHandler;
+                // The handler removes itself when it runs, so it does not pile up across calls.
+                EventHandler<GetClassificationItemsCompletedEventArgs> once = null;
+                once = (sender, e) => { GetAncestorItemsCompleted -= once; eventHandler(sender, e); };
+                GetAncestorItemsCompleted += once;
             }
 
             Execute(onBeginClassificationCallDelegate

@@ -681,8 +681,8 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy.Async
 
 		/// <summary>
 		/// If eventHandler is not null, it is added to GetVersionResponseCompleted before the call
-		/// starts. It stays subscribed afterwards, and any handlers already attached are raised as
-		/// well.
+		/// starts and removes itself when it runs, so it sees one completion and does not pile up
+		/// across calls. Any handlers already attached are raised as well.
 		/// </summary>
 		public void GetVersionResponseAsync(object userState, EventHandler<GetVersionCompletedEventArgs> eventHandler)
 		{
@@ -702,7 +702,11 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy.Async
 			}
 
 			if (eventHandler != null)
-				GetVersionResponseCompleted += eventHandler;
+			{
+				EventHandler<GetVersionCompletedEventArgs> once = null;
+				once = (sender, e) => { GetVersionResponseCompleted -= once; eventHandler(sender, e); };
+				GetVersionResponseCompleted += once;
+			}
 
 			base.Execute(onBeginResourceCallDelegate, new object[]{}, onEndResourceCallDelegate, onResourceCallCompletedDelegate, userState);
 		}
