@@ -38,11 +38,11 @@ namespace PritaNor.Blaise.Alien.Caching
             // Addresses differing only by '/' versus ':' map to the same key and share one loader.
             string key = AlienProxyHelper.ReplaceUnwantedFileChars(address);
             AlienLoader result = null;
-            // First lookup is outside the lock; the second inside it stops a duplicate Add, which
+            // All lookups run inside the lock; the inner one stops a duplicate Add, which
             // would throw.
-            if (!_proxyFactoryCache.TryGetValue(key, out result))
+            lock (_syncRoot)
             {
-                lock (_syncRoot)
+                if (!_proxyFactoryCache.TryGetValue(key, out result))
                 {
                     if (!_proxyFactoryCache.TryGetValue(key, out result))
                     {
@@ -62,8 +62,11 @@ namespace PritaNor.Blaise.Alien.Caching
             string filename = AlienProxyHelper.ExtractAddressPart(proxyfilename, metafilename);
             if (!string.IsNullOrEmpty(filename))
             {
-                // Removal drops the entry without disposing the loader or locking.
-                _proxyFactoryCache.Remove(filename);
+                // Removal drops the entry without disposing the loader.
+                lock (_syncRoot)
+                {
+                    _proxyFactoryCache.Remove(filename);
+                }
             }
         }
 
