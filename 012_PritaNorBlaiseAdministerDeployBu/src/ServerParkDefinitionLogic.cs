@@ -941,6 +941,7 @@ namespace PritaNor.Blaise.Administer.Deploy.BusinessLogic
               binding = managementbinding;
               break;
             case "CATI":
+            case "CLASSIFICATION":
             case "DATA":
             case "SESSION":
             case "DATAENTRY":
@@ -1247,6 +1248,7 @@ namespace PritaNor.Blaise.Administer.Deploy.BusinessLogic
                   case "DATA":
                   case "SESSION":
                   case "CATI":
+                  case "CLASSIFICATION":
 
                     // should the server have both ports? Looks like right now they are 
                     // "shared" and thus one has to be right..
@@ -1261,7 +1263,7 @@ namespace PritaNor.Blaise.Administer.Deploy.BusinessLogic
                       // external port
                       Trace.TraceWarning("Machine [{1}] in serverpark [{0}] needs to update [{4}] from port [{2}] to [{3}]", park.Name, server.Name, server.Port, commport, role);
                       BlaiseServerParkTrace.TraceInformation("Machine [{1}] in serverpark [{0}] needs to update [{4}] from port [{2}] to [{3}]", park.Name, server.Name, server.Port, commport, role);
-                      UpdateRolesPort(commport, NewListOfServers, server, "DATAENTRY", "RESOURCE", "AUDITTRAIL", "DATA", "SESSION", "CATI");
+                      UpdateRolesPort(commport, NewListOfServers, server, "DATAENTRY", "RESOURCE", "AUDITTRAIL", "DATA", "SESSION", "CATI", "CLASSIFICATION");
                       dataentrychanged = true;
                       server.Status = "Port mismatch";
                       // mark park as we need to update the communication port
@@ -1450,6 +1452,7 @@ namespace PritaNor.Blaise.Administer.Deploy.BusinessLogic
                   case "DATA":
                   case "SESSION":
                   case "CATI":
+                  case "CLASSIFICATION":
 
                     if (!StringComparer.InvariantCultureIgnoreCase.Equals(server.Binding, externalbinding))
                     {
@@ -1457,7 +1460,7 @@ namespace PritaNor.Blaise.Administer.Deploy.BusinessLogic
                       // external port
                       Trace.TraceWarning("Machine [{1}] in serverpark [{0}] needs to update [{4}] from binding [{2}] to [{3}]", park.Name, server.Name, server.Binding, externalbinding, role);
                       BlaiseServerParkTrace.TraceInformation("VerifyAndCorrectBindings: Machine [{1}] in serverpark [{0}] needs to update [{4}] from binding [{2}] to [{3}]", park.Name, server.Name, server.Binding, externalbinding, role);
-                      UpdateRolesBinding(externalbinding, NewListOfServers, server, "DATAENTRY", "RESOURCE", "AUDITTRAIL", "DATA", "SESSION", "CATI");
+                      UpdateRolesBinding(externalbinding, NewListOfServers, server, "DATAENTRY", "RESOURCE", "AUDITTRAIL", "DATA", "SESSION", "CATI", "CLASSIFICATION");
                       dataentrychanged = true;
                       server.Status = "Binding mismatch";
                       // mark park as we need to update the communication port

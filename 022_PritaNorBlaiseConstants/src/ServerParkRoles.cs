@@ -76,6 +76,7 @@ namespace PritaNor.Blaise.Constants
 			SessionRole,
 			AuditTrailRole,
 			CatiRole,
+			ClassificationRole,
 		};
     }
 }
