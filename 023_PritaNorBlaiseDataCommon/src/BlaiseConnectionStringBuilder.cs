@@ -606,7 +606,7 @@ namespace PritaNor.Blaise.Data.Common
             get
             {
                 object value;
-                this.TryGetValue("datetimeformat", out value);
+                this.TryGetValue("DateTimeFormat", out value);
                 if (value is string)
                     return (BlaiseDateFormatEnum)TypeDescriptor.GetConverter(typeof(BlaiseDateFormatEnum)).ConvertFrom(value);
                 return (BlaiseDateFormatEnum)value;
