@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.IO;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Meta.Runtime;
@@ -70,9 +71,9 @@ namespace PritaNor.Blaise.Data.Common
             {
                 try
                 {
-                    string sql = Convert.ToString(row["sql"]).ToLower();
+                    string sql = Convert.ToString(row["sql"]);
 
-                    sql = sql.Replace("nvarchar2", " nvarchar");
+                    sql = Regex.Replace(sql, "nvarchar2", " nvarchar", RegexOptions.IgnoreCase);
 
                     if (!string.IsNullOrEmpty(sql))
                     {
