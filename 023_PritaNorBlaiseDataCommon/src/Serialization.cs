@@ -101,7 +101,7 @@ namespace PritaNor.Blaise.Data.Common {
 					}
 					catch
 					{
-						sourceDescriptor.GetValue(sourceDescriptor);
+						continue;
 					}
 				}
 			}
