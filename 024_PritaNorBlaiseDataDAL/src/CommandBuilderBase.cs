@@ -167,11 +167,11 @@ namespace PritaNor.Blaise.Data.DAL
         }
 
         /// <summary>
-        /// Only wraps in single quotes; embedded quotes are left as they are.
+        /// Wraps in single quotes; embedded single quotes are doubled.
         /// </summary>
         public virtual string GetDelimitedString(string s)
         {
-            return "'" + s + "'";
+            return "'" + (s == null ? s : s.Replace("'", "''")) + "'";
         }
 
         public virtual bool SupportsCaseWhenStatement
