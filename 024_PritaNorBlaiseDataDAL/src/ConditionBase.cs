@@ -250,15 +250,17 @@ namespace PritaNor.Blaise.Data.DAL
         }
 
         /// <summary>
-        /// Unlike ConditionExists, no parentheses are added around the subselect here.
+        /// Like ConditionExists, the subselect is wrapped in parentheses here.
         /// </summary>
         public ConditionEqual(IToken expression, SelectStatementBase subselect)
         {
             this.List.Add(expression);
 
-            this.List.Add(new Keyword(" = "));
+            this.List.Add(new Keyword(" = ("));
 
             this.List.Add(subselect);
+
+            this.List.Add(new Literal(")"));
         }
     }
 
