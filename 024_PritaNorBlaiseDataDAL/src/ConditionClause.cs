@@ -113,7 +113,7 @@ namespace PritaNor.Blaise.Data.DAL
 
         public ConditionClause And(ConditionClause condition, bool addLeftPar = false, bool addRightPar = false)
         {
-            if (condition != null)
+            if (condition != null && condition.List.Count > 1)
             {
                 if (!this.Empty)
                 {
@@ -171,7 +171,7 @@ namespace PritaNor.Blaise.Data.DAL
 
         public ConditionClause Or(ConditionClause condition, bool addLeftPar = false, bool addRightPar = false)
         {
-            if (condition != null)
+            if (condition != null && condition.List.Count > 1)
             {
                 if (!this.Empty)
                 {
