@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace PritaNor.Blaise.Data.DAL
 {
@@ -217,9 +218,9 @@ namespace PritaNor.Blaise.Data.DAL
 						// to @par3.
 						string oldParmName = "#par" + index.ToString();
 						parm.ParameterName = "@par" + index.ToString();
-						// This is a plain text replace, so a parameter name that is a prefix of
-						// another name in the same text is also replaced inside the longer name.
-						cmdText = cmdText.Replace(parmInsert.ParameterName, oldParmName);
+						// Only whole parameter names are replaced, so a name that is a prefix of
+						// another name in the same text leaves the longer name untouched.
+						cmdText = Regex.Replace(cmdText, Regex.Escape(parmInsert.ParameterName) + @"(?!\w)", oldParmName);
 						parm.SourceColumn = parmInsert.SourceColumn;
 						parm.SourceVersion = parmInsert.SourceVersion;
 						parm.Value = parmInsert.Value;
@@ -440,14 +441,14 @@ namespace PritaNor.Blaise.Data.DAL
 			}
 			else
 				cmd = statement.Command;
-			// Runs inside the current transaction if one is open; with closeConnection the
-			// connection closes when the reader is closed, not here.
+			// Runs inside the current transaction if one is open; with closeConnection and no open
+			// transaction the connection closes when the reader is closed, not here.
 			cmd.Transaction = Transaction;
 			try
 			{
 				OpenConnection();
 				IDataReader idrDataReader;
-				if (!closeConnection)
+				if (!closeConnection || IsTransactionOpen)
 					idrDataReader = cmd.ExecuteReader();
 				else
 					idrDataReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
@@ -467,7 +468,7 @@ namespace PritaNor.Blaise.Data.DAL
 			{
 				OpenConnection();
 				IDataReader idrDataReader;
-				if (!closeConnection)
+				if (!closeConnection || IsTransactionOpen)
 					idrDataReader = cmd.ExecuteReader();
 				else
 					idrDataReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
