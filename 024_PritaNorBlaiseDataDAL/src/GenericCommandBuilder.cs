@@ -438,10 +438,12 @@ namespace PritaNor.Blaise.Data.DAL
                     sql.Append("int");break;
                 case DataTypeEnum.FLOAT:
                     sql.Append("float");break;
-                // These types append nothing after the leading space, so the caller gets a column
-                // with no type text.
                 case DataTypeEnum.BOOLEAN:
+                    sql.Append("bit");break;
                 case DataTypeEnum.DATETIME:
+                    sql.Append("datetime");break;
+                // This type appends nothing after the leading space, so the caller gets a column
+                // with no type text.
                 case DataTypeEnum.UNKNOWN:
                     break;
             }
