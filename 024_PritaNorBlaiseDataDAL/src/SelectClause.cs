@@ -6,7 +6,7 @@ namespace PritaNor.Blaise.Data.DAL
     #region SelectClause
 
     /// <summary>
-    /// Select list; DISTINCT and TOP are inserted at index 1, directly after the prefix.
+    /// Select list; DISTINCT is inserted at index 1, directly after the prefix, and TOP after any DISTINCT.
     /// </summary>
     public class SelectClause : ClauseBase
     {
@@ -132,14 +132,15 @@ namespace PritaNor.Blaise.Data.DAL
 
         public SelectClause AddTop(int top)
         {
-            // Skips if a TOP literal already sits at index 1; with DISTINCT set after TOP, the
-            // distinct keyword takes index 1 and this check no longer finds it.
-            if (this.List.Count > 1 && this.List[1] is Literal && ((Literal)this.List[1]).Text.StartsWith("top ", StringComparison.OrdinalIgnoreCase))
+            // Skips if a TOP literal already sits directly after the prefix and any distinct
+            // keyword.
+            int index = this.Distinct ? 2 : 1;
+            if (this.List.Count > index && this.List[index] is Literal && ((Literal)this.List[index]).Text.StartsWith("top ", StringComparison.OrdinalIgnoreCase))
             {
                 return this;
             }
             // top 5 becomes "select top 5 ..."; AddTop does not set Empty.
-            this.List.Insert(1, new Literal(String.Format("top {0} ", top)));
+            this.List.Insert(index, new Literal(String.Format("top {0} ", top)));
             return this;
         }
 
