@@ -122,11 +122,15 @@ namespace PritaNor.Blaise.Data.DAL
                 tl.Add(OrderBy);
             }
 
-            // Limit 10 with offset 20 yields " limit 10 offset 20"; rows 21–30. An offset without
-            // a limit is emitted alone.
+            // Limit 10 with offset 20 yields " limit 10 offset 20"; rows 21–30. For SQLite, an offset
+            // without a limit is preceded by " limit -1", meaning no upper bound.
             if (_limit.HasValue)
             {
                 tl.Add(new Keyword(string.Format(" limit {0}", _limit)));
+            }
+            else if (_offset.HasValue && this is SQLiteSelectStatement)
+            {
+                tl.Add(new Keyword(" limit -1"));
             }
 
             if (_offset.HasValue)
