@@ -48,7 +48,7 @@ namespace PritaNor.Blaise.Data.DataStructure
     {
       bool result = false;
       // Items are copied only when both arrays are bounded with equal MinIndex and MaxIndex; the
-      // method returns true in every case.
+      // method returns whether every item was copied.
       if(MaxIndex.HasValue)
       {
         INamedDataArray namedArraySource = source as INamedDataArray;
@@ -62,7 +62,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         }
       }
 
-      return true;
+      return result;
     }
     #endregion
 
