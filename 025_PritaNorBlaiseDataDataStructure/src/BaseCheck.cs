@@ -282,11 +282,12 @@ namespace PritaNor.Blaise.Data.DataStructure
             if (value != null)
             {
                 // Assigning into an existing value keeps the object and its event subscription.
-                // The newly created value is not hooked here, unlike in Check and
+                // The newly created value is hooked here, as in Check and
                 // ReadXmlAttributes.
                 if (_value == null)
                 {
                     _value = CreateCheckValue(value.Kind, value.Value, value.IsSuppressed);
+                    AddValueEvent();
                 }
                 else
                 {
