@@ -60,6 +60,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             // Only the full name is kept; with no definition, Key falls back to FullName, and
             // LocalID, AtomicID and ID are empty or -1.
             _fullName = fullName;
+            _indexes = new List<IndexVariable>();
             _routeStatus = CheckStatus.Unspecified;
         }
         #endregion
@@ -155,6 +156,10 @@ namespace PritaNor.Blaise.Data.DataStructure
         {
             get
             {
+                if (_fullName != null)
+                {
+                    return _fullName;
+                }
                 // With no parent name the local name alone is used, without a leading dot.
                 if (!string.IsNullOrEmpty(ParentName))
                 {
