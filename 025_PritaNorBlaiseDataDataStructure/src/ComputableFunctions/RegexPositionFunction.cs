@@ -38,8 +38,10 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
                 {
                     startPosition = Convert.ToInt(arguments[2]) - 1;
                     
-                    // A start past the end searches an empty string; a start of 0 or less makes
-                    // Substring throw here, outside the try block.
+                    // A start past the end searches an empty string; a start of 0 or less finds
+                    // nothing.
+                    if (startPosition < 0)
+                        return new IntegerExpressionValue(0);
                     if (startPosition < value.Length)
                         value = value.Substring(startPosition, value.Length - startPosition);
                     else
