@@ -36,10 +36,10 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 
                 if (arguments[2].ExpressionType == ExpressionType.Integer)
                 {
-                    startPosition = Convert.ToInt(arguments[2]) - 1;
+                    startPosition = System.Math.Max(0, Convert.ToInt(arguments[2]) - 1);
                     
-                    // A start past the end searches an empty string; a start of 0 or less makes
-                    // Substring throw outside the try block.
+                    // A start past the end searches an empty string; a start of 0 or less
+                    // searches the whole string.
                     if (startPosition < value.Length)
                         value = value.Substring(startPosition, value.Length - startPosition);
                     else
