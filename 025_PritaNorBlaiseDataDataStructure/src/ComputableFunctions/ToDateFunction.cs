@@ -11,9 +11,16 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
 				// Day 1 is 1 January of year 1, so the count is 1-based: 1 gives 0001-01-01 and 2
 				// gives 0001-01-02.
 				DateTime date = new DateTime(1, 1, 1);
-				// A day count below 1 or past the maximum DateTime makes AddDays throw, and this
-				// branch does not catch it.
-				date = date.AddDays(Convert.ToInt(arguments[0]) - 1);
+				// A day count below 1 or past the maximum DateTime gives an erroneous date value,
+				// as the three-argument path below does.
+				try
+				{
+					date = date.AddDays(Convert.ToInt(arguments[0]) - 1);
+				}
+				catch
+				{
+					return ExpressionContext.GetDefaultValue(ExpressionType.Date, ExpressionStatus.Erroneous);
+				}
 				return new DateExpressionValue(date);
 			}
 			else

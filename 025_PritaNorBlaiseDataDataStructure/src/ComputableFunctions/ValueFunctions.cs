@@ -15,9 +15,11 @@ namespace PritaNor.Blaise.Data.DataStructure.ComputableFunctions
             if(arguments.Count == 1)
             {
                 // A single argument is a count of seconds, e.g. 3725 gives 1 hour, 2 minutes and 5
-                // seconds. A count of 86400 or more makes the hour 24 or higher, and DateTime then
-                // throws outside the try block below.
+                // seconds. A count of 86400 or more, or a negative count, gives an erroneous time
+                // value, as the three-argument path below does.
                 int totalSeconds = Convert.ToInt(arguments[0]);
+                if(totalSeconds < 0 || totalSeconds >= 86400)
+                    return ExpressionContext.GetDefaultValue(ExpressionType.Time,ExpressionStatus.Erroneous);
                 int hours = totalSeconds / 3600;
                 int minutes = (totalSeconds % 3600) / 60;
                 int seconds = (totalSeconds % 3600) % 60;
