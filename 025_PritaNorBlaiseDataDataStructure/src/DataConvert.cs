@@ -466,8 +466,8 @@ namespace PritaNor.Blaise.Data.DataStructure
             ExpressionValueCollection keyValues = new ExpressionValueCollection();
             for (int i = 0; i < keyDefinition.Fields.Count; i++)
             {
-                // Only Integer and String key fields are parsed. Fields of any other type add no
-                // value, so the collection can end up shorter than the field list.
+                // Only Integer and String key fields are parsed. A field of any other type aborts
+                // the formatting, so the collection always matches the field list.
                 DataType datatype = GetKeyValueType(i, keyDefinition).DataType;
                 switch (datatype)
                 {
@@ -487,7 +487,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                         keyValues.Add(new StringExpressionValue(unformattedKeyValues[i]));
                         break;
                     default: 
-                        break;
+                        throw new Exception(String.Format("Key field type {0} is not supported", Enum.GetName(typeof(DataType), datatype)));
                 }
 
             }
