@@ -47,10 +47,12 @@ namespace PritaNor.Blaise.Data.DataStructure
 
         protected internal DataField(string fullName) : base(fullName) 
         {
+            _failedChecks = new FailedCheckCollection(this);
         }
 
         protected internal DataField(string fullName, DataType datatype) : base(fullName)
         {
+            _failedChecks = new FailedCheckCollection(this);
             SetDataType(datatype);
         }
 
