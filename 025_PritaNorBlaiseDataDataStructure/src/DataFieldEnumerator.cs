@@ -5,15 +5,18 @@ using System.Collections.Generic;
 namespace PritaNor.Blaise.Data.DataStructure
 {
     /// <summary>
-    /// Hands out one shared enumerator, so every GetEnumerator call continues the same walk instead
-    /// of starting anew.
+    /// Hands out a fresh enumerator on every GetEnumerator call, so each walk starts anew.
     /// </summary>
     internal class DataFieldEnumerable : IEnumerable<IDataField>
     {
         private DataFieldEnumerator _enumerator;
+        private IEnumerator<IField> _source;
+        private bool _getAll;
 
         internal DataFieldEnumerable(IEnumerator<IField> enumerator, bool getAll)
         {
+            _source = enumerator;
+            _getAll = getAll;
             _enumerator = new DataFieldEnumerator(enumerator, getAll);
         }
 
@@ -21,6 +24,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 
         public IEnumerator<IDataField> GetEnumerator()
         {
+            _enumerator = new DataFieldEnumerator(_source, _getAll);
             return _enumerator;
         }
 
