@@ -520,7 +520,7 @@ namespace PritaNor.Blaise.Data.DataStructure {
             if (data == null)
                 throw new ArgumentNullException("data");
             foreach (var x in data) {
-                var dataField = GetField(x.Name) as IDataField;
+                var dataField = GetField(x.Name, false, false) as IDataField;
                 if (dataField != null) {
                     try {
                         dataField.Value.Assign(x.Value);
@@ -534,7 +534,7 @@ namespace PritaNor.Blaise.Data.DataStructure {
             if (data == null)
                 throw new ArgumentNullException("data");
             foreach (var x in data) {
-                var dataField = GetField(x.Name) as IDataField;
+                var dataField = GetField(x.Name, false, false) as IDataField;
                 if (dataField != null) {
                     try {
                         dataField.Value.Assign(x.Value);
