@@ -35,12 +35,12 @@ namespace PritaNor.Blaise.Data.DataStructure
                         if (retVal != ExpressionStatus.Overflow)
                         {
                             retVal = ExpressionStatus.Erroneous;
-                            break;
+                            continue;
                         }
                     }
 
                     // Never reached for a null entry, because the Erroneous branch above always
-                    // breaks first.
+                    // continues first.
                     if (expr.ExpressionStatus == ExpressionStatus.Overflow)
                     {
                         retVal = ExpressionStatus.Overflow;
