@@ -54,6 +54,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         /// file name has not changed.
         /// </summary>
         int? _openResult;
+        string _openedFileName;
         IHierarchicalRecord _record;
         string _dataFileName;
         string _recordFilter;
@@ -502,8 +503,8 @@ namespace PritaNor.Blaise.Data.DataStructure
         public void Open(string fileName)
         {
             Result = resultFailed;
-            // Captured before the fields are overwritten, so a change of file can be detected.
-            string currentFileName = DataFileName;
+            // The file last sent to the open action, so a change of file can be detected.
+            string currentFileName = _openedFileName;
             if (!string.IsNullOrEmpty(fileName))
             {
                 int pipeIndex = fileName.IndexOf('|');
@@ -525,6 +526,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                         // Set before the call so that an exception or a missing service still
                         // leaves a value for Result to take below.
                         _openResult = resultFailed;
+                        _openedFileName = _dataFileName;
                         OpenExternalAction action = new OpenExternalAction
                         {
                             DatamodelFileName = UsedDatamodelFileName,
