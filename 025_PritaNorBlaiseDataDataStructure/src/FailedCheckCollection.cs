@@ -95,7 +95,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             BaseCheck check = sender as BaseCheck;
             if (check != null && check.Value != null && check.Value.IsSuppressed)
             {
-                RemoveAt(IndexOf(check.Name));
+                Remove(check);
             }
         }
 
