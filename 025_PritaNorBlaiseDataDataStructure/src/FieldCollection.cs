@@ -179,8 +179,8 @@ namespace PritaNor.Blaise.Data.DataStructure
             _fields.Insert(pos, null);                  // marker for field being created in GetField
             GetField(index, true);                      // create the new one
             // With a maximum set, the list may not hold more than the declared range, so the last
-            // field is dropped; with MinIndex 1 and MaxIndex 5 this happens once Count reaches 4.
-            if (HasMaxIndex && ((MaxIndex - MinIndex) <= Count))
+            // field is dropped; with MinIndex 1 and MaxIndex 5 this happens once Count exceeds 5.
+            if (HasMaxIndex && ((MaxIndex - MinIndex + 1) < Count))
             {                                           // if MaxIndex is defined, remove the last one (above)
                 _fields.RemoveAt(Count - 1);
             }
