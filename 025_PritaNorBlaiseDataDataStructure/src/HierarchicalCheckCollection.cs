@@ -147,6 +147,7 @@ namespace PritaNor.Blaise.Data.DataStructure
       // Created checks are dropped before reading. Each check element is resolved by name through
       // the parent block of the array check.
       Clear();
+      _currentDefinitionIndex = -1;
 
       if (reader.IsStartElement(ElementName))
       {
