@@ -394,7 +394,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             {
                 // If the parent group of this object equals other, this object lies inside it and
                 // sorts after it (+1).
-                comparison = this.ParentGroup.CompareTo(other, levelDifference - 1);
+                comparison = this.ParentGroup.CompareGroup(other, levelDifference - 1);
                 if (comparison == 0)
                 {
                     return 1;
