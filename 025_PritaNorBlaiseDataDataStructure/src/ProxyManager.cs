@@ -19,11 +19,14 @@ namespace PritaNor.Blaise.Data.DataStructure
 
 		public static IDataService CreateDataProxy(string serverPark)
 		{
-			// This lookup and the proxy creation run outside the lock, so two threads may each
+			// The proxy creation runs outside the lock, so two threads may each
 			// build a proxy; only the first is stored, but each caller gets the proxy it built.
-			if (ServerParkDataProxies.ContainsKey(serverPark))
+			lock (_syncObject)
 			{
-				return ServerParkDataProxies[serverPark];
+				if (ServerParkDataProxies.ContainsKey(serverPark))
+				{
+					return ServerParkDataProxies[serverPark];
+				}
 			}
 			// A service token is fetched each time a new proxy is built, not when a cached one is
 			// returned.
