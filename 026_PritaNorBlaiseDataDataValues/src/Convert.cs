@@ -147,7 +147,7 @@ namespace PritaNor.Blaise.Data.DataValues
     /// does not close the text.
     /// </summary>
     public static string RemoveQuotes(string value) {
-      if ((!string.IsNullOrEmpty(value)) && value.StartsWith(@"'") && value.EndsWith(@"'") && (!value.EndsWith(@"\'"))) {
+      if ((!string.IsNullOrEmpty(value)) && value.StartsWith(@"'") && value.EndsWith(@"'") && (!EndsWithEscapedQuote(value))) {
         value = value.Substring(1, value.Length - 2);
         // The order is the reverse of SetQuotes: quotes first, then backslashes.
         return value.Replace(@"\'", @"'").Replace(@"\\", @"\");
@@ -315,6 +315,16 @@ namespace PritaNor.Blaise.Data.DataValues
         result[index] = XmlConvert.ToInt32(splitted[index]);
 
       return result;
+    }
+
+    /// <summary>
+    /// The last quote is escaped only when an odd number of backslashes stands before it.
+    /// </summary>
+    private static bool EndsWithEscapedQuote(string value) {
+      var count = 0;
+      for (var index = value.Length - 2; index >= 0 && value[index] == '\\'; index--)
+        count++;
+      return count % 2 == 1;
     }
 
     #endregion Private Methods

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Resources;
 using System.Text;
+using System.Text.RegularExpressions;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.Types;
 
@@ -522,7 +523,7 @@ namespace PritaNor.Blaise.Layout.Actions {
 		{
 			if (parameter.StartsWith("'"))
 			{
-				if (parameter.EndsWith("'") && !parameter.EndsWith("\\'"))
+				if (parameter.EndsWith("'") && !Regex.IsMatch(parameter, @"(?<!\\)(\\\\)*\\'$"))
 					parameter = parameter.Substring(1, parameter.Length - 2);
 				else
 					return false;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.Types;
 using System.Xml.Serialization;
@@ -115,7 +116,7 @@ namespace PritaNor.Blaise.Layout.Actions
 		public static string RemoveQuotes(string value)
 		{
 			string result = value;
-			if (!string.IsNullOrEmpty(value) && value.StartsWith("'") && value.EndsWith("'") && !value.EndsWith("\\'"))
+			if (!string.IsNullOrEmpty(value) && value.StartsWith("'") && value.EndsWith("'") && !Regex.IsMatch(value, @"(?<!\\)(\\\\)*\\'$"))
 			{
 				result = value.Substring(1, value.Length - 2);
 				result = result.Replace("\\'", "'");
