@@ -59,7 +59,7 @@ namespace PritaNor.Blaise.Data.GeneralDataInterface
 		/// </param>
 		public void ContentCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			// Only Add and Remove change subscriptions. Every other action, including the Reset
+			// Only Add, Remove and Replace change subscriptions. Every other action, including the Reset
 			// raised by TableMappingPropertyChanged, falls to default and leaves them as they are.
 			switch (e.Action)
 			{
@@ -74,6 +74,17 @@ namespace PritaNor.Blaise.Data.GeneralDataInterface
 					foreach (TableMapping mapping in e.OldItems)
 					{
 						mapping.PropertyChanged -= TableMappingPropertyChanged;
+					}
+					break;
+
+				case NotifyCollectionChangedAction.Replace:
+					foreach (TableMapping mapping in e.OldItems)
+					{
+						mapping.PropertyChanged -= TableMappingPropertyChanged;
+					}
+					foreach (TableMapping mapping in e.NewItems)
+					{
+						mapping.PropertyChanged += TableMappingPropertyChanged;
 					}
 					break;
 
