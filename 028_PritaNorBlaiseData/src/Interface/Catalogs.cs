@@ -48,7 +48,7 @@ namespace PritaNor.Blaise.Data.Interface
             bool empty = reader.IsEmptyElement;
 
             reader.ReadStartElement();
-            while (reader.NodeType != System.Xml.XmlNodeType.EndElement)
+            while (!empty && reader.NodeType != System.Xml.XmlNodeType.EndElement)
             {
                 Catalog catalog = new Catalog(_dataInterface, this);   
                 catalog.ReadXml(reader);
