@@ -299,7 +299,7 @@ namespace PritaNor.Blaise.Data.Interface
         /// </summary>
         internal bool Remove(Column column)
         {
-            string fieldName = column.FieldName.ToUpper();
+            string fieldName = (column.FieldName ?? String.Empty).ToUpper();
             if (_itemMappings.ContainsKey(fieldName))
             {
                 _itemMappings[fieldName].Columns.Remove(column.FullyQualifiedName);
