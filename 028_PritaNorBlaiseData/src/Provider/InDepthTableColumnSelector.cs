@@ -22,7 +22,7 @@ namespace PritaNor.Blaise.Data.Provider
             _dataTypeColumns.Add(DataType.Text, ColumnTypeEnum.DatablockColumn);
             _dataTypeColumns.Add(DataType.String, ColumnTypeEnum.DatablockColumn);
             _dataTypeColumns.Add(DataType.Real, ColumnTypeEnum.RealColumn);
-            _dataTypeColumns.Add(DataType.Blob, ColumnTypeEnum.EnumValueOnlyColumn);
+            _dataTypeColumns.Add(DataType.Blob, ColumnTypeEnum.DatablockColumn);
             _dataTypeColumns.Add(DataType.Set, ColumnTypeEnum.EnumValueOnlyColumn);
             _dataTypeColumns.Add(DataType.Ipaddress, ColumnTypeEnum.IntegerColumn);
 
