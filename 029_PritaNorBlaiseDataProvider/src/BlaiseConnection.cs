@@ -302,6 +302,16 @@ namespace PritaNor.Blaise.Data.Provider
 					}
 					_dataRecordPool = null;
 
+					// Everything else bound to the old source is dropped as well.
+					if (_connectionPool != null) { _connectionPool.Dispose(); }
+					if (_sqlComposerPool != null) { _sqlComposerPool.Dispose(); }
+					if (_tableAdaptersPool != null) { _tableAdaptersPool.Dispose(); }
+					_connectionPool = null;
+					_sqlComposerPool = null;
+					_tableAdaptersPool = null;
+					_dataInterface = null;
+					InvalidateDataAccessor();
+
 					_connectionString = value;
 					// it might be a datasource without keyword data source
 					// so check if value can be the data source
@@ -470,8 +480,8 @@ namespace PritaNor.Blaise.Data.Provider
 							}
 						}
 
-						// When a data interface is already set, nothing below runs and the method
-						// returns without opening.
+						// When a data interface is already set, the block below is skipped and the
+						// connection is opened after it.
 						if (!string.IsNullOrEmpty(_connectionString) && _dataInterface == null)
 						{
 							if (_connectionStringBuilder == null)
@@ -527,6 +537,7 @@ namespace PritaNor.Blaise.Data.Provider
 
 							}
 						}
+						Open();
 
 
 					}
