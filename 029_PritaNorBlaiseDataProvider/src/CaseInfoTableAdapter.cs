@@ -206,7 +206,7 @@ namespace PritaNor.Blaise.Data.Provider
         internal BlaiseDataAdapter.UpdateKindEnum DetermineUpdateKind(Int32 dmKey, IEnumerable<IFieldData> keyFields, ref Int32 formID, ConnectionBase connectionBase)
         {
             BlaiseDataAdapter.UpdateKindEnum updateKind = BlaiseDataAdapter.UpdateKindEnum.Insert;
-            formID = GetFormID(dmKey, keyFields, connectionBase);
+            formID = GetFormID(keyFields, connectionBase);
             // Existing or new object
             if (formID != -1)
             {
@@ -243,9 +243,10 @@ namespace PritaNor.Blaise.Data.Provider
                         formID = GetFormID(keyFields, connectionBase);
                         break;
                     case CommandBuilderBase.IDGenerationTypeEnum.Sequence:
-                        // Under sequences the ID is fetched first and then passed to Update.
+                        // Under sequences Update draws the ID itself, so it is read back afterwards.
                         formID = Convert.ToInt32(connectionBase.ExecuteScalar(_selectNextFormIDStatement, false));
                         Update(dmKey, formID, Guid.Empty, keyFields, connectionBase);
+                        formID = GetFormID(keyFields, connectionBase);
                         break;
                 }
             }
