@@ -151,7 +151,9 @@ namespace PritaNor.Blaise.Data.Provider
                     _updateStatement.Where.And(condition);
                     // Leaving the rule out of the delete filter makes one delete cover all checks
                     // of the record at once.
-                    if (primaryKeyColumn.ColumnType != ColumnTypeEnum.Rule)
+                    if (primaryKeyColumn.ColumnType != ColumnTypeEnum.Rule
+                        && primaryKeyColumn.ColumnType != ColumnTypeEnum.AutomaticValue
+                        && primaryKeyColumn.ColumnType != ColumnTypeEnum.AnswerMissing)
                     {
                         _deleteStatement.Where.And(condition);
                     }
