@@ -426,17 +426,8 @@ namespace PritaNor.Blaise.Data.Provider
 			}
 			else if (exp.Right is PatternExpression)
 			{
-				if (exp.Operator != null)
-				{
-					numberStr = String.Format(" {0}{1} ", exp.Operator.Value, (exp.Right as DoubleValue).Value);
-				}
-				else
-				{
-					numberStr = Convert.ToString((exp.Right as IntegerValue).Value);
-				}
-
-				rowFilter.Append(numberStr);
-				return new DAL.Literal(numberStr);
+				return ProcessPatternExpression(exp.Right as PatternExpression, parameters, ref paramIndex, searchKey,
+					ref isBlaiseDataSet, guid, postQueryItems, selectedItems, rowFilter, sortOrder, dataRecord, ref retrievingSearchArgument, ref searchArgument);
 			}
 
 			return returnValue;
@@ -600,7 +591,7 @@ namespace PritaNor.Blaise.Data.Provider
 									}
 									else if (isGrEq)
 									{
-										operations[j].Append("<");
+										operations[j].Append(">");
 									}
 									else
 									{
