@@ -56,14 +56,13 @@ namespace PritaNor.Blaise.Data.Provider
         }
 
         /// <summary>
-        /// Builds cells for the given Guid, then calls itself with the same Guid, so the recursion
-        /// has no stopping point.
+        /// Builds cells for the given Guid, then takes the form id from the key-field overload.
         /// </summary>
         internal int GetFormID(Guid guid)
         {
             int formID = -1;
             Update(formID, guid, null);
-            formID = GetFormID(guid);
+            formID = GetFormID((IEnumerable<IFieldData>)null);
             return formID;
         }
 
