@@ -203,9 +203,9 @@ namespace PritaNor.Blaise.Data.Provider
                                         }
                                         else if (column.ColumnType==ColumnTypeEnum.OpenFieldContent)
                                         {
-                                            // dataValue still holds the open-field value, because
-                                            // key columns read into it only on the key branch.
-                                            propertyCells.Add(dataValue);
+                                            // The open-field value is read again, because key
+                                            // columns may have overwritten dataValue.
+                                            propertyCells.Add(DataRecordHelper.GetValue(fieldName, dataRecord));
                                         }
                                         else
                                         {
