@@ -217,21 +217,19 @@ namespace PritaNor.Blaise.Data.Provider
 									default:
 										if (column.IsPrimaryKeyColumn)
 										{
-											value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
-											if (value == null)
+											object keyValue = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
+											if (keyValue == null)
 											{
 												recordKeys.Add(DBNull.Value);
 											}
 											else
 											{
-												recordKeys.Add(value);
+												recordKeys.Add(keyValue);
 											}
 										}
 										else
 										{
-											// Here value holds the most recently read value: the
-											// open field's own value, unless a primary key column
-											// earlier in column order replaced it.
+											// Here value holds the open field's own value.
 											if (column.ColumnType == ColumnTypeEnum.SpecialAnswer)
 											{
 												// Important when column values are all 'unknown'.
