@@ -151,6 +151,7 @@ namespace PritaNor.Blaise.Data.Provider
 						break;
 
 					default:
+						value = null;
 						if (dataRecord != null)
 						{
 							value = DataRecordHelper.GetValue(dataRecord.GetField(column.FieldName) as IDataField, dataRecord);
