@@ -271,6 +271,8 @@ namespace PritaNor.Blaise.Data.Provider
             // table on request.
             _keyAccessor = new KeyAccessor(this);
 
+            _rowIndexes = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+
             _dataSet = new System.Data.DataSet();
             
             // One DataTable is created per interface table, across all catalogs and schemas. The
@@ -545,6 +547,12 @@ namespace PritaNor.Blaise.Data.Provider
                         {
                             paTable.Rows.Remove(row);
                         }
+                    }
+
+                    // The navigation row goes last, after its child rows were found through it.
+                    if (dataRow.RowState != DataRowState.Detached)
+                    {
+                        _dataSet.Tables[_navigationTable.TableName].Rows.Remove(dataRow);
                     }
                 }
                 catch (Exception ex)
@@ -853,8 +861,8 @@ namespace PritaNor.Blaise.Data.Provider
                             if (flatTable != null)
                             {
                                 paTable = _dataSet.Tables[flatTable.Name];
-                                // Every row of the flat table is visited here, not only the child
-                                // rows of activeDataRow.
+                                // Only the flat table rows that are child rows of activeDataRow
+                                // are visited here.
                                 if (paTable.Rows.Count > 0)
                                 {
                                     // The FieldName-type column holds the name of the field each
@@ -876,7 +884,7 @@ namespace PritaNor.Blaise.Data.Provider
                                         openFieldNames = flatTable.OpenFieldNames.Split(new char[] { ';', ',' });
                                     }
 
-                                    foreach (DataRow row in paTable.Rows)
+                                    foreach (DataRow row in activeDataRow.GetChildRows(string.Format("{0}_{1}", _navigationTable.TableName, paTable.TableName)))
                                         {
                                             string fieldName = row[pkColumnName] as string;
 
@@ -940,14 +948,14 @@ namespace PritaNor.Blaise.Data.Provider
 
                                 paTable = _dataSet.Tables[inDepthTable.Name];
 
-                                // As with the flat table, every in-depth row is visited, not only
-                                // the child rows of this case.
+                                // As with the flat table, only the in-depth child rows of this
+                                // case are visited.
                                 if (paTable.Rows.Count > 0)
                                 {
                                     string fieldNameColumnName = inDepthTable.Columns.GetFirstColumnByType(ColumnTypeEnum.FieldName).Name;
                                     string propertyIDColumn = inDepthTable.Columns.GetFirstColumnByType(ColumnTypeEnum.PropertyID).Name;
 
-                                    foreach (DataRow row in paTable.Rows)
+                                    foreach (DataRow row in activeDataRow.GetChildRows(string.Format("{0}_{1}", _navigationTable.TableName, paTable.TableName)))
                                     {
                                         string fieldName = row[fieldNameColumnName] as string;
                                         string propertyID = row[propertyIDColumn] as string;
@@ -1062,8 +1070,8 @@ namespace PritaNor.Blaise.Data.Provider
                                 paTable = _dataSet.Tables[inDepthTable.Name];
                                 accordingRows = activeDataRow.GetChildRows(string.Format("{0}_{1}", _navigationTable.TableName, paTable.TableName));
 
-                                // Only in-depth rows linked to this case are used here, unlike the
-                                // case-based branch, which visits all rows.
+                                // Only in-depth rows linked to this case are used here, as in the
+                                // case-based branch.
                                 if (accordingRows.Length > 0)
                                 {
                                     string fieldNameColumnName = inDepthTable.Columns.GetFirstColumnByType(ColumnTypeEnum.FieldName).Name;
@@ -1176,7 +1184,7 @@ namespace PritaNor.Blaise.Data.Provider
                             if (flatTable != null)
                             {
                                 paTable = _dataSet.Tables[flatTable.Name];
-                                // Here only flat rows linked to this case are used, unlike the
+                                // Here only flat rows linked to this case are used, as in the
                                 // case-based branch.
                                 accordingRows = activeDataRow.GetChildRows(string.Format("{0}_{1}", _navigationTable.TableName, paTable.TableName));
 
@@ -1488,6 +1496,13 @@ namespace PritaNor.Blaise.Data.Provider
             {
                 throw new BlaiseDataProviderException(string.Format("Error while reading according KeyValue. The following error occured:\n\r{0}", ex.Message));
             }
+            finally
+            {
+                if (dataRecord != null)
+                {
+                    ((PooledDataRecord)dataRecord).Dispose();
+                }
+            }
 
             return retVal;
         }
@@ -1633,10 +1648,17 @@ namespace PritaNor.Blaise.Data.Provider
                         throw new BlaiseDataProviderException(string.Format("Error while reading BlaiseDataSet. Couldn't find a record with FormID {0}", FormID));
                     }
 
-                    // This pooled record is passed to ReadRecordAsByteArray and is not handed back
-                    // to the pool in this method.
+                    // This pooled record is passed to ReadRecordAsByteArray and is handed back
+                    // to the pool afterwards.
                     IDataRecord record = GetDataRecord();
-                    retVal = ReadRecordAsByteArray(dv[0].Row, record);
+                    try
+                    {
+                        retVal = ReadRecordAsByteArray(dv[0].Row, record);
+                    }
+                    finally
+                    {
+                        ((PooledDataRecord)record).Dispose();
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -2638,8 +2660,12 @@ namespace PritaNor.Blaise.Data.Provider
                     {
                         case Model.KeyKind.Primary:
                         case Model.KeyKind.Secondary:
-                            // dataView[0] throws when nothing matches. The catch below reports
-                            // that as a lookup error, not as a null result.
+                            // No match means there is no case with these key values, which is
+                            // reported as a null result.
+                            if (dataView.Count == 0)
+                            {
+                                return null;
+                            }
                             formID = Convert.ToInt32(dataView[0][keyFieldsTable.Columns.GetFirstColumnByType(ColumnTypeEnum.FormID).Name]);
                             // Only a FormInfo row that is not deleted is accepted, for example
                             // "FormID=12 AND Is_Deleted IS NULL".
@@ -3419,6 +3445,13 @@ namespace PritaNor.Blaise.Data.Provider
             {
                 throw new BlaiseDataProviderException(string.Format("Error while reading according KeyValue. The following error occured:\n\r{0}", ex.Message));
             }
+            finally
+            {
+                if (dataRecord != null)
+                {
+                    ((PooledDataRecord)dataRecord).Dispose();
+                }
+            }
 
             return retval;
         }
@@ -3436,16 +3469,32 @@ namespace PritaNor.Blaise.Data.Provider
                 if (parentRow != null)
                 {
                     SetNavigationTable();
-                    // The stored position is the row's index in the navigation table, not its
-                    // position in the key's sorted view.
+                    // The row's index in the navigation table is returned. The stored position
+                    // is its position in the key's sorted view.
                     retVal = _navigationTable.Rows.IndexOf(parentRow);
                     if (retVal > -1)
                     {
-                        _rowIndexes[keyName] = retVal;
+                        _rowIndexes[keyName] = GetViewIndex(keyName, parentRow);
                     }
                 }
             }
             return retVal;
+        }
+
+        private int GetViewIndex(string keyName, DataRow row)
+        {
+            KeyInfo keyInfo = _keyAccessor.GetKeyInfo(keyName);
+            if (keyInfo != null)
+            {
+                for (int i = 0; i < keyInfo.DataView.Count; i++)
+                {
+                    if (keyInfo.DataView[i].Row == row)
+                    {
+                        return i;
+                    }
+                }
+            }
+            return -1;
         }
 
         public int PositionOnFormID(int formID)
@@ -3491,13 +3540,20 @@ namespace PritaNor.Blaise.Data.Provider
                     throw new BlaiseDataProviderException("Coudn't find a record within the BlaiseDataSet with the specified key values.");
                 }
 
-                // The bytes are copied out of the record. The record itself is not handed back to
-                // the pool here.
+                // The bytes are copied out of the record. The record itself is handed back to
+                // the pool in finally.
                 retVal = ReadRecordAsByteArray(parentRow, dataRecord);
             }
             catch (Exception ex)
             {
                 throw new BlaiseDataProviderException(string.Format("Error while reading according KeyValue. The following error occured:\n\r{0}", ex.Message));
+            }
+            finally
+            {
+                if (dataRecord != null)
+                {
+                    ((PooledDataRecord)dataRecord).Dispose();
+                }
             }
 
             return retVal;
@@ -3530,7 +3586,7 @@ namespace PritaNor.Blaise.Data.Provider
                     keyIndex = _navigationTable.Rows.IndexOf(parentRow);
                     if (keyIndex > -1)
                     {
-                        _rowIndexes[keyName] = keyIndex;
+                        _rowIndexes[keyName] = GetViewIndex(keyName, parentRow);
                     }
                 }
                 return parentRow;
@@ -3574,13 +3630,13 @@ namespace PritaNor.Blaise.Data.Provider
 
                 if (parentRow != null)
                 {
-                    // On a match, this key's cursor moves to the row's index in the navigation
-                    // table.
+                    // On a match, this key's cursor moves to the row's position in the key's
+                    // sorted view.
                     SetNavigationTable();
                     keyIndex = _navigationTable.Rows.IndexOf(parentRow);
                     if (keyIndex > -1)
                     {
-                        _rowIndexes[keyName] = keyIndex;
+                        _rowIndexes[keyName] = GetViewIndex(keyName, parentRow);
                     }
                 }
 
