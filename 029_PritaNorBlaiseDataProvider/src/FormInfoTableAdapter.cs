@@ -131,7 +131,8 @@ namespace PritaNor.Blaise.Data.Provider
 
                             if (this._formIDSequence != null && formID == -1)
                             {
-                                parameters.Add(this.GetNewFormID(connectionBase, this._formIDSequence));
+                                formID = Convert.ToInt64(this.GetNewFormID(connectionBase, this._formIDSequence));
+                                parameters.Add(formID);
                                 break;
                             }
                             parameters.Add(formID);
@@ -193,8 +194,8 @@ namespace PritaNor.Blaise.Data.Provider
                 connectionBase.ExecuteNonQuery(InsertStatement, parameters, false);
                 // After the insert, the stamp the database gave the new row is read back into
                 // BeginStamp. The lookup uses formID when the table has a FormID column and the
-                // key fields otherwise. When a sequence supplied the ID, formID is still -1 here,
-                // so the lookup does not use the drawn ID.
+                // key fields otherwise. When a sequence supplied the ID, formID holds the drawn ID
+                // here.
                 if (_preparedForDataVersioning)
                 {
                     if (this._table.GetFirstColumnByType(ColumnTypeEnum.FormID) != null)
@@ -478,7 +479,8 @@ namespace PritaNor.Blaise.Data.Provider
 
                             if (formID == -1 && this._formIDSequence != null)
                             {
-                                parameters.Add(this.GetNewFormID(connectionBase, this._formIDSequence));
+                                formID = Convert.ToInt64(this.GetNewFormID(connectionBase, this._formIDSequence));
+                                parameters.Add(formID);
                                 break;
                             }
                             parameters.Add(formID);
@@ -531,9 +533,8 @@ namespace PritaNor.Blaise.Data.Provider
                             }
                             else
                             {
-                                // GetBuffer returns the stream's whole internal buffer, which can
-                                // be longer than the data written.
-                                byte[] recordData = DataRecordHelper.GetRecordStream(dataRecord).GetBuffer();
+                                // ToArray returns only the bytes written to the stream.
+                                byte[] recordData = DataRecordHelper.GetRecordStream(dataRecord).ToArray();
                                 parameters.Add(recordData);
                             }
                             break;
@@ -577,11 +578,18 @@ namespace PritaNor.Blaise.Data.Provider
                 }
 
                 connectionBase.ExecuteNonQuery(InsertStatement, parameters, false);
-                // This always looks the stamp up by formID, even when the table has no FormID
-                // column.
+                // The stamp is looked up by formID when the table has a FormID column and by the
+                // key fields otherwise.
                 if (_preparedForDataVersioning)
                 {
-                    this._beginstamp = this.GetCurrentBeginStamp(formID, dmKey, connectionBase);
+                    if (this._table.GetFirstColumnByType(ColumnTypeEnum.FormID) != null)
+                    {
+                        this._beginstamp = this.GetCurrentBeginStamp(formID, dmKey, connectionBase);
+                    }
+                    else
+                    {
+                        this._beginstamp = this.GetCurrentBeginStamp(pkFields, dmKey, connectionBase);
+                    }
                 }
             }
             else
@@ -756,9 +764,8 @@ namespace PritaNor.Blaise.Data.Provider
             DataTable dataTable = null;
             DateTime result = DateTime.MinValue;
             List<object> selectParams = new List<object>();
-            // dmKey is passed first, followed by the key field values in the order they are given.
+            // The key field values are passed in the order they are given, as in the key check.
             // This must match the primary key columns in the WHERE clause.
-            selectParams.Add(dmKey);
             foreach (IFieldData p in pkFields)
             {
                 selectParams.Add(DataRecordHelper.GetValue(p, null));
