@@ -153,10 +153,14 @@ namespace PritaNor.Blaise.Data.Provider
 					// per primary key column for the where clause.
 					keyInfo = new List<object>(columnCount + 1); // as we have to add a timestamp
 
-					// Each column adds one value here, although only the key value and timestamp
-					// columns are set by the update.
+					// Only the key value and timestamp columns are set by the update, so only
+					// these columns add a value here.
 					foreach (Column col in this._table.Columns.Values)
 					{
+						if (col.ColumnType != ColumnTypeEnum.GlobalKeyIndex && col.ColumnType != ColumnTypeEnum.TimeStamp)
+						{
+							continue;
+						}
 						switch (col.ColumnType)
 						{
 							case ColumnTypeEnum.TimeStamp:
@@ -198,9 +202,8 @@ namespace PritaNor.Blaise.Data.Provider
 								keyInfo.Add(formID);
 								break;
 							case ColumnTypeEnum.KeyName:
-								// Here the name is not made upper case, unlike the insert path, so
-								// matching depends on the stored case.
-								keyInfo.Add(keyInfoItem.Name);
+								// Key names are stored in upper case, as in the insert path.
+								keyInfo.Add(keyInfoItem.Name.ToUpper());
 								break;
 							default:
 								// Since the fieldname of the column of the aux-fields are configured on fieldnames w/o .Answer
