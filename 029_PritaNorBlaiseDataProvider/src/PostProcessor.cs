@@ -151,7 +151,10 @@ namespace PritaNor.Blaise.Data.Provider
       // fill concurrent dictionaries
       resultset.ColumnNames.Add(n.ToUpperInvariant());
       resultset.ColumnIndexes.Add(n.ToUpperInvariant(), nIdx);
-      resultset.MetaDataDictionary.Add(name.ToUpperInvariant(), resultset.Meta[nIdx]);
+      if (!resultset.MetaDataDictionary.ContainsKey(name.ToUpperInvariant()))
+      {
+        resultset.MetaDataDictionary.Add(name.ToUpperInvariant(), resultset.Meta[nIdx]);
+      }
     }
 
     internal static void AddRecord2Resultset(DataRowView dr, Resultset resultset, SchemaTable schemaTable, int rowIndex, int colCount)
