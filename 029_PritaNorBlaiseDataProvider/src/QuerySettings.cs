@@ -365,8 +365,9 @@ namespace PritaNor.Blaise.Data.Provider
                                     index++;
                                 }
                             }
-                            // This break leaves the key loop right after the unique key, so the
-                            // assignment below it is never reached for that key.
+                            // The fields are stored before the break leaves the key loop right
+                            // after the unique key.
+                            _selectedFields = Util.CreateFromStringList(selectedFields);
                             break;
                         }
 
@@ -683,7 +684,7 @@ namespace PritaNor.Blaise.Data.Provider
 		/// <summary>
 		/// In multimodal data entry a field counts if any mode record has it. The search stops
 		/// checking further modes once one reports special answers, so the returned flag comes from
-		/// the last mode checked.
+		/// the last mode checked that has the field.
 		/// </summary>
 		private bool IsDataField(string fieldName, out bool hasSpecialAnswers)
 		{
@@ -697,7 +698,12 @@ namespace PritaNor.Blaise.Data.Provider
 				{
 					if (!hasSpecialAnswers)
 					{
-						returnValue = IsDataField(fieldName, dataRecord, out hasSpecialAnswers);
+						bool modeHasSpecialAnswers;
+						if (IsDataField(fieldName, dataRecord, out modeHasSpecialAnswers))
+						{
+							returnValue = true;
+							hasSpecialAnswers = modeHasSpecialAnswers;
+						}
 					}
 				}
 			}
@@ -786,9 +792,8 @@ namespace PritaNor.Blaise.Data.Provider
                     {
                         foreach (INameExpression keyField in _activeKey.Fields)
                         {
-                            // This checks _selectedFields, the key-field list built by
-                            // BuildFieldFilter, while appending to the local column list.
-                            if (!_selectedFields.Contains(keyField.ToString()))
+                            // This checks the local column list before appending to it.
+                            if (!Contains(ConvertToStringList(selectedFields), keyField.ToString()))
                             {
                                 selectedFields += string.Format(",{0}", keyField.ToString());
                             }
@@ -945,10 +950,11 @@ namespace PritaNor.Blaise.Data.Provider
 
                         if (_navigationDirection == NavigationDirection.Backward)
                         {
-                            if (_orderBy != null)
+                            // This builds the cached _orderBy first if it was never built.
+                            string orderBy = GetDefaultOrderBy(true);
+
+                            if (!string.IsNullOrWhiteSpace(orderBy))
                             {
-                                // This uses the cached _orderBy as-is. If it was never built, it
-                                // is still null and no order clause is written.
                                 sbSQL.Append(string.Format(" order by {0}", GetDefaultOrderByDescending(true)));
                             }
                         }
@@ -1021,6 +1027,7 @@ namespace PritaNor.Blaise.Data.Provider
                 if (startValues.Count > 0)
                 {
                     StringBuilder temp = null;
+                    List<List<object>> groupParameters = new List<List<object>>();
 
                     // One condition group is built per start value; groups are later joined with
                     // OR to form a lexicographic "after this key" test.
@@ -1028,6 +1035,7 @@ namespace PritaNor.Blaise.Data.Provider
                     {
                         temp = new StringBuilder();
                         sbFieldEqualValue.Add(temp);
+                        groupParameters.Add(new List<object>());
                     }
 
                     int keyFieldCounter = 0;
@@ -1088,11 +1096,10 @@ namespace PritaNor.Blaise.Data.Provider
                                 }
 
                                 sbField.Append(" ?");
-                                // The value is looked up by the inner key "type", not by the field
-                                // being appended. One parameter is added per "?" in the order the
-                                // placeholders are written, so parameter order depends on this
-                                // nested loop order.
-                                parameters.Add(startValues[type]);
+                                // The value of the field being appended is kept with its group;
+                                // the groups' values are added to parameters in the order the
+                                // placeholders are written.
+                                groupParameters[fieldCounter].Add(startValues[fieldNameSpecifier]);
                             }
                         }
                     }
@@ -1108,6 +1115,7 @@ namespace PritaNor.Blaise.Data.Provider
 
                         sbCondition.Append("(");
                         sbCondition.Append(sbFieldEqualValue[i].ToString());
+                        parameters.AddRange(groupParameters[i]);
                         sbCondition.Append(")");
                     }
                 }
