@@ -38,9 +38,8 @@ namespace PritaNor.Blaise.Data.Provider {
         internal static byte[] GetCompressedData(IDataRecord dataRecord) {
             using (MemoryStream stream = new MemoryStream()) {
                 dataRecord.WriteCompressedData(stream);
-                // GetBuffer returns the whole internal buffer, which can be longer than the data
-                // written, so the returned bytes may end in unused zeros.
-                return stream.GetBuffer();
+                // ToArray returns only the bytes written, not the unused tail of the buffer.
+                return stream.ToArray();
             }
         }
 
@@ -56,9 +55,8 @@ namespace PritaNor.Blaise.Data.Provider {
         internal static void StoreRecordStream(IDataRecord source, DataRow target, string columnName) {
             using (MemoryStream stream = new MemoryStream()) {
                 source.WriteCompressedData(stream);
-                // GetBuffer stores the whole internal buffer, so the column can hold trailing
-                // unused bytes beyond the data written.
-                target[columnName] = stream.GetBuffer();
+                // ToArray stores only the bytes written, not the unused tail of the buffer.
+                target[columnName] = stream.ToArray();
             }
         }
 

@@ -568,16 +568,16 @@ namespace PritaNor.Blaise.Data.Provider
                                     // new one.
                                     if (lboTable.Rows.Count > 0)
                                     {
-                                        // GetBuffer returns the stream's whole internal buffer,
-                                        // which can be longer than the data written to it.
-                                        lboTable.Rows[0]["DataStream"] = DataRecordHelper.GetRecordStream(blaiseRecord).GetBuffer() ;
+                                        // ToArray returns only the bytes written to the stream,
+                                        // not the unused tail of its internal buffer.
+                                        lboTable.Rows[0]["DataStream"] = DataRecordHelper.GetRecordStream(blaiseRecord).ToArray() ;
                                         // The validation status is stored as its integer value.
                                         lboTable.Rows[0]["ValidationStatus"] = Convert.ToInt32(validationStatus);
                                     }
                                     else
                                     {
                                         DataRow newRow = lboTable.NewRow();
-                                        newRow["DataStream"] = DataRecordHelper.GetRecordStream(blaiseRecord).GetBuffer();
+                                        newRow["DataStream"] = DataRecordHelper.GetRecordStream(blaiseRecord).ToArray();
                                         newRow["ValidationStatus"] = Convert.ToInt32(validationStatus);
                                         lboTable.Rows.Add(newRow);
                                     }
@@ -608,13 +608,16 @@ namespace PritaNor.Blaise.Data.Provider
                     BlaiseCommand readCommand = new BlaiseCommand { Connection = _blaiseConnection };
 
                     // The FormID query is used only when the file supports FormIDs and a value was
-                    // given. The "?" in it has no parameter added here.
+                    // given. The "?" in it is bound to the given FormID.
                     if (_blaiseConnection.DataInterface.SupportsFormIDs && formID.HasValue)
                     {
                         commandTextBuilder.Append(string.Format("select {0} from {1} where {2} = ?",
                                                                     "[BLAISE_DATASET]",
                                                                          Common.Util.GetQuotedIdentifier(_blaiseConnection.DataModel.Name),
                                                                     "[FORMID]"));
+                        BlaiseParameter formIDParam = new BlaiseParameter(DbType.Int32);
+                        formIDParam.Value = formID.Value;
+                        readCommand.Parameters.Add(formIDParam);
 
                     }
                     else
@@ -650,13 +653,13 @@ namespace PritaNor.Blaise.Data.Provider
                                     DataTable lboTable = (blaiseDataSet as ExclusiveDataSet).DataSet.Tables[table.Name];
                                     if (lboTable.Rows.Count > 0)
                                     {
-                                        lboTable.Rows[0]["DataStream"] = DataRecordHelper.GetRecordStream(blaiseRecord).GetBuffer();
+                                        lboTable.Rows[0]["DataStream"] = DataRecordHelper.GetRecordStream(blaiseRecord).ToArray();
                                         lboTable.Rows[0]["ValidationStatus"] = Convert.ToInt32(validationStatus);
                                     }
                                     else
                                     {
                                         DataRow newRow = lboTable.NewRow();
-                                        newRow["DataStream"] = DataRecordHelper.GetRecordStream(blaiseRecord).GetBuffer();
+                                        newRow["DataStream"] = DataRecordHelper.GetRecordStream(blaiseRecord).ToArray();
                                         newRow["ValidationStatus"] = Convert.ToInt32(validationStatus);
                                         lboTable.Rows.Add(newRow);
                                     }
