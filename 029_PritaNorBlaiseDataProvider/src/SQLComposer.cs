@@ -1408,9 +1408,8 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                     expression = (PritaNor.Blaise.Data.SQLParser.Expression)(object)expressionItem.Expression;
                     text = PritaNor.Blaise.Data.Common.Util.RemoveQuotes(((PritaNor.Blaise.Data.SQLParser.DbObject)(object)expression.Right).Identifier.ID);
-                    // The direction is read from the first ORDER BY item only, so every item uses
-                    // it.
-                    bool descending = !statement.OrderBy.Asc;
+                    // The direction is read from each ORDER BY item.
+                    bool descending = !expressionItem.Asc;
                     bool hasOrderItemInSelectClause = false;
                     // For LAST with ascending order, SQL sorts descending to take the last n rows,
                     // and ReverseSortOrder asks for a re-sort afterwards. Descending LAST needs no
@@ -2011,14 +2010,7 @@ namespace PritaNor.Blaise.Data.Provider
             }
             else if (exp.Right is PatternExpression)
             {
-                if (exp.Operator != null)
-                {
-                    return (new Literal(string.Format("{0}{1}", exp.Operator.Value, Convert.ToString((exp.Right as DoubleValue).Value))));
-                }
-                else
-                {
-                    return (new Literal(Convert.ToString((exp.Right as DoubleValue).Value)));
-                }
+                return ProcessPatternExpression(exp.Right as PatternExpression, select, statementPart, parameters, ref paramIndex, searchKey, ref isBlaiseDataSet, guid, postQueryItems, dataRecord);
             }
             return null;
         }
@@ -2493,14 +2485,7 @@ namespace PritaNor.Blaise.Data.Provider
             }
             else if (exp.Right is PatternExpression)
             {
-                if (exp.Operator != null)
-                {
-                    return (new Literal(string.Format("{0}{1}", exp.Operator.Value, Convert.ToString((exp.Right as DoubleValue).Value))));
-                }
-                else
-                {
-                    return (new Literal(Convert.ToString((exp.Right as DoubleValue).Value)));
-                }
+                return ProcessPatternExpression(exp.Right as PatternExpression, conditionClause, statementPart, parameters, ref paramIndex, searchKey, ref isBlaiseDataSet, guid, postQueryItems, dataRecord);
             }
             return null;
         }
@@ -2737,13 +2722,11 @@ namespace PritaNor.Blaise.Data.Provider
                             }
                         }
                         this.ProcessWhereClause(statement, selectStatement, parameters, ref paramIndex, false, ref isblaiseDataset, guid, null, dataRecord);
-                        // FROM is built before the DM key and versioning filters are added. The
-                        // Data table those filters add must already be selected to end up joined;
-                        // otherwise its alias is missing from FROM.
-                        this.BuildFromClause(selectStatement);
                         // Only current rows of this data model get a marker, so historical
-                        // versions are not matched.
+                        // versions are not matched. The filters are added before FROM is built,
+                        // so the Data table they select is joined.
                         this.AddDmKeyAndVersioningConditions(selectStatement);
+                        this.BuildFromClause(selectStatement);
                         insertStatement.SelectStatement = selectStatement;
                         dataSqlStatements.Add(insertStatement);
                         this._selectedTables.Clear();
