@@ -31,9 +31,11 @@ namespace PritaNor.Blaise.Data.Provider
       _recordAccessor = new RecordAccessor();
       try
       {
-        // This dereferences connection.DataInterface before the null check below, so a null
-        // DataInterface fails here rather than reaching the connection string fallback.
-        var dataFormatType = connection.DataInterface.ConnectionInfo.DataFormatType;
+        // Without a DataInterface the Blax format is assumed, so the connection string fallback
+        // below is used.
+        var dataFormatType = connection.DataInterface != null
+          ? connection.DataInterface.ConnectionInfo.DataFormatType
+          : DataFormatTypeEnum.Blax;
         if (dataFormatType == DataFormatTypeEnum.Blax)
         {
           if (dataFile != null)
@@ -115,10 +117,9 @@ namespace PritaNor.Blaise.Data.Provider
               case DalConstants.ReservedNameFormID:
                 AddToSelectedItems(hash, "FormID", tempName, FunctionTypeEnum.None);
                 break;
-              // Asking for validation status adds the data stream column, not a validation status
-              // column.
+              // Asking for validation status adds the validation status column.
               case DalConstants.ReservedNameValidationStatus:
-                AddToSelectedItems(hash, "DataStream", DalConstants.ReservedNameDataStream, FunctionTypeEnum.None);
+                AddToSelectedItems(hash, "ValidationStatus", tempName, FunctionTypeEnum.None);
                 break;
               case DalConstants.ReservedNameKeyValue:
                 AddToSelectedItems(hash, "KeyValue", tempName, FunctionTypeEnum.None);
