@@ -122,7 +122,7 @@ namespace PritaNor.Blaise.Data.Provider
                         case ColumnTypeEnum.ResponseStatus:
                             // A blank answer status is stored as DBNull instead of an empty
                             // string.
-                            string answerStatus = Convert.ToString(dataField.Value.AnswerStatus);
+                            string answerStatus = Convert.ToString(((IDataField)dataRecord.GetField(dataField.FullName)).Value.AnswerStatus);
                             if (string.IsNullOrWhiteSpace(answerStatus))
                             {
                                 parms.Add(DBNull.Value);

@@ -503,7 +503,7 @@ namespace PritaNor.Blaise.Data.Provider
                             case ColumnTypeEnum.ResponseStatus:
                                 // An empty or whitespace answer status is stored as DBNull instead
                                 // of an empty string.
-                                string answerStatus = Convert.ToString(dataField.Value.AnswerStatus);
+                                string answerStatus = Convert.ToString(((IDataField)dataRecord.GetField(dataField.FullName)).Value.AnswerStatus);
                                 if (string.IsNullOrWhiteSpace(answerStatus))
                                 {
                                     prmValue.Add(DBNull.Value);
