@@ -174,15 +174,18 @@ namespace PritaNor.Blaise.Data.Provider
                 if (!string.IsNullOrWhiteSpace(csb.ColumnWidths))
                 {
                     // Commas, dashes and spaces all separate widths, so "3,5 2" gives {3,5,2}.
-                    // Consecutive separators produce an empty entry, int.Parse fails on it, and
-                    // the widths are then silently left unset.
-                    string[] fw = csb.ColumnWidths.Split(new char[] { ',', '-', ' ' });
+                    // Empty entries from consecutive separators are skipped, and a width that is
+                    // not a number raises an error.
+                    string[] fw = csb.ColumnWidths.Split(new char[] { ',', '-', ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     try
                     {
                         int[] fixedWidth = fw.Select(x => int.Parse(x)).ToArray();
                         _genericParserAdapter.ColumnWidths = fixedWidth;
                     }
-                    catch { }
+                    catch (FormatException ex)
+                    {
+                        throw new FormatException("ColumnWidths must be a list of numbers: " + csb.ColumnWidths, ex);
+                    }
                 }
                 else // derive fixedwidth from Blaise field size 
                 {
@@ -591,7 +594,7 @@ namespace PritaNor.Blaise.Data.Provider
                                     int i = 0;
                                     foreach (DataRow dataRow in dataTable.Rows)
                                     {
-                                        if (i >= limit)
+                                        if ((i >= limit) && (limit > -1))
                                         {
                                             break;
                                         }
@@ -677,7 +680,7 @@ namespace PritaNor.Blaise.Data.Provider
                                     int i = 0;
                                     foreach (DataRow dataRow in dataTable.Rows)
                                     {
-                                        if (i >= limit)
+                                        if ((i >= limit) && (limit > -1))
                                         {
                                             break;
                                         }
