@@ -184,9 +184,10 @@ namespace PritaNor.Blaise.Data.Provider
                     ConditionEqual condition = new ConditionEqual(column.FullyQualifiedName, parameter);
                     _selectStatement.Where.And(condition);
                     _updateStatement.Where.And(condition);
-                    // The trigram number is left out of the delete condition so one delete removes
-                    // every position of a key for a form.
-                    if (column.ColumnType != ColumnTypeEnum.TrigramNumber)
+                    // The trigram number and trigram text are left out of the delete condition so one
+                    // delete removes every trigram row of a key for a form.
+                    if (column.ColumnType != ColumnTypeEnum.TrigramNumber
+                        && column.ColumnType != ColumnTypeEnum.Trigram)
                     {
                         _deleteStatement.Where.And(condition);
                     }
@@ -214,9 +215,10 @@ namespace PritaNor.Blaise.Data.Provider
                     case ColumnTypeEnum.FormID:
                         prmValue.Add(formID);
                         break;
-                    // No parameter is added for the trigram number, matching the delete condition
-                    // built without it.
+                    // No parameter is added for the trigram number or trigram text, matching the
+                    // delete condition built without them.
                     case ColumnTypeEnum.TrigramNumber:
+                    case ColumnTypeEnum.Trigram:
                         // No Value required!
                         continue;
                     default:
