@@ -323,7 +323,7 @@ namespace PritaNor.Blaise.Data.Provider
                 {
                     // Moving to the current or an earlier record, or to 0 or less, rewinds to the
                     // start, because the reader only goes forward.
-                    if (value <= this.FormID | value <= 0)
+                    if (value <= this.FormID | value <= 0 | _xmlReader == null)
                     {
                         this.Reset();
                     }
