@@ -173,7 +173,11 @@ namespace PritaNor.Blaise.Data.Provider.XmlData
                 var dataField = field as IDataField;
                 if (attrValue == null)
                 {
-                    ReadDataValue(reader, dataField);
+                    // An empty element has no content left to read once the reader is past it.
+                    if (!isEmptyEle)
+                    {
+                        ReadDataValue(reader, dataField);
+                    }
                 }
                 else
                 {
