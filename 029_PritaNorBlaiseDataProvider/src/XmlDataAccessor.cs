@@ -374,9 +374,8 @@ namespace PritaNor.Blaise.Data.Provider
             }
             if (resultset.MetaDataDictionary.ContainsKey("[DATASTREAM]"))
             {
-                // GetBuffer returns the stream's whole internal buffer, which may be longer than
-                // the data written to it.
-                resultset.Data[rowIndex, GetColumnIndex(resultset, "[DATASTREAM]")] = DataRecordHelper.GetRecordStream(dataRecord).GetBuffer();
+                // ToArray returns only the data written to the stream.
+                resultset.Data[rowIndex, GetColumnIndex(resultset, "[DATASTREAM]")] = DataRecordHelper.GetRecordStream(dataRecord).ToArray();
             }
             foreach (string key in resultset.MetaDataDictionary.Keys)
             {
@@ -480,6 +479,7 @@ namespace PritaNor.Blaise.Data.Provider
                 _searchValues = new List<object>();
             }
             _searchValues.Clear();
+            _searchStartIndex = 0;
         }
         /// <mas-id>1023</mas-id>
         /// <override />
