@@ -148,7 +148,7 @@ namespace PritaNor.Blaise.Data.TextFileUtils
                 // columns.
                 if (!isOpenField)
                     {
-                    if (DataType.String == field.Value.DataType)
+                    if (DataType.String == field.Value.DataType && TextFileFormat.Separated == settings.FileFormat)
                         {
                         // String special answers are wrapped in the delimiter so CSV columns stay
                         // consistent with quoted known strings.
