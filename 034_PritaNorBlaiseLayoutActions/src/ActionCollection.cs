@@ -215,9 +215,9 @@ namespace PritaNor.Blaise.Layout.Actions {
 
 		/// <summary>
 		/// Parses "{Action a;b}" from index, appends the actions and leaves index just after the
-		/// closing brace. Returns true when the text ends early or an unexpected character follows
-		/// an action. A pair of single quotes stands for an empty list; it is skipped and adds
-		/// nothing.
+		/// closing brace. Returns true when the text ends early, an action is unknown (it is not
+		/// added) or an unexpected character follows an action. A pair of single quotes stands for
+		/// an empty list; it is skipped and adds nothing.
 		/// </summary>
 		internal bool ProcessActions(string value, ref int index)
 		{
@@ -228,6 +228,8 @@ namespace PritaNor.Blaise.Layout.Actions {
 				while ((errorSituation == false) && (compilerErrorFound == false))
 				{
 					Action action = ProcessAction(value, ref index);
+					if (action == null)
+						return true;
 					Add(action);
 					// Spaces are skipped only after an action, not after the ';'.
 					while ((index < value.Length) && (value[index] == ' '))
@@ -439,7 +441,7 @@ namespace PritaNor.Blaise.Layout.Actions {
 						finished = true;
 					parametersFound = true;
 				}
-				else if (ch == ',')
+				else if ((ch == ',') && (isValuesTable == false))
 				{
 					result = result.Trim();
 					if (result != string.Empty)
