@@ -194,6 +194,7 @@ namespace PritaNor.Blaise.Layout.Actions
                 var assignValueTarget = target as AssignValueAction;
                 assignValueTarget.FieldName.SetValue(FieldName.ToString());
                 assignValueTarget.ValueAsString.SetValue(ValueAsString.ToString());
+                assignValueTarget.IsClientSideFieldName = IsClientSideFieldName;
                 // The target keeps its own expression when this one has none.
                 if (Value.TypedValue != null)
                 {
