@@ -167,7 +167,7 @@ namespace PritaNor.Blaise.Layout.Actions
                             Arguments.TypedValue.Add(oValue);
                         }
 
-                    } while (iLast>0);
+                    } while (iLast>=0);
 
                 }
 

@@ -74,7 +74,7 @@ namespace PritaNor.Blaise.Layout.Actions
                         if (equals > 0)
                             Features[item.Substring(0, equals).Trim()] = ActionsEventHandler.RemoveQuotes(item.Substring(equals + 1).Trim());
                     }
-                } while (iLast > 0);
+                } while (iLast >= 0);
             }
         }
 

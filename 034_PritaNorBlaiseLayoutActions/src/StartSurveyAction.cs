@@ -269,7 +269,7 @@ namespace PritaNor.Blaise.Layout.Actions
                     oValue.ValueAsString.SetValue(ActionsEventHandler.RemoveQuotes(item));
                     list.Add(oValue);
                 }
-            } while (iLast > 0);
+            } while (iLast >= 0);
         }
     }
 }
