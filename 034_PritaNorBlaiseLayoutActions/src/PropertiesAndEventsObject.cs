@@ -80,6 +80,11 @@ namespace PritaNor.Blaise.Layout.Actions
             {
                 eventHandler.Name = name;
                 _events[name] = eventHandler;
+
+                IProvideTypeContext typeContextProvider = this as IProvideTypeContext;
+                var actionProvider = eventHandler as ActionsEventHandler;
+                if (typeContextProvider != null && actionProvider != null)
+                    actionProvider.Actions.TypeContextProvider = typeContextProvider;
             }
         }
 
