@@ -79,16 +79,15 @@ namespace PritaNor.Blaise.Layout.Controls
 		internal const string imageMatchRegex4 = @"(<img.*?source=[""|']?)(.*?)([""|'| |>|/])";
 		internal const string textMatchRegex2 = @"(<text.*?key=[""|']?)(.*?)([""|'| |>|/])";
 		/// <summary>
-		/// (\w?) captures at most one word character: "&lt;b&gt;" yields "b", "&lt;&gt;" yields an
-		/// empty name, and a longer tag such as "&lt;Title&gt;" does not match.
+		/// (\w+) captures one or more word characters: "&lt;b&gt;" yields "b" and
+		/// "&lt;Title&gt;" yields "Title"; "&lt;&gt;" does not match.
 		/// </summary>
-		internal const string fontDefinitionMatchRegex3 = @"(<)(\w?)(>)";
-		internal const string fontDefinitionMatchRegex4 = @"(</)(\w?)(>)";
+		internal const string fontDefinitionMatchRegex3 = @"(<)(\w+)(>)";
+		internal const string fontDefinitionMatchRegex4 = @"(</)(\w+)(>)";
 		/// <summary>
-		/// The greedy .* before name= makes a line with several font tags match once, from the
-		/// first "&lt;font" up to the last name= on it.
+		/// The lazy .*? before name= makes each font tag on a line match separately.
 		/// </summary>
-		internal const string fontDefinitionMatchRegex5 = @"(<font.*name=[""|']?)(.*?)([""|'| |>|/])";
+		internal const string fontDefinitionMatchRegex5 = @"(<font.*?name=[""|']?)(.*?)([""|'| |>|/])";
 
 		private ControlContainer _parent;
 		private int _instanceIndex;
@@ -573,8 +572,8 @@ namespace PritaNor.Blaise.Layout.Controls
 				}
 			}
 			else {
-				// An empty search gathers three groups in turn: single-character opening tags,
-				// single-character closing tags, and names given in <font name=...>. The Index
+				// An empty search gathers three groups in turn: opening tags, closing tags, and
+				// names given in <font name=...>. The Index
 				// order follows those three passes, not the order of the text.
 				Regex regex1 = new Regex(
 					fontDefinitionMatchRegex3,
