@@ -475,7 +475,6 @@ namespace PritaNor.Blaise.Layout.Controls
 							break;
 
 						case CategoryTextSource.Literal:
-							Text.TypedValue.Text = null;
 							break;
 
 						default:
