@@ -215,7 +215,7 @@ namespace PritaNor.Blaise.Layout.Controls
             {
                 Columns.TypedValue.Add(new Column(GridUnit.Pixel(20)));
                 CategoryText BlaisCode = new CategoryText();
-                BlaisCode.Name.SetTypedExplicit(CategoryTextName);
+                BlaisCode.Name.SetTypedExplicit("CategoryCodeText");
                 BlaisCode.TextSource.SetTypedExplicit(CategoryTextSource.CategoryCode);
                 BlaisCode.ColumnIndex.SetTypedExplicit(new Cardinal(1));
                 BlaisCode.Width.SetTypedExplicit(Unit.Auto());
