@@ -127,8 +127,8 @@ namespace PritaNor.Blaise.Layout.Controls
             }
             set
             {
-                // The replacement runs the same checks as Add, including the parent and template
-                // assignment.
+                // The replacement runs the same checks as Add but the count, which it leaves as
+                // it is, including the parent and template assignment.
                 CheckAllowItem(value, false);
                 _list[index] = value;
             }
@@ -215,7 +215,7 @@ namespace PritaNor.Blaise.Layout.Controls
             }
 
             // A single-item collection refuses every further item once it holds one.
-            if (!_allowMultipleItems && (Count > 0))
+            if (checkCount && !_allowMultipleItems && (Count > 0))
             {
                 throw new ArgumentException("Only one item allowed");
             }
