@@ -440,7 +440,7 @@ namespace PritaNor.Blaise.Layout.Controls {
 				for (int i = 0; i <= 6; i++) {
 					// Only values of 1 or more add any day; zero or a negative value leaves the
 					// filter empty, because the list is cleared first.
-					if ((value >> i) == 0) {
+					if (((value >> i) & 1) == 1) {
 						Add((DayOfWeek)i);
 					}
 				}
