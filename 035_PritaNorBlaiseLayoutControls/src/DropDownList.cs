@@ -280,6 +280,11 @@ namespace PritaNor.Blaise.Layout.Controls
                     }
                 }
 
+                if (value == null)
+                {
+                    return;
+                }
+
                 // precalculate some list counts
                 var categories = this.Field.Categories;
                 // Items before this index are categories and items from it onward are special
