@@ -59,6 +59,8 @@ namespace PritaNor.Blaise.Layout.Controls {
                 // Items are cleared on every assignment, so a null or unsupported definition
                 // leaves the control with no section entries.
                 base.RichTextItems.Clear();
+                base.ScreenReaderTextItems.Clear();
+                base.ToolTipItems.Clear();
                 if (((value != null) 
                             && (this.Supports(value.Kind) == true))) {
                     // Supports admits only Route definitions, which are handled as page objects
@@ -325,9 +327,13 @@ namespace PritaNor.Blaise.Layout.Controls {
                                 this.ScreenReaderTextItems[i] = sectionScreenReaderRoleDefinition;
                             }
                             else {
-                                // When no runtime source yields a text, the placeholder slot is
-                                // removed instead of filled.
-                                this.ScreenReaderTextItems.Remove(this.ScreenReaderTextItems[i]);
+                                // When no runtime source yields a text, the placeholder slot
+                                // gets an empty text so later entries stay aligned with their
+                                // sections.
+                                StringItem sectionScreenReaderRoleDefinition = new StringItem();
+                                sectionScreenReaderRoleDefinition.Name = section.Name;
+                                sectionScreenReaderRoleDefinition.Text = string.Empty;
+                                this.ScreenReaderTextItems[i] = sectionScreenReaderRoleDefinition;
                             }
                         }
                         if ((this.IsBindable(this.ToolTipTextSource.TypedValue) 
@@ -353,7 +359,9 @@ namespace PritaNor.Blaise.Layout.Controls {
                                 this.ToolTipItems[i] = sectionToolTipRoleDefinition;
                             }
                             else {
-                                this.ToolTipItems.Remove(this.ToolTipItems[i]);
+                                RichTextItem sectionToolTipRoleDefinition = new RichTextItem();
+                                sectionToolTipRoleDefinition.Name = section.Name;
+                                this.ToolTipItems[i] = sectionToolTipRoleDefinition;
                             }
                         }
                     }
