@@ -242,7 +242,7 @@ namespace PritaNor.Blaise.Layout.Controls
 				// The text is cleared on every assignment, even when the object is rejected.
 				Text.TypedValue.Text = string.Empty;
 				// Only a group data object is accepted; anything else, including null, resets the
-				// base binding.
+				// group and the base binding.
 				if (value != null && value.Kind == DataKind)
 				{
 					Group = value as Group;
@@ -252,6 +252,7 @@ namespace PritaNor.Blaise.Layout.Controls
 				}
 				else
 				{
+					Group = null;
 					base.DataObject = null;
 				}
 			}

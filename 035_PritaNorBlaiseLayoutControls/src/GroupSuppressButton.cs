@@ -92,8 +92,9 @@ namespace PritaNor.Blaise.Layout.Controls
 				}
 				else
 				{
-					// A rejected or null object goes through the base setter, which is not shown
-					// to touch this class's group field.
+					// A rejected or null object clears the group, which hides the button, and
+					// goes through the base setter.
+					this.Group = null;
 					base.DataObject = null;
 				}
         	}

@@ -125,7 +125,8 @@ namespace PritaNor.Blaise.Layout.Controls
 	      }
 	      else
 	      {
-          // Any value that is not a page clears the base data object.
+          // Any value that is not a page clears the page and the base data object.
+          this.Page = null;
           base.DataObject = null;
 	      }
 	    }

@@ -42,6 +42,7 @@ namespace PritaNor.Blaise.Layout.Controls
         }
         else
         {
+          this.Page = null;
           base.DataObject = null;
         }
       }
