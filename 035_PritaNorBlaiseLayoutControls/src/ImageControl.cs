@@ -494,9 +494,10 @@ namespace PritaNor.Blaise.Layout.Controls
         public override void InitializeDefinition()
         {
             // The definitions are cleared before the switch, so a source of None leaves them null.
-            // The system-text objects are not cleared here, so a value set by an earlier call can
-            // still be in place when FinalizeDefinition runs.
+            // The system-text objects are cleared as well, so a value set by an earlier call is
+            // not in place when FinalizeDefinition runs.
             this.ScreenReaderTextDefinition = null;
+            this.ScreenReaderSystemText = null;
             GeneralTextSource textSource = this.ScreenReaderTextSource.TypedValue;
 
             switch (textSource)
@@ -515,6 +516,7 @@ namespace PritaNor.Blaise.Layout.Controls
             // The tooltip switch has no None case. With None, the definition simply stays null
             // because of this reset.
             this.ToolTipDefinition = null;
+            this.ToolTipSystemText = null;
             textSource = this.ToolTipTextSource.TypedValue;
 
             switch (textSource)
