@@ -153,6 +153,7 @@ namespace PritaNor.Blaise.Layout.Controls
                 {
                     _languageInfo = value as LanguageInfo;
                     Reference = new LanguageReference { LanguageName = _languageInfo.Name };
+                    SystemText = null;
 
 
                     // Stays null when the chosen source yields nothing, so the current text is
