@@ -80,6 +80,7 @@ namespace PritaNor.Blaise.Layout.Controls
             // Cleared first so that FinalizeDefinition and the DataObject setter rebuild it from
             // the current source instead of keeping a stale definition.
             this.ScreenReaderTextDefinition = null;
+            this.ScreenReaderSystemText = null;
             switch (this.ScreenReaderTextSource.TypedValue)
             {
                 case GeneralTextSource.IndividualExpression:
@@ -98,6 +99,7 @@ namespace PritaNor.Blaise.Layout.Controls
             // Unlike the screen-reader switch, None has no case here, so any source other than the
             // two expression kinds leaves the tooltip null.
             this.ToolTipDefinition = null;
+            this.ToolTipSystemText = null;
             switch (this.ToolTipTextSource.TypedValue)
             {
                 case GeneralTextSource.IndividualExpression:
