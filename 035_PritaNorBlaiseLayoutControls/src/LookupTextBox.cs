@@ -73,12 +73,12 @@ namespace PritaNor.Blaise.Layout.Controls
         }
 
         /// <summary>
-        /// Reads the ShowHeaders entry, which is registered as Property&lt;bool&gt;, through
-        /// Property&lt;Cardinal&gt;.
+        /// Reads the ShowHeaders entry, which is registered as Property&lt;bool&gt;, and returns
+        /// it as a Cardinal (1 for true, 0 for false).
         /// </summary>
         public Cardinal GetShowHeaders()
         {
-            return (Cardinal)(this.GetProperty(ShowHeadersName) as Property<Cardinal>).Value;
+            return (bool)(this.GetProperty(ShowHeadersName) as Property<bool>).Value ? new Cardinal(1) : new Cardinal(0);
         }
 
         public override bool Supports(ObjectDefinitionKind kind)
