@@ -154,10 +154,13 @@ namespace PritaNor.Blaise.Layout.Controls
 							}
 							else
 							{
-								// Remove takes out the first null entry, not necessarily slot n,
-								// and every later item shifts down one place. Slot n then pairs
-								// with the next parallel for the rest of this loop.
-								this.ScreenReaderTextItems.Remove(this.ScreenReaderTextItems[n]);
+								// Slot n gets an empty text, so later items keep their places
+								// and stay paired with their parallels.
+								this.ScreenReaderTextItems[n] = new StringItem()
+								{
+									Name = source.Name,
+									Text = string.Empty
+								};
 							}
 						}
 
@@ -195,9 +198,12 @@ namespace PritaNor.Blaise.Layout.Controls
 							}
 							else
 							{
-								// As with the screen-reader list, this removes the first null
-								// tooltip, and the later tooltips shift one index down.
-								this.ToolTipItems.Remove(this.ToolTipItems[n]);
+								// As with the screen-reader list, slot n gets an empty tooltip,
+								// so the later tooltips keep their indexes.
+								this.ToolTipItems[n] = new RichTextItem()
+								{
+									Name = source.Name
+								};
 							}
 						}
 					}
@@ -206,7 +212,7 @@ namespace PritaNor.Blaise.Layout.Controls
 		}
 
 		/// <summary>
-		/// Falls back to the datamodel name when the parallel has no name. With FullyQualified
+		/// Falls back to the datamodel name when the parallel has no name. With LocalName
 		/// selected, only the part after the last dot is kept, for example "Survey.Household"
 		/// becomes "Household". A dot at index 0 is left in place.
 		/// </summary>
@@ -218,7 +224,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
 			if (!String.IsNullOrEmpty(name))
 			{
-				if (this.SelectedName.TypedValue == DisplayName.FullyQualified)
+				if (this.SelectedName.TypedValue == DisplayName.LocalName)
 				{
 					int index = name.LastIndexOf('.');
 					if (index > 0)
@@ -312,10 +318,11 @@ namespace PritaNor.Blaise.Layout.Controls
 		{
 			set
 			{
-				// The captions are cleared every time the definition is set, but the screen-reader
-				// and tooltip lists are only appended to below, so setting the definition again
-				// grows those lists.
+				// The captions and the screen-reader and tooltip lists are cleared every time the
+				// definition is set, and then filled again below.
 				this.RichTextItems.Clear();
+				this.ScreenReaderTextItems.Clear();
+				this.ToolTipItems.Clear();
 				if (value != null && this.Supports(value.Kind))
 				{
 					// Supports accepts only Datamodel kinds, so this cast is expected to succeed
