@@ -333,6 +333,7 @@ namespace PritaNor.Blaise.Layout.Controls
 							}
 							break;
 					}
+					_definition = value;
 				}
 			}
 		}
@@ -345,6 +346,7 @@ namespace PritaNor.Blaise.Layout.Controls
 		XmlElement("CategoryReference", typeof(CategoryReference)),
 		XmlElement("FieldReference", typeof(FieldReference)),
 		XmlElement("FieldPropertyCategoryReference", typeof(FieldPropertyCategoryReference)),
+		XmlElement("FieldPropertyReference", typeof(FieldPropertyReference)),
 		XmlElement("InterviewStateReference", typeof(InterviewStateReference)),
 		XmlElement("SpecialAnswerReference", typeof(SpecialAnswerReference))]
 		public ObjectReference Reference { get; set; }

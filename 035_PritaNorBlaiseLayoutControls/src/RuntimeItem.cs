@@ -342,6 +342,7 @@ namespace PritaNor.Blaise.Layout.Controls
 							}
 							break;
 					}
+					_definition = value;
 				}
 			}
 		}
@@ -354,6 +355,7 @@ namespace PritaNor.Blaise.Layout.Controls
 		XmlElement("CategoryReference", typeof(CategoryReference)),
 		XmlElement("FieldReference", typeof(FieldReference)),
 		XmlElement("FieldPropertyCategoryReference", typeof(FieldPropertyCategoryReference)),
+		XmlElement("FieldPropertyReference", typeof(FieldPropertyReference)),
 		XmlElement("InterviewStateReference", typeof(InterviewStateReference)),
 		XmlElement("SpecialAnswerReference", typeof(SpecialAnswerReference))]
 		public ObjectReference Reference { get; set; }
