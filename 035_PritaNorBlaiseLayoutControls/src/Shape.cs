@@ -210,6 +210,7 @@ namespace PritaNor.Blaise.Layout.Controls
             // Cleared first so a definition from an earlier call cannot outlive a change of source
             // to None or SystemText.
             ScreenReaderTextDefinition = null;
+            ScreenReaderSystemText = null;
             switch (ScreenReaderTextSource.TypedValue)
             {
                 case GeneralTextSource.CustomText:
@@ -225,6 +226,7 @@ namespace PritaNor.Blaise.Layout.Controls
             }
 
             ToolTipDefinition = null;
+            ToolTipSystemText = null;
             switch (ToolTipTextSource.TypedValue)
             {
                 case GeneralTextSource.SystemText:
