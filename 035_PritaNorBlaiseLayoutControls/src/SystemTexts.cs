@@ -15,12 +15,16 @@ namespace PritaNor.Blaise.Layout.Controls
         /// </summary>
         private static Dictionary<string, string> _systemTexts = null;
 
+        private static readonly object _systemTextsLock = new object();
+
         public static Dictionary<string, string> Instance
         {
             get
             {
-                // The null check and the fill are not locked, so two threads reading Instance for
-                // the first time could both build the table.
+                lock (_systemTextsLock)
+                {
+                // The null check and the fill are locked, so only one thread builds the table
+                // and no reader sees it before it is filled.
                 if (_systemTexts == null)
                 {
                     // OrdinalIgnoreCase makes "txtNext" and "TXTNEXT" the same key, so adding a
@@ -129,6 +133,7 @@ namespace PritaNor.Blaise.Layout.Controls
                    _systemTexts.Add("errCatiNoValidDaybatch", "There is no valid daybatch for this instrument.");
                 }
                 return _systemTexts;
+                }
             }
         }
         /// <summary>
