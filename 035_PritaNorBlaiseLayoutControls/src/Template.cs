@@ -2338,7 +2338,7 @@ namespace PritaNor.Blaise.Layout.Controls
                 Boolean needsRow = true;
                 if (controlContainer is Panel)
                 {
-                    needsRow = (controlContainer.Width.UseExplicit && controlContainer.Width.TypedValue.UnitType == UnitType.Fixed);
+                    needsRow = (controlContainer.Height.UseExplicit && controlContainer.Height.TypedValue.UnitType == UnitType.Fixed);
                 }
                 else if (controlContainer is Grid)
                 {
