@@ -231,7 +231,7 @@ namespace PritaNor.Blaise.Layout.Controls
         }
 
         /// <summary>
-        /// Writes &lt;name atName=atValue&gt;. The value is written as given, without quotes or
+        /// Writes &lt;name atName=atValue/&gt;. The value is written as given, without quotes or
         /// escaping.
         /// </summary>
         private static void AppendAttributeTag(StringBuilder builder, string name, string atName, string atValue)
@@ -242,12 +242,12 @@ namespace PritaNor.Blaise.Layout.Controls
             builder.Append(atName);
             builder.Append('=');
             builder.Append(atValue);
-            builder.Append('>');
+            builder.Append("/>");
         }
 
         /// <summary>
         /// Builds markup such as &lt;H4&gt;&lt;bold&gt;&lt;text
-        /// key=txtStyle&gt;&lt;/bold&gt;&lt;/H4&gt; from a heading size and text key.
+        /// key=txtStyle/&gt;&lt;/bold&gt;&lt;/H4&gt; from a heading size and text key.
         /// </summary>
         private static Label CreateLabel(int size, bool bold, string key)
         {
