@@ -144,7 +144,7 @@ namespace PritaNor.Blaise.Layout.Controls
 
 		public object Clone()
 		{
-			// The clone copies Name, Kind, ObjectName and FieldPropertyName but not
+			// The clone copies Name, Kind, ObjectName, FieldPropertyName and
 			// PlaceholderName; parameters are copied pair by pair so the clone gets its own
 			// collection.
 			TemplateReferenceProperty result = new TemplateReferenceProperty() 
@@ -152,7 +152,8 @@ namespace PritaNor.Blaise.Layout.Controls
 				Name = this.Name, 
 				Kind = this.Kind, 
 				ObjectName = this.ObjectName,
-				FieldPropertyName = this.FieldPropertyName
+				FieldPropertyName = this.FieldPropertyName,
+				PlaceholderName = this.PlaceholderName
 			};
 			foreach (KeyValuePair<string,string> p in Parameters)
 			  result.Parameters.Add(p.Key, p.Value);
