@@ -30,6 +30,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
     /// echo back into each other.
     /// </summary>
     protected ChangeOrigine _change;
+    private int? _dataPosition;
     protected MeasuredControl _measuredControl = null;
     protected bool _changed = false;
     protected bool _autoEnter;
@@ -55,8 +56,8 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         Adapter = new FieldPropertyCategoryAdapter(this.Context as Activity, (dataValueObject as FieldPropertyCategory).FieldProperty.Categories, baseControl);
       }
 
-      // Shown before ItemSelected is subscribed, so the initial selection is not written back as a
-      // user change.
+      // DisplayValue records the position it selects, so the initial selection is not written back
+      // as a user change.
       DisplayValue();
 
       ItemSelected += thisItemSelected;
@@ -126,6 +127,8 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         position = (Adapter as FieldPropertyCategoryAdapter).GetPositionOf((_dataValueObject.DataValue as IEnumerationValue).Value);
       }
 
+      _dataPosition = position < 0 ? (int?)null : position;
+
       if (position < 0)
       {        
         // A value not found in the adapter clears the selection.
@@ -145,11 +148,13 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
     /// </summary>
     private void thisItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
     {
-      if (_change == ChangeOrigine.Data)
+      if (_change == ChangeOrigine.Data || e.Position == _dataPosition)
       {
+        _dataPosition = null;
         return;
       }
 
+      _dataPosition = null;
       _change = ChangeOrigine.User;
 
       if (Adapter is CategoryAdapter)
