@@ -79,7 +79,8 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
 			// Computed after the type is known; a null from GetMaxLength means no limit, and the
 			// 18 set at the field declaration only applies before this runs.
-			_maxLength = GetMaxLength(_dataValueObject.ValueType) ?? int.MaxValue;
+			if (_dataValueObject != null)
+				_maxLength = GetMaxLength(_dataValueObject.ValueType) ?? int.MaxValue;
 			SetCursorVisible(false);
 			this.InputType = InputTypes.ClassText |
 						InputTypes.TextFlagNoSuggestions;
@@ -332,7 +333,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 			}
 
 			// With no OnNextField listener the action is left unhandled.
-			if (((e.ActionId == ImeAction.Next) || (e.ActionId == ImeAction.Done)))
+			if (((e.ActionId == ImeAction.Next) || (e.ActionId == ImeAction.Done) || (e.ActionId == ImeAction.Unspecified)))
 			{
 				if (OnNextField != null)
 				{

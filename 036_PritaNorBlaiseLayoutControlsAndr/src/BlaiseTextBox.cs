@@ -555,7 +555,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 return;
             }
 
-            if (e.ActionId == Android.Views.InputMethods.ImeAction.Done || e.ActionId == Android.Views.InputMethods.ImeAction.Next)
+            if (e.ActionId == Android.Views.InputMethods.ImeAction.Done || e.ActionId == Android.Views.InputMethods.ImeAction.Next || e.ActionId == Android.Views.InputMethods.ImeAction.ImeNull)
             {
                 if (OnNextField != null) {
                     OnNextField(this, new EventArgs());
