@@ -60,7 +60,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                     // characters when the maximum length is 2.
                     if (_autoEnter && !string.IsNullOrEmpty(Text))
                         if (Text.Length == _maxLength)
-                            RaiseValueComplete(new BlaiseControlRoutedEventArgs(-1, Field.Name, this));
+                            RaiseValueComplete(new BlaiseControlRoutedEventArgs(-1, Field != null ? Field.Name : null, this));
                 }
                 catch
                 {

@@ -714,7 +714,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 // string type with no maximum, _maxLength is int.MaxValue, so it never fires.
                 if (_autoEnter && !string.IsNullOrEmpty(this.Text) && this.Text.Length == _maxLength)
                 {
-                    RaiseValueComplete(new BlaiseControlRoutedEventArgs (-1, Field.Name, this));
+                    RaiseValueComplete(new BlaiseControlRoutedEventArgs (-1, Field != null ? Field.Name : null, this));
                 }
             }
 
@@ -792,7 +792,10 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         {
             set
             {
+                ChangeOrigine previousChange = _change;
+                _change = ChangeOrigine.Data;
                 Field = value as DataField;
+                _change = previousChange;
             }
         }
 
