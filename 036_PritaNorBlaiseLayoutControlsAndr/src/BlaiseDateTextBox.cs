@@ -33,7 +33,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 }
                 else
                 {
-                    InputType = Android.Text.InputTypes.DatetimeVariationDate;
+                    InputType = Android.Text.InputTypes.ClassDatetime | Android.Text.InputTypes.DatetimeVariationDate;
                 }
 
             }

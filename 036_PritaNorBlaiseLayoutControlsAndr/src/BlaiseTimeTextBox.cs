@@ -40,7 +40,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 }
                 else
                 {
-                    InputType = InputTypes.DatetimeVariationDate;
+                    InputType = InputTypes.ClassDatetime | InputTypes.DatetimeVariationTime;
                 }
             }
 
