@@ -68,7 +68,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         public override void Draw(Canvas canvas, ICharSequence text, int start, int end, float x, int top, int y, int bottom, Paint paint)
         {
             float width = _width != 0 ? _width : measureText(paint, text, start, end);
-            float hite = _height != 0 ? _height : y;
+            float hite = _height != 0 ? top + _height : y;
             RectF rect = null;
             rect = new RectF(x, top, x + width, bottom);
             // The border is stroked first and the fill drawn over it, so the fill covers the inner
