@@ -314,23 +314,23 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         }
 
         /// <summary>
-        /// May be called from a background thread. Only the list refresh is sent to the UI thread,
-        /// while the fields and cache are updated on the calling thread.
+        /// May be called from a background thread. The fields, the cache and the list refresh are
+        /// all updated on the UI thread.
         /// </summary>
         public void OnRetrieveLookupItems(IBindToDataObject lookupControl, ISearchResult searchResult, int pageIndex)
         {        
-            _searchPageIndex = pageIndex;            
-            _searchResult = searchResult;
-            // The Remove call lets Add replace the entry, since Add on an existing key throws.
-            if (_cache.ContainsKey(_searchPageIndex))
-            {
-                _cache.Remove(_searchPageIndex);
-            }
-            _cache.Add(_searchPageIndex, _searchResult);
-
             ((Context as Android.App.Activity)
                       ).RunOnUiThread(() =>
                       {
+                          _searchPageIndex = pageIndex;
+                          _searchResult = searchResult;
+                          // The Remove call lets Add replace the entry, since Add on an existing key throws.
+                          if (_cache.ContainsKey(_searchPageIndex))
+                          {
+                              _cache.Remove(_searchPageIndex);
+                          }
+                          _cache.Add(_searchPageIndex, _searchResult);
+
                           FillList();
                       });
         }
