@@ -138,6 +138,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             }
 
             this.VerticalTextAlignment = cell.VerticalTextAlignment;
+            this._verticalTextAlignment = cell.VerticalTextAlignment;
 
             MeasuredColumn measuredCol = columnPool.Acquire();
             // A single relative column of value 1 lets the cell take the full width of its slot.
