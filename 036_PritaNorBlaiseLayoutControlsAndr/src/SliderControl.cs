@@ -185,8 +185,8 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         {
             Decimal curfraction = System.Convert.ToDecimal(seekBar.Progress);
             Decimal value = this._minvalue + this._valueRange * (curfraction / new decimal(100));
-            // Decimal values are rounded to whole numbers. Int values are not rounded here.
-            if (this._dataValueObject.DataValue.DataType == (DataType) DataTypeEx.Decimal)
+            // Int values are rounded to whole numbers. Decimal values are not rounded here.
+            if (this._dataValueObject.DataValue.DataType == DataType.Integer)
                 value = Math.Round(value);
             this._dataValueObject.DataValue.Assign(value.ToString());
             if (LostFocus != null)
