@@ -51,7 +51,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         {
             // Gestures the detector handles are consumed; everything else reaches the normal list
             // handling, so taps can still check rows.
-            if (_gestureDetector.OnTouchEvent(e))
+            if (_gestureDetector.OnTouchEvent(e) && e.ActionMasked != MotionEventActions.Down)
             {
                 return true;
             }

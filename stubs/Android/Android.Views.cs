@@ -464,6 +464,7 @@ namespace Android.Views
     public sealed class MotionEvent : Java.Lang.Object
     {
         public MotionEventActions Action { get; private set; }
+        public MotionEventActions ActionMasked { get { return Action & MotionEventActions.Mask; } }
         public long EventTime { get; private set; }
         private float _x;
         private float _y;
