@@ -77,15 +77,15 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Adapters
 					break;
 
 				case Stretch.UniformToFill:
-					// The longer axis is left unconstrained, so the image fills the box along the
-					// other axis and centering lets it overflow.
-					if (image.PlainHeight >= image.PlainWidth)
+					// The axis needing the larger scale factor sets the size, so the image covers the
+					// box and centering lets the other axis overflow.
+					if (boundingBox.Width / image.PlainWidth >= boundingBox.Height / image.PlainHeight)
 					{
-						image.ScaleToFit(boundingBox.Width, image.PlainHeight);
+						image.ScaleAbsolute(boundingBox.Width, image.PlainHeight * boundingBox.Width / image.PlainWidth);
 					}
 					else
 					{
-						image.ScaleToFit(image.PlainWidth, boundingBox.Height);
+						image.ScaleAbsolute(image.PlainWidth * boundingBox.Height / image.PlainHeight, boundingBox.Height);
 					}
 
 					image.SetAbsolutePosition(boundingBox.Left + (boundingBox.Width - image.PlainWidth) * 0.5f, boundingBox.Bottom + (boundingBox.Height - image.PlainHeight) * 0.5f);
