@@ -18,9 +18,8 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Extensions
         /// </returns>
         public static bool IsTransparent(this Color color)
         {
-            // Only fully transparent black counts as transparent; any colour with alpha 0 but
-            // nonzero RGB does not.
-            return color.GetAlpha() == 0 && color.R == 0 && color.G == 0 && color.B == 0;
+            // Any colour with alpha 0 counts as transparent, whatever its RGB components.
+            return color.GetAlpha() == 0;
         }
 
         /// <summary>
