@@ -347,22 +347,30 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
         {
             var borderWidth = Control as IHasBorderWidth2;
             if (borderWidth == null) return;
+            bool sideVisible = false;
             switch (e.Piece)
             {
                 case PathPiece.Top:
                     Content.SetLineWidth(borderWidth.BorderWidth.Top);
+                    sideVisible = borderWidth.BorderWidth.Top > 0;
                     break;
                 case PathPiece.Right:
                     Content.SetLineWidth(borderWidth.BorderWidth.Right);
+                    sideVisible = borderWidth.BorderWidth.Right > 0;
                     break;
                 case PathPiece.Bottom:
                     Content.SetLineWidth(borderWidth.BorderWidth.Bottom);
+                    sideVisible = borderWidth.BorderWidth.Bottom > 0;
                     break;
                 case PathPiece.Left:
                     Content.SetLineWidth(borderWidth.BorderWidth.Left);
+                    sideVisible = borderWidth.BorderWidth.Left > 0;
                     break;
             }
-            Content.Stroke();
+            if (sideVisible)
+                Content.Stroke();
+            else
+                Content.NewPath();
             Content.MoveTo(e.TargetX, e.TargetY);
         }
 
