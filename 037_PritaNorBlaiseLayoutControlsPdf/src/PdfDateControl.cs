@@ -152,8 +152,6 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
         {
             var appearance = GetAppearance();
 
-            appearance = DateControlAppearance.DefaultValueText;
-
             switch (appearance)
             {
                 case DateControlAppearance.DatePickerIcon:
