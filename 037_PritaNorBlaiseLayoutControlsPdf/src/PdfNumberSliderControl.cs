@@ -321,7 +321,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                         verticalCenter + (float)Control.ThumbSize);
                 }
                 else
-                    rectangle = new Rectangle(BoundingBox.Top - pos, BoundingBox.Bottom, BoundingBox.Left + pos + ThumbWidth, BoundingBox.Bottom + (float)Control.ThumbSize);
+                    rectangle = new Rectangle(BoundingBox.Left + pos - ThumbWidth / 2.0f, BoundingBox.Bottom, BoundingBox.Left + pos + ThumbWidth, BoundingBox.Bottom + (float)Control.ThumbSize);
                 return rectangle;
             }
         }
