@@ -38,7 +38,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             // A very tall page height, so the text column never runs out of room while it is being
             // measured.
             float heightA4Portrait = iTextSharp.text.PageSize.A0.Height;
-            var rect = new iTextSharp.text.Rectangle(0, 0, availableWidth, heightA4Portrait);
+            var rect = new iTextSharp.text.Rectangle(0, 0, availableWidth > 0 ? availableWidth : intrinsicSize.Width, heightA4Portrait);
 
             var withText = (Control as IHasGetText);
             if(null != withText)
