@@ -122,7 +122,6 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
         public override void RenderBackground()
         {
             var appearance = this.GetAppearance();
-            appearance = TimeControlAppearance.TextInput;
             switch (appearance)
             {
                 case TimeControlAppearance.Timepicker:
@@ -284,7 +283,8 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                         }
                         else
                         {
-                            hour = dataTime.ToString(DateTimeUtils.GetHourPattern(TimePattern));
+                            var hourPattern = DateTimeUtils.GetHourPattern(TimePattern);
+                            hour = dataTime.ToString(hourPattern.Length == 1 ? "%" + hourPattern : hourPattern);
                         }
 
                         TextAdapter.RenderTextAligned(Content, new Phrase(hour, FontAdapter.Convert(Control.Font)),
