@@ -17,14 +17,16 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
         public override void Render(bool callEventHandlers = true)
         {
             var renderArgs = new RenderEventArgs();
-            OnRenderStart(renderArgs);
+            if (callEventHandlers)
+                OnRenderStart(renderArgs);
 
             base.Render(false);
 
             Content.SaveState();
             Content.RestoreState();
 
-            OnRenderComplete(renderArgs);
+            if (callEventHandlers)
+                OnRenderComplete(renderArgs);
         }
     }
 }

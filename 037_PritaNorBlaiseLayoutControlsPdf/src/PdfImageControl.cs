@@ -41,9 +41,10 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
         public override void Render(bool callEventHandlers = true)
         {
             RenderEventArgs renderArgs = new RenderEventArgs();
-            // Start and complete events are always raised here, whatever callEventHandlers says;
-            // only the base render is told not to raise them.
-            OnRenderStart(renderArgs);
+            // Start and complete events are raised here when callEventHandlers asks for them;
+            // the base render is told not to raise them.
+            if (callEventHandlers)
+                OnRenderStart(renderArgs);
 
             // Handled by base class
             base.Render(false);
@@ -82,7 +83,8 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
 
             Content.RestoreState();
 
-            OnRenderComplete(renderArgs);
+            if (callEventHandlers)
+                OnRenderComplete(renderArgs);
         }
 
         /// <summary>

@@ -72,13 +72,14 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
         }
 
         /// <summary>
-        /// Calls base.Render with false and raises its own start and complete events, so the events
-        /// fire once around both the panel and its child.
+        /// Calls base.Render with false and raises its own start and complete events when asked to,
+        /// so the events fire once around both the panel and its child.
         /// </summary>
         public override void Render(bool callEventHandlers = true)
         {
             var renderEventArgs = new RenderEventArgs();
-            OnRenderStart(renderEventArgs); 
+            if (callEventHandlers)
+                OnRenderStart(renderEventArgs); 
             
             base.Render(false);
 
@@ -90,7 +91,8 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                     RenderChildControl(measuredControl.View as IPdfControl);
             }
              
-            OnRenderComplete(renderEventArgs);
+            if (callEventHandlers)
+                OnRenderComplete(renderEventArgs);
         }
 
         /// <summary>

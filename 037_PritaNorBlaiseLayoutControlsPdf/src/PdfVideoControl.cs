@@ -15,13 +15,14 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             : base(control, pdfCreator) {}
 
         /// <summary>
-        /// Raises the start and complete events itself and calls the base with false, so each event
+        /// Raises the start and complete events itself when asked to and calls the base with false, so each event
         /// fires only once per render.
         /// </summary>
         public override void Render(bool callEventHandlers = true)
         {
             var renderEvents = new RenderEventArgs();
-            OnRenderStart(renderEvents);
+            if (callEventHandlers)
+                OnRenderStart(renderEvents);
 
             base.Render(false);
             Content.SaveState();
@@ -29,7 +30,8 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             var ca = new PdfGState();
 
             Content.RestoreState();
-            OnRenderComplete(renderEvents);
+            if (callEventHandlers)
+                OnRenderComplete(renderEvents);
         }
     }
 }
