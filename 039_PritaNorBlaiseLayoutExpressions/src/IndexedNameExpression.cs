@@ -52,7 +52,7 @@ namespace PritaNor.Blaise.Layout.Expressions
 					// fails here.
 					if ( collection != null && index is int )
 					{
-						if ( collection.GetType().GetProperty(itemPropertyName) != null ) 
+						if ( collection.GetType().GetMember(itemPropertyName, MemberTypes.Property, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Length > 0 ) 
 						{
 							try 
 							{
