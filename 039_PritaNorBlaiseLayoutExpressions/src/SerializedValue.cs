@@ -66,7 +66,7 @@ namespace PritaNor.Blaise.Layout.Expressions
 		
 		public override object Clone()
 		{
-			return new SerializedValue(this.ValueAsString);
+			return new SerializedValue { ValueAsString = this.ValueAsString };
 		}
 		
 		public override bool TryEval( IContext context, PropertyEvaluator propertyEvaluator, out object result, out string message )
