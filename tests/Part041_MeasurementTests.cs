@@ -30,9 +30,9 @@ namespace PritaNor.Blaise.Tests.Layout.Measurement
         }
 
         [Theory]
-        [InlineData(UnitType.Auto, 16)]
+        [InlineData(UnitType.Auto, 32)]
         [InlineData(UnitType.Stretch, 48)]
-        public void Text_WiderThanTheRoom_IsClippedAndWrapsOnlyForAStarHeight(UnitType height, float expectedHeight)
+        public void Text_WiderThanTheRoom_IsClippedAndWraps(UnitType height, float expectedHeight)
         {
             var view = new View();
             var text = new MeasuredControl { View = view, ControlKind = ControlKind.Text, Margin = new Thickness(), Height = new Unit { UnitType = height }, Width = new Unit { UnitType = UnitType.Stretch } };

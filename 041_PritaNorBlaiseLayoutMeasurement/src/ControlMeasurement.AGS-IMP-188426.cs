@@ -116,7 +116,7 @@ namespace PritaNor.Blaise.Layout.Measurement
             // Only the first run of the first paragraph is consulted; GetTextElements is
             // enumerated up to three times here.
             if (measuredControl.Text != null && measuredControl.Text.GetTextElements().Count() > 0 && measuredControl.Text.GetTextElements().First() is IParagraph)
-                return (((IParagraph)measuredControl.Text.GetTextElements().First()).GetRuns().First().GetFont() as PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.FontInfo);
+                return (((IParagraph)measuredControl.Text.GetTextElements().First()).GetRuns().FirstOrDefault()?.GetFont() as PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo.FontInfo);
 
             return null;
         }
@@ -293,6 +293,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                     // wrapping into the width is worked out later from the Height unit type.
                     runSize = calculatesSize.CalculatesTextSize.GetTextSize(simpleText, baseFont);
                     arrangedItemHeight = runSize.Height;
+                    measuredHeight += (float)runSize.Height;
                     measuredWidth += (float)runSize.Width;
                 }
                 else
@@ -444,14 +445,14 @@ namespace PritaNor.Blaise.Layout.Measurement
                     // Auto height: text wider than the room is clipped to the room. For Star
                     // width, the line count is the rounded width ratio times the line height, at
                     // least 12. For example, 500 wide in 270 gives round(1.85) = 2 lines, 2 × 16 =
-                    // 32 for a 16 high line. Because measuredWidth was already clipped, the ratio
-                    // here is always 1.
+                    // 32 for a 16 high line. The ratio is taken before measuredWidth is clipped.
                     if (measuredWidth > calculatedWidth && calculatedWidth > 0)
                     {
+                        var widthRatio = measuredWidth / calculatedWidth;
                         measuredWidth = calculatedWidth;
                         if (measuredControl.Width.UnitType == UnitType.Stretch)
                         {
-                            calculatedDimension = Convert.ToSingle(Math.Round(measuredWidth / calculatedWidth, MidpointRounding.AwayFromZero)) * (Math.Max(arrangedItemHeight, 12));
+                            calculatedDimension = Convert.ToSingle(Math.Round(widthRatio, MidpointRounding.AwayFromZero)) * (Math.Max(arrangedItemHeight, 12));
                             if (calculatedDimension > measuredHeight)
                             {
                                 measuredWidth = calculatedWidth;
