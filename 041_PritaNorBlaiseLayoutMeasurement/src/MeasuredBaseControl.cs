@@ -316,6 +316,7 @@ namespace PritaNor.Blaise.Layout.Measurement {
 				_watermarkFont = null;
 				_watermark = null;
 				_textMargin = null;
+				_text = null;
 				
 				// The reference is stored here, ahead of the border and corner lookups below that
 				// cast the field rather than the parameter.
@@ -376,8 +377,7 @@ namespace PritaNor.Blaise.Layout.Measurement {
 				
 				//Figure out if it has a text member defined
 				IHasGetText hasTextBaseControl = baseControl as IHasGetText;
-				// Text is only set here, never in the reset above, so a control without text keeps
-				// the previous control's text.
+				// The reset above clears the text, so a control without text leaves it null.
 				if(hasTextBaseControl != null)
 				{
 					_text = hasTextBaseControl.GetText();
