@@ -33,6 +33,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
     }
 
     public FieldDefinition(VT.ValueType valueType)
+      : this()
     {
       ValueType = valueType;
     }
