@@ -143,7 +143,7 @@ namespace PritaNor.Blaise.Layout.Resource
 		private void RenameStyleElementInStyles(List<ResourceStyle> resourceStyles, String oldStyleElementName, String newStyleElementName)
 		{
 			foreach (ResourceStyle resourceStyle in resourceStyles)
-				foreach (Style style in resourceStyle.Values)
+				foreach (Style style in resourceStyle.Values.Where(s => s.Items.ContainsKey(oldStyleElementName)))
 				{
 					Object value = style.Items[oldStyleElementName];
 					style.Items.Remove(oldStyleElementName);
