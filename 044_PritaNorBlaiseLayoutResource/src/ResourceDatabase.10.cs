@@ -728,11 +728,11 @@ namespace PritaNor.Blaise.Layout.Resource
 				Int32 x = 1;
 				List<String> fontNames = GetResourceEmbeddedFontNames();
 
-				if (fontNames.Contains(baseName))
+				if (fontNames.Contains(baseName, StringComparer.OrdinalIgnoreCase))
 				{
 					String fontName = baseName + String.Format("{0}", x);
 
-					while (fontNames.Contains(fontName))
+					while (fontNames.Contains(fontName, StringComparer.OrdinalIgnoreCase))
 						fontName = baseName + String.Format("{0}", ++x);
 
 					return fontName;

@@ -523,7 +523,7 @@ namespace PritaNor.Blaise.Layout.Resource
         /// <summary>
         /// Returns baseName when it is free. Otherwise it appends the lowest counter starting at 1
         /// that is not taken, checking names at both set and database level. Example: "Title" and
-        /// "Title1" taken gives "Title2". List.Contains compares exactly, including case. It throws
+        /// "Title1" taken gives "Title2". Names are compared without regard to case. It throws
         /// for an invalid baseName.
         /// </summary>
         public string GetUniqueResourceFontDefinitionName(string resourceSetName, string baseName)
@@ -532,10 +532,10 @@ namespace PritaNor.Blaise.Layout.Resource
             {
                 int num = 1;
                 List<string> names = GetResourceFontDefinitionNames(resourceSetName, true);
-                if (names.Contains(baseName))
+                if (names.Contains(baseName, StringComparer.OrdinalIgnoreCase))
                 {
                     string text = baseName + string.Format("{0}", num);
-                    while (names.Contains(text))
+                    while (names.Contains(text, StringComparer.OrdinalIgnoreCase))
                         text = baseName + string.Format("{0}", ++num);
                     return text;
                 }

@@ -139,13 +139,12 @@ namespace PritaNor.Blaise.Layout.Resource
 				// Database level names are included, so the result clashes with neither set nor
 				// database level texts.
 				List<string> resourceTextNames = this.GetResourceTextNames(resourceSetName, true);
-				if (resourceTextNames.Contains(baseName))
+				if (resourceTextNames.Contains(baseName, StringComparer.OrdinalIgnoreCase))
 				{
 					// Numbers are appended starting at 1 until a free name is found: with "Q" and
-					// "Q1" taken, "Q2" is returned. The check uses List.Contains, so it is case
-					// sensitive, unlike GetResourceText.
+					// "Q1" taken, "Q2" is returned. The check ignores case, like GetResourceText.
 					string name = baseName + string.Format("{0}", id);
-					while (resourceTextNames.Contains(name))
+					while (resourceTextNames.Contains(name, StringComparer.OrdinalIgnoreCase))
 					{
 						name = baseName + string.Format("{0}", ++id);
 					}

@@ -307,7 +307,7 @@ namespace PritaNor.Blaise.Layout.Resource
         /// <summary>
         /// The name must be a valid identifier before any suffix is added. Digits are added from 1
         /// up until the name is free, for example "Page", "Page1", "Page2" gives "Page3". The check
-        /// counts database templates too and is case sensitive.
+        /// counts database templates too and ignores case.
         /// </summary>
         public string GetUniqueResourceTemplateName(string resourceSetName, TemplateTarget templateTarget, string baseName)
         {
@@ -318,10 +318,10 @@ namespace PritaNor.Blaise.Layout.Resource
             int i = 1;
 
             List<string> resourceTemplateNames = GetResourceTemplateNames(resourceSetName, templateTarget, true);
-            if (resourceTemplateNames.Contains(baseName))
+            if (resourceTemplateNames.Contains(baseName, StringComparer.OrdinalIgnoreCase))
             {
                 string name = baseName + String.Format("{0}", i);
-                while (resourceTemplateNames.Contains(name))
+                while (resourceTemplateNames.Contains(name, StringComparer.OrdinalIgnoreCase))
                 {
                     name = baseName + String.Format("{0}", ++i);
                 }

@@ -626,13 +626,11 @@ namespace PritaNor.Blaise.Layout.Resource
             {
                 int i = 1;
                 List<string> resourceTextRoleNames = GetResourceTextRoleNames();
-                // This uses a List, so Contains here is case-sensitive, unlike
-                // ResourceTextRoleExists. A base name that differs from an existing role only in
-                // case is returned unchanged.
-                if (resourceTextRoleNames.Contains(baseName))
+                // Names are compared without regard to case, like ResourceTextRoleExists.
+                if (resourceTextRoleNames.Contains(baseName, StringComparer.OrdinalIgnoreCase))
                 {
                     string result = baseName + string.Format("{0}", i);
-                    while (resourceTextRoleNames.Contains(result))
+                    while (resourceTextRoleNames.Contains(result, StringComparer.OrdinalIgnoreCase))
                     {
                         result = baseName + string.Format("{0}", ++i);
                     }
@@ -889,12 +887,11 @@ namespace PritaNor.Blaise.Layout.Resource
             {
                 int i = 1;
                 List<string> resourceTypeReferenceNames = GetResourceTypeReferenceNames();
-                // Contains on this List is case-sensitive, while existence checks elsewhere ignore
-                // case.
-                if (resourceTypeReferenceNames.Contains(baseName))
+                // Names are compared without regard to case, like the existence checks elsewhere.
+                if (resourceTypeReferenceNames.Contains(baseName, StringComparer.OrdinalIgnoreCase))
                 {
                     string result = baseName + string.Format("{0}", i);
-                    while (resourceTypeReferenceNames.Contains(result))
+                    while (resourceTypeReferenceNames.Contains(result, StringComparer.OrdinalIgnoreCase))
                     {
                         result = baseName + string.Format("{0}", ++i);
                     }
