@@ -264,11 +264,11 @@ namespace PritaNor.Blaise.Layout.Resource
             {
                 int i = 1;
                 List<string> mediaNames = GetResourceMediumNames(resourceSetName, mediumType, true);
-                // The list is compared case-sensitively, unlike the other name lookups here.
-                if (mediaNames.Contains(baseName))
+                // The list is compared case-insensitively, like the other name lookups here.
+                if (mediaNames.Contains(baseName, StringComparer.OrdinalIgnoreCase))
                 {
                     string newName = baseName + String.Format("{0}", i);
-                    while (mediaNames.Contains(newName))
+                    while (mediaNames.Contains(newName, StringComparer.OrdinalIgnoreCase))
                     {
                         newName = baseName + String.Format("{0}", ++i);
                     }
