@@ -184,9 +184,11 @@ namespace PritaNor.Blaise.Layout.Resource
             if (PritaNor.Blaise.Layout.Shared.Utils.IsValidIdentifier(newResourceSetName)) {
 				if (!oldResourceSetName.Equals(newResourceSetName, StringComparison.OrdinalIgnoreCase)) {
 					// The delete refuses to remove the first set. If the target name belongs to
-					// the first set, both sets therefore end up with the same name.
+					// the first set, the rename is therefore skipped.
 					if (ResourceSetExists(newResourceSetName))
 				        DeleteResourceSet(newResourceSetName);
+					if (ResourceSetExists(newResourceSetName))
+						return;
 					
 	                // Every set that matches the old name is renamed, not just the first one.
 	                foreach (ResourceSet resourceSet in _resourceSets)
