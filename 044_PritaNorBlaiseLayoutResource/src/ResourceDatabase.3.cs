@@ -586,6 +586,7 @@ namespace PritaNor.Blaise.Layout.Resource
                         else
                         {
                             BinaryFormatter formatter = new BinaryFormatter();
+                            formatter.Binder = new MediumSerializationBinder();
                             medium.Add(originalMedium.Key, (Medium)formatter.Deserialize(memoryStream));
                         }
                     }
@@ -614,6 +615,21 @@ namespace PritaNor.Blaise.Layout.Resource
                 result.Add(dataLayerMedium);
             }
             return result;
+        }
+
+        private sealed class MediumSerializationBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type != null && !typeof(Delegate).IsAssignableFrom(type) &&
+                    (type.Assembly == typeof(Medium).Assembly || type.IsPrimitive || type.IsEnum || type == typeof(string) ||
+                     (type.IsArray && (type.GetElementType().IsPrimitive || type.GetElementType() == typeof(string)))))
+                {
+                    return type;
+                }
+                throw new System.Runtime.Serialization.SerializationException("Type '" + typeName + "' is not allowed in medium data.");
+            }
         }
         #endregion
         #endregion Private Methods 
