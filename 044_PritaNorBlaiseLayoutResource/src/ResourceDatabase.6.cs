@@ -85,23 +85,23 @@ namespace PritaNor.Blaise.Layout.Resource
                         // first retrieve all the Styles
                         Dictionary<string, Types.Style> resourceStyles = new Dictionary<string, Types.Style>();
 
-                        // resourceStyles is shared across all index entries, so the two passes
-                        // below also revisit styles read from earlier entries.
+                        // resourceStyles is cleared for each index entry, so the two passes
+                        // below only handle the style read from that entry.
                         foreach (Blaise.Layout.Resource.Import.StyleMeta1 styleMeta in stylesMeta.Styles)
                         {
                             // only if language supported
                             if (ResourceLanguageExists(styleMeta.Language) == true)
                             {
+                                resourceStyles.Clear();
                                 // An empty result from GetFileName skips reading the data file.
-                                // The passes below still run for styles collected earlier.
+                                // The passes below then have nothing to process.
                                 string fileName = this.GetFileName(path, styleMeta.Data);
                                 if (string.IsNullOrEmpty(fileName) == false)
                                 {
                                     Types.Style resourceStyle = Types.Style.DeserializeFromString(System.IO.File.ReadAllText(fileName));
                                     string key = styleMeta.Name;
-                                    // Dictionary.Add throws on a key that is already present.
-                                    // Since the key is only the style name, a second language of
-                                    // the same style raises here, and the catch ends the import.
+                                    // The dictionary was cleared for this entry, so the key is
+                                    // not yet present.
                                     resourceStyles.Add(key, resourceStyle);
                                     // also check/add the style...
                                     Types.Style style = new PritaNor.Blaise.Layout.Types.Style();
@@ -154,11 +154,9 @@ namespace PritaNor.Blaise.Layout.Resource
                                         // get all the resourceElements
                                         ResourceStyleElement styleElement = this.GetResourceStyleElement(item.Key);
                                         // only proceed if the types match
-                                        if (Blaise.Layout.Types.Style.GetShortTypeName(item.Value.GetType().ToString()) == styleElement.TypeName)
+                                        if (styleElement == null || (item.Value != null && Blaise.Layout.Types.Style.GetShortTypeName(item.Value.GetType().ToString()) == styleElement.TypeName))
                                         {
-                                            // The indexer overwrites any existing value, so
-                                            // running this pass again for styles from earlier
-                                            // entries is harmless.
+                                            // The indexer overwrites any existing value.
                                             style.Items[item.Key] = item.Value;
                                         }
                                         else
@@ -189,15 +187,16 @@ namespace PritaNor.Blaise.Layout.Resource
                             // only if language supported
                             if (ResourceLanguageExists(styleMeta.Language) == true)
                             {
+                                resourceStyles.Clear();
                                 // An empty result from GetFileName skips this entry's data.
-                                // Earlier styles are still re-processed below.
+                                // The passes below then have nothing to process.
                                 string fileName = this.GetFileName(path, styleMeta.Data);
                                 if (string.IsNullOrEmpty(fileName) == false)
                                 {
                                     Types.Style resourceStyle = Types.Style.DeserializeFromString(System.IO.File.ReadAllText(fileName));
                                     string key = styleMeta.Name;
-                                    // This throws on a repeated style name, as in the older
-                                    // branch, and the catch ends the import.
+                                    // The dictionary was cleared for this entry, so the key is
+                                    // not yet present.
                                     resourceStyles.Add(key, resourceStyle);
                                     // also check/add the style...
                                     Types.Style style = new PritaNor.Blaise.Layout.Types.Style();
@@ -256,7 +255,7 @@ namespace PritaNor.Blaise.Layout.Resource
                                         // get all the resourceElements
                                         ResourceStyleElement styleElement = this.GetResourceStyleElement(item.Key);
                                         // only proceed if the types match
-                                        if (Blaise.Layout.Types.Style.GetShortTypeName(item.Value.GetType().ToString()) == styleElement.TypeName)
+                                        if (styleElement == null || (item.Value != null && Blaise.Layout.Types.Style.GetShortTypeName(item.Value.GetType().ToString()) == styleElement.TypeName))
                                         {
                                             // Copies the value into the registered style fetched
                                             // by name and this entry's language.
