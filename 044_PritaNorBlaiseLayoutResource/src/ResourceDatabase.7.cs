@@ -310,6 +310,11 @@ namespace PritaNor.Blaise.Layout.Resource
                     // Delete the new language if it exists
                     if (ResourceLanguageExists(newResourceLanguageName))
                     {
+                        // The default language is never deleted, so renaming onto its name is ignored.
+                        if (IsDefaultResourceLanguage(newResourceLanguageName))
+                        {
+                            return;
+                        }
                         DeleteResourceLanguage(newResourceLanguageName);
                     }
                     // Rename the resource language
