@@ -291,11 +291,11 @@ namespace PritaNor.Blaise.Layout.Resource
 						var nr = 1;
 						var fieldReferenceNames = GetResourceFieldReferenceNames();
 
-						if( fieldReferenceNames.Contains( baseName ) )
+						if( fieldReferenceNames.Contains( baseName, StringComparer.OrdinalIgnoreCase ) )
 						{
 							var fieldReferenceName = baseName + string.Format( "{0}", nr );
 
-							while( fieldReferenceNames.Contains( fieldReferenceName ) )
+							while( fieldReferenceNames.Contains( fieldReferenceName, StringComparer.OrdinalIgnoreCase ) )
 							{
 								fieldReferenceName = baseName + string.Format( "{0}", ++nr );
 							}
@@ -629,11 +629,11 @@ namespace PritaNor.Blaise.Layout.Resource
 						var nr = 1;
 						var functionDeclarationNames = GetResourceFunctionDeclarationNames();
 
-						if( functionDeclarationNames.Contains( baseName ) )
+						if( functionDeclarationNames.Contains( baseName, StringComparer.OrdinalIgnoreCase ) )
 						{
 							var functionDeclarationsName = baseName + string.Format( "{0}", nr );
 
-							while( functionDeclarationNames.Contains( functionDeclarationsName ) )
+							while( functionDeclarationNames.Contains( functionDeclarationsName, StringComparer.OrdinalIgnoreCase ) )
 							{
 								functionDeclarationsName = baseName + string.Format( "{0}", ++nr );
 							}
