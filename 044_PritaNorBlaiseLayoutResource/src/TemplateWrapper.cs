@@ -291,7 +291,7 @@ namespace PritaNor.Blaise.Layout.Resource
             {
                 retVal.Template = _template.Clone(setXmlIgnoredProperties);
             }
-            else if (!String.IsNullOrEmpty(_templateString) && _target.HasValue)
+            else if (!String.IsNullOrEmpty(GetTemplateString(false)) && _target.HasValue)
             {
                 retVal.SetTemplateString(_target.Value, _name, _templateString);
             }
