@@ -186,15 +186,16 @@ namespace PritaNor.Blaise.Layout.Resource
 					set.Media.Add(mediumType, ConvertMedia(resourceSet.Media[mediumType], versionNumber));
 				}
 				set.Texts = ConvertTexts(resourceSet.Texts);
+				foreach (TemplateTarget templateTarget in Enum.GetValues(typeof(TemplateTarget)))
+					set.Templates[templateTarget] = ConvertTemplates(resourceSet.Templates[templateTarget]);
 				allSets.Add(set);
 			}
 			return allSets;
 		}
 
 		/// <summary>
-		/// The storage set gets templates while the model set built by the loading overload does
-		/// not, so templates travel separately on load. Unlike loading, the style name is copied as
-		/// is, with no fallback.
+		/// The storage set gets templates as the model set does on load. Unlike loading, the style
+		/// name is copied as is, with no fallback.
 		/// </summary>
 		private List<PritaNor.Blaise.Layout.Resource.DataLayer.ResourceSet> ConvertResourceSets(List<ResourceSet> resourceSets, bool isChanged)
 		{

@@ -1047,10 +1047,9 @@ namespace PritaNor.Blaise.Layout.Resource.DataLayer
                                 resourceFunctionDeclaration.Description = Convert.ToString(dataReader[columnDescription]);
                                 resourceFunctionDeclaration.ReturnType = (DataType)Enum.Parse(typeof(DataType), Convert.ToString(dataReader[columnReturnType]), true);
                                 // Argument types are saved as a comma-joined list of enum names.
-                                // An empty list saves an empty string, and Split then yields one
-                                // empty item, which Enum.Parse rejects, so the catch drops every
-                                // function read so far.
-                                resourceFunctionDeclaration.ArgumentTypes.AddRange(Convert.ToString(dataReader[columnArgumentTypes]).Split(',').ToList().ConvertAll((string s) => (DataType)Enum.Parse(typeof(DataType), s)));
+                                // An empty list saves an empty string, and Split skips empty
+                                // items, so it gives no argument types.
+                                resourceFunctionDeclaration.ArgumentTypes.AddRange(Convert.ToString(dataReader[columnArgumentTypes]).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList().ConvertAll((string s) => (DataType)Enum.Parse(typeof(DataType), s)));
 
                                 result.Add(resourceFunctionDeclaration);
                             }
@@ -2636,9 +2635,12 @@ namespace PritaNor.Blaise.Layout.Resource.DataLayer
 
 							resourceSet.Texts = LoadTexts(versionNumber, resourceSet.Name);
 
-							// Templates are not loaded per resource set here; the dictionary is
-							// always left empty, whatever the save wrote for the set.
+							// Templates are loaded per resource set, one list per template target.
 							resourceSet.Templates = new Dictionary<TemplateTarget, List<ResourceTemplate>>();
+							foreach (TemplateTarget templateTarget in Enum.GetValues(typeof(TemplateTarget)))
+							{
+								resourceSet.Templates.Add(templateTarget, LoadTemplates(versionNumber, templateTarget, resourceSet.Name));
+							}
 							
 							result.Add(resourceSet);
 						}
