@@ -26,8 +26,7 @@ namespace PritaNor.Blaise.Layout.Shared
     public class DeviceFeatureComparer : IComparer<DeviceFeatureInfo>
     {
         /// <summary>
-        /// Lower Priority sorts first. Equal priorities return 1 and never 0, so Feature and Value
-        /// play no part in the order.
+        /// Lower Priority sorts first. Equal priorities are ordered by Feature, then by Value.
         /// </summary>
         public int Compare(DeviceFeatureInfo x, DeviceFeatureInfo y)
         {
@@ -36,7 +35,18 @@ namespace PritaNor.Blaise.Layout.Shared
                 return -1;
             }
 
-            return 1;
+            if (x.Priority > y.Priority)
+            {
+                return 1;
+            }
+
+            int result = string.CompareOrdinal(x.Feature, y.Feature);
+            if (result != 0)
+            {
+                return result;
+            }
+
+            return string.CompareOrdinal(x.Value, y.Value);
         }
     }
 }
