@@ -38,8 +38,8 @@ namespace PritaNor.Blaise.Layout.Shared
         ErrorPageTemplate = 2097152,
         IntroPageTemplate = 4194304,
         ReceiptPageTemplate = 8388608,
-        FieldPropertyTemplate = 17777216,
-        RowGroupColumnHeaderTemplate = 35554432,
+        FieldPropertyTemplate = 16777216,
+        RowGroupColumnHeaderTemplate = 33554432,
         Category = CategoryTemplate, CategoryColumnHeader = CategoryColumnHeaderTemplate, ColumnHeader = ColumnHeaderTemplate, DataValue = DataValueTemplate, ErrorPage = ErrorPageTemplate, FieldPane = FieldPaneTemplate, FieldRowHeader = FieldRowHeaderTemplate, IntroPage = IntroPageTemplate, MasterPage = MasterPageTemplate, OtherCategory = OtherCategoryTemplate, OtherCategoryColumnHeader = OtherCategoryColumnHeaderTemplate, OtherSpecify = OtherSpecifyTemplate, OtherSpecifyColumnHeader = OtherSpecifyColumnHeaderTemplate, OtherSpecifyRowHeader = OtherSpecifyRowHeaderTemplate, ReceiptPage = ReceiptPageTemplate, ResponseValue = ResponseValueTemplate, Row = RowTemplate, RowGroupColumnHeader = RowGroupColumnHeaderTemplate, RowHeader = RowHeaderTemplate, SpecialAnswer = SpecialAnswerTemplate, SpecialAnswerColumnHeader = SpecialAnswerColumnHeaderTemplate, Table = TableTemplate,
     }
 }
