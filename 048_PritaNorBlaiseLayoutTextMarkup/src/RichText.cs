@@ -118,6 +118,7 @@ namespace PritaNor.Blaise.Layout.TextMarkup
                 // Clears both parsed forms so they can't go stale against the new text.
                 _text = value;
                 _richTextElements = null;
+                _paragraphs = null;
                 SimpleText = null;
             }
         }
@@ -263,7 +264,7 @@ namespace PritaNor.Blaise.Layout.TextMarkup
         {
             if (HasParsedElements)
             {
-                foreach (RichTextElement element in _richTextElements)
+                foreach (RichTextElement element in RichTextElements)
                 {
                     if (element is Paragraph)
                     {
