@@ -439,7 +439,13 @@ namespace PritaNor.Blaise.Layout.TextMarkup
                 }
                 else if (c == '/')
                 {
-                    if (isClosingTag)
+                    // Inside an unquoted attribute value a slash is kept unless it closes the tag,
+                    // as in src=a/b/>.
+                    if (identifier_found && (attribute.IndexOf('=') >= 0) && (i + 1 < tag.Length) && (tag[i + 1] != '>'))
+                    {
+                        attribute += c;
+                    }
+                    else if (isClosingTag)
                     {
                         return false;
                     }
