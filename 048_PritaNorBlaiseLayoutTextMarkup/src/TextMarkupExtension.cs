@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace PritaNor.Blaise.Layout.TextMarkup
 {
@@ -6,8 +7,8 @@ namespace PritaNor.Blaise.Layout.TextMarkup
     {
         /// <summary>
         /// Flattens parsed text into a string and writes non-literal elements as bracketed tags.
-        /// RichTextElements is null until the text is parsed. The foreach casts every element to
-        /// Paragraph. Element kinds not listed here add nothing.
+        /// RichTextElements is null until the text is parsed. The foreach takes only the Paragraph
+        /// elements. Element kinds not listed here add nothing.
         /// </summary>
         public static string GetPlainText(this RichText richText)
         {
@@ -15,7 +16,7 @@ namespace PritaNor.Blaise.Layout.TextMarkup
 
             // Reading RichTextElements moves any deserialized Paragraphs into the element list as
             // a side effect.
-            foreach (Paragraph paragraph in richText.RichTextElements)
+            foreach (Paragraph paragraph in richText.RichTextElements.OfType<Paragraph>())
             {
                 foreach (Run run in paragraph.Runs)
                 {
