@@ -310,11 +310,11 @@ namespace PritaNor.Blaise.Layout.Types
 
 		public override String ToString()
 		{
-			// Key is always written. The other attributes are written only when they differ from
-			// their omitted form: empty Language, Stretch None, Opacity 1, sizes of 0 or less.
+			// Key and Stretch are always written. The other attributes are written only when they differ from
+			// their omitted form: empty Language, Opacity 1, sizes of 0 or less.
 			String val = String.Format("{{Image Key='{0}'", Key);
 			if (_language!=String.Empty) val += String.Format(" Language='{0}'", Language);
-			if (_stretch!=Stretch.None) val += String.Format(" Stretch='{0}'", Stretch);
+			val += String.Format(" Stretch='{0}'", Stretch);
 			if (_opacity!=1)
 			{
 				var ci = new NumberFormatInfo();
