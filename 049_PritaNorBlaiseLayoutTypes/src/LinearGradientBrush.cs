@@ -154,12 +154,13 @@ namespace PritaNor.Blaise.Layout.Types
                 return ToString();
             }
             // Stores clones so this brush shares no Point or GradientStop with the parsed
-            // template. Parsed stops are added to the current list.
+            // template. Parsed stops replace the stops in the current list.
             set
             {
                 LinearGradientBrush brushTemplate = Parse(value);
                 StartPoint = brushTemplate.StartPoint.Clone();
                 EndPoint = brushTemplate.EndPoint.Clone();
+                GradientStops.Clear();
                 foreach (GradientStop gradientStop in brushTemplate.GradientStops)
                 {
                     GradientStops.Add(gradientStop.Clone());
