@@ -72,8 +72,7 @@ namespace PritaNor.Blaise.Layout.Types
 
         /// <summary>
         /// Null or empty text gives (0,0) and returns true. Only a '.' decimal separator is read,
-        /// whatever the culture. AllowDecimalPoint alone rejects signs and exponents, so negative
-        /// coordinates fail.
+        /// whatever the culture. Signs and exponents are accepted.
         /// </summary>
         public static bool TryParse(string value, out Point result)
         {
@@ -86,8 +85,8 @@ namespace PritaNor.Blaise.Layout.Types
                 if (parts.Length == 2)
                 {
                     double x, y;
-                    if (double.TryParse(parts[0].Trim(), System.Globalization.NumberStyles.AllowDecimalPoint, numberFormatInfo, out x)
-                        && double.TryParse(parts[1].Trim(), System.Globalization.NumberStyles.AllowDecimalPoint, numberFormatInfo, out y))
+                    if (double.TryParse(parts[0].Trim(), System.Globalization.NumberStyles.Float, numberFormatInfo, out x)
+                        && double.TryParse(parts[1].Trim(), System.Globalization.NumberStyles.Float, numberFormatInfo, out y))
                     {
                         result.X = x;
                         result.Y = y;
