@@ -123,8 +123,11 @@ namespace PritaNor.Blaise.Layout.Types
         /// </summary>
         public Property GetProperty(string name, bool canCreate = true)
         {
-            if (_properties.ContainsKey(name))
-                return _properties[name];
+            Property existing;
+            lock (_properties)
+                _properties.TryGetValue(name, out existing);
+            if (existing != null)
+                return existing;
             else if (canCreate)
             {
                 Property property = CreateProperty(name);
@@ -132,13 +135,11 @@ namespace PritaNor.Blaise.Layout.Types
                 {
                     lock (_properties)
                     {
-                        if (!_properties.ContainsKey(name))
+                        if (!_properties.TryGetValue(name, out existing))
                             AddProperty(name, property);
                         else
-                            property = null;
+                            property = existing;
                     }
-                    if (property == null)
-                        property = _properties[name];
                 }
                 return property;
             }
