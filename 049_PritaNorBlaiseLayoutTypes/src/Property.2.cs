@@ -321,7 +321,7 @@ namespace PritaNor.Blaise.Layout.Types
             else
             {
                 var constantValue = expression as ConstantExpression;
-                return IsValidValue(constantValue.GetValue());
+                return IsValidValue(GetValue(constantValue));
             }
         }
 
