@@ -541,7 +541,7 @@ namespace PritaNor.Blaise.Layout.Types
                 return;
             }
 
-            if (value.StartsWith("{Expression "))
+            if (value != null && value.StartsWith("{Expression "))
             {
                 string valueTemp = value.Substring("{Expression ".Length).TrimStart();
                 valueTemp = valueTemp.Substring(0, valueTemp.Length - 1).TrimEnd();
@@ -594,7 +594,7 @@ namespace PritaNor.Blaise.Layout.Types
             bool isValid = false;
             if (!string.IsNullOrEmpty(value) || this._isEmptyAllowed)
             {
-                value = value.Trim();
+                value = (value ?? string.Empty).Trim();
 
                 if (value.StartsWith("{Style ", StringComparison.OrdinalIgnoreCase) && value.EndsWith("}"))
                 {
