@@ -80,7 +80,7 @@ namespace PritaNor.Blaise.Layout.Types
         value = value.TrimStart();
       }
       // Matching is case-insensitive on the prefix, and the value must end with a closing brace.
-      if (value.StartsWith(CombinedFontPrefix, StringComparison.OrdinalIgnoreCase) && value.EndsWith("}"))
+      if (value != null && value.StartsWith(CombinedFontPrefix, StringComparison.OrdinalIgnoreCase) && value.EndsWith("}"))
       {
         try
         {
@@ -107,7 +107,7 @@ namespace PritaNor.Blaise.Layout.Types
           SetIncorrectValue(value);
         }
       }
-      else if (value.StartsWith(FontPrefix, StringComparison.OrdinalIgnoreCase) && value.EndsWith("}"))
+      else if (value != null && value.StartsWith(FontPrefix, StringComparison.OrdinalIgnoreCase) && value.EndsWith("}"))
       {
         try
         {
@@ -126,6 +126,7 @@ namespace PritaNor.Blaise.Layout.Types
             fontDef.UnderlineProperty = parts[4];
             fontDef.ColorProperty = parts[5];
             this.FontDefinition = fontDef;
+            this.CombinedFontName = null;
             if (parts.Length >= 7)
             {
               base.SetExplicitValue(parts[6]);
