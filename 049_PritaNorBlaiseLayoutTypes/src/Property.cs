@@ -615,7 +615,7 @@ namespace PritaNor.Blaise.Layout.Types
                     System.Globalization.NumberFormatInfo numberFormatInfo = new System.Globalization.NumberFormatInfo();
                     numberFormatInfo.NumberDecimalSeparator = ".";
                     double numberValue;
-                    isValid = double.TryParse(value, System.Globalization.NumberStyles.AllowDecimalPoint, numberFormatInfo, out numberValue) && this.IsValidValue(numberValue);
+                    isValid = double.TryParse(value, System.Globalization.NumberStyles.Float, numberFormatInfo, out numberValue) && this.IsValidValue(numberValue);
                 }
                 else
                 {

@@ -992,7 +992,7 @@ namespace PritaNor.Blaise.Layout.Types
 			// recorded as an incorrect value and the current value is kept.
 			if (!String.IsNullOrEmpty(value) || IsEmptyAllowed)
 			{
-				value = value.Trim();
+				value = (value ?? String.Empty).Trim();
 				// Parsing goes in this order: style reference, "{Current}", "{ControlStyle}", then
 				// a double, then the type converter. Prefixes are matched case-insensitively. For
 				// example "{Style  Big }" trims to the key "Big".
@@ -1017,14 +1017,14 @@ namespace PritaNor.Blaise.Layout.Types
 				{
 					double val;
 					// "." is forced as the decimal separator whatever the device culture is, so
-					// text written by AddString reads back the same. AllowDecimalPoint alone
-					// rejects signs, exponents and group separators: "1.5" gives 1.5, while "-1"
-					// fails.
+					// text written by AddString reads back the same. Float accepts signs and
+					// exponents but rejects group separators: "1.5" gives 1.5, and "-1" gives
+					// -1.
 					NumberFormatInfo provider = new NumberFormatInfo();
 					provider.NumberDecimalSeparator = ".";
 					// When TryParse fails, val is 0, and 0 is still stored below; the original
 					// text is then kept in IncorrectValue.
-					_isValid = double.TryParse(value, NumberStyles.AllowDecimalPoint, provider, out val);
+					_isValid = double.TryParse(value, NumberStyles.Float, provider, out val);
 					try
 					{
 						SetExplicit((object)val);
