@@ -56,11 +56,14 @@ namespace PritaNor.Blaise.Meta.Caching
             }
 
             IMetaEntityLoader entityLoader = null;
-            // The lookup outside the lock is a fast path; the second lookup inside the lock stops
-            // two threads from both calling Add for the same key.
-            if (_metaEntityCache.ContainsKey(filename))
+            // Every lookup takes the lock because the dictionary is shared with Add; the second
+            // lookup inside the lock stops two threads from both calling Add for the same key.
+            lock (_syncRoot)
             {
-                entityLoader = _metaEntityCache[filename];
+                if (_metaEntityCache.ContainsKey(filename))
+                {
+                    entityLoader = _metaEntityCache[filename];
+                }
             }
 
             if (entityLoader == null)
@@ -96,19 +99,23 @@ namespace PritaNor.Blaise.Meta.Caching
             // The key is the bare instrument id, with no server name, so entries are shared with
             // GetMetaEntity calls that pass an empty local file name.
             string instanceKey = instrumentId.ToString();
+            bool isLocal = StringComparer.OrdinalIgnoreCase.Equals(serverName, "localhost");
             StreamedMetaEntityLoader entityLoader = null;
-            if (_metaEntityCache.ContainsKey(instanceKey))
+            lock (_syncRoot)
             {
-                // The "as" cast yields null if a different loader type sits under this key; in
-                // that case a new loader is built.
-                entityLoader = _metaEntityCache[instanceKey] as StreamedMetaEntityLoader;
+                if (isLocal && _metaEntityCache.ContainsKey(instanceKey))
+                {
+                    // The "as" cast yields null if a different loader type sits under this key; in
+                    // that case a new loader is built.
+                    entityLoader = _metaEntityCache[instanceKey] as StreamedMetaEntityLoader;
+                }
             }
 
             if (entityLoader == null)
             {
                 lock (_syncRoot)
                 {
-                    if (_metaEntityCache.ContainsKey(instanceKey))
+                    if (isLocal && _metaEntityCache.ContainsKey(instanceKey))
                     {
                         entityLoader = _metaEntityCache[instanceKey] as StreamedMetaEntityLoader;
                     }
@@ -155,10 +162,19 @@ namespace PritaNor.Blaise.Meta.Caching
                 instanceKey += localFileName;
             }
 
-            StreamedMetaEntityLoader entityLoader = null;
-            if (_metaEntityCache.ContainsKey(instanceKey))
+            // Servers other than "localhost" get their own entries.
+            if (!StringComparer.OrdinalIgnoreCase.Equals(serverName, "localhost"))
             {
-                entityLoader = _metaEntityCache[instanceKey] as StreamedMetaEntityLoader;
+                instanceKey += "@" + serverName;
+            }
+
+            StreamedMetaEntityLoader entityLoader = null;
+            lock (_syncRoot)
+            {
+                if (_metaEntityCache.ContainsKey(instanceKey))
+                {
+                    entityLoader = _metaEntityCache[instanceKey] as StreamedMetaEntityLoader;
+                }
             }
 
             if (entityLoader == null)
@@ -174,7 +190,7 @@ namespace PritaNor.Blaise.Meta.Caching
                     {
                         // Unlike GetDatamodel, this caches the loader under any server name.
                         entityLoader = new StreamedMetaEntityLoader(instrumentId, serverpark, port, binding,
-                            localFileName);
+                            localFileName, serverName);
                         _metaEntityCache.Add(instanceKey, entityLoader);
                     }
                 }
