@@ -35,12 +35,12 @@ namespace PritaNor.Blaise.Meta.Caching
                             var sw = new Stopwatch();
                             sw.Reset();
                             sw.Start();
-                            _metaEntity = PreparedDatamodelCreator.ReadMetaEntity(_filename);
+                            var metaEntity = PreparedDatamodelCreator.ReadMetaEntity(_filename);
                             sw.Stop();
                             // A null result stays null and is read again on the next access.
-                            if (_metaEntity != null && _metaEntity.EntityStructure == EntityStructure.Datamodel)
+                            if (metaEntity != null && metaEntity.EntityStructure == EntityStructure.Datamodel)
                             {
-                                var prep = _metaEntity as IPreparedDatamodel;
+                                var prep = metaEntity as IPreparedDatamodel;
                                 // A provider is attached only when the datamodel references other
                                 // datamodels or libraries; lookups are then resolved relative to
                                 // this file's directory.
@@ -60,6 +60,7 @@ namespace PritaNor.Blaise.Meta.Caching
                                     }
                                 }
                             }
+                            _metaEntity = metaEntity;
                         }
                     }
                 }

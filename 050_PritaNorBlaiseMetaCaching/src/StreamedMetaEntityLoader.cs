@@ -82,14 +82,15 @@ namespace PritaNor.Blaise.Meta.Caching
                         // throwing.
                         if (_metaEntity == null && _xml != null)
                         {
+                            IPreparedMetaEntity metaEntity;
                             using (var ms = new MemoryStream(_xml))
                             {
-                                _metaEntity = PreparedDatamodelCreator.ReadMetaEntityFromCompressedStream(ms);
+                                metaEntity = PreparedDatamodelCreator.ReadMetaEntityFromCompressedStream(ms);
                             }
 
-                            if (_metaEntity != null && _metaEntity.EntityStructure == EntityStructure.Datamodel)
+                            if (metaEntity != null && metaEntity.EntityStructure == EntityStructure.Datamodel)
                             {
-                                var prep = _metaEntity as IPreparedDatamodel;
+                                var prep = metaEntity as IPreparedDatamodel;
 
                                 if (prep.UsedDatamodels.Count > 0 || prep.Libraries.Count > 0)
                                 {
@@ -98,6 +99,7 @@ namespace PritaNor.Blaise.Meta.Caching
                                     prep.MetaEntityProvider = new StreamedMetaEntityProvider(_instrumentId, _serverpark, _port, _binding, _serverName);
                                 }
                             }
+                            _metaEntity = metaEntity;
                         }
                     }
                 }
