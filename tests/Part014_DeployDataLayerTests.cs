@@ -57,6 +57,26 @@ namespace PritaNor.Blaise.Tests.Administer
             Assert.Equal("/tmp/root", reopened.GetAllLogicalRoots().Single(r => r.Name == "default").Location);
         }
 
+        [Fact]
+        public void AnOldParkTableWithItsLocationIsUpgradedWithItsParks()
+        {
+            string file = NewDatabaseFile();
+            new DeployManagerFactory(file);
+            using (var connection = new PritaNor.Blaise.Data.DAL.SQLiteConnection("data source=" + file))
+            {
+                connection.OpenConnection();
+                var cmd = connection.CreateCommand();
+                cmd.CommandText = "DROP TABLE Park; CREATE TABLE Park (Id integer primary key autoincrement, Name nvarchar(256), Location nvarchar(256), WebsiteName nvarchar(256));" +
+                    "INSERT INTO Park (Name, Location) VALUES ('North', '/tmp/old')";
+                connection.ExecuteNonQuery(cmd);
+            }
+
+            IServerParkDefinitionManager reopened = new DeployManagerFactory(file).ServerParkDefinitionManager;
+
+            Assert.Equal(new[] { "North" }, reopened.GetAllServerParkDefinitions().Select(p => p.Name));
+            Assert.Equal("/tmp/old", reopened.GetAllLogicalRoots().Single(r => r.Name == "default").Location);
+        }
+
         [Theory]
         [InlineData("master:8031", "master", 8031)]
         [InlineData("", "lb-master", 9000)]
