@@ -48,5 +48,24 @@ namespace PritaNor.Blaise.Tests.Administer
                 Assert.Equal(2015, version.CurrentVersion.Year);
             }
         }
+
+        [Fact]
+        public void AHandlerGivenToAnAsyncCall_RunsForThatCallOnly()
+        {
+            int port;
+            using (ServiceHosting.Open<IReportingService>(new ReportingService(), ServiceNames.ReportingAddress, out port))
+            {
+                var asyncProxy = new AsyncProxy("localhost", port, new BlaiseTokens(string.Empty, string.Empty));
+                int first = 0;
+                var done = new AutoResetEvent(false);
+
+                asyncProxy.GetVersionResponseAsync(null, (sender, e) => { first++; done.Set(); });
+                Assert.True(done.WaitOne(10000));
+                asyncProxy.GetVersionResponseAsync(null, (sender, e) => done.Set());
+                Assert.True(done.WaitOne(10000));
+
+                Assert.Equal(1, first);
+            }
+        }
     }
 }
