@@ -122,6 +122,42 @@ namespace PritaNor.Blaise.Tests.Data.DAL
         }
 
         [Fact]
+        public void OffsetWithoutLimitSkipsRowsOnSQLite()
+        {
+            var conn = CreatePersonFile();
+            Insert(conn, "Ann", 30);
+            Insert(conn, "Bob", 40);
+            var select = conn.CommandBuilder.CreateSelect();
+            select.Select.Add("Name");
+            select.From.Add("Person");
+            select.OrderBy.Add("Name");
+            select.Offset = 1;
+
+            Assert.Equal("Bob", conn.ExecuteDataTable(select).Rows.Cast<DataRow>().Single()["Name"]);
+            conn.Dispose();
+        }
+
+        // A reader opened with the default closeConnection inside a transaction leaves the
+        // connection, and so the transaction, open when it is closed.
+        [Fact]
+        public void ReaderInsideATransactionKeepsItForTheCommit()
+        {
+            var conn = CreatePersonFile();
+            conn.BeginTransaction();
+            Insert(conn, "Ann", 30);
+            var select = conn.CommandBuilder.CreateSelect();
+            select.Select.Add("Name");
+            select.From.Add("Person");
+            using (IDataReader reader = conn.ExecuteDataReader(select))
+                Assert.True(reader.Read());
+            Insert(conn, "Bob", 40);
+            conn.CommitTransaction();
+
+            Assert.Equal(new[] { "Ann", "Bob" }, Names(new SQLiteConnection("data source=" + _file)));
+            conn.Dispose();
+        }
+
+        [Fact]
         public void DuplicateInUniqueIndexFailsWithDALException()
         {
             var conn = CreatePersonFile();
