@@ -75,6 +75,7 @@ namespace PritaNor.Blaise.Tests
         [InlineData(DataType.Integer, "-12")]
         [InlineData(DataType.Real, "3.25")]
         [InlineData(DataType.String, @"'it\'s a \\ b'")]
+        [InlineData(DataType.String, @"'ends in \\'")]
         [InlineData(DataType.Date, "5-3-2020")]
         [InlineData(DataType.Time, "9:05:00")]
         [InlineData(DataType.Enumeration, "2")]
