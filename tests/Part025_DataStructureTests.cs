@@ -70,6 +70,43 @@ namespace PritaNor.Blaise.Tests
             Assert.Same(whoMade, second.GetField("WhoMade"));
         }
 
+        // Nums: ARRAY[1..5] with four answers: inserting at 1 shifts them up, and the fifth place
+        // still has room for the last one.
+        [Fact]
+        public void InsertIntoAnArrayWithRoom_KeepsItsLastAnswer()
+        {
+            M.IDataModel model = M.MetaFactory.CreateDataModel();
+            model.Name = "Survey";
+            ((M.IFieldDefinition)model.Definitions.Add("Nums", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateArrayType(1, 5, M.MetaFactory.CreateRangeType(0, 99));
+            IDataRecord record = DataFactory.GetDataRecord((IPreparedDatamodel)PreparedDatamodelCreator.Convert(model));
+            var nums = (ArrayField)record.GetField("Nums");
+            for (int i = 1; i <= 4; i++)
+                ((IDataField)nums[i]).Value.Assign((10 * i).ToString());
+
+            nums.Insert(1);
+
+            Assert.Equal(40m, ((IDataValue<decimal>)((IDataField)nums[5]).Value).Value);
+        }
+
+        // The source model has a field (Extra) that the target's lacks: it is skipped and the
+        // fields after it are still copied.
+        [Fact]
+        public void Assign_SkipsAFieldTheModelLacks()
+        {
+            M.IDataModel model = M.MetaFactory.CreateDataModel();
+            model.Name = "Survey";
+            ((M.IFieldDefinition)model.Definitions.Add("Extra", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
+            ((M.IFieldDefinition)model.Definitions.Add("Age", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateRangeType(0, 120);
+            IDataRecord source = DataFactory.GetDataRecord((IPreparedDatamodel)PreparedDatamodelCreator.Convert(model));
+            ((IDataField)source.GetField("Extra")).Value.Assign("'x'");
+            ((IDataField)source.GetField("Age")).Value.Assign("30");
+
+            IDataRecord target = DataFactory.GetDataRecord(CreateSurvey());
+            target.Assign(source);
+
+            Assert.Equal(30m, ((IDataValue<decimal>)((IDataField)target.GetField("Age")).Value).Value);
+        }
+
         [Theory]
         [InlineData("30", RouteStatus.Ask)]
         [InlineData("17", RouteStatus.OffRoute)]
@@ -102,6 +139,9 @@ namespace PritaNor.Blaise.Tests
             { FunctionIdentifier.Age, new IExpressionValue[] { new DateExpressionValue(new DateTime(2000, 2, 29)), new DateExpressionValue(new DateTime(2001, 3, 1)) }, 1m },
             { FunctionIdentifier.SubString, new IExpressionValue[] { new StringExpressionValue("abcdef"), new IntegerExpressionValue(5), new IntegerExpressionValue(9) }, "ef" },
             { FunctionIdentifier.Greater, new IExpressionValue[] { new IntegerExpressionValue(18), new IntegerExpressionValue(17) }, true },
+            // A start position of 0 lies before the text
+            { FunctionIdentifier.RegexPosition, new IExpressionValue[] { new StringExpressionValue("b"), new StringExpressionValue("abc"), new IntegerExpressionValue(0) }, 0m },
+            { FunctionIdentifier.RegexString, new IExpressionValue[] { new StringExpressionValue("b"), new StringExpressionValue("abc"), new IntegerExpressionValue(0) }, "b" },
         };
 
         [Theory]
