@@ -138,6 +138,65 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             }));
         }
 
+        // A closed connection given the name of another data interface reads that one when opened again.
+        [Fact]
+        public void AConnectionOpenedAgainOnAnotherDataInterfaceReadsThatOne()
+        {
+            string first = CreateTextDataInterface("Ann,34\n"), other = Path.Combine(_dir, "Other.bdix");
+            File.WriteAllText(Path.Combine(_dir, "Other.txt"), "Bob,51\n");
+            DataInterfaceFactory.CreateBlaiseDataInterface(Path.Combine(_dir, "Survey.bmix"), Path.Combine(_dir, "Other.txt"), other, null, DataSourceTypeEnum.Text);
+            using (var connection = new BlaiseConnection(first))
+            {
+                Func<string> firstName = () =>
+                {
+                    IDbCommand command = connection.CreateCommand();
+                    command.CommandText = "SELECT Name FROM Survey";
+                    using (IDataReader reader = command.ExecuteReader())
+                    {
+                        reader.Read();
+                        return System.Convert.ToString(reader[0]);
+                    }
+                };
+                connection.Open();
+                Assert.Equal("Ann", firstName());
+                connection.Close();
+                connection.ConnectionString = other;
+                connection.Open();
+                Assert.Equal("Bob", firstName());
+            }
+        }
+
+        // Positioned on a case by its key, Next gives the case that follows it in key order, not in stored order.
+        [Fact]
+        public void NextAfterPositioningOnAKeyGivesTheFollowingCaseInKeyOrder()
+        {
+            M.IDataModel model = M.MetaFactory.CreateDataModel();
+            model.Name = "Survey";
+            ((M.IFieldDefinition)model.Definitions.Add("Name", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
+            var name = (M.IAtomicNameExpression)model.Definitions.CreateExpression(M.ExpressionStructure.Name);
+            name.Name = "Name";
+            model.KeyDefinitions.Add(M.KeyStructure.Primary).FieldNames.Add(name);
+            string bmix = WritePreparedFile(PreparedDatamodelCreator.Convert(model)), bdix = Path.Combine(_dir, "Survey.bdix");
+            DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(bmix, Path.Combine(_dir, "Survey.bdbx"), bdix));
+            var accessor = new RecordAccessor { DataFileName = bdix };
+            DS.IDataRecord ann = null;
+            foreach (var person in new[] { "Cid", "Ann", "Bob" })
+            {
+                DS.IDataRecord record = accessor.Connection.GetDataRecord();
+                ((DS.IDataField)record.GetField("Name")).Value.Assign("'" + person + "'");
+                var data = new MemoryStream();
+                record.WriteCompressedData(data);
+                accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, record.Keys.First().Fields, null);
+                ann = person == "Ann" ? record : ann;
+            }
+            accessor.Connection.Open();
+            IDataSet cases = new BlaiseDataAdapter(new BlaiseCommand { Connection = accessor.Connection, CommandText = "select [BLAISE_DATASET] from Survey" }).GetBlaiseDataSet();
+
+            cases.PositionOnKeyFields(ann.Keys.First().Fields, "PRIMARY");
+
+            Assert.Equal("Bob", cases.Navigate(NavigationTypeEnum.Next, "PRIMARY", null)["Name"]);
+        }
+
         // An integer field's value is a decimal value (026); QueryData filled it as an int value.
         [Fact]
         public void QueryDataGivesTheRowsAsFieldValues()
