@@ -14,6 +14,7 @@ namespace PritaNor.Blaise.Tests.Layout.Actions
         [InlineData("{Action Print('G','L','ENG','S','D',Landscape,A3,True,False,True,False,CurrentPage,'out.pdf','done')}")]
         [InlineData("{Action Conditional(False,{Action NextPage()},{Action Quit()})}")]
         [InlineData("{Action ToggleVisibility('Btn','Root',Collapsed);SetDeviceFeatures({NamedValues Width='800'})}")]
+        [InlineData("{Action AssignField('Age', '3', '',True)}")]
         public void Notation_ParsesAndPrintsBack(string text)
         {
             var actions = new ActionCollection(text);
@@ -55,6 +56,14 @@ namespace PritaNor.Blaise.Tests.Layout.Actions
             var actions = new ActionCollection(text);
 
             Assert.DoesNotContain(actions, a => a != null && !(a is NextPageAction));
+        }
+
+        [Fact]
+        public void Notation_UnknownActionIsLeftOut()
+        {
+            var actions = new ActionCollection("{Action NextPage();NoSuchAction()}");
+
+            Assert.Equal("{Action NextPage()}", actions.ToString());
         }
 
         [Fact]
