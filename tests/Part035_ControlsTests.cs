@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using PritaNor.Blaise.Layout.Controls;
+using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.Types;
 using Xunit;
@@ -89,6 +90,48 @@ namespace PritaNor.Blaise.Tests.Layout.Controls
                 Assert.IsType(template.GetType(), template.Clone());
             }
             Assert.Equal(30, templates);
+        }
+
+        [Fact]
+        public void ParallelTabsShowTheLocalNameUnlessFullyQualified()
+        {
+            var datamodel = new DatamodelDefinition { Name = "Survey" };
+            datamodel.Parallels.Add(new ParallelDefinition { Name = "Survey.Household" });
+            var tabs = new ParallelTabs();
+
+            tabs.Definition = datamodel;
+            Assert.Equal("Household", tabs.RichTextItems[0].RichText.Text);
+
+            tabs.SelectedName.SetTypedExplicit(DisplayName.FullyQualified);
+            tabs.Definition = datamodel;
+            Assert.Equal("Survey.Household", tabs.RichTextItems[0].RichText.Text);
+        }
+
+        [Fact]
+        public void CategoryButtonKeepsItsLiteralCaption()
+        {
+            var button = new CategoryButton();
+            button.TextSource.SetTypedExplicit(CategoryTextSource.Literal);
+            button.Text.TypedValue.Text = "Yes, please";
+
+            var yes = new CategoryDefinition { Code = 1, Name = "Yes" };
+            new FieldDefinition { Name = "Employed" }.Categories.Add(yes);
+
+            button.Definition = yes;
+
+            Assert.Equal("Yes, please", button.Text.TypedValue.Text);
+        }
+
+        [Fact]
+        public void TheOnlyItemOfAPageTemplateCanBeReplaced()
+        {
+            Template page = Template.Create(TemplateTarget.CustomPage, false);
+            page.Items.Add(BaseControl.Create(ControlKind.Panel));
+            BaseControl grid = BaseControl.Create(ControlKind.Grid);
+
+            page.Items[0] = grid;
+
+            Assert.Same(grid, page.Items[0]);
         }
 
         [Fact]
