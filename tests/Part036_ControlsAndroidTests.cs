@@ -55,6 +55,29 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
         }
 
         [Fact]
+        public void Slider_OnARealField_KeepsTheFractionOfThePosition()
+        {
+            var valueType = new RealType();
+            valueType.Ranges.Add(new NumberRange { MinValue = new RangeLimit(0m), MaxValue = new RangeLimit(10) });
+            var field = new DataField("Hours", valueType, false, false);
+            var slider = new SliderControl(new Activity(), field, new NumberSlider201606());
+
+            slider.PerformSeek(37);
+
+            Assert.Equal(3.7m, field.RealValue);
+        }
+
+        [Fact]
+        public void TextBox_GivenItsDataObjectAfterConstruction_DoesNotCountItAsTyped()
+        {
+            var textBox = new BlaiseTextBox(new Activity(), new DataField("Name", new StringType(), false, false), null);
+
+            ((IBindToDataObject)textBox).DataObject = new DataField("Town", new StringType(), false, false);
+
+            Assert.False(textBox.Changed);
+        }
+
+        [Fact]
         public void Grid_MeasuredAndArranged_CreatesEachChildViewInItsCellInPixels()
         {
             Helper.DisplayMetrics = new DisplayMetrics { Density = 2 };
