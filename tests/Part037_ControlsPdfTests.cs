@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Text;
 using iTextSharp.text.pdf;
 using PritaNor.Blaise.Layout.ControlsPdf.Exceptions;
 using PritaNor.Blaise.Layout.ControlsPdf.Output;
+using PritaNor.Blaise.Layout.RenderInformation;
+using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Runtime.DataContract.Common.Instrument;
 using PritaNor.Blaise.Runtime.DataContract.Common.Language;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
@@ -88,6 +91,25 @@ namespace PritaNor.Blaise.Tests.ControlsPdf
             Assert.Equal(2, new PdfReader(pdf).NumberOfPages);
             // the folder's files come in the order the file system lists them
             Assert.Contains("Second page", PageContent(pdf, 1) + PageContent(pdf, 2));
+        }
+
+        [Fact]
+        public void TimeInParts_WithAOneLetterHourPattern_RendersTheHour()
+        {
+            var field = new DataField("Start", new TimeType(), false, false);
+            field.DataValue.Assign("14:30:00");
+            var state = new RenderState(new LayoutModelState());
+            state.Fields.Add(field);
+            var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            culture.DateTimeFormat.ShortTimePattern = "H:mm";
+            using (var creator = new PdfCreator())
+            {
+                creator.Settings.Culture = culture;
+                creator.AddPage(new TimeControl7 { ID = "Start", Reference = new PritaNor.Blaise.Runtime.DataContract.DataEntry.FieldReference { FieldName = "Start" }, Appearance = TimeControlAppearance.ThreeParts }, state);
+                creator.CreateDocument();
+
+                Assert.Contains("(14)", PageContent(creator.SaveToStream().ToArray(), 1));
+            }
         }
 
         [Fact]
