@@ -72,5 +72,18 @@ namespace PritaNor.Blaise.Tests.Layout.Resource
             Assert.Equal("Volgende", imported.GetText("", "Next", "NLD", true, true));
             Assert.Equal(database.Templates[TemplateTarget.MasterPage].Select(t => t.Name), imported.Templates[TemplateTarget.MasterPage].Select(t => t.Name));
         }
+
+        [Fact]
+        public void ExportedStyleIsImportedInEachOfItsLanguages()
+        {
+            ResourceDatabase database = NewDatabase();
+            database.AddStyle("Plain", "NLD", null, new PritaNor.Blaise.Layout.Types.Style());
+            string folder = Path.Combine(_dir, "export");
+            database.Export(folder);
+
+            ResourceDatabase imported = ResourceDatabase.ImportResourceDatabase(folder);
+
+            Assert.Equal(new[] { "Default", "NLD" }, imported.GetResourceStyle("Plain").Keys.OrderBy(k => k));
+        }
     }
 }
