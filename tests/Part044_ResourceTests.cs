@@ -74,6 +74,21 @@ namespace PritaNor.Blaise.Tests.Layout.Resource
         }
 
         [Fact]
+        public void TemplatesOfASetAreReopened()
+        {
+            string file = Path.Combine(_dir, "Survey.blrd");
+            ResourceDatabase created = NewDatabase();
+            created.AddResourceSet(new ResourceSet { Name = "Set1" });
+            var template = PritaNor.Blaise.Layout.Controls.Template.GetDefaultTemplates(TemplateTarget.FieldPane).First();
+            created.AddTemplate("Set1", TemplateTarget.FieldPane, "Mine", "", null, 0, "Default", template);
+            created.SaveToFile(file, true);
+
+            var reopened = new ResourceDatabase(file, false);
+
+            Assert.Equal("Mine", Assert.Single(reopened.GetResourceSet("Set1").Templates[TemplateTarget.FieldPane]).Name);
+        }
+
+        [Fact]
         public void ExportedStyleIsImportedInEachOfItsLanguages()
         {
             ResourceDatabase database = NewDatabase();

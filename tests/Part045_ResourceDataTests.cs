@@ -43,5 +43,20 @@ namespace PritaNor.Blaise.Tests.Layout.Resource.DataLayer
                 Assert.Equal("<Template/>", Assert.Single(database.LoadTemplates(31, TemplateTarget.FieldPane))["ENG"]);
             }
         }
+
+        [Fact]
+        public void FunctionWithoutArgumentsIsLoadedBack()
+        {
+            string file = Path.Combine(_dir, "Resources.blrd");
+            using (var database = new ResourceDatabase(file, true))
+            {
+                var connection = database.BeginSaveTransaction();
+                database.SaveFunctionDeclarations(new List<ResourceFunctionDeclaration> { new ResourceFunctionDeclaration { Name = "Today" } }, connection);
+                database.CommitSaveTransaction(connection);
+            }
+
+            using (var database = new ResourceDatabase(file, true))
+                Assert.Equal("Today", Assert.Single(database.LoadFunctionDeclarations(31)).Name);
+        }
     }
 }
