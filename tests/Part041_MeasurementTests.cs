@@ -48,6 +48,21 @@ namespace PritaNor.Blaise.Tests.Layout.Measurement
             Assert.Equal(new SizeF(270, expectedHeight), size);
         }
 
+        [Fact]
+        public void Text_ThatFitsTheRoom_TakesItsLineHeight()
+        {
+            var view = new View();
+            var text = new MeasuredControl { View = view, ControlKind = ControlKind.Text, Margin = new Thickness(), Height = new Unit { UnitType = UnitType.Auto }, Width = new Unit { UnitType = UnitType.Stretch } };
+            view.MeasuredControl = text;
+            text.Text = new RichText6
+            {
+                IsSimpleText = true,
+                TextElements = new List<RichTextElement2> { new Paragraph6 { Runs = new List<Run6> { new Run6 { Elements = new List<RunElement6> { new TextElement6 { Text = "Name" } } } } } }
+            };
+
+            Assert.Equal(new SizeF(40, 16), ControlMeasurement.CalculateSize(view, 270, 400));
+        }
+
         private static GridUnit Unit(GridUnitType type, int value) { return new GridUnit { UnitType = type, Value = value }; }
 
         [Fact]
