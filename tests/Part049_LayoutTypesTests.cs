@@ -62,6 +62,21 @@ namespace PritaNor.Blaise.Tests.Layout.Types
         }
 
         [Fact]
+        public void TextForms_ReadBackWhatTheyWrite()
+        {
+            Assert.Equal(new Point(-1, 2.5), Point.Parse(new Point(-1, 2.5).ToString()));
+
+            var property = new Property<double>(0.0);
+            property.SetValue("-1.5");
+            Assert.Equal(-1.5, property.TypedValue);
+            Assert.True(property.IsValidValue("-1.5"));
+
+            Brush brush;
+            Assert.True(Brush.TryParse(new ImageBrush { Key = "Logo", Stretch = Stretch.None }.ToString(), out brush));
+            Assert.Equal(Stretch.None, ((ImageBrush)brush).Stretch);
+        }
+
+        [Fact]
         public void Style_RoundTripsThroughXml()
         {
             var style = new Style();
