@@ -30,9 +30,9 @@ namespace PritaNor.Blaise.Tests.Layout.Measurement
         }
 
         [Theory]
-        [InlineData(UnitType.Auto, 16)]
+        [InlineData(UnitType.Auto, 32)]
         [InlineData(UnitType.Stretch, 48)]
-        public void Text_WiderThanTheRoom_IsClippedAndWrapsOnlyForAStarHeight(UnitType height, float expectedHeight)
+        public void Text_WiderThanTheRoom_IsClippedAndWraps(UnitType height, float expectedHeight)
         {
             var view = new View();
             var text = new MeasuredControl { View = view, ControlKind = ControlKind.Text, Margin = new Thickness(), Height = new Unit { UnitType = height }, Width = new Unit { UnitType = UnitType.Stretch } };
@@ -46,6 +46,21 @@ namespace PritaNor.Blaise.Tests.Layout.Measurement
             SizeF size = ControlMeasurement.CalculateSize(view, 270, 400);
 
             Assert.Equal(new SizeF(270, expectedHeight), size);
+        }
+
+        [Fact]
+        public void Text_ThatFitsTheRoom_TakesItsLineHeight()
+        {
+            var view = new View();
+            var text = new MeasuredControl { View = view, ControlKind = ControlKind.Text, Margin = new Thickness(), Height = new Unit { UnitType = UnitType.Auto }, Width = new Unit { UnitType = UnitType.Stretch } };
+            view.MeasuredControl = text;
+            text.Text = new RichText6
+            {
+                IsSimpleText = true,
+                TextElements = new List<RichTextElement2> { new Paragraph6 { Runs = new List<Run6> { new Run6 { Elements = new List<RunElement6> { new TextElement6 { Text = "Name" } } } } } }
+            };
+
+            Assert.Equal(new SizeF(40, 16), ControlMeasurement.CalculateSize(view, 270, 400));
         }
 
         private static GridUnit Unit(GridUnitType type, int value) { return new GridUnit { UnitType = type, Value = value }; }

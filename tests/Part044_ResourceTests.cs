@@ -72,5 +72,33 @@ namespace PritaNor.Blaise.Tests.Layout.Resource
             Assert.Equal("Volgende", imported.GetText("", "Next", "NLD", true, true));
             Assert.Equal(database.Templates[TemplateTarget.MasterPage].Select(t => t.Name), imported.Templates[TemplateTarget.MasterPage].Select(t => t.Name));
         }
+
+        [Fact]
+        public void TemplatesOfASetAreReopened()
+        {
+            string file = Path.Combine(_dir, "Survey.blrd");
+            ResourceDatabase created = NewDatabase();
+            created.AddResourceSet(new ResourceSet { Name = "Set1" });
+            var template = PritaNor.Blaise.Layout.Controls.Template.GetDefaultTemplates(TemplateTarget.FieldPane).First();
+            created.AddTemplate("Set1", TemplateTarget.FieldPane, "Mine", "", null, 0, "Default", template);
+            created.SaveToFile(file, true);
+
+            var reopened = new ResourceDatabase(file, false);
+
+            Assert.Equal("Mine", Assert.Single(reopened.GetResourceSet("Set1").Templates[TemplateTarget.FieldPane]).Name);
+        }
+
+        [Fact]
+        public void ExportedStyleIsImportedInEachOfItsLanguages()
+        {
+            ResourceDatabase database = NewDatabase();
+            database.AddStyle("Plain", "NLD", null, new PritaNor.Blaise.Layout.Types.Style());
+            string folder = Path.Combine(_dir, "export");
+            database.Export(folder);
+
+            ResourceDatabase imported = ResourceDatabase.ImportResourceDatabase(folder);
+
+            Assert.Equal(new[] { "Default", "NLD" }, imported.GetResourceStyle("Plain").Keys.OrderBy(k => k));
+        }
     }
 }

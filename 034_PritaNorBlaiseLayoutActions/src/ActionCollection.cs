@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Resources;
 using System.Text;
+using System.Text.RegularExpressions;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.Types;
 
@@ -214,9 +215,9 @@ namespace PritaNor.Blaise.Layout.Actions {
 
 		/// <summary>
 		/// Parses "{Action a;b}" from index, appends the actions and leaves index just after the
-		/// closing brace. Returns true when the text ends early or an unexpected character follows
-		/// an action. A pair of single quotes stands for an empty list; it is skipped and adds
-		/// nothing.
+		/// closing brace. Returns true when the text ends early, an action is unknown (it is not
+		/// added) or an unexpected character follows an action. A pair of single quotes stands for
+		/// an empty list; it is skipped and adds nothing.
 		/// </summary>
 		internal bool ProcessActions(string value, ref int index)
 		{
@@ -227,6 +228,8 @@ namespace PritaNor.Blaise.Layout.Actions {
 				while ((errorSituation == false) && (compilerErrorFound == false))
 				{
 					Action action = ProcessAction(value, ref index);
+					if (action == null)
+						return true;
 					Add(action);
 					// Spaces are skipped only after an action, not after the ';'.
 					while ((index < value.Length) && (value[index] == ' '))
@@ -438,7 +441,7 @@ namespace PritaNor.Blaise.Layout.Actions {
 						finished = true;
 					parametersFound = true;
 				}
-				else if (ch == ',')
+				else if ((ch == ',') && (isValuesTable == false))
 				{
 					result = result.Trim();
 					if (result != string.Empty)
@@ -522,7 +525,7 @@ namespace PritaNor.Blaise.Layout.Actions {
 		{
 			if (parameter.StartsWith("'"))
 			{
-				if (parameter.EndsWith("'") && !parameter.EndsWith("\\'"))
+				if (parameter.EndsWith("'") && !Regex.IsMatch(parameter, @"(?<!\\)(\\\\)*\\'$"))
 					parameter = parameter.Substring(1, parameter.Length - 2);
 				else
 					return false;
