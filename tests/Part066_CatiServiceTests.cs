@@ -85,6 +85,9 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
 
             var specification = new Spec.CatiSpecification();
             specification.SurveyDaysCollection.SurveyDays.Add(new Spec.SurveyDay { Date = new JulianDate(DateTime.UtcNow), Active = true });
+            // Calls allowed all day (00:00 to 24:00), not only in the default 09:00 to 21:00 window, so a case is handed out at any hour.
+            specification.TimeZoneCollection.DoNotCallBefore = 0;
+            specification.TimeZoneCollection.DoNotCallAfter = 1441;
             specification.FieldSelection.Add(new Spec.FieldSelectionItem { Name = "Phone", Function = Spec.Enums.FieldSelectionFunction.Telephone });
             specification.SurveyTreatments.Add(new Spec.SurveyTreatment(Spec.Enums.Treatment.Dial) { InstrumentId = InstrumentId });
             specification.InitSchedulerParameters();
