@@ -6,17 +6,14 @@ namespace PritaNor.Blaise.Data.DataStructure
     internal class BaseCheckEnumerable : System.Collections.Generic.IEnumerable<IBaseCheck>
     {
         /// <summary>
-        /// Enumerator built over the source checks. Each GetEnumerator call returns its own cursor
-        /// over the buffered checks, so nested or repeated foreach loops do not share a position.
+        /// The source checks, buffered on first use. Each GetEnumerator call returns its own cursor
+        /// over them, so nested or repeated foreach loops do not share a position.
         /// </summary>
-        private BaseCheckEnumerator _enumerator;
-
         private IEnumerator<ICheck> _source;
         private List<ICheck> _items;
 
         internal BaseCheckEnumerable(IEnumerator<ICheck> enumerator)
         {
-            _enumerator = new BaseCheckEnumerator(enumerator);
             _source = enumerator;
         }
 

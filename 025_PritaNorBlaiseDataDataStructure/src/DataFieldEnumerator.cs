@@ -9,7 +9,6 @@ namespace PritaNor.Blaise.Data.DataStructure
     /// </summary>
     internal class DataFieldEnumerable : IEnumerable<IDataField>
     {
-        private DataFieldEnumerator _enumerator;
         private IEnumerator<IField> _source;
         private bool _getAll;
 
@@ -17,15 +16,13 @@ namespace PritaNor.Blaise.Data.DataStructure
         {
             _source = enumerator;
             _getAll = getAll;
-            _enumerator = new DataFieldEnumerator(enumerator, getAll);
         }
 
         #region IEnumerable<IDataField> Members
 
         public IEnumerator<IDataField> GetEnumerator()
         {
-            _enumerator = new DataFieldEnumerator(_source, _getAll);
-            return _enumerator;
+            return new DataFieldEnumerator(_source, _getAll);
         }
 
         #endregion
