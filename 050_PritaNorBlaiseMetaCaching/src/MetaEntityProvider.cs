@@ -23,12 +23,14 @@ namespace PritaNor.Blaise.Meta.Caching
 
         private string SearchFile(string filename, IEnumerable<string> searchPaths)
         {
-            // This check runs unlocked as a fast path; the lock below repeats it before searching.
-            if (_searchedFiles.ContainsKey(filename))
+            // This check runs under the lock as a fast path; the lock below repeats it before searching.
+            lock (_syncRoot)
             {
-                return _searchedFiles[filename];
+                if (_searchedFiles.ContainsKey(filename))
+                {
+                    return _searchedFiles[filename];
+                }
             }
-            else
             {
                 lock (_syncRoot)
                 {
