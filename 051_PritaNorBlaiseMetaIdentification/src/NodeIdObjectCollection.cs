@@ -56,6 +56,11 @@ namespace PritaNor.Blaise.Meta.Identification
 
 		public void Remove(Guid id)
 		{
+			T removed = GetItem(id);
+			if ((removed != null) && (removed.NodeId is NodeId))
+			{
+				((NodeId)removed.NodeId).Owner = null;
+			}
 			_hashTable.Remove(id);
 		}
 
@@ -73,6 +78,15 @@ namespace PritaNor.Blaise.Meta.Identification
 
 		public void Clear()
 		{
+			foreach (object entry in _hashTable.Values)
+			{
+				NodeId nodeId = ((INodeIdObject)entry).NodeId as NodeId;
+
+				if (nodeId != null)
+				{
+					nodeId.Owner = null;
+				}
+			}
 			_hashTable.Clear();
 		}
 
