@@ -211,7 +211,7 @@ namespace PritaNor.Blaise.Meta.Model
                     case ExpressionStructure.ComposedName:
                         IComposedName calling = expression as IComposedName;
                         name = calling.Child as AtomicNameExpression;
-                        if (!name.IsProcedureField)
+                        if ((name == null) || !name.IsProcedureField)
                         {
                             return GetProcedureDefinition(calling.Parent);
                         }
