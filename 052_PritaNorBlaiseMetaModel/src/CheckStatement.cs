@@ -176,9 +176,9 @@ namespace PritaNor.Blaise.Meta.Model
             switch (arrayMember.Index.ExpressionStructure)
             {
                 case ExpressionStructure.Constant:
-                    // A constant index inside a loop would put the same element on route on every
-                    // iteration.
-                    if (forloops.Count > 0)
+                    // A check with only constant indexes inside a loop would put the same element
+                    // on route on every iteration.
+                    if (ReferenceEquals(arrayMember, check) && GetVariableIndexCount(this.Check) == 0 && RouteStatement.FindForLoopAncestor(this) != null)
                     {
                         ValidationError err = new ValidationError("Cannot put the same expression twice on route.", "msgTwiceOnRoute");
                         this.ValidationErrors.Add(err);
