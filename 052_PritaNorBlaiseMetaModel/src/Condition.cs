@@ -116,7 +116,7 @@ namespace PritaNor.Blaise.Meta.Model
       base.ReadXmlElements(reader);
 
       // can be of many types so can't determine needed element beforehand
-			expression = ExpressionUtil.ReadExpression(reader, true);
+			Expression = ExpressionUtil.ReadExpression(reader, true);
 
 			//involving
 			involving.ReadXml(reader, true);
