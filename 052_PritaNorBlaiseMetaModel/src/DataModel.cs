@@ -300,6 +300,8 @@ namespace PritaNor.Blaise.Meta.Model
             // and statements that are about to be validated.
             _localRoutePath = null;
             _routePath = null;
+            _modeLocalRoutePaths = null;
+            _fieldsToKeepManager = null;
         }
 
         public override void Validate()
@@ -499,7 +501,7 @@ namespace PritaNor.Blaise.Meta.Model
         }
 
         /// <summary>
-        /// Returns null until a validation without errors has run GenerateFieldsToKeep.
+        /// Returns null unless the last validation ran without errors up to GenerateFieldsToKeep.
         /// </summary>
         public virtual IEnumerable<IStatement> GetGeneratedStatements()
         {
