@@ -545,9 +545,9 @@ namespace PritaNor.Blaise.Meta.Model
 
       result = CreateConstExpression();
       result.TypeStructure = ConstantTypeStructure.Number;
-      // Uses the current culture, unlike Substitute, so the decimal separator can differ from one
-      // locale to another.
-      result.Text = number.ToString();
+      // Uses the invariant culture, like Substitute, so the decimal separator is the same in every
+      // locale.
+      result.Text = number.ToString(CultureInfo.InvariantCulture);
       
       return result;
     }
