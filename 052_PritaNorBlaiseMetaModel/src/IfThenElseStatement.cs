@@ -422,9 +422,9 @@ namespace PritaNor.Blaise.Meta.Model
             RoutePathMode nextPathMode = definesPath ? RoutePathMode.CountNodes : pathMode;
             if (takeThen == null || takeThen.Value)
             {
-                // Plain assignment: this overwrites the SearchMode flag above with the then-branch
-                // result. The else-branch result is ORed in afterwards.
-                definesPath = this.thenBranch.AddToLocalRoutePath(
+                // The then-branch result is ORed into the SearchMode flag above. The else-branch
+                // result is ORed in afterwards.
+                definesPath |= this.thenBranch.AddToLocalRoutePath(
                     localValues,
                     graph,
                     startNodes,
