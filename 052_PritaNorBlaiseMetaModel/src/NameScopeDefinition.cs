@@ -182,11 +182,13 @@ namespace PritaNor.Blaise.Meta.Model
 
 		protected internal override void BeginValidate()
 		{
-			// Clears the cached routes so they are rebuilt after a change; _modeLocalRoutePaths is
-			// not cleared here.
+			// Clears the cached routes, including _modeLocalRoutePaths, and the fields to keep, so
+			// they are rebuilt after a change.
 			base.BeginValidate ();
 			_localRoutePath = null;
 			_routePath = null;
+			_modeLocalRoutePaths = null;
+			_fieldsToKeepManager = null;
 		}
 
 		/// <summary>
@@ -387,7 +389,7 @@ namespace PritaNor.Blaise.Meta.Model
 
 		public virtual IEnumerable<IStatement> GetGeneratedStatements()
 		{
-			// Null until a validation has reached GenerateFieldsToKeep.
+			// Null unless the last validation has reached GenerateFieldsToKeep.
 			if (_fieldsToKeepManager != null)
 				return _fieldsToKeepManager.GeneratedStatements;
 
