@@ -524,8 +524,9 @@ namespace PritaNor.Blaise.Meta.Model
         #region Implementation
 
         {
-            // The real type is used even when the field is an integer, so values with decimals may
-            // pass here.
+            // The real type holds the ranges; for an integer field a value with decimals is not valid.
+            if (IsInteger && value != decimal.Truncate(value))
+                return false;
             return _realType.IsValid(value);
         }
 
