@@ -133,7 +133,7 @@ namespace PritaNor.Blaise.Meta.Model
 
     /// <summary>
     /// True only when every bound present is a name, and false when both bounds are null. The
-    /// maximum is checked last, so it decides when both are present.
+    /// bounds must both be names when both are present.
     /// </summary>
     internal bool IsNameRange()
     {
@@ -146,7 +146,7 @@ namespace PritaNor.Blaise.Meta.Model
       }
       if (maxValue != null)
       {
-        result = maxValue.ExpressionStructure == ExpressionStructure.Name;
+        result = result && (maxValue.ExpressionStructure == ExpressionStructure.Name);
       }
       return result;
     }
