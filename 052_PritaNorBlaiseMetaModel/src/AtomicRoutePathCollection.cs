@@ -167,8 +167,8 @@ namespace PritaNor.Blaise.Meta.Model
         }
 
         /// <summary>
-        /// Throws ArgumentException if either field is off the route. A positive result means
-        /// fieldName1 comes before fieldName2. For example, indexes 2 and 5 give 3.
+        /// Throws ArgumentException if either field is off the route. A negative result means
+        /// fieldName1 comes before fieldName2. For example, indexes 2 and 5 give -3.
         /// </summary>
         public int Compare(string fieldName1, string fieldName2)
         {
@@ -176,7 +176,7 @@ namespace PritaNor.Blaise.Meta.Model
             CheckFieldIndex(index1, fieldName1);
             int index2 = IndexOf(fieldName2);
             CheckFieldIndex(index2, fieldName2);
-            return index2 - index1;
+            return index1 - index2;
         }
     }
 }

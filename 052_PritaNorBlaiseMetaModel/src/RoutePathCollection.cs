@@ -229,18 +229,18 @@ namespace PritaNor.Blaise.Meta.Model
 			// is the index difference and can be any signed number, not just -1 or 1.
 			if (onlocalpath1 != onlocalpath2)
 			{
-				return onlocalpath2 - onlocalpath1;
+				return onlocalpath1 - onlocalpath2;
 			}
 			// When the first name ends at the shared entry, it is the container of the second and
-			// comes first, so 1 is returned when the second is on the route below it, and 0 when
+			// comes first, so -1 is returned when the second is on the route below it, and 0 when
 			// both are the same field.
 			if (string.IsNullOrEmpty(childPath1))
 			{
-				return CheckOnRoute(childPath2, localName2, parentName, 1, onlocalpath2);				
+				return CheckOnRoute(childPath2, localName2, parentName, -1, onlocalpath2);				
 			}
 			if (string.IsNullOrEmpty(childPath2))
 			{
-				return CheckOnRoute(childPath1, localName1, parentName, -1, onlocalpath1);
+				return CheckOnRoute(childPath1, localName1, parentName, 1, onlocalpath1);
 			}
             // Both names go down into the same child, so the comparison repeats there with the
             // rest of each path.
