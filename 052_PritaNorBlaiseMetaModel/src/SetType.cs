@@ -43,7 +43,7 @@ namespace PritaNor.Blaise.Meta.Model
         {
             _valueType = new VT.SetType();
             // The cardinality starts from the runtime type's default; after that it is kept here
-            // and never copied back.
+            // and copied to the runtime type when set.
             _cardinality = ((VT.ISetType)_valueType).Cardinality;
         }
 
@@ -124,7 +124,10 @@ namespace PritaNor.Blaise.Meta.Model
             {
                 // Cardinality must be at least 1; smaller values are ignored without an error.
                 if (value==null || value.Value>=1)
+                {
                     _cardinality = value;
+                    ((VT.ISetType)_valueType).Cardinality = value;
+                }
             }
         }
 
@@ -300,6 +303,7 @@ namespace PritaNor.Blaise.Meta.Model
                 _cardinality = XmlConvert.ToInt32(s);
             else
                 _cardinality = null;
+            ((VT.ISetType)_valueType).Cardinality = _cardinality;
         }
 
         #endregion
