@@ -46,9 +46,9 @@ namespace PritaNor.Blaise.Meta.Model
 		protected internal override void WriteXmlElements(XmlWriter writer, IDocumentSettings settings)
 		{
 			base.WriteXmlElements (writer, settings);
-			// Empty settings are not written, so a type without special answer settings produces
-			// no settings element.
-			if (specialAnswerSettings.Count > 0)
+			// Empty settings are not written, so a type without special answer settings and without
+			// a special answer set name produces no settings element.
+			if ((specialAnswerSettings.Count > 0) || !String.IsNullOrEmpty(specialAnswerSettings.SpecialAnswerSetName))
 			{
 				specialAnswerSettings.WriteXml(writer, settings);
             }
