@@ -28,7 +28,7 @@ namespace PritaNor.Blaise.Meta.ModelInfo
 		{
 			// Cache is keyed by file name; an entry of another type reads as null and is reloaded
 			// from the database.
-			LibraryInfo modelInfo = (LibraryInfo)LoadMetaFromCache();
+			LibraryInfo modelInfo = LoadMetaFromCache() as LibraryInfo;
 			if (modelInfo == null)
 			{
 				// Cache miss: read from storage, convert and cache, so later reads skip the data

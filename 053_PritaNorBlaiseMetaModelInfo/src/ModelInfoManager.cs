@@ -28,8 +28,8 @@ namespace PritaNor.Blaise.Meta.ModelInfo
         /// </summary>
         public ModelInfo ReadModelInfo()
         {
-            // The hard cast throws if the cache holds a non-model entry for this file name.
-            ModelInfo modelInfo = (ModelInfo)LoadMetaFromCache();
+            // A cached entry that is not a ModelInfo is reloaded from the data layer.
+            ModelInfo modelInfo = LoadMetaFromCache() as ModelInfo;
             if (modelInfo == null)
             {
                 var businessLogicModelInfo = _dataManager.ReadModelInfo();
