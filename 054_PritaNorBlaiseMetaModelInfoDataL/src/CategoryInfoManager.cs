@@ -101,7 +101,7 @@ namespace PritaNor.Blaise.Meta.ModelInfo.DataLayer
         internal DataTable GetTableByCode(string typeName, int code, bool contentOnly)
         {
             // Check cache
-            string cacheItem = string.Format("A{0};{1}", typeName, code);
+            string cacheItem = string.Format(contentOnly ? "A{0};{1}" : "A{0};{1};full", typeName, code);
             DataTable dt = PageCache.Instance.GetDataTable(FileName, cacheItem);
             if (dt != null)
             {
