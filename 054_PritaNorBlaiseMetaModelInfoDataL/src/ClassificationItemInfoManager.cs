@@ -101,10 +101,9 @@ namespace PritaNor.Blaise.Meta.ModelInfo.DataLayer
 				{
 					ClassificationItemInfo item = GetItemFromRow(row);
 					// Keeps the list sorted by the comparer as rows arrive; an item that compares
-					// equal to one already present is dropped, not added twice.
+					// equal to one already present is still added beside it.
 					int index = result.BinarySearch(item, ClassificationItemComparer.Instance);
-					if (index < 0)
-						result.Insert(~index, item);
+					result.Insert(index < 0 ? ~index : index, item);
 				}
 			}
 			return result;
