@@ -321,7 +321,7 @@ namespace PritaNor.Blaise.Meta.Runtime
                     case TypeNameStructure.Extended:
                         var extTypeName = typeName as IExtendedTypeName;
                         IBaseType obtainedType = GetType(extTypeName.TypeName);
-                        if (extTypeName.SpecialAnswerSettings.IsEmpty && String.IsNullOrEmpty(extTypeName.SpecialAnswerSetName))
+                        if (obtainedType == null || (extTypeName.SpecialAnswerSettings.IsEmpty && String.IsNullOrEmpty(extTypeName.SpecialAnswerSetName)))
                             return obtainedType;
                         return GetExtendedType(obtainedType, extTypeName.SpecialAnswerSettings, extTypeName.SpecialAnswerSetName);
                 }

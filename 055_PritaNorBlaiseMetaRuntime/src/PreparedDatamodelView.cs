@@ -222,7 +222,7 @@ namespace PritaNor.Blaise.Meta.Runtime
 
                         // With no special answer settings and no set name, the plain type is
                         // returned without wrapping.
-                        if (name.SpecialAnswerSettings.IsEmpty && String.IsNullOrEmpty(name.SpecialAnswerSetName))
+                        if (obtainedType == null || (name.SpecialAnswerSettings.IsEmpty && String.IsNullOrEmpty(name.SpecialAnswerSetName)))
                         {
                             return obtainedType;
                         }

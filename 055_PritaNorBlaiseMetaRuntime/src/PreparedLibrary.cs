@@ -77,7 +77,7 @@ namespace PritaNor.Blaise.Meta.Runtime
 
                         IBaseType obtainedType = GetType(name2.TypeName);
 
-                        if (name2.SpecialAnswerSettings.IsEmpty && string.IsNullOrEmpty(name2.SpecialAnswerSetName))
+                        if (obtainedType == null || (name2.SpecialAnswerSettings.IsEmpty && string.IsNullOrEmpty(name2.SpecialAnswerSetName)))
                         {
                             return obtainedType;
                         }
