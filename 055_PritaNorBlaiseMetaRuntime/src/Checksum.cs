@@ -264,7 +264,7 @@ namespace PritaNor.Blaise.Meta.Runtime
             int start = 0;
 
             // write all string to upper case
-            string v = value.ToUpper();
+            string v = value.ToUpperInvariant();
 
             // Long strings are hashed in chunks of six characters, each a separate Next step. An
             // empty string adds nothing, so it hashes the same as no call at all.
