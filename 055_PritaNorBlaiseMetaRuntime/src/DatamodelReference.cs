@@ -68,7 +68,10 @@ namespace PritaNor.Blaise.Meta.Runtime
     {
       base.WriteXmlAttributes(writer);
       // Written after the base attributes; ReadXmlAttributes reads them in the same order.
-      writer.WriteAttributeString(xmlDataChecksum, DataChecksum);    
+      if (DataChecksum != null)
+      {
+        writer.WriteAttributeString(xmlDataChecksum, DataChecksum);
+      }
     }
 
     /// <summary>
