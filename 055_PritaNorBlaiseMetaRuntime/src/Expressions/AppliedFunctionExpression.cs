@@ -184,7 +184,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		{
 			// <function-name> 
 			//   [ '[ '<argument>  { ', '<argument> } ' ] ' ]
-			string name = HasSystemFunction ? FunctionInfo.FunctionName : (_functionName as DatamodelFunctionName).Name;
+			string name = HasSystemFunction ? (FunctionInfo != null ? FunctionInfo.FunctionName : null) : (_functionName as DatamodelFunctionName).Name;
 			IFunctionInformation operatorInfo = null;
 			if (!string.IsNullOrEmpty(name) && FunctionInfo != null)
 			{
@@ -559,6 +559,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		/// </remarks>
 		override protected void ReadXmlAttributes(System.Xml.XmlReader reader)
 		{
+			base.ReadXmlAttributes(reader);
 			// The name is read as an attribute; arguments follow as elements in ReadXmlElements.
 			_functionName = StandardFunctions.FunctionName.ReadXml(reader);
 		}
