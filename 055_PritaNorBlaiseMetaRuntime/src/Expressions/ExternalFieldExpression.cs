@@ -174,8 +174,8 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
         base.ReadXmlElements(reader);
 		// Read the first expression
 		reader.ReadStartElement(xmlExternal);
-		// An external that reads back as something other than an atomic name is stored as null.
-		_external = Expression.ReadExpression(reader) as AtomicNameExpression;
+		// An external that reads back as something other than a name expression is stored as null.
+		_external = Expression.ReadExpression(reader) as NameExpression;
 		reader.ReadEndElement();
 
 		// Read the second expression
