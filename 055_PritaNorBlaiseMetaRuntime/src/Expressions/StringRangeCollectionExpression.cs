@@ -149,6 +149,10 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
                 switch (r.Kind)
                 {
                     case (RangeKind.Simple): builder.Append(((ISimpleStringRange)r).Value); break;
+                    default:
+                        MinMaxStringRange mm = r as MinMaxStringRange;
+                        if (mm != null) builder.Append(mm.MinValue).Append("..").Append(mm.MaxValue);
+                        break;
                 }
             }
             builder.Append("]");
