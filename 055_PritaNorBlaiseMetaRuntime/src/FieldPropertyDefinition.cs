@@ -134,7 +134,7 @@ namespace PritaNor.Blaise.Meta.Runtime
       {
         checksum.Next(Name);
 	      var typeName = TypeName as BaseTypeName;
-				if (typeName.IsLocalTypeName(MetaEntity))
+				if (typeName != null && typeName.IsLocalTypeName(MetaEntity))
 	      {
 		      IUpdateChecksum updateChecksum = ((hasSpecialAnswers as IBasePreparedMetaEntity) ?? MetaEntity).GetType(TypeName) as IUpdateChecksum;
 		      if (updateChecksum != null)
@@ -142,7 +142,7 @@ namespace PritaNor.Blaise.Meta.Runtime
 			      updateChecksum.UpdateChecksum(checksum, kind, false, hasSpecialAnswers);
 		      }
 	      }
-	      else
+	      else if (typeName != null)
 	      {
 		      typeName.UpdateChecksum(checksum, kind, hasSpecialAnswers);
 	      }
