@@ -68,7 +68,7 @@ namespace PritaNor.Blaise.Meta.Runtime
     /// </summary>
     public override void WriteXml(XmlWriter writer)
     {
-      if (base.Count > 1) base.WriteXml(writer);
+      if (IsUserDefined) base.WriteXml(writer);
     }
 
     public override void ReadXml(XmlReader reader)
