@@ -100,9 +100,12 @@ namespace PritaNor.Blaise.Meta.Runtime
   /// </summary>
   internal class KeyDefinitionCollectionView : IdentifiableInterfaceCollection<KeyDefinitionView, IKeyDefinition>, IKeyDefinitionCollection
   {
+    private PreparedDatamodelView _datamodelView;
+
     internal KeyDefinitionCollectionView(KeyDefinitionCollection definition, PreparedDatamodelView datamodelView)
       : base(new List<KeyDefinitionView>())
     {
+      _datamodelView = datamodelView;
       foreach (KeyDefinition keyDefinition in definition)
       {
         Add(new KeyDefinitionView(keyDefinition, datamodelView));
@@ -111,7 +114,7 @@ namespace PritaNor.Blaise.Meta.Runtime
 
     public IKeyDefinition Add(string keyname, List<string> fieldNames)
     {
-      IKeyDefinition key = new KeyDefinition(keyname, fieldNames);
+      KeyDefinitionView key = new KeyDefinitionView(new KeyDefinition(keyname, fieldNames), _datamodelView);
       this.Add(key);
       return key;
     }
