@@ -657,7 +657,7 @@ namespace PritaNor.Blaise.Meta.Runtime
           bool result = false;
           if (Contains(ObjectStructure.Check))
           {
-            ((GetCollection(ObjectStructure.Check, false)) as IdentifiableObjectCollection).IsRelevant(kind);
+            result = ((GetCollection(ObjectStructure.Check, false)) as IdentifiableObjectCollection).IsRelevant(kind);
           }
           if (!result && Contains(ObjectStructure.Field))
           {
