@@ -356,9 +356,9 @@ namespace PritaNor.Blaise.Meta.Runtime
                 using (var stream = new MemoryStream())
                 {
                     data.WriteCompressedToStream(stream);
-                    // GetBuffer returns the whole internal buffer, which can be longer than the
-                    // bytes actually written.
-                    e.PreparedMetaXml = stream.GetBuffer();
+                    // ToArray copies only the bytes actually written, not the whole internal
+                    // buffer.
+                    e.PreparedMetaXml = stream.ToArray();
                 }
 
                 // The model info is written inside a write transaction, so a failure rolls it back
