@@ -42,9 +42,8 @@ namespace PritaNor.Blaise.Meta.Runtime
         }
 
         /// <summary>
-        /// Only one text set is filled from the model. If the model has no mode texts, the plain
-        /// role texts are used; otherwise the mode texts are built, and the plain role texts are
-        /// passed along with them.
+        /// The plain role texts are always filled from the model. If the model has mode texts,
+        /// the mode texts are built as well, and the plain role texts are passed along with them.
         /// </summary>
         internal void Init(Model.ISpecialAnswer oldDef)
         {
@@ -55,6 +54,7 @@ namespace PritaNor.Blaise.Meta.Runtime
             }
             else
             {
+                _roleTexts.Init(oldDef.RoleTextsCollection, false);
                 _modeRoleTexts.Init(oldDef.ModeRoleTextsCollection, oldDef.RoleTextsCollection);
             }
         }
