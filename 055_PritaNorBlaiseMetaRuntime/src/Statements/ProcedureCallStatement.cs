@@ -143,7 +143,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Statements
 				if (hasProcedures != null)
 				{
 					// This assumes the datamodel's procedures contain the hierarchical name;
-					// procObjects is used again below whenever procDef is set.
+					// procObjects is used again below whenever it is set.
 					procObjects = hasProcedures.Procedures[_hierarchicalName].Objects as ObjectCollection;
 					procObjectCollection = procObjects.GetCollection(ObjectStructure.Parameter) as IdentifiableObjectCollection;
 				}
@@ -158,7 +158,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Statements
 			{
 				_arguments.Add(procedureArgs, true);	
 			}
-			if (procDef != null)
+			if (procObjects != null)
 			{
 				// Generated parameters that already exist are appended as extra arguments now, and
 				// the subscriptions append any added later, so the argument list stays in step
@@ -174,7 +174,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Statements
 				gpc.ParameterAdded += new EventHandler<ParameterEventArgs>(this.procGeneratedParameters_ParameterAdded);
                 gpc.ParameterChanged += new EventHandler<ParameterEventArgs>(this.procGeneratedParameters_ParameterChanged);
 			}
-			else
+			else if (procDef == null)
 			{
 				// A single untyped constant argument to SETLANGUAGE is given the TLanguage
 				// enumeration type so that it resolves as a language value.
@@ -283,6 +283,11 @@ namespace PritaNor.Blaise.Meta.Runtime.Statements
 			_procedure = ProcedureName.ProcedureNameAhead(reader);
 			_procedure.ReadXml(reader);
 			_arguments.ReadXml(reader);
+			DatamodelProcedureName datamodelProcedureName = _procedure as DatamodelProcedureName;
+			if (datamodelProcedureName != null)
+			{
+				_hierarchicalName = datamodelProcedureName.Name;
+			}
 		}
 		#endregion
 	}
