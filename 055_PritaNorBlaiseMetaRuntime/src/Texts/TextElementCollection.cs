@@ -112,7 +112,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
                             // Rich-text marking comes from a TORICHTEXT call, matched
                             // case-insensitively, and applies to every fill among its arguments,
                             // however deeply nested.
-                            Init(arguments, string.Equals(appliedFunction.FunctionName.Name, "TORICHTEXT", StringComparison.OrdinalIgnoreCase));
+                            Init(arguments, isRichText || string.Equals(appliedFunction.FunctionName.Name, "TORICHTEXT", StringComparison.OrdinalIgnoreCase));
                         }
                         else
                         {
