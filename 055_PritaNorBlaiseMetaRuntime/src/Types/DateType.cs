@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using PritaNor.Blaise.Meta.Model;
 using PritaNor.Blaise.Meta.ValueTypes;
 
@@ -50,8 +51,8 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         public override string ToKeyValue(DateTime value)
         {
             // The key is day, month then year with no separators, e.g. 5 March 2021 gives
-            // "05032021". The current culture can affect the digits and calendar.
-            return value.ToString("ddMMyyyy");
+            // "05032021". The invariant culture keeps the digits and calendar the same everywhere.
+            return value.ToString("ddMMyyyy", CultureInfo.InvariantCulture);
         }
 
         #endregion

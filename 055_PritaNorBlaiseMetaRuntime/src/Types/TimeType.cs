@@ -23,7 +23,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
     public override string ToKeyValue(DateTime value)
     {
       // De datum ophalen wordt niet ondersteund...
-      return value.ToString("HH:mm:ss");
+      return value.ToString("HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
     }
 
   }
