@@ -75,7 +75,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
             base.UpdateChecksum(checksum);
             // The decimal is hashed by its ToString text, so the same value with a different
             // scale, such as 5 and 5.0, gives a different checksum.
-            checksum.Next(MaxValue.ToString());
+            checksum.Next(MaxValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
         internal override void CopyTo(BaseRange target)

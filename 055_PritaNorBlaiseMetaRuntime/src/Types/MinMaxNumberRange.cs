@@ -90,7 +90,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         internal override void UpdateChecksum(Checksum checksum)
         {
             base.UpdateChecksum(checksum);
-            checksum.Next(MaxValue.ToString());
+            checksum.Next(MaxValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
         internal override void CopyTo(BaseRange target)

@@ -64,7 +64,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         internal override void UpdateChecksum(Checksum checksum)
         {
             base.UpdateChecksum(checksum);
-            checksum.Next(MinValue.ToString());
+            checksum.Next(MinValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
         internal override void CopyTo(BaseRange target)

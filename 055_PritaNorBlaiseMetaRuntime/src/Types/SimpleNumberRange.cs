@@ -59,8 +59,8 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
 		{
 			base.UpdateChecksum(checksum);
 
-			// Uses Value.ToString(), which depends on culture, unlike the XML form.
-			checksum.Next(Value.ToString());
+			// Uses the invariant culture, so the text is the same on every machine.
+			checksum.Next(Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 
         public override bool IsIndexRange
