@@ -138,7 +138,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
       if (String.IsNullOrEmpty(text)) return text;
 
       // Keeps tab, LF, CR and the valid XML character ranges.
-      string re = @"[^\x09\x0A\x0D\x20-\uD7FF\uE000-\uFFFD\u10000-\u10FFFF]";
+      string re = @"[^\x09\x0A\x0D\x20-\uD7FF\uE000-\uFFFD\uD800-\uDFFF]|[\uD800-\uDBFF](?![\uDC00-\uDFFF])|(?<![\uD800-\uDBFF])[\uDC00-\uDFFF]";
 
       return Regex.Replace(text, re, "");
     }
