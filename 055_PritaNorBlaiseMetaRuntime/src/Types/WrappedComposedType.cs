@@ -109,9 +109,9 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
 		{
 			get
 			{
-				// Inside a prepared datamodel the settings come from its shared dictionary by key,
+				// Inside a prepared datamodel keyed settings come from its shared dictionary by key,
 				// not from _settings.
-				if (IsInsideDatamodel && this.MetaEntity as PreparedDatamodel != null)
+				if (_settingsKey != null && IsInsideDatamodel && this.MetaEntity as PreparedDatamodel != null)
 				{
 					return (this.MetaEntity as PreparedDatamodel).SpecialAnswerDictionary.GetSettings(_settingsKey);
 				}

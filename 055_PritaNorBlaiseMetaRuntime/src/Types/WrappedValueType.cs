@@ -50,7 +50,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
 		{
 			get
 			{
-				if (IsInsideDatamodel && this.MetaEntity as PreparedDatamodel != null)
+				if (_settingsKey != null && IsInsideDatamodel && this.MetaEntity as PreparedDatamodel != null)
 				{
 					return (this.MetaEntity as PreparedDatamodel).SpecialAnswerDictionary.GetSettings(_settingsKey);
 				}
