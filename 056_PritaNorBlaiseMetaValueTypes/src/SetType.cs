@@ -176,7 +176,7 @@ namespace PritaNor.Blaise.Meta.ValueTypes
           else
             checkedAlready.Add(value[index]);
       }
-      return valid;
+      return false;
     }
 
     public IEnumerationType GetMemberType()
