@@ -48,6 +48,17 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
             _context = context;
         }
 
+        private void RunOnUiThreadAndWait(System.Action action)
+        {
+            var done = new System.Threading.ManualResetEventSlim(false);
+            (_context as Activity).RunOnUiThread(() =>
+            {
+                try { action(); }
+                finally { done.Set(); }
+            });
+            done.Wait();
+        }
+
         /// <summary>
         /// Text direction passed to Bind and CopyProperties for every control this factory creates.
         /// Set it before building controls.
@@ -523,7 +534,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
             //Warning: Making UI thread calls. Workaround for race condition,CreateNativeControl is called from a BackGroundCoder 
             //which races with ProcessMultiColumnQualifiedSetCalculationsAndUpdateUI which is on the UI thread
             object controlView = null;
-            (_context as Activity).RunOnUiThread(() =>
+            RunOnUiThreadAndWait(() =>
             {
                 var textView = new BlaiseSetTextBox(_context, dataValueObject, setTextBox);
                 bool useDefaultBackground = true;
@@ -576,7 +587,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
             //Warning: Making UI thread calls. Workaround for race condition,CreateNativeControl is called from a BackGroundCoder
             //which races with ProcessMultiColumnQualifiedSetCalculationsAndUpdateUI which is on the UI thread
             object controlView = null;
-            (_context as Activity).RunOnUiThread(() =>
+            RunOnUiThreadAndWait(() =>
             {
                 BlaiseTextBox control = new BlaiseTextBox(_context, dataValueObject, stringTextBox, RenderState.LayoutModelState);
                 bool useDefaultBackground = true;
@@ -759,7 +770,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
             if (ellipse.WidthDefined(out width) && ellipse.HeightDefined(out height))
             {
                 // Layout size is set only when both width and height are defined.
-                ovalView.LayoutParameters = new ViewGroup.LayoutParams(Math.Min(10, width.Value), Math.Min(4, height.Value));            
+                ovalView.LayoutParameters = new ViewGroup.LayoutParams(width.Value, height.Value);            
             }
             return ovalView;
         }
@@ -1045,7 +1056,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
             //Warning: Making UI thread calls. Workaround for race condition,CreateNativeControl is called from a BackGroundCoder
             //which races with ProcessMultiColumnQualifiedSetCalculationsAndUpdateUI which is on the UI thread
             BlaiseTextBox control = null;
-            (_context as Activity).RunOnUiThread(() =>
+            RunOnUiThreadAndWait(() =>
             {
                 control = new BlaiseTextBox(_context, dataObjectValue, numberTextBox, RenderState.LayoutModelState);
                 // Properties are copied before the typeface is set.
@@ -1359,7 +1370,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
             //Warning: Making UI thread calls. Workaround for race condition,CreateNativeControl is called from a BackGroundCoder
             //which races with ProcessMultiColumnQualifiedSetCalculationsAndUpdateUI which is on the UI thread
             object controlView = null;
-            (_context as Activity).RunOnUiThread(() =>
+            RunOnUiThreadAndWait(() =>
             {
                 var textView = new BlaiseEnumerationTextBox(_context, dataValueObject, enumerationTextBox);
                 bool useDefaultBackground = true;
