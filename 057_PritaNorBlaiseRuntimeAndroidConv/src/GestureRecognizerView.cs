@@ -39,10 +39,17 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
         {
             private DepControllerAndroid _depController;
             private View _view;
+            private bool _swiped;
             public YScrollDetector(DepControllerAndroid depController, View view)
             {
                 _depController = depController;
                 _view = view;
+            }
+
+            public override bool OnDown(MotionEvent e)
+            {
+                _swiped = false;
+                return base.OnDown(e);
             }
 
             /// <summary>
@@ -66,13 +73,17 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
                     {
                         // The threshold is 90 pixels from the down point: down at x=300 and now at
                         // x=205 gives 95, a left swipe.
+                        if (_swiped)
+                            return true;
                         if (e1.GetX() - e2.GetX() > 90)
                         {
+                            _swiped = true;
                             _depController.Swipe(SwipeDirection.Left);
                             return true;
                         }
                         else if (e2.GetX() - e1.GetX() > 90)
                         {
+                            _swiped = true;
                             _depController.Swipe(SwipeDirection.Right);
                             return true;
                         }
@@ -97,6 +108,9 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
                 // Without both events there is no distance to measure.
                 if (e1 == null || e2 == null)
                     return false;
+
+                if (_swiped)
+                    return true;
 
                 if (_depController.ActiveControl is BlaiseSliderControl)
                     return false;
