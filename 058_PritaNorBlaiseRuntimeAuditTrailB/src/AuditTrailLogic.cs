@@ -237,8 +237,13 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.BusinessLogic
         public void DeleteEvents(Guid instrumentID, DataContract.AuditTrail.Condition condition)
         {
             IManagerFactory managerFactory = AuditTrailDataFileHelper.CreateManagerFactory(AuditTrailDataFileHelper.GetInstrumentAuditTrailDataFileName(instrumentID));
+            var dataCondition = ToDataLayerCondition(condition);
+            if (condition != null && dataCondition == null)
+            {
+                return;
+            }
             // A null condition is passed through to delete all events of the instrument.
-            managerFactory.EventInfoManager.DeleteEvents(instrumentID, ToDataLayerCondition(condition));
+            managerFactory.EventInfoManager.DeleteEvents(instrumentID, dataCondition);
 
             // Key values are removed only with an unconditional delete, since a time filter may
             // leave some events of a session.
