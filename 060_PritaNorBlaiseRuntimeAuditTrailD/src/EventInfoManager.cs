@@ -212,10 +212,10 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.DataLayer
                 case ConditionKind.Or:
                     
                     var binOperator = filter as BinaryLogicalCondition;
-                    // This call drops the incoming add and parentheses flags, so the nested pair
-                    // is always joined by its own operator.
-                    AddFilter(where, binOperator.FirstArgument, filter.Kind == ConditionKind.And, filter.Kind == ConditionKind.Or);
-                    AddFilter(where, binOperator.SecondArgument, filter.Kind == ConditionKind.And, false, filter.Kind == ConditionKind.Or);
+                    // The first argument keeps the incoming join and left parenthesis, the second
+                    // keeps the incoming right parenthesis; inside, the pair is joined by its own operator.
+                    AddFilter(where, binOperator.FirstArgument, add, lPar || filter.Kind == ConditionKind.Or);
+                    AddFilter(where, binOperator.SecondArgument, filter.Kind == ConditionKind.And, false, rPar || filter.Kind == ConditionKind.Or);
                     return;
                 case ConditionKind.Not:
                     var notCondition = filter as NotCondition;
