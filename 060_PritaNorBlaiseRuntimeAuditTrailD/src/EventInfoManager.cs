@@ -342,8 +342,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.DataLayer
 
         /// <summary>
         /// Guid.Empty for either id removes that restriction, so all-empty plus a null filter
-        /// deletes every event. Errors are rolled back and not rethrown, so a failed delete is
-        /// silent to callers.
+        /// deletes every event. Errors are rolled back and rethrown to the caller.
         /// </summary>
         private void Delete(Guid instrumentID, Guid sessionID, Condition filter)
         {
@@ -365,6 +364,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.DataLayer
             catch
             {
                 Connection.RollbackTransaction();
+                throw;
             }
         }
 

@@ -108,12 +108,13 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.DataLayer
             catch
             {
                 Connection.RollbackTransaction();
+                throw;
             }
         }
 
         /// <summary>
-        /// All items share one transaction; one failure rolls back the whole batch without
-        /// rethrowing. A null sequence throws inside the try and is swallowed the same way.
+        /// All items share one transaction; one failure rolls back the whole batch and
+        /// rethrows. A null sequence throws inside the try and is handled the same way.
         /// </summary>
         public void Add(IEnumerable<SessionInfo> items)
         {
@@ -132,6 +133,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.DataLayer
             catch
             {
                 Connection.RollbackTransaction();
+                throw;
             }
         }
 
