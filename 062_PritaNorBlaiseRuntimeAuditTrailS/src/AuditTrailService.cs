@@ -8,7 +8,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.ServiceContract
 {
     /// <summary>
     /// Each call builds a fresh AuditTrailLogic and discards it, so no state is kept between calls
-    /// on this class. Every exception is swallowed: void methods return normally and query methods
+    /// on this class. AddEvents passes its exceptions to the caller; query methods swallow them and
     /// return an empty array, so callers cannot tell "no data" from a failure.
     /// </summary>
     public class AuditTrailServiceDecember : IAuditTrailServiceDecember
@@ -21,7 +21,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.ServiceContract
                 auditTrailLogic.AddEvents(events);
             }
             catch (Exception)
-            {}
+            { throw; }
         }
 
         public EventInfo[] GetSessionEvents(Guid instrumentId, Guid sessionId, Condition filter)
@@ -54,8 +54,8 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.ServiceContract
     }
 
     /// <summary>
-    /// Adds delete operations on top of the December contract and inherits its swallow-all error
-    /// handling.
+    /// Adds delete operations on top of the December contract; their errors are passed to the
+    /// caller.
     /// </summary>
     public class AuditTrailServiceMarch : AuditTrailServiceDecember, IAuditTrailServiceMarch2014
     {
@@ -67,7 +67,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.ServiceContract
                 auditTrailLogic.DeleteSessionEvents(instrumentID, sessionID);
             }
             catch (Exception)
-            {}
+            { throw; }
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.ServiceContract
                 auditTrailLogic.DeleteEvents(instrumentID, condition);
             }
             catch (Exception)
-            {}
+            { throw; }
         }
     }
 
@@ -150,8 +150,8 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.ServiceContract
 
         /// <summary>
         /// Static, unlike the rest: it creates no AuditTrailLogic and calls the static
-        /// AuditTrailLogic.Flush. This is the only method here that reports its failure, via
-        /// Trace.TraceError with just the exception message; the caller is still never told.
+        /// AuditTrailLogic.Flush. It reports its failure only via Trace.TraceError with just the
+        /// exception message; the caller is still never told.
         /// </summary>
         public static void Flush()
         {
@@ -177,7 +177,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.ServiceContract
                 auditTrailLogic.AddEvents(events);
             }
             catch (Exception)
-            {}
+            { throw; }
         }
 
         public void DeleteSessionEvents201606(Guid instrumentID, Guid sessionID)
@@ -188,7 +188,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.ServiceContract
                 auditTrailLogic.DeleteSessionEvents(instrumentID, sessionID);
             }
             catch (Exception)
-            {}
+            { throw; }
         }
 
         public void DeleteEvents201606(Guid instrumentID, Condition condition = null)
@@ -199,7 +199,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.ServiceContract
                 auditTrailLogic.DeleteEvents(instrumentID, condition);
             }
             catch (Exception)
-            {}
+            { throw; }
         }
 
         public void SpecifyKeyValue201606(Guid instrumentID, Guid sessionID, string keyValue)
