@@ -67,8 +67,20 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
 
 			_filterResult = dataReader.GetInt32(dataReader.GetOrdinal("FilterResult"));
 
-			// A null column leaves the field as it was, not reset. On a fresh record that means 0,
-			// DateTime.MinValue or null. On a reused record it means the previous case's value.
+			// A null column leaves the field at its default: 0, DateTime.MinValue or null.
+			_callResult = 0;
+			_appointmentType = 0;
+			_appointmentStartDate = DateTime.MinValue;
+			_appointmentStartTime = DateTime.MinValue;
+			_appointmentEndDate = DateTime.MinValue;
+			_appointmentEndTime = DateTime.MinValue;
+			_appointmentWeekdays = null;
+			_group = null;
+			_interviewer = null;
+			_startDate = DateTime.MinValue;
+			_endDate = DateTime.MinValue;
+			_created = DateTime.MinValue;
+			_modified = DateTime.MinValue;
 			if (dataReader.GetValue(dataReader.GetOrdinal("CallResult")) != DBNull.Value)
 			{
 				_callResult = dataReader.GetInt32(dataReader.GetOrdinal("CallResult"));
@@ -184,7 +196,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
 						_primaryKeyValue = value is string ? (string)value : null;
 						break;
 					case "FilterResult":
-						if (value is int || value is int || value is Int64)
+						if (value is short || value is int || value is Int64)
 						{
 							_filterResult = Convert.ToInt32(value);
 						}
@@ -199,7 +211,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
 						}
 						break;
 					case "CallResult":
-						if (value is int || value is int || value is Int64)
+						if (value is short || value is int || value is Int64)
 						{
 							_callResult = Convert.ToInt32(value);
 						}
@@ -213,7 +225,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
 						}
 						break;
 					case "NrOfCalls":
-						if (value is int || value is int || value is Int64)
+						if (value is short || value is int || value is Int64)
 						{
 							_nrOfCalls = Convert.ToInt32(value);
 						}
@@ -227,7 +239,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
 						}
 						break;
 					case "AppointmentType":
-						if (value is int || value is int || value is Int64)
+						if (value is short || value is int || value is Int64)
 						{
 							_appointmentType = Convert.ToInt32(value);
 						}
