@@ -304,10 +304,14 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
         public bool CaseComplete()
         {
             //A case is complete if its last call result is Questionnaire, Disconnect, NonRespons, or Others.      
+            if (CatiMana.CallMana.RegsCalls.Count <= 0)
+            {
+                return false;
+            }
+
             var lastResult = CatiMana.CallMana.RegsCalls[0].DialResult;
 
-            // RegsCalls[0] holds the last call. This method reads it without checking Count, so it
-            // expects at least one registered call.
+            // RegsCalls[0] holds the last call. A case with no registered calls is not complete.
             return (lastResult == CallResult.Questionnaire || lastResult == CallResult.Disconnect ||
                     lastResult == CallResult.NonRespons ||
                     lastResult == CallResult.Others);
