@@ -302,8 +302,8 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                     foreach (string fieldName in fieldNames)
                     {
                         // A field that is absent from this record, or is not a data field, leaves
-                        // its slot in FieldValues null and index2 is not advanced, so later values
-                        // shift left and no longer line up with FieldMeta by position.
+                        // its slot in FieldValues null, and later values keep their positions in
+                        // line with FieldMeta.
                         if (dataRecords[primaryKey].TryGetField(fieldName, out IField field) && field is IDataField dataField)
                         {
                             // Get value
@@ -364,8 +364,10 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                             }
 
                             // Add value
-                            recordValues.FieldValues[index2++] = fieldValue;
+                            recordValues.FieldValues[index2] = fieldValue;
                         }
+
+                        index2++;
                     }
 
                     // Records are placed in dictionary enumeration order, and that order is kept
