@@ -230,8 +230,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
         /// <summary>
         /// Every case read here adds one entry to FilterResults and one case-info record, whether
         /// or not it is written to the Daybatch. Any exception rolls back the whole transaction and
-        /// is swallowed, so Create can still go on to write whatever sort records were already
-        /// added.
+        /// is passed on to the caller, so Create does not go on to write any sort records.
         /// </summary>
         private void PrepareSortRecords()
         {
@@ -470,6 +469,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
             }
             catch (Exception) {
                 DaybatchFile.RollbackTransaction();
+                throw;
             }
         }
 
