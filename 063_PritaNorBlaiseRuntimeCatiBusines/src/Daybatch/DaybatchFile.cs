@@ -116,7 +116,7 @@ private static readonly object _cacheLock = new object();
             TimeZoneHelper = tzHelper;
 
             // The cache dictionary is static and shared by every DaybatchFile. The lock guards
-            // only this add; other reads and writes of _daybatchCaches are not locked.
+            // this add and every lookup of _daybatchCaches.
             lock (_cacheLock)
             {
                 if (!_daybatchCaches.ContainsKey(instrumentId))
@@ -267,6 +267,15 @@ private static readonly object _cacheLock = new object();
                         daybatchRemove.TableName = "Daybatch";
                         daybatchRemove.Where.And(new ConditionEqual(new Identifier("InstrumentId"), new Constant(this.InstrumentId.ToString())));
                         cn.ExecuteNonQuery(daybatchRemove, false);
+
+                        lock (_cacheLock)
+                        {
+                            DaybatchTableCache daybatchCache;
+                            if (_daybatchCaches.TryGetValue(InstrumentId, out daybatchCache))
+                            {
+                                daybatchCache.Clear();
+                            }
+                        }
                     }
 
                     if (clearCaseInfo)
@@ -838,7 +847,10 @@ private static readonly object _cacheLock = new object();
             // Clears the whole per-instrument cache, not just the deleted rows, so the next
             // GetActiveEntries call rebuilds it from every row whose Modified is null or newer
             // than the cache's reset LastUpdate.
-            _daybatchCaches[InstrumentId].Clear();
+            lock (_cacheLock)
+            {
+                _daybatchCaches[InstrumentId].Clear();
+            }
         }
 
         public bool DaybatchPresent(int julianDate)
@@ -977,7 +989,11 @@ private static readonly object _cacheLock = new object();
                 }
             }
 
-            var daybatchCache = _daybatchCaches[InstrumentId];
+            DaybatchTableCache daybatchCache;
+            lock (_cacheLock)
+            {
+                daybatchCache = _daybatchCaches[InstrumentId];
+            }
 
             if (daybatchCache != null)
             {
@@ -1587,7 +1603,11 @@ private static readonly object _cacheLock = new object();
             // The indexer throws KeyNotFoundException for an instrument whose cache was never
             // created. That happens when the parameterless constructor was used, because only the
             // full constructor adds the entry.
-            var daybatchCache = _daybatchCaches[InstrumentId];
+            DaybatchTableCache daybatchCache;
+            lock (_cacheLock)
+            {
+                daybatchCache = _daybatchCaches[InstrumentId];
+            }
 
             try
             {
@@ -1612,6 +1632,7 @@ private static readonly object _cacheLock = new object();
 
                     select.Where.And(modifiedCondition);
 
+                    var refreshStart = DateTime.UtcNow;
                     using (var reader = cn.ExecuteDataReader(select, true))
                     {
                         while (reader.Read())
@@ -1620,8 +1641,9 @@ private static readonly object _cacheLock = new object();
                         }
                     }
 
-                    // it's important that this happens after loading all data.
-                    daybatchCache.LastUpdate = DateTime.UtcNow;
+                    // it's important that this is assigned after loading all data, using the time
+                    // taken before the query ran.
+                    daybatchCache.LastUpdate = refreshStart;
                 }
             }
             catch (Exception exc)
@@ -2129,9 +2151,20 @@ private static readonly object _cacheLock = new object();
             select.Where.And(new ConditionEqual(new Identifier("PrimaryKeyValue"), new Constant(primaryKey)));
             select.Where.And(new ConditionEqual(new Identifier("InstrumentId"), new Constant(InstrumentId.ToString())));
 
-            var dr = cn.ExecuteDataTable(select, false);
+            DataTable dr;
+            if (this.TransactionOpen)
+            {
+                dr = cn.ExecuteDataTable(select, false);
+            }
+            else
+            {
+                using (cn)
+                {
+                    dr = cn.ExecuteDataTable(select, false);
+                }
+            }
 
-            // Exactly one match is required. The connection is not disposed unless a transaction
+            // Exactly one match is required. The connection is disposed unless a transaction
             // owns it.
             return dr.Rows.Count == 1;
         }
@@ -2152,7 +2185,18 @@ private static readonly object _cacheLock = new object();
             select.Where.And(new ConditionEqual(new Identifier("DialNumber"), new Constant(dialNumber)));
             select.Where.And(new ConditionEqual(new Identifier("BusyDials"), new Constant(busyDials)));
 
-            var dr = cn.ExecuteDataTable(select, false);
+            DataTable dr;
+            if (this.TransactionOpen)
+            {
+                dr = cn.ExecuteDataTable(select, false);
+            }
+            else
+            {
+                using (cn)
+                {
+                    dr = cn.ExecuteDataTable(select, false);
+                }
+            }
 
             return dr.Rows.Count == 1;
         }
@@ -2653,8 +2697,9 @@ private static readonly object _cacheLock = new object();
         }
 
         /// <summary>
-        /// Each step runs only on an exact file/code version pair, so a file more than one step
-        /// behind is not brought up to date in a single pass.
+        /// A file without a version row for this instrument only gets the code version. Each later
+        /// step runs when the file is at that step's version and the code is newer, so the steps
+        /// follow one another in a single pass.
         /// </summary>
         private void CheckForFileUpdates()
         {
@@ -2662,16 +2707,20 @@ private static readonly object _cacheLock = new object();
             var codeVersion = this.GetCodeVersion();
 
             // Update from v0.0.0.0 -> v1.0.0.0
-            if (fileVersion < codeVersion && fileVersion.ToString() == "0.0.0.0" && codeVersion.ToString() == "1.0.0.0")
+            if (fileVersion < codeVersion && fileVersion.ToString() == "0.0.0.0" && codeVersion >= new Version(1, 0, 0, 0))
             {
                 using (var cn = this.CreateConnection())
                 {
                     this.InsertMetaVersionNumber(cn);
                 }
+
+                // The row gets the code version, as in a new file: in a shared file the tables of
+                // another instrument are already current, so no schema step may follow.
+                fileVersion = this.GetFileVersion();
             }
 
             // v1.0.0.0 -> v1.0.0.1
-            if (fileVersion.ToString() == "1.0.0.0" && codeVersion.ToString() == "1.0.0.1")
+            if (fileVersion.ToString() == "1.0.0.0" && codeVersion >= new Version(1, 0, 0, 1))
             {
                 using (var cn = this.CreateConnection())
                 {
@@ -2680,10 +2729,11 @@ private static readonly object _cacheLock = new object();
                 }
 
                 this.SetMetaValue("FileVersion", "1.0.0.1");
+                fileVersion = new Version(1, 0, 0, 1);
             }
 
             // v1.0.0.1 -> v1.0.0.2
-            if (fileVersion.ToString() == "1.0.0.1" && codeVersion.ToString() == "1.0.0.2")
+            if (fileVersion.ToString() == "1.0.0.1" && codeVersion >= new Version(1, 0, 0, 2))
             {
                 using (var cn = this.CreateConnection())
                 {
