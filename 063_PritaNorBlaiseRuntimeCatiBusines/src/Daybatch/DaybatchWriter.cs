@@ -64,6 +64,8 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
             {
                 Trace.TraceError(e.ToString());
                 _daybatch.DaybatchFile.RollbackTransaction();
+                RecordsWritten = 0;
+                throw;
             }
         }
 
