@@ -203,10 +203,12 @@ public  class EventRecord : IEventRecord
             else _actionType = null;
             break;
           case "ActionSucceeded":
-            // Unlike the IDataReader overload, only a real bool or the strings "True"/"False" are
-            // understood here; an integer 1 falls to false.
+            // A real bool, an integer (any non-zero value is true, as in the IDataReader overload)
+            // or the strings "True"/"False" are understood here.
             if (value is bool)
               _actionSucceeded = (bool)value;
+            else if (value is int || value is long || value is short || value is byte)
+              _actionSucceeded = Convert.ToBoolean(value);
             else if (value is string)
               Boolean.TryParse((string)value, out _actionSucceeded);
             else _actionSucceeded = false;
