@@ -62,8 +62,8 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
         #endregion
 
         /// <summary>
-        /// Counts the sections that are not null, one per section. The Convert methods use this
-        /// count as the length of their output array and fill one slot per non-null section. For
+        /// Counts the sections that are not null, one per section. The Convert methods size their
+        /// output array from this count and fill one slot per non-null section they emit. For
         /// example, with only KeyPerformanceIndicators and ActiveInterviewers set, the count is 2.
         /// </summary>
         public static int CountRequiredArrayLength(SummaryInfo summaryInfo)
@@ -132,7 +132,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
         {
             var retVal = new SummaryInfoCollectionDictionary();
             retVal.SummaryInfo = new NamedSummaryInfoCollection[
-                CountRequiredArrayLength(summaryInfo)
+                CountRequiredArrayLength(summaryInfo) - (summaryInfo.FieldValues == null ? 0 : 1)
                 ];
 
             var arrayPosition = 0;
@@ -504,7 +504,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
         /// <summary>
         /// Sums each column across all rows to build the trailing "Total" row, which the 2016
         /// formats append to every integer table. The column count comes from the first row, so
-        /// every row must be at least that long. If the list is empty, First() throws.
+        /// every row must be at least that long. If the list is empty, the total row has no values.
         /// </summary>
         public static SummaryInfo201603 GetTotalRow(List<int[]> lists)
         {
@@ -515,7 +515,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
 
             // The length of the first row fixes the width of the total row. For example, rows
             // {1,2,3} and {4,5,6} give a total of {5,7,9}.
-            var firstList = lists.First();
+            var firstList = lists.FirstOrDefault() ?? new int[0];
             retVal.Values = new SummaryInfoValue[firstList.Length];
             for (var totalSummaryColumnOffset = 0; totalSummaryColumnOffset < firstList.Length; totalSummaryColumnOffset++)
             {
