@@ -816,7 +816,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                     var appointmentInfo = string.Empty; // when a case is revoked the appointment is deleted, so pass empty string
                     var assistantName = string.Empty;   // the assistantName is not known after a case is revoked, so pass empty string
                     var writeToHistFieldData = string.Empty; // the revoke doesn't query what values were in the mapped fields before, so pass empty string for now
-                    DaybatchFile.UpdateDialHistory(Action.MainInstrumentId, dbEntry.PrimaryKey, origCallNumber, origDialNumber, origBusyDials, catiMana, GetDialHistoryStatus(this.CompletedSurveyTreatment.Value, Action.GetCompletedSurvey().EndReason), appointmentInfo, 
+                    DaybatchFile.UpdateDialHistory(Action.MainInstrumentId, dbEntry.PrimaryKey, origCallNumber, origDialNumber, origBusyDials, catiMana, GetDialHistoryStatus(this.CompletedSurveyTreatment ?? Treatment.Dial, Action.GetCompletedSurvey().EndReason), appointmentInfo, 
                         assistantName, writeToHistFieldData, string.Empty);
                 }
                 else
@@ -1153,7 +1153,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.ActionResponseDoA
                                 if (dataField.Value.AnswerStatus == AnswerStatus.Response)
                                 {
                                     writeToHistFieldData += string.Format("<Field Name=\"{0}\" Status=\"Response\" Value=\"{1}\"/>",
-                                        fieldName, PritaNor.Blaise.Data.DataValues.Convert.ToUntypedString(dataField.Value));
+                                        fieldName, System.Security.SecurityElement.Escape(PritaNor.Blaise.Data.DataValues.Convert.ToUntypedString(dataField.Value)));
                                 }
                                 else if (dataField.Value.AnswerStatus == AnswerStatus.SpecialAnswer)
                                 {
