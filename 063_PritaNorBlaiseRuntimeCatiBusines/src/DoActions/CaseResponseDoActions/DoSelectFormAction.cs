@@ -414,11 +414,14 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.CaseResponseDoAct
                                 }
                             }
                             //We need to update the admin and the casemanagement with the new call/dial/busynr
-                            DaybatchFile.UpdateCallInfoInDaybatch(daybatchEntry, callNr, dialNr, busyDials);
+                            if (daybatchEntry != null)
+                            {
+                                DaybatchFile.UpdateCallInfoInDaybatch(daybatchEntry, callNr, dialNr, busyDials);
+                            }
                             //Now that we've updated the numbers, check if there is a DialHistory record and if so, update it
                             if (!DaybatchFile.DialHistoryRecordExists(SelectResult.SelectedCaseKey, callNr, dialNr, busyDials))
                             {
-                                DaybatchFile.AddDialHistoryRecord(Action.MainInstrumentId, SelectResult.SelectedCaseKey, callNr, dialNr, busyDials, Action.State.InterviewerName, treatment.Treatment.ToString(), daybatchEntry.TimeZoneCode);
+                                DaybatchFile.AddDialHistoryRecord(Action.MainInstrumentId, SelectResult.SelectedCaseKey, callNr, dialNr, busyDials, Action.State.InterviewerName, treatment.Treatment.ToString(), daybatchEntry != null ? daybatchEntry.TimeZoneCode : new CatiCase(CatiSpecification, dataRecordSource.DataRecord, IdentityProvider).GetTimeZoneCode());
                             }
                             else
                             {
