@@ -150,11 +150,12 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.VoidResponseDoAct
             // code.
             bool result = this.DaybatchFile.AddDaybatchRecord(newEntry);
 
-            response.Result = new ActionResult()
-            {
-                Result = result ? ResultCode.Success : ResultCode.SystemError,
-                ErrorMessage = result ? string.Empty : "Could not add record."
-            };
+            if (response != null)
+                response.Result = new ActionResult()
+                {
+                    Result = result ? ResultCode.Success : ResultCode.SystemError,
+                    ErrorMessage = result ? string.Empty : "Could not add record."
+                };
         }
 
         /// <summary>

@@ -49,11 +49,12 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.VoidResponseDoAct
                 this.Action.BackupCaseInfo, this.Action.BackupDialHistory, this.Action.BackupEvents);
 
             // A failure carries no message, only the SystemError code.
-            response.Result = new ActionResult()
-            {
-                Result = result ? ResultCode.Success : ResultCode.SystemError,
-                ErrorMessage = string.Empty
-            };
+            if (response != null)
+                response.Result = new ActionResult()
+                {
+                    Result = result ? ResultCode.Success : ResultCode.SystemError,
+                    ErrorMessage = string.Empty
+                };
         }
 
         /// <summary>
@@ -157,11 +158,12 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.VoidResponseDoAct
             bool result = this.DaybatchFile.ClearInstrumentData(this.Action.ClearDaybatch,
                 this.Action.ClearCaseInfo, this.Action.ClearDialHistory, this.Action.ClearEvents);
 
-            response.Result = new ActionResult()
-            {
-                Result = result ? ResultCode.Success : ResultCode.SystemError,
-                ErrorMessage = string.Empty
-            };
+            if (response != null)
+                response.Result = new ActionResult()
+                {
+                    Result = result ? ResultCode.Success : ResultCode.SystemError,
+                    ErrorMessage = string.Empty
+                };
         }
 
         /// <summary>
