@@ -50,9 +50,9 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.VoidResponseDoAct
             switch (eventType)
             {
                 case EventType.ActionEnd:
-                    // Reads SurveyDaySettings without a null check, though ExecuteAction allows it
-                    // to be null.
-                    message += Action.SurveyDaySettings.Changes;
+                    // Null SurveyDaySettings, which ExecuteAction allows, add nothing to the
+                    // message.
+                    message += Action.SurveyDaySettings != null ? Action.SurveyDaySettings.Changes : string.Empty;
                     break;
             }
 
