@@ -110,7 +110,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Scheduler
 				// Is reserved for the main group of the current interviewer (and not for a specified interviewer, or that reservation has expired)
 				((string.IsNullOrEmpty(entry.InterviewerName) || entry.InterviewerExpired) && entry.GroupName == ToGroup) ||
 				// Is reserved for one of the groups of the current interviewer
-				Interviewer.Groups.Any(grp => grp.Name == entry.GroupName)
+				(Interviewer != null && Interviewer.Groups != null && Interviewer.Groups.Any(grp => grp.Name == entry.GroupName))
 			);
 		}
 
@@ -160,7 +160,8 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Scheduler
 				// Both cases are reserved for the same interviewer
 				return true;
 			}
-			if (!string.IsNullOrEmpty(currentBestEntry.GroupName) && currentBestEntry.GroupName == entry.GroupName)
+			if (!string.IsNullOrEmpty(currentBestEntry.GroupName) && currentBestEntry.GroupName == entry.GroupName
+				&& (string.IsNullOrEmpty(ToInterviewer) || (currentBestEntry.InterviewerName == ToInterviewer) == (entry.InterviewerName == ToInterviewer)))
 			{
 				// Both cases are reserved for the same group
 				return true;
