@@ -160,6 +160,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification
             to.Name = from.Name;
             to.ShowInMore = from.ShowInMore;
             to.ShowInViewer = from.ShowInViewer;
+            to.WriteToHist = from.WriteToHist;
         }
     }
 
