@@ -168,6 +168,10 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.IO
                 return PropertyHasChanged((List<SchedulerParameters>)oldValue, (List<SchedulerParameters>)newValue);
             if (oldValue is List<TimeZone> && newValue is List<TimeZone>)
                 return PropertyHasChanged((List<TimeZone>)oldValue, (List<TimeZone>)newValue);
+            if (oldValue is ValueType && newValue is ValueType)
+                return !oldValue.Equals(newValue);
+            if (oldValue is System.Collections.IList && newValue is System.Collections.IList)
+                return PropertyHasChanged(((System.Collections.IList)oldValue).Cast<Object>().ToList(), ((System.Collections.IList)newValue).Cast<Object>().ToList());
                 
             // Both values are non-null at this point, so the type always comes from oldValue.
             // Properties that exist only on a subtype of newValue are not looked at.
@@ -1000,11 +1004,11 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification.IO
                 }
                 else if (IsList(property.PropertyType))
                 {
-                    // List properties are read without a null check on val1 or val2. Comparison
+                    // List properties are read only from an object that exists. Comparison
                     // happens only when both lists exist, so a list present on one side only
                     // produces no variance.
-                    var oldList = (System.Collections.IList)property.GetValue(val1, null);
-                    var newList = (System.Collections.IList)property.GetValue(val2, null);
+                    var oldList = val1 != null ? (System.Collections.IList)property.GetValue(val1, null) : null;
+                    var newList = val2 != null ? (System.Collections.IList)property.GetValue(val2, null) : null;
                     if (oldList != null && newList != null)
                         CompareLists(oldList, newList, recursionPath, property.Name, variances);
                 }
