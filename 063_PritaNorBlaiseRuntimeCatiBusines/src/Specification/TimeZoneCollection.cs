@@ -283,9 +283,9 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Specification
 
                 foreach (var tz in TimeZones)
                 {
-                    // Names are looked up as system ids, but suggestions are StandardName values;
-                    // where the two differ, the lookup throws.
-                    var systemTimeZone = TimeZoneInfo.FindSystemTimeZoneById(tz.Name);
+                    // Names are matched against system standard names or ids; unmatched names are
+                    // skipped.
+                    var systemTimeZone = systemTimeZones.FirstOrDefault(x => x.StandardName == tz.Name || x.Id == tz.Name);
                     if (systemTimeZone != null)
                     {
                         var systemTimeZoneUtcOffset = systemTimeZone.BaseUtcOffset;
