@@ -49,8 +49,8 @@ namespace PritaNor.Blaise.Runtime.Cati.ClientProxy
         }
 
         /// <summary>
-        /// Only "https" gets transport security; any other value, including "net.tcp" or null, gets
-        /// an HTTP binding with no security.
+        /// Only "https" gets transport security; "net.tcp" gets a TCP binding with no security; any
+        /// other value, including null, gets an HTTP binding with no security.
         /// </summary>
         protected static Binding CreateBinding(string bind)
         {
@@ -69,6 +69,10 @@ namespace PritaNor.Blaise.Runtime.Cati.ClientProxy
                 basicHTTPSBinding.ReaderQuotas.MaxNameTableCharCount = Int32.MaxValue;
                 basicHTTPSBinding.ReaderQuotas.MaxStringContentLength = Int32.MaxValue;
                 return basicHTTPSBinding;
+            }
+            if (InvariantCultureIgnoreCase.Equals(bind, "net.tcp"))
+            {
+                return new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = Int32.MaxValue };
             }
             return new LargeMessageBasicSecureHttpBinding(BasicHttpSecurityMode.None)
                 {
