@@ -94,7 +94,7 @@ namespace PritaNor.Blaise.Runtime.Cati.ClientProxy
         }
 
         /// <summary>
-        /// Both bindings lift message size, buffer size and every reader quota to int.MaxValue so
+        /// All bindings lift message size, buffer size and every reader quota to int.MaxValue so
         /// large query, stream and specification replies fit.
         /// </summary>
         protected static Binding CreateBinding(string bind)
@@ -123,7 +123,26 @@ namespace PritaNor.Blaise.Runtime.Cati.ClientProxy
                 return basicHTTPSBinding;
             }
 
-            // Any value other than "https", including "net.tcp", lands here and uses plain HTTP
+            if (InvariantCultureIgnoreCase.Equals(bind, "net.tcp"))
+            {
+                return new NetTcpBinding(SecurityMode.None)
+                {
+                    MaxReceivedMessageSize = int.MaxValue,
+                    MaxBufferSize = Int32.MaxValue,
+                    ReaderQuotas = new System.Xml.XmlDictionaryReaderQuotas()
+                    {
+                        MaxArrayLength = Int32.MaxValue,
+                        MaxBytesPerRead = Int32.MaxValue,
+                        MaxDepth = Int32.MaxValue,
+                        MaxNameTableCharCount = Int32.MaxValue,
+                        MaxStringContentLength = Int32.MaxValue
+                    },
+                    ReceiveTimeout = new TimeSpan(0, 5, 0),
+                    SendTimeout = new TimeSpan(0, 5, 0)
+                };
+            }
+
+            // Any value other than "https" or "net.tcp" lands here and uses plain HTTP
             // with no security.
             return new LargeMessageBasicHttpBinding(BasicHttpSecurityMode.None)
             {
