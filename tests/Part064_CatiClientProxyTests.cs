@@ -26,7 +26,7 @@ namespace PritaNor.Blaise.Tests.Runtime
                 var proxy = new CatiDataServiceClientProxy(ServerParkDomain.ParkName, new BlaiseTokens(string.Empty, string.Empty), true);
 
                 Assert.Equal(PritaNor.Blaise.Shared.Util.ConfigurationManager.ExternalCommunicationPort, proxy.Port);
-                Assert.Equal(CatiServerVersion.March2016, VersionHelper.GetServerVersion(proxy.GetVersionResponse()));
+                Assert.Equal(CatiServerVersion.June2016, VersionHelper.GetServerVersion(proxy.GetVersionResponse()));
             });
         }
 

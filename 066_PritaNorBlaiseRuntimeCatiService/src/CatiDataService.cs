@@ -79,7 +79,7 @@ namespace PritaNor.Blaise.Runtime.Cati.ServiceContract
 
 
         /// <summary>
-        /// Reported as the current interface version (2016/3 here); virtual so a subclass can
+        /// Reported as the current interface version (2016/6 here); virtual so a subclass can
         /// report a different one.
         /// </summary>
         protected virtual int CurrentYear{
@@ -87,7 +87,7 @@ namespace PritaNor.Blaise.Runtime.Cati.ServiceContract
         }
 
         protected virtual int CurrentMonth{
-            get { return 3; }
+            get { return 6; }
         }
 
 
