@@ -191,11 +191,15 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
 		#region private methods
 
 		/// <summary>
-		/// Dereferences the render state directly, so a null state throws here despite the
-		/// parameter notes.
+		/// Returns null for a null render state, matching the parameter notes.
 		/// </summary>
 		private static ClassificationState CreateClassificationState(RenderState state)
 		{
+			if (state == null)
+			{
+				return null;
+			}
+
 			var classificationState = new ClassificationState();
 			CopyToClassificationState(state.LayoutModelState, classificationState);
 
