@@ -1730,7 +1730,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
             // Before June2015 nothing is sent and StreamResponseCompleted is never raised.
             if (IsAtLeast(Version, ServerVersion.June2015))
             {
-                GetStreamResponseAsync(CreateStreamResponseAction(renderState, action, inputControlFields), renderState);
+                GetStreamResponseAsync(CreateStreamResponseAction(renderState, action, inputControlFields), userState);
             }
         }
 
