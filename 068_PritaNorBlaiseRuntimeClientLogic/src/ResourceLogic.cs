@@ -432,8 +432,8 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
                         {
                             medium.Data = item.Content;
 
-                            // A self-assignment: the MIME type is never copied to the medium.
-                            item.MimeType = item.MimeType;
+                            // Copies the MIME type to the medium.
+                            medium.MimeType = item.MimeType;
 
                             // Dictionary.Add throws ArgumentException if two successful items
                             // share a name, and that exception escapes the notification.
