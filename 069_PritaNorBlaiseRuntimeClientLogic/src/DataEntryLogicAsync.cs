@@ -27,16 +27,17 @@ namespace PritaNor.Blaise.Runtime.ClientLogicAsync
         internal DataEntryServiceClientProxyAsync CreateProxy()
         {
             // Servers at Version7 or later get a GZip-encoded binding on the address with
-            // ServiceNames.ZipPostFix appended. Older servers get the plain binding built from
-            // EndPoint.
-            if (DataEntryLogic.IsAtLeast(Version, ServerVersion.Version7))
+            // ServiceNames.ZipPostFix appended, unless reached over https. Older servers get the
+            // plain binding built from EndPoint.
+            if (DataEntryLogic.IsAtLeast(Version, ServerVersion.Version7) &&
+                !StringComparer.InvariantCultureIgnoreCase.Equals(EndPoint.Binding, "https"))
             {
                 var binding = new GZipMessageEncodingBinding();
                 var endpoint = LogicHelper.CreateEndPointAddress(Address + ServiceNames.ZipPostFix, EndPoint);
-                new DataEntryServiceClientProxyAsync(binding, endpoint, Tokens);
+                return new DataEntryServiceClientProxyAsync(binding, endpoint, Tokens);
             }
-            // Every branch of this method returns this proxy, built on the plain binding and
-            // address, whatever the server version.
+            // Older servers and https get this proxy, built on the plain binding and
+            // address.
             var binding2 = LogicHelper.CreateBinding(EndPoint);
             var endpoint2 = LogicHelper.CreateEndPointAddress(Address, EndPoint);
             return new DataEntryServiceClientProxyAsync(binding2, endpoint2, Tokens);

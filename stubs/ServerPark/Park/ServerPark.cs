@@ -112,7 +112,9 @@ namespace PritaNor.Blaise.Stubs.ServerPark
             Host(new ClassificationService(), typeof(IClassificationService), ServiceNames.ClassificationAddress, external);
             Host(new InstrumentDefinitionService(), typeof(IInstrumentDefinitionService), ServiceNames.InstrumentDefinitionAddress, external);
             Host(new CatiDataService(), typeof(ICatiDataService), ServiceNames.CatiDataAddress, external);
-            Host(new DataEntryService(), typeof(IDataEntryService), ServiceNames.DataEntry2Address, external);
+            var dataEntry = new DataEntryService();
+            Host(dataEntry, typeof(IDataEntryService), ServiceNames.DataEntry2Address, external);
+            Host(dataEntry, typeof(IDataEntryService), ServiceNames.DataEntry2Address + ServiceNames.ZipPostFix, new GZipMessageEncodingBinding(), external);
             var packages = new WebServiceHost(new PackageService());
             packages.AddServiceEndpoint(typeof(IPackageService), new WebHttpBinding(), string.Format(ServiceNames.PackageAddress, "http://localhost:" + _sharing.HttpPort));
             _hosts.Add(packages);
