@@ -75,12 +75,14 @@ namespace PritaNor.Blaise.Runtime.ClientLogicDirect
                 // The task is created unstarted and started only after its continuation is
                 // attached. The callback then runs from the continuation, possibly on a different
                 // thread than the caller.
+                action.State.SessionMode = SessionMode.Client;
+
                 var task = new Task<IPageResponse>(() =>
                 {
                     return CreateProxy().GetStartResponse5(action);
                 });
 
-                task.ContinueWith(antecedent => NotifyGetStartResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Result, userState));
+                task.ContinueWith(antecedent => NotifyGetStartResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Status == TaskStatus.RanToCompletion ? antecedent.Result : null, userState));
 
                 task.Start();
             }
@@ -257,12 +259,14 @@ namespace PritaNor.Blaise.Runtime.ClientLogicDirect
         {
             if (_async)
             {
+                action.State.SessionMode = SessionMode.Client;
+
                 var task = new Task<IPageResponse>(() =>
                 {
                     return CreateProxy().GetPageResponse5(action);
                 });
 
-                task.ContinueWith(antecedent => NotifyGetPageResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Result, userState));
+                task.ContinueWith(antecedent => NotifyGetPageResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Status == TaskStatus.RanToCompletion ? antecedent.Result : null, userState));
 
                 task.Start();
             }
@@ -290,12 +294,14 @@ namespace PritaNor.Blaise.Runtime.ClientLogicDirect
         {
             if (_async)
             {
+                action.State.SessionMode = SessionMode.Client;
+
                 var task = new Task<IPageResponse>(() =>
                 {
                     return CreateProxy().GetPageResponse6(action);
                 });
 
-                task.ContinueWith(antecedent => NotifyGetPageResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Result, userState));
+                task.ContinueWith(antecedent => NotifyGetPageResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Status == TaskStatus.RanToCompletion ? antecedent.Result : null, userState));
 
                 task.Start();
             }
@@ -328,6 +334,8 @@ namespace PritaNor.Blaise.Runtime.ClientLogicDirect
         {
             if (_async)
             {
+                action.State.SessionMode = SessionMode.Client;
+
                 var task = new Task<IPageResponse>(() =>
                 {
                     var proxy = CreateProxy();
@@ -345,7 +353,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogicDirect
                     return ((IDataEntryServiceSeptember2014)proxy).GetStartResponse6(action);
                 });
 
-                task.ContinueWith(antecedent => NotifyGetStartResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Result, userState));
+                task.ContinueWith(antecedent => NotifyGetStartResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Status == TaskStatus.RanToCompletion ? antecedent.Result : null, userState));
 
                 task.Start();
             }
@@ -388,6 +396,8 @@ namespace PritaNor.Blaise.Runtime.ClientLogicDirect
         {
             if (_async)
             {
+                action.State.SessionMode = SessionMode.Client;
+
                 var task = new Task<IPageResponse>(() =>
                     {
                         var proxy = CreateProxy();
@@ -580,11 +590,13 @@ namespace PritaNor.Blaise.Runtime.ClientLogicDirect
                 // In the asynchronous branch the December 2014 contract is reached by a cast
                 // inside the task. A failed cast therefore faults the task and is reported through
                 // the continuation.
+                action.State.SessionMode = SessionMode.Client;
+
                 var task = new Task<IPageResponse>(() 
                     => ((IDataEntryServiceDecember2014)CreateProxy()).GetPageResponse7(action)
                     );
 
-                task.ContinueWith(antecedent => NotifyGetPageResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Result, userState));
+                task.ContinueWith(antecedent => NotifyGetPageResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Status == TaskStatus.RanToCompletion ? antecedent.Result : null, userState));
 
                 task.Start();
             }
@@ -612,12 +624,14 @@ namespace PritaNor.Blaise.Runtime.ClientLogicDirect
         {
             if (_async)
             {
+                action.State.SessionMode = SessionMode.Client;
+
                 var task = new Task<IPageResponse>(() =>
                 {
                     return CreateProxy().GetPageResponse8(action);
                 });
 
-                task.ContinueWith(antecedent => NotifyGetPageResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Result, userState));
+                task.ContinueWith(antecedent => NotifyGetPageResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Status == TaskStatus.RanToCompletion ? antecedent.Result : null, userState));
 
                 task.Start();
             }
@@ -649,12 +663,14 @@ namespace PritaNor.Blaise.Runtime.ClientLogicDirect
         {
             if (_async)
             {
+                action.State.SessionMode = SessionMode.Client;
+
                 var task = new Task<IPageResponse>(() =>
                 {
                     return CreateProxy().GetPageResponse201511(action);
                 });
 
-                task.ContinueWith(antecedent => NotifyGetPageResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Result, userState));
+                task.ContinueWith(antecedent => NotifyGetPageResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Status == TaskStatus.RanToCompletion ? antecedent.Result : null, userState));
 
                 task.Start();
             }
@@ -682,12 +698,14 @@ namespace PritaNor.Blaise.Runtime.ClientLogicDirect
         {
             if (_async)
             {
+                action.State.SessionMode = SessionMode.Client;
+
                 var task = new Task<IPageResponse>(() =>
                 {
                     return CreateProxy().GetPageResponse201603(action);
                 });
 
-                task.ContinueWith(antecedent => NotifyGetPageResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Result, userState));
+                task.ContinueWith(antecedent => NotifyGetPageResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Status == TaskStatus.RanToCompletion ? antecedent.Result : null, userState));
 
                 task.Start();
             }
@@ -715,9 +733,11 @@ namespace PritaNor.Blaise.Runtime.ClientLogicDirect
         {
             if (_async)
             {
+                action.State.SessionMode = SessionMode.Client;
+
                 var task = new Task<IPageResponse>(() => CreateProxy().GetPageResponse201606(action));
 
-                task.ContinueWith(antecedent => NotifyGetPageResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Result, userState));
+                task.ContinueWith(antecedent => NotifyGetPageResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Status == TaskStatus.RanToCompletion ? antecedent.Result : null, userState));
 
                 task.Start();
             }
@@ -749,12 +769,14 @@ namespace PritaNor.Blaise.Runtime.ClientLogicDirect
         {
             if (_async)
             {
+                action.State.SessionMode = SessionMode.Client;
+
                 var task = new Task<StreamResponse>(() =>
                 {
                     return ((IDataEntryServiceJune2015) CreateProxy()).GetStreamResponse(action);
                 });
 
-                task.ContinueWith(antecedent => NotifyGetStreamResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Result, userState));
+                task.ContinueWith(antecedent => NotifyGetStreamResponseCompleted(this, antecedent.Exception, antecedent.IsCanceled, antecedent.Status == TaskStatus.RanToCompletion ? antecedent.Result : null, userState));
 
                 task.Start();
             }
