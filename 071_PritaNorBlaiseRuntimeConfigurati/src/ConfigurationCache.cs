@@ -12,8 +12,8 @@ namespace PritaNor.Blaise.Runtime.Configuration.BusinessLogic
         private static object _syncRoot = new object();
 
         /// <summary>
-        /// A plain Dictionary with no locking; _syncRoot is never taken, so calls from several
-        /// threads at once are not guarded.
+        /// A plain Dictionary; the methods of this class take _syncRoot before touching it,
+        /// so calls from several threads at once through them are guarded.
         /// </summary>
         internal static Dictionary<string, InstrumentConfiguration> Cache { get; set; }
 
@@ -29,19 +29,25 @@ namespace PritaNor.Blaise.Runtime.Configuration.BusinessLogic
 
         public virtual InstrumentConfiguration GetInstrumentConfiguration(string instrumentName)
         {
-            if(Cache.ContainsKey(instrumentName))
+            lock (_syncRoot)
             {
-                return Cache[instrumentName];
-            }
+                if(Cache.ContainsKey(instrumentName))
+                {
+                    return Cache[instrumentName];
+                }
 
-            return null;
+                return null;
+            }
         }
 
         public virtual void InvalidateInstrumentConfiguration(string instrumentName)
         {
-            if (Cache.ContainsKey(instrumentName))
+            lock (_syncRoot)
             {
-                Cache.Remove(instrumentName);
+                if (Cache.ContainsKey(instrumentName))
+                {
+                    Cache.Remove(instrumentName);
+                }
             }
         }
 
@@ -56,9 +62,12 @@ namespace PritaNor.Blaise.Runtime.Configuration.BusinessLogic
                 throw new ArgumentNullException("Invalid configuration");
             }
 
-            if(GetInstrumentConfiguration(instrumentName) == null)
+            lock (_syncRoot)
             {
-                Cache.Add(instrumentName, configuration);
+                if(GetInstrumentConfiguration(instrumentName) == null)
+                {
+                    Cache.Add(instrumentName, configuration);
+                }
             }
         }
 
@@ -68,9 +77,12 @@ namespace PritaNor.Blaise.Runtime.Configuration.BusinessLogic
         public virtual List<IInstrumentConfiguration> GetConfigurations()
         {
             List<IInstrumentConfiguration> result = new List<IInstrumentConfiguration>();
-            foreach(InstrumentConfiguration config in Cache.Values)
+            lock (_syncRoot)
             {
-                result.Add(config);
+                foreach(InstrumentConfiguration config in Cache.Values)
+                {
+                    result.Add(config);
+                }
             }
 
             return result;
