@@ -234,8 +234,12 @@ namespace PritaNor.Blaise.Runtime.Configuration.BusinessLogic
             // set since version was assigned
             InstrumentConfiguration configurationStored = InstrumentConfiguration.ReadFromString(info.Content);
             // Invalidation is needed because SetInstrumentConfiguration in the cache never
-            // replaces an existing key. Entries cached by name are not cleared.
+            // replaces an existing key. Entries cached by name are cleared as well.
             ConfigurationCache.Instance.InvalidateInstrumentConfiguration(configuration.InstrumentId);
+            if (!string.IsNullOrEmpty(configuration.InstrumentName))
+            {
+                ConfigurationCache.Instance.InvalidateInstrumentConfiguration(configuration.InstrumentName);
+            }
             SaveConfigurationInCache(configuration.InstrumentId, configurationStored);
         }
 
@@ -246,9 +250,14 @@ namespace PritaNor.Blaise.Runtime.Configuration.BusinessLogic
                 throw new ArgumentNullException("instrumentId");
             }
 
+            IInstrumentConfiguration existing = GetInstrumentConfiguration(instrumentId);
             CreateManagerFactory().InstrumentConfigurationInfoManager.DeleteInstrumentConfiguration(instrumentId);
-            // Clears only the id key; an entry cached under the name remains.
+            // Clears the id key and any entry cached under the name.
             ConfigurationCache.Instance.InvalidateInstrumentConfiguration(instrumentId);
+            if (existing != null && !string.IsNullOrEmpty(existing.InstrumentName))
+            {
+                ConfigurationCache.Instance.InvalidateInstrumentConfiguration(existing.InstrumentName);
+            }
         }
 
         public virtual void DeactivateInstrument(string instrumentId)
@@ -283,26 +292,17 @@ namespace PritaNor.Blaise.Runtime.Configuration.BusinessLogic
 
 	    public IEnumerable<IInstrumentConfiguration> GetServerParkInstruments(string serverparkName)
 	    {
-			var result = GetConfigurationsFromCache();
-
-			// The database is read only when the cache is completely empty; otherwise only cached
-			// configurations are filtered, so uncached ones of this server group are missing.
-			if (result == null || result.Count == 0)
+			// The database is always read, since the cache may hold only some configurations of
+			// this server group.
+			var result = new List<IInstrumentConfiguration>();
+			var serverparksInstruments = CreateManagerFactory().InstrumentConfigurationInfoManager.GetServerParkInstruments(serverparkName);
+			foreach (IInstrumentConfigurationInfo info in serverparksInstruments)
 			{
-				result = new List<IInstrumentConfiguration>();
-				var serverparksInstruments = CreateManagerFactory().InstrumentConfigurationInfoManager.GetServerParkInstruments(serverparkName);
-				foreach (IInstrumentConfigurationInfo info in serverparksInstruments)
-				{
-					InstrumentConfiguration configuration = InstrumentConfiguration.ReadFromString(info.Content);
-					result.Add(configuration);
-				}
-
-				return result;
+				InstrumentConfiguration configuration = InstrumentConfiguration.ReadFromString(info.Content);
+				result.Add(configuration);
 			}
 
-		    // Case-insensitive match; a null serverparkName throws here, but not on the database
-		    // path.
-		    return result.Where(ic => serverparkName.Equals(ic.ServerParkName, StringComparison.OrdinalIgnoreCase));
+			return result;
 	    }
 	}
 }
