@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using PritaNor.Blaise.Data.Provider;
 using PritaNor.Blaise.Data.Shared;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
@@ -26,10 +27,10 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
         {
             if (Action.DataKey == null) throw new ArgumentNullException("No DataKey specified");
 
-            var dataProvider = CreateDataProvider();
-
             try
             {
+                var dataProvider = CreateDataProvider();
+
                 response.DataState = Action.State;
 
                 // An empty lock ID is passed on when the action carries none, and the locking
@@ -109,6 +110,14 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
                 var hasExternalFileName = Action as IHasExternalFileName;
                 if ((hasExternalFileName != null) && (!string.IsNullOrEmpty(hasExternalFileName.ExternalFileName)))
                 {
+                    // As in the delete-all action, the name is checked against the datamodel
+                    // folder before it is resolved.
+                    var basePath = Path.GetDirectoryName(MainDatamodelFileName);
+                    var folder = Path.GetFullPath(string.IsNullOrEmpty(basePath) ? "." : basePath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                    if (!Path.GetFullPath(Path.Combine(folder, hasExternalFileName.ExternalFileName)).StartsWith(folder, StringComparison.Ordinal))
+                    {
+                        throw new ArgumentException("External file name is outside the datamodel folder");
+                    }
                     return GetFileName(hasExternalFileName.ExternalFileName);
                 }
                 return base.DataFileName;
