@@ -39,14 +39,15 @@ namespace PritaNor.Blaise.Runtime.Data.ClientProxy
                     return DataServerVersion.June20126;
                 }
 
-                // Catches every remaining version from this year on, whatever its month.
-                if (versionResponse.CurrentVersion.Year >= 2015)
+                // Catches every remaining version from November of this year on.
+                if (versionResponse.CurrentVersion.Year > 2015 ||
+                    (versionResponse.CurrentVersion.Year == 2015 && versionResponse.CurrentVersion.Month >= 11))
                 {
                     return DataServerVersion.November2015;
                 }
 
-                if (versionResponse.CurrentVersion.Year == 2014 &&
-                    versionResponse.CurrentVersion.Month >= 9)
+                if (versionResponse.CurrentVersion.Year > 2014 ||
+                    (versionResponse.CurrentVersion.Year == 2014 && versionResponse.CurrentVersion.Month >= 9))
                 {
                     return DataServerVersion.September2014;
                 }
