@@ -79,16 +79,21 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions
     }
 
     /// <summary>
-    /// None of these properties carries a DataMember attribute, while the class itself does. Under
-    /// DataContractSerializer only State from the base class is serialized.
+    /// Each of these properties carries a DataMember attribute, as does the class itself. Under
+    /// DataContractSerializer they are serialized along with State from the base class.
     /// </summary>
     [DataContract(Namespace = "http://www.survey.example/dataentry/2016/06")]
     public class SetDialedNumberAction201606 : VoidResponseAction201606, ISetDialedNumberAction, IBaseAction
     {
+        [DataMember]
         public int CallNumber { get; set; }
+        [DataMember]
         public int DialNumber { get; set; }
+        [DataMember]
         public string InstrumentId { get; set; }
+        [DataMember]
         public string PrimaryKeyValue { get; set; }
+        [DataMember]
         public string DialedNumber { get; set; }
     }
 }
