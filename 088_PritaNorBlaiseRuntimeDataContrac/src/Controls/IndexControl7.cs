@@ -71,7 +71,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
         /// the enum default.
         /// </summary>
         public HorizontalAlignment? GetHorizontalTextAlignment() { return HorizontalTextAlignment; }
-        public void SetHorizontalTextAlignment(HorizontalAlignment value) { HorizontalAlignment = value; }
+        public void SetHorizontalTextAlignment(HorizontalAlignment value) { HorizontalTextAlignment = value; }
         #endregion IHasGetHorizontalTextAlignment Members
         #endregion Explicit Implementations
     }
