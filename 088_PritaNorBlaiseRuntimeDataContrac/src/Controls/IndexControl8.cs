@@ -66,7 +66,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
         /// Always returns a value, because the backing property is non-nullable.
         /// </summary>
         public HorizontalAlignment? GetHorizontalTextAlignment() { return HorizontalTextAlignment; }
-        public void SetHorizontalTextAlignment(HorizontalAlignment value) { HorizontalAlignment = value; }
+        public void SetHorizontalTextAlignment(HorizontalAlignment value) { HorizontalTextAlignment = value; }
         #endregion IHasGetHorizontalTextAlignment Members
         #endregion Explicit Implementations
     }
