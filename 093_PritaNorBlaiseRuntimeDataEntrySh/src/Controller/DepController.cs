@@ -1273,7 +1273,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
 
                 if (!string.IsNullOrEmpty(fieldName) && !fieldName.Equals(this.RenderState.LayoutModelState.ActiveFieldName, StringComparison.OrdinalIgnoreCase))
                 {
-                    this.FieldGotFocus(this.GetField(fieldName), null, DataKind.Field);
+                    this.FieldGotFocus(this.RenderState.Fields.GetField(fieldName), null, DataKind.Field);
                 }
             }
         }
@@ -1597,7 +1597,10 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                 // The leave is done before _activeControl changes, because LeaveActiveControl
                 // reads the control being left.
                 changedField = this.LeaveActiveControl(out currentFieldHasRangeError, this.RenderState.Fields[pos]);
-                this._activeControl = focusControl;
+                if (!currentFieldHasRangeError)
+                {
+                    this._activeControl = focusControl;
+                }
             }
             else
             {
@@ -1648,9 +1651,9 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                 this.LocalPageUpdate(focusedFieldName, false);
             }
 
-            // This is reached when a local update was made, or a range error kept the old field.
-            // In the range-error case focusControl is already the active control.
-            if (focusControl != null)
+            // This is reached when a local update was made. A range error keeps the old field, so
+            // focus is not moved on in that case.
+            if (focusControl != null && !currentFieldHasRangeError)
             {
                 this.FocusControl(focusControl);
             }
