@@ -301,9 +301,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
             foreach (var item in runs)
             {
                 if(item == null) continue;
-                // ToList throws when GetElements returns null, so the null check after it never
-                // applies.
-                var elements = item.GetElements().ToList();
+                // A run whose element list is null is skipped.
+                var elements = item.GetElements();
                 if(elements == null) continue;
                 foreach (var el in elements)
                 {
