@@ -257,6 +257,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
                 // Records the field so that GetContainerInfo can tell single-field containers
                 // apart.
                 info.AddFieldName(fieldName);
+                AddFieldNameToParent(paneId, fieldName);
             }
         }
 
