@@ -130,8 +130,11 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
                         if (element is ITable)
                         {
                             IGrid gridElement = Convert(element as ITable);
-                            gridElement.ColumnIndex = textControlIndex;
-                            gridElement.RowIndex = c;
+                            if (gridElement != null)
+                            {
+                                gridElement.ColumnIndex = textControlIndex;
+                                gridElement.RowIndex = c;
+                            }
                         }
                         else
                         {
@@ -181,7 +184,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
                                                 // The button's own text goes through the same
                                                 // conversion, so a button with simple text comes
                                                 // back as the button itself.
-                                                IBaseControl control = GetRichTextControl(Convert(runElement as IButtonElement));
+                                                IButton button = Convert(runElement as IButtonElement);
+                                                IBaseControl control = GetRichTextControl(button) ?? button;
 
                                                 // Columns are added for every button in every
                                                 // paragraph; two paragraphs with two buttons each
@@ -295,7 +299,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
 
             Run8 run = new Run8()
             {
-                Font = Convert(font),
+                Font = font != null ? Convert(font) : new CurrentableFontDefinition(),
                 Elements = runElements
             };
 
