@@ -1230,6 +1230,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                 if (!response.GetResult().IsSucceeded && !StringComparer.OrdinalIgnoreCase.Equals(parallelName, ""))
                 {
                     switchAction.State.ParallelName = "";
+                    switchAction.ParallelName = "";
                     doSwitch.ExecuteAction(response, null, stateOnly, formStatus);
                 }
             }
