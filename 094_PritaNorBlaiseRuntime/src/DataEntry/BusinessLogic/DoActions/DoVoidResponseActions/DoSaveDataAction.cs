@@ -39,7 +39,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
             UseDirectAccess = useDirectAccess;
             _dataEntryStatus = dataEntryStatus;
             _compressedData = compressedData;
-            _activeMode = null;
+            _activeMode = activeMode;
             _keyFields = keyFields;
         }
 
