@@ -21,7 +21,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.DoVoidRespon
             var state = Action.State;
             var serverVariables =
                 SessionStateCache.Instance.GetServerVariables(state.RuleSessionId);
-            serverVariables.SetString("Cati.DialedNumber",
+            serverVariables?.SetString("Cati.DialedNumber",
                 Action.DialedNumber);
             // The variables are written back to the session cache only when they report that they
             // have just been filled.
