@@ -629,10 +629,11 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                             // needs serverVariables, and SendDialedNumberToCatiService parses that
                             // ID as a GUID.
                             ServerVariables serverVariables = SessionStateCache.Instance.GetServerVariables(currentState.RuleSessionId);
-                            if (serverVariables != null)
+                            if (serverVariables == null)
                             {
-                                serverVariables.SetString("Cati.DialedNumber", (peekAction.Current as DialNumberAction).GetNumber());
+                                break;
                             }
+                            serverVariables.SetString("Cati.DialedNumber", (peekAction.Current as DialNumberAction).GetNumber());
                             DialNumberAction dialAction = peekAction.Current as DialNumberAction;
                             string mainInstrumentId = serverVariables.GetString("Cati.MainInstrumentId");
                             string primaryKeyValue = serverVariables.GetString("Cati.PrimaryKeyValue");
