@@ -683,7 +683,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
                 // renumber controls
                 foreach (var control in remainingControlsPerColumnIndex[columnIndex])
                 {
-                  control.GetColumnIndex().Value = removedColumnCount;
+                  control.ColumnIndex.TypedValue.Value = removedColumnCount;
                 }
               }
 
