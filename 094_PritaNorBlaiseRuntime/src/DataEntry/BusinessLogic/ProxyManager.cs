@@ -148,6 +148,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 			// choice gives back the same proxy instance.
 			if (_parkCache.ContainsKey(GetLocalDataKey(serverPark)))
 			{
+				serverVersion = DataServerVersion.Direct;
 				return new DataService();
 			}
 			else if (_parkCache.ContainsKey(GetProxyDataKey(serverPark)))
@@ -155,6 +156,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 				var info = _parkCache[GetProxyDataKey(serverPark)] as DataInfo;
 
 				useFallBack = info.UseFallBack;
+				serverVersion = info.Version;
 				return info.Proxy;
 			}
 
