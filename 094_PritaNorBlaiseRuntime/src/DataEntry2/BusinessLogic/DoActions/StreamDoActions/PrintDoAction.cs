@@ -249,6 +249,10 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DoActions.StreamDoAct
               stop = true;
             }
           }
+          else
+          {
+            stop = true;
+          }
         }
 
         // The key parallel is inserted at index 0, ahead of all other pages.
@@ -506,8 +510,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DoActions.StreamDoAct
       if (state != null && state.ParallelInfo != null)
       {
         string name = state.ParallelName;
-        // The loop stops before the last entry, so a name found only in the last entry returns -1.
-        for (int i = 0; i < state.ParallelInfo.Count - 1; i++)
+        // Every entry is checked; a name not found returns -1.
+        for (int i = 0; i < state.ParallelInfo.Count; i++)
         {
           if (state.ParallelInfo[i].Name.Equals(name, StringComparison.InvariantCulture))
           {
@@ -523,8 +527,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DoActions.StreamDoAct
       int index = GetParallelIndex(state);
       if (index >= 0)
       {
-        // Also excludes the last entry, matching GetParallelIndex.
-        for (int i = index + 1; i < state.ParallelInfo.Count - 1; i++)
+        // Also includes the last entry, matching GetParallelIndex.
+        for (int i = index + 1; i < state.ParallelInfo.Count; i++)
         {
           if (state.ParallelInfo[i].CanBeActive)
           {
