@@ -91,9 +91,12 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
 
             // A missing key gives null, the same result as a key stored with a null container, so
             // callers cannot tell the two apart.
-            if (_resourceCache.ContainsKey(key))
+            lock (_resourceCache)
             {
-                return _resourceCache[key];
+                if (_resourceCache.ContainsKey(key))
+                {
+                    return _resourceCache[key];
+                }
             }
 
             return null;
@@ -109,9 +112,15 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
         public void SetResourceContainer(string resourceSet, string styleName, InterviewState interviewState, ResourceContainer container)
         {
             string key = GetKey(resourceSet, styleName, interviewState);
-            // Dictionary.Add throws ArgumentException on a duplicate key, so each instrument,
-            // language, set and style combination can be stored only once.
-            _resourceCache.Add(key, container);
+            // A container already stored for the key is kept, so each instrument,
+            // language, set and style combination is stored only once.
+            lock (_resourceCache)
+            {
+                if (!_resourceCache.ContainsKey(key))
+                {
+                    _resourceCache.Add(key, container);
+                }
+            }
         }
     }
 }
