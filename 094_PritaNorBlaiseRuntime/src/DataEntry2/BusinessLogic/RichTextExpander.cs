@@ -122,7 +122,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
                 {
                     foreach (var systemText in systemTexts)
                     {
-                        if (string.IsNullOrEmpty(systemText.Key)) continue;
+                        if (string.IsNullOrEmpty(systemText.Key) || !string.IsNullOrEmpty(systemText.Text)) continue;
 
                         string language = string.IsNullOrEmpty(systemText.Language) ? resourceLanguage : systemText.Language;
                         // With no language, only the plain key is tried. Example: key "Next" and
