@@ -121,7 +121,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             {
                 switch (item.Reference.ObjectKind)
                 {
-                    case PritaNor.Blaise.Layout.RenderDefinition.ObjectKind.Field:
+                    case PritaNor.Blaise.Layout.RenderDefinition.ObjectKind.Category:
                         // always show controls based on a relevant category
                         var cat = GetDataObject(PritaNor.Blaise.Layout.RenderInformation.DataKind.Category, item.Reference, renderState) as PritaNor.Blaise.Layout.RenderInformation.Category;
                         // A category reference counts only when the category exists and has text.
