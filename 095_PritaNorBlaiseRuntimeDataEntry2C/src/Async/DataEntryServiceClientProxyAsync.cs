@@ -2081,6 +2081,26 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
 
         #region GetVoidResponse2
         /// <summary>
+        /// End step for the VoidResponseAction2 group. The operation returns nothing, so the
+        /// one-element array holds null.
+        /// </summary>
+        private object[] OnEndGetVoidResponse2(IAsyncResult result)
+        {
+            try
+            {
+                ((IDataEntryServiceSeptember2014)this).EndGetVoidResponse2(result);
+                ((ICommunicationObject)this).Close();
+            }
+            finally
+            {
+                if (((ICommunicationObject)this).State != CommunicationState.Closed)
+                {
+                    ((ICommunicationObject)this).Abort();
+                }
+            }
+            return new object[] { null };
+        }
+        /// <summary>
         /// EndGetVoidResponse2 returns nothing, unlike EndGetVoidResponse, which returns a
         /// VoidResponse.
         /// </summary>
@@ -2117,7 +2137,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             }
             if (onEndDataEntryCallDelegate == null)
             {
-                onEndDataEntryCallDelegate = OnEndGetVoidResponse;
+                onEndDataEntryCallDelegate = OnEndGetVoidResponse2;
             }
             if (onDataEntryCallCompletedDelegate == null)
             {
