@@ -146,30 +146,36 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.IServiceContract
         /// </summary>
         public override XmlObjectSerializer CreateSerializer(Type type, string name, string ns, IList<Type> knownTypes)
         {
-            XmlObjectSerializer serializer;
-            bool cached = Serializers.GetSerializers().TryGetValue(type.ToString(), out serializer);
-            if (cached)
+            lock (Serializers.GetSerializers())
             {
+                XmlObjectSerializer serializer;
+                bool cached = Serializers.GetSerializers().TryGetValue(type.ToString(), out serializer);
+                if (cached)
+                {
+                    return serializer;
+                }
+                serializer = new DataContractSerializer(type);
+                // Add is safe here only because TryGetValue just reported the key absent; a second Add
+                // for the same key would throw.
+                Serializers.GetSerializers().Add(type.ToString(), serializer);
                 return serializer;
             }
-            serializer = new DataContractSerializer(type);
-            // Add is safe here only because TryGetValue just reported the key absent; a second Add
-            // for the same key would throw.
-            Serializers.GetSerializers().Add(type.ToString(), serializer);
-            return serializer;
         }
 
         public override XmlObjectSerializer CreateSerializer(Type type, XmlDictionaryString name, XmlDictionaryString ns, IList<Type> knownTypes)
         {
-            XmlObjectSerializer serializer;
-            bool cached = Serializers.GetSerializers().TryGetValue(type.ToString(), out serializer);
-            if (cached)
+            lock (Serializers.GetSerializers())
             {
+                XmlObjectSerializer serializer;
+                bool cached = Serializers.GetSerializers().TryGetValue(type.ToString(), out serializer);
+                if (cached)
+                {
+                    return serializer;
+                }
+                serializer = new DataContractSerializer(type);
+                Serializers.GetSerializers().Add(type.ToString(), serializer);
                 return serializer;
             }
-            serializer = new DataContractSerializer(type);
-            Serializers.GetSerializers().Add(type.ToString(), serializer);
-            return serializer;
         }
     }
 
