@@ -72,7 +72,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             }
 
             // Mobile data is only checked when Wi-Fi is missing or was not tested.
-            if (!validConnection && testMobileData)
+            if ((!testWiFi || !validConnection) && testMobileData)
             {
                 validConnection = Shared.Util.Network.IsMobileNetworkAvailable();
             }
