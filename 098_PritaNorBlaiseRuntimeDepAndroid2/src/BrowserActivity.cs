@@ -249,6 +249,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                         {
                             AdminLogic.Instance.DeleteLocalData(_survey, primaryKeyValue, false);
                             ActiveToast.Display(GetString(Resource.String.DeleteLocalDataSucces), ToastLength.Short);
+                            _dataTable.Rows.Remove(dr);
                             (sfDataGrid.ItemsSource as ObservableCollection<object>).RemoveAt(sfDataGrid.SelectedIndex - 1);
                             sfDataGrid.SelectedIndex = -1;
                             // Called with null arguments so the toolbar items are hidden again now
