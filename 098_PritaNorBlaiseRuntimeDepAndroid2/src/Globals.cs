@@ -169,7 +169,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
         static int ReadSetting(ISharedPreferences prefs, string name, int defaultValue)
         {
             int result = defaultValue;
-            Int32.TryParse(prefs.GetString(name, defaultValue.ToString()), out result);
+            if (!Int32.TryParse(prefs.GetString(name, defaultValue.ToString()), out result)) result = defaultValue;
             return result;
         }
 
