@@ -379,8 +379,9 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             {
                 Globals.DepControllerAndroid.ActiveControl = this.CurrentFocus;
                 Intent voiceIntent = new Intent(RecognizerIntent.ActionRecognizeSpeech);
-                // The survey's active culture is passed as the recognizer's language model extra.
-                voiceIntent.PutExtra(RecognizerIntent.ExtraLanguageModel, Globals.DepControllerAndroid.RenderState.LayoutModelState.ActiveCultureId);
+                // The survey's active culture is passed as the recognizer's language extra.
+                voiceIntent.PutExtra(RecognizerIntent.ExtraLanguageModel, RecognizerIntent.LanguageModelFreeForm);
+                voiceIntent.PutExtra(RecognizerIntent.ExtraLanguage, Globals.DepControllerAndroid.RenderState.LayoutModelState.ActiveCultureId);
                 try { StartActivityForResult(voiceIntent, VOICE); }
                 catch (ActivityNotFoundException)
                 {
@@ -470,6 +471,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             {
                 Globals.DepControllerAndroid.OnControlProcessingCompleted -= DepControllerAndroid_OnControlProcessingCompleted;
                 Globals.DepControllerAndroid.OnError -= Instance_OnError;
+                Globals.DepControllerAndroid.OnDisplayMessage -= DepControllerAndroid_OnDisplayMessage;
                 Globals.DepControllerAndroid.OnLoginRequired -= DepControllerAndroid_OnLoginRequired;
             }
 

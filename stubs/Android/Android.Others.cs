@@ -119,6 +119,8 @@ namespace Android.Speech
     {
         public const string ActionRecognizeSpeech = "android.speech.action.RECOGNIZE_SPEECH";
         public const string ExtraLanguageModel = "android.speech.extra.LANGUAGE_MODEL";
+        public const string ExtraLanguage = "android.speech.extra.LANGUAGE";
+        public const string LanguageModelFreeForm = "free_form";
         public const string ExtraResults = "android.speech.extra.RESULTS";
     }
 }
