@@ -134,9 +134,9 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 
         private static bool IsSingleFileName(string name)
         {
-            if (name == null)
+            if (string.IsNullOrEmpty(name))
             {
-                return true;
+                return false;
             }
             return name == System.IO.Path.GetFileName(name)
                 && name != "." && name != ".."
