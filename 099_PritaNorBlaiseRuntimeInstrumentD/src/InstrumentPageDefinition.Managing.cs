@@ -259,7 +259,7 @@ namespace PritaNor.Blaise.Runtime.InstrumentDefinition.BusinessLogic
                 var oldResult = ToCheckDefinition(checkContent, version);
                 if (oldResult != null)
                 {
-                    resultCheck = new CheckDefinition2 { BlockTypeName = oldResult.Name, MinIndex = oldResult.MinIndex, MaxIndex = oldResult.MinIndex, LocalName = localName };
+                    resultCheck = new CheckDefinition2 { BlockTypeName = oldResult.Name, MinIndex = oldResult.MinIndex, MaxIndex = oldResult.MaxIndex, LocalName = localName };
                     if (oldResult.Texts != null)
                     {
                         resultCheck.RoleTexts = new ArrayOfRoleTextDefinition {new RoleTextDefinition {Role = "Message", LanguageTexts = oldResult.Texts}};
@@ -309,7 +309,7 @@ namespace PritaNor.Blaise.Runtime.InstrumentDefinition.BusinessLogic
                 var oldResult = ToCheckDefinition(checkContent, version);
                 if (oldResult != null)
                 {
-                    resultCheck = new CheckDefinition3 { BlockTypeName = oldResult.Name, MinIndex = oldResult.MinIndex, MaxIndex = oldResult.MinIndex, LocalName = localName };
+                    resultCheck = new CheckDefinition3 { BlockTypeName = oldResult.Name, MinIndex = oldResult.MinIndex, MaxIndex = oldResult.MaxIndex, LocalName = localName };
                     if (oldResult.Texts != null)
                     {
                         resultCheck.RoleTexts = new ArrayOfRoleTextDefinition2 { new RoleTextDefinition2 { Role = "Message", LanguageTexts = Convert2(oldResult.Texts) } };
@@ -579,7 +579,7 @@ namespace PritaNor.Blaise.Runtime.InstrumentDefinition.BusinessLogic
         {
             if (element is PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition.TextDefinitions.IConstantTextDefinition)
             {
-                return new NewConstantTextDefinition2 { Text = (element as ConstantTextDefinition).Text };
+                return new NewConstantTextDefinition2 { Text = (element as PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition.TextDefinitions.IConstantTextDefinition).Text };
             }
             var variable = element as PritaNor.Blaise.Runtime.DataContract.InstrumentPageDefinition.TextDefinitions.IVariableTextDefinition;
             if (variable == null)
