@@ -228,7 +228,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
 
             // The action goes in at index 0, where OnBeginGetStartResponse reads it. The userState
             // travels with the call and returns as e.UserState.
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { startResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetStartResponse, new object[] { startResponseAction }, OnEndGetStartResponse, OnGetStartResponseCompleted, userState);
         }
 
         #endregion
@@ -316,7 +316,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
 
             // The action is placed at index 0 for OnBeginGetStartResponse2. The userState comes
             // back unchanged in the completion args.
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetStartResponse2, new object[] { pageResponseAction }, OnEndGetStartResponse2, OnGetPageResponse2Completed, userState);
         }
 
         #endregion
@@ -398,7 +398,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse3Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetStartResponse3, new object[] { pageResponseAction }, OnEndGetStartResponse3, OnGetPageResponse3Completed, userState);
         }
 
         #endregion
@@ -475,7 +475,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse4Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetStartResponse4, new object[] { pageResponseAction }, OnEndGetStartResponse4, OnGetPageResponse4Completed, userState);
         }
 
         #endregion
@@ -553,7 +553,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse5Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetStartResponse5, new object[] { pageResponseAction }, OnEndGetStartResponse5, OnGetPageResponse5Completed, userState);
         }
 
         #endregion
@@ -621,7 +621,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse6Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetStartResponse6, new object[] { pageResponseAction }, OnEndGetStartResponse6, OnGetPageResponse6Completed, userState);
         }
 
         /// <summary>
@@ -706,7 +706,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse7Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetStartResponse7, new object[] { pageResponseAction }, OnEndGetStartResponse7, OnGetPageResponse7Completed, userState);
         }
 
         private IAsyncResult OnBeginGetStartResponse7(object[] inValues, AsyncCallback callback, object asyncState)
@@ -783,7 +783,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse8Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetStartResponse8, new object[] { pageResponseAction }, OnEndGetStartResponse8, OnGetPageResponse8Completed, userState);
         }
 
         private IAsyncResult OnBeginGetStartResponse8(object[] inValues, AsyncCallback callback, object asyncState)
@@ -859,7 +859,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse201511Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetStartResponse201511, new object[] { pageResponseAction }, OnEndGetStartResponse201511, OnGetPageResponse201511Completed, userState);
         }
 
         /// <summary>
@@ -939,7 +939,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse201603Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetStartResponse201603, new object[] { pageResponseAction }, OnEndGetStartResponse201603, OnGetPageResponse201603Completed, userState);
         }
 
         private IAsyncResult OnBeginGetStartResponse201603(object[] inValues, AsyncCallback callback, object asyncState)
@@ -1017,7 +1017,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse201606Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetStartResponse201606, new object[] { pageResponseAction }, OnEndGetStartResponse201606, OnGetPageResponse201606Completed, userState);
         }
 
         private IAsyncResult OnBeginGetStartResponse201606(object[] inValues, AsyncCallback callback, object asyncState)
@@ -1146,7 +1146,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             }
 
             // The single PageResponseAction at index 0 is what OnBeginGetPageResponse casts back.
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetPageResponse, new object[] { pageResponseAction }, OnEndGetPageResponse, OnGetPageResponseCompleted, userState);
         }
 
         #endregion
@@ -1233,7 +1233,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse2Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetPageResponse2, new object[] { pageResponseAction }, OnEndGetPageResponse2, OnGetPageResponse2Completed, userState);
         }
 
         #endregion
@@ -1319,7 +1319,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse3Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetPageResponse3, new object[] { pageResponseAction }, OnEndGetPageResponse3, OnGetPageResponse3Completed, userState);
         }
 
         #endregion
@@ -1404,7 +1404,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse4Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetPageResponse4, new object[] { pageResponseAction }, OnEndGetPageResponse4, OnGetPageResponse4Completed, userState);
         }
 
         #endregion
@@ -1493,7 +1493,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse5Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetPageResponse5, new object[] { pageResponseAction }, OnEndGetPageResponse5, OnGetPageResponse5Completed, userState);
         }
 
         #endregion
@@ -1546,7 +1546,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse6Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetPageResponse6, new object[] { pageResponseAction }, OnEndGetPageResponse6, OnGetPageResponse6Completed, userState);
         }
 
         private IAsyncResult OnBeginGetPageResponse6(object[] inValues, AsyncCallback callback, object asyncState)
@@ -1630,7 +1630,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse7Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetPageResponse7, new object[] { pageResponseAction }, OnEndGetPageResponse7, OnGetPageResponse7Completed, userState);
         }
 
         private IAsyncResult OnBeginGetPageResponse7(object[] inValues, AsyncCallback callback, object asyncState)
@@ -1713,7 +1713,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse8Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetPageResponse8, new object[] { pageResponseAction }, OnEndGetPageResponse8, OnGetPageResponse8Completed, userState);
         }
 
         private IAsyncResult OnBeginGetPageResponse8(object[] inValues, AsyncCallback callback, object asyncState)
@@ -1797,7 +1797,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse201511Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetPageResponse201511, new object[] { pageResponseAction }, OnEndGetPageResponse201511, OnGetPageResponse201511Completed, userState);
         }
 
         private IAsyncResult OnBeginGetPageResponse201511(object[] inValues, AsyncCallback callback, object asyncState)
@@ -1877,7 +1877,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse201603Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetPageResponse201603, new object[] { pageResponseAction }, OnEndGetPageResponse201603, OnGetPageResponse201603Completed, userState);
         }
 
         private IAsyncResult OnBeginGetPageResponse201603(object[] inValues, AsyncCallback callback, object asyncState)
@@ -1961,7 +1961,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetPageResponse201606Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { pageResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetPageResponse201606, new object[] { pageResponseAction }, OnEndGetPageResponse201606, OnGetPageResponse201606Completed, userState);
         }
 
         private IAsyncResult OnBeginGetPageResponse201606(object[] inValues, AsyncCallback callback, object asyncState)
@@ -2074,7 +2074,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetVoidResponseCompleted += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { voidResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetVoidResponse, new object[] { voidResponseAction }, OnEndGetVoidResponse, OnGetVoidResponseCompleted, userState);
         }
 
         #endregion
@@ -2148,7 +2148,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetVoidResponseCompleted += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { voidResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetVoidResponse2, new object[] { voidResponseAction }, OnEndGetVoidResponse2, OnGetVoidResponseCompleted, userState);
         }
 
         /// <summary>
@@ -2251,7 +2251,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetDataRowsResponseCompleted += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { DataRowsResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetDataRowsResponse, new object[] { DataRowsResponseAction }, OnEndGetDataRowsResponse, OnGetDataRowsResponseCompleted, userState);
         }
 
         #endregion
@@ -2274,7 +2274,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 onEndDataEntryCallDelegate = OnEndSendVoidResponse;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { voidResponseAction }, onEndDataEntryCallDelegate, null, null);
+            base.Execute(OnBeginSendVoidResponse, new object[] { voidResponseAction }, OnEndSendVoidResponse, null, null);
         }
 
         /// <summary>
@@ -2350,7 +2350,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 onEndDataEntryCallDelegate = OnEndSendVoidResponse2;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { voidResponseAction }, onEndDataEntryCallDelegate, null, null);
+            base.Execute(OnBeginSendVoidResponse2, new object[] { voidResponseAction }, OnEndSendVoidResponse2, null, null);
         }
 
         /// <summary>
@@ -2371,7 +2371,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
 
             // The null completion step and null userState match the other send overloads. Any
             // exception from the end step goes only to base.Execute.
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { voidResponseAction }, onEndDataEntryCallDelegate, null, null);
+            base.Execute(OnBeginSendVoidResponse201606, new object[] { voidResponseAction }, OnEndSendVoidResponse201606, null, null);
         }
 
         private IAsyncResult OnBeginSendVoidResponse2(object[] inValues, AsyncCallback callback, object asyncState)
@@ -2536,7 +2536,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
 
             // Empty argument array, matching the parameterless operation.
             // OnBeginGetVersionResponse ignores it.
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetVersionResponse, new object[] { }, OnEndGetVersionResponse, OnGetVersionResponseCompleted, userState);
         }
 
         #endregion
@@ -2598,7 +2598,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetStreamResponseCompleted += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { streamResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetStreamResponse, new object[] { streamResponseAction }, OnEndGetStreamResponse, OnGetStreamResponseCompleted, userState);
         }
 
         private IAsyncResult OnBeginGetStreamResponse(object[] inValues, AsyncCallback callback, object asyncState)
@@ -2682,7 +2682,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetStreamResponse201511Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { streamResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetStreamResponse201511, new object[] { streamResponseAction }, OnEndGetStreamResponse201511, OnGetStreamResponse201511Completed, userState);
         }
 
         private IAsyncResult OnBeginGetStreamResponse201511(object[] inValues, AsyncCallback callback, object asyncState)
@@ -2762,7 +2762,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 GetStreamResponse201603Completed += eventHandler;
             }
 
-            base.Execute(onBeginDataEntryCallDelegate, new object[] { streamResponseAction }, onEndDataEntryCallDelegate, onDataEntryCallCompletedDelegate, userState);
+            base.Execute(OnBeginGetStreamResponse201603, new object[] { streamResponseAction }, OnEndGetStreamResponse201603, OnGetStreamResponse201603Completed, userState);
         }
 
         private IAsyncResult OnBeginGetStreamResponse201603(object[] inValues, AsyncCallback callback, object asyncState)

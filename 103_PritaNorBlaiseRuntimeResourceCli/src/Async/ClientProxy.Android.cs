@@ -142,7 +142,7 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy.Async
 				onResourceCallCompletedDelegate = OnGetResourcesCompleted;
 			}
 
-			base.Execute(onBeginResourceCallDelegate, new object[]{request}, onEndResourceCallDelegate, onResourceCallCompletedDelegate, userState);
+			base.Execute(OnBeginGetResources, new object[]{request}, OnEndGetResources, OnGetResourcesCompleted, userState);
 		}
 
 		#endregion GetResources
@@ -221,7 +221,7 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy.Async
 				onResourceCallCompletedDelegate = OnGetMediaCompleted;
 			}
 
-			base.Execute(onBeginResourceCallDelegate, new object[]{request}, onEndResourceCallDelegate, onResourceCallCompletedDelegate, userState);
+			base.Execute(OnBeginGetMedia, new object[]{request}, OnEndGetMedia, OnGetMediaCompleted, userState);
 		}
 
 		#endregion GetMedia
@@ -297,7 +297,7 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy.Async
 				onResourceCallCompletedDelegate = OnGetTextsCompleted;
 			}
 
-			base.Execute(onBeginResourceCallDelegate, new object[]{request}, onEndResourceCallDelegate, onResourceCallCompletedDelegate, userState);
+			base.Execute(OnBeginGetTexts, new object[]{request}, OnEndGetTexts, OnGetTextsCompleted, userState);
 		}
 
 		#endregion GetTexts
@@ -373,7 +373,7 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy.Async
 				onResourceCallCompletedDelegate = OnGetMediaUrlsCompleted;
 			}
 
-			base.Execute(onBeginResourceCallDelegate, new object[]{request}, onEndResourceCallDelegate, onResourceCallCompletedDelegate, userState);
+			base.Execute(OnBeginGetMediaUrls, new object[]{request}, OnEndGetMediaUrls, OnGetMediaUrlsCompleted, userState);
 		}
 
 		#endregion GetMediaUrls
@@ -449,7 +449,7 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy.Async
 				onResourceCallCompletedDelegate = OnGetEmbeddedFontUrlsCompleted;
 			}
 
-			base.Execute(onBeginResourceCallDelegate, new object[]{request}, onEndResourceCallDelegate, onResourceCallCompletedDelegate, userState);
+			base.Execute(OnBeginGetEmbeddedFontUrls, new object[]{request}, OnEndGetEmbeddedFontUrls, OnGetEmbeddedFontUrlsCompleted, userState);
 		}
 
 		#endregion GetEmbeddedFontUrls
@@ -525,7 +525,7 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy.Async
 				onResourceCallCompletedDelegate = OnGetEmbeddedFontsCompleted;
 			}
 
-			base.Execute(onBeginResourceCallDelegate, new object[]{request}, onEndResourceCallDelegate, onResourceCallCompletedDelegate, userState);
+			base.Execute(OnBeginGetEmbeddedFonts, new object[]{request}, OnEndGetEmbeddedFonts, OnGetEmbeddedFontsCompleted, userState);
 		}
 
 		#endregion GetEmbeddedFonts
@@ -606,7 +606,7 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy.Async
 				onResourceCallCompletedDelegate = OnGetMedia2Completed;
 			}
 
-			base.Execute(onBeginResourceCallDelegate, new object[]{request}, onEndResourceCallDelegate, onResourceCallCompletedDelegate, userState);
+			base.Execute(OnBeginGetMedia2, new object[]{request}, OnEndGetMedia2, OnGetMedia2Completed, userState);
 		}
 
 		#endregion GetMedia2
@@ -708,7 +708,7 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy.Async
 				GetVersionResponseCompleted += once;
 			}
 
-			base.Execute(onBeginResourceCallDelegate, new object[]{}, onEndResourceCallDelegate, onResourceCallCompletedDelegate, userState);
+			base.Execute(OnBeginGetVersionResponse, new object[]{}, OnEndGetVersionResponse, OnGetVersionResponseCompleted, userState);
 		}
 
 		#endregion GetVersionResponse
@@ -789,7 +789,7 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy.Async
 				onResourceCallCompletedDelegate = OnGetMediaAndControlStylesCompleted;
 			}
 
-			base.Execute(onBeginResourceCallDelegate, new object[]{request}, onEndResourceCallDelegate, onResourceCallCompletedDelegate, userState);
+			base.Execute(OnBeginGetMediaAndControlStyles, new object[]{request}, OnEndGetMediaAndControlStyles, OnGetMediaAndControlStylesCompleted, userState);
 		}
 
 		#endregion GetMediaAndControlStyles
