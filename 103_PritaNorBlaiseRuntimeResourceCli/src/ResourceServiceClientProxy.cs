@@ -31,9 +31,20 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy
                 return new LargeMessageBasicHttpBinding(BasicHttpSecurityMode.Transport);
             }
 
-            // Any other value, including "net.tcp", gets an unsecured HTTP binding here, while
-            // CreateEndpoint still rewrites the address to net.tcp.
             var binding = new LargeMessageBasicHttpBinding(BasicHttpSecurityMode.None);
+
+            // "net.tcp" gets an unsecured TCP binding that takes its message limits from the
+            // HTTP binding, to match the net.tcp address CreateEndpoint builds.
+            if (StringComparer.InvariantCultureIgnoreCase.Equals("net.tcp", Binding))
+            {
+                var tcpBinding = new NetTcpBinding(SecurityMode.None);
+                tcpBinding.MaxReceivedMessageSize = binding.MaxReceivedMessageSize;
+                tcpBinding.MaxBufferSize = binding.MaxBufferSize;
+                tcpBinding.ReaderQuotas = binding.ReaderQuotas;
+                return tcpBinding;
+            }
+
+            // Any other value gets an unsecured HTTP binding.
             binding.Security.Transport.ClientCredentialType =
                 HttpClientCredentialType.None;
 
