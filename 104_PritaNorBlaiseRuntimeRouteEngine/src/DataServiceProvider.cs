@@ -13,7 +13,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
   internal class DataServiceProvider  : IDataServiceProvider
   {
     /// <summary>
-    /// Guards the static maps shared by all instances; reads of them are not locked.
+    /// Guards the static maps shared by all instances; reads of them are locked as well.
     /// </summary>
     private static object _syncObject;
     private string _serverPark;
@@ -45,14 +45,20 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
       
 
       // Parks already found to be local get a fresh DataService each call and never use a proxy.
-      if (LocalDataServerParks.Contains(_serverPark))
+      bool isKnownLocal;
+      bool isCached;
+      lock (_syncObject)
+      {
+        isKnownLocal = LocalDataServerParks.Contains(_serverPark);
+        isCached = !isKnownLocal && ServerParkProxies.TryGetValue(_serverPark, out proxy);
+      }
+      if (isKnownLocal)
       {
         return new DataService();
       }
 
-      if (ServerParkProxies.ContainsKey(_serverPark))
+      if (isCached)
       {
-        proxy = ServerParkProxies[_serverPark];
          // Cached proxies are reused across instances; their tokens are refreshed only when local
          // services are allowed.
          if (!_disallowLocalServices)
