@@ -22,17 +22,23 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
         #region Read
 
         /// <summary>
-        /// Reads take no lock; only writes are serialised, so a read during a concurrent write is
-        /// not protected.
+        /// Key lookups take the lock; the other reads take no lock, so they are not protected
+        /// during a concurrent write.
         /// </summary>
         public bool ContainsKey(string key)
         {
-            return _dictionary.ContainsKey(key);
+            lock (_syncObject)
+            {
+                return _dictionary.ContainsKey(key);
+            }
         }
 
         public bool TryGetValue(string key, out Guid value)
         {
-            return _dictionary.TryGetValue(key, out value);
+            lock (_syncObject)
+            {
+                return _dictionary.TryGetValue(key, out value);
+            }
         }
 
         public ICollection<Guid> Values
@@ -76,7 +82,10 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
         {
             get
             {
-                return _dictionary[key];
+                lock (_syncObject)
+                {
+                    return _dictionary[key];
+                }
             }
             set
             {
