@@ -66,17 +66,26 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
             // cached remote client.
             if (allowDirectAccess)
             {
-                if (LocalDataServerParks.Contains(serverPark))
+                bool isKnownLocal;
+                lock (_syncObject)
+                {
+                    isKnownLocal = LocalDataServerParks.Contains(serverPark);
+                }
+                if (isKnownLocal)
                 {
                     version = SessionServerVersion.Single;
                     return new SessionService();
                 }
             }
-            // This check and the read below run outside the lock; only the additions further down
-            // are serialised.
-            if (ServerParkProxies.ContainsKey(serverPark))
+            // This lookup runs under the same lock as the additions further down.
+            SessionProxyInfo proxyInfo = null;
+            bool isCached;
+            lock (_syncObject)
             {
-                SessionProxyInfo proxyInfo = ServerParkProxies[serverPark];
+                isCached = ServerParkProxies.TryGetValue(serverPark, out proxyInfo);
+            }
+            if (isCached)
+            {
                 sessionProxy = proxyInfo.Proxy;
                 version = proxyInfo.Version;
                 // A cached client may hold old tokens, so they are refreshed before it is
