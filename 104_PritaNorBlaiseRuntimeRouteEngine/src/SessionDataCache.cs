@@ -225,7 +225,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
         {
 
             SessionInfo sessionInfo = GetByKeyValue(instrumentName, primaryKeyValue);
-            if (sessionInfo != null)
+            if (sessionInfo != null && sessionInfo.Id != sessionId)
             {
                 Remove(sessionId);
                 return sessionInfo.Id;
