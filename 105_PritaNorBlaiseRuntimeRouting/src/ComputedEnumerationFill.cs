@@ -97,9 +97,11 @@ namespace PritaNor.Blaise.Runtime.Routing
             // or to string value
             if (value != null && value.AnswerStatus == Blaise.Data.DataValues.AnswerStatus.Response)
             {
-                // Looks the type up in the data field's meta entity, so dataField must not be null
-                // when the value is normal.
-                IEnumerationType baseType = GetEnumType(dataField.Definition.MetaEntity);
+                // Looks the type up in the data field's meta entity, or in the definition's meta
+                // entity when no data field is given.
+                IBasePreparedMetaEntity metaEntity = Definition.MetaEntity as IBasePreparedMetaEntity;
+                if (dataField != null) metaEntity = dataField.Definition.MetaEntity;
+                IEnumerationType baseType = metaEntity != null ? GetEnumType(metaEntity) : null;
                 if (baseType != null)
                 {
                     switch (baseType.TextType)
