@@ -24,12 +24,15 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 
             if (IsSucceeded(resultCode))
             {
-                // Unlike the other route actions, this update and navigation run without taking
+                // Like the other route actions, this update and navigation run while holding
                 // the validator's lock.
-                FillUpdateRecord(dataValidator, Action.Fields, Action.SuppressedChecks, Action.RawFields, Action.FormStatus, Action.CompressedData);
-                IRouteResult result = dataValidator.GotoFirstGroupChild(Action.GroupName, Action.CurrentFieldName);
+                lock (dataValidator.LockObject)
+                {
+                    FillUpdateRecord(dataValidator, Action.Fields, Action.SuppressedChecks, Action.RawFields, Action.FormStatus, Action.CompressedData);
+                    IRouteResult result = dataValidator.GotoFirstGroupChild(Action.GroupName, Action.CurrentFieldName);
 
-                FillRouteResult(response, dataValidator, result);
+                    FillRouteResult(response, dataValidator, result);
+                }
             }
             else
             {
