@@ -134,12 +134,12 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic
         #region DoAction2
 
         /// <summary>
-        /// Always builds a validate-record handler. It sets only DisallowLocalServices, leaves the
-        /// credentials unset, performs no null check and may return null when S does not fit.
+        /// Always builds a validate-record handler. It sets DisallowLocalServices and the
+        /// credentials, performs no null check and may return null when S does not fit.
         /// </summary>
         public static IDoAction2<S> Create2(IValidatedFieldsResponseAction action, bool disallowLocalServices, string username, string password)
         {
-            IDoAction2<S> result = (new DoValidateRecordAction(action as IValidateRecordAction) { DisallowLocalServices = disallowLocalServices }) as IDoAction2<S>;
+            IDoAction2<S> result = (new DoValidateRecordAction(action as IValidateRecordAction) { DisallowLocalServices = disallowLocalServices, UserName = username, Password = password }) as IDoAction2<S>;
             return result;
         }
 
