@@ -82,12 +82,11 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
         }
 
         /// <summary>
-        /// One-shot timer callback: starts the write, then clears and disposes the timer so
+        /// One-shot timer callback: clears and disposes the timer, then starts the write, so
         /// StartTimer can create a new one for the next buffer.
         /// </summary>
         public void TimerCompleted(object state)
         {
-            StartWriteData();
             Timer timer;
             lock (_lock)
             {
@@ -95,6 +94,7 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
                 _timer = null;
             }
             timer.Dispose();
+            StartWriteData();
         }
 
         /// <summary>
@@ -511,9 +511,9 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
                     }
                 }
             }
-            // Restarts the delay timer after a non-silent write in case changes accumulated in a
+            // Restarts the delay timer after a write in case changes accumulated in a
             // new buffer meanwhile.
-            if (_timer == null && !silent)
+            if (_timer == null)
             {
                 StartTimer();
             }
