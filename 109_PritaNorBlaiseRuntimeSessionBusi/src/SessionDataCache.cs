@@ -68,9 +68,12 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
         public StatusSessionInfo GetStatusInfo(Guid sessionId)
         {
             StatusSessionInfo session = null;
-            if (_sessionCache.TryGetValue(sessionId.ToString(), out session))
+            lock (_sessionCache)
             {
-                return session;
+                if (_sessionCache.TryGetValue(sessionId.ToString(), out session))
+                {
+                    return session;
+                }
             }
             return null;
         }
@@ -129,7 +132,8 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
         public void SetSessionData(SessionInfo sessionInfo, bool existsInDatabase = false)
         {
             // Throws if the id is already cached, because Dictionary.Add rejects duplicate keys.
-            _sessionCache.Add(sessionInfo.Id.ToString(), new StatusSessionInfo(sessionInfo));
+            lock (_sessionCache)
+                _sessionCache.Add(sessionInfo.Id.ToString(), new StatusSessionInfo(sessionInfo));
             if (!String.IsNullOrEmpty(sessionInfo.PrimaryKeyValue))
             {
                 SetKeyValue(sessionInfo);
@@ -270,7 +274,8 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
             // session removed on the next line.
             RemoveKeyValue(sessionId);
 
-            _sessionCache.Remove(sessionId.ToString());
+            lock (_sessionCache)
+                _sessionCache.Remove(sessionId.ToString());
         }
 
         /// <summary>
@@ -310,7 +315,8 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
                     {
                         foreach (Guid sessionId in idCache.Values)
                         {
-                            _sessionCache.Remove(sessionId.ToString());
+                            lock (_sessionCache)
+                                _sessionCache.Remove(sessionId.ToString());
                         }
                     }
                     catch { }
@@ -412,10 +418,10 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
         /// <returns></returns>
         public Guid? UpdateByKeyValue(string instrumentName, Guid sessionId, string primaryKeyValue)
         {
-            // When the key value already belongs to a session, the given session is removed and
-            // the existing id is returned instead.
+            // When the key value already belongs to another session, the given session is removed
+            // and the existing id is returned instead.
             SessionInfo sessionUsed = this.GetByKeyValue(instrumentName, primaryKeyValue);
-            if (sessionUsed != null)
+            if (sessionUsed != null && sessionUsed.Id != sessionId)
             {
                 this.Remove(sessionId, instrumentName);
                 return sessionUsed.Id;
@@ -552,6 +558,8 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
             _accessUpdatersAllowedSignal.Reset(); // prevents instrument updaters to by created while there is a copy operation
             DatabaseUpdater sourceUpdater = null;
             DatabaseUpdater destinationUpdater = null;
+            try
+            {
 
             // Registers the target as the questionnaire's alternative file before resuming access,
             // so new updaters are created for the target file.
@@ -569,7 +577,11 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
                     sourceUpdater = updater.Value;  // will be null if there never was an instrument updater for the current data interface source.
             }
 
-            _accessUpdatersAllowedSignal.Set();
+            }
+            finally
+            {
+                _accessUpdatersAllowedSignal.Set();
+            }
 
             // Created after the signal is set; the factory is passed directly, so it never waits
             // on the signal itself.
