@@ -47,6 +47,7 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
                 if (_useCount <= 0 && _autoEvent != null)
                 {
                     _autoEvent.Set();
+                    _autoEvent = null;
                 }
             }
         }
@@ -193,14 +194,17 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
         /// </summary>
         public void WaitUntilNotInUse()
         {
-            // A new event is created under the lock, but the wait happens outside it, so
+            // An event is created or shared under the lock, but the wait happens outside it, so
             // decrements can still run and signal it. With no steps in use, it returns at once.
             AutoResetEvent autoEvent = null;
             lock (_lock)
             {
                 if (_useCount > 0)
                 {
-                    _autoEvent = new AutoResetEvent(false);
+                    if (_autoEvent == null)
+                    {
+                        _autoEvent = new AutoResetEvent(false);
+                    }
                     autoEvent = _autoEvent;
                 }
             }
@@ -208,6 +212,8 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
             if (autoEvent != null)
             {
                 autoEvent.WaitOne();
+                // Pass the signal on to any other thread waiting on the same event.
+                autoEvent.Set();
             }
         }
     }
