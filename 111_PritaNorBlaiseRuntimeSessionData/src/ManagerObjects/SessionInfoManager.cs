@@ -563,7 +563,7 @@ namespace PritaNor.Blaise.Runtime.Session.DataLayer.ManagerObjects
 
             // The existing session is removed first. Moving sessionId onto a key that is already
             // taken would break the unique index.
-            if (sessionAtNewContext != null)
+            if (sessionAtNewContext != null && sessionAtNewContext.Id != sessionId)
             {
                 //the context is already occupied, so we just remove the other session (which is not used any more) and return the other session
                 Remove(sessionId);
@@ -598,6 +598,7 @@ namespace PritaNor.Blaise.Runtime.Session.DataLayer.ManagerObjects
             catch (Exception)
             {
                 Connection.RollbackTransaction();
+                throw;
             }
         }
 
@@ -622,6 +623,7 @@ namespace PritaNor.Blaise.Runtime.Session.DataLayer.ManagerObjects
             catch (Exception)
             {
                 Connection.RollbackTransaction();
+                throw;
             }
         }
 
@@ -643,6 +645,7 @@ namespace PritaNor.Blaise.Runtime.Session.DataLayer.ManagerObjects
             catch (Exception)
             {
                 Connection.RollbackTransaction();
+                throw;
             }
         }
 
@@ -664,6 +667,7 @@ namespace PritaNor.Blaise.Runtime.Session.DataLayer.ManagerObjects
             catch (Exception)
             {
                 Connection.RollbackTransaction();
+                throw;
             }
         }
 
@@ -695,6 +699,7 @@ namespace PritaNor.Blaise.Runtime.Session.DataLayer.ManagerObjects
             catch
             {
                 Connection.RollbackTransaction();
+                throw;
             }
         }
 
