@@ -298,6 +298,11 @@ namespace PritaNor.Blaise.Security.Management.BusinessLogic
         Password = original.Password,
         Salt = original.Salt,
         Claims = original.Claims,
+        Preferences = original.Preferences,
+        RoleId = original.RoleId,
+        LastLogin = original.LastLogin,
+        LastLogout = original.LastLogout,
+        LastActivity = original.LastActivity,
       };
 
       // update claim when it is a user2 command
