@@ -46,10 +46,9 @@ namespace PritaNor.Blaise.Security.Management.DataLayer
         /// <param name="parkdefinition">Definition of the parks to cache.</param>
         internal static void SetAllParks(List<Park> parkdefinition, string filename)
         {
-            // Dictionary.Add throws ArgumentException if parksKey is already present, so a second
-            // non-null call fails instead of replacing the list. A null list is ignored.
+            // A second non-null call replaces the list stored under parksKey. A null list is ignored.
             if (parkdefinition != null)
-                _parkCache.Add(parksKey, parkdefinition);
+                _parkCache[parksKey] = parkdefinition;
         }
 
         /// <summary>
@@ -96,10 +95,10 @@ namespace PritaNor.Blaise.Security.Management.DataLayer
         /// <param name="users">Definition of the users to cache.</param>
         internal static void SetAllUsers(List<User> users, string filename)
         {
-            // As with parks, a second non-null call throws on the existing key; a null list is
+            // As with parks, a second non-null call replaces the existing list; a null list is
             // ignored.
             if (users != null)
-                _usersCache.Add(usersKey, users);
+                _usersCache[usersKey] = users;
         }
 
         /// <summary>
@@ -108,10 +107,10 @@ namespace PritaNor.Blaise.Security.Management.DataLayer
         /// <param name="user">Definition of the user to cache.</param>
         internal static void SetUser(User user, string filename)
         {
-            // Names differing only in case share one key, so caching "Ann" and then "ANN" throws
-            // on the second Add.
+            // Names differing only in case share one key, so caching "Ann" and then "ANN" replaces
+            // the first entry.
             if (user != null && !string.IsNullOrEmpty(user.Name))
-                _userCache.Add(GetUserKey(user.Name), user);
+                _userCache[GetUserKey(user.Name)] = user;
         }
 
         private static string GetUserKey(string name)
