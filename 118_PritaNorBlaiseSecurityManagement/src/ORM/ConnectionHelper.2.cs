@@ -228,15 +228,15 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 				updateStatement.Set.Add(new Identifier("RoleId"), user.RoleId.HasValue ? new PritaNor.Blaise.Data.DAL.Constant(user.RoleId.Value) : new PritaNor.Blaise.Data.DAL.Constant(null));
 				if (user.LastLogin.HasValue)
 				{
-					updateStatement.Set.Add(new Identifier("LastLogin"), new PritaNor.Blaise.Data.DAL.Constant(user.LastLogin.Value.ToUniversalTime()));
+					updateStatement.Set.Add(new Identifier("LastLogin"), new PritaNor.Blaise.Data.DAL.Constant(user.LastLogin.Value.Kind == DateTimeKind.Unspecified ? user.LastLogin.Value : user.LastLogin.Value.ToUniversalTime()));
 				}
 				if (user.LastLogout.HasValue)
 				{
-					updateStatement.Set.Add(new Identifier("LastLogout"), new PritaNor.Blaise.Data.DAL.Constant(user.LastLogout.Value.ToUniversalTime()));
+					updateStatement.Set.Add(new Identifier("LastLogout"), new PritaNor.Blaise.Data.DAL.Constant(user.LastLogout.Value.Kind == DateTimeKind.Unspecified ? user.LastLogout.Value : user.LastLogout.Value.ToUniversalTime()));
 				}
 				if (user.LastActivity.HasValue)
 				{
-					updateStatement.Set.Add(new Identifier("LastActivity"), new PritaNor.Blaise.Data.DAL.Constant(user.LastActivity.Value.ToUniversalTime()));
+					updateStatement.Set.Add(new Identifier("LastActivity"), new PritaNor.Blaise.Data.DAL.Constant(user.LastActivity.Value.Kind == DateTimeKind.Unspecified ? user.LastActivity.Value : user.LastActivity.Value.ToUniversalTime()));
 				}
 				updateStatement.Where.And(new ConditionEqual("Id", new PritaNor.Blaise.Data.DAL.Constant(user.Id)));
 				
