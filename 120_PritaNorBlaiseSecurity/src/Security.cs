@@ -97,7 +97,7 @@ namespace PritaNor.Blaise.Security
             {
                 output = data.Crypt(encrypt);
 
-                if (output.EndsWith(timeOut))
+                if (output != null && output.EndsWith(timeOut))
                 {
                     int posEndofPassword = output.Length - timeOut.Length;
                     if (posEndofPassword > 0)
