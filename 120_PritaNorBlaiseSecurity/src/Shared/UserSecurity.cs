@@ -33,6 +33,7 @@ namespace PritaNor.Blaise.Security.Shared
 
         public void Assign(string[] roleClaims, ActionPermission[] userPermissions)
         {
+            AllNodes.Clear();
             this.Root = new UserSecurityHierarchyNode(null, SecurityHierarchy.Root, roleClaims, userPermissions, this.Principal);
             if (!AllNodes.ContainsKey("Root"))
             {
