@@ -12,7 +12,7 @@ namespace PritaNor.Blaise.Security.Shared
     /// Tree node for one action that combines the user's own setting with the role setting and
     /// raises change events for binding.
     /// </summary>
-    public class UserSecurityHierarchyNode : SecurityHierarchyNode, INotifyPropertyChanged, IComparable, IComparable<UserSecurityHierarchyNode>
+    public partial class UserSecurityHierarchyNode : SecurityHierarchyNode, INotifyPropertyChanged, IComparable, IComparable<UserSecurityHierarchyNode>
     {
         private bool? _userPermission;
         private int _rolePermission { get; set; }
