@@ -61,7 +61,8 @@ namespace PritaNor.Blaise.Security.Shared
 
                 if(oldValue != UserPermission)
                 {
-                    OnPropertyChanged("Allowed");
+                    OnPropertyChanged("UserAllowed");
+                    OnPropertyChanged("EffectiveAllowed");
                 }
 
             }
