@@ -94,8 +94,8 @@ namespace PritaNor.Blaise.Security.Tokens.ClientProxy {
 		
 		/// <summary>
 		/// Maps a binding name to a configured binding. The match ignores case, so "HTTPS" and
-		/// "https" both select transport security. Any other value falls through to plain HTTP,
-		/// including null, empty, unknown names and "net.tcp".
+		/// "https" both select transport security. "net.tcp" selects a TCP binding. Any other
+		/// value falls through to plain HTTP, including null, empty and unknown names.
 		/// </summary>
 		protected static System.ServiceModel.Channels.Binding CreateBinding(string bind) {
 			if (System.StringComparer.InvariantCultureIgnoreCase.Equals(bind, "https")) {
@@ -115,9 +115,25 @@ namespace PritaNor.Blaise.Security.Tokens.ClientProxy {
 				return secureHttpBinding;
 			}
 			
-			// Both branches lift every size and reader quota to Int32.MaxValue, so large token
+			if (System.StringComparer.InvariantCultureIgnoreCase.Equals(bind, "net.tcp")) {
+				var tcpBinding = new System.ServiceModel.NetTcpBinding(System.ServiceModel.SecurityMode.None) {
+					MaxReceivedMessageSize = System.Int32.MaxValue,
+					MaxBufferSize = System.Int32.MaxValue,
+					ReaderQuotas = new System.Xml.XmlDictionaryReaderQuotas {
+						MaxArrayLength = System.Int32.MaxValue,
+						MaxBytesPerRead = System.Int32.MaxValue,
+						MaxDepth = System.Int32.MaxValue,
+						MaxNameTableCharCount = System.Int32.MaxValue,
+						MaxStringContentLength = System.Int32.MaxValue
+					}
+				};
+				
+				return tcpBinding;
+			}
+			
+			// Every branch lifts every size and reader quota to Int32.MaxValue, so large token
 			// payloads are never rejected for size. Only this branch sets the five-minute send and
-			// receive timeouts. The https binding keeps the defaults.
+			// receive timeouts. The other bindings keep the defaults.
 			System.ServiceModel.Channels.Binding httpBinding = new PritaNor.Blaise.Shared.ServiceModelEx.LargeMessageBasicHttpBinding(System.ServiceModel.BasicHttpSecurityMode.None) {
 				Security = { Transport = { ClientCredentialType = System.ServiceModel.HttpClientCredentialType.None } },
 				MaxReceivedMessageSize = System.Int32.MaxValue,
@@ -139,8 +155,7 @@ namespace PritaNor.Blaise.Security.Tokens.ClientProxy {
 		protected static System.ServiceModel.EndpointAddress CreateEndpoint(string binding, string machineName, int port) {
 			var address = string.Format(Constants.ServiceNames.SecurityTokenServiceAddress, machineName, port);
 			
-			// A "net.tcp" scheme is paired with the plain HTTP binding from CreateBinding, because
-			// no TCP binding is created for it.
+			// A "net.tcp" scheme is paired with the TCP binding from CreateBinding.
 			if (System.StringComparer.InvariantCultureIgnoreCase.Equals(binding, "net.tcp")) {
 				address = address.Replace("http://", "net.tcp://");
 			}
