@@ -1212,7 +1212,7 @@ namespace PritaNor.Blaise.ServerManagerComponent
 
                 return this.SaveServerParkDefinition201603(new ServerParkDefinition201603(park));
             }
-            else if (this.DeployVersion >= SupportVersion.November2015)
+            else if (this.DeployVersion >= SupportVersion.December2014)
             {
                 if (park is ServerParkDefinition4)
                 {
@@ -1227,8 +1227,8 @@ namespace PritaNor.Blaise.ServerManagerComponent
                 // message, and success is Statuscode 0.
                 try
                 {
-                    this.SaveServerParkDefinition2(new ServerParkDefinition3(park));
-                    return new ServerParkOperationResult { Statuscode = 0 };
+                    var result = this.SaveServerParkDefinition2(new ServerParkDefinition3(park));
+                    return result ?? new ServerParkOperationResult { Statuscode = 0 };
                 }
                 catch
                 {
