@@ -304,7 +304,17 @@ namespace PritaNor.Blaise.Shared.App
         {
             // This expects the local database to open. Existing ServerParks are kept when the
             // database holds no parks.
-            IServerParkDefinition[] definitions = OpenServerManagerDB(false, instrumentName).ReadServerGroups2();
+            StandaloneImplementation db = OpenServerManagerDB(false, instrumentName);
+            IServerParkDefinition[] definitions;
+            try
+            {
+                definitions = db.ReadServerGroups2();
+            }
+            finally
+            {
+                // manually disconnect - to unlock the local DB
+                db.Disconnect();
+            }
             if (definitions != null && definitions.Length > 0)
             {
                 ServerParks = definitions;
@@ -641,7 +651,7 @@ namespace PritaNor.Blaise.Shared.App
             {
                 case RunMode.ThinClient:
                 case RunMode.ThickClientWithFallback:
-                    ServerParkCorrectLoadBalancer(source, ServerConfigBase.Instance.GetSurveysRootFolder());
+                    ServerParkCorrectLoadBalancer(target, ServerConfigBase.Instance.GetSurveysRootFolder());
                     mainRoles.Add("DATAENTRY");
                     mainRoles.Add("RESOURCE");
                     if (source is IHasSessionMode)
@@ -690,7 +700,7 @@ namespace PritaNor.Blaise.Shared.App
                     {
                         (target as IHasSessionMode).SessionMode = (source as IHasSessionMode).SessionMode;
                     }
-                    else
+                    else if (target is IHasSessionMode)
                     {
                         (target as IHasSessionMode).SessionMode = SessionMode.Local;
                     }
@@ -699,7 +709,7 @@ namespace PritaNor.Blaise.Shared.App
                     {
                         (target as IHasAuditTrailMode).AuditTrailMode = (source as IHasAuditTrailMode).AuditTrailMode;
                     }
-                    else
+                    else if (target is IHasAuditTrailMode)
                     {
                         (target as IHasAuditTrailMode).AuditTrailMode = AuditTrailMode.Local;
                     }
@@ -799,7 +809,7 @@ namespace PritaNor.Blaise.Shared.App
                     {
                         (target as IHasSessionMode).SessionMode = (source as IHasSessionMode).SessionMode;
                     }
-                    else
+                    else if (target is IHasSessionMode)
                     {
                         (target as IHasSessionMode).SessionMode = SessionMode.Local;
                     }
@@ -808,7 +818,7 @@ namespace PritaNor.Blaise.Shared.App
                     {
                         (target as IHasAuditTrailMode).AuditTrailMode = (source as IHasAuditTrailMode).AuditTrailMode;
                     }
-                    else
+                    else if (target is IHasAuditTrailMode)
                     {
                         (target as IHasAuditTrailMode).AuditTrailMode = AuditTrailMode.Local;
                     }
