@@ -53,8 +53,10 @@ namespace PritaNor.Blaise.Shared.App
             {
                 using (var zipSream = new GZipStream(originalFileStream, CompressionMode.Decompress))
                 {
-                    byte[] buffer = new byte[1024 * 512];
-                    int len = zipSream.Read(buffer, 0, buffer.Length);
+                    var decompressed = new MemoryStream();
+                    zipSream.CopyTo(decompressed);
+                    byte[] buffer = decompressed.ToArray();
+                    int len = buffer.Length;
                     sb = new StringBuilder(len);
                     // The first three decompressed bytes are left out of the result. For example,
                     // 10 bytes read give a 7-character string.
