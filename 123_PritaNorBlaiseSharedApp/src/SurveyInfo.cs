@@ -82,7 +82,7 @@ namespace PritaNor.Blaise.Shared.App
             get
             {
                 return !string.IsNullOrEmpty(Host)
-                    ? string.Format(ConfigurationManager.ExternalBinding + "://{0} : {1}", Host, Port == 0 ? ConfigurationManager.ExternalCommunicationPort : Port)
+                    ? string.Format(ConfigurationManager.ExternalBinding + "://{0}:{1}", Host, Port == 0 ? ConfigurationManager.ExternalCommunicationPort : Port)
                     : string.Empty;
             }
         }
