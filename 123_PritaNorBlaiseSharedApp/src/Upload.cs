@@ -742,9 +742,11 @@ namespace PritaNor.Blaise.Shared.App
                 throw new ArgumentNullException("Error while deleting existing data. DataInterface file does not exist.");
             }
 
+            BlaiseConnection connection = null;
+
             try
             {
-                BlaiseConnection connection = new BlaiseConnection(dataInterfaceFileName);
+                connection = new BlaiseConnection(dataInterfaceFileName);
 
                 BlaiseCommand command = new BlaiseCommand();
                 command.CommandText = string.Format("delete from `{0}`", connection.DataInterface.DataModel.Name);
@@ -791,6 +793,10 @@ namespace PritaNor.Blaise.Shared.App
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                if (connection != null) connection.Close();
             }
 
             return retVal;
