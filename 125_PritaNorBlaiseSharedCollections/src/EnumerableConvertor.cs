@@ -14,6 +14,8 @@ namespace PritaNor.Blaise.Shared.Collections
 
         private EnumeratorConvertor<T, IT> _enumerator;
 
+        private IEnumerable<T> _enumerable;
+
         #endregion Private Fields
 
         #region Constructors (1)
@@ -24,9 +26,8 @@ namespace PritaNor.Blaise.Shared.Collections
         /// <param name="enumerable">The original enumerable</param>
         public EnumerableConvertor(IEnumerable<T> enumerable)
         {
-            // One converting enumerator is created here and shared by every call to GetEnumerator,
-            // so two loops over this enumerable at the same time move the same position.
-            _enumerator = new EnumeratorConvertor<T, IT>(enumerable.GetEnumerator());
+            // The original enumerable is kept so that every call to GetEnumerator gets its own position.
+            _enumerable = enumerable;
         }
 
         #endregion Constructors
@@ -39,10 +40,8 @@ namespace PritaNor.Blaise.Shared.Collections
         /// <returns>The enumerator of the converted type</returns>
         public IEnumerator<IT> GetEnumerator()
         {
-            // Reset restarts the shared enumerator for each new loop; the source enumerator must
-            // support Reset or this throws on every call.
-            _enumerator.Reset();
-            return _enumerator;
+            // Each loop gets a new converting enumerator over a new source enumerator.
+            return new EnumeratorConvertor<T, IT>(_enumerable.GetEnumerator());
         }
 
         /// <summary>
@@ -51,10 +50,8 @@ namespace PritaNor.Blaise.Shared.Collections
         /// <returns>The nongeneric enumerator</returns>
         IEnumerator IEnumerable.GetEnumerator()
         {
-            // Same shared instance as the generic path, so mixing both kinds of loop still moves
-            // one position.
-            _enumerator.Reset();
-            return _enumerator;
+            // Same as the generic path: each loop gets its own enumerator.
+            return GetEnumerator();
         }
 
         #endregion Methods
