@@ -14,6 +14,8 @@ namespace PritaNor.Blaise.Shared.Collections
         #region Private Fields (1)
 
         private ExplicitEnumeratorConvertor<S, T> _enumerator;
+        private Func<S, T> _function;
+        private IEnumerable<S> _enumerable;
 
         #endregion Private Fields
 
@@ -26,8 +28,10 @@ namespace PritaNor.Blaise.Shared.Collections
         /// <param name="enumerable">The original collection</param>
         public ExplicitEnumerableConvertor(Func<S, T> function, IEnumerable<S> enumerable)
         {
-            // The source enumerator is taken once here; later GetEnumerator calls reset and return
-            // the same instance.
+            // The conversion function and source are kept so each GetEnumerator call builds its own
+            // enumerator.
+            _function = function;
+            _enumerable = enumerable;
             _enumerator = new ExplicitEnumeratorConvertor<S, T>(function, enumerable.GetEnumerator());
         }
 
@@ -41,10 +45,8 @@ namespace PritaNor.Blaise.Shared.Collections
         /// <returns>The enumerator of the converted type</returns>
         public IEnumerator<T> GetEnumerator()
         {
-            // The shared enumerator is reset for each caller, so loops over this enumerable cannot
-            // run side by side.
-            _enumerator.Reset();
-            return _enumerator;
+            // Each caller gets its own enumerator, so loops over this enumerable can run side by side.
+            return new ExplicitEnumeratorConvertor<S, T>(_function, _enumerable.GetEnumerator());
         }
 
         /// <summary>
@@ -53,8 +55,7 @@ namespace PritaNor.Blaise.Shared.Collections
         /// <returns>The nongeneric enumerator</returns>
         IEnumerator IEnumerable.GetEnumerator()
         {
-            _enumerator.Reset();
-            return _enumerator;
+            return GetEnumerator();
         }
 
         #endregion Methods
