@@ -116,10 +116,12 @@ namespace PritaNor.Blaise.Shared.Collections
             StringBuilder writer = new StringBuilder();
             // The writer targets a StringBuilder, whose content is UTF-16, so the declaration says
             // utf-16 whatever encoding is later used to store the text.
-            XmlWriter xmlWriter = XmlWriter.Create(writer);
+            XmlWriterSettings settings = new XmlWriterSettings();
+            settings.ConformanceLevel = ConformanceLevel.Fragment;
+            XmlWriter xmlWriter = XmlWriter.Create(writer, settings);
             // The root element is never written here, so the resulting document has item elements
             // at the top level.
-            xmlWriter.WriteStartDocument();
+            xmlWriter.WriteProcessingInstruction("xml", "version=\"1.0\" encoding=\"utf-16\"");
             this.WriteXml(xmlWriter);
             xmlWriter.Close();
             return writer.ToString();
@@ -137,10 +139,13 @@ namespace PritaNor.Blaise.Shared.Collections
             if (!string.IsNullOrEmpty(s))
             {
                 TextReader reader = new StringReader(s);
-                XmlTextReader xReader = new XmlTextReader(reader);
-                // No resolver is set, so external entities and DTDs referenced by the text are
-                // never fetched.
-                xReader.XmlResolver = null;
+                // Read as a fragment, because SerializeToString writes its items, or none, at the
+                // top level. No resolver is set, so external entities and DTDs referenced by the
+                // text are never fetched.
+                XmlReaderSettings settings = new XmlReaderSettings();
+                settings.ConformanceLevel = ConformanceLevel.Fragment;
+                settings.XmlResolver = null;
+                XmlReader xReader = XmlReader.Create(reader, settings);
                 retVal.ReadXml(xReader);
                 xReader.Close();
             }
@@ -161,6 +166,7 @@ namespace PritaNor.Blaise.Shared.Collections
             reader.Read();
             if (wasEmpty)
                 return; 
+            reader.MoveToContent();
             // Reading stops at the end element or the end of input, the second case covering the
             // root-less text from SerializeToString.
             while (!(reader.NodeType == XmlNodeType.EndElement || reader.NodeType == XmlNodeType.None))
