@@ -53,7 +53,7 @@ namespace PritaNor.Blaise.Shared.Collections
 			{
 				moved = _enumerator.MoveNext();
 				_skipCount--;
-			} while (moved && _skipCount > 0);
+			} while (moved && _skipCount >= 0);
 
 			return moved;
 		}
