@@ -100,9 +100,9 @@ namespace PritaNor.Blaise.Shared.Parsing
         {
             get
             {
-                // With a token, the file name comes from that token as a FileNameToken.
-                if (this._token != null)
-                    return (this._token as FileNameToken).FileName;
+                // With a FileNameToken, the file name comes from that token.
+                if (this._token is FileNameToken fileNameToken)
+                    return fileNameToken.FileName;
                 else
                     return _fileName;
             }
