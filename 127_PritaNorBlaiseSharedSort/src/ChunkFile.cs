@@ -46,6 +46,7 @@ namespace PritaNor.Blaise.Shared.Sort
         }
            	
         private T NextItem { get; set; }
+        private bool _hasNextItem;
         /// <summary>
         /// With peekOnly true the record is cached in NextItem and both positions stay put, so
         /// repeated peeks return the same record. With peekOnly false the positions move past it
@@ -58,9 +59,9 @@ namespace PritaNor.Blaise.Shared.Sort
                 return default(T);
             }
 
-            // A null check only, so for value types a default record is never taken as a cached
-            // peek and gets read again from disk.
-            if (peekOnly && NextItem != null)
+            // A flag rather than a null check, so for value types a default record is not taken
+            // as a cached peek.
+            if (peekOnly && _hasNextItem)
             {
                 //we've already peeked at this.
                 return NextItem;
@@ -86,6 +87,7 @@ namespace PritaNor.Blaise.Shared.Sort
                 T nextItem = (T)this.Serializer.Deserialize(stream);
 
                 NextItem = nextItem;
+                _hasNextItem = peekOnly;
 
                 if (!peekOnly)
                 {

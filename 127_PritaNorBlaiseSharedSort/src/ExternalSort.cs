@@ -155,10 +155,9 @@ namespace PritaNor.Blaise.Shared.Sort
                     //peek at the next items
                     T item = cf.ReadNext(true);
 
-                    // Only a null record is skipped. If T is a value type, an exhausted chunk's
-                    // default(T) can still enter the slice during the pass in which that chunk
-                    // runs out.
-                    if (item != null)
+                    // A null record, or the default(T) returned by a chunk that runs out during
+                    // this pass, is skipped.
+                    if (cf.Exhausted == false && item != null)
                     {
                         slice.Add(item, cf);
                     }
