@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using PritaNor.Blaise.Data.DAL;
 using PritaNor.Blaise.Meta.ModelInfo.DataLayer;
@@ -59,6 +60,32 @@ namespace PritaNor.Blaise.Tests.Meta.ModelInfo.DataLayer
             Assert.Equal("Yes", readOnly.CategoryInfoManager.GetItemByCode("tyesno", 1).Content);
             Assert.Null(readOnly.CategoryInfoManager.GetItemByCode("TYesNo", 2));
             Assert.Throws<DALException>(() => readOnly.CategoryInfoManager.Add(new CategoryInfo { TypeName = "TYesNo", Code = 2, Content = "No" }));
+        }
+
+        [Fact]
+        public void CategoryIsFoundByCodeAfterItsContentWasRead()
+        {
+            var model = new ManagerFactory(Path.Combine(_dir, "content.bmix"), false, false, false);
+            model.CategoryInfoManager.Add(new CategoryInfo { TypeName = "TYesNo", Code = 1, Content = "Yes" });
+
+            Assert.Equal("Yes", model.CategoryInfoManager.GetContentByCode("TYesNo", 1));
+            CategoryInfo item = model.CategoryInfoManager.GetItemByCode("TYesNo", 1);
+
+            Assert.Equal(1, item.Code);
+            Assert.Equal("TYesNo", item.TypeName);
+        }
+
+        [Fact]
+        public void AllChildrenOfAClassificationParentAreReturned()
+        {
+            var model = new ManagerFactory(Path.Combine(_dir, "classification.bmix"), false, false, false);
+            foreach (string code in new[] { "12.10", "12.B", "12.2", "12.A" })
+                model.ClassificationItemInfoManager.Add(new ClassificationItemInfo { TypeName = "TJob", ParentCode = "12", Code = code, Content = code });
+
+            var children = model.ClassificationItemInfoManager.GetChildrenByParentCode("TJob", "12");
+
+            Assert.Equal(new[] { "12.A", "12.B" }, children.Take(2).Select(c => c.Code).OrderBy(c => c));
+            Assert.Equal(new[] { "12.2", "12.10" }, children.Skip(2).Select(c => c.Code));
         }
     }
 }
