@@ -76,6 +76,47 @@ namespace PritaNor.Blaise.Tests
                 TextKeys(model).Where(key => key != "msgChildNotWellDefined").OrderBy(key => key));
         }
 
+        // Writes the model to a file as XML and reads it back.
+        private static IDataModel WriteAndRead(IDataModel model, string fileName)
+        {
+            string file = Path.Combine(Path.GetTempPath(), fileName);
+            File.WriteAllText(file, model.WriteToString(MetaFactory.CreateDocumentSettings()));
+            return (IDataModel)MetaFactory.ReadMetaEntity(file);
+        }
+
+        [Fact]
+        public void TypeWithOnlyASpecialAnswerSetName_KeepsTheNameInXml()
+        {
+            IDataModel model = CreateSurvey();
+            var type = (ITypeDefinition)model.Definitions.Add("TAnswer", DefinitionStructure.Type);
+            type.BlaiseType = MetaFactory.CreateRangeType(1, 5);
+            type.SpecialAnswerSettings.SpecialAnswerSetName = "Extra";
+
+            IDataModel read = WriteAndRead(model, "Part052_AnswerSet.bxml");
+
+            Assert.Equal("Extra", ((ITypeDefinition)read.Definitions[3]).SpecialAnswerSettings.SpecialAnswerSetName);
+        }
+
+        [Fact]
+        public void SetValueLargerThanItsCardinality_IsNotValid()
+        {
+            IDataModel model = CreateSurvey();
+            var hobbies = (IFieldDefinition)model.Definitions.Add("Hobbies", DefinitionStructure.Field);
+            IEnumerationType hobby = MetaFactory.CreateEnumerationType();
+            hobby.Categories.Add("Music");
+            hobby.Categories.Add("Sport");
+            hobby.Categories.Add("Books");
+            ISetType set = MetaFactory.CreateSetType(hobby);
+            set.Cardinality = 2;
+            hobbies.BlaiseType = set;
+            var read = (SetType)((IFieldDefinition)WriteAndRead(model, "Part052_Set.bxml").Definitions[3]).BlaiseType;
+
+            Assert.True(((SetType)set).IsValid(new[] { 1, 3 }));
+            Assert.False(((SetType)set).IsValid(new[] { 1, 2, 3 }));
+            Assert.Equal(2, read.Cardinality);
+            Assert.False(read.IsValid(new[] { 1, 2, 3 }));
+        }
+
         // The text keys of the errors of an object and all objects below it.
         private static IEnumerable<string> TextKeys(IMetaObject metaObject)
         {
