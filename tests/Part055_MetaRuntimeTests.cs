@@ -101,6 +101,34 @@ namespace PritaNor.Blaise.Tests
             Assert.Equal(id.ToString(), datamodel.InstrumentId);
         }
 
+        [Fact]
+        public void StringField_KeepsCharactersOutsideTheBasicPlane()
+        {
+            IPreparedDatamodel datamodel = PreparedDatamodelCreator.Convert(CreateSurvey());
+            var name = (IFieldDefinition)datamodel.GetObject(ObjectStructure.Field, "Name");
+            var type = (IStringType)datamodel.GetType(name.TypeName);
+            bool cutOff;
+
+            Assert.Equal("Ann \U0001F600", type.CutOffValueIfNeeded("Ann \U0001F600", true, out cutOff));
+            Assert.False(cutOff);
+        }
+
+        [Fact]
+        public void PersistentIsVisited_IsKeptWhenThePreparedModelIsWrittenAndRead()
+        {
+            M.IDataModel model = CreateSurvey();
+            M.IFieldPropertyDefinition isVisited = model.FieldProperties.Add("IsVisited");
+            var boolean = (M.INameType)M.MetaFactory.CreateBlaiseType(M.TypeStructure.Name);
+            boolean.Name = "TBoolean";
+            isVisited.BlaiseType = boolean;
+            isVisited.DataKind = M.FieldPropertyDataKind.Persistent;
+
+            var datamodel = (IPreparedDatamodel)PreparedDatamodelCreator.ReadMetaEntityFromString(PreparedDatamodelCreator.Convert(model).WriteToString());
+
+            Assert.Equal(1, datamodel.FieldProperties.Count);
+            Assert.Equal(FieldPropertyDataKind.Persistent, datamodel.FieldProperties[0].DataKind);
+        }
+
         [Theory]
         [InlineData(5)]
         [InlineData(21)]
