@@ -88,6 +88,18 @@ namespace PritaNor.Blaise.Tests
             Assert.False(new ClassificationPseudoType().IsValid("1.x"));
         }
 
+        [Fact]
+        public void GetValidationResult_EmptySetIsNotValid()
+        {
+            var set = new SetType();
+            set.MemberType.Categories.Add(new Category { Code = 1, Name = "Yes" });
+            SetValidationResult result;
+            string invalidValue;
+
+            Assert.False(set.IsValid(""));
+            Assert.False(set.GetValidationResult("", out result, out invalidValue));
+        }
+
         [Theory]
         [InlineData(false, 3, null, -99, 999)]
         [InlineData(true, 5, 2, -9.99, 99.99)]
