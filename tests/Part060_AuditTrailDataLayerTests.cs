@@ -67,5 +67,36 @@ namespace PritaNor.Blaise.Tests.AuditTrail
             Assert.Equal(new[] { session }, factory.SessionInfoManager.GetSessionIds(instrument, "7"));
             Assert.Empty(factory.EventInfoManager.GetSessionIds(instrument));
         }
+
+        [Fact]
+        public void TimeFiltersWithOrStayWithinTheirInstrument()
+        {
+            var factory = new ManagerFactory(Path.Combine(_dir, "AuditTrailData.db"));
+            Guid instrument = Guid.NewGuid(), other = Guid.NewGuid(), session = Guid.NewGuid();
+            var nine = DateTime.Today.AddHours(9);
+            factory.EventInfoManager.Add(new[]
+            {
+                new EventInfo { InstrumentId = instrument, SessionId = session, TimeStamp = nine, Content = "<A9/>" },
+                new EventInfo { InstrumentId = instrument, SessionId = session, TimeStamp = nine.AddHours(2), Content = "<A11/>" },
+                new EventInfo { InstrumentId = instrument, SessionId = session, TimeStamp = nine.AddHours(4), Content = "<A13/>" },
+                new EventInfo { InstrumentId = other, SessionId = session, TimeStamp = nine, Content = "<B9/>" }
+            });
+
+            // (from 9:00 and before 10:00) or after 12:00
+            var morningOrAfternoon = new OrCondition
+            {
+                FirstArgument = new AndCondition
+                {
+                    FirstArgument = new SimpleCondition { TimeStamp = nine, CompareOperator = CompareOperator.GreaterEqual },
+                    SecondArgument = new SimpleCondition { TimeStamp = nine.AddHours(1), CompareOperator = CompareOperator.Less }
+                },
+                SecondArgument = new SimpleCondition { TimeStamp = nine.AddHours(3), CompareOperator = CompareOperator.Greater }
+            };
+            Assert.Equal(new[] { "<A9/>", "<A13/>" }, factory.EventInfoManager.GetSessionEvents(instrument, session, morningOrAfternoon).Select(e => e.Content).OrderBy(c => c.Length).ThenBy(c => c));
+
+            factory.EventInfoManager.DeleteEvents(instrument, morningOrAfternoon);
+            Assert.Equal(new[] { "<A11/>" }, factory.EventInfoManager.GetSessionEvents(instrument, session).Select(e => e.Content));
+            Assert.Equal(new[] { "<B9/>" }, factory.EventInfoManager.GetSessionEvents(other, session).Select(e => e.Content));
+        }
     }
 }
