@@ -56,6 +56,32 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
         }
 
         [Fact]
+        public void ClearedDaybatchLeavesNoActiveEntries()
+        {
+            var daybatch = NewDaybatchFile(Guid.NewGuid());
+            daybatch.CreateFile(Today, false);
+            daybatch.AddDaybatchRecord(new DaybatchFileEntry { PrimaryKey = "17", StatusCode = EntryStatusCode.HardAppoint, FutureStatusCode = EntryStatusCode.HardAppoint });
+            Assert.Equal("17", daybatch.GetActiveEntries().Single().PrimaryKey);
+
+            Assert.True(daybatch.ClearInstrumentData(true, false, false, false));
+            Assert.Empty(daybatch.GetActiveEntries());
+        }
+
+        [Fact]
+        public void ChangedTreatmentOfAnExistingSpecificationIsSent()
+        {
+            var instrumentId = Guid.NewGuid();
+            var specification = new Spec.CatiSpecification();
+            specification.SurveyTreatments.Add(new Spec.SurveyTreatment(Spec.Enums.Treatment.Questionnaire) { InstrumentId = instrumentId });
+            var comparer = new SpecificationComparer();
+
+            var same = new List<Spec.SurveyTreatment> { new Spec.SurveyTreatment(Spec.Enums.Treatment.Questionnaire) { InstrumentId = instrumentId } };
+            Assert.Null(comparer.GetSetSurveyTreatments((Spec.ICatiSpecification)specification, same));
+            var changed = new List<Spec.SurveyTreatment> { new Spec.SurveyTreatment(Spec.Enums.Treatment.Appointment) { InstrumentId = instrumentId } };
+            Assert.Equal("Appointment", comparer.GetSetSurveyTreatments((Spec.ICatiSpecification)specification, changed).Single().Treatment);
+        }
+
+        [Fact]
         public void SpecificationFromTheContractIsStoredAsXmlAndSentBack()
         {
             CatiMappingConfig.Config();
