@@ -28,6 +28,12 @@ namespace PritaNor.Blaise.Runtime.Classification.ClientProxy.Async
 
         private SendOrPostCallback onClassificationCallCompletedDelegate;
 
+        private BeginCallDelegate onBeginAncestorCallDelegate;
+
+        private EndCallDelegate onEndAncestorCallDelegate;
+
+        private SendOrPostCallback onAncestorCallCompletedDelegate;
+
         public event EventHandler<GetClassificationItemsCompletedEventArgs> GetChildItemsCompleted;
         public event EventHandler<GetClassificationItemsCompletedEventArgs> GetAncestorItemsCompleted;
 
@@ -246,19 +252,19 @@ namespace PritaNor.Blaise.Runtime.Classification.ClientProxy.Async
             string fileName, object userState,
             EventHandler<GetClassificationItemsCompletedEventArgs> eventHandler)
         {
-            if (onBeginClassificationCallDelegate == null)
+            if (onBeginAncestorCallDelegate == null)
             {
-                onBeginClassificationCallDelegate = OnBeginGetAncestorItems;
+                onBeginAncestorCallDelegate = OnBeginGetAncestorItems;
             }
 
-            if (onEndClassificationCallDelegate == null)
+            if (onEndAncestorCallDelegate == null)
             {
-                onEndClassificationCallDelegate = OnEndGetAncestorItems;
+                onEndAncestorCallDelegate = OnEndGetAncestorItems;
             }
 
-            if (onClassificationCallCompletedDelegate == null)
+            if (onAncestorCallCompletedDelegate == null)
             {
-                onClassificationCallCompletedDelegate = OnGetAncestorItemsCompleted;
+                onAncestorCallCompletedDelegate = OnGetAncestorItemsCompleted;
             }
 
             if (eventHandler != null)
@@ -269,7 +275,7 @@ namespace PritaNor.Blaise.Runtime.Classification.ClientProxy.Async
                 GetAncestorItemsCompleted += once;
             }
 
-            Execute(onBeginClassificationCallDelegate
+            Execute(onBeginAncestorCallDelegate
                 , new object[]
                 {
                     classificationState,
@@ -277,8 +283,8 @@ namespace PritaNor.Blaise.Runtime.Classification.ClientProxy.Async
                     code,
                     fileName
                 }
-                , onEndClassificationCallDelegate
-                , onClassificationCallCompletedDelegate
+                , onEndAncestorCallDelegate
+                , onAncestorCallCompletedDelegate
                 , userState);
         }
 
