@@ -304,9 +304,9 @@ namespace PritaNor.Blaise.Data.Provider {
                             {                                
                                 if (realType.Decimals.Value > 0)
                                 {
-                                    // The second part is the number of decimal places, not digits
-                                    // of the value; 3.5 with 2 decimals gives "3.5.2".
-                                    return string.Format("{0}.{1}", realValue.Value, realType.Decimals.Value);
+                                    // The value is written with the type's number of decimal
+                                    // places; 3.5 with 2 decimals gives "3.50".
+                                    return realValue.Value.ToString("F" + realType.Decimals.Value);
                                 }
                             }
                             return (Convert.ToString(realValue.Value));                            
@@ -370,7 +370,7 @@ namespace PritaNor.Blaise.Data.Provider {
                             {
                                 if (realType.Decimals.Value > 0)
                                 {
-                                    return string.Format("{0}.{1}", realValue.Value, realType.Decimals.Value);
+                                    return realValue.Value.ToString("F" + realType.Decimals.Value);
                                 }
                             }
                             return (Convert.ToString(realValue.Value));                            
