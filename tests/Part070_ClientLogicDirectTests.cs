@@ -66,6 +66,19 @@ namespace PritaNor.Blaise.Tests.Runtime
             Assert.Null(completed.Error);
             Assert.Equal(new byte[] { 137, 80, 78, 71 }, completed.MediaDictionary["Logo"].Data);
         }
+
+        [Fact]
+        public void ResourceLogicHandsOnTheMimeTypeOfEachMedium()
+        {
+            Guid id = Part007_ResourceServiceTests.DeployInstrument(_dir);
+            var logic = new ResourceLogicDirect(null, false);
+            GetMediaResponseCompletedEventArgs completed = null;
+            logic.MediaResponseCompleted += (sender, e) => completed = e;
+
+            logic.GetMediaAsync(new MediaRequest { InstrumentId = id, LanguageId = "NLD", ResourceSetName = "", MediaItems = new[] { new MediaItem { Id = "Logo", MediumType = MediumType.Image } } }, "state");
+
+            Assert.Equal("image/png", completed.MediaDictionary["Logo"].MimeType);
+        }
     
 
         // The sample survey (samples/Sample.bpkg) installed as the app installs a package, in a park
