@@ -41,6 +41,25 @@ namespace PritaNor.Blaise.Tests
             Assert.Equal(new[] { "Census" }, fresh.GetAllInstrumentNames());
         }
 
+        // A configuration read by name is read again after a change, and the server park's list
+        // comes from the database, once for each configuration.
+        [Fact]
+        public void ConfigurationsReadByNameAndByServerParkFollowTheDatabase()
+        {
+            Directory.CreateDirectory(new ConfigurationFileReader(typeof(ConfigurationLogic).Assembly).GetAppSettingsValue("DeployFolder"));
+            ConfigurationLogic.ConfigurationDataFileName = null;
+            var logic = new ConfigurationLogic();
+            logic.SetInstrumentConfiguration(Survey("Housing", "id-housing"));
+            Assert.Equal("Active", logic.GetInstrumentConfigurationByName("Housing").Status);
+
+            logic.DeactivateInstrument("id-housing");
+
+            Assert.Equal("Inactive", logic.GetInstrumentConfigurationByName("Housing").Status);
+            Assert.Single(logic.GetServerParkInstruments("Park"), i => i.InstrumentName == "Housing");
+            logic.DeleteInstrumentConfiguration("id-housing");
+            Assert.Null(logic.GetInstrumentConfigurationByName("Housing"));
+        }
+
         [Fact]
         public void RefusesAConfigurationWithoutItsFiles()
         {
