@@ -30,6 +30,7 @@ namespace PritaNor.Blaise.Tests.Runtime
         [Theory]
         [InlineData(2014, 8, DataServerVersion.Unknown)]
         [InlineData(2014, 9, DataServerVersion.September2014)]
+        [InlineData(2015, 6, DataServerVersion.September2014)]
         [InlineData(2016, 5, DataServerVersion.November2015)]
         [InlineData(2017, 1, DataServerVersion.June20126)]
         public void GetServerVersion_MapsTheServerDate(int year, int month, DataServerVersion expected)
