@@ -33,5 +33,20 @@ namespace PritaNor.Blaise.Tests.DataContract
             Assert.Equal(SessionMode.ShortData, got.State.SessionMode);
             Assert.Equal("Ann", ((StringAnswerValue)got.InterviewData.Fields.FieldData.Single().Answer).AnswerValue.Value);
         }
+
+        [Fact]
+        public void SetDialedNumberAction201606_SentAsVoidResponseAction_KeepsTheDial()
+        {
+            VoidResponseAction201606 sent = new SetDialedNumberAction201606
+            {
+                State = new InterviewState { InstrumentId = Guid.NewGuid() },
+                CallNumber = 2, DialNumber = 3, InstrumentId = "Survey1", PrimaryKeyValue = "17", DialedNumber = "5551"
+            };
+
+            var got = (SetDialedNumberAction201606)ContractWire.RoundTrip(sent, out _);
+
+            Assert.Equal(sent.State.InstrumentId, got.State.InstrumentId);
+            Assert.Equal(new object[] { 2, 3, "Survey1", "17", "5551" }, new object[] { got.CallNumber, got.DialNumber, got.InstrumentId, got.PrimaryKeyValue, got.DialedNumber });
+        }
     }
 }
