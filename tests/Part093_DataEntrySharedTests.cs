@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 using PritaNor.Blaise.Layout.Types;
+using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Resource;
 using PritaNor.Blaise.Runtime.DataEntry.Shared;
@@ -33,6 +35,17 @@ namespace PritaNor.Blaise.Tests.Runtime.DataEntry.Shared
             media.Add("flag.png", new ImageMedium());
 
             var missing = media.DetermineMissingItems(Page(), null);
+
+            Assert.Equal("Logo.png", Assert.Single(missing).Id);
+        }
+
+        [Fact]
+        public void MediaOfAPage_WithATextWhoseRunCarriesSimpleText()
+        {
+            var text = new RichText201606 { TextElements = new List<RichTextElement201606> { new Paragraph201606 { Runs = new List<Run201606> { new Run201606 { SimpleText = "Welcome" } } } } };
+            var page = new Grid201606 { Children = new BaseControl201606[] { new TextControl201606 { Text = text }, new ImageControl201606 { Source = "Logo.png" } } };
+
+            var missing = new MediaElementDictionary().DetermineMissingItems(page, null);
 
             Assert.Equal("Logo.png", Assert.Single(missing).Id);
         }
