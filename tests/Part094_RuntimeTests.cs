@@ -162,5 +162,22 @@ public class CalculatorClient : ClientBase<ICalculator>, ICalculator
                 Assert.Equal(PritaNor.Blaise.Runtime.Cati.ClientProxy.CatiServerVersion.Direct, version);
             }
         }
+
+        // The choice is cached per park: a second call gets the in-process service and its version too.
+        [Fact]
+        public void DataProxyOfAParkOnThisMachineIsTheInProcessServiceOnEveryCall()
+        {
+            using (ServerParkHosting.Open("LocalDataPark", TestPorts.Free(), "DATA"))
+            {
+                bool useFallBack;
+                PritaNor.Blaise.Runtime.Data.ClientProxy.DataServerVersion first, second;
+                PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.ProxyManager.CreateDataProxy("LocalDataPark", false, out useFallBack, out first);
+                var proxy = PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.ProxyManager.CreateDataProxy("LocalDataPark", false, out useFallBack, out second);
+
+                Assert.IsType<PritaNor.Blaise.Runtime.Data.ServiceContract.DataService>(proxy);
+                Assert.Equal(PritaNor.Blaise.Runtime.Data.ClientProxy.DataServerVersion.Direct, first);
+                Assert.Equal(PritaNor.Blaise.Runtime.Data.ClientProxy.DataServerVersion.Direct, second);
+            }
+        }
     }
 }
