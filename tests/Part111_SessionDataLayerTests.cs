@@ -40,6 +40,20 @@ namespace PritaNor.Blaise.Tests.Session
         }
 
         [Fact]
+        public void ASessionKeepsItsOwnKeyAndAFailedBatchIsReported()
+        {
+            var manager = new ManagerFactory(Path.Combine(_dir, "RuntimeSessionData2.db")).SessionInfoManager;
+            var first = Session("1001", DateTime.Today);
+            manager.Add(new[] { first });
+
+            Assert.Null(manager.UpdateByKeyValue("Census", first.Id, "1001"));
+            Assert.Equal(first.Id, manager.GetById(first.Id).Id);
+
+            Assert.ThrowsAny<Exception>(() => manager.Add(new[] { Session("1002", DateTime.Today), Session("1001", DateTime.Today) }));
+            Assert.Equal(new[] { "1001" }, manager.GetAll("Census").Select(s => s.PrimaryKeyValue));
+        }
+
+        [Fact]
         public void ReopenedFileWithoutUniqueIndexKeepsTheNewestSessionOfAKey()
         {
             string file = Path.Combine(_dir, "RuntimeSessionData2.db");
