@@ -66,6 +66,23 @@ namespace PritaNor.Blaise.Tests.Security
         }
 
         [Fact]
+        public void UpdatingWithAPlainUserKeepsTheStoredRoleAndLoginTime()
+        {
+            var logic = NewLogic();
+            long roleId = logic.CreateRole(new Role { Name = "Supervisor", Permissions = new ActionPermission[0] });
+            logic.CreateUser(new User201606 { Name = "Ann", Password = "pw", RoleId = roleId });
+            logic.ReportUserLogin("Ann");
+            DateTime? lastLogin = logic.GetUser201606("Ann").LastLogin;
+
+            logic.UpdateUser(new User { Name = "Ann", Description = "Night shift", Roles = new[] { "Interviewer" } });
+
+            User201606 ann = logic.GetUser201606("Ann");
+            Assert.Equal("Night shift", ann.Description);
+            Assert.Equal(roleId, ann.RoleId);
+            Assert.Equal(lastLogin, ann.LastLogin);
+        }
+
+        [Fact]
         public void ParkClaimsAreTheUsersParksAllParksForTheMasterAndNoneForTheInternalUser()
         {
             var logic = NewLogic();
