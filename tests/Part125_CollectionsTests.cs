@@ -29,6 +29,19 @@ namespace PritaNor.Blaise.Tests
         }
 
         [Fact]
+        public void DictionaryOfSeveralOrNoEntriesRoundTripsThroughAString()
+        {
+            var counts = new SerializableDictionary<string, int>();
+            Assert.Empty(SerializableDictionary<string, int>.DeserializeFromString(counts.SerializeToString()));
+            counts.Add("a", 1);
+            counts.Add("b", 2);
+
+            var copy = SerializableDictionary<string, int>.DeserializeFromString(counts.SerializeToString());
+            Assert.Equal(new[] { "a", "b" }, copy.Keys);
+            Assert.Equal(2, copy["b"]);
+        }
+
+        [Fact]
         public void StringsWriteTheirOwnElementAndReadItBack()
         {
             var names = new StringCollection();
