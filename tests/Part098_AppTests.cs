@@ -152,6 +152,19 @@ namespace PritaNor.Blaise.Tests.Runtime.DepAndroid2
             Assert.Equal(0, AdminLogic.GetLocalDataCount(_survey));
         }
 
+        // After a delete the grid and its table must still match, so the next row tapped is the one acted on.
+        [Fact]
+        public void Browse_DeleteOneCaseThenAnother_DeletesBoth()
+        {
+            StoreCase("'Ann'", "33");
+            StoreCase("'Bob'", "44");
+            Start();
+            Do("tap Sample", "tap Browse instrument", "tap Ann", "tap Delete", "tap Yes");
+
+            Assert.DoesNotContain("row: ", Do("tap Bob", "tap Delete", "tap Yes", "show"));
+            Assert.Equal(0, AdminLogic.GetLocalDataCount(_survey));
+        }
+
         // Back from the interview restarts the browser, which loads its grid again.
         [Fact]
         public void Browse_AfterEdit_TheGridShowsTheNewAnswer()
@@ -219,6 +232,17 @@ namespace PritaNor.Blaise.Tests.Runtime.DepAndroid2
             Assert.Contains("No configuration found for Nope", unknown);
 
             Assert.Contains("What is your name?", Do("tap OK", "open com.blaise.dataentry://StartSurvey?InstrumentName=Sample&InstrumentId=" + _survey.Id + parameters, "show"));
+        }
+
+        // A local run without an instrument name keeps the park's own server manager database and starts the survey.
+        [Theory]
+        [InlineData("")]
+        [InlineData("&InstrumentName=")]
+        public void StartSurveyIntent_ALocalRunWithoutInstrumentName_StartsTheSurvey(string name)
+        {
+            Start();
+
+            Assert.Contains("What is your name?", Do("open com.blaise.dataentry://StartSurvey?InstrumentId=" + _survey.Id + name + "&ServerPark=LocalDevelopment&RunMode=LocalRuntime&Language=ENG&LayoutSet=Interviewing", "show"));
         }
 
         [Fact]
