@@ -212,10 +212,10 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.DataLayer
                 case ConditionKind.Or:
                     
                     var binOperator = filter as BinaryLogicalCondition;
-                    // This call drops the incoming add and parentheses flags, so the nested pair
-                    // is always joined by its own operator.
-                    AddFilter(where, binOperator.FirstArgument, filter.Kind == ConditionKind.And, filter.Kind == ConditionKind.Or);
-                    AddFilter(where, binOperator.SecondArgument, filter.Kind == ConditionKind.And, false, filter.Kind == ConditionKind.Or);
+                    // The first argument keeps the incoming join and left parenthesis, the second
+                    // keeps the incoming right parenthesis; inside, the pair is joined by its own operator.
+                    AddFilter(where, binOperator.FirstArgument, add, lPar || filter.Kind == ConditionKind.Or);
+                    AddFilter(where, binOperator.SecondArgument, filter.Kind == ConditionKind.And, false, rPar || filter.Kind == ConditionKind.Or);
                     return;
                 case ConditionKind.Not:
                     var notCondition = filter as NotCondition;
@@ -342,8 +342,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.DataLayer
 
         /// <summary>
         /// Guid.Empty for either id removes that restriction, so all-empty plus a null filter
-        /// deletes every event. Errors are rolled back and not rethrown, so a failed delete is
-        /// silent to callers.
+        /// deletes every event. Errors are rolled back and rethrown to the caller.
         /// </summary>
         private void Delete(Guid instrumentID, Guid sessionID, Condition filter)
         {
@@ -365,6 +364,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.DataLayer
             catch
             {
                 Connection.RollbackTransaction();
+                throw;
             }
         }
 
