@@ -11,8 +11,8 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     using System.Diagnostics.CodeAnalysis;
     using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
     using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
-    using HorizontalTransform = PritaNor.Blaise.Runtime.DataContract.Layout.Types.HorizontalAlignment;
-    using VerticalTransform = PritaNor.Blaise.Runtime.DataContract.Layout.Types.VerticalAlignment;
+    using HorizontalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.HorizontalAlignment;
+    using VerticalAlignment = PritaNor.Blaise.Runtime.DataContract.Layout.Types.VerticalAlignment;
 
     // The data contract namespace is part of every serialized element name, so changing it stops
     // existing format-version data from loading into this class. BaseControl7 and BaseControl8 use
@@ -140,13 +140,13 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
         // This always reports the alignment as defined, because the member is never checked for
         // null. When the member is absent from the data, the caller receives the enum's default
         // value.
-        public bool HorizontalAlignmentDefined(out HorizontalTransform aligment)
+        public bool HorizontalAlignmentDefined(out HorizontalAlignment aligment)
         {
             aligment = HorizontalAlignment;
             return true;
         }
 
-        public bool VerticalAlignmentDefined(out VerticalTransform aligment)
+        public bool VerticalAlignmentDefined(out VerticalAlignment aligment)
         {
             aligment = VerticalAlignment;
             return true;
@@ -320,13 +320,13 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 
         // This always returns true, so callers receive the stored alignment even when the data
         // never set it.
-        public bool HorizontalAlignmentDefined(out HorizontalTransform aligment)
+        public bool HorizontalAlignmentDefined(out HorizontalAlignment aligment)
         {
             aligment = HorizontalAlignment;
             return true;
         }
 
-        public bool VerticalAlignmentDefined(out VerticalTransform aligment)
+        public bool VerticalAlignmentDefined(out VerticalAlignment aligment)
         {
             aligment = VerticalAlignment;
             return true;
@@ -512,13 +512,13 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 
         // This always returns true, so callers receive the stored alignment even when the data
         // never set it.
-        public bool HorizontalAlignmentDefined(out HorizontalTransform aligment)
+        public bool HorizontalAlignmentDefined(out HorizontalAlignment aligment)
         {
             aligment = HorizontalAlignment;
             return true;
         }
 
-        public bool VerticalAlignmentDefined(out VerticalTransform aligment)
+        public bool VerticalAlignmentDefined(out VerticalAlignment aligment)
         {
             aligment = VerticalAlignment;
             return true;
