@@ -1,6 +1,5 @@
 namespace PritaNor.Blaise.Runtime.DataContract.Common.EventHandling
 {
-    using TextMarkup = global::PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
     using Layout = global::PritaNor.Blaise.Runtime.DataContract.Layout.Types;
     using Expressions = global::PritaNor.Blaise.Runtime.DataContract.Common.Expressions;
     
