@@ -180,7 +180,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.ColumnInfo
         TimeCreated,
 
         /// <summary>
-        /// A field of the datamodel: the kind the data provider (030's ColumnTypeEnum) gives a
+        /// A field of the datamodel: the kind the data provider (Data.Shared's ColumnTypeEnum) gives a
         /// query's field columns, converted here by name.
         /// </summary>
         [EnumMember]

@@ -223,10 +223,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.EventHandling
         [EnumMember]
         DialNumber,
 
-        // The names 092 uses
+        // The names Runtime.DataConversion uses
         AssignFieldValue = AssignField, AssignFieldPropertyValue = AssignFieldProperty, ConditionalAction = Conditional,
 
-        // Special actions 094's multi-page action looks for (no converter yields them yet)
+        // Special actions DoMultiPageAction looks for (no converter yields them yet)
         BackToStart = DialNumber + 1, EnterUrlRespondent, EnterUrlInterviewer, ExitMainSurvey
     }
 }

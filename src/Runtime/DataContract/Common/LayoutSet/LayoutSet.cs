@@ -16,7 +16,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.LayoutSet
 
         Continuous = Auto,
         Absolute = Fixed,
-        // the logical size 099 carries over from a layout set's scale info, and no resizing otherwise
+        // the logical size InstrumentPageDefinitionLogic carries over from a layout set's scale info, and no resizing otherwise
         [EnumMember] LogicalSize = 2,
         [EnumMember] None = 3
     }

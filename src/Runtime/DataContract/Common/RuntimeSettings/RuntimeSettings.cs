@@ -14,7 +14,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.RuntimeSettings
 
         NoPageRefresh = Editable,
 
-        // The data-entry settings' modes (033), which 099 converts by name.
+        // The data-entry settings' modes (Instrument.Settings), which Runtime.InstrumentDefinition.BusinessLogic converts by name.
         [EnumMember] QuestionChange = 2,
         [EnumMember] PageSwitch
     }

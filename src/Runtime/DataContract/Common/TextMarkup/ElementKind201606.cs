@@ -64,9 +64,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup
         [EnumMember] VideoControl,
         BreakElement,
 
-        // The names 041 uses for the kinds above
+        // The names Layout.Measurement uses for the kinds above
         TextElement = Text, ImageElement = Image, AudioElement = AudioControl, VideoElement = VideoControl,
-        // The name 036 uses
+        // The name Layout.ControlsAndroid uses
         LineBreak = BreakElement
     }
 }

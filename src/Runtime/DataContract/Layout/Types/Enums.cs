@@ -32,9 +32,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Image,
 
-        // The names 092 uses
+        // The names Runtime.DataConversion uses
         SolidColorBrush = SolidColor, LinearGradientBrush = LinearGradient, ImageBrush = Image,
-        // The name 036 uses
+        // The name Layout.ControlsAndroid uses
         Solid = SolidColor
     }
 
@@ -65,9 +65,9 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         TextBoxes,
         TextInput = TextBox, Timepicker = TimePicker, ThreeParts = TextBoxes, Measure = DropDownLists,
-        // The names 036 uses: the time only from the picker, the time from lists
+        // The names Layout.ControlsAndroid uses: the time only from the picker, the time from lists
         Value = TimePicker, Angular = DropDownLists,
-        // The names 057 gives the four appearances, each shown as a time text box
+        // The names Runtime.AndroidConversion gives the four appearances, each shown as a time text box
         Short = TextBox, Medium = TextBoxes, Long = DropDownLists, Iso8601 = TimePicker
     }
 
@@ -86,11 +86,11 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         DropDownLists,
         DefaultValueText = TextBox, DatePickerIcon = DatePicker, Watermark = TextBoxes, DatePickerIconWatermark = DropDownLists,
-        // The names 092 converts the layout's appearances to
+        // The names Runtime.DataConversion converts the layout's appearances to
         Standard = TextBoxes, Calendar = DatePicker, MonthNameDropdown = DropDownLists, MonthNumberDropdown = DropDownLists,
-        // The names 036 uses: typed only, the date only from the picker
+        // The names Layout.ControlsAndroid uses: typed only, the date only from the picker
         Text = TextBox, DropDown = DatePicker,
-        // The names 057 gives the four appearances, each shown as a date text box
+        // The names Runtime.AndroidConversion gives the four appearances, each shown as a date text box
         Short = TextBox, Medium = TextBoxes, Long = DropDownLists, Iso8601 = DatePicker
     }
 
@@ -110,11 +110,11 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         [EnumMember]
         Star,
 
-        // The names 041 uses for the units above
+        // The names Layout.Measurement uses for the units above
         Pixels = Pixel, Absolute = Pixel, AbsoluteStar = Pixel,
-        // The name 036 uses
+        // The name Layout.ControlsAndroid uses
         Relative = Star,
-        // The names 057 uses
+        // The names Runtime.AndroidConversion uses
         Remainder = Star, Automatic = Auto
     }
 
@@ -205,7 +205,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Layout.Types
         Bottom,
         [EnumMember]
         Stretch,
-        // A text alignment the control leaves to its style (035's text controls start with it)
+        // A text alignment the control leaves to its style (the Layout.Controls text controls start with it)
         [EnumMember]
         NotSet,
     }

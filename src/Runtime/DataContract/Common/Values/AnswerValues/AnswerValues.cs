@@ -18,7 +18,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues
         Valid = Normal, Answered = Normal, Available = Normal, Filled = Normal,
         SpecialValue = SpecialAnswer,
 
-        // The names of Data.DataValues.AnswerStatus, which 106 maps onto these by name
+        // The names of Data.DataValues.AnswerStatus, which Runtime.Rules.BusinessLogic.DoAction maps onto these by name
         Response = Normal, Special = SpecialAnswer
     }
 
