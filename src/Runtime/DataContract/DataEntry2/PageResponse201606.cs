@@ -1,7 +1,7 @@
 using System.Runtime.Serialization;
 
 using DataEntry_ActionResult_2 = PritaNor.Blaise.Runtime.DataContract.Common.ActionResult.ActionResult2;
-using DataEntry_InstrumentSettings_3 = PritaNor.Blaise.Runtime.DataContract.Common.Instrument.InstrumentSettings201606;
+using DataEntry_InstrumentSettings_201606 = PritaNor.Blaise.Runtime.DataContract.Common.Instrument.InstrumentSettings201606;
 
 using PritaNor.Blaise.Runtime.DataContract.Common;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
@@ -12,10 +12,6 @@ using PritaNor.Blaise.Runtime.DataContract.DataEntry.Fields;
 
 namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2
 {
-	/// <summary>
-	/// In this version the alias DataEntry_InstrumentSettings_3 points at InstrumentSettings201606,
-	/// not InstrumentSettings3. The name does not match the type.
-	/// </summary>
 	[DataContract(Namespace = Constants.RuntimeNamespace201606)]
 	public class PageResponse201606 : IPageResponse, PritaNor.Blaise.Runtime.DataContract.DataEntry.IInterviewResponse, IHasParallels2, IHasKeyValue, IHasInstrumentSettings201606, IHasGetInstrumentSettings, IHasNavigationInfo, IHasInstrumentURL
 	{
@@ -41,7 +37,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2
 	    public ParallelInfo2[] Parallels { get; set; }
 
 		[DataMember]
-		public DataEntry_InstrumentSettings_3 InstrumentSettings { get; set; }
+		public DataEntry_InstrumentSettings_201606 InstrumentSettings { get; set; }
 
 		[DataMember]
 		public string KeyValue { get; set; }
