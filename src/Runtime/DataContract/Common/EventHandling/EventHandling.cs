@@ -7,7 +7,7 @@ using PritaNor.Blaise.Runtime.DataContract.Common.Expressions;
 namespace PritaNor.Blaise.Runtime.DataContract.Common.EventHandling
 {
     /// <summary>
-    /// Use Layout.Actions.ActionsEventArgs instead (in Layout/Actions/EventArgs.cs)
+    /// Use Layout.Actions.ActionsEventArgs instead (in Layout/Actions/ActionsEventArgs.cs)
     /// </summary>
     [Obsolete("use Layout.Actions.ActionsEventArgs instead")]
 	public class EventHandlerEventArgs : EventArgs
