@@ -1,4 +1,4 @@
-// Stands in for Android's part in running the app (part 098): as Android does from the manifest, it creates the
+// Stands in for Android's part in running the app (Runtime.DepAndroid2): as Android does from the manifest, it creates the
 // app's Application class (the one marked [Application]) and its main launcher activity ([Activity(MainLauncher = true)]),
 // runs their lifecycle through the Android stand-in, then delivers what a person does, one command a line (from the
 // arguments, else from standard input):

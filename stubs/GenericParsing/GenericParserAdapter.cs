@@ -1,5 +1,5 @@
 // Stand-in for GenericParsing's GenericParserAdapter (not served by any registry), in the form the
-// text file accessor (029) uses it: it reads a delimited or fixed-width text data file into a
+// text file accessor (Data.Provider) uses it: it reads a delimited or fixed-width text data file into a
 // DataTable with the FormID (the record's line number) and one column per data field of the
 // record, pages through it (StartIndex, Limit), counts and searches records. Only the members
 // the accessor calls.

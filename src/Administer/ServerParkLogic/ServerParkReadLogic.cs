@@ -37,8 +37,8 @@ namespace PritaNor.Blaise.Administer.ServerParkLogic
             var config = CreateConfigurationFileReader();
             var deployFolder = config.GetAppSettingsValue("DeployFolder");
             string databaseName = config.GetAppSettingsValue("ServerManagerDatabase");
-            // The database lies in the Settings folder of DeployFolder, where 012 and the server
-            // manager (122) keep it: DeployFolder "C:\d" and ServerManagerDatabase "park.db" give
+            // The database lies in the Settings folder of DeployFolder, where the deploy logic and
+            // the server manager keep it: DeployFolder "C:\d" and ServerManagerDatabase "park.db" give
             // "C:\d\Settings\park.db".
             return Path.Combine(deployFolder, "Settings", databaseName);
         }

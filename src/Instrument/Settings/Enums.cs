@@ -16,7 +16,7 @@ namespace PritaNor.Blaise.Instrument.Settings
         MultiUser, 
         SingleUser, 
 
-        // The modes the route engine (104) runs a session in; 106 converts the state's
+        // The modes the route engine (Runtime.RouteEngineFacade) runs a session in; Rules' DoAction converts the state's
         // SessionMode to and from these by name
         Client,
         Session,
@@ -34,7 +34,7 @@ namespace PritaNor.Blaise.Instrument.Settings
         FreeInterviewing, 
         StrictInterviewing, 
 
-        // The behaviours the data record (025) is created with: web interviewing, a record opened
+        // The behaviours the data record (Data.DataStructure) is created with: web interviewing, a record opened
         // for editing first, and a record a check command runs on
         Cawi,
         AllowEditFirstMode,
@@ -92,7 +92,7 @@ namespace PritaNor.Blaise.Instrument.Settings
     {
         FirstField, 
         LastField, 
-        // back to the main parallel with the data it had (094 DoPageResponseAction)
+        // back to the main parallel with the data it had (DoPageResponseAction)
         KeepOldData, 
     }
 

@@ -42,7 +42,7 @@ namespace PritaNor.Blaise.Shared.App
 		DownloadCases,
 		ResetContent,
 		None,
-		// Set by the app (098) when the person leaves it from an interview
+		// Set by the app (SurveyActivity) when the person leaves it from an interview
 		ExitApplication
 	}
 
@@ -52,7 +52,7 @@ namespace PritaNor.Blaise.Shared.App
 		Short,
 		Long,
 		Progress,
-		// The kinds the app's install task (098) reports its own steps with
+		// The kinds the app's install task (InstallSurveyTask) reports its own steps with
 		Success,
 		Error,
 		Information,

@@ -5,7 +5,7 @@ namespace PritaNor.Blaise.Shared.ServiceModelEx {
 	using System.ServiceModel;
 	
 	/// <summary>
-	/// The client channels (121, 013, 075, 110) call an operation by name with Invoke, a protected method of Mono's
+	/// The client channels (Security.Tokens, Administer.Deploy, Runtime.Data and Runtime.Session proxies) call an operation by name with Invoke, a protected method of Mono's
 	/// ChannelBase; the .NET Framework reference assemblies show only BeginInvoke and EndInvoke.
 	/// ChannelBase is a protected class, so this extends the IClientChannel it implements. It
 	/// reaches whichever method the runtime has and hands on the call's own exception, so a fault

@@ -29,7 +29,7 @@ namespace PritaNor.Blaise.Shared.Util
 
         /// <summary>
         /// The "Settings" folder below DeployFolder, which holds the databases of this machine, as a
-        /// full path (122 combines it with the database names, which start with it); null when
+        /// full path (ServerManagerComponent combines it with the database names, which start with it); null when
         /// DeployFolder is not set.
         /// </summary>
         public string GetAppRootFolder()

@@ -1,6 +1,6 @@
 // Stand-in for the deploy service of the server park (a host this project does not hold): the operations that
-// 122, 123, 008 and 016 call hand on to 012's ServerParkDefinitionLogic and DeployLogic over this park's store
-// (014); the version is the one of the contract it serves. Operations no caller in the project uses are not
+// ServerManagerComponent, Shared.App, ServerParkLogic and NotifyLogic call hand on to ServerParkDefinitionLogic and DeployLogic over this park's store
+// (Deploy.DataLayer); the version is the one of the contract it serves. Operations no caller in the project uses are not
 // supported.
 using System;
 using System.Linq;

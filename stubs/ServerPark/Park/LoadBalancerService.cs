@@ -1,6 +1,6 @@
 // Stand-in for the load balancer of the server park (a host this project does not hold): it lists this park's
-// endpoints, one for each role of each server of the park's definition (read with 012's
-// ServerParkDefinitionLogic), and its surveys (012's DeployLogic). It answers with the version of the contract it
+// endpoints, one for each role of each server of the park's definition (read with
+// ServerParkDefinitionLogic), and its surveys (DeployLogic). It answers with the version of the contract it
 // serves.
 using System.Collections.Generic;
 using System.Linq;

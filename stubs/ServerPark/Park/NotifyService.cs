@@ -1,6 +1,6 @@
 // Stand-in for the notify service of the park's ADMIN server (part of the park's hosts, not of this project):
-// each notification hands on to 016's NotifyLogic, which installs, removes, activates or deactivates the
-// instrument on this server. A deployed package is taken from the park's store (014, through 012's DeployLogic),
+// each notification hands on to NotifyLogic, which installs, removes, activates or deactivates the
+// instrument on this server. A deployed package is taken from the park's store (Deploy.DataLayer, through DeployLogic),
 // as this server is the park's master.
 using System.IO;
 using System.ServiceModel;

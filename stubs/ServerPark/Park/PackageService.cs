@@ -1,5 +1,5 @@
 // Stand-in for the REST package service of the server park (a host this project does not hold): it hands out
-// the package of a survey deployed to this park, as 012's DeployLogic keeps it, and lists the packages it holds.
+// the package of a survey deployed to this park, as DeployLogic keeps it, and lists the packages it holds.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,9 +1,9 @@
-// Stand-in for the server park that the app (098 over 122/123) and the project's client proxies reach: the
-// park's hosts are not part of this project, the logic behind them is. At start it defines its park with 012's
-// ServerParkDefinitionLogic (this machine's roles, each on the port and binding 012 gives it), opens Mono's WCF
+// Stand-in for the server park that the app (MainActivity over ServerManagerComponent/Shared.App) and the project's client proxies reach: the
+// park's hosts are not part of this project, the logic behind them is. At start it defines its park with
+// ServerParkDefinitionLogic (this machine's roles, each on the port and binding it gives them), opens Mono's WCF
 // hosts on localhost for the contracts the project's callers reach, each handing on to the project's own class
 // (or, where the project has none, to the classes beside this file, which answer from the park's state), and
-// deploys each package of a folder with 012's DeployLogic, which tells the park's ADMIN server, so that 016's
+// deploys each package of a folder with DeployLogic, which tells the park's ADMIN server, so that
 // NotifyLogic extracts and configures it as a server does.
 // Settings are the app settings of the running program: DeployFolder, ServerManagerDatabase,
 // ConfigurationDatabase, ExternalCommunicationPort, ManagementCommunicationPort and ExternalBinding as the
@@ -77,7 +77,7 @@ namespace PritaNor.Blaise.Stubs.ServerPark
             int management = int.Parse(ConfigurationManager.AppSettings["ManagementCommunicationPort"]);
 
             // This machine's server manager and configuration files, in the deploy folder where the app on this
-            // machine reads them (122's local server manager, as the app opens it).
+            // machine reads them (ServerManagerComponent's local server manager, as the app opens it).
             new StandaloneImplementation().Initialize();
             var logic = new ServerParkDefinitionLogic();
             logic.UpdateDefinedRoles(ServerParkRoles.AllowedRoles.Where(role => role != ServerParkRoles.WebRole).ToArray());
@@ -88,7 +88,7 @@ namespace PritaNor.Blaise.Stubs.ServerPark
                 RunMode = RunMode.ThickClient,
                 LoadBalancer = string.Format("http://localhost:{0}", external),
                 MasterAddress = logic.ReadMasterAddress(),
-                // One server entry for each port and binding that 012 gives this machine's roles.
+                // One server entry for each port and binding that ServerParkDefinitionLogic gives this machine's roles.
                 Servers = logic.ReadDefinedRoles().Cast<RoleInfo2>().GroupBy(role => role.Port + role.Binding)
                     .Select(group => new ServerDefinition3 { Name = "localhost", IPAddressV4 = string.Empty, IPAddressV6 = string.Empty, Port = group.First().Port, Binding = group.First().Binding, Roles = group.Select(role => role.Name).ToArray() })
                     .ToArray()
@@ -97,7 +97,7 @@ namespace PritaNor.Blaise.Stubs.ServerPark
             // Each service listens where its callers look for it: the ADMIN server's services on the management
             // port, the other roles' on the external port, where the app also logs on and reads the park; the
             // app sends a survey's data to the port it installed the survey from (the management port). The
-            // management port carries http and, for 008's lookup, the deploy service over net.tcp.
+            // management port carries http and, for ServerParkLogic's lookup, the deploy service over net.tcp.
             _sharing = new PortSharing(management);
             _tokenService = new SecurityTokenService.SecurityTokenService(ConfigurationManager.AppSettings["ServerParkUser"], ConfigurationManager.AppSettings["ServerParkPassword"]);
             var deploy = new DeployService();

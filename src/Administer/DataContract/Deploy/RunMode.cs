@@ -16,11 +16,11 @@ namespace PritaNor.Blaise.Administer.DataContract.Deploy
 		ThickClientWithFallback,
 		[EnumMember]
 		Disconnected,
-		// the data service runs in this process (094 ProxyManager)
+		// the data service runs in this process (Runtime.DataEntry.BusinessLogic's ProxyManager)
 		[EnumMember]
 		URL,
-		// The run modes the Android app (057, 098) picks its client logic and server park file by;
-		// Remote is ThinClient (123: "ThinClient;//ClientType.Remote")
+		// The run modes the Android app (Runtime.AndroidConversion, Runtime.DepAndroid2) picks its client logic and server park file by;
+		// Remote is ThinClient (AdminLogic: "ThinClient;//ClientType.Remote")
 		Direct,
 		NotSelected,
 		OnDemand,

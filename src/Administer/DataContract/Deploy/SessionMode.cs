@@ -12,7 +12,7 @@ namespace PritaNor.Blaise.Administer.DataContract.Deploy
 		Server,
 		[EnumMember]
 		Local,
-		// The app (057) has not chosen one for the survey yet
+		// The app (Runtime.AndroidConversion) has not chosen one for the survey yet
 		NotSelected
 	}
 }
