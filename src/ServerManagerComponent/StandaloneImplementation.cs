@@ -395,7 +395,7 @@ namespace PritaNor.Blaise.ServerManagerComponent
 
             foreach (var server in ReadServerGroup(results.ServerParkName).Servers.Where(x => x.Roles.Contains(ServerParkRoles.AdminRole)))
             {
-                results.Configuration[server.Name] = (InstrumentConfigurationMarch) ReadInstrumentConfigurationSettings(instrument);
+                results.Configuration[server.Name] = ReadInstrumentConfigurationSettings(instrument);
                 if (!IsLocalMachine(server.Name))
                 {
                     results.Configuration[server.Name].Status = "unknown";

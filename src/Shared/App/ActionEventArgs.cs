@@ -390,7 +390,7 @@ namespace PritaNor.Blaise.Shared.App
                     {
                         if (!keyFields.ContainsKey(field.FullName))
                         {
-                            keyFields.Add(field.FullName, field as Data.Shared.IFieldData);
+                            keyFields.Add(field.FullName, field);
                         }
                     }
                 }
@@ -418,7 +418,7 @@ namespace PritaNor.Blaise.Shared.App
                     {
                         if (!keyFields.ContainsKey(field.FullName))
                         {
-                            keyFields.Add(field.FullName, field as Data.Shared.IFieldData);
+                            keyFields.Add(field.FullName, field);
                         }
                     }
                 }

@@ -25,7 +25,7 @@ namespace PritaNor.Blaise.Shared.App
                 // block ends.
                 using (XmlWriter xmlWriter = XmlWriter.Create(sb, settings))
                 {
-                    ((IDataRecord)dataRecord).WriteXml(xmlWriter, XmlRecordWriteMode.AllData);
+                    dataRecord.WriteXml(xmlWriter, XmlRecordWriteMode.AllData);
                 }
             }
 

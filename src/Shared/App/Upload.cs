@@ -670,10 +670,10 @@ namespace PritaNor.Blaise.Shared.App
                 throw new Exception(string.Format("{0}{1}{2}",
                     message, Environment.NewLine, "Retrieved null response from data service."));
             }
-            else if (((DataServiceResponse2)response).Result.Result == 1)
+            else if (response.Result.Result == 1)
             {
                 throw new Exception(string.Format("{0}{1}{2}",
-                    message, Environment.NewLine, ((DataServiceResponse2)response).Result.ErrorMessage));
+                    message, Environment.NewLine, response.Result.ErrorMessage));
             }
         }
 

@@ -25,7 +25,7 @@ namespace PritaNor.Blaise.Shared.Parsing
                 i++; // e.g., translate LA(-1) to use offset 0
 
             if ((p + i - 1) >= n)
-                return (int)CharStreamConstants.EndOfFile;
+                return CharStreamConstants.EndOfFile;
             // ToLowerInvariant keeps the result independent of the device culture.
             return char.ToLowerInvariant(data[p + i - 1]);
         }

@@ -1291,7 +1291,7 @@ namespace PritaNor.Blaise.Administer.Deploy.BusinessLogic
             // BlaiseManagementService
             //update the entire serverpark definition
             this.VerifyAndCorrectLoadbalancer(park);
-            parkAction(park as IServerParkDefinition);
+            parkAction(park);
           }
           else
           {
@@ -1478,7 +1478,7 @@ namespace PritaNor.Blaise.Administer.Deploy.BusinessLogic
             // BlaiseManagementService
             //update the entire serverpark definition
             this.VerifyAndCorrectLoadbalancer(park);
-            parkAction(park as IServerParkDefinition);
+            parkAction(park);
           }
           else
           {

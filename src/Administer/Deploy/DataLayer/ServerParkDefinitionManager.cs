@@ -1380,12 +1380,12 @@ namespace PritaNor.Blaise.Administer.Deploy.DataLayer
                 {
                     // A null master throws NullReferenceException here, after the server type has
                     // already been saved.
-                    master_.Value = ((object)master).ToString();
+                    master_.Value = master.ToString();
                     connection.ServerManagerDatabase().UpdateSetting(master_);
                 }
                 else
                 {
-                    master_ = new Setting { Key = MasterAddressKey, Value = ((object)master).ToString() };
+                    master_ = new Setting { Key = MasterAddressKey, Value = master.ToString() };
                     connection.ServerManagerDatabase().InsertSetting(master_);
                 }
             }
