@@ -1341,14 +1341,12 @@ namespace PritaNor.Blaise.ServerManagerComponent
 
         public SecurityTokenServiceClientProxy CreateSecurityTokenServiceProxy(string server, int port)
         {
-            var proxy = new SecurityTokenServiceClientProxy(server, port);
-            return proxy;
+            return new SecurityTokenServiceClientProxy(server, port);
         }
 
         public SecurityTokenServiceClientProxy CreateSecurityTokenServiceProxy(string binding, string server, int port)
         {
-            var proxy = new SecurityTokenServiceClientProxy(binding, server, port);
-            return proxy;
+            return new SecurityTokenServiceClientProxy(binding, server, port);
         }
 
         public IConfigurationService CreateConfigurationProxy()

@@ -44,8 +44,7 @@ namespace PritaNor.Blaise.Text
 
         public bool Contains(string key)
         {
-            var b = base.ContainsKey(key);
-            return b;
+            return base.ContainsKey(key);
         }
 
         public bool LoadFile2(string filename)

@@ -88,8 +88,7 @@ namespace PritaNor.Blaise.Security.ClientProxy
         {
             get
             {
-                string httpAddress = string.Format(AddressFormat, ServerName, Port);
-                return httpAddress;
+                return string.Format(AddressFormat, ServerName, Port);
             }
         }
 

@@ -938,8 +938,7 @@ namespace PritaNor.Blaise.Security.Management.BusinessLogic
 
         // Each role is loaded again by Id to attach its permissions, costing one manager per role.
         // The result is sorted by name.
-        var rolesSorted = roleIdList.Select(id => this.GetRole(id)).ToList().OrderBy(r => r.Name).ToList();
-        return rolesSorted;
+        return roleIdList.Select(id => this.GetRole(id)).ToList().OrderBy(r => r.Name).ToList();
     }
 
     /// <summary>
