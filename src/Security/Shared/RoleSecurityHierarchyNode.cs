@@ -15,7 +15,7 @@ namespace PritaNor.Blaise.Security.Shared
         {
             get
             {
-                return Permission == 1;
+                return Permission == Permissions.Allowed;
             }
             set
             {
@@ -23,11 +23,11 @@ namespace PritaNor.Blaise.Security.Shared
 
                 if (value)
                 {
-                    Permission = Permission = 1;
+                    Permission = Permissions.Allowed;
                 }
                 else
                 {
-                    Permission = 0;
+                    Permission = Permissions.Denied;
                 }
                 if (oldValue != Permission)
                 {
@@ -61,7 +61,7 @@ namespace PritaNor.Blaise.Security.Shared
             Level = node.Level;
             Name = node.Name;
             this.ParentNode = parentNode;
-            Permission = roleClaims.Contains(node.Action) ? 1 : 0;
+            Permission = roleClaims.Contains(node.Action) ? Permissions.Allowed : Permissions.Denied;
             ClaimsPrincipal = principal;
 
             if (parentNode != null)

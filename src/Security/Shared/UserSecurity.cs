@@ -79,7 +79,7 @@ namespace PritaNor.Blaise.Security.Shared
 
             if (node.UserPermission.HasValue)
             {
-                actionPermissions.Add(new ActionPermission() { Action = node.Action, Permission = node.UserPermission.Value ? 1 : 0 });
+                actionPermissions.Add(new ActionPermission() { Action = node.Action, Permission = node.UserPermission.Value ? Permissions.Allowed : Permissions.Denied });
             }
 
             foreach (UserSecurityHierarchyNode childNode in node.ChildNodes.Values)

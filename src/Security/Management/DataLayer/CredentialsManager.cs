@@ -248,7 +248,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer {
                 if (!permissions.Any(per => per.Action == action)) {
                     permissions.Add(new UserPermission {
                         UserId = userId,
-                        Permission = 1,
+                        Permission = Permissions.Allowed,
                         Action = action
                     });
                     modified = true;
