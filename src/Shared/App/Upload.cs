@@ -670,7 +670,7 @@ namespace PritaNor.Blaise.Shared.App
                 throw new Exception(string.Format("{0}{1}{2}",
                     message, Environment.NewLine, "Retrieved null response from data service."));
             }
-            else if (response.Result.Result == 1)
+            else if (response.Result.Result == (int)PritaNor.Blaise.Constants.StandardErrorCode.Failed)
             {
                 throw new Exception(string.Format("{0}{1}{2}",
                     message, Environment.NewLine, response.Result.ErrorMessage));
