@@ -92,15 +92,15 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 
 		public static User GetUser(this ConnectionBase conn, string name)
 		{
-			ConditionBase userNameLikeCondition;
+			ConditionBase userNameCondition;
 			User user;
 		
 			// Exact match, either on the lower-cased name in NameCaseInsensitive or on the name as
 			// given in Name. name must not be null.
-			userNameLikeCondition = new ConditionEqual("NameCaseInsensitive", new PritaNor.Blaise.Data.DAL.Constant(name.ToLowerInvariant()));
-			userNameLikeCondition.Or(new ConditionEqual("Name", new PritaNor.Blaise.Data.DAL.Constant(name)));
+			userNameCondition = new ConditionEqual("NameCaseInsensitive", new PritaNor.Blaise.Data.DAL.Constant(name.ToLowerInvariant()));
+			userNameCondition.Or(new ConditionEqual("Name", new PritaNor.Blaise.Data.DAL.Constant(name)));
 
-			user = ConnectionHelper<User>.GetObject(conn, userNameLikeCondition);
+			user = ConnectionHelper<User>.GetObject(conn, userNameCondition);
 			if (user != null)
 			{
 				List<Park> parks;
@@ -538,18 +538,18 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 
 		public static List<RolePermission> GetRolePermissions(this ConnectionBase conn, long roleId)
 		{
-			ConditionBase conditionLike;
+			ConditionBase conditionEqual;
 
-			conditionLike = new ConditionEqual(nameof(RolePermission.RoleId), new PritaNor.Blaise.Data.DAL.Constant(roleId));
-			return ConnectionHelper<RolePermission>.GetObjects(conn, conditionLike);
+			conditionEqual = new ConditionEqual(nameof(RolePermission.RoleId), new PritaNor.Blaise.Data.DAL.Constant(roleId));
+			return ConnectionHelper<RolePermission>.GetObjects(conn, conditionEqual);
 		}
 
 		public static List<UserPermission> GetUserPermissions(this ConnectionBase conn, long userId)
 		{
-			ConditionBase conditionLike;
+			ConditionBase conditionEqual;
 
-			conditionLike = new ConditionEqual(nameof(UserPermission.UserId), new PritaNor.Blaise.Data.DAL.Constant(userId));
-			return ConnectionHelper<UserPermission>.GetObjects(conn, conditionLike);
+			conditionEqual = new ConditionEqual(nameof(UserPermission.UserId), new PritaNor.Blaise.Data.DAL.Constant(userId));
+			return ConnectionHelper<UserPermission>.GetObjects(conn, conditionEqual);
 		}
 
 		/// <summary>

@@ -53,7 +53,7 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
 
         public static List<T> GetObjects(ConnectionBase conn, ConditionBase where)
         {
-            List<T> allRoles = new List<T>();
+            List<T> objects = new List<T>();
 
             SelectStatementBase select = conn.CommandBuilder.CreateSelect();
 
@@ -72,13 +72,13 @@ namespace PritaNor.Blaise.Security.Management.DataLayer.ORM
                     T obj =
                         ConnectionHelper<T>.Map(reader);
 
-                    allRoles.Add(obj);
+                    objects.Add(obj);
 
 
                 }
 
             }
-            return allRoles;
+            return objects;
         }
 
         public static T GetObject(ConnectionBase conn, ConditionBase where)
