@@ -13,7 +13,7 @@ namespace PritaNor.Blaise.Data.Common {
 			Soap = 1,
 			Xml = 2,
 			XmlSoap = 3,
-			XML = Xml,               // the names 027 and 028 use
+			XML = Xml,               // the names Data.GeneralDataInterface and Data.Factory use
 			XmlSerialization = Xml
 		}
 

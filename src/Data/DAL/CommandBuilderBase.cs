@@ -36,9 +36,9 @@ namespace PritaNor.Blaise.Data.DAL
         {
             AutoNumberColumn,
             Sequence,
-            UseSequence = Sequence, // the name 063's daybatch file uses
+            UseSequence = Sequence, // the name DaybatchFile uses
 
-            // Kinds the data provider (029) tells apart from the ones above
+            // Kinds the data provider (Data.Provider) tells apart from the ones above
             SetByApplication = 2
         }
 

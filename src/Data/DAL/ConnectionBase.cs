@@ -20,7 +20,7 @@ namespace PritaNor.Blaise.Data.DAL
 			Indexes,
 			IndexColumns,
 
-			// Kinds the data provider (029) tells apart from the ones above
+			// Kinds the data provider (Data.Provider) tells apart from the ones above
 			Options,
 			Restrictions,
 			Schema

@@ -22,13 +22,13 @@ namespace PritaNor.Blaise.Data.DAL
 		/// </summary>
 		RDBMS				= 3,
 		/// <summary>
-		/// Delimited text (e.g. CSV) and Excel data, as 027 names them
+		/// Delimited text (e.g. CSV) and Excel data, as Data.GeneralDataInterface names them
 		/// </summary>
 		Delimited			= 4,
 		Excel				= 5,
 		Xml					= XML,
 
-		// Kinds the data provider (029) tells apart from the ones above
+		// Kinds the data provider (Data.Provider) tells apart from the ones above
 		Bdb = 6,
 		Blax = 7,
 		CompoundFile = 8,

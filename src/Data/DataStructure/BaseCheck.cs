@@ -329,7 +329,7 @@ namespace PritaNor.Blaise.Data.DataStructure
                 //previous KEEP results are no longer valid
                 ApplyRouteMethod();
 
-                // Only reset suppression if an involved field is changed, see #2971.
+                // Only reset suppression if an involved field is changed.
                 bool newSupression = isSuppressed && !_involvedFieldsChanged;
 
                 // When the result is false and unsuppressed, IsFailed becomes true and this check

@@ -289,7 +289,7 @@ namespace PritaNor.Blaise.Data.Factory
         }
     }
 
-#if DATA_FACTORY_UTIL_028 // Data.Factory.Util is built once, from 027 (src/PritaNor/Blaise/Data/Factory/Util.cs); this copy stays out
+#if DATA_FACTORY_UTIL_COPY // Data.Factory.Util is built once, from src/Data/Factory/Util.cs; this copy stays out
     /// <summary>
     /// Internal utility functions
     /// </summary>

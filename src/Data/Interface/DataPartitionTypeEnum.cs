@@ -14,7 +14,7 @@ namespace PritaNor.Blaise.Data.Interface
         GenericInDepth = 6,
         Auxiliary = 7,
 
-        // Kinds the data provider (029) tells apart from the ones above
+        // Kinds the data provider (Data.Provider) tells apart from the ones above
         AuditTrailAndLargeBinaryObjects,
         CaseBased,
         Data,

@@ -35,7 +35,7 @@ namespace PritaNor.Blaise.Data.Interface
             CheckInfo,
             FieldProperty,
 
-            // Kinds the data provider (029) tells apart from the ones above
+            // Kinds the data provider (Data.Provider) tells apart from the ones above
             Audit,
             AuxFields,
             AuxiliaryFieldsMemberTable,

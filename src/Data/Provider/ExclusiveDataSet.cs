@@ -24,7 +24,7 @@ using Convert = System.Convert;
 
 namespace PritaNor.Blaise.Data.Provider
 {
-    using Constants = PritaNor.Blaise.Data.Common.Constants; // the namespace PritaNor.Blaise.Constants (022) would be found first
+    using Constants = PritaNor.Blaise.Data.Common.Constants; // the namespace PritaNor.Blaise.Constants would be found first
     /// <summary>
     /// BlaiseDataSet gives in-memory disconnected access to external Blaise Data.
     /// </summary>

@@ -14,7 +14,7 @@ using Parameter = PritaNor.Blaise.Data.DAL.Parameter;
 
 namespace PritaNor.Blaise.Data.Provider
 {
-    using Constants = PritaNor.Blaise.Data.Common.Constants; // the namespace PritaNor.Blaise.Constants (022) would be found first
+    using Constants = PritaNor.Blaise.Data.Common.Constants; // the namespace PritaNor.Blaise.Constants would be found first
     /// <summary>
     /// This class is the base table adapter class for generic forms.
     /// </summary>

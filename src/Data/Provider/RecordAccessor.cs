@@ -17,7 +17,7 @@ using IDataRecord = PritaNor.Blaise.Data.DataStructure.IDataRecord;
 
 namespace PritaNor.Blaise.Data.Provider
 {
-    using Constants = PritaNor.Blaise.Data.Common.Constants; // the namespace PritaNor.Blaise.Constants (022) would be found first
+    using Constants = PritaNor.Blaise.Data.Common.Constants; // the namespace PritaNor.Blaise.Constants would be found first
     public class RecordAccessor : IDataProvider
     {
 
@@ -585,7 +585,7 @@ namespace PritaNor.Blaise.Data.Provider
                                 readAdapter.Update(blaiseDataSet, true, false);
                                 break;
                             case DataPartitionTypeEnum.Stream:
-                                // 028's stream partition keeps the whole record in its form row, as
+                                // Data.Interface's stream partition keeps the whole record in its form row, as
                                 // WriteCompressedData stores it.
                                 formID = WriteCompressedData(DataRecordHelper.GetRecordStream(blaiseRecord).ToArray(), validationStatus, key.Fields, formID, false, dataEntryStatus, activeMode);
                                 break;

@@ -1066,10 +1066,10 @@ namespace PritaNor.Blaise.Data.Provider
                                 this._groupByPotentials.Add(identifier);
                                 columnInfo = new ColumnInfo();
                                 columnInfo.ColumnName = text;
-                                // A field's own column (028 creates it as BlaiseFieldColumn, a key
+                                // A field's own column (DataInterfaceFactory creates it as BlaiseFieldColumn, a key
                                 // field's as QuestionName) names its field; a key field's is the
-                                // row's KeyValue column, as the download (123) and the case browser
-                                // (098) read the key from it.
+                                // row's KeyValue column, as Shared.App's Download and the case browser
+                                // (BrowserActivity) read the key from it.
                                 if (bestColumn.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.BlaiseFieldColumn || bestColumn.ColumnType == PritaNor.Blaise.Data.Shared.ColumnTypeEnum.QuestionName)
                                 {
                                     columnInfo.FieldName = name;

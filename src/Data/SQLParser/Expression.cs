@@ -42,7 +42,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 
 		/// <summary>
 		/// True when the expression is a search condition: two conditions joined by AND or OR, or
-		/// a comparison or predicate of terms (029 walks a condition whose left side is not
+		/// a comparison or predicate of terms (Data.Provider walks a condition whose left side is not
 		/// composed as one comparison); false for a term (a lone value, a sign, arithmetic).
 		/// </summary>
 		public bool IsComposed

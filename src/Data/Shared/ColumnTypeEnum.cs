@@ -62,7 +62,7 @@ namespace PritaNor.Blaise.Data.Shared
 		FormValidationStatus,
 		PropertyName,
 
-		// Kinds the data interface factory (028) tells apart from those above
+		// Kinds the data interface factory (DataInterfaceFactory) tells apart from those above
 		BlaiseFieldColumn = PropertyName + 1,
 		QuestionName,
 		BlaiseProcessInfo,
@@ -91,7 +91,7 @@ namespace PritaNor.Blaise.Data.Shared
 		Trigram,
 		Value,
 
-		// Kinds the data provider (029) tells apart from the ones above
+		// Kinds the data provider (Data.Provider) tells apart from the ones above
 		ActionType,
 		ActiveMode,
 		Alias,
