@@ -62,7 +62,7 @@ namespace PritaNor.Blaise.Data.DataStructure
     {
       get
       {
-        return _fields[(int) index];
+        return _fields[index];
       }
     }
 

@@ -1328,7 +1328,7 @@ namespace PritaNor.Blaise.Data.DataStructure
 					DataField propertyField = this.EvalExpression(fieldProperty.Field, checkSettings, involvedfields, rootContext) as DataField;
 					if (propertyField != null)
 					{
-						IFieldProperty property = propertyField.FieldProperties.GetItem(fieldProperty.Property.Name) as IFieldProperty;
+						IFieldProperty property = propertyField.FieldProperties.GetItem(fieldProperty.Property.Name);
 						if (property != null)
 						{
 							return property;

@@ -338,7 +338,7 @@ namespace PritaNor.Blaise.Data.DataStructure
             _value.WriteXml(writer, mode == XmlRecordWriteMode.HierarchicalRecord);
 
             if (_fieldProperties != null)
-              ((FieldPropertyCollection) _fieldProperties).WriteXml(writer, fieldKindFilter);
+              _fieldProperties.WriteXml(writer, fieldKindFilter);
 
             if (mode == XmlRecordWriteMode.HierarchicalRecord)
             {

@@ -144,7 +144,7 @@ namespace PritaNor.Blaise.Data.Provider
             {
                 if (this.SelectCommand != null && this.SelectCommand.Connection is BlaiseConnection)
                 {
-                    _blaiseConnection = (BlaiseConnection)this.SelectCommand.Connection;
+                    _blaiseConnection = this.SelectCommand.Connection;
                 }
             }
 
@@ -290,7 +290,7 @@ namespace PritaNor.Blaise.Data.Provider
                                             parameters.Append(", ");
                                         }
 
-                                        currentParameter = SelectCommand.Parameters[cnt] as BlaiseParameter;
+                                        currentParameter = SelectCommand.Parameters[cnt];
                                         if (currentParameter == null)
                                         {
                                             parameters.Append("null");
@@ -858,7 +858,7 @@ namespace PritaNor.Blaise.Data.Provider
         {
             if (this.SelectCommand != null)
             {
-                SchemaTable metaData = (this.SelectCommand as BlaiseCommand).SchemaTable;
+                SchemaTable metaData = this.SelectCommand.SchemaTable;
                 dataTable.ExtendedProperties.Add(Constants.SCHEMATABLENAME, metaData);
 
                 // Find out if all records have been read
@@ -871,11 +871,11 @@ namespace PritaNor.Blaise.Data.Provider
                 bool containsAllRecordsInSelection = false;
                 // With no LimitUsed or no LimitSpecified, the flag stays false even when every row
                 // was read.
-                int? limit = (this.SelectCommand as BlaiseCommand).LimitUsed;
+                int? limit = this.SelectCommand.LimitUsed;
     
                 if (limit != null)
                 {
-                    int? limitSpecified = (this.SelectCommand as BlaiseCommand).LimitSpecified;
+                    int? limitSpecified = this.SelectCommand.LimitSpecified;
                     
                     if(limitSpecified != null)
                     {
@@ -919,11 +919,11 @@ namespace PritaNor.Blaise.Data.Provider
                 // If there are less records than the Limit, all records have been read
 
                 bool containsAllRecordsInSelection = false;
-                int? limit = (this.SelectCommand as BlaiseCommand).LimitUsed;
+                int? limit = this.SelectCommand.LimitUsed;
 
                 if (limit != null)
                 {
-                    int? limitSpecified = (this.SelectCommand as BlaiseCommand).LimitSpecified;
+                    int? limitSpecified = this.SelectCommand.LimitSpecified;
 
                     if (limitSpecified != null)
                     {
@@ -974,7 +974,7 @@ namespace PritaNor.Blaise.Data.Provider
         {
             if (connectionBase != null && this.SelectCommand != null)
             {
-                IDbCommand cleanUp = (this.SelectCommand as BlaiseCommand).CleanUpCommand;
+                IDbCommand cleanUp = this.SelectCommand.CleanUpCommand;
                 if (cleanUp != null)
                 {
                     connectionBase.ExecuteNonQuery(cleanUp, true);
@@ -1196,11 +1196,11 @@ namespace PritaNor.Blaise.Data.Provider
 
                             if (_blaiseConnection.DataInterface.SupportsRecordStreams)
                             {
-                                resultCount = UpdateStreamBasedStorage((List<IRecordData>)records, currentPooledTableAdapters, currentConnection, insertOnly, renew);
+                                resultCount = UpdateStreamBasedStorage(records, currentPooledTableAdapters, currentConnection, insertOnly, renew);
                             }
                             else
                             {
-                                resultCount = UpdateSingleTableDataFile((List<IRecordData>)records, currentPooledTableAdapters, currentConnection, insertOnly, renew);
+                                resultCount = UpdateSingleTableDataFile(records, currentPooledTableAdapters, currentConnection, insertOnly, renew);
                             }
 
                             return resultCount;
@@ -2346,7 +2346,7 @@ namespace PritaNor.Blaise.Data.Provider
                                             {
                                                 if (!string.IsNullOrWhiteSpace(column.FieldName))
                                                 {
-                                                    IDataField field = ((IDataRecord)dataRecord).GetField(column.FieldName) as IDataField;
+                                                    IDataField field = dataRecord.GetField(column.FieldName) as IDataField;
                                                     // Column.Name is tried first. Fixed fields keep
                                                     // their field name as the column name, so FieldName
                                                     // is tried next. DBNull values leave the field empty
@@ -2563,7 +2563,7 @@ namespace PritaNor.Blaise.Data.Provider
                             }
                             else
                             {
-                                field = ((IDataRecord)dataRecord).GetField(column.FieldName) as IFieldData;
+                                field = dataRecord.GetField(column.FieldName) as IFieldData;
                                 recordFieldList.Add(column.FieldName, field);
                             }
                             DataRecordHelper.SetValue(field, row[columnName]);
@@ -2847,7 +2847,7 @@ namespace PritaNor.Blaise.Data.Provider
                                         {
                                             if (!string.IsNullOrWhiteSpace(column.FieldName))
                                             {
-                                                IDataField field = ((IDataRecord)dataRecord).GetField(column.FieldName) as IDataField;
+                                                IDataField field = dataRecord.GetField(column.FieldName) as IDataField;
                                                 if (row[column.Name] != System.DBNull.Value)
                                                 {
                                                     DataRecordHelper.SetValue(field, row[column.Name]);

@@ -208,7 +208,7 @@ namespace PritaNor.Blaise.Data.Provider
     /// <include file='doc\BlaiseCommand.uex' path='docs/doc[@for="BlaiseParameterCollection.GetParameter1"]/*' />
     protected override DbParameter GetParameter(int index)
     {
-      return (BlaiseParameter)_parameterList[index];
+      return _parameterList[index];
     }
 
     /// <include file='doc\BlaiseCommand.uex' path='docs/doc[@for="BlaiseParameterCollection.IndexOf"]/*' />
@@ -218,7 +218,7 @@ namespace PritaNor.Blaise.Data.Provider
       {
         // Case-insensitive with invariant culture, unlike the reader's GetOrdinal, which uses the
         // current culture. The first match wins.
-        if (string.Compare(parameterName, ((BlaiseParameter)_parameterList[i]).ParameterName, true, CultureInfo.InvariantCulture) == 0)
+        if (string.Compare(parameterName, _parameterList[i].ParameterName, true, CultureInfo.InvariantCulture) == 0)
         {
           return i;
         }

@@ -109,7 +109,7 @@ namespace PritaNor.Blaise.Data.Provider
         {
             if(this._caseInfoTableAdapter != null)
             {
-                return (DataSetCaseInfoTableAdapter)_caseInfoTableAdapter;
+                return _caseInfoTableAdapter;
             }
             else if(this._formInfoTableAdapter != null)
             {

@@ -2239,13 +2239,13 @@ namespace PritaNor.Blaise.Data.Provider
                     case NavigationTypeEnum.First:
                         // Positions are indexes into the key's sorted view. The cursor records the
                         // view position, not a row index in the table.
-                        retVal = keyInfo.DataView[0].Row as DataRow;
+                        retVal = keyInfo.DataView[0].Row;
                         _rowIndexes[keyName] = 0;
                         break;
                     case NavigationTypeEnum.Last:
                         // The last position comes from the table row count. This equals the view
                         // count only while the view has no row filter.
-                        retVal = keyInfo.DataView[_navigationTable.Rows.Count - 1].Row as DataRow;
+                        retVal = keyInfo.DataView[_navigationTable.Rows.Count - 1].Row;
                         _rowIndexes[keyName] = _navigationTable.Rows.Count - 1;
                         break;
                     case NavigationTypeEnum.Next:
@@ -2254,7 +2254,7 @@ namespace PritaNor.Blaise.Data.Provider
                         if (_rowIndexes[keyName] < _navigationTable.Rows.Count - 1)
                         {
                             _rowIndexes[keyName] = _rowIndexes[keyName] + 1;
-                            retVal = keyInfo.DataView[_rowIndexes[keyName]].Row as DataRow;
+                            retVal = keyInfo.DataView[_rowIndexes[keyName]].Row;
                         }
                         break;
                     case NavigationTypeEnum.Previous:
@@ -2263,13 +2263,13 @@ namespace PritaNor.Blaise.Data.Provider
                         if (_rowIndexes[keyName] > 0)
                         {
                             _rowIndexes[keyName] = _rowIndexes[keyName] - 1;
-                            retVal = keyInfo.DataView[_rowIndexes[keyName]].Row as DataRow;
+                            retVal = keyInfo.DataView[_rowIndexes[keyName]].Row;
                         }
                         break;
                     case NavigationTypeEnum.Current:
                         // Current reads the stored position unchanged. The cursor must have been
                         // moved before this is called.
-                        retVal = keyInfo.DataView[_rowIndexes[keyName]].Row as DataRow;
+                        retVal = keyInfo.DataView[_rowIndexes[keyName]].Row;
                         break;
                     default:
                         break;
@@ -2679,7 +2679,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // check count is now not 0.
                     if (dview.Count > 0)
                     {
-                        parentRow = dview[0].Row as DataRow;
+                        parentRow = dview[0].Row;
                     }
                 }
                 else
@@ -2708,7 +2708,7 @@ namespace PritaNor.Blaise.Data.Provider
 
                             if (infoView.Count > 0)
                             {
-                                parentRow = infoView[0].Row as DataRow;
+                                parentRow = infoView[0].Row;
                             }
                             break;
                         default:
@@ -2850,7 +2850,7 @@ namespace PritaNor.Blaise.Data.Provider
                     // The first matching FormInfo row is returned when several share the FormID.
                     if (_dataView.Count > 0)
                     {
-                        parentRow = _dataView[0].Row as DataRow;
+                        parentRow = _dataView[0].Row;
                     }
                 }
             }

@@ -231,7 +231,7 @@ namespace PritaNor.Blaise.Data.Provider
               }
               break;
             case FunctionTypeEnum.CodeName:
-              position = (int)schemaTable.GetColumnIndex(item.Name, ColumnTypeEnum.DataRow, item.FunctionType);
+              position = schemaTable.GetColumnIndex(item.Name, ColumnTypeEnum.DataRow, item.FunctionType);
               if (position < streamColumnIndex)
               {
                 resultset.Data[rowIndex, position] = DataRecordHelper.GetCodeName(item.Name, dataRecord);
@@ -278,7 +278,7 @@ namespace PritaNor.Blaise.Data.Provider
     internal static int GetColumnIndex(string name, Resultset resultset)
     {
       // Looks up by the original column name, not by any suffixed visible name.
-      return (int)resultset.MetaDataDictionary[name.ToUpper()].Ordinal;
+      return resultset.MetaDataDictionary[name.ToUpper()].Ordinal;
     }
   }
 }

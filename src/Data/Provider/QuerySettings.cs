@@ -338,7 +338,7 @@ namespace PritaNor.Blaise.Data.Provider
                         }
                         else
                         {
-                            selectedFields = Util.ConvertToStringList(_selectedFields) as List<string>;
+                            selectedFields = Util.ConvertToStringList(_selectedFields);
                         }
 
                         if (selectedFields != null)
@@ -394,7 +394,7 @@ namespace PritaNor.Blaise.Data.Provider
                     }
                     else
                     {
-                        selectedFields = Util.ConvertToStringList(_selectedFields) as List<string>;
+                        selectedFields = Util.ConvertToStringList(_selectedFields);
                     }
 
                     foreach (IKeyDefinition kd in GetKeyDefs())

@@ -798,7 +798,7 @@ namespace PritaNor.Blaise.Data.Provider
                 }
                 else if (row.Table.Columns.Contains(metaData.Key))
                 {
-                    resultset.Data[rowIndex, i] = ((DataRow)row)[metaData.Key];
+                    resultset.Data[rowIndex, i] = row[metaData.Key];
                 }
             }
         }

@@ -167,14 +167,14 @@ public partial class BlaiseSQLParser : Parser
 	private BlaiseSQLParser.nonNegativeInteger_return nonNegativeInteger()
 	{
 		BlaiseSQLParser.nonNegativeInteger_return retval = new BlaiseSQLParser.nonNegativeInteger_return();
-		retval.Start = (IToken)input.LT(1);
+		retval.Start = input.LT(1);
 
 		IToken t = (IToken)Match(input, Integer, Follow._Integer_in_nonNegativeInteger3649); if (state.failed) return retval;
 		if (state.backtracking == 0)
 		{
 			retval.value = int.Parse(t.Text, CultureInfo.InvariantCulture);
 		}
-		retval.Stop = (IToken)input.LT(-1);
+		retval.Stop = input.LT(-1);
 		return retval;
 	}
 	// $ANTLR end "nonNegativeInteger"
@@ -185,14 +185,14 @@ public partial class BlaiseSQLParser : Parser
 	private BlaiseSQLParser.offsetInteger_return offsetInteger()
 	{
 		BlaiseSQLParser.offsetInteger_return retval = new BlaiseSQLParser.offsetInteger_return();
-		retval.Start = (IToken)input.LT(1);
+		retval.Start = input.LT(1);
 
 		IToken t = (IToken)Match(input, Integer, Follow._Integer_in_offsetInteger3666); if (state.failed) return retval;
 		if (state.backtracking == 0)
 		{
 			retval.value = int.Parse(t.Text, CultureInfo.InvariantCulture);
 		}
-		retval.Stop = (IToken)input.LT(-1);
+		retval.Stop = input.LT(-1);
 		return retval;
 	}
 	// $ANTLR end "offsetInteger"

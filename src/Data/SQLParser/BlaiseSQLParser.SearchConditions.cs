@@ -893,7 +893,7 @@ public partial class BlaiseSQLParser : Parser
 		            	        	        	        	   // NOT IN is chosen through hasNot, so the subquery
 		            	        	        	        	   // form and the value-list form below both produce In
 		            	        	        	        	   // or NotIn without a Not wrapper.
-		            	        	        	        	   expression = new Expression(e, hasNot ? ExpressionOperator.NotIn : ExpressionOperator.In, (SelectStatement)s); 
+		            	        	        	        	   expression = new Expression(e, hasNot ? ExpressionOperator.NotIn : ExpressionOperator.In, s); 
 		            	        	        	        	}
 
 		            	        	        	        }
