@@ -99,8 +99,7 @@ namespace PritaNor.Blaise.Data.DataStructure
         do { } 
         while ((CreateNextField() != null) && (_currentDefinitionIndex < definitionIndex));
       }
-      var result = (_currentDefinitionIndex == definitionIndex);
-      return result;
+      return (_currentDefinitionIndex == definitionIndex);
     }
 
     protected internal virtual void ForgetCheckInformation()

@@ -51,8 +51,7 @@ namespace PritaNor.Blaise.Data.DataValues {
     }
 
     public object Clone() {
-      Date d = new Date(_dt);
-      return d;
+      return new Date(_dt);
     }
 
     #endregion Methods

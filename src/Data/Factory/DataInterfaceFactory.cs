@@ -291,9 +291,7 @@ namespace PritaNor.Blaise.Data.Factory
                 var bdixFileName = Path.ChangeExtension(dataModelFileName, ".bdix");
                 var bdbxFilename = Path.GetFileName(Path.ChangeExtension(dataModelFileName, ".bdbx"));
                 
-                var dataInterface = CreateBlaiseDataInterface(dataModelFileName, bdbxFilename, bdixFileName);
-
-                return dataInterface;
+                return CreateBlaiseDataInterface(dataModelFileName, bdbxFilename, bdixFileName);
             }
             catch (Exception ex)
             {

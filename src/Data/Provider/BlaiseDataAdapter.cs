@@ -2600,9 +2600,7 @@ namespace PritaNor.Blaise.Data.Provider
         private TextFileSettings GetTextFileSetttings()
         {
             BlaiseConnectionStringBuilder connectionStringBuilder = new BlaiseConnectionStringBuilder(_blaiseConnection.DataInterface.ConnectionInfo.GetConnectionString(Factory.Util.GetInternalPWD()));
-            TextFileSettings textFileSettings = new TextFileSettings(connectionStringBuilder);
-
-            return textFileSettings;
+            return new TextFileSettings(connectionStringBuilder);
         }
 
         private string GetTextFileName()

@@ -384,8 +384,7 @@ namespace PritaNor.Blaise.Data.Provider
         /// </summary>
         private Column GetDataColumnForDataType(PritaNor.Blaise.Meta.ValueTypes.DataType dataType)
         {
-            Column column = null;
-            return column;
+            return null;
         }
         #endregion
    }

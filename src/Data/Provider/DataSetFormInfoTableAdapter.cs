@@ -289,8 +289,7 @@ namespace PritaNor.Blaise.Data.Provider
 		/// <returns></returns>
 		private DateTime GetNewBeginStamp()
 		{
-			DateTime rc = DateTime.MinValue;
-			return rc;
+			return DateTime.MinValue;
 		}
 
 		private DateTime GetCurrentBeginStamp(IEnumerable<IFieldData> pkFields)

@@ -438,8 +438,7 @@ namespace PritaNor.Blaise.Data.Provider
         /// </summary>
         private Column GetDataColumnForDataType(PritaNor.Blaise.Meta.ValueTypes.DataType dataType)
         {
-            Column ret=null;
-            return ret;
+            return null;
         }
         #endregion
     }

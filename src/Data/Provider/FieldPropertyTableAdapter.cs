@@ -234,9 +234,7 @@ namespace PritaNor.Blaise.Data.Provider
     /// <returns></returns>
     private Column GetDataColumnForDataType(PritaNor.Blaise.Meta.ValueTypes.DataType dataType)
     {
-      Column column = null;
-
-      return column;
+      return null;
     }
 
     #endregion Methods

@@ -477,9 +477,7 @@ namespace PritaNor.Blaise.Data.Provider
 
 		private Column GetDataColumnForDataType(DataType dataType)
 		{
-			Column column = null;
-
-			return column;
+			return null;
 		}
 	}
 }

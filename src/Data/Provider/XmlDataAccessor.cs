@@ -650,9 +650,8 @@ namespace PritaNor.Blaise.Data.Provider
             {
                 // Search is used only when every collected field name has a matching value, and
                 // there is at least one pair.
-                bool _useSearchData = _searchFieldNames != null && _searchValues != null &&
+                return _searchFieldNames != null && _searchValues != null &&
                     _searchFieldNames.Count == _searchValues.Count && _searchValues.Count > 0;
-                return _useSearchData;
             }
         }
     }

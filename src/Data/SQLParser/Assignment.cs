@@ -37,8 +37,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 
 		protected override Assignment CloneNode()
 		{
-			Assignment n = new Assignment(NodeUtil.Clone(m_column), NodeUtil.Clone(m_value));
-			return n;
+			return new Assignment(NodeUtil.Clone(m_column), NodeUtil.Clone(m_value));
 		}
 
 		protected override void TraverseChildren(IVisitor visitor)

@@ -37,8 +37,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 
 		protected override CaseAlternative CloneNode()
 		{
-			CaseAlternative n = new CaseAlternative(NodeUtil.Clone(m_when), NodeUtil.Clone(m_then));
-			return n;
+			return new CaseAlternative(NodeUtil.Clone(m_when), NodeUtil.Clone(m_then));
 		}
 
 		protected override void TraverseChildren(IVisitor visitor)

@@ -12,8 +12,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 
 		public INode Clone() 
 		{
-			CreateDatabaseStatement n = new CreateDatabaseStatement();
-			return n;
+			return new CreateDatabaseStatement();
 		}
 
 		public void Traverse(IVisitor visitor) 

@@ -26,8 +26,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 
 		public INode Clone()
 		{
-			DateTimeValue n = new DateTimeValue(m_value);
-			return n;
+			return new DateTimeValue(m_value);
 		}
 
 		public void Traverse(IVisitor visitor)

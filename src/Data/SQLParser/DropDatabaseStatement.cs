@@ -12,8 +12,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 
 		public INode Clone() 
 		{
-            DropDatabaseStatement n = new DropDatabaseStatement();
-			return n;
+            return new DropDatabaseStatement();
 		}
 
 		public void Traverse(IVisitor visitor) 

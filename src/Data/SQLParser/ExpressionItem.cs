@@ -27,8 +27,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 
 		protected override ExpressionItem CloneNode()
 		{
-			ExpressionItem n = new ExpressionItem(NodeUtil.Clone(m_expression));
-			return n;
+			return new ExpressionItem(NodeUtil.Clone(m_expression));
 		}
 
 		protected override void TraverseChildren(IVisitor visitor)

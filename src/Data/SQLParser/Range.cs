@@ -37,8 +37,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 
 		public INode Clone()
 		{
-			Range n = new Range(NodeUtil.Clone(m_lower), NodeUtil.Clone(m_upper));
-			return n;
+			return new Range(NodeUtil.Clone(m_lower), NodeUtil.Clone(m_upper));
 		}
 
 		public void Traverse(IVisitor visitor)

@@ -34,8 +34,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 
 		public INode Clone()
 		{
-			SelectStatement n = new SelectStatement(NodeUtil.Clone(m_singleQueryExpression));
-			return n;
+			return new SelectStatement(NodeUtil.Clone(m_singleQueryExpression));
 		}
 
 		public void Traverse(IVisitor visitor)

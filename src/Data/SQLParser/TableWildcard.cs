@@ -26,8 +26,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 
 		public INode Clone()
 		{
-			TableWildcard n = new TableWildcard(NodeUtil.Clone(m_table));
-			return n;
+			return new TableWildcard(NodeUtil.Clone(m_table));
 		}
 
 		public void Traverse(IVisitor visitor)

@@ -26,8 +26,7 @@ namespace PritaNor.Blaise.Data.SQLParser
 
 		public INode Clone()
 		{
-			Variable n = new Variable(m_name);
-			return n;
+			return new Variable(m_name);
 		}
 
 		public void Traverse(IVisitor visitor)
