@@ -65,7 +65,7 @@ namespace PritaNor.Blaise.Data.Common
         /// <summary>
         /// Set to a numeric value to specify the size of the object pool.
         /// </summary>
-        [DisplayName("ObjectPoolSize"), Browsable(true), DefaultValue(50)]
+        [DisplayName("ObjectPoolSize"), Browsable(true), DefaultValue(Constants.DEFAULT_POOLSIZE)]
         public int ObjectPoolSize
         {
             get

@@ -85,7 +85,7 @@ namespace PritaNor.Blaise.Data.Provider
             // The default limit after Clear is 1000. OrderByItemsFirst is reset to true.
             _includeFormID             = false;
             _recordFilter              = null;
-            _limit                     = 1000;
+            _limit                     = Common.Constants.DEFAULT_LIMIT;
             _includeValidationStatus   = false;
             _includeCollectMode        = false;
             _includeDataEntryBehaviour = false;
