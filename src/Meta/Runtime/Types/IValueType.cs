@@ -1,19 +1,17 @@
+using PritaNor.Blaise.Meta.ValueTypes;
+
 namespace PritaNor.Blaise.Meta.Runtime.Types
 {
-  public interface IValueType<T> : IValueType
+  public interface IValueType : IBaseType, IHasSpecialAnswerSettingDefinitions
   {
-    bool IsValid(T value);
+    DataType DataType { get; }
 
     /// <summary>
-    /// Returns the string value representation of the specified <typeparamref name="T"/> object
-    /// which is suitable for e.g. composing a key for a dictionary of the same type as this collection.
+    /// These settings say which special answers, such as don't know or refusal, this value type
+    /// allows.
     /// </summary>
-    /// <param name="value">
-    /// The value to convert.
-    /// </param>
-    /// <returns>
-    /// The string value representation of <paramref name="value"/> .
-    /// </returns>
-    string ToKeyValue(T value);
+    ISpecialAnswerSettingCollection SpecialAnswerSettings { get; }
+
+    string SpecialAnswerSetName { get; }
   }
 }
