@@ -218,7 +218,7 @@ namespace PritaNor.Blaise.Meta.Runtime
             int ArrayIndex = index / 2;
             int shiftindex = index % 2;
 
-            array[ArrayIndex] = (uint)(((uint)array[ArrayIndex]) | ShiftCharLeft(c, shiftindex));
+            array[ArrayIndex] = array[ArrayIndex] | ShiftCharLeft(c, shiftindex);
         }
 
         /// <summary>

@@ -113,7 +113,7 @@ namespace PritaNor.Blaise.Meta.Runtime
                 // As with typed definitions, a type local to the datamodel is hashed by its
                 // definition and any other type by its name. The expression must carry a
                 // BaseTypeName, or this call dereferences null.
-                if (((BaseTypeName)baseTypeName).IsLocalTypeName(this.MetaEntity))
+                if (baseTypeName.IsLocalTypeName(this.MetaEntity))
                 {
                     IUpdateChecksum team = (hasSpecialAnswers as IBasePreparedMetaEntity ?? this.MetaEntity).GetType(baseTypeName) as IUpdateChecksum;
 
@@ -121,7 +121,7 @@ namespace PritaNor.Blaise.Meta.Runtime
                         team.UpdateChecksum(checksum, kind, false, hasSpecialAnswers);
                 }
                 else
-                    ((BaseTypeName)baseTypeName).UpdateChecksum(checksum, kind, hasSpecialAnswers);
+                    baseTypeName.UpdateChecksum(checksum, kind, hasSpecialAnswers);
             }
         }
     }

@@ -550,7 +550,7 @@ namespace PritaNor.Blaise.Meta.Runtime
         {
             base.UpdateChecksum(checksum, kind, hasSpecialAnswers);
 
-            IBaseTypeName baseTypeName = this.TypeName as IBaseTypeName;
+            IBaseTypeName baseTypeName = this.TypeName;
 
             // Types local to this datamodel are hashed by their full definition, so a change
             // inside the type changes the sum; other type names are hashed by the name itself.

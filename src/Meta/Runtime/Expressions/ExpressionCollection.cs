@@ -134,7 +134,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 			{
 				foreach (Expression expr in this)
 				{
-					result.Add(expr.Clone() as Expression);
+					result.Add(expr.Clone());
 				}
 			}
 		}

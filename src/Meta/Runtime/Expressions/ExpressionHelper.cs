@@ -24,7 +24,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		{
 			if (ex != null) 
 			{
-				Expression copy = (Expression)ex.Clone();
+				Expression copy = ex.Clone();
 				copy.MetaEntity = ex.MetaEntity;
 				copy.ObjectScope = ex.ObjectScope;
 				return copy;
@@ -106,7 +106,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 						return Substitute(expression as NameExpression, localIndexes);
 					default:
 						//copy it
-						return (Expression)expression.Clone();
+						return expression.Clone();
 				} 
 			}
 			return expression;
@@ -130,7 +130,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 					else
 					{
 						//Copy it
-						return (Expression)name.Clone();
+						return name.Clone();
 					}
 
 				case NameStructure.ArrayMember:
@@ -140,7 +140,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 					ArrayMemberExpression array = new ArrayMemberExpression
 					                              	{
 					                              		Array = Substitute(arrayName.Array as LocalNameExpression, localIndexes) as LocalNameExpression,
-					                              		Index = Substitute(arrayName.Index as Expression, localIndexes) as Expression
+					                              		Index = Substitute(arrayName.Index as Expression, localIndexes)
 					                              	};
 					return array;
 

@@ -93,7 +93,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
         {
             base.ReadXmlElements(reader);
             // Read after the base elements, which matches the write order above.
-            this._typeName = (BaseTypeName)BaseTypeName.ReadTypeName(reader);
+            this._typeName = BaseTypeName.ReadTypeName(reader);
         }
 
         internal override void CopyTo(Expression target)

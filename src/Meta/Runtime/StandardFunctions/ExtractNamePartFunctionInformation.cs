@@ -38,7 +38,7 @@ namespace PritaNor.Blaise.Meta.Runtime.StandardFunctions
             if(arguments != null && 
                arguments.Count > 1)
             {                
-                IBaseType baseType = ((IBaseType)arguments[0].MetaEntity.GetType(arguments[0].TypeName));
+                IBaseType baseType = arguments[0].MetaEntity.GetType(arguments[0].TypeName);
                 IConstantExpression constArg = arguments[1] as IConstantExpression;
                 
                 // Both a resolvable base type for the first argument and a constant second

@@ -113,7 +113,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
             foreach (KeyValuePair<string, ModeSpecialAnswerSettingsCollection> kvp in this)
             {
                 ModeSpecialAnswerSettingsCollection unmodedSettings = kvp.Value;
-                if (unmodedSettings.IsGeneral && ((SpecialAnswerSettingCollection)unmodedSettings[0] as SpecialAnswerSettingCollection).IsEqual(settings))
+                if (unmodedSettings.IsGeneral && ((SpecialAnswerSettingCollection)unmodedSettings[0]).IsEqual(settings))
                 {
                     return kvp.Key;
                 }

@@ -49,7 +49,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
         internal virtual void Init(SM.INumberType numbertype)
         {
             if (numbertype.MaxLength.HasValue)
-                _maxLength = (int)numbertype.MaxLength.Value;
+                _maxLength = numbertype.MaxLength.Value;
             else
                 _maxLength = null;
 

@@ -46,7 +46,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
       {
         // Only the range kind is read here. The caller reads the rest of the element into the
         // returned instance, and null ends the list.
-        return (StringRange)Create((RangeKind)Enum.Parse(typeof(RangeKind), reader.GetAttribute(xmlKind)));
+        return Create((RangeKind)Enum.Parse(typeof(RangeKind), reader.GetAttribute(xmlKind)));
       }
       return null;
     }
