@@ -115,10 +115,10 @@ namespace PritaNor.Blaise.Meta.Runtime
                 // BaseTypeName, or this call dereferences null.
                 if (baseTypeName.IsLocalTypeName(this.MetaEntity))
                 {
-                    IUpdateChecksum team = (hasSpecialAnswers as IBasePreparedMetaEntity ?? this.MetaEntity).GetType(baseTypeName) as IUpdateChecksum;
+                    IUpdateChecksum type = (hasSpecialAnswers as IBasePreparedMetaEntity ?? this.MetaEntity).GetType(baseTypeName) as IUpdateChecksum;
 
-                    if (team != null)
-                        team.UpdateChecksum(checksum, kind, false, hasSpecialAnswers);
+                    if (type != null)
+                        type.UpdateChecksum(checksum, kind, false, hasSpecialAnswers);
                 }
                 else
                     baseTypeName.UpdateChecksum(checksum, kind, hasSpecialAnswers);

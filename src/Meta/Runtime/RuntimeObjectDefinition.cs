@@ -558,10 +558,10 @@ namespace PritaNor.Blaise.Meta.Runtime
             {
                 // A special-answer source that is also a meta entity resolves the type; otherwise
                 // this definition's own meta entity is used.
-                IUpdateChecksum team = (hasSpecialAnswers as IBasePreparedMetaEntity ?? this.MetaEntity).GetType(TypeName) as IUpdateChecksum;
+                IUpdateChecksum type = (hasSpecialAnswers as IBasePreparedMetaEntity ?? this.MetaEntity).GetType(TypeName) as IUpdateChecksum;
 
-                if (team != null)
-                    team.UpdateChecksum(checksum, kind, false, hasSpecialAnswers);
+                if (type != null)
+                    type.UpdateChecksum(checksum, kind, false, hasSpecialAnswers);
             }
             else
                 ((BaseTypeName)baseTypeName).UpdateChecksum(checksum, kind, hasSpecialAnswers);
