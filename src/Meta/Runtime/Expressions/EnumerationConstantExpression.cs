@@ -4,7 +4,7 @@ using System.Xml;
 
 using PritaNor.Blaise.Meta.Model;
 
-using BaseTypeName = PritaNor.Blaise.Meta.Runtime.Types.TypeName;
+using RuntimeTypeName = PritaNor.Blaise.Meta.Runtime.Types.TypeName;
 using IObjectScope = PritaNor.Blaise.Meta.Runtime.IObjectScope;
 using Structure = PritaNor.Blaise.Meta.Model.TypeStructure;
 
@@ -41,7 +41,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 			// in place has no name to convert.
 			if (oldNameExpression.BlaiseType.TypeStructure == Structure.Name)
 			{
-				(this as ISetTypeName).SetTypeName(BaseTypeName.Convert(oldNameExpression.BlaiseType as INameType));
+				(this as ISetTypeName).SetTypeName(RuntimeTypeName.Convert(oldNameExpression.BlaiseType as INameType));
 			}
 		}
 		internal override int ToValue(string value)

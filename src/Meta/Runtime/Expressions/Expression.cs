@@ -6,7 +6,7 @@ using System.Xml;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {
-  using Alien = PritaNor.Blaise.Meta.Model;
+  using Model = PritaNor.Blaise.Meta.Model;
 	public abstract class Expression : MetaEntityScopeItem, IExpression
 	{
 		private bool _isGenerated;
@@ -38,14 +38,14 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		/// All conversion is delegated to the entity's ExpressionConverter, so results depend on
 		/// the converter attached to metaEntity.
 		/// </summary>
-		internal static ConvertedExpression Convert(Alien.IExpression expression,
+		internal static ConvertedExpression Convert(Model.IExpression expression,
 		                                            BasePreparedMetaEntity metaEntity,
 		                                            IObjectScope scope)
 		{
 			return metaEntity.ExpressionConverter.Convert(expression, metaEntity, scope);
 		}
 
-		internal static ConvertedExpression Convert(Alien.IConstantBaseExpression expression,
+		internal static ConvertedExpression Convert(Model.IConstantBaseExpression expression,
 		                                            BasePreparedMetaEntity metaEntity,
 		                                            IObjectScope scope,
 		                                            string hierarchicalName)
@@ -53,7 +53,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 			return metaEntity.ExpressionConverter.Convert(expression, metaEntity, scope, hierarchicalName);
 		}
 
-		internal static ConvertedExpression Convert(Alien.IExpression expression,
+		internal static ConvertedExpression Convert(Model.IExpression expression,
 		                                            BasePreparedMetaEntity metaEntity,
 		                                            IObjectScope scope,
 		                                            ParameterUsage usage,

@@ -6,14 +6,14 @@ using PritaNor.Blaise.Shared.Collections;
 
 namespace PritaNor.Blaise.Meta.Runtime.Expressions
 {
-  using Alien = PritaNor.Blaise.Meta.Model;
+  using Model = PritaNor.Blaise.Meta.Model;
 	public class ExpressionCollection : GenericExpressionCollection<Expression, IExpression>, IExpressionCollection
 	{
 		public ExpressionCollection()
 		{
 		}
 
-		internal bool Add(Alien.IExpression expression, bool allowGeneratedParameters)
+		internal bool Add(Model.IExpression expression, bool allowGeneratedParameters)
 		{
 			ConvertedExpression convertedExpression = Expression.Convert(expression, MetaEntity, ObjectScope,
 			                                                             ParameterUsage.Import, allowGeneratedParameters);
@@ -23,11 +23,11 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 			return true;
 		}
 
-		internal bool Add(Alien.IExpressionCollection expressions, bool allowGeneratedParameters)
+		internal bool Add(Model.IExpressionCollection expressions, bool allowGeneratedParameters)
 		{
 			bool result = true;
 
-			foreach (Alien.IExpression expression in expressions)
+			foreach (Model.IExpression expression in expressions)
 			{
 				// Stops at the first expression that fails to convert; the items added before it
 				// stay in the collection.
@@ -41,7 +41,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 		}
 
 
-		internal bool Add(Alien.IExpressionCollection expressions, IdentifiableObjectCollection paramDefColl,
+		internal bool Add(Model.IExpressionCollection expressions, IdentifiableObjectCollection paramDefColl,
 		                  bool allowGeneratedParameters = true)
 		{
 
@@ -57,13 +57,13 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 				var paramDef = paramDefColl[i] as IParameterDefinition;
 				
 				Expression expr = null;
-				Alien.ExpressionStructure eStruct = expressions[i].ExpressionStructure;
+				Model.ExpressionStructure eStruct = expressions[i].ExpressionStructure;
 				// Value constants are converted directly without the parameter usage; other
 				// structures go through the converter with the usage of the matching definition.
-				if (eStruct == Alien.ExpressionStructure.Constant)
+				if (eStruct == Model.ExpressionStructure.Constant)
 				{
 					
-					expr = ConstantExpression.Convert((expressions[i] as Alien.ISetExpression));
+					expr = ConstantExpression.Convert((expressions[i] as Model.ISetExpression));
 				}
 				else
 				{ 

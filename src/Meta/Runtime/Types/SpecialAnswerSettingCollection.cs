@@ -7,7 +7,7 @@ using PritaNor.Blaise.Meta.Model;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types
 {
-  using ModelInfo = PritaNor.Blaise.Meta.Model;
+  using Model = PritaNor.Blaise.Meta.Model;
   internal class SpecialAnswerSettingCollection : Shared.Collections.IdentifiableSerializableObjectCollection<SpecialAnswerSetting, ISpecialAnswerSetting>, ISpecialAnswerSettingCollection
   {
     internal SpecialAnswerSettingCollection()
@@ -15,7 +15,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
     {
     }
 
-    internal void Init(ModelInfo.IMetaNameScope nameScope)
+    internal void Init(Model.IMetaNameScope nameScope)
     {
       // The three built-in special answers are added first, so they keep their place at the front
       // whatever the data model declares.
@@ -30,7 +30,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
           var name = specialAnswer.Name;
           // Names matching a built-in special answer, in any letter case, are skipped here because
           // they were already added above.
-          if (ModelInfo.SystemContext.specialAnswerNames.Contains(name, StringComparer.OrdinalIgnoreCase) == false)
+          if (Model.SystemContext.specialAnswerNames.Contains(name, StringComparer.OrdinalIgnoreCase) == false)
           {
             Add(nameScope.SpecialAnswerSettings, name);
           }
@@ -42,17 +42,17 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
     /// Uses the scope itself when it is a data model, otherwise its main context; the result is
     /// null when neither is one.
     /// </summary>
-    private ModelInfo.IDataModel GetDatamodel(ModelInfo.IMetaNameScope nameScope)
+    private Model.IDataModel GetDatamodel(Model.IMetaNameScope nameScope)
     {
-      var dataModel = nameScope as ModelInfo.IDataModel;
+      var dataModel = nameScope as Model.IDataModel;
       if (dataModel == null)
       {
-        dataModel = (nameScope as ModelInfo.IMetaObject).MainContext as ModelInfo.IDataModel;
+        dataModel = (nameScope as Model.IMetaObject).MainContext as Model.IDataModel;
       }
       return dataModel;
     }
 
-    internal void Init(IEnumerable<ModelInfo.ISpecialAnswerSetting> settings)
+    internal void Init(IEnumerable<Model.ISpecialAnswerSetting> settings)
     {
       if (settings != null)
       {
@@ -63,12 +63,12 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
       }
     }
 
-    private void Add(ModelInfo.ISpecialAnswerSettingCollection specialAnswerSettings, string specialAnswer)
+    private void Add(Model.ISpecialAnswerSettingCollection specialAnswerSettings, string specialAnswer)
     {
       Add(specialAnswerSettings.GetSpecialAnswerSetting(specialAnswer));
     }
 
-    private void Add(ModelInfo.ISpecialAnswerSetting oldSetting)
+    private void Add(Model.ISpecialAnswerSetting oldSetting)
     {
       // Duplicates are dropped by name, so the first setting seen for a name wins and later ones
       // are ignored.

@@ -5,7 +5,7 @@ using PritaNor.Blaise.Shared.Collections;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types
 {
-  using ModelInfo = PritaNor.Blaise.Meta.Model;
+  using Model = PritaNor.Blaise.Meta.Model;
   internal abstract class StringRange : Range<string>, IStringRange
   {
     public virtual bool IsIndexRange { get { return false;} }
@@ -14,7 +14,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
     /// Every model range becomes a simple range holding its string form, whatever its original
     /// kind.
     /// </summary>
-    internal static StringRange Convert(ModelInfo.IStringRange oldRange)
+    internal static StringRange Convert(Model.IStringRange oldRange)
     {
       var range = new SimpleStringRange();
       range.Value = oldRange.ToString();

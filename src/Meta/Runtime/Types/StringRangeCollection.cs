@@ -3,10 +3,10 @@ using System.Xml;
 
 namespace PritaNor.Blaise.Meta.Runtime.Types
 {
-  using ModelInfo = PritaNor.Blaise.Meta.Model;
+  using Model = PritaNor.Blaise.Meta.Model;
   internal class StringRangeCollection : RangeCollection<StringRange, string, IStringRange>, IStringRangeCollection
   {
-    internal void Init(ModelInfo.IStringRangeCollection ranges)
+    internal void Init(Model.IStringRangeCollection ranges)
     {
       if (ranges != null)
       {
