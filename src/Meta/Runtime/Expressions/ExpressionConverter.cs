@@ -59,8 +59,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 						return new ConvertedExpression(RangeCollectionExpression.Convert(oldSet, metaEntity, scope));
 					}
 					
-					ConstantExpression newConstant = ConstantExpression.Convert(oldSet);
-					return new ConvertedExpression(newConstant);
+					return new ConvertedExpression(ConstantExpression.Convert(oldSet));
 				}
 				case Model.ExpressionStructure.Array:
 				{
@@ -218,8 +217,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 									}
 									else
 									{
-										AtomicNameExpression newArray = newConvertedExpression.GetExpression(scope) as AtomicNameExpression;
-										convertedChildArrayMember.Array = newArray;
+										convertedChildArrayMember.Array = newConvertedExpression.GetExpression(scope) as AtomicNameExpression;
 										// An export reached through a scope jump is downgraded to
 										// transit.
 										return new ConvertedExpression(convertedChildArrayMember)
@@ -323,8 +321,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
 									}
 									else
 									{
-										AtomicNameExpression newArray = newConvertedExpression.GetExpression(scope) as AtomicNameExpression;
-										convertedChildArrayMember.Array = newArray;
+										convertedChildArrayMember.Array = newConvertedExpression.GetExpression(scope) as AtomicNameExpression;
 										return new ConvertedExpression(convertedChildArrayMember);
 									}
 								}

@@ -129,8 +129,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Statements
 					externalDatamodel, 
 					externalDatamodel,
 					false, true, false, null);
-				NameExpression returnField = convertedExpression.GetExpression(this.ObjectScope) as NameExpression;
-				this._returnField = returnField;
+				this._returnField = convertedExpression.GetExpression(this.ObjectScope) as NameExpression;
 			}
 		}
 		#endregion
