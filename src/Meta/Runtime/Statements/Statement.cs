@@ -418,35 +418,35 @@ namespace PritaNor.Blaise.Meta.Runtime.StandardFunctions
             minus.Add(FunctionIdentifier.MinusSet, new FunctionSignature(
                 TypeStructure.Set, TypeStructure.Set, TypeStructure.Enumeration));
             //multiply:
-            ArgumentTypeFunctionInformation mult = Add("*", -1);
+            ArgumentTypeFunctionInformation mult = Add("*", returnTypeIndex);
             mult.Add(TypeStructure.Integer, FunctionIdentifier.MultInt);
             mult.Add(TypeStructure.Real, FunctionIdentifier.MultReal);
             //sqr:
-            ArgumentTypeFunctionInformation sqr = Add("SQR", -1);
+            ArgumentTypeFunctionInformation sqr = Add("SQR", returnTypeIndex);
             sqr.Add(TypeStructure.Integer, FunctionIdentifier.SqrInt);
             sqr.Add(TypeStructure.Real, FunctionIdentifier.SqrReal);
             //max:
-            ArgumentTypeFunctionInformation max = Add("MAX", -1);
+            ArgumentTypeFunctionInformation max = Add("MAX", returnTypeIndex);
             max.Add(TypeStructure.Integer, FunctionIdentifier.MaxInt);
             max.Add(TypeStructure.Real, FunctionIdentifier.MaxReal);
             //min:
-            ArgumentTypeFunctionInformation min = Add("MIN", -1);
+            ArgumentTypeFunctionInformation min = Add("MIN", returnTypeIndex);
             min.Add(TypeStructure.Integer, FunctionIdentifier.MinInt);
             min.Add(TypeStructure.Real, FunctionIdentifier.MinReal);
             //abs:
-            ArgumentTypeFunctionInformation abs = Add("ABS", -1);
+            ArgumentTypeFunctionInformation abs = Add("ABS", returnTypeIndex);
             abs.Add(TypeStructure.Integer, FunctionIdentifier.AbsInt);
             abs.Add(TypeStructure.Real, FunctionIdentifier.AbsReal);
             //random:
-            ArgumentTypeFunctionInformation random = Add("RANDOM", -1);
+            ArgumentTypeFunctionInformation random = Add("RANDOM", returnTypeIndex);
             random.Add(TypeStructure.Integer, FunctionIdentifier.RandomInt);
             random.Add(TypeStructure.Real, FunctionIdentifier.RandomReal);
             //pow:
-            ArgumentTypeFunctionInformation pow = Add("**", -1);
+            ArgumentTypeFunctionInformation pow = Add("**", returnTypeIndex);
             pow.Add(TypeStructure.Integer, FunctionIdentifier.PowerInt);
             pow.Add(TypeStructure.Real, FunctionIdentifier.PowerReal);
             //pow:
-            ArgumentTypeFunctionInformation pow2 = Add("POW", -1);
+            ArgumentTypeFunctionInformation pow2 = Add("POW", returnTypeIndex);
             pow2.Add(TypeStructure.Integer, FunctionIdentifier.PowerInt);
             pow2.Add(TypeStructure.Real, FunctionIdentifier.PowerReal);
             //ord:
