@@ -8,7 +8,7 @@ namespace PritaNor.Blaise.Meta.Runtime
     using ITextCollection = PritaNor.Blaise.Meta.Runtime.Texts.ITextCollection;
 
     /// <summary>
-    /// FS-16934: Swapping library over datamodel not possible.
+    /// Swapping library over datamodel not possible.
     /// we need to have a PreparedLibrary and a PreparedDatamodel interface.
     /// </summary>
     public interface IPreparedMetaEntity : IBasePreparedMetaEntity

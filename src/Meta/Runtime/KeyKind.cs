@@ -25,11 +25,11 @@ namespace PritaNor.Blaise.Meta.Runtime
 		/// </summary>
 		NoKey=8,
 
-		// Kinds the data provider (029) tells apart from the ones above
+		// Kinds the data provider (Data.Provider) tells apart from the ones above
 		FormID = 16,
 		Keyset = 32,
 
-		// Kinds the app's upload and download (123) leave out of the key fields
+		// Kinds Shared.App's Upload and Download leave out of the key fields
 		Guidkey = 64,
 		Index = 128,
 		AutoAudit = 256

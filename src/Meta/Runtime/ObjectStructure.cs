@@ -35,7 +35,7 @@ namespace PritaNor.Blaise.Meta.Runtime
         /// </summary>
         Constant,
 
-        // The data record (025) evaluates a quantifier name as it does a field
+        // The data record (Data.DataStructure) evaluates a quantifier name as it does a field
         Quantifier
     }
 }

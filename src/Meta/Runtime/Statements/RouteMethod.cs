@@ -35,7 +35,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Statements
         /// </summary>
         Lookup = 16,
 
-        // Methods the data record (025) applies besides the statement ones above
+        // Methods the data record (Data.DataStructure) applies besides the statement ones above
         Must = 32,
 
         Mandatory = 64,

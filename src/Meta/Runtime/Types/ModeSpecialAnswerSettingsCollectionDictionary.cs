@@ -248,7 +248,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
                     {
                         if (combinedModeSettings.IndexOf(newSettings.Mode) < 0)
                         {
-                            //SPM #10111 Add new settings that are not parent settings.
+                            //Add new settings that are not parent settings.
                             ModeSpecialAnswerSettings perModeSettings = new ModeSpecialAnswerSettings() { Mode = newSettings.Mode};
                             perModeSettings.Init(newSettings);
                             combinedModeSettings.Add(perModeSettings);

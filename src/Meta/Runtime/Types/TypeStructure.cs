@@ -24,7 +24,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Types
     BlockName = 0x1000,
     DatamodelName = 0x2000,
 
-    // Kinds the data record (025) handles apart from the ones above
+    // Kinds the data record (Data.DataStructure) handles apart from the ones above
     ExternalFunction = 0x4000,
     Table = 0x8000
   }
