@@ -110,7 +110,7 @@ namespace PritaNor.Blaise.Runtime.ClientLogic
             March2016 = 11,
             June2016 = 12,
 
-            // The numbered names 069 uses: the number is the value
+            // The numbered names ClientLogicAsync uses: the number is the value
             Version3 = September2013, Version4 = December2013, Version5 = March2014, Version6 = June2014, Version7 = September2014,
             Version8 = December2014, Version9 = June2015, Version11 = March2016, Version12 = June2016,
         }

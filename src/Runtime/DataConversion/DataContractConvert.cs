@@ -216,8 +216,8 @@ namespace PritaNor.Blaise.Runtime.DataConversion
                     break;
                 case FieldDefinitionType.Enumeration:
                     {
-                        // One code, as the enumeration fields of the pages (087) and the rules
-                        // (106) carry it.
+                        // One code, as the enumeration fields of the pages (DataContract.DataEntry.Actions) and the rules
+                        // (Rules.BusinessLogic.DoAction) carry it.
                         IntegerAnswerValue typedRet = new IntegerAnswerValue();
                         if (value.AnswerStatus == AnswerStatus.Response)
                         {

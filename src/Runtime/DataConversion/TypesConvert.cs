@@ -205,7 +205,7 @@ namespace PritaNor.Blaise.Runtime.DataConversion
         {
             // An Auto grid unit always leaves with Value 1, whatever value the layout unit
             // carried, so two Auto units always compare equal on the exchange side; a row or
-            // column the layout leaves Undefined (035's templates and new rows) sizes to its
+            // column the layout leaves Undefined (Layout.Controls' templates and new rows) sizes to its
             // content as Auto. Every other unit type keeps its own value and is mapped by enum
             // member name.
             return unit.UnitType == Layout.Types.GridUnitType.Auto || unit.UnitType == Layout.Types.GridUnitType.Undefined ?

@@ -1,7 +1,7 @@
 #pragma warning disable 1591
 // The app's resource ids, in the form Xamarin.Android generates for an application: one const int per
-// resource in Resources/. The drawables, ids, layouts and strings that parts 036 and 057 already list keep
-// their numbers, so their Resource classes and this one name the same resources.
+// resource in Resources/. The drawables, ids, layouts and strings that Layout.ControlsAndroid and AndroidConversion
+// already list keep their numbers, so their Resource classes and this one name the same resources.
 
 [assembly: global::Android.Runtime.ResourceDesignerAttribute("PritaNor.Blaise.Runtime.DepAndroid2.Resource", IsApplication=true)]
 

@@ -12,11 +12,11 @@ namespace PritaNor.Blaise.Runtime.RulesEngine
         CompleteRecord = 0,
         Stream = 1,
 
-        // The contract's formats the route engine (104) reads a record in; 106 converts the
+        // The contract's formats the route engine (RouteEngineFacade) reads a record in; Rules.BusinessLogic.DoAction converts the
         // action's DataFormat to these by name
         Record = 2,
         Compressed = 3,
-        // the contract's other formats 094 asks records in (saves, sessions); the engine gives
+        // the contract's other formats the data-entry logic asks records in (saves, sessions); the engine gives
         // their fields as for Record
         Internal = 4,
         Blaise = 5,

@@ -36,7 +36,7 @@ namespace PritaNor.Blaise.Runtime.Cati.ClientProxy
         March2016,
         June2016,
         Unknown,
-        // the CATI service in this process (094 ProxyManager)
+        // the CATI service in this process (DataEntry.BusinessLogic's ProxyManager)
         Direct
     }
 

@@ -16,7 +16,7 @@ namespace PritaNor.Blaise.Runtime.Data.ClientProxy
         //what was available after the June 2016 release. This release introduces support for config modes
         June20126,
 
-        // The names 094 gives them: no version known, the November 2015 mode actions, and the
+        // The names DataEntry.BusinessLogic gives them: no version known, the November 2015 mode actions, and the
         // service in this process, which has everything.
         Null = Unknown,
         Version2 = November2015,

@@ -12,7 +12,7 @@ namespace PritaNor.Blaise.Runtime.Data.IServiceContract
     [ServiceContract(Namespace = "http://schemas.surveyplatform.example/data/2016/06", Name = "IDataService")]
     public interface IDataService : IDataServiceNovember2015
     {
-        [OperationContract(Name = "VoidResponseAction201606")] // the name 075's channel invokes
+        [OperationContract(Name = "VoidResponseAction201606")] // the name Data.ClientProxy's channel invokes
         VoidResponse2 ExecuteVoidResponseAction201606(VoidResponseAction201606 action);
 
         [OperationContract]

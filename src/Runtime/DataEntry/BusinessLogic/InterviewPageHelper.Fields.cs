@@ -328,7 +328,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 			// special answer and status.
 			if (validatedField != null && validatedField.Answer != null) 
 			{
-				//Always convert integer to decimalanswervalue, fix issue #2400
+				//Always convert integer to decimalanswervalue
 				if (validatedField.Answer.AnswerDataType == ValueDataType.Integer) 
 				{
 					IntegerAnswerValue integerAnswerValue = validatedField.Answer as IntegerAnswerValue;

@@ -30,7 +30,7 @@ namespace PritaNor.Blaise.Runtime.Services.Shared
                     return layout.MediumType.Speech;
                 case DataContract.Resource.MediumType.Braille:
                     return layout.MediumType.Braille;
-                // the kinds of media the clients ask for (093, 068), as the resource database keeps them
+                // the kinds of media the clients ask for (DataEntry.Shared.Controller, ClientLogic), as the resource database keeps them
                 case DataContract.Resource.MediumType.Image:
                     return layout.MediumType.Image;
                 case DataContract.Resource.MediumType.Audio:

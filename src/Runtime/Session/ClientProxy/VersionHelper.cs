@@ -13,7 +13,7 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
         June2015,
         November2015,
         March2016,
-        // the session service runs in-process on this machine (104's ProxyManager)
+        // the session service runs in-process on this machine (RouteEngineFacade's ProxyManager)
         Single
     }
 

@@ -13,7 +13,7 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.ClientProxy.Async
 
     /// <summary>
     /// Event-based asynchronous proxy for the audit trail service, as the asynchronous client
-    /// logic (069) uses it: each Async method hands begin, end and completion delegates to
+    /// logic (ClientLogicAsync) uses it: each Async method hands begin, end and completion delegates to
     /// Execute, and the finished call raises the matching Completed event.
     /// </summary>
     public class AuditTrailServiceClientProxyAsync : TokenClientProxyAsync<IAuditTrailService>

@@ -326,7 +326,7 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 					}
 					else if (baseObjectValue is IntegerObjectValue)
 					{
-						// the form 092 sends integer answers in
+						// the form DataConversion sends integer answers in
 						integerValue = ((IntegerObjectValue)baseObjectValue).Value;
 					}
 

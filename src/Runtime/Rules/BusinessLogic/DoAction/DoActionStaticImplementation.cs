@@ -222,7 +222,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 
             IUpdateField updateField = iUpdateRecord.UpdateFields.GetUpdateField(fieldData.BasicFieldDefinition.Name);
 
-            // A primary key field keeps the answer it has (as 104's untyped assignment does); an
+            // A primary key field keeps the answer it has (as RouteEngineFacade's untyped assignment does); an
             // empty one, or any non-key field, takes the incoming answer.
             if (updateField.Value.AnswerStatus == Data.DataValues.AnswerStatus.Empty || !updateField.IsPrimaryKeyField)
             {
@@ -402,7 +402,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
                 case VDataValues.DataType.Integer:
 
                     // decimal.MinValue marks that no value was found, so a source that is neither a
-                    // decimal real nor an integer (the form 092 sends integer answers in) leaves
+                    // decimal real nor an integer (the form DataConversion sends integer answers in) leaves
                     // the integer field unchanged; a genuine value of decimal.MinValue is ignored
                     // the same way.
                     decimal decimalValue = decimal.MinValue;

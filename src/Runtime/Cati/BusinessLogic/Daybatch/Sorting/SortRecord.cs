@@ -241,7 +241,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch.Sorting
                             break;
                         case DataType.Undefined:
                         case DataType.Boolean:
-                        // case DataType.Revision: (056's DataType has no revision, array, block or class; default does the same)
+                        // case DataType.Revision: (Meta.ValueTypes' DataType has no revision, array, block or class; default does the same)
                         case DataType.Set:
                         // case DataType.Block:
                         case DataType.Classification:
