@@ -693,7 +693,7 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
 				activity.RunOnUiThread(new System.Action(() =>
 				{
 					this.CleanUpControl(this._hostContainer);
-					((List<Object>)this._controls).Clear();
+					this._controls.Clear();
 					_controlsInPage.Clear();
 					base.ForgetControls();
 					_currentParent = null;

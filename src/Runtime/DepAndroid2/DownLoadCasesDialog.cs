@@ -81,7 +81,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             @params.Width = ViewGroup.LayoutParams.MatchParent;
             @params.Height =ViewGroup.LayoutParams.MatchParent;
             // Fills the screen; this is set in OnResume, when the dialog window exists.
-            Dialog.Window.Attributes = (WindowManagerLayoutParams)@params;
+            Dialog.Window.Attributes = @params;
             base.OnResume();
         }
 

@@ -56,12 +56,12 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 		/// </summary>
 		public override int GetHeaderSortIndicatorDown()
 		{
-			return (int)Resource.Drawable.arrow_down;
+			return Resource.Drawable.arrow_down;
 		}
 
 		public override int GetHeaderSortIndicatorUp()
 		{
-			return (int)Resource.Drawable.arrow_up;
+			return Resource.Drawable.arrow_up;
 		}
 	}
 
@@ -112,12 +112,12 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
 
 		public override int GetHeaderSortIndicatorDown()
 		{
-			return (int)Resource.Drawable.arrow_down;
+			return Resource.Drawable.arrow_down;
 		}
 
 		public override int GetHeaderSortIndicatorUp()
 		{
-			return (int)Resource.Drawable.arrow_up;
+			return Resource.Drawable.arrow_up;
 		}
 
 

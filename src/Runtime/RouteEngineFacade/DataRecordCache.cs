@@ -406,10 +406,10 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 		public string GetPrimaryKeyValue(string sessionID)
 		{
 			InstrumentIdRecord idRecord = GetIdRecord(sessionID);
-			if (idRecord != null && ((IRouteDataRecord)idRecord.DataRecord != null))
+			if (idRecord != null && (idRecord.DataRecord != null))
 			{
 				IKeyCollection keys =
-						((IRouteDataRecord)idRecord.DataRecord).Keys;
+						idRecord.DataRecord.Keys;
 				int idxPrimaryKey = keys.IndexOf("PRIMARY");
 				if (idxPrimaryKey >= 0)
 				{

@@ -94,7 +94,7 @@ namespace PritaNor.Blaise.Runtime.Routing
                             if (type.TypeStructure == TypeStructure.Classification)
                             {
                                 Types.IClassificationItem item = (type as Types.IClassificationType).GetItem(classificationValue.Value);
-                                if (item != null) _value.Assign(((IClassificationItem)item).FullName);
+                                if (item != null) _value.Assign(item.FullName);
                             }
                         }
                         break;

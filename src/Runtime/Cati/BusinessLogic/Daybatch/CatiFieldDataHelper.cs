@@ -215,7 +215,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
             if (fieldSelectionItem != null)
             {
                 // The type is stored as its numeric enum value in text form, not as its name.
-                fieldMeta.DataType = ((int)fieldSelectionItem.FieldType).ToString();
+                fieldMeta.DataType = fieldSelectionItem.FieldType.ToString();
                 fieldMeta.FieldName = fieldSelectionItem.Name;
                 fieldMeta.Function = fieldSelectionItem.Function.ToString();
                 return;
@@ -225,7 +225,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
             SelectField selectField = GetSelectField(fieldName);
             if (selectField != null)
             {
-                fieldMeta.DataType = ((int)selectField.Type).ToString();
+                fieldMeta.DataType = selectField.Type.ToString();
                 fieldMeta.FieldName = fieldName;
                 // The position is 1-based, so the second of three select fields reads "Select:
                 // 2/3".

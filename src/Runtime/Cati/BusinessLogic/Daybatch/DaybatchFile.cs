@@ -211,7 +211,7 @@ private static readonly object _cacheLock = new object();
 
             using (var caticn = CreateConnection())
             {
-                var select = (SelectStatementBase)caticn.CommandBuilder.CreateSelect();
+                var select = caticn.CommandBuilder.CreateSelect();
                 select.From.Add(tableName);
                 select.Select.AddAsterisk();
                 select.Where.And(new ConditionEqual(new Identifier("InstrumentId"), new Constant(instrumentid)));
@@ -226,7 +226,7 @@ private static readonly object _cacheLock = new object();
 
                 for (int i = 0; i < table.Rows.Count; i++)
                 {
-                    var insert = (InsertStatementBase)cnBackup.CommandBuilder.CreateInsert();
+                    var insert = cnBackup.CommandBuilder.CreateInsert();
                     var row = table.Rows[i];
                     insert.TableName = tableName;
 
@@ -263,7 +263,7 @@ private static readonly object _cacheLock = new object();
                 {
                     if (clearDaybatch)
                     {
-                        var daybatchRemove = (DeleteStatementBase)cn.CommandBuilder.CreateDelete();
+                        var daybatchRemove = cn.CommandBuilder.CreateDelete();
                         daybatchRemove.TableName = "Daybatch";
                         daybatchRemove.Where.And(new ConditionEqual(new Identifier("InstrumentId"), new Constant(this.InstrumentId.ToString())));
                         cn.ExecuteNonQuery(daybatchRemove, false);
@@ -280,7 +280,7 @@ private static readonly object _cacheLock = new object();
 
                     if (clearCaseInfo)
                     {
-                        var caseInfoRemove = (DeleteStatementBase)cn.CommandBuilder.CreateDelete();
+                        var caseInfoRemove = cn.CommandBuilder.CreateDelete();
                         caseInfoRemove.TableName = "DaybatchCaseInfo";
                         caseInfoRemove.Where.And(new ConditionEqual(new Identifier("InstrumentId"), new Constant(this.InstrumentId.ToString())));
                         cn.ExecuteNonQuery(caseInfoRemove, false);
@@ -288,7 +288,7 @@ private static readonly object _cacheLock = new object();
 
                     if (clearDialHistory)
                     {
-                        var dialHistoryRemove = (DeleteStatementBase)cn.CommandBuilder.CreateDelete();
+                        var dialHistoryRemove = cn.CommandBuilder.CreateDelete();
                         dialHistoryRemove.TableName = "DialHistory";
                         dialHistoryRemove.Where.And(new ConditionEqual(new Identifier("InstrumentId"), new Constant(this.InstrumentId.ToString())));
                         cn.ExecuteNonQuery(dialHistoryRemove, false);
@@ -296,7 +296,7 @@ private static readonly object _cacheLock = new object();
 
                     if (clearEvents)
                     {
-                        var eventsRemove = (DeleteStatementBase)cn.CommandBuilder.CreateDelete();
+                        var eventsRemove = cn.CommandBuilder.CreateDelete();
                         eventsRemove.TableName = "Events";
                         eventsRemove.Where.And(new ConditionEqual(new Identifier("InstrumentId"), new Constant(this.InstrumentId.ToString())));
                         cn.ExecuteNonQuery(eventsRemove, false);
@@ -590,7 +590,7 @@ private static readonly object _cacheLock = new object();
             // Fill reference values for daybatch filter result
             foreach (DaybatchFilterResult filter in Enum.GetValues(typeof(DaybatchFilterResult)))
             {
-                var insert = (InsertStatementBase)connection.CommandBuilder.CreateInsert();
+                var insert = connection.CommandBuilder.CreateInsert();
                 insert.TableName = "FilterResult";
                 insert.Values.Add("Id", new Constant(filter));
                 insert.Values.Add("Name", new Constant(Enum.GetName(typeof(DaybatchFilterResult), filter)));
@@ -612,7 +612,7 @@ private static readonly object _cacheLock = new object();
             // Fill reference values for daybatch state
             foreach (EntryStatusCode state in Enum.GetValues(typeof(EntryStatusCode)))
             {
-                var insert = (InsertStatementBase)connection.CommandBuilder.CreateInsert();
+                var insert = connection.CommandBuilder.CreateInsert();
                 insert.TableName = "EntryStatusCode";
                 insert.Values.Add("Id", new Constant(state));
                 insert.Values.Add("Name", new Constant(Enum.GetName(typeof(EntryStatusCode), state)));
@@ -647,21 +647,21 @@ private static readonly object _cacheLock = new object();
 
             // Seeds the metadata rows for this instance's InstrumentId only. TimeSliceChecksum
             // starts empty, so the getter returns "".
-            var insertLastScheduletime = (InsertStatementBase)connection.CommandBuilder.CreateInsert();
+            var insertLastScheduletime = connection.CommandBuilder.CreateInsert();
             insertLastScheduletime.TableName = "DaybatchMeta";
             insertLastScheduletime.Values.Add("InstrumentId", new Constant(InstrumentId.ToString()));
             insertLastScheduletime.Values.Add("Key", new Constant("LastScheduleTime"));
             insertLastScheduletime.Values.Add("MetaValue", new Constant(Cati.MinDbDate));
             connection.ExecuteNonQuery(insertLastScheduletime, false);
 
-            var insertDayForDaybatch = (InsertStatementBase)connection.CommandBuilder.CreateInsert();
+            var insertDayForDaybatch = connection.CommandBuilder.CreateInsert();
             insertDayForDaybatch.TableName = "DaybatchMeta";
             insertDayForDaybatch.Values.Add("InstrumentId", new Constant(InstrumentId.ToString()));
             insertDayForDaybatch.Values.Add("Key", new Constant("DayForDaybatch"));
             insertDayForDaybatch.Values.Add("MetaValue", new Constant(DayChoice));
             connection.ExecuteNonQuery(insertDayForDaybatch, false);
 
-            var insertTimeSliceChecksum = (InsertStatementBase)connection.CommandBuilder.CreateInsert();
+            var insertTimeSliceChecksum = connection.CommandBuilder.CreateInsert();
             insertTimeSliceChecksum.TableName = "DaybatchMeta";
             insertTimeSliceChecksum.Values.Add("InstrumentId", new Constant(InstrumentId.ToString()));
             insertTimeSliceChecksum.Values.Add("Key", new Constant("TimeSliceChecksum"));
@@ -887,7 +887,7 @@ private static readonly object _cacheLock = new object();
                 {
                     using (var cn = DataInterfaceBase.CreateConnection(this.GeneralDataInterface.ConnectionInfo))
                     {
-                        var select = (SelectStatementBase)cn.CommandBuilder.CreateSelect();
+                        var select = cn.CommandBuilder.CreateSelect();
                         select.Select.AddAsterisk();
                         select.From.Add("Daybatch");
                         cn.ExecuteDataTable(select, false);
@@ -916,7 +916,7 @@ private static readonly object _cacheLock = new object();
             // Dates go through GetPersistentDate so they are stored as UTC with an unspecified
             // Kind. IssuedAt is not inserted and stays null until UpdateDaybatchRecord sets it.
             var cn = this.CreateConnection();
-            var insert = (InsertStatementBase)cn.CommandBuilder.CreateInsert();
+            var insert = cn.CommandBuilder.CreateInsert();
 
             insert.TableName = "Daybatch";
             insert.Values.Add("InstrumentId", new Constant(InstrumentId.ToString()));
@@ -972,7 +972,7 @@ private static readonly object _cacheLock = new object();
         public bool RemoveDaybatchRecord(string primaryKey)
         {
             var cn = this.CreateConnection();
-            var delete = (DeleteStatementBase)cn.CommandBuilder.CreateDelete();
+            var delete = cn.CommandBuilder.CreateDelete();
 
             delete.TableName = "Daybatch";
             delete.Where.And(new ConditionEqual(new Identifier("InstrumentId"), new Constant(InstrumentId.ToString())));
@@ -1037,7 +1037,7 @@ private static readonly object _cacheLock = new object();
                 }
             }
 
-            var insert = (InsertStatementBase)cn.CommandBuilder.CreateInsert();
+            var insert = cn.CommandBuilder.CreateInsert();
             insert.TableName = "Events";
             if (useSequence)
             {
@@ -1116,7 +1116,7 @@ private static readonly object _cacheLock = new object();
                 }
             }
 
-            var insert = (InsertStatementBase)cn.CommandBuilder.CreateInsert();
+            var insert = cn.CommandBuilder.CreateInsert();
             insert.TableName = "DialHistory";
             if (useSequence)
             {
@@ -1169,7 +1169,7 @@ private static readonly object _cacheLock = new object();
 
             using (var cn = this.CreateConnection())
             {
-                var select = (SelectStatementBase)cn.CommandBuilder.CreateSelect();
+                var select = cn.CommandBuilder.CreateSelect();
                 select.Select.Add("DialedNumberAttempts");
                 select.Select.Add("StartTime");
                 select.Select.Add("LastDialTime");
@@ -1256,7 +1256,7 @@ private static readonly object _cacheLock = new object();
             }
 
             var cn = this.CreateConnection();
-            var update = (UpdateStatementBase)cn.CommandBuilder.CreateUpdate();
+            var update = cn.CommandBuilder.CreateUpdate();
 
             update.TableName = "DialHistory";
             // The update and its WHERE use this instance's InstrumentId; the instrumentId
@@ -1309,7 +1309,7 @@ private static readonly object _cacheLock = new object();
             int updated = 0;
 
             var cn = this.CreateConnection();
-            var update = (UpdateStatementBase)cn.CommandBuilder.CreateUpdate();
+            var update = cn.CommandBuilder.CreateUpdate();
 
             update.TableName = "DialHistory";
             update.Where.And(new ConditionEqual(new Identifier("InstrumentId"), new Constant(InstrumentId.ToString())));
@@ -1371,7 +1371,7 @@ private static readonly object _cacheLock = new object();
             int inserted = 0;
 
             var cn = this.CreateConnection();
-            var insert = (InsertStatementBase)cn.CommandBuilder.CreateInsert();
+            var insert = cn.CommandBuilder.CreateInsert();
 
             insert.TableName = "DaybatchCaseInfo";
             insert.Values.Add("InstrumentId", new Constant(InstrumentId.ToString()));
@@ -1434,7 +1434,7 @@ private static readonly object _cacheLock = new object();
             int updated = 0;
 
             var cn = this.CreateConnection();
-            var update = (UpdateStatementBase)cn.CommandBuilder.CreateUpdate();
+            var update = cn.CommandBuilder.CreateUpdate();
 
             update.TableName = "DaybatchCaseInfo";
             update.Where.And(new ConditionEqual(new Identifier("PrimaryKeyValue"), new Constant(primaryKeyValue)));
@@ -1502,7 +1502,7 @@ private static readonly object _cacheLock = new object();
             int updated = 0;
 
             var cn = this.CreateConnection();
-            var update = (UpdateStatementBase)cn.CommandBuilder.CreateUpdate();
+            var update = cn.CommandBuilder.CreateUpdate();
 
             update.TableName = "DaybatchCaseInfo";
             update.Where.And(new ConditionEqual(new Identifier("PrimaryKeyValue"), new Constant(primaryKeyValue)));
@@ -1574,7 +1574,7 @@ private static readonly object _cacheLock = new object();
             int updated = 0;
 
             var cn = this.CreateConnection();
-            var update = (UpdateStatementBase)cn.CommandBuilder.CreateUpdate();
+            var update = cn.CommandBuilder.CreateUpdate();
 
             update.TableName = "DaybatchCaseInfo";
             update.Where.And(new ConditionEqual(new Identifier("PrimaryKeyValue"), new Constant(primaryKeyValue)));
@@ -1613,7 +1613,7 @@ private static readonly object _cacheLock = new object();
             {
                 using (var cn = CreateConnection())
                 {
-                    var select = (SelectStatementBase)cn.CommandBuilder.CreateSelect();
+                    var select = cn.CommandBuilder.CreateSelect();
                     select.Select.AddAsterisk();
                     select.From.Add("Daybatch");
 
@@ -1665,7 +1665,7 @@ private static readonly object _cacheLock = new object();
             {
                 using (var cn = CreateConnection())
                 {
-                    var select = (SelectStatementBase)cn.CommandBuilder.CreateSelect();
+                    var select = cn.CommandBuilder.CreateSelect();
                     select.Select.AddAsterisk();
                     select.From.Add("Daybatch");
 
@@ -1763,7 +1763,7 @@ private static readonly object _cacheLock = new object();
         {
             using (var cn = this.CreateConnection())
             {
-                var select = (SelectStatementBase)cn.CommandBuilder.CreateSelect();
+                var select = cn.CommandBuilder.CreateSelect();
                 select.Select.Add(new Literal(string.Format("{0}, COUNT(*)", groupByColumn)));
                 select.From.Add(tableName);
 
@@ -1844,7 +1844,7 @@ private static readonly object _cacheLock = new object();
 
             using (var cn = this.CreateConnection())
             {
-                var select = (SelectStatementBase)cn.CommandBuilder.CreateSelect();
+                var select = cn.CommandBuilder.CreateSelect();
                 select.Select.Add(new Literal("COUNT(*)"));
                 select.From.Add(tableName);
 
@@ -1897,7 +1897,7 @@ private static readonly object _cacheLock = new object();
             var result = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
             using (var cn = this.CreateConnection())
             {
-                var select = (SelectStatementBase)cn.CommandBuilder.CreateSelect();
+                var select = cn.CommandBuilder.CreateSelect();
                 select.Select.Add(new Literal(string.Format("{0}, {1}", columnName1, columnName2)));
                 select.From.Add(tableName);
 
@@ -2095,7 +2095,7 @@ private static readonly object _cacheLock = new object();
 
             using (var cn = this.CreateConnection())
             {
-                var select = (SelectStatementBase)cn.CommandBuilder.CreateSelect();
+                var select = cn.CommandBuilder.CreateSelect();
                 if (selectColumns == null)
                 {
                     select.Select.AddAsterisk();
@@ -2145,7 +2145,7 @@ private static readonly object _cacheLock = new object();
         public bool CaseInfoExists(string primaryKey)
         {
             var cn = CreateConnection();
-            var select = (SelectStatementBase)cn.CommandBuilder.CreateSelect();
+            var select = cn.CommandBuilder.CreateSelect();
             select.Select.Add("PrimaryKeyValue");
             select.From.Add("DaybatchCaseInfo");
             select.Where.And(new ConditionEqual(new Identifier("PrimaryKeyValue"), new Constant(primaryKey)));
@@ -2172,7 +2172,7 @@ private static readonly object _cacheLock = new object();
         public bool DialHistoryRecordExists(string primaryKey, int callNumber, int dialNumber, int busyDials)
         {
             var cn = CreateConnection();
-            var select = (SelectStatementBase)cn.CommandBuilder.CreateSelect();
+            var select = cn.CommandBuilder.CreateSelect();
             select.Select.Add("InstrumentId");
             select.Select.Add("PrimaryKeyValue");
             select.Select.Add("CallNumber");
@@ -2215,7 +2215,7 @@ private static readonly object _cacheLock = new object();
 
             using (var cn = this.CreateConnection())
             {
-                var select = (SelectStatementBase)cn.CommandBuilder.CreateSelect();
+                var select = cn.CommandBuilder.CreateSelect();
                 if (selectColumns == null)
                 {
                     select.Select.AddAsterisk();
@@ -2269,7 +2269,7 @@ private static readonly object _cacheLock = new object();
             {
                 using (var cn = CreateConnection())
                 {
-                    var select = (SelectStatementBase)cn.CommandBuilder.CreateSelect();
+                    var select = cn.CommandBuilder.CreateSelect();
                     select.Select.AddAsterisk();
                     select.From.Add("Daybatch");
                     select.Where.And(new ConditionEqual(new Identifier("PrimaryKeyValue"), new Constant(primaryKeyValue)));
@@ -2306,7 +2306,7 @@ private static readonly object _cacheLock = new object();
                 cn = CurrentConnection;
             }
 
-            var update = (UpdateStatementBase)cn.CommandBuilder.CreateUpdate();
+            var update = cn.CommandBuilder.CreateUpdate();
 
             update.TableName = "Daybatch";
             update.Set.Add("StatusCode", new Constant((int)record.StatusCode));
@@ -2364,7 +2364,7 @@ private static readonly object _cacheLock = new object();
                 // Saves the current counters as "calls;dials;busy", for example "3;5;1", so
                 // RemovePreviousCallInfoInDaybatch can restore them if the call is undone.
                 var previousCallInfo = string.Format("{0};{1};{2}", record.NrOfCalls, record.NrOfDials, record.NrOfBusyDials);
-                var update = (UpdateStatementBase)cn.CommandBuilder.CreateUpdate();
+                var update = cn.CommandBuilder.CreateUpdate();
 
                 update.TableName = "Daybatch";
                 update.Where.And(new ConditionEqual(new Identifier("PrimaryKeyValue"), new Constant(record.PrimaryKey)));
@@ -2408,7 +2408,7 @@ private static readonly object _cacheLock = new object();
                     }
                 }
 
-                var update = (UpdateStatementBase)cn.CommandBuilder.CreateUpdate();
+                var update = cn.CommandBuilder.CreateUpdate();
 
                 update.TableName = "Daybatch";
                 update.Where.And(new ConditionEqual(new Identifier("PrimaryKeyValue"), new Constant(record.PrimaryKey)));
@@ -2516,7 +2516,7 @@ private static readonly object _cacheLock = new object();
             object result = null;
             using (var cn = this.CreateConnection())
             {
-                var select = (SelectStatementBase)cn.CommandBuilder.CreateSelect();
+                var select = cn.CommandBuilder.CreateSelect();
                 select.Select.Add("MetaValue");
                 select.From.Add("DaybatchMeta");
                 select.Where.And(new ConditionEqual(new Identifier("InstrumentId"), new Constant(InstrumentId.ToString())));
@@ -2532,7 +2532,7 @@ private static readonly object _cacheLock = new object();
             using (var cn = this.CreateConnection())
             {
                 // Check if the item exists - then do an update, otherwise do an insert.
-                var select = (SelectStatementBase)cn.CommandBuilder.CreateSelect();
+                var select = cn.CommandBuilder.CreateSelect();
                 select.From.Add("DaybatchMeta");
                 select.Select.Add("MetaValue");
                 select.Where.And(new ConditionEqual(new Identifier("InstrumentId"), new Constant(InstrumentId.ToString())));
@@ -2545,7 +2545,7 @@ private static readonly object _cacheLock = new object();
                 if (dt.Rows.Count == 1)
                 {
                     // Do an update
-                    var update = (UpdateStatementBase)cn.CommandBuilder.CreateUpdate();
+                    var update = cn.CommandBuilder.CreateUpdate();
                     update.Set.Add("MetaValue", new Constant(metaValue));
                     update.TableName = "DaybatchMeta";
                     update.Where.And(new ConditionEqual(new Identifier("InstrumentId"), new Constant(InstrumentId.ToString())));
@@ -2556,7 +2556,7 @@ private static readonly object _cacheLock = new object();
                 else
                 {
                     // Do an insert
-                    var insert = (InsertStatementBase)cn.CommandBuilder.CreateInsert();
+                    var insert = cn.CommandBuilder.CreateInsert();
                     insert.TableName = "DaybatchMeta";
                     insert.Values.Add("InstrumentId", new Constant(InstrumentId.ToString()));
                     insert.Values.Add("Key", new Constant(metaKey));
@@ -2750,7 +2750,7 @@ private static readonly object _cacheLock = new object();
 
         private void InsertMetaVersionNumber(ConnectionBase connection)
         {
-            var insert = (InsertStatementBase)connection.CommandBuilder.CreateInsert();
+            var insert = connection.CommandBuilder.CreateInsert();
             insert.TableName = "DaybatchMeta";
             insert.Values.Add("InstrumentId", new Constant(InstrumentId.ToString()));
             insert.Values.Add("Key", new Constant("FileVersion"));
@@ -2760,7 +2760,7 @@ private static readonly object _cacheLock = new object();
 
         private void InsertMetaValidFrom(ConnectionBase connection)
         {
-            var insert = (InsertStatementBase)connection.CommandBuilder.CreateInsert();
+            var insert = connection.CommandBuilder.CreateInsert();
             insert.TableName = "DaybatchMeta";
             insert.Values.Add("InstrumentId", new Constant(InstrumentId.ToString()));
             insert.Values.Add("Key", new Constant("ValidFrom"));
@@ -2770,7 +2770,7 @@ private static readonly object _cacheLock = new object();
 
         private void InsertMetaValidUntil(ConnectionBase connection)
         {
-            var insert = (InsertStatementBase)connection.CommandBuilder.CreateInsert();
+            var insert = connection.CommandBuilder.CreateInsert();
             insert.TableName = "DaybatchMeta";
             insert.Values.Add("InstrumentId", new Constant(InstrumentId.ToString()));
             insert.Values.Add("Key", new Constant("ValidUntil"));

@@ -950,7 +950,7 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Daybatch
                 var retVal = new int[summaryInfo201505.Values.Length];
                 for (var i = 0; i < summaryInfo201505.Values.Length; i++)
                 {
-                    retVal[i] = (int)summaryInfo201505.Values[i];
+                    retVal[i] = summaryInfo201505.Values[i];
                 }
 
                 return retVal;

@@ -329,7 +329,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
 
                 action.Unlock = unLock;
 
-                return ((IDataService)CreateDataProxy()).ExecuteVoidResponseAction201606(action);
+                return CreateDataProxy().ExecuteVoidResponseAction201606(action);
             }
             return null;
         }

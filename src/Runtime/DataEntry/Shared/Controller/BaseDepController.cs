@@ -533,7 +533,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared.Controller
             // is returned.
             if (_dataEntryLogic == null && _serverParkLogicManager != null)
             {
-                _dataEntryLogic = (DataEntryLogic)CreateDataEntryLogic (_serverParkLogicManager);
+                _dataEntryLogic = CreateDataEntryLogic (_serverParkLogicManager);
 
                 _dataEntryLogic.PreferDataContractResults = this._preferDataContractResults;
 

@@ -180,7 +180,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
                 // cannot be skipped. Results is typed as object and must be cast back to the array
                 // returned by the end step.
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetStartResponseCompleted(this, new GetStartResponseCompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetStartResponseCompleted(this, new GetStartResponseCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -1108,7 +1108,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetPageResponseCompleted != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetPageResponseCompleted(this, new GetPageResponseCompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetPageResponseCompleted(this, new GetPageResponseCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -1200,7 +1200,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetPageResponse2Completed != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetPageResponse2Completed(this, new GetPageResponse2CompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetPageResponse2Completed(this, new GetPageResponse2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -1286,7 +1286,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetPageResponse3Completed != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetPageResponse3Completed(this, new GetPageResponse3CompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetPageResponse3Completed(this, new GetPageResponse3CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -1371,7 +1371,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetPageResponse4Completed != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetPageResponse4Completed(this, new GetPageResponse4CompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetPageResponse4Completed(this, new GetPageResponse4CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -1460,7 +1460,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetPageResponse5Completed != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetPageResponse5Completed(this, new GetPageResponse5CompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetPageResponse5Completed(this, new GetPageResponse5CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -1509,7 +1509,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetPageResponse6Completed != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetPageResponse6Completed(this, new GetPageResponse6CompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetPageResponse6Completed(this, new GetPageResponse6CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -1597,7 +1597,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetPageResponse7Completed != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetPageResponse7Completed(this, new GetPageResponse7CompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetPageResponse7Completed(this, new GetPageResponse7CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -1680,7 +1680,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetPageResponse8Completed != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetPageResponse8Completed(this, new GetPageResponse8CompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetPageResponse8Completed(this, new GetPageResponse8CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -1764,7 +1764,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetPageResponse201511Completed != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetPageResponse201511Completed(this, new GetPageResponse201511CompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetPageResponse201511Completed(this, new GetPageResponse201511CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -1844,7 +1844,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetPageResponse201603Completed != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetPageResponse201603Completed(this, new GetPageResponse201603CompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetPageResponse201603Completed(this, new GetPageResponse201603CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -1928,7 +1928,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetPageResponse201606Completed != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetPageResponse201606Completed(this, new GetPageResponse201606CompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetPageResponse201606Completed(this, new GetPageResponse201606CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -2041,7 +2041,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetVoidResponseCompleted != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetVoidResponseCompleted(this, new GetVoidResponseCompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetVoidResponseCompleted(this, new GetVoidResponseCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -2214,7 +2214,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetDataRowsResponseCompleted != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetDataRowsResponseCompleted(this, new GetDataRowsResponseCompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetDataRowsResponseCompleted(this, new GetDataRowsResponseCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -2501,7 +2501,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetVersionResponseCompleted != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetVersionResponseCompleted(this, new GetVersionResponseCompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetVersionResponseCompleted(this, new GetVersionResponseCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -2562,7 +2562,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetStreamResponseCompleted != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetStreamResponseCompleted(this, new GetStreamResponseCompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetStreamResponseCompleted(this, new GetStreamResponseCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -2645,7 +2645,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetStreamResponse201511Completed != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetStreamResponse201511Completed(this, new GetStreamResponse201511CompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetStreamResponse201511Completed(this, new GetStreamResponse201511CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -2726,7 +2726,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
             if (GetStreamResponse201603Completed != null)
             {
                 var e = (InvokeAsyncCompletedEventArgs)state;
-                GetStreamResponse201603Completed(this, new GetStreamResponse201603CompletedEventArgs((object[])e.Results, e.Error, e.Cancelled, e.UserState));
+                GetStreamResponse201603Completed(this, new GetStreamResponse201603CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 

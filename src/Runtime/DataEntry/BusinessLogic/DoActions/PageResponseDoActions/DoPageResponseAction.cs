@@ -388,11 +388,11 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
                     break;
                 case CatiServerVersion.March2016:
                     actionCompleted = GetCatiSurveyCompletedAction201603(stateInformation, interviewState.InstrumentId, endReason, interviewState.ParallelName);
-                    if (actionCompleted != null) actionCatiResponse = ((ICatiDataService201603)caticlient).GetActionResponse201603((SurveyCompletedAction201603)(actionCompleted as SurveyCompletedAction201603));
+                    if (actionCompleted != null) actionCatiResponse = ((ICatiDataService201603)caticlient).GetActionResponse201603(actionCompleted as SurveyCompletedAction201603);
                     break;
                 case CatiServerVersion.Unknown:
                     actionCompleted = GetCatiSurveyCompletedAction(stateInformation, interviewState.InstrumentId, endReason, interviewState.ParallelName);
-                    if (actionCompleted != null) actionCatiResponse = ((ICatiDataService2015)caticlient).GetActionResponse((SurveyCompletedAction)(actionCompleted as SurveyCompletedAction));
+                    if (actionCompleted != null) actionCatiResponse = ((ICatiDataService2015)caticlient).GetActionResponse(actionCompleted as SurveyCompletedAction);
                     break;
             }
             if (actionCatiResponse != null && actionCompleted!=null)
