@@ -56,13 +56,11 @@ namespace PritaNor.Blaise.Runtime.ClientLogicDirect
         /// </summary>
         internal IDataEntryService CreateProxy()
         {
-            var proxy = new DataEntryService
+            return new DataEntryService
                 {
                     UseDirectAccess = _useDirectAccess,
                     RunsInClient = true
                 };
-
-            return proxy;
         }
 
         /// <summary>

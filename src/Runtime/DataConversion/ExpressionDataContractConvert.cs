@@ -97,13 +97,12 @@ namespace PritaNor.Blaise.Runtime.DataConversion
 			{
 				var cexpr = expression as LayoutExpressions.ConditionalExpression;
 
-				var ret = new DataCommon.Expressions.ConditionalExpression201606
+				return new DataCommon.Expressions.ConditionalExpression201606
 				{
 					Condition = ConvertExpression201606(cexpr.Condition),
 					ThenValue = ConvertExpression201606(cexpr.ThenValue),
 					ElseValue = ConvertExpression201606(cexpr.ElseValue)
 				};
-				return ret;
 			}
 
 			throw new ArgumentException("Convert Expression: unexpected expression: " + expression.ToString());
@@ -143,13 +142,12 @@ namespace PritaNor.Blaise.Runtime.DataConversion
 			{
 				var cexpr = expression as DataCommon.Expressions.IConditionalExpression;
 
-				var ret = new LayoutExpressions.ConditionalExpression
+				return new LayoutExpressions.ConditionalExpression
 				{
 					Condition = ConvertExpression(cexpr.GetCondition()),
 					ThenValue = ConvertExpression(cexpr.GetThenValue()),
 					ElseValue = ConvertExpression(cexpr.GetElseValue())
 				};
-				return ret;
 			}
 
 			throw new ArgumentException("Convert Expression: unexpected expression: " + expression.ToString());

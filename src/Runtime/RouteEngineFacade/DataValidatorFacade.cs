@@ -849,8 +849,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 				nextField = DataRecord.NextField(currentRouteField) ?? DataRecord.LastField();
 			}
 			storeData = storeData || nextField == null || !StringComparer.OrdinalIgnoreCase.Equals(currentField, nextField.FullName);
-			var routeResult = CreateRouteResult(nextField, storeData);
-			return routeResult;
+			return CreateRouteResult(nextField, storeData);
 		}
 
 		/// <summary>
@@ -904,8 +903,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 				}
 			}
 			storeData = storeData || nextField == null || !StringComparer.OrdinalIgnoreCase.Equals(currentField, nextField.FullName);
-			var routeResult = CreateRouteResult(nextField, storeData);
-			return routeResult;
+			return CreateRouteResult(nextField, storeData);
 		}
 		/// <summary>
 		/// Suppresses a signal check and determines the field to continue with
@@ -935,8 +933,7 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 			{
 				nextField = GetField(currentField) ?? DataRecord.LastField();
 			}
-			var routeResult = CreateRouteResult(nextField);
-			return routeResult;
+			return CreateRouteResult(nextField);
 		}
 
 		#region IRouteEngine Members

@@ -155,11 +155,10 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.BusinessLogic
                         DataLayer.Condition notCond = ToDataLayerCondition((filter as DataContract.AuditTrail.NotCondition).Argument);
                         if (notCond != null)
                         {
-                            DataLayer.NotCondition nCondition = new DataLayer.NotCondition()
+                            return new DataLayer.NotCondition()
                             {
                                 Argument = notCond,
                             };
-                            return nCondition;
                         }
                         break;
                     case DataContract.AuditTrail.ConditionKind.And:
@@ -174,21 +173,19 @@ namespace PritaNor.Blaise.Runtime.AuditTrail.BusinessLogic
                         {
                             if (filter.Kind == DataContract.AuditTrail.ConditionKind.Or)
                             {
-                                DataLayer.OrCondition orCondition = new DataLayer.OrCondition()
+                                return new DataLayer.OrCondition()
                                 {
                                     FirstArgument = firstDataArg,
                                     SecondArgument = secondDataArg,
                                 };
-                                return orCondition;
                             }
                             else
                             {
-                                DataLayer.AndCondition andCondition = new DataLayer.AndCondition()
+                                return new DataLayer.AndCondition()
                                 {
                                     FirstArgument = firstDataArg,
                                     SecondArgument = secondDataArg,
                                 };
-                                return andCondition;
                             }
                         }
                         break;

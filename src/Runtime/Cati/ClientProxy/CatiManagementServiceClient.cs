@@ -102,7 +102,7 @@ namespace PritaNor.Blaise.Runtime.Cati.ClientProxy
             if (InvariantCultureIgnoreCase.Equals(bind, "https"))
             {
                 // The https branch has no explicit timeouts, so it keeps the binding's defaults.
-                var basicHTTPSBinding = new BasicHttpBinding(BasicHttpSecurityMode.Transport)
+                return new BasicHttpBinding(BasicHttpSecurityMode.Transport)
                 {
                     Security =
                     {
@@ -119,8 +119,6 @@ namespace PritaNor.Blaise.Runtime.Cati.ClientProxy
                         MaxStringContentLength = Int32.MaxValue
                     }
                 };
-
-                return basicHTTPSBinding;
             }
 
             if (InvariantCultureIgnoreCase.Equals(bind, "net.tcp"))

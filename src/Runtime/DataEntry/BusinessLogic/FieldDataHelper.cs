@@ -63,12 +63,11 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
             {
                 // FieldPropertyDefinitions is passed on as is, so the result shares it with
                 // interviewData.Fields.
-                var resultingFieldList = new FieldDataExCollection
+                return new FieldDataExCollection
                 {
                     FieldData = fieldDataList,
                     FieldPropertyDefinitions = interviewData.Fields.FieldPropertyDefinitions
                 };
-                return resultingFieldList;
             }
 
             return null;

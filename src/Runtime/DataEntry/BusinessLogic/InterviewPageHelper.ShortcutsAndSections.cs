@@ -39,119 +39,108 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.Brush)value.Value;
-        var newValue = new BrushPropertyValue8()
+        return new BrushPropertyValue8()
         {
           Value = DataContractConverter.ConvertBrush2(typedValue)
         };
-        return newValue;
       }
       
       propertyType = typeof(Layout.Types.Color).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.Color)value.Value;
-        var newValue = new ColorPropertyValue8()
+        return new ColorPropertyValue8()
         {
           Value = DataContractConverter.ConvertColor(typedValue)
         };
-        return newValue;
       }
 
       propertyType = typeof(PritaNor.Blaise.Layout.Types.HorizontalAlignment).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.HorizontalAlignment)value.Value;
-        var newValue = new HorizontalAlignmentPropertyValue8()
+        return new HorizontalAlignmentPropertyValue8()
         {
           Value = DataContractConverter.ConvertHorizontalAlignment(typedValue)
         };
-        return newValue;
       }
 
       propertyType = typeof(Layout.Types.LineStyle).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.LineStyle)value.Value;
-        var newValue = new LineStylePropertyValue8()
+        return new LineStylePropertyValue8()
         {
           Value = DataContractConverter.ConvertLineStyle(typedValue)
         };
-        return newValue;
       }
 
       propertyType = typeof(Layout.Types.ScrollBars).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.ScrollBars)value.Value;
-        var newValue = new ScrollBarsPropertyValue8()
+        return new ScrollBarsPropertyValue8()
         {
           Value = DataContractConverter.ConvertScrollBars(typedValue)
         };
-        return newValue;
       }
 
       propertyType = typeof (Layout.Types.Thickness).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = DataContractConverter.ConvertThickness((PritaNor.Blaise.Layout.Types.Thickness) value.Value);
-        var newValue = new ThicknessPropertyValue8()
+        return new ThicknessPropertyValue8()
         {
           Value =  typedValue
         };
-        return newValue;
       }
 
       propertyType = typeof(Layout.Types.Unit).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.Unit)value.Value;
-        var newValue = new UnitPropertyValue8()
+        return new UnitPropertyValue8()
         {
           Value = DataContractConverter.ConvertUnit(typedValue)
         };
-        return newValue;
       }
 
       propertyType = typeof(PritaNor.Blaise.Layout.Types.VerticalAlignment).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.VerticalAlignment)value.Value;
-        var newValue = new VerticalAlignmentPropertyValue8()
+        return new VerticalAlignmentPropertyValue8()
         {
           Value = DataContractConverter.ConvertVerticalAlignment(typedValue)
         };
-        return newValue;
       }
 
       propertyType = typeof(PritaNor.Blaise.Layout.Types.Visibility).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.Visibility)value.Value;
-        var newValue = new VisibilityPropertyValue8()
+        return new VisibilityPropertyValue8()
         {
           Value = DataContractConverter.ConvertVisibility(typedValue)
         };
-        return newValue;
       }
 
       if (value.FontDefinition != null)
       {
         var typedValue = DataConversion.TypesConvert.Convert(value.FontDefinition);
-        var newValue = new FontPropertyValue8()
+        return new FontPropertyValue8()
         {
           Value = typedValue
         };
-        return newValue;
       }
       
       if (value.RichText != null)
       {
         var model = DataEntry2.BusinessLogic.ResponseTransformer.Convert8(value.RichText);
-        var newValue = new RichTextPropertyValue8()
+        return new RichTextPropertyValue8()
         {
           Value = model
         };
-        return newValue;
       }
 
       // This is reached when TypeName names none of the listed types and neither FontDefinition
@@ -173,99 +162,90 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.Brush)value.Value;
-        var newValue = new BrushPropertyValue201606()
+        return new BrushPropertyValue201606()
         {
           Value = DataContractConverter.ConvertBrush2(typedValue)
         };
-        return newValue;
       }
 
       propertyType = typeof(Layout.Types.Color).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.Color)value.Value;
-        var newValue = new ColorPropertyValue201606()
+        return new ColorPropertyValue201606()
         {
           Value = DataContractConverter.ConvertColor(typedValue)
         };
-        return newValue;
       }
 
       propertyType = typeof(PritaNor.Blaise.Layout.Types.HorizontalAlignment).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.HorizontalAlignment)value.Value;
-        var newValue = new HorizontalAlignmentPropertyValue201606()
+        return new HorizontalAlignmentPropertyValue201606()
         {
           Value = DataContractConverter.ConvertHorizontalAlignment(typedValue)
         };
-        return newValue;
       }
 
       propertyType = typeof(Layout.Types.LineStyle).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.LineStyle)value.Value;
-        var newValue = new LineStylePropertyValue201606()
+        return new LineStylePropertyValue201606()
         {
           Value = DataContractConverter.ConvertLineStyle(typedValue)
         };
-        return newValue;
       }
 
       propertyType = typeof(Layout.Types.ScrollBars).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.ScrollBars)value.Value;
-        var newValue = new ScrollBarsPropertyValue201606()
+        return new ScrollBarsPropertyValue201606()
         {
           Value = DataContractConverter.ConvertScrollBars(typedValue)
         };
-        return newValue;
       }
 
       propertyType = typeof(Layout.Types.Thickness).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = DataContractConverter.ConvertThickness((PritaNor.Blaise.Layout.Types.Thickness)value.Value);
-        var newValue = new ThicknessPropertyValue201606()
+        return new ThicknessPropertyValue201606()
         {
           Value = typedValue
         };
-        return newValue;
       }
 
       propertyType = typeof(Layout.Types.Unit).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.Unit)value.Value;
-        var newValue = new UnitPropertyValue201606()
+        return new UnitPropertyValue201606()
         {
           Value = DataContractConverter.ConvertUnit(typedValue)
         };
-        return newValue;
       }
 
       propertyType = typeof(PritaNor.Blaise.Layout.Types.VerticalAlignment).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.VerticalAlignment)value.Value;
-        var newValue = new VerticalAlignmentPropertyValue201606()
+        return new VerticalAlignmentPropertyValue201606()
         {
           Value = DataContractConverter.ConvertVerticalAlignment(typedValue)
         };
-        return newValue;
       }
 
       propertyType = typeof(PritaNor.Blaise.Layout.Types.Visibility).Name;
       if (StringComparer.OrdinalIgnoreCase.Equals(value.TypeName, propertyType))
       {
         var typedValue = (PritaNor.Blaise.Layout.Types.Visibility)value.Value;
-        var newValue = new VisibilityPropertyValue201606()
+        return new VisibilityPropertyValue201606()
         {
           Value = DataContractConverter.ConvertVisibility(typedValue)
         };
-        return newValue;
       }
 
       // The 201606 contract checks a combined font name before the font definition. When both are
@@ -273,30 +253,27 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
       // no such branch.
       if (!string.IsNullOrEmpty(value.CombinedFontName))
       {
-        var newValue = new FontPropertyValue201606() { 
+        return new FontPropertyValue201606() { 
           FontName = value.CombinedFontName
         };
-        return newValue;
       }
       
       if (value.FontDefinition != null)
       {
         var typedValue = DataConversion.TypesConvert.Convert(value.FontDefinition);
-        var newValue = new FontPropertyValue201606()
+        return new FontPropertyValue201606()
         {
           Value = typedValue
         };
-        return newValue;
       }
 
       if (value.RichText != null)
       {
         var model = DataEntry2.BusinessLogic.ResponseTransformer.Convert201603(value.RichText);
-        var newValue = new RichTextPropertyValue201606()
+        return new RichTextPropertyValue201606()
         {
           Value = model
         };
-        return newValue;
       }
 
       throw new ArgumentException("Unexpected ConstantPropertyValue of type " + value.TypeName);

@@ -39,9 +39,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 
 		public virtual IRulesService CreateRulesProxy(bool disallowLocalService)
 		{
-			var ruleService = new RulesService
+			return new RulesService
 			{ DisallowLocalServices = disallowLocalService };
-			return ruleService;
 		}
 
 		public virtual IResourceService CreateResourceProxy(string serverPark)
@@ -92,8 +91,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic
 
 		public virtual IInstrumentDefinitionService CreateInstrumentDefinitionServiceClientProxy()
 		{
-			var proxy = new InstrumentDefinitionService();
-			return proxy;
+			return new InstrumentDefinitionService();
 		}
 	}
 

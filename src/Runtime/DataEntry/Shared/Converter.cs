@@ -372,7 +372,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
         /// </summary>
         public static IButton Convert(IButtonElement buttonElement)
         {
-            Button8 button = new Button8()
+            return new Button8()
             {
                 BorderColor = buttonElement.BorderColor,
                 BorderWidth = new Thickness() { Left = buttonElement.BorderWidth, Top = buttonElement.BorderWidth, Right = buttonElement.BorderWidth, Bottom = buttonElement.BorderWidth },
@@ -384,8 +384,6 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
                 Text = (buttonElement as IHasGetText).GetText() as RichText8,
                 Background = (buttonElement as IHasGetBackground).GetBackground() as Brush2
             };
-
-            return button;
         }
     }
 }

@@ -1585,8 +1585,7 @@ namespace PritaNor.Blaise.Runtime.InstrumentDefinition.BusinessLogic
                     SolveErrorsImmediately = settings.ErrorsReachabilityInfluence ==
                                              ErrorsReachabilityInfluence.MustBeSolvedImmediately
                 };
-            var newInfo = new DataEntrySettings { Name = settings.Name, ClientSettings = client };
-            return newInfo;
+            return new DataEntrySettings { Name = settings.Name, ClientSettings = client };
         }
 
         /// <summary>

@@ -139,8 +139,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic
         /// </summary>
         public static IDoAction2<S> Create2(IValidatedFieldsResponseAction action, bool disallowLocalServices, string username, string password)
         {
-            IDoAction2<S> result = (new DoValidateRecordAction(action as IValidateRecordAction) { DisallowLocalServices = disallowLocalServices, UserName = username, Password = password }) as IDoAction2<S>;
-            return result;
+            return (new DoValidateRecordAction(action as IValidateRecordAction) { DisallowLocalServices = disallowLocalServices, UserName = username, Password = password }) as IDoAction2<S>;
         }
 
         /// <summary>

@@ -407,8 +407,7 @@ namespace PritaNor.Blaise.Runtime.Session.ClientProxy
             {
                 // An operation without parameters still gets an array, empty rather than null.
                 object[] _args = new object[0];
-                PritaNor.Blaise.Runtime.DataContract.Common.State.VersionResponse _result = (PritaNor.Blaise.Runtime.DataContract.Common.State.VersionResponse)this.Invoke("GetVersionResponse", _args);
-                return _result;
+                return (PritaNor.Blaise.Runtime.DataContract.Common.State.VersionResponse)this.Invoke("GetVersionResponse", _args);
             }
 
             #endregion

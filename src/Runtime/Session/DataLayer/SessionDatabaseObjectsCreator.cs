@@ -419,7 +419,7 @@ namespace PritaNor.Blaise.Runtime.Session.DataLayer
         {
             // Uses non-short-circuit & so every column is evaluated; CheckColumnExists adds no
             // messages itself, so missing columns only affect the result.
-            var result= CheckColumnExists(tableName, "Id", columnSchema, messages)
+            return CheckColumnExists(tableName, "Id", columnSchema, messages)
                                   & CheckColumnExists(tableName, "InstrumentName", columnSchema, messages)
                                   & CheckColumnExists(tableName, "Content", columnSchema, messages) 
                                   & CheckColumnExists(tableName, "PrimaryKeyValue",columnSchema, messages)
@@ -428,7 +428,6 @@ namespace PritaNor.Blaise.Runtime.Session.DataLayer
                                   & CheckColumnExists(tableName, "LastModification", columnSchema, messages)
                                   & CheckColumnExists(tableName, "State", columnSchema, messages)
                                   & CheckColumnExists(tableName, "Status",columnSchema, messages);
-            return result;
         }
 
         /// <summary>

@@ -141,8 +141,7 @@ namespace PritaNor.Blaise.Runtime.Data.BusinessLogic.DoAction
 		protected string GetFileName(string localname)
 		{
 			string basePath = Path.GetDirectoryName(this.MainDatamodelFileName);
-			string fileName = SearchPath.SearchFile(localname, basePath);
-			return fileName;
+			return SearchPath.SearchFile(localname, basePath);
 		}
 
 		/// <summary>

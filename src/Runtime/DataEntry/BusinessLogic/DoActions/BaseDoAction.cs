@@ -430,7 +430,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
 
         protected static RulesState CreateRulesState(InterviewState interviewState)
         {
-            RulesState state = new RulesState
+            return new RulesState
             {
                 DataEntrySettingsName = interviewState.DataEntrySettingsName,
 
@@ -446,7 +446,6 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions
                 IsCawi = interviewState.IsCawi,
                 ServerPark = interviewState.ServerPark
             };
-            return state;
         }
 
         protected static InterviewState Copy(InterviewState interviewState)

@@ -209,8 +209,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.State
                 return null;
             }
 
-            var state = PritaNor.Blaise.Runtime.RouteEngineFacade.SessionStateCacheProvider.SessionStateCache.GetUserState(sessionId) as SessionState;
-            return state;
+            return PritaNor.Blaise.Runtime.RouteEngineFacade.SessionStateCacheProvider.SessionStateCache.GetUserState(sessionId) as SessionState;
         }
 
         /// <summary>

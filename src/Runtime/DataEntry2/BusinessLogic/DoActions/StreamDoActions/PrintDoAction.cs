@@ -586,8 +586,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.DoActions.StreamDoAct
       Dictionary<string, PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces.IValidatedField2> data;
       ActionResult2 result2;
       // Always asks for the page at the current field, offset 0, going forward.
-      var result = GetFilledPageDefinition(interviewState, 0, NavigationDirection.Forward, out renderState, out resolver, out data, out result2, null, sessionIsFinished);
-      return result;
+      return GetFilledPageDefinition(interviewState, 0, NavigationDirection.Forward, out renderState, out resolver, out data, out result2, null, sessionIsFinished);
     }
   }
 }
