@@ -75,13 +75,13 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
                         // x=205 gives 95, a left swipe.
                         if (_swiped)
                             return true;
-                        if (e1.GetX() - e2.GetX() > 90)
+                        if (e1.GetX() - e2.GetX() > Constants.SWIPE_MIN_DISTANCE)
                         {
                             _swiped = true;
                             _depController.Swipe(SwipeDirection.Left);
                             return true;
                         }
-                        else if (e2.GetX() - e1.GetX() > 90)
+                        else if (e2.GetX() - e1.GetX() > Constants.SWIPE_MIN_DISTANCE)
                         {
                             _swiped = true;
                             _depController.Swipe(SwipeDirection.Right);
@@ -117,12 +117,12 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
                
                 try
                 {
-                    if (e1.GetX() - e2.GetX() > 90 && Math.Abs(velocityX) > 60)
+                    if (e1.GetX() - e2.GetX() > Constants.SWIPE_MIN_DISTANCE && Math.Abs(velocityX) > Constants.SWIPE_THRESHOLD_VELOCITY)
                     {
                         _depController.Swipe(SwipeDirection.Left);
                         return true;
                     }
-                    else if (e2.GetX() - e1.GetX() > 90 && Math.Abs(velocityX) > 60)
+                    else if (e2.GetX() - e1.GetX() > Constants.SWIPE_MIN_DISTANCE && Math.Abs(velocityX) > Constants.SWIPE_THRESHOLD_VELOCITY)
                     {
                         _depController.Swipe(SwipeDirection.Right);
                         return true;
@@ -171,12 +171,12 @@ namespace PritaNor.Blaise.Runtime.AndroidConversion
                
                 try
                 {
-                    if (e1.GetX() - e2.GetX() > 90 && Math.Abs(velocityX) > 60)
+                    if (e1.GetX() - e2.GetX() > Constants.SWIPE_MIN_DISTANCE && Math.Abs(velocityX) > Constants.SWIPE_THRESHOLD_VELOCITY)
                     {
                         _depController.Swipe(SwipeDirection.Left);
                         return true;
                     }
-                    else if (e2.GetX() - e1.GetX() > 90 && Math.Abs(velocityX) > 60)
+                    else if (e2.GetX() - e1.GetX() > Constants.SWIPE_MIN_DISTANCE && Math.Abs(velocityX) > Constants.SWIPE_THRESHOLD_VELOCITY)
                     {
                         _depController.Swipe(SwipeDirection.Right);
                         return true;

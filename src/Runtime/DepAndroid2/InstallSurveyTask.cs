@@ -238,8 +238,8 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             });
             dialog.SetNegativeButton(_activity.GetString(Resource.String.btnNegative), delegate
             {
-                // Declining removes notification 1100.
-                Notifications.CancelNotification(_activity, 1100);
+                // Declining removes the install-survey notification.
+                Notifications.CancelNotification(_activity, Constants.NOTIFICATION_INSTALLSURVEY_ID);
                 DisplayMessage(null, MessageDisplayKind.Install);
                 DisplayMessage($"{_activity.GetString(Resource.String.msgActionCancelled)} {manifest.Name}",
                     MessageDisplayKind.Error);

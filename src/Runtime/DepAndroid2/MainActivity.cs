@@ -770,7 +770,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                     ActiveToast.Display(GetString(Resource.String.exceptionCannotReachServerManager), ToastLength.Short);
                 }
                 Intent intent = new Intent(this, typeof (UserSettingsActivity));
-                StartActivityForResult(intent, 101);
+                StartActivityForResult(intent, Constants.MENU_OPTIONS_RESULT);
             }
         }
 
@@ -1528,7 +1528,7 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
             {
                 case Resource.Id.menu_settings:
                     Intent intent = new Intent(this, typeof (UserSettingsActivity));
-                    StartActivityForResult(intent, 101);
+                    StartActivityForResult(intent, Constants.MENU_OPTIONS_RESULT);
                     break;
                 case Resource.Id.menu_refresh:
                     if (_isConnecting)
@@ -1551,10 +1551,10 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
         {
             switch (requestCode)
             {
-                case 101:
+                case Constants.MENU_OPTIONS_RESULT:
                     Globals.ReadSettings(this);
                     break;
-                case 102:
+                case Constants.MENU_ADMINISTRATION_RESULT:
                     break;
 
                 default:
