@@ -27,7 +27,7 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
         {
             // Starts with no flags set, so any engine flag other than the two tested below is
             // dropped rather than carried over.
-            var returnValue = (EditMode)0;
+            var returnValue = EditMode.None;
             // Each flag is tested and copied on its own because the two enums are different types;
             // a bitwise cast would depend on both having the same numeric values.
             if ((value & Data.Shared.EditMode.DontClearAnswersOnChange) == Data.Shared.EditMode.DontClearAnswersOnChange)
