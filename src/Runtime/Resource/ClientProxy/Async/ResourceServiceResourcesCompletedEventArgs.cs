@@ -3,7 +3,7 @@ namespace PritaNor.Blaise.Runtime.Resource.ClientProxy.Async {
 
     /// <summary>
     /// Holds the reply to one resources request, expected at index 0 of results; the same
-    /// pattern as the other holders in ResourceClient.Async.cs.
+    /// pattern as the other holders in ResourceServiceCompletedEventArgs.cs.
     /// </summary>
     public class GetResourcesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         private object[] results;
