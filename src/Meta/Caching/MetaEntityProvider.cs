@@ -93,7 +93,7 @@ namespace PritaNor.Blaise.Meta.Caching
 			  string filePath = SearchFile(fileName, _datamodelSearchPaths);
 			  // The shared cache requires an absolute path, so SearchPath.SearchFile must return a
 			  // rooted path or this call throws.
-			  IPreparedDatamodel ipd = CacheContext.CacheInstance.GetMetaEntity((string) filePath) as IPreparedDatamodel;
+			  IPreparedDatamodel ipd = CacheContext.CacheInstance.GetMetaEntity(filePath) as IPreparedDatamodel;
 			  // This sets the resolved path on the cached entity each time, so the last path used
 			  // wins if several names resolve to one file.
 			  SetFilePath(ipd, filePath);
@@ -108,7 +108,7 @@ namespace PritaNor.Blaise.Meta.Caching
         public IPreparedLibrary GetLibrary(string fileName)
         {
 			   string filePath = SearchFile(fileName, _librarySearchPaths);
-		      IPreparedLibrary ipl = CacheContext.CacheInstance.GetMetaEntity((string) filePath) as IPreparedLibrary;
+		      IPreparedLibrary ipl = CacheContext.CacheInstance.GetMetaEntity(filePath) as IPreparedLibrary;
 		      SetFilePath(ipl, filePath);
 		  	   return ipl;
 		  }

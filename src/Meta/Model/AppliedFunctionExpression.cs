@@ -120,7 +120,7 @@ namespace PritaNor.Blaise.Meta.Model
                     FunctionType functiontype;
                     if (functionName.FoundFunctionInformation != null && functionName.FoundFunctionInformation.HasFixedReturnType(out functiontype))
                     {
-                        _returnType = (BlaiseType)SystemContext.ToBlaiseType(functiontype, DatamodelContext, false);
+                        _returnType = SystemContext.ToBlaiseType(functiontype, DatamodelContext, false);
                     }
                 }
                 else
@@ -366,7 +366,7 @@ namespace PritaNor.Blaise.Meta.Model
                     // fixed one, so fixed return types and procedure types take priority.
                     if (_signatureIndex > -1 && _returnType == null)
                     {
-                        _returnType = (BlaiseType)SystemContext.ToBlaiseType(functionName.FoundFunctionInformation.Signatures[(_signatureIndex)].ReturnType, DatamodelContext, false);
+                        _returnType = SystemContext.ToBlaiseType(functionName.FoundFunctionInformation.Signatures[(_signatureIndex)].ReturnType, DatamodelContext, false);
                         // A Set return type cannot be built from the signature alone. For a
                         // two-argument set operation it takes the type of the first argument.
                         if (_returnType == null && functionName.FoundFunctionInformation.Signatures[_signatureIndex].ReturnType == FunctionType.Set && Arguments.Count == 2)

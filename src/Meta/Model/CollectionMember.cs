@@ -493,7 +493,7 @@ namespace PritaNor.Blaise.Meta.Model
 			{
 				result = true;
 				reader.ReadStartElement();
-				index = ExpressionUtil.ReadExpression(reader, false) as Expression;
+				index = ExpressionUtil.ReadExpression(reader, false);
 				reader.ReadEndElement();
 			}
 			else

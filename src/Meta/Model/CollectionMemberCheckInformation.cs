@@ -110,7 +110,7 @@ namespace PritaNor.Blaise.Meta.Model
 				{
 					if (param != null)
 					{
-						count = (int)count * TypeUtils.IndexCount(param.BlaiseType);
+						count = count * TypeUtils.IndexCount(param.BlaiseType);
 					}
 				}
 				return (count);
