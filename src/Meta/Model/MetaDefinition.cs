@@ -128,8 +128,7 @@ namespace PritaNor.Blaise.Meta.Model
 					// The owner of the containing collection is the scope that holds this
 					// definition; null when there is no context or the owner is not a name scope.
 					IMetaObject owner = (DefinitionsContext as IMetaObject).Owner;
-					IBaseNameScope ownerNameScope = owner as IBaseNameScope;
-					return ownerNameScope;
+					return owner as IBaseNameScope;
 				}
 
 				return null;
