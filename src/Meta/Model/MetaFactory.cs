@@ -70,7 +70,7 @@ public static class MetaFactory
 			}
 
             // Accepted prepared versions are 6 through 20 inclusive.
-            if (entityInfo.Version > 20 || entityInfo.Version < 6)
+            if (entityInfo.Version > EntityInfo.CurrentVersion || entityInfo.Version < 6)
 			{
 				throw new ArgumentException(String.Format("Prepared meta file {0} has incorrect version", fileName));
 			}

@@ -24,7 +24,7 @@ namespace PritaNor.Blaise.Meta.ModelInfo
             // metadata) during construction; new files skip this and keep the data layer's own
             // layout choice.
             if (!_dataManagerFactory.IsNew)
-                _dataManagerFactory.NewLayout = this.Version >= 5;
+                _dataManagerFactory.NewLayout = this.Version >= EntityInfo.NewLayoutVersion;
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace PritaNor.Blaise.Meta.ModelInfo
         {
             // Only files below version 8 carry data contracts, e.g. version 7 gives true and
             // version 8 gives false.
-            get { return this.Version < 8; }
+            get { return this.Version < EntityInfo.NoDataContractsVersion; }
         }
 
         public string FileName
