@@ -32,7 +32,7 @@ namespace PritaNor.Blaise.Meta.Model
         Block = 8192,
         Open = 16384,
         Unknown = 32768,
-        // Structures the data interface factory (028) maps to column types besides the ones above
+        // Structures the data interface factory (Data.Interface) maps to column types besides the ones above
         AbstractString = 65536,
         AbstractDate = 131072,
         DateTime = 262144,

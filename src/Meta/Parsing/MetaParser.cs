@@ -8,7 +8,7 @@ namespace PritaNor.Blaise.Meta.Parsing
 {
   /// <summary>
   /// Parses the text of a meta language expression (a daybatch select expression, for instance)
-  /// against a datamodel. The text is read by the expression grammar of 038, which knows the same
+  /// against a datamodel. The text is read by the expression grammar of Layout.ExpressionParser, which knows the same
   /// operators, names, numbers and quoted strings; its tree is rebuilt from the datamodel's own
   /// expression classes and validated there, so names resolve to the model's fields, block fields
   /// and enumeration categories.
@@ -38,7 +38,7 @@ namespace PritaNor.Blaise.Meta.Parsing
       }
       catch (ArgumentException)
       {
-        // The lexer and parser of 038 throw this for text they cannot read.
+        // The lexer and parser of Layout.ExpressionParser throw this for text they cannot read.
         ex = null;
       }
       if (ex == null || !ex.IsWellDefined)

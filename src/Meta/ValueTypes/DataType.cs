@@ -70,22 +70,22 @@ namespace PritaNor.Blaise.Meta.ValueTypes
         [EnumMember]
         Undefined = 0,
 
-        // The types 003 converts besides the ones above
+        // The types Runtime.Services.Shared converts besides the ones above
         Status = 512,
         Percentage = 1024,
         ExternalObject = 2048,
 
-        // Types the rules engine (108) and the data provider (029) tell apart from the ones
+        // Types the rules engine (Runtime.RulesEngine) and the data provider (Data.Provider) tell apart from the ones
         // above; no value class is made for them
         Datetime = 4096,
         Money = 8192,
         Boolean = 16384,
-        // The fixed-point type 036's text box keeps apart from the ones above (no value type of this
+        // The fixed-point type the Layout.ControlsAndroid text box keeps apart from the ones above (no value type of this
         // model has it)
         Fixed = 32768,
-        // The unsigned long type 099 maps to FieldDefinitionType.ULong by itself
+        // The unsigned long type Runtime.InstrumentDefinition.BusinessLogic maps to FieldDefinitionType.ULong by itself
         @ulong = 65536,
-        // Kinds the data interface's in-depth tables (028) store apart from the ones above
+        // Kinds the data interface's in-depth tables (Data.Interface) store apart from the ones above
         Blob = 131072,
         Ipaddress = 262144
     }

@@ -1,7 +1,7 @@
 namespace PritaNor.Blaise.Meta.ValueTypes
 {
     /// <summary>
-    /// Data type names beside <see cref="DataType"/>, read cast to DataType (036's sliders).
+    /// Data type names beside <see cref="DataType"/>, read cast to DataType (the Layout.ControlsAndroid sliders).
     /// </summary>
     public enum DataTypeEx
     {
