@@ -105,7 +105,7 @@ namespace PritaNor.Blaise.Meta.Model
 
         #region IBlaiseType Members
 
-        //DiDa-303 Return false
+        //Return false
         public override Boolean IsValueType
         {
             // Arrays are never value types, so UpdateChecksum adds nothing for them under

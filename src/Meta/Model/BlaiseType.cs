@@ -612,7 +612,7 @@ namespace PritaNor.Blaise.Meta.Model
         }
 
 
-        // DiDa-484 Method die de enum-category met het hoogste getal retourneert.
+        // Method die de enum-category met het hoogste getal retourneert.
         public static int GetMaxValue(ICategoryCollection<IBaseCategory> categories)
         {
             // Starts at 1, so an empty collection or all codes below 1 gives 1.
@@ -628,7 +628,7 @@ namespace PritaNor.Blaise.Meta.Model
         }
 
 
-        // DiDa-484 Method die de enum-category met het laagste getal retourneert.
+        // Method die de enum-category met het laagste getal retourneert.
         public static int GetMinValue(ICategoryCollection<IBaseCategory> categories)
         {
             // An empty collection gives Int32.MaxValue, which makes the overlap test fail for any

@@ -256,7 +256,7 @@ namespace PritaNor.Blaise.Meta.Model
 					
 
 							if (MainField.BlaiseType == null)	{
-								// Bug 25149: If the type of the mainfield could not be determined, add an error.
+								// If the type of the mainfield could not be determined, add an error.
 								ValidationError error;
 								error = new ValidationError("Expression does not have a valid type.",
 									"msgExpressionInvalidType",
@@ -620,7 +620,6 @@ namespace PritaNor.Blaise.Meta.Model
 				// route.
 				if (this.mainField != null && (mainField.Kind == NameKind.Group || mainField.FoundType != null))
 				{
-                    // Bug 23914
                     // Skip piped check expression that reference on in lookupblocks
                     if (isInsidePipedCheck && (mainField.FoundType as INameType).Definition == null) {
                         return countNodes;
@@ -646,7 +645,7 @@ namespace PritaNor.Blaise.Meta.Model
 								}
 							}
 
-							// Method filter.  METAOBJECTMODEL-31: Asks that are actually lookups will show up in the forced
+							// Method filter.  Asks that are actually lookups will show up in the forced
 							// path, since every method is a match.  We can differentiate between these, and so we set a 
 							// flag here to denote which methods are allowed for matching.
                             RouteNode node = graph.AddArc(startNodes, substitutedExpression, this.Method != RouteMethod.Show, methodFilter);

@@ -96,7 +96,7 @@ namespace PritaNor.Blaise.Meta.Model
         {
             base.SetSettingsContext(value);
 
-            // DiDa-350  MetaObject.SetSettingsContext() zet nu ook children in collections.
+            // MetaObject.SetSettingsContext() zet nu ook children in collections.
             if (_copySettingsContext)
             {
                 for (Int32 i = 0; i < Count; i++)
