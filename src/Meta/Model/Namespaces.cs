@@ -1,4 +1,4 @@
-// The namespaces that this part's files name in using directives. The files use no type of
+// The namespaces that the Meta.Model files name in using directives. The files use no type of
 // theirs (visitors, enumerators, helpers and the like are not part of this program), so they
 // are declared here empty, to let those using directives resolve.
 
