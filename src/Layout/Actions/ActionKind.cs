@@ -48,10 +48,10 @@ namespace PritaNor.Blaise.Layout.Actions
         Finish,
         AssignFieldProperty,
         GotoParallelEnd,
-        // call-center actions that need the session (094 DoPageResponseAction)
+        // call-center actions that need the session (DoPageResponseAction)
         GetCatiQuestionnaireInfo,
         GetCatiListInfo,
-        // names a control like ToggleVisibility (094 TemplateExpander rewires its control name)
+        // names a control like ToggleVisibility (DataEntry2's TemplateExpander rewires its control name)
         CarryForwardByKey,
     }
 }

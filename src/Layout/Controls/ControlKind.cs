@@ -93,7 +93,7 @@ namespace PritaNor.Blaise.Layout.Controls
         InvolvedFieldsControl,
         GroupInvolvedFieldsControl,
         PageInvolvedFieldsControl,
-        // interview-state and decision controls 094's TemplateExpander binds (no control class of these kinds yet)
+        // interview-state and decision controls DataEntry2's TemplateExpander binds (no control class of these kinds yet)
         ProgressBar,
         Timer,
         StateIndicator,

@@ -12,7 +12,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation
         Manual,
         Editable,
 
-        // The names 068 and 093 use for the modes above
+        // The names Runtime.ClientLogic and Runtime.DataEntry.Shared.Controller use for the modes above
         PageRefresh = Page, NoPageRefresh = Question, OnDataChanged = Question
     }
 }

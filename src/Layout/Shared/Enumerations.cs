@@ -320,7 +320,7 @@ namespace PritaNor.Blaise.Layout.Shared
 		/// </summary>
 		Document,
 		Internet, Other, Screen,
-		// The presentation media 003 converts to and from the resource contract
+		// The presentation media Runtime.Services.Shared converts to and from the resource contract
 		Default, Text, Speech, Braille,
 	}
 
