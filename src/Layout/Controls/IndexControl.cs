@@ -317,7 +317,7 @@ namespace PritaNor.Blaise.Layout.Controls {
                                         && (this.ScreenReaderSystemText != null))) {
                                 StringItem sectionScreenReaderRoleDefinition = new StringItem();
                                 sectionScreenReaderRoleDefinition.Name = section.Name;
-                                sectionScreenReaderRoleDefinition.Text = ((PritaNor.Blaise.Layout.TextMarkup.TextElement)(this.ScreenReaderSystemText)).Text;
+                                sectionScreenReaderRoleDefinition.Text = this.ScreenReaderSystemText.Text;
                                 this.ScreenReaderTextItems[i] = sectionScreenReaderRoleDefinition;
                             }
                             else if ((this.ScreenReaderTextSource.TypedValue == PritaNor.Blaise.Layout.Types.TextRoleTextSource.CustomText)) {
@@ -349,7 +349,7 @@ namespace PritaNor.Blaise.Layout.Controls {
                                         && (this.ToolTipSystemText != null))) {
                                 RichTextItem sectionToolTipRoleDefinition = new RichTextItem();
                                 sectionToolTipRoleDefinition.Name = section.Name;
-                                sectionToolTipRoleDefinition.RichText.Text = ((PritaNor.Blaise.Layout.TextMarkup.TextElement)(this.ToolTipSystemText)).Text;
+                                sectionToolTipRoleDefinition.RichText.Text = this.ToolTipSystemText.Text;
                                 this.ToolTipItems[i] = sectionToolTipRoleDefinition;
                             }
                             else if ((this.ToolTipTextSource.TypedValue == PritaNor.Blaise.Layout.Types.TextRoleTextSource.CustomText)) {
@@ -371,7 +371,7 @@ namespace PritaNor.Blaise.Layout.Controls {
                     if (((this.IsBindable(this.ScreenReaderTextSource.TypedValue) == false) 
                                 && (this.ScreenReaderTextDefinition == null))) {
                         if ((this.ScreenReaderSystemText != null)) {
-                            this.ScreenReaderTextDefinition = ((PritaNor.Blaise.Layout.TextMarkup.TextElement)(this.ScreenReaderSystemText)).Text;
+                            this.ScreenReaderTextDefinition = this.ScreenReaderSystemText.Text;
                         }
                         else if ((this.ScreenReaderTextSource.TypedValue != PritaNor.Blaise.Layout.Types.TextRoleTextSource.Default)) {
                             this.ScreenReaderTextDefinition = this.GetScreenReaderText();
@@ -382,7 +382,7 @@ namespace PritaNor.Blaise.Layout.Controls {
                     if (((this.IsBindable(this.ToolTipTextSource.TypedValue) == false) 
                                 && (this.ToolTipDefinition == null))) {
                         if ((this.ToolTipSystemText != null)) {
-                            this.ToolTipDefinition = new PritaNor.Blaise.Layout.TextMarkup.RichText(((PritaNor.Blaise.Layout.TextMarkup.TextElement)(this.ToolTipSystemText)).Text);
+                            this.ToolTipDefinition = new PritaNor.Blaise.Layout.TextMarkup.RichText(this.ToolTipSystemText.Text);
                         }
                         else if (((this.ToolTipTextSource.TypedValue != PritaNor.Blaise.Layout.Types.TextRoleTextSource.Default) 
                                     && (this.ToolTipText.TypedValue.IsParsed == true))) {

@@ -248,7 +248,7 @@ namespace PritaNor.Blaise.Layout.Controls
                                 // Only these five sources look up a role text; every other source
                                 // leaves the index at -1 and falls through to the source-specific
                                 // branch below.
-                                roleTextIndex = (field as RouteItemDefinition).RoleTexts.IndexOf(ScreenReaderRoleName.TypedValue);
+                                roleTextIndex = field.RoleTexts.IndexOf(ScreenReaderRoleName.TypedValue);
                                 break;
                             default:
                                 break;
@@ -259,7 +259,7 @@ namespace PritaNor.Blaise.Layout.Controls
                         // the source switch.
                         if (roleTextIndex >= 0)
                         {
-                            var textDefinition = (field as RouteItemDefinition).RoleTexts[roleTextIndex];
+                            var textDefinition = field.RoleTexts[roleTextIndex];
                             if (textDefinition != null && textDefinition.Elements.Count == 1)
                             {
                                 RenderInformation.TextDefinitions.ConstantTextDefinition constantTextDef = (textDefinition.Elements[0] as RenderInformation.TextDefinitions.ConstantTextDefinition);
@@ -281,7 +281,7 @@ namespace PritaNor.Blaise.Layout.Controls
                                     break;
                                 case InputControlTextSource.Caption:
                                 case InputControlTextSource.RoleText:
-                                    ScreenReaderTextDefinition = (field as RouteItemDefinition).Name;
+                                    ScreenReaderTextDefinition = field.Name;
                                     break;
                                 case InputControlTextSource.Markup:
                                 case InputControlTextSource.MarkupExternal:
@@ -345,7 +345,7 @@ namespace PritaNor.Blaise.Layout.Controls
                                     break;
                                 case InputControlTextSource.Caption:
                                 case InputControlTextSource.RoleText:
-                                    ToolTipDefinition = new RichText((field as RouteItemDefinition).Name);
+                                    ToolTipDefinition = new RichText(field.Name);
                                     break;
                                 case InputControlTextSource.Markup:
                                 case InputControlTextSource.MarkupExternal:

@@ -123,7 +123,7 @@ namespace PritaNor.Blaise.Layout.Controls
 					// Index 0 applies when the field's UsedRouteMethods contains the Write route
 					// method, not when it has a particular data type.
 					ApplicabilityCondition.TypedValue = ExpressionHelper.GetIn(
-						new AtomicNameExpression(((RouteMethod)RouteMethod.Lookup).ToString()),
+						new AtomicNameExpression(RouteMethod.Lookup.ToString()),
 						new ComposedNameExpression() { Child = "UsedRouteMethods", Parent = ConditionHelper.GetFieldDefinition() });
 					break;
 				case 1:

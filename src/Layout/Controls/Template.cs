@@ -99,7 +99,7 @@ namespace PritaNor.Blaise.Layout.Controls
             // A change to the parameters invalidates the cached type context.
             Parameters.TypedValue.PropertyChanged += new PropertyChangedEventHandler(parametersChanged);
 
-            AddProperty(ApplicabilityConditionName, new ExpressionProperty(this as IProvideTypeContext, typeof(Boolean)));
+            AddProperty(ApplicabilityConditionName, new ExpressionProperty(this, typeof(Boolean)));
             AddProperty(ApplyAtRuntimeName, new ExpressionProperty(GetApplyAtRuntimeTypeContextProvider(), typeof(Boolean), x => _templateContext != null));
             AddProperty(CommentName, new Property<string>(string.Empty){IsEmptyAllowed = true, IsParameterizable = false, IsExpressionAllowed = false, IsConditionalValueAllowed = false, IsStyleable = false, PropertyEditor = PropertyEditor.ExpressionPlusEditor});
         }
@@ -233,14 +233,14 @@ namespace PritaNor.Blaise.Layout.Controls
         /// <summary>Returns the conditions of applicability (<see cref="Expression" />).</summary>
         public Expression GetApplicabilityCondition()
         {
-            return (ApplicabilityCondition as Property<Expression>).TypedValue;
+            return ApplicabilityCondition.TypedValue;
         }
         [XmlElement(ElementName = "ApplicabilityCondition", Type = typeof(AppliedFunctionExpression))]
         /// <summary>Accepts the serialized object (only used for serialization).</summary>
         public Expression ApplicabilityConditionExpression
         {
-            get { return (ApplicabilityCondition as Property<Expression>).TypedValue; }
-            set { (ApplicabilityCondition as Property<Expression>).SetTypedExplicit(value); }
+            get { return ApplicabilityCondition.TypedValue; }
+            set { ApplicabilityCondition.SetTypedExplicit(value); }
         }
         /// <summary>Should XML-serializer serialize the object (only used for serialization).</summary>
         public Boolean ShouldSerializeApplicabilityConditionExpression()

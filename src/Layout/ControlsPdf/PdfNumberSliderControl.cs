@@ -252,7 +252,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
 
             // This sets the size and colour directly on the control's shared font object, so
             // anything that reads this font afterwards sees 11 points in dark gray.
-            var font = ((IHasFont) Control).Font;
+            var font = Control.Font;
             font.Size = 11;
             font.Color.R = (byte) ColorAdapter.WpfDarkGray.R;
             font.Color.G = (byte) ColorAdapter.WpfDarkGray.G;

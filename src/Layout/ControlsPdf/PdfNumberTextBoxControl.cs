@@ -26,7 +26,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
 
         public FontInfo Font
         {
-            get { return ((IHasFont)Control).Font; }
+            get { return Control.Font; }
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
         /// </summary>
         public FontInfo WatermarkFont
         {
-            get { return ((IHasFont)Control).Font; }
+            get { return Control.Font; }
         }
 
         public override bool RenderUserValue()
@@ -51,7 +51,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                 {
                     // Formats the value with the configured PDF culture, so the decimal separator
                     // follows the settings.
-                    var phrase = new Phrase(dataValue.Value.ToString(PdfCreator.Settings.Culture), FontAdapter.Convert(((IHasFont)Control).Font));
+                    var phrase = new Phrase(dataValue.Value.ToString(PdfCreator.Settings.Culture), FontAdapter.Convert(Control.Font));
 
                     var rectangle = TextAdapter.GetInputTextRectangle(BoundingBox);
 

@@ -54,7 +54,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
             {
                 foreach (var item in items)
                 {
-                    var text = TextAdapter.CreatePhrase(item.GetText(), ((IHasFont)Control).Font, PdfCreator);
+                    var text = TextAdapter.CreatePhrase(item.GetText(), Control.Font, PdfCreator);
                     _tabButtons.Add(new PdfTabButton() {Name = item.Name, Text = text});
                 }
             }

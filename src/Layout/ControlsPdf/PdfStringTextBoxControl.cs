@@ -31,12 +31,12 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
 
         public FontInfo Font
         {
-            get { return ((IHasFont)Control).Font; }
+            get { return Control.Font; }
         }
 
         public FontInfo WatermarkFont
         {
-            get { return ((IHasFont)Control).Font; }
+            get { return Control.Font; }
         }
 
         /// <summary>

@@ -58,7 +58,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                     HorizontalAlignment align = HorizontalAlignment.Left;
                     if (null != Control)
                     {
-                        IHasGetHorizontalTextAlignment textAlign = this.Control as IHasGetHorizontalTextAlignment;
+                        IHasGetHorizontalTextAlignment textAlign = this.Control;
                         if(null != textAlign && textAlign.GetHorizontalTextAlignment().HasValue)
                         {
                         	align = textAlign.GetHorizontalTextAlignment().Value;

@@ -48,7 +48,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
 
         public FontInfo Font
         {
-            get { return ((IHasFont)Control).Font; }
+            get { return Control.Font; }
         }
 
         public FontInfo WatermarkFont

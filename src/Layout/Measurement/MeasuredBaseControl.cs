@@ -329,7 +329,7 @@ namespace PritaNor.Blaise.Layout.Measurement {
 				// returns replaces the Left and Top defaults.
 				baseControl.HorizontalAlignmentDefined(out _horizontalAlignment);
 				baseControl.VerticalAlignmentDefined(out _verticalAlignment);
-				((IHasBackgroundDefined)baseControl).BackgroundDefined(out _background);
+				baseControl.BackgroundDefined(out _background);
 				
 				// Values are copied member by member into the object made in the constructor, so
 				// callers holding the old Height reference see the update.

@@ -218,7 +218,7 @@ namespace PritaNor.Blaise.Layout.Measurement
                         Unit unit;
                         // Each table row copies the table's defined height. A percentage value
                         // becomes a star weight.
-                        if (((IBaseControl) table).HeightDefined(out unit))
+                        if (table.HeightDefined(out unit))
                             switch (unit.UnitType)
                             {
                                 case UnitType.Pixel:

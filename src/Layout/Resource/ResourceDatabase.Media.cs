@@ -25,14 +25,14 @@ namespace PritaNor.Blaise.Layout.Resource
             {
                 if (resourceFontDefinition.ContainsKey(languageName))
                 {
-                    styleableFontDefinition = (StyleableFontDefinition)resourceFontDefinition[languageName];
+                    styleableFontDefinition = resourceFontDefinition[languageName];
                 }
                 else
                 {
                     if (includeDefaultLanguageFontDefinition)
                     {
                         // This indexer throws if no default-language entry exists.
-                        styleableFontDefinition = (StyleableFontDefinition)resourceFontDefinition[_defaultLanguageName];
+                        styleableFontDefinition = resourceFontDefinition[_defaultLanguageName];
                     }
                 }
             }

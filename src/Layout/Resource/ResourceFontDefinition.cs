@@ -47,7 +47,7 @@ namespace PritaNor.Blaise.Layout.Resource
             }
             foreach (KeyValuePair<string, string> pair in _fontDefinitions)
             {
-                resourceFontDefinition.Add(pair.Key, StyleableFontDefinition.DeserializeFromString((string)pair.Value));
+                resourceFontDefinition.Add(pair.Key, StyleableFontDefinition.DeserializeFromString(pair.Value));
             }
             // A pasted set has never been written out, so it starts as NotSaved.
             resourceFontDefinition.Status = ResourceStatus.NotSaved;

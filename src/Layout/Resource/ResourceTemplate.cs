@@ -272,7 +272,7 @@ namespace PritaNor.Blaise.Layout.Resource
 			_templates = new SerializableDictionary<string, string>();
 			foreach (KeyValuePair<string, TemplateWrapper> kvp in resourceTemplate)
 			{
-				TemplateWrapper value = (TemplateWrapper)kvp.Value;
+				TemplateWrapper value = kvp.Value;
 				_templates.Add(kvp.Key, value.GetTemplateString(false, false));
 			}
 		}

@@ -28,7 +28,7 @@ namespace PritaNor.Blaise.Layout.Shared
 		{
 			// True only when every bit of the mode is present in the set. Set 5 supports CAPI (1)
 			// and CADI (4) but not CASI (2).
-			return ((int)dataEntryModes & (int)dataEntryMode) == (int)dataEntryMode;
+			return (dataEntryModes & (int)dataEntryMode) == (int)dataEntryMode;
 		}
 
 		/// <summary>

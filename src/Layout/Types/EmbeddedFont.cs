@@ -76,8 +76,8 @@ namespace PritaNor.Blaise.Layout.Types {
 				bool result=other.FileName==this.FileName;
 				if (result) {
 					if (other.Data!=null && this.Data!=null) {
-						byte[] otherdata=(byte[])other.Data;
-						byte[] mydata=(byte[])this.Data;
+						byte[] otherdata=other.Data;
+						byte[] mydata=this.Data;
 						result=(otherdata.Length==mydata.Length);
 						if (result) {
 							for (int n=0; n<otherdata.Length; n++) {

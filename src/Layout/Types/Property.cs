@@ -341,8 +341,7 @@ namespace PritaNor.Blaise.Layout.Types
             }
             else
             {
-                var constantValue = expression as ConstantExpression;
-                GetSimpleValue().SetExplicit(constantValue.GetValue());
+                GetSimpleValue().SetExplicit(expression.GetValue());
             }
         }
 

@@ -320,8 +320,7 @@ namespace PritaNor.Blaise.Layout.Types
             }
             else
             {
-                var constantValue = expression as ConstantExpression;
-                return IsValidValue(GetValue(constantValue));
+                return IsValidValue(GetValue(expression));
             }
         }
 

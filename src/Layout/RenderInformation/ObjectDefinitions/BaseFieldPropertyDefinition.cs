@@ -35,7 +35,7 @@ namespace PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions
 					// For a set, the categories come from its member type, which only yields
 					// categories when that type is itself an enumeration.
 					case DataType.Set:
-						enumType = ((valueType as SetType).MemberType as EnumerationType);
+						enumType = (valueType as SetType).MemberType;
 						break;
 				}
 				if (enumType != null)
