@@ -147,7 +147,7 @@ namespace PritaNor.Blaise.Layout.Resource
       // Version 31 is treated as current: its reference copy is the unnumbered Resources.blrd,
       // while every older version has a reference copy named with its number, e.g. version 28
       // reads Resources28.blrd from the entry assembly's directory.
-      if (_versionInfo.VersionNumber == 31)
+      if (_versionInfo.VersionNumber == ResourceVersionInfo.CurrentVersion)
         resourceDatabase = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), "Resources.blrd");
       else
         resourceDatabase = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), "Resources" + _versionInfo.VersionNumber + ".blrd");
@@ -365,7 +365,7 @@ namespace PritaNor.Blaise.Layout.Resource
     /// </summary>
     public void Upgrade()
     {
-      if ((_versionInfo != null) && (_versionInfo.VersionNumber < 31))
+      if ((_versionInfo != null) && (_versionInfo.VersionNumber < ResourceVersionInfo.CurrentVersion))
       {
         string previousResourceDatabase = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), "Resources" + _versionInfo.VersionNumber + ".blrd");
         string currentResourceDatabase = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), "Resources.blrd");
@@ -385,7 +385,7 @@ namespace PritaNor.Blaise.Layout.Resource
       {
         // _versionInfo is dereferenced without the null check that Upgrade makes, so reading
         // CanUpgrade with no version info throws.
-        bool canUpgrade = (_versionInfo.VersionNumber < 31);
+        bool canUpgrade = (_versionInfo.VersionNumber < ResourceVersionInfo.CurrentVersion);
         // An empty or null _location skips the file checks, so an in-memory database below version
         // 31 still counts as upgradeable. A set location must exist and not be read-only.
         if (canUpgrade && !string.IsNullOrEmpty(_location))

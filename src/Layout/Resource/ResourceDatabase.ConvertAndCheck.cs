@@ -247,7 +247,7 @@ namespace PritaNor.Blaise.Layout.Resource
 			// roles, styles and font definitions. Collections without this check may be empty.
 			if (_languages.Count == 0)
 			{
-				errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.Languages, Error = "No languages present.", Severity = 2, Index = errors.Count});
+				errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.Languages, Error = "No languages present.", Severity = ErrorSeverity.Error, Index = errors.Count});
 				return;
 			}
 			foreach (ResourceLanguage language in _languages)
@@ -255,12 +255,12 @@ namespace PritaNor.Blaise.Layout.Resource
 				if (!Utils.IsValidIdentifier(language.Name))
 				{
 					errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.Language, ResourceElementName = language.Name, 
-						Error = string.Format("Language name {0} is not valid.", language.Name), Severity = 2, Index = errors.Count});
+						Error = string.Format("Language name {0} is not valid.", language.Name), Severity = ErrorSeverity.Error, Index = errors.Count});
 				}
 				if (string.IsNullOrEmpty(language.CultureId))
 				{
 					errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.Language, ResourceElementName = language.Name, 
-						Error = string.Format("Culture id is empty for language {0}.", language.Name), Severity = 2, Index = errors.Count});
+						Error = string.Format("Culture id is empty for language {0}.", language.Name), Severity = ErrorSeverity.Error, Index = errors.Count});
 				}
 			}
 		}
@@ -269,7 +269,7 @@ namespace PritaNor.Blaise.Layout.Resource
 		{
 			if (_textRoles.Count == 0)
 			{
-				errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.TextRoles, Error = "No text roles present.", Severity = 2, Index = errors.Count});
+				errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.TextRoles, Error = "No text roles present.", Severity = ErrorSeverity.Error, Index = errors.Count});
 				return;
 			}
 			foreach (ResourceTextRole textRole in _textRoles)
@@ -277,7 +277,7 @@ namespace PritaNor.Blaise.Layout.Resource
 				if (!Utils.IsValidIdentifier(textRole.Name))
 				{
 					errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.TextRole, ResourceElementName = textRole.Name, 
-						Error = string.Format("text role name {0} is not valid.", textRole.Name), Severity = 2, Index = errors.Count});
+						Error = string.Format("text role name {0} is not valid.", textRole.Name), Severity = ErrorSeverity.Error, Index = errors.Count});
 				}
 			}
 		}
@@ -289,7 +289,7 @@ namespace PritaNor.Blaise.Layout.Resource
 				if (!Utils.IsValidIdentifier(r.Name))
 				{
 					errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.TypeReference, ResourceElementName = r.Name, 
-						Error = string.Format("Type Reference name {0} is not valid.", r.Name), Severity = 2, Index = errors.Count});
+						Error = string.Format("Type Reference name {0} is not valid.", r.Name), Severity = ErrorSeverity.Error, Index = errors.Count});
 				}
 			}
 		}
@@ -301,7 +301,7 @@ namespace PritaNor.Blaise.Layout.Resource
 				if (!Utils.IsValidIdentifier(r.Name))
 				{
 					errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.FieldReference, ResourceElementName = r.Name, 
-						Error = string.Format("Field Reference name {0} is not valid.", r.Name), Severity = 2, Index = errors.Count});
+						Error = string.Format("Field Reference name {0} is not valid.", r.Name), Severity = ErrorSeverity.Error, Index = errors.Count});
 				}
 			}
 		}
@@ -313,7 +313,7 @@ namespace PritaNor.Blaise.Layout.Resource
 				if (!Utils.IsValidIdentifier(f.Name))
 				{
 					errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.FunctionDeclaration, ResourceElementName = f.Name, 
-						Error = string.Format("Function Declaration name {0} is not valid.", f.Name), Severity = 2, Index = errors.Count});
+						Error = string.Format("Function Declaration name {0} is not valid.", f.Name), Severity = ErrorSeverity.Error, Index = errors.Count});
 				}
 			}
 		}
@@ -325,7 +325,7 @@ namespace PritaNor.Blaise.Layout.Resource
 				if (!Utils.IsValidIdentifier(element.Name))
 				{
 					errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.StyleElement, ResourceElementName = element.Name, 
-						Error = string.Format("Style Element name {0} is not valid.", element.Name), Severity = 2, Index = errors.Count});
+						Error = string.Format("Style Element name {0} is not valid.", element.Name), Severity = ErrorSeverity.Error, Index = errors.Count});
 				}
 			}
 		}
@@ -334,7 +334,7 @@ namespace PritaNor.Blaise.Layout.Resource
 		{
 			if (_styles.Count == 0)
 			{
-				errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.Styles, Error = "No styles present.", Severity = 2, Index = errors.Count});
+				errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.Styles, Error = "No styles present.", Severity = ErrorSeverity.Error, Index = errors.Count});
 				return;
 			}
 			foreach (ResourceStyle style in _styles)
@@ -342,7 +342,7 @@ namespace PritaNor.Blaise.Layout.Resource
 				if (!Utils.IsValidIdentifier(style.Name))
 				{
 					errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.Style, ResourceElementName = style.Name, 
-						Error = string.Format("Style name {0} is not valid.", style.Name), Severity = 2, Index = errors.Count});
+						Error = string.Format("Style name {0} is not valid.", style.Name), Severity = ErrorSeverity.Error, Index = errors.Count});
 				}
 			}
 		}
@@ -354,7 +354,7 @@ namespace PritaNor.Blaise.Layout.Resource
 				if (!Utils.IsValidIdentifier(font.Name))
 				{
 					errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.EmbeddedFont, ResourceElementName = font.Name, 
-						Error = string.Format("Embedded Font name {0} is not valid.", font.Name), Severity = 2, Index = errors.Count});
+						Error = string.Format("Embedded Font name {0} is not valid.", font.Name), Severity = ErrorSeverity.Error, Index = errors.Count});
 				}
 			}
 		}
@@ -363,7 +363,7 @@ namespace PritaNor.Blaise.Layout.Resource
 		{
 			if (_fontDefinitions.Count == 0)
 			{
-				errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.FontDefinitions, Error = "No font definitions present.", Severity = 2, Index = errors.Count});
+				errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.FontDefinitions, Error = "No font definitions present.", Severity = ErrorSeverity.Error, Index = errors.Count});
 				return;
 			}
 			foreach (ResourceFontDefinition fontDefinition in _fontDefinitions)
@@ -371,7 +371,7 @@ namespace PritaNor.Blaise.Layout.Resource
 				if (!Utils.IsValidIdentifier(fontDefinition.Name))
 				{
 					errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.FontDefinition, ResourceElementSubType = fontDefinition.FontType.ToString(), ResourceElementName = fontDefinition.Name,
-						Error = string.Format("Font definition name {0} is not valid.", fontDefinition.Name), Severity = 2, Index = errors.Count});
+						Error = string.Format("Font definition name {0} is not valid.", fontDefinition.Name), Severity = ErrorSeverity.Error, Index = errors.Count});
 				}
 			}
 		}
@@ -387,7 +387,7 @@ namespace PritaNor.Blaise.Layout.Resource
 					if (!Utils.IsValidIdentifier(r.Name))
 					{
 						errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.Medium, ResourceElementSubType = mediumType.ToString(), ResourceElementName = r.Name,
-							Error = string.Format("Media name {0} is not valid", r.Name), Severity = 2, Index = errors.Count});
+							Error = string.Format("Media name {0} is not valid", r.Name), Severity = ErrorSeverity.Error, Index = errors.Count});
 					}
 				}
 			}
@@ -400,7 +400,7 @@ namespace PritaNor.Blaise.Layout.Resource
 				if (!Utils.IsValidIdentifier(text.Name))
 				{
 					errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.Text, ResourceElementSubType = text.TextType.ToString(), ResourceElementName = text.Name,
-						Error = string.Format("Text name {0} is not valid.", text.Name), Severity = 2, Index = errors.Count});
+						Error = string.Format("Text name {0} is not valid.", text.Name), Severity = ErrorSeverity.Error, Index = errors.Count});
 				}
 			}
 		}
@@ -425,7 +425,7 @@ namespace PritaNor.Blaise.Layout.Resource
 				{
 					if (IsRequired(templateTarget))
 						errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.Templates, ResourceElementSubType = templateTarget.ToString(),
-							Error = string.Format("Default {0} not present.", templateTarget.ToString()), Severity = 2, Index = errors.Count});
+							Error = string.Format("Default {0} not present.", templateTarget.ToString()), Severity = ErrorSeverity.Error, Index = errors.Count});
 					continue;
 				}
 
@@ -434,7 +434,7 @@ namespace PritaNor.Blaise.Layout.Resource
 					if (!Utils.IsValidIdentifier(t.Name))
 					{
 						errors.Add(new ResourceError(){ResourceElementType = ResourceElementType.Template, ResourceElementSubType = templateTarget.ToString(), ResourceElementName = t.Name,
-							Error = string.Format("{0} name {1} is not valid", templateTarget.ToString(), t.Name), Severity = 2, Index = errors.Count});
+							Error = string.Format("{0} name {1} is not valid", templateTarget.ToString(), t.Name), Severity = ErrorSeverity.Error, Index = errors.Count});
 					}
 					// Only the default language's wrapper is validated, and the indexer is used
 					// directly, so every template is expected to hold an entry for

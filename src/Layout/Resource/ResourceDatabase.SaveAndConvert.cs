@@ -207,7 +207,7 @@ namespace PritaNor.Blaise.Layout.Resource
             using (DataLayer.ResourceDatabase resourceDatabase = new DataLayer.ResourceDatabase(fileName, true))
             {
                 PritaNor.Blaise.Data.DAL.ConnectionBase transaction = resourceDatabase.BeginSaveTransaction();
-                _versionInfo.VersionNumber = 31;
+                _versionInfo.VersionNumber = ResourceVersionInfo.CurrentVersion;
                 resourceDatabase.SaveVersionInfo(this.ConvertVersionInfo(this._versionInfo), transaction);
                 resourceDatabase.SaveLanguages(this.ConvertLanguages(this._languages), transaction);
                 resourceDatabase.SaveTextRoles(this.ConvertTextRoles(this._textRoles), transaction);

@@ -181,7 +181,7 @@ namespace PritaNor.Blaise.Layout.Resource
                     // Version 31 is the highest this code accepts; a file with a higher number is
                     // rejected before any content is read, so nothing of a newer layout is partly
                     // loaded.
-                    if (_versionInfo.VersionNumber > 31)
+                    if (_versionInfo.VersionNumber > ResourceVersionInfo.CurrentVersion)
                         throw new Exception("This resource database was created with a newer version of Blaise.");
 
                     _languages = ConvertLanguages(resourceDatabase.LoadLanguages(_versionInfo.VersionNumber));

@@ -66,7 +66,7 @@ namespace PritaNor.Blaise.Layout.Resource
 				{
 					// A version below 31 needs an upgrade, matching the number Upgrade stamps. A
 					// missing file or unreadable version info counts as not needing an upgrade.
-					return currentInfo.VersionNumber < 31;
+					return currentInfo.VersionNumber < ResourceVersionInfo.CurrentVersion;
 				}
 			}
 			return false;

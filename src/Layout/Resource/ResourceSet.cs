@@ -343,7 +343,7 @@ namespace PritaNor.Blaise.Layout.Resource
             error.ResourceElementSubType = templateTarget.ToString();
             error.ResourceElementName = template.Name;
             error.Error = String.Format("Template name {0} for Template Target {1} in Resource Set {2} is not valid", template.Name, templateTarget, this.Name);
-            error.Severity = 2;
+            error.Severity = ErrorSeverity.Error;
             // Index is the error's position in the shared list, so errors added earlier by other
             // checks shift it.
             error.Index = errors.Count;
