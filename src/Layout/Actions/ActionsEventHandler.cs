@@ -104,8 +104,7 @@ namespace PritaNor.Blaise.Layout.Actions
 		/// </summary>
 		public static string SetQuotes(string value)
 		{
-			string result = string.Concat("'", value.Replace("\\", "\\\\").Replace("'", "\\'"), "'");
-			return result;
+			return string.Concat("'", value.Replace("\\", "\\\\").Replace("'", "\\'"), "'");
 		}
 
 		/// <summary>

@@ -337,8 +337,7 @@ namespace PritaNor.Blaise.Layout.Controls
                         {
                             if (c != null)
                             {
-                                Property cp = c.GetProperty(PropertyName.TypedValue, true);
-                                return cp;
+                                return c.GetProperty(PropertyName.TypedValue, true);
                             }
                             break;
                         }
@@ -347,8 +346,7 @@ namespace PritaNor.Blaise.Layout.Controls
                             Column cc = GetColumn(c);
                             if (cc != null)
                             {
-                                Property cp = cc.GetProperty(PropertyName.TypedValue, true);
-                                return cp;
+                                return cc.GetProperty(PropertyName.TypedValue, true);
                             }
                             break;
                         }
@@ -357,8 +355,7 @@ namespace PritaNor.Blaise.Layout.Controls
                             Row cr = GetRow(c);
                             if (cr != null)
                             {
-                                Property cp = cr.GetProperty(PropertyName.TypedValue, true);
-                                return cp;
+                                return cr.GetProperty(PropertyName.TypedValue, true);
                             }
                             break;
                         }

@@ -447,8 +447,7 @@ namespace PritaNor.Blaise.Layout.Controls
         /// <summary>Should XML-serializer serialize the object (only used for serialization).</summary>
         public bool ShouldSerializeRowsProperty()
         {
-            Boolean result = Grid.ShouldRowsBeSerialized(Rows.TypedValue);
-            return result;
+            return Grid.ShouldRowsBeSerialized(Rows.TypedValue);
         }
         /// <summary>Gets the rows at the specified index.</summary>
         public Row GetRow(int index)

@@ -103,8 +103,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                     var medium = PdfCreator.MediaCache[hasSource.Source];
                     if (medium is ImageMedium)
                     {
-                        ImageMedium imageMedium = medium as ImageMedium;
-                        return imageMedium;
+                        return medium as ImageMedium;
                     }
                 }
             }

@@ -107,8 +107,7 @@ namespace PritaNor.Blaise.Layout.Resource
                     xmlSerializer.Serialize(xmlWriter, this, xmlSerializerNamespaces);
                 }
                 // Read only after the inner writer is disposed, which flushes its buffered output.
-                string retVal = stringWriter.ToString();
-                return retVal;
+                return stringWriter.ToString();
             }
         }
 

@@ -138,8 +138,7 @@ namespace PritaNor.Blaise.Layout.Types {
 		/// </summary>
 		public Func<Expression, ValidationResult> Validator {
 			get {
-				Func<Expression, ValidationResult> func=x=>GetValidationResult(x, this._contextProvider, this.ExpectedType);
-				return func;
+				return x=>GetValidationResult(x, this._contextProvider, this.ExpectedType);
 			}
 		}
 

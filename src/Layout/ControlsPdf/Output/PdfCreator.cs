@@ -295,8 +295,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Output
             }
 
             // Returns a copy, so callers can dispose it without touching the internal stream.
-            var result = new MemoryStream(this._stream.ToArray());
-            return result;
+            return new MemoryStream(this._stream.ToArray());
         }
         #endregion
 
