@@ -497,7 +497,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                         {
                             (drawable as GradientDrawable).SetStroke(borderWidth,
                                                                      ConvertColor(
-                                                                         (IColor)newBorderColor));
+                                                                         newBorderColor));
                         }
                         else
                         {
@@ -583,12 +583,12 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                             if (newBorderColor != null)
                             {
                                 (drawable as GradientDrawable).SetStroke(borderWidth,
-                                                                         ConvertColor((IColor)newBorderColor));
+                                                                         ConvertColor(newBorderColor));
                             }
                             else
                             {
                                 (drawable as GradientDrawable).SetStroke(borderWidth,
-                                                                         ConvertColor((IColor)color));
+                                                                         ConvertColor(color));
                             }
                         }
                     }
@@ -597,7 +597,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                         if ((baseControl as IHasBorderColor).BorderColor != null)
                         {
                             (drawable as GradientDrawable).SetStroke(borderWidth,
-                                ConvertColor((IColor)(baseControl as IHasBorderColor).BorderColor));
+                                ConvertColor((baseControl as IHasBorderColor).BorderColor));
                         }
                     }
 
@@ -677,7 +677,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                     if (baseControl is IHasBorderColor && (baseControl as IHasBorderColor).BorderColor != null)
                     {
                         (drawable as GradientDrawable).SetStroke(borderWidth,
-                            ConvertColor((IColor)(baseControl as IHasBorderColor).BorderColor));
+                            ConvertColor((baseControl as IHasBorderColor).BorderColor));
                     }
                     if (baseControl is IHasCornerRadius && (baseControl as IHasCornerRadius).CornerRadius != null)
                     {
@@ -747,7 +747,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         public static void CopyProperties(IBaseControl baseControl, IMeasuredControl target, bool isLeftToRight)
         {
             // The target must implement IHasGetBackground, or this cast throws.
-            var brush = ((Runtime.DataContract.DataEntry2.Controls.IHasGetBackground)target).GetBackground();
+            var brush = target.GetBackground();
             (target.View as Android.Views.View).Background = GetBackgroundDrawable(brush, baseControl);
             HorizontalAlignment textAlignment = HorizontalAlignment.Left;
             if (baseControl is IHasHorizontalTextAlignment)
@@ -829,7 +829,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         {
             IBrush brush = null;
             Drawable drawable = null;
-            if (((IHasBackgroundDefined)baseControl).BackgroundDefined(out brush))
+            if (baseControl.BackgroundDefined(out brush))
             {
                 drawable = GetBackgroundDrawable(brush, baseControl);
             }
@@ -1563,7 +1563,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         {
             if (stdFont != null)
             {
-                SetTypeface(textview, (IFontInfo)stdFont, false);
+                SetTypeface(textview, stdFont, false);
             }
         }
 
@@ -1970,28 +1970,28 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                     overridefont = PritaNor.Blaise.Layout.Measurement.ControlMeasurement.CopyFontInfo(font,
                         overridefont, false);
                 }
-                SetTypeface(view, (baseControl as IHasRichText5).Text as IRichText, overridefont);
-                AddRichText(view, (baseControl as IHasRichText5).Text as IRichText, font);
+                SetTypeface(view, (baseControl as IHasRichText5).Text, overridefont);
+                AddRichText(view, (baseControl as IHasRichText5).Text, font);
             }
             else if (baseControl is IHasRichText4)
             {
-                SetTypeface(view, (baseControl as IHasRichText4).Text as IRichText);
-                AddRichText(view, (baseControl as IHasRichText4).Text as IRichText);
+                SetTypeface(view, (baseControl as IHasRichText4).Text);
+                AddRichText(view, (baseControl as IHasRichText4).Text);
             }
             else if (baseControl is IHasRichText3)
             {
-                SetTypeface(view, (baseControl as IHasRichText3).Text as IRichText);
-                AddRichText(view, (baseControl as IHasRichText3).Text as IRichText);
+                SetTypeface(view, (baseControl as IHasRichText3).Text);
+                AddRichText(view, (baseControl as IHasRichText3).Text);
             }
             else if (baseControl is IHasRichText2)
             {
-                SetTypeface(view, (baseControl as IHasRichText2).Text as IRichText);
-                AddRichText(view, (baseControl as IHasRichText2).Text as IRichText);
+                SetTypeface(view, (baseControl as IHasRichText2).Text);
+                AddRichText(view, (baseControl as IHasRichText2).Text);
             }
             else if (baseControl is IHasRichText)
             {
-                SetTypeface(view, (baseControl as IHasRichText).Text as IRichText);
-                AddRichText(view, (baseControl as IHasRichText).Text as IRichText);
+                SetTypeface(view, (baseControl as IHasRichText).Text);
+                AddRichText(view, (baseControl as IHasRichText).Text);
             }
         }
 
@@ -2175,7 +2175,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                     var mcontrol = (view as IHasMeasuredControl).MeasuredControl;
                     if (mcontrol != null && mcontrol.BorderWidth != null)
                     {
-                        mcontrol.BorderColor = (value as IColorPropertyValue).Value as IColor;
+                        mcontrol.BorderColor = (value as IColorPropertyValue).Value;
                         Drawable drawable = null;
                         if (mcontrol.Background != null)
                         {
@@ -2242,7 +2242,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 }
                 else if (value is IColorPropertyValue)
                 {
-                    controlPropValue = ConvertColor((value as IColorPropertyValue).Value as IColor);
+                    controlPropValue = ConvertColor((value as IColorPropertyValue).Value);
                 }
                 else
                 {

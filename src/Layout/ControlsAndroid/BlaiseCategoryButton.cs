@@ -155,7 +155,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         if (null != ValueComplete)
         {
           // Field index is passed as -1; the name comes from the data value object cast to IName.
-          ValueComplete(this, new BlaiseControlRoutedEventArgs(-1, (_dataValueObject as IName).Name, this));
+          ValueComplete(this, new BlaiseControlRoutedEventArgs(-1, _dataValueObject.Name, this));
         }
       }
     }

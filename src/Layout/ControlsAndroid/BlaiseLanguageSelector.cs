@@ -156,7 +156,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         {
             // Assumes the base control implements both ILanguageSelector and IHasFont; if not,
             // this throws.
-            get { return ((_measuredControl.BlaiseBaseControl as ILanguageSelector) as IHasFont).Font; }
+            get { return (_measuredControl.BlaiseBaseControl as ILanguageSelector).Font; }
         }
 
 

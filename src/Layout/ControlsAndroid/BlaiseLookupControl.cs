@@ -84,7 +84,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
 		private void CreateMeasureControl()
 		{
-			_measuredControl = new MeasuredControl(this, (IBaseControl)_baseControl);
+			_measuredControl = new MeasuredControl(this, _baseControl);
 		}
 
 		public void SetBackGround(IBaseControl baseControl)
@@ -92,7 +92,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 			IBrush brush = null;
 			// Styling is applied only when the base control defines a background; otherwise both
 			// children keep their defaults.
-			if (((IHasBackgroundDefined)baseControl).BackgroundDefined(out brush))
+			if (baseControl.BackgroundDefined(out brush))
 			{
 				AndroidConverter.SetBackground(_editText, brush, null);
 				Drawable drawable = AndroidConverter.GetBackgroundDrawable(baseControl);
@@ -227,7 +227,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 		/// </summary>
 		public System.Drawing.SizeF GetIntrinsicSize(float availableWidth, float availableHeight)
 		{
-			System.Drawing.SizeF size = AndroidConverter.CalculateTextSize(_dialogButton.Text, ((IHasFont)_baseControl).Font);
+			System.Drawing.SizeF size = AndroidConverter.CalculateTextSize(_dialogButton.Text, _baseControl.Font);
 			size.Height *= 1.5f;
 			if (availableHeight > size.Height)
 			{
@@ -296,7 +296,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 		/// </summary>
 		public System.Drawing.SizeF CalculateDimensions(string s, float availableWidth, float availableHeight, bool multiLine = false, FontInfo fontInfo = null)
 		{
-			System.Drawing.SizeF size = AndroidConverter.CalculateTextSize(_dialogButton.Text, ((IHasFont)_baseControl).Font);
+			System.Drawing.SizeF size = AndroidConverter.CalculateTextSize(_dialogButton.Text, _baseControl.Font);
 			size.Width = Math.Max(availableWidth, size.Width + BUTTONWIDTH);
 			size.Height = Math.Max(availableHeight, size.Height);
 			return size;
@@ -316,7 +316,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 		{
 			get
 			{
-				return (int)Math.Round((double)AndroidConverter.CalculateTextSize(_dialogButton.Text, ((IHasFont)_baseControl).Font).Width);
+				return (int)Math.Round((double)AndroidConverter.CalculateTextSize(_dialogButton.Text, _baseControl.Font).Width);
 			}
 		}
 

@@ -138,7 +138,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 					}
 
 					// react on the preferred width of the field
-					DropDownWidth = (int)((MeasuredControl.Parent as MeasuredControl).ActualWidth * Helper.DisplayMetrics.Density - ((IHasMeasuredControl)this).MeasuredControl.Left * Helper.DisplayMetrics.Density);
+					DropDownWidth = (int)(MeasuredControl.Parent.ActualWidth * Helper.DisplayMetrics.Density - ((IHasMeasuredControl)this).MeasuredControl.Left * Helper.DisplayMetrics.Density);
 					LookupAdapter lookupAdapter = new LookupAdapter(Context, searchResult, _returnField);
 					lookupAdapter.SelectRecord += RaiseSelectRecord;
 					lookupAdapter.IsCheckboxVisible = false;
@@ -666,7 +666,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
 		DataKind IBindToDataObject.DataKind
 		{
-			get { return (Field as NamedDataObject).Kind; }
+			get { return Field.Kind; }
 		}
 
 		IDataObject IBindToDataObject.DataObject

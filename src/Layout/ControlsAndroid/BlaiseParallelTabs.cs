@@ -108,7 +108,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 		private void CreateParallelButtons()
         {
             // Buttons go into the sub-grid built for row 0.
-            MeasuredGrid _tContainerGrid = ((MeasuredGridCell)this.MeasuredGrid.Cells[0, 0]).Controls[0] as MeasuredGrid;
+            MeasuredGrid _tContainerGrid = this.MeasuredGrid.Cells[0, 0].Controls[0] as MeasuredGrid;
             this._parallelButtons = new List<BlaiseActionsButton>();
             if (!StringComparer.OrdinalIgnoreCase.Equals(_state.LayoutModelState.ParallelName, "PRIMARY"))
             {

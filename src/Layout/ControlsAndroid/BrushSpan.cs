@@ -37,10 +37,10 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         /// </summary>
         public BrushSpan(IButtonElement buttonElement, FontInfo fontInfo) {
             _buttonElement = buttonElement;
-            IBrush backgroundBrush = ((IHasGetBackground)this._buttonElement).GetBackground();
+            IBrush backgroundBrush = this._buttonElement.GetBackground();
             if (backgroundBrush is ISolidColorBrush) {
                 _backgroundColor =
-                    AndroidConverter.ConvertColor((IColor)((ISolidColorBrush) backgroundBrush).SolidColor);
+                    AndroidConverter.ConvertColor(((ISolidColorBrush) backgroundBrush).SolidColor);
             }
 
             if (_buttonElement.Width.UnitType == UnitType.Pixel) {
@@ -57,7 +57,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             // The border colour is only read when a border is drawn, which matches the BorderWidth
             // check in Draw.
             if (buttonElement.BorderWidth > 0) {
-                _borderColor = AndroidConverter.ConvertColor((IColor)buttonElement.BorderColor);
+                _borderColor = AndroidConverter.ConvertColor(buttonElement.BorderColor);
             }
         }
 

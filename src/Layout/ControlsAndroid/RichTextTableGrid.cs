@@ -62,7 +62,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             _mainFont = fontInfo;
             _isLeftToRight = isLeftToRight;
 
-            SetBackgroundDrawable(AndroidConverter.GetBackgroundDrawable(((IHasGetBackground)table).GetBackground(), null));
+            SetBackgroundDrawable(AndroidConverter.GetBackgroundDrawable(table.GetBackground(), null));
 
             //create columns
             _columns = new List<ITableColumn>(table.GetColumns());
