@@ -353,6 +353,8 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                             (String.Compare(surveyInfo.Host, "localhost", true) != 0))
                         {
                             ConfigurationManager.HostAddress = surveyInfo.Host;
+                            // A host named by the link gets the password only when the user types it in the log-on dialog.
+                            Globals.Password = null;
                             LoadAdministration();
                         }
                         Globals.ActionType = Util.GetAction(Intent);
