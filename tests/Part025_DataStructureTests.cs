@@ -70,6 +70,29 @@ namespace PritaNor.Blaise.Tests
             Assert.Same(whoMade, second.GetField("WhoMade"));
         }
 
+        // A block field read back on its own (not as part of a validated record) still gets the
+        // answers inside it.
+        [Fact]
+        public void BlockField_ReadBackOnItsOwn_KeepsItsAnswers()
+        {
+            M.IDataModel model = M.MetaFactory.CreateDataModel();
+            model.Name = "Survey";
+            var call = (M.IMetaNameScope)model.Definitions.Add("BCall", M.DefinitionStructure.Block);
+            ((M.IFieldDefinition)call.Definitions.Add("WhoMade", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
+            ((M.IFieldDefinition)model.Definitions.Add("Call", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateNameType("BCall");
+            var prepared = (IPreparedDatamodel)PreparedDatamodelCreator.Convert(model);
+            var source = (BlockField)DataFactory.GetDataRecord(prepared).GetField("Call");
+            ((IDataField)source.GetField("WhoMade")).Value.Assign("'Ann'");
+            var text = new StringWriter();
+            using (XmlWriter writer = XmlWriter.Create(text))
+                source.WriteXml(writer, XmlRecordWriteMode.HierarchicalRecord, DataObjectKind.Field, FieldKind.DataField);
+
+            var target = (BlockField)DataFactory.GetDataRecord(prepared).GetField("Call");
+            target.ReadXml(XmlReader.Create(new StringReader(text.ToString())));
+
+            Assert.Equal("Ann", ((IDataValue<string>)((IDataField)target.GetField("WhoMade")).Value).Value);
+        }
+
         // Nums: ARRAY[1..5] with four answers: inserting at 1 shifts them up, and the fifth place
         // still has room for the last one.
         [Fact]

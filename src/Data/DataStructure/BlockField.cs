@@ -373,11 +373,8 @@ namespace PritaNor.Blaise.Data.DataStructure
         {
             base.ReadXmlElements(reader, isValidated, rulesChecksumChanged);
 
-            // The nested block data is present only in validated files.
-            if (isValidated)
-            {
-                _datablock.ReadXml(reader, rulesChecksumChanged);
-            }
+            // The nested block data is always written in hierarchical mode, so it is always read.
+            _datablock.ReadXml(reader, rulesChecksumChanged);
         }
 
         /// <summary>
