@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using PritaNor.Blaise.Layout.Controls;
+using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.Shared;
 using PritaNor.Blaise.Layout.Types;
@@ -139,6 +140,18 @@ namespace PritaNor.Blaise.Tests.Layout.Controls
         {
             Assert.Throws<ArgumentException>(() => Template.Create(TemplateTarget.LabelControl, false));
             Assert.Throws<ArgumentException>(() => Template.GetObjectKind(TemplateTarget.LabelControl));
+        }
+
+        [Fact]
+        public void ErrorTextBoundToAFieldPropertyShowsTheOwningFieldsError()
+        {
+            var field = new DataField("Age", new PritaNor.Blaise.Meta.ValueTypes.IntegerType(), false, false);
+            field.Errors.Add(new Error { ErrorKind = ErrorKind.RangeCheck, Message = "Too old" });
+            var errorText = new ErrorText { Reference = new PritaNor.Blaise.Layout.RenderDefinition.FieldPropertyReference { FieldName = "Age", FieldPropertyName = "IsVisited" } };
+
+            errorText.DataObject = field.FieldProperties.GetProperty("IsVisited");
+
+            Assert.Equal("Too old", errorText.Text.TypedValue.Text);
         }
     }
 }

@@ -352,7 +352,7 @@ namespace PritaNor.Blaise.Layout.Controls
         if (value != null && value.Kind == DataKind)
         {
           _dataValueObject = value as IDataValueObject;
-          if (value.Kind == DataKind.Field)
+          if (value.Kind == DataKind.Field || value.Kind == DataKind.FieldProperty)
           {
             // A configured route text replaces only the first route error's message, before the
             // relevant error is picked, so that error shows this text.
