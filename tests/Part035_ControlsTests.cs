@@ -7,6 +7,7 @@ using PritaNor.Blaise.Layout.Controls;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Layout.Shared;
+using PritaNor.Blaise.Layout.TextMarkup;
 using PritaNor.Blaise.Layout.Types;
 using Xunit;
 
@@ -152,6 +153,18 @@ namespace PritaNor.Blaise.Tests.Layout.Controls
             errorText.DataObject = field.FieldProperties.GetProperty("IsVisited");
 
             Assert.Equal("Too old", errorText.Text.TypedValue.Text);
+        }
+
+        [Fact]
+        public void WatermarkControlParsesItsCombinedFontWhenAsked()
+        {
+            var lookup = new LookupControl();
+            var font = (SimpleFontNamePropertyValue)lookup.FontName.PropertyValue;
+            font.CombinedFontName = "Combined";
+
+            lookup.Parse(new Parser(), false, true);
+
+            Assert.NotNull(font.FontDefinition);
         }
     }
 }

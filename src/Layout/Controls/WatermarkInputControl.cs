@@ -431,7 +431,7 @@ namespace PritaNor.Blaise.Layout.Controls
         /// <param name="parseCombinedFonts">Pass true to parse combined fonts</param>
         public override void Parse(Parser parser, bool allowExpressionFonts, bool parseCombinedFonts = false)
         {
-            base.Parse(parser, allowExpressionFonts);
+            base.Parse(parser, allowExpressionFonts, parseCombinedFonts);
 
             // If the font name is a combined font, then we can assume it is already parsed
             if (parseCombinedFonts || !WatermarkFontName.HasCombinedFontName)
