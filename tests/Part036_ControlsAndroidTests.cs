@@ -11,6 +11,7 @@ using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Runtime.DataEntry.Shared;
@@ -176,6 +177,17 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
             no.PerformClick();
             Assert.False(yes.Checked);
             Assert.True(no.Checked);
+        }
+
+        [Fact]
+        public void VisibilityChange_HidesTheViewAndItsMeasuredControl()
+        {
+            var rectangle = new BlaiseRect(new Activity(), new Rectangle201606());
+
+            AndroidConverter.UpdateProperty(rectangle, "Visibility", new VisibilityPropertyValue201606 { Value = Visibility.Collapsed });
+
+            Assert.Equal(ViewStates.Gone, rectangle.Visibility);
+            Assert.Equal(Visibility.Collapsed, rectangle.MeasuredControl.Visibility);
         }
 
         private class Row : List<IDataValue>, IDataRow

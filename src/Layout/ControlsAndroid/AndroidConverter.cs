@@ -2107,7 +2107,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 }
                 else if (String.Compare(propertyName, "Visibility", true) == 0)
                 {
-                    var mc = view as IMeasuredControl;
+                    var mc = (view as IHasMeasuredControl).MeasuredControl;
                     if (mc != null)
                     {
                         switch ((value as IVisibilityPropertyValue).Value)
