@@ -130,6 +130,19 @@ namespace PritaNor.Blaise.Tests
             Assert.Equal(30m, ((IDataValue<decimal>)((IDataField)target.GetField("Age")).Value).Value);
         }
 
+        // Age is 0..120: text outside the range is refused, the earlier answer stays, and the field
+        // remembers the refused value.
+        [Fact]
+        public void AssignTextOutOfRange_KeepsTheAnswerAndRemembersTheRefusedValue()
+        {
+            var age = (IDataField)CreateRecord("30", "'Ann'").GetField("Age");
+
+            Assert.Throws<ArgumentOutOfRangeException>(() => age.Value.Assign("200"));
+
+            Assert.Equal(30m, ((IDataValue<decimal>)age.Value).Value);
+            Assert.Equal(200m, ((IDataValue<decimal>)age.OutOfRangeValue).Value);
+        }
+
         [Theory]
         [InlineData("30", RouteStatus.Ask)]
         [InlineData("17", RouteStatus.OffRoute)]

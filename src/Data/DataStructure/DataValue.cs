@@ -292,8 +292,9 @@ namespace PritaNor.Blaise.Data.DataStructure
         }
         catch (ArgumentOutOfRangeException e)
         {
+          T outOfRangeValue = Value;
           RestoreValue();
-          NotifyOutOfRangeValueAssigned(Value);
+          NotifyOutOfRangeValueAssigned(outOfRangeValue);
           throw e;
         }
       }
