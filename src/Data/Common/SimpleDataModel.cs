@@ -48,8 +48,8 @@ namespace PritaNor.Blaise.Data.Common
         }
 
         /// <summary>
-        /// Counts up from -1, so the first field gives 0. An empty list returns -1. The match
-        /// ignores case, as in GetFieldDefinitionByName.
+        /// Counts up from -1, so the first field gives 0. A name that matches no field, or an empty
+        /// list, returns -1. The match ignores case, as in GetFieldDefinitionByName.
         /// </summary>
         internal int GetFieldIndex(string name)
         {
@@ -60,9 +60,9 @@ namespace PritaNor.Blaise.Data.Common
                 retVal++;
 
                 if (string.Compare(fieldDefinition.Name, name, true) == 0)
-                    break;
+                    return retVal;
             }
-            return retVal;
+            return -1;
         }
 
         /// <summary>
