@@ -138,6 +138,19 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             }));
         }
 
+        // ExecuteScalar gives the first column of the first row.
+        [Fact]
+        public void ExecuteScalarGivesTheFirstValueOfTheFirstRow()
+        {
+            using (var connection = new BlaiseConnection(CreateTextDataInterface("Ann,34\nBob,51\n")))
+            {
+                connection.Open();
+                IDbCommand command = connection.CreateCommand();
+                command.CommandText = "SELECT Name FROM Survey";
+                Assert.Equal("Ann", System.Convert.ToString(command.ExecuteScalar()));
+            }
+        }
+
         // A closed connection given the name of another data interface reads that one when opened again.
         [Fact]
         public void AConnectionOpenedAgainOnAnotherDataInterfaceReadsThatOne()

@@ -932,9 +932,10 @@ namespace PritaNor.Blaise.Data.Provider
 				}
 				if(reader!=null)
 				{
-						// Only the first column of the current reader position is read, with no
-						// Read call shown before it.
-						returnValue = reader[0];
+						// Only the first column of the first row is read; with no rows the
+						// result stays null.
+						if (reader.Read())
+							returnValue = reader[0];
 						reader.Close();
 						reader = null;
 				}
