@@ -1036,16 +1036,8 @@ namespace PritaNor.Blaise.Data.Provider
             }
             else if (exp.Right is PatternExpression)
             {
-                if (exp.Operator != null)
-                {
-                    noQuotesValue = String.Format(" {0}{1} ", exp.Operator.Value, ((exp.Right as DoubleValue).Value));
-                }
-                else
-                {
-                    noQuotesValue = System.Convert.ToString(((exp.Right as IntegerValue).Value));
-                }
-                rowFilter.Append(noQuotesValue);
-                return new Literal(noQuotesValue);
+                return ProcessPatternExpression(exp.Right as PatternExpression, parameters, ref paramIndex, searchKey,
+                    ref isBlaiseDataSet, guid, postQueryItems, selectedItems, rowFilter, sortOrder, dataRecord, ref retrievingSearchArgument, ref searchArgument);
             }
 
             return null;

@@ -617,16 +617,8 @@ namespace PritaNor.Blaise.Data.Provider
             }
             else if (exp.Right is SQLParser.PatternExpression)
             {
-                if (exp.Operator != null)
-                {
-                    rowFilterString = string.Format(" {0}{1} ", exp.Operator.Value, (exp.Right as SQLParser.DoubleValue).Value);
-                }
-                else
-                {
-                    rowFilterString = Convert.ToString((exp.Right as SQLParser.IntegerValue).Value);
-                }
-                rowFilter.Append(rowFilterString);
-                return new DAL.Literal(rowFilterString);
+                return ProcessPatternExpression(exp.Right as SQLParser.PatternExpression, parameters, ref paramIndex, searchKey,
+                    ref isBlaiseDataSet, guid, postQueryItems, selectedItems, rowFilter, sortOrder, dataRecord, ref retrievingSearchArgument, ref searchArgument);
             }
             return null;
         }
