@@ -151,6 +151,31 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             }
         }
 
+        // Records with a primary key written as a batch each get the form ID of their stored case.
+        [Fact]
+        public void RecordsWrittenAsABatchGetTheirFormIDs()
+        {
+            M.IDataModel model = M.MetaFactory.CreateDataModel();
+            model.Name = "Survey";
+            ((M.IFieldDefinition)model.Definitions.Add("Name", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
+            var name = (M.IAtomicNameExpression)model.Definitions.CreateExpression(M.ExpressionStructure.Name);
+            name.Name = "Name";
+            model.KeyDefinitions.Add(M.KeyStructure.Primary).FieldNames.Add(name);
+            string bmix = WritePreparedFile(PreparedDatamodelCreator.Convert(model)), bdix = Path.Combine(_dir, "Survey.bdix");
+            DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(bmix, Path.Combine(_dir, "Survey.bdbx"), bdix));
+            var accessor = new RecordAccessor { DataFileName = bdix };
+            var records = new[] { "Ann", "Bob" }.Select(person =>
+            {
+                DS.IDataRecord record = accessor.Connection.GetDataRecord();
+                ((DS.IDataField)record.GetField("Name")).Value.Assign("'" + person + "'");
+                var data = new MemoryStream();
+                record.WriteCompressedData(data);
+                return (IRecordData)new RecordData { Fields = record.Keys.First().Fields, CompressedData = data.ToArray(), ValidationStatus = ValidationStatus.Clean };
+            }).ToList();
+
+            Assert.Equal(new[] { 1, 2 }, accessor.WriteCompressedData(records));
+        }
+
         // A closed connection given the name of another data interface reads that one when opened again.
         [Fact]
         public void AConnectionOpenedAgainOnAnotherDataInterfaceReadsThatOne()

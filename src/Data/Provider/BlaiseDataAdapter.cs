@@ -1626,6 +1626,12 @@ namespace PritaNor.Blaise.Data.Provider
                             if (hasPk)
                             {
                                 tableAdapters.FormInfoTableAdapter.Update(dmKey, formInfoKey, record.Fields, updateGUID, DateTime.MinValue, DateTime.MinValue, record.CompressedData, record.ValidationStatus, deleteKeys, updateKind, connection.ConnectionBase, record.DataEntryStatus, record.ActiveMode);
+                                // With only a FormInfo table, the form ID exists once the row is
+                                // written, so it is read back by key.
+                                if (tableAdapters.CaseInfoTableAdapter == null)
+                                {
+                                    formInfoKey = tableAdapters.FormInfoTableAdapter.GetFormID(dmKey, primaryKeyFields, connection.ConnectionBase);
+                                }
                             }
                             else
                             {
