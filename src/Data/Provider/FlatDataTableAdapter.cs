@@ -73,7 +73,8 @@ namespace PritaNor.Blaise.Data.Provider
         {
           this._insertStatement.Values.Add(ident, param);
           if ((column.ColumnType != ColumnTypeEnum.FormID) && 
-              (column.ColumnType != ColumnTypeEnum.DMKey))
+              (column.ColumnType != ColumnTypeEnum.DMKey) &&
+              (column.ColumnType != ColumnTypeEnum.GUID))
           {
             this._updateStatement.Set.Add(ident, param);
           }
