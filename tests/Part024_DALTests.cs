@@ -71,6 +71,26 @@ namespace PritaNor.Blaise.Tests.Data.DAL
         }
 
         [Fact]
+        public void CaseWhenAddedAsATokenKeepsItsFunction()
+        {
+            var conn = CreatePersonFile();
+            Insert(conn, "Ann", 30);
+            Insert(conn, "Bob", 40);
+            var select = conn.CommandBuilder.CreateSelect();
+            var caseWhen = conn.CommandBuilder.CreateCaseWhen();
+            var when = new WhenClause(select);
+            when.When.And(new ConditionGreater("Age", new Constant(17)));
+            when.Then = new Identifier("Age");
+            caseWhen.When.Add(when);
+            caseWhen.FunctionType = FunctionTypeEnum.SUM;
+            select.Select.Add((IToken)caseWhen);
+            select.From.Add("Person");
+
+            Assert.Equal(70L, conn.ExecuteScalar(select));
+            conn.Dispose();
+        }
+
+        [Fact]
         public void StatementsRunOnASQLiteFile()
         {
             var conn = CreatePersonFile();

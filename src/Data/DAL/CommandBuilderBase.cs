@@ -400,8 +400,12 @@ namespace PritaNor.Blaise.Data.DAL
 
         protected virtual void Append(IDbCommand command, StringBuilder sql, CaseWhenStatementBase caseWhen)
         {
-            // Each when clause renders its own "when"; this adds only "case", "then", "else" and
-            // "end".
+            // Each when clause renders its own "when"; this adds only the function wrapper, "case",
+            // "then", "else" and "end".
+            if (caseWhen.FunctionType != FunctionTypeEnum.None)
+            {
+                sql.Append(string.Format("{0}(", caseWhen.FunctionType.ToString()));
+            }
             sql.Append("\r\ncase ");
             foreach (WhenClause whenClause in caseWhen.When)
             {
@@ -420,6 +424,10 @@ namespace PritaNor.Blaise.Data.DAL
                 }
             }
             sql.Append("\r\nend ");
+            if (caseWhen.FunctionType != FunctionTypeEnum.None)
+            {
+                sql.Append(") ");
+            }
         }
 
         protected virtual void Append(IDbCommand command, StringBuilder sql, ConditionBase conditionBase)
