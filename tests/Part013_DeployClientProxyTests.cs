@@ -37,6 +37,22 @@ namespace PritaNor.Blaise.Tests.Administer
         }
 
         [Fact]
+        public void CatiInstrumentsAsync_SendsTheRoleAndRaisesTheListEvent()
+        {
+            ServerParkDomain park = ServerParkDomain.Started;
+            var asyncProxy = new DeployServiceClientSuperProxy(new BasicHttpBinding(), string.Format(ServiceNames.DeployAddress, "localhost", park.ManagementPort), NoTokens);
+            var done = new ManualResetEvent(false);
+            GetListOfInstrumentsCompletedEventArgs result = null;
+            asyncProxy.GetListOfInstrumentsCompleted += (sender, e) => { result = e; done.Set(); };
+
+            asyncProxy.GetCatiInstrumentsAsync(CatiSurveyRoles.DialRole, null);
+
+            Assert.True(done.WaitOne(10000));
+            Assert.Null(result.Error);
+            Assert.Empty(result.Instruments);
+        }
+
+        [Fact]
         public void SetupTcp_CallsTheServiceOverNetTcp()
         {
             ServerParkDomain park = ServerParkDomain.Started;

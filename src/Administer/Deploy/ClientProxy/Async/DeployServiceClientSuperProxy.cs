@@ -1048,9 +1048,9 @@ namespace PritaNor.Blaise.Administer.Deploy.ClientProxy.Async
         /// Event-based entry point. The results are raised on GetListOfInstrumentsCompleted, so
         /// they share a handler with GetListOfInstrumentsAsync.
         /// </summary>
-        public void GetCatiInstrumentsAsync(object userState)
+        public void GetCatiInstrumentsAsync(string role, object userState)
         {
-            this.Execute(this.OnBeginGetCatiInstruments, new object[] {}, this.OnEndGetCatiInstruments, this.OnGetCatiInstrumentsCompleted, userState);
+            this.Execute(this.OnBeginGetCatiInstruments, new object[] { role }, this.OnEndGetCatiInstruments, this.OnGetCatiInstrumentsCompleted, userState);
         }
 
         /// <summary>
@@ -1126,8 +1126,8 @@ namespace PritaNor.Blaise.Administer.Deploy.ClientProxy.Async
 
         /// <summary>
         /// Hand-written channel that implements all deploy contracts. Only
-        /// GetAllServerParkDefinitions2, GetListOfInstruments and IsInteractiveConnectionAllowed
-        /// send a message through BeginInvoke and EndInvoke. Every other member throws
+        /// GetAllServerParkDefinitions2, GetListOfInstruments, IsInteractiveConnectionAllowed and
+        /// GetCatiInstruments send a message through BeginInvoke and EndInvoke. Every other member throws
         /// NotImplementedException as soon as it is called.
         /// </summary>
         private class ConsumerServiceClientChannel : ChannelBase<IDeployService>, IDeployService, IDeployService201506, IDeployServiceDecember2, IDeployServiceSeptember2, IDeployServiceDecember, IDeployServiceSeptember, IDeployServiceJune, IDeployServiceMarch
@@ -1986,12 +1986,16 @@ namespace PritaNor.Blaise.Administer.Deploy.ClientProxy.Async
 
             public IAsyncResult BeginGetCatiInstruments(string role, AsyncCallback callback, object asyncState)
             {
-                throw new System.NotImplementedException();
+                object[] _args = new object[] { role };
+                IAsyncResult _result = base.BeginInvoke("GetCatiInstruments", _args, callback, asyncState);
+                return _result;
             }
 
             public InstrumentMeta[] EndGetCatiInstruments(System.IAsyncResult result)
             {
-                throw new System.NotImplementedException();
+                object[] _args = new object[0];
+                InstrumentMeta[] _result = ((InstrumentMeta[])(base.EndInvoke("GetCatiInstruments", _args, result)));
+                return _result;
             }
 
             #endregion
