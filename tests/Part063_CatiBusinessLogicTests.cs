@@ -236,6 +236,32 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
             daybatch.CreateFile(Today, false);
             daybatch.AddDialHistoryRecord(instrumentId, "17", 1, 1, 0, "anna", "Busy", "UTC");
             daybatch.AddDialHistoryRecord(Guid.NewGuid(), "18", 1, 1, 0, "anna", "Busy", "UTC"); // an instrument not configured
+
+            var response = QueryDialHistory(daybatch, instrumentId, new Contract.Actions.QuerySettings { TableName = "DialHistory" });
+            Assert.Equal("17", response.Table.Rows.Cast<System.Data.DataRow>().Single()["PrimaryKeyValue"]);
+            Assert.Equal(1, response.TotalRecords);
+        }
+
+        [Theory]
+        [InlineData("Interviewer = 'O'Brien'", null, "17")] // a name with an apostrophe
+        public void DialHistoryQueryKeepsTheRowsItsFilterNames(string andFilter, string orFilter, string primaryKey)
+        {
+            var instrumentId = Guid.NewGuid();
+            var daybatch = NewDaybatchFile(instrumentId);
+            daybatch.CreateFile(Today, false);
+            daybatch.AddDialHistoryRecord(instrumentId, "17", 1, 1, 0, "O'Brien", "Busy", "UTC");
+            daybatch.AddDialHistoryRecord(instrumentId, "18", 1, 1, 0, "anna", "Busy", "UTC");
+
+            var response = QueryDialHistory(daybatch, instrumentId, new Contract.Actions.QuerySettings
+            {
+                TableName = "DialHistory", AndFilters = andFilter == null ? null : new[] { andFilter }, OrFilters = orFilter == null ? null : new[] { orFilter }
+            });
+            Assert.True(response.Result.IsSucceeded, response.Result.ErrorMessage);
+            Assert.Equal(primaryKey, response.Table.Rows.Cast<System.Data.DataRow>().Single()["PrimaryKeyValue"]);
+        }
+
+        static Contract.QueryResponse201606 QueryDialHistory(DaybatchFile daybatch, Guid instrumentId, Contract.Actions.QuerySettings settings)
+        {
             Directory.CreateDirectory(new ConfigurationFileReader(typeof(ConfigurationLogic).Assembly).GetAppSettingsValue("DeployFolder"));
             var configuration = new ConfigurationLogic();
             configuration.SetInstrumentConfiguration(new InstrumentConfiguration
@@ -249,13 +275,11 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
                 // CatiActionCreator builds this (internal) action for a SelectDialHistoryQuery; made here over this test's own daybatch file
                 var type = typeof(ICatiActionCreator).Assembly.GetType("PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.QueryResponseDoActions.DoSelectDialHistoryQueryResponseAction");
                 var doAction = (IDoAction<Contract.IQueryResponse>)Activator.CreateInstance(type, true);
-                type.GetProperty("Action").SetValue(doAction, new Contract.Actions.SelectDialHistoryQueryResponseAction201606 { Settings = new Contract.Actions.QuerySettings { TableName = "DialHistory" } });
+                type.GetProperty("Action").SetValue(doAction, new Contract.Actions.SelectDialHistoryQueryResponseAction201606 { Settings = settings });
                 type.GetProperty("DaybatchFile").SetValue(doAction, daybatch);
                 var response = new Contract.QueryResponse201606();
                 doAction.ExecuteAction(response);
-
-                Assert.Equal("17", response.Table.Rows.Cast<System.Data.DataRow>().Single()["PrimaryKeyValue"]);
-                Assert.Equal(1, response.TotalRecords);
+                return response;
             }
             finally
             {

@@ -99,8 +99,8 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.QueryResponseDoAc
                                 else
                                 {
                                     string tempLiteral = parsedFilter[0];
-                                    selectStatement.Where.And(new ConditionCompare(new Literal(tempLiteral), parsedFilter[1], new Literal(parsedFilter[2])));
-                                    countStatement.Where.And(new ConditionCompare(new Literal(tempLiteral), parsedFilter[1], new Literal(parsedFilter[2])));
+                                    selectStatement.Where.And(new ConditionCompare(new Identifier(tempLiteral), parsedFilter[1], GetFilterConstant(parsedFilter[2])));
+                                    countStatement.Where.And(new ConditionCompare(new Identifier(tempLiteral), parsedFilter[1], GetFilterConstant(parsedFilter[2])));
                                 }
                             }
                         }
@@ -121,16 +121,16 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.QueryResponseDoAc
                                 if (i == 0)
                                 {
                                     orGrouping.AddLPar();
-                                    orGrouping.Add(new ConditionCompare(new Literal(tempLiteral), parsedFilter[1], new Literal(parsedFilter[2])));
+                                    orGrouping.Add(new ConditionCompare(new Identifier(tempLiteral), parsedFilter[1], GetFilterConstant(parsedFilter[2])));
                                 }
                                 else if(i == querySettings.OrFilters.Count() - 1)
                                 {
-                                    orGrouping.Or(new ConditionCompare(new Literal(tempLiteral), parsedFilter[1], new Literal(parsedFilter[2])));
+                                    orGrouping.Or(new ConditionCompare(new Identifier(tempLiteral), parsedFilter[1], GetFilterConstant(parsedFilter[2])));
                                     orGrouping.AddRPar();
                                 }
                                 else
                                 {
-                                    orGrouping.Or(new ConditionCompare(new Literal(tempLiteral), parsedFilter[1], new Literal(parsedFilter[2])));
+                                    orGrouping.Or(new ConditionCompare(new Identifier(tempLiteral), parsedFilter[1], GetFilterConstant(parsedFilter[2])));
                                 }
                             }
                             i++;
@@ -279,6 +279,19 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.QueryResponseDoAc
             }
 
             return output;
+        }
+
+        /// <summary>
+        /// A filter value is written as an SQL literal, e.g. 'Ann' or 5; it is sent as a parameter,
+        /// a quoted string without its quotes.
+        /// </summary>
+        private static Constant GetFilterConstant(string value)
+        {
+            if (value.Length >= 2 && value.StartsWith("'") && value.EndsWith("'"))
+            {
+                return new Constant(value.Substring(1, value.Length - 2).Replace("''", "'"));
+            }
+            return new Constant(value);
         }
     }
 }
