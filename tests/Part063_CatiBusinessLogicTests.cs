@@ -244,6 +244,7 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
 
         [Theory]
         [InlineData("Interviewer = 'O'Brien'", null, "17")] // a name with an apostrophe
+        [InlineData(null, "Interviewer = 'anna'", "18")]    // one OR filter alone
         public void DialHistoryQueryKeepsTheRowsItsFilterNames(string andFilter, string orFilter, string primaryKey)
         {
             var instrumentId = Guid.NewGuid();

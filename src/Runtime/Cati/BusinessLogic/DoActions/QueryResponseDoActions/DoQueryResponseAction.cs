@@ -122,6 +122,10 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.QueryResponseDoAc
                                 {
                                     orGrouping.AddLPar();
                                     orGrouping.Add(new ConditionCompare(new Identifier(tempLiteral), parsedFilter[1], GetFilterConstant(parsedFilter[2])));
+                                    if (querySettings.OrFilters.Count() == 1)
+                                    {
+                                        orGrouping.AddRPar();
+                                    }
                                 }
                                 else if(i == querySettings.OrFilters.Count() - 1)
                                 {
@@ -201,6 +205,10 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.QueryResponseDoAc
                 {
                     baseCondition.AddLPar();
                     baseCondition.Add(new ConditionCompare(new Literal(columnName), "=", new Literal(values[i].ToString())));
+                    if (values.Count == 1)
+                    {
+                        baseCondition.AddRPar();
+                    }
                 }
                 else if (i == values.Count - 1)
                 {
