@@ -109,15 +109,7 @@ namespace PritaNor.Blaise.Tests.Data.Provider
         [Fact]
         public void RecordsAreStoredByTheirPrimaryKeyAndQueriedAfterAKeyValue()
         {
-            M.IDataModel model = M.MetaFactory.CreateDataModel();
-            model.Name = "Survey";
-            ((M.IFieldDefinition)model.Definitions.Add("Name", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
-            var name = (M.IAtomicNameExpression)model.Definitions.CreateExpression(M.ExpressionStructure.Name);
-            name.Name = "Name";
-            model.KeyDefinitions.Add(M.KeyStructure.Primary).FieldNames.Add(name);
-            string bmix = WritePreparedFile(PreparedDatamodelCreator.Convert(model)), bdix = Path.Combine(_dir, "Survey.bdix");
-            DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(bmix, Path.Combine(_dir, "Survey.bdbx"), bdix));
-            var accessor = new RecordAccessor { DataFileName = bdix };
+            var accessor = CreateNameKeyedAccessor();
             string annKey = null;
             foreach (var person in new[] { "Ann", "Bob", "Cid" })
             {
@@ -151,9 +143,8 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             }
         }
 
-        // Records with a primary key written as a batch each get the form ID of their stored case.
-        [Fact]
-        public void RecordsWrittenAsABatchGetTheirFormIDs()
+        /// <summary>A data file of a datamodel whose one field, Name, is its primary key.</summary>
+        private RecordAccessor CreateNameKeyedAccessor()
         {
             M.IDataModel model = M.MetaFactory.CreateDataModel();
             model.Name = "Survey";
@@ -163,7 +154,14 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             model.KeyDefinitions.Add(M.KeyStructure.Primary).FieldNames.Add(name);
             string bmix = WritePreparedFile(PreparedDatamodelCreator.Convert(model)), bdix = Path.Combine(_dir, "Survey.bdix");
             DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(bmix, Path.Combine(_dir, "Survey.bdbx"), bdix));
-            var accessor = new RecordAccessor { DataFileName = bdix };
+            return new RecordAccessor { DataFileName = bdix };
+        }
+
+        // Records with a primary key written as a batch each get the form ID of their stored case.
+        [Fact]
+        public void RecordsWrittenAsABatchGetTheirFormIDs()
+        {
+            var accessor = CreateNameKeyedAccessor();
             var records = new[] { "Ann", "Bob" }.Select(person =>
             {
                 DS.IDataRecord record = accessor.Connection.GetDataRecord();
@@ -208,15 +206,7 @@ namespace PritaNor.Blaise.Tests.Data.Provider
         [Fact]
         public void NextAfterPositioningOnAKeyGivesTheFollowingCaseInKeyOrder()
         {
-            M.IDataModel model = M.MetaFactory.CreateDataModel();
-            model.Name = "Survey";
-            ((M.IFieldDefinition)model.Definitions.Add("Name", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
-            var name = (M.IAtomicNameExpression)model.Definitions.CreateExpression(M.ExpressionStructure.Name);
-            name.Name = "Name";
-            model.KeyDefinitions.Add(M.KeyStructure.Primary).FieldNames.Add(name);
-            string bmix = WritePreparedFile(PreparedDatamodelCreator.Convert(model)), bdix = Path.Combine(_dir, "Survey.bdix");
-            DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(bmix, Path.Combine(_dir, "Survey.bdbx"), bdix));
-            var accessor = new RecordAccessor { DataFileName = bdix };
+            var accessor = CreateNameKeyedAccessor();
             DS.IDataRecord ann = null;
             foreach (var person in new[] { "Cid", "Ann", "Bob" })
             {
