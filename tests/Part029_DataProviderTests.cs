@@ -109,15 +109,7 @@ namespace PritaNor.Blaise.Tests.Data.Provider
         [Fact]
         public void RecordsAreStoredByTheirPrimaryKeyAndQueriedAfterAKeyValue()
         {
-            M.IDataModel model = M.MetaFactory.CreateDataModel();
-            model.Name = "Survey";
-            ((M.IFieldDefinition)model.Definitions.Add("Name", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
-            var name = (M.IAtomicNameExpression)model.Definitions.CreateExpression(M.ExpressionStructure.Name);
-            name.Name = "Name";
-            model.KeyDefinitions.Add(M.KeyStructure.Primary).FieldNames.Add(name);
-            string bmix = WritePreparedFile(PreparedDatamodelCreator.Convert(model)), bdix = Path.Combine(_dir, "Survey.bdix");
-            DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(bmix, Path.Combine(_dir, "Survey.bdbx"), bdix));
-            var accessor = new RecordAccessor { DataFileName = bdix };
+            var accessor = CreateNameKeyedAccessor();
             string annKey = null;
             foreach (var person in new[] { "Ann", "Bob", "Cid" })
             {
@@ -136,6 +128,50 @@ namespace PritaNor.Blaise.Tests.Data.Provider
                 read.ReadCompressedData(new MemoryStream((byte[])row.First()));
                 return ((IDataValue<string>)((DS.IDataField)read.GetField("Name")).Value).Value;
             }));
+        }
+
+        // ExecuteScalar gives the first column of the first row.
+        [Fact]
+        public void ExecuteScalarGivesTheFirstValueOfTheFirstRow()
+        {
+            using (var connection = new BlaiseConnection(CreateTextDataInterface("Ann,34\nBob,51\n")))
+            {
+                connection.Open();
+                IDbCommand command = connection.CreateCommand();
+                command.CommandText = "SELECT Name FROM Survey";
+                Assert.Equal("Ann", System.Convert.ToString(command.ExecuteScalar()));
+            }
+        }
+
+        /// <summary>A data file of a datamodel whose one field, Name, is its primary key.</summary>
+        private RecordAccessor CreateNameKeyedAccessor()
+        {
+            M.IDataModel model = M.MetaFactory.CreateDataModel();
+            model.Name = "Survey";
+            ((M.IFieldDefinition)model.Definitions.Add("Name", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
+            var name = (M.IAtomicNameExpression)model.Definitions.CreateExpression(M.ExpressionStructure.Name);
+            name.Name = "Name";
+            model.KeyDefinitions.Add(M.KeyStructure.Primary).FieldNames.Add(name);
+            string bmix = WritePreparedFile(PreparedDatamodelCreator.Convert(model)), bdix = Path.Combine(_dir, "Survey.bdix");
+            DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(bmix, Path.Combine(_dir, "Survey.bdbx"), bdix));
+            return new RecordAccessor { DataFileName = bdix };
+        }
+
+        // Records with a primary key written as a batch each get the form ID of their stored case.
+        [Fact]
+        public void RecordsWrittenAsABatchGetTheirFormIDs()
+        {
+            var accessor = CreateNameKeyedAccessor();
+            var records = new[] { "Ann", "Bob" }.Select(person =>
+            {
+                DS.IDataRecord record = accessor.Connection.GetDataRecord();
+                ((DS.IDataField)record.GetField("Name")).Value.Assign("'" + person + "'");
+                var data = new MemoryStream();
+                record.WriteCompressedData(data);
+                return (IRecordData)new RecordData { Fields = record.Keys.First().Fields, CompressedData = data.ToArray(), ValidationStatus = ValidationStatus.Clean };
+            }).ToList();
+
+            Assert.Equal(new[] { 1, 2 }, accessor.WriteCompressedData(records));
         }
 
         // A closed connection given the name of another data interface reads that one when opened again.
@@ -170,15 +206,7 @@ namespace PritaNor.Blaise.Tests.Data.Provider
         [Fact]
         public void NextAfterPositioningOnAKeyGivesTheFollowingCaseInKeyOrder()
         {
-            M.IDataModel model = M.MetaFactory.CreateDataModel();
-            model.Name = "Survey";
-            ((M.IFieldDefinition)model.Definitions.Add("Name", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
-            var name = (M.IAtomicNameExpression)model.Definitions.CreateExpression(M.ExpressionStructure.Name);
-            name.Name = "Name";
-            model.KeyDefinitions.Add(M.KeyStructure.Primary).FieldNames.Add(name);
-            string bmix = WritePreparedFile(PreparedDatamodelCreator.Convert(model)), bdix = Path.Combine(_dir, "Survey.bdix");
-            DataInterfaceFactory.CreateBlaiseDatabase(DataInterfaceFactory.CreateBlaiseDataInterface(bmix, Path.Combine(_dir, "Survey.bdbx"), bdix));
-            var accessor = new RecordAccessor { DataFileName = bdix };
+            var accessor = CreateNameKeyedAccessor();
             DS.IDataRecord ann = null;
             foreach (var person in new[] { "Cid", "Ann", "Bob" })
             {
