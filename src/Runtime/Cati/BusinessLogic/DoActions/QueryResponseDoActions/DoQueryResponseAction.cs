@@ -291,15 +291,11 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.DoActions.QueryResponseDoAc
 
         /// <summary>
         /// A filter value is written as an SQL literal, e.g. 'Ann' or 5; it is sent as a parameter,
-        /// a quoted string without its quotes.
+        /// a quoted string read as the SQL parser reads a string literal.
         /// </summary>
         private static Constant GetFilterConstant(string value)
         {
-            if (value.Length >= 2 && value.StartsWith("'") && value.EndsWith("'"))
-            {
-                return new Constant(value.Substring(1, value.Length - 2).Replace("''", "'"));
-            }
-            return new Constant(value);
+            return new Constant(value.EndsWith("'") ? new PritaNor.Blaise.Data.SQLParser.StringValue(value).Value : value);
         }
     }
 }
