@@ -69,6 +69,18 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
         }
 
         [Fact]
+        public void NumberSlider_RangeWithoutAnUpperLimit_KeepsTheSlidersMaximum()
+        {
+            var valueType = new IntegerType();
+            valueType.Ranges.Add(new NumberRange { MinValue = new RangeLimit(10m), MaxValue = new RangeLimit(RangeLimitKind.PositiveInfinity) });
+            Helper.ColumnPool = new Pool<MeasuredColumn>(8, p => new MeasuredColumn(p));
+            Helper.RowPool = new Pool<MeasuredRow>(8, p => new MeasuredRow(p));
+            var slider = new NumberSlider(new DataField("Age", valueType, false, false));
+
+            Assert.Equal("10..50", slider.BoundsReadOver(0, 50));
+        }
+
+        [Fact]
         public void TextBox_GivenItsDataObjectAfterConstruction_DoesNotCountItAsTyped()
         {
             var textBox = new BlaiseTextBox(new Activity(), new DataField("Name", new StringType(), false, false), null);
@@ -188,6 +200,23 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
 
             Assert.Equal(ViewStates.Gone, rectangle.Visibility);
             Assert.Equal(Visibility.Collapsed, rectangle.MeasuredControl.Visibility);
+        }
+
+        private class NumberSlider : BlaiseNumberSlider
+        {
+            public NumberSlider(DataField field)
+                : base(new Activity(), field, new NumberSlider201606(), new RenderState(new LayoutModelState()), true)
+            {
+            }
+
+            /// <summary>Reads the field's ranges over the given bounds and returns them as "min..max".</summary>
+            public string BoundsReadOver(decimal min, decimal max)
+            {
+                _sliderControl.MinValue = min;
+                _sliderControl.MaxValue = max;
+                GetMinAndMaxValue();
+                return GetMinValueString() + ".." + GetMaxValueString();
+            }
         }
 
         private class Row : List<IDataValue>, IDataRow

@@ -27,7 +27,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
 
         /// <summary>
         /// Uses the same range rule as SliderControl: lowest inclusive minimum to highest inclusive
-        /// maximum across all ranges. A bound with no inclusive limit becomes 0 here.
+        /// maximum across all ranges. A bound with no inclusive limit is left as it is.
         /// </summary>
         protected override void GetMinAndMaxValue()
         {
@@ -35,7 +35,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             decimal _maxvalue = 0;
             bool useMin = true;
             bool useMax = true;
-            // A missing Field leaves both bounds at 0.
+            // A missing Field leaves both bounds as they are.
             if (this._sliderControl.Field != null) {
                 switch (this._sliderControl.GetDataValueObject().DataValue.DataType) {
                     case PritaNor.Blaise.Meta.ValueTypes.DataType.Integer:
@@ -85,11 +85,6 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 _sliderControl.MinValue = _minvalue;
             if (!useMax)
                 _sliderControl.MaxValue = _maxvalue;
-
-            // These assignments overwrite the conditional ones above, so a bound with no inclusive
-            // limit is always stored as 0.
-            _sliderControl.MinValue = _minvalue;
-            _sliderControl.MaxValue = _maxvalue;
         }
 
         /// <summary>
