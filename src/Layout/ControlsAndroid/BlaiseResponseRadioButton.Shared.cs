@@ -72,14 +72,15 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         }
 
         /// <summary>
-        /// Unchecking clears an answered value. With no bound value, nothing is written.
+        /// Checking clears a special answer, so the field can take a response; unchecking clears an
+        /// answered value. With no bound value, nothing is written.
         /// </summary>
         private void SetDataValue(bool isChecked)
         {
             if (Value == null) return;
             if (isChecked)
             {
-                if (Value.AnswerStatus == AnswerStatus.Empty)
+                if (Value.AnswerStatus == AnswerStatus.SpecialAnswer)
                 {
                     Value.Clear();
                 }
