@@ -54,12 +54,21 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         private int _searchPageIndex = -1;
 
         /// <summary>
-        /// The style id is passed to the base Dialog unchanged. The view fields must be assigned
-        /// before the handlers below are attached.
+        /// The style id is passed to the base Dialog unchanged. The view fields are looked up in the
+        /// LookupDialog layout before the handlers below are attached.
         /// </summary>
         public LookupDialog(Context context)
             : base(context, 16974136)
         {
+            SetContentView(Resource.Layout.LookupDialog);
+            _main = FindViewById<SwipeListView>(Resource.Id.Main);
+            _searchEditText = FindViewById<EditText>(Resource.Id.SearchEditText);
+            _searchButton = FindViewById<Button>(Resource.Id.SearchButton);
+            _cancelButton = FindViewById<Button>(Resource.Id.cancelButton);
+            _selectButton = FindViewById<Button>(Resource.Id.selectButton);
+            _previous = FindViewById<TextView>(Resource.Id.Previous);
+            _next = FindViewById<TextView>(Resource.Id.Next);
+
             _searchEditText.TextChanged += new System.EventHandler<TextChangedEventArgs>(SearchChanged);
             _searchEditText.EditorAction += HandleEditorAction;
 
