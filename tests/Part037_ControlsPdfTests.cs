@@ -94,6 +94,18 @@ namespace PritaNor.Blaise.Tests.ControlsPdf
         }
 
         [Fact]
+        public void Start_WithAMalformedXmlFileInTheFolder_SkipsItAndRendersTheOthers()
+        {
+            File.WriteAllText(Path.Combine(_folder, "1.xml"), PageXml("First page"));
+            File.WriteAllText(Path.Combine(_folder, "2.xml"), "<PageResponse7");
+            var output = Path.Combine(_folder, "out.pdf");
+
+            Start.Main(new[] { _folder, output });
+
+            Assert.Equal(1, new PdfReader(File.ReadAllBytes(output)).NumberOfPages);
+        }
+
+        [Fact]
         public void TimeInParts_WithAOneLetterHourPattern_RendersTheHour()
         {
             var field = new DataField("Start", new TimeType(), false, false);

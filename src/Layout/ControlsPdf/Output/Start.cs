@@ -68,9 +68,9 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Output
             foreach (String xml in xmlFiles.ToList())
             {
                 Console.WriteLine("Adding page {0} / {1}: {2}", currentPage, xmlFiles.Count(), xml);
-                System.Type pageType = GetPageType(xml);
                 try
                 {
+                    System.Type pageType = GetPageType(xml);
                     miAddPage.MakeGenericMethod(pageType).Invoke(pdfCreator, new object[] { xml });
                 }
                 catch (Exception ex)
