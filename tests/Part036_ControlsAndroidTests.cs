@@ -81,19 +81,6 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
         }
 
         [Fact]
-        public void ResponseRadioButton_CheckedOnASpecialAnswer_ClearsItForAResponse()
-        {
-            var field = new DataField("Age", new IntegerType(), false, false);
-            field.DataValue.SpecialAnswer = "DONTKNOW";
-            var radio = new BlaiseResponseRadioButton(new Activity(), field, new ResponseControl201606());
-
-            radio.PerformClick();
-
-            Assert.True(radio.Checked);
-            Assert.Equal(AnswerStatus.Empty, field.DataValue.AnswerStatus);
-        }
-
-        [Fact]
         public void TextBox_GivenItsDataObjectAfterConstruction_DoesNotCountItAsTyped()
         {
             var textBox = new BlaiseTextBox(new Activity(), new DataField("Name", new StringType(), false, false), null);

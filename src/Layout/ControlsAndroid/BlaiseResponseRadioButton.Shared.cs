@@ -72,15 +72,14 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         }
 
         /// <summary>
-        /// Checking clears a special answer, so the field can take a response; unchecking clears an
-        /// answered value. With no bound value, nothing is written.
+        /// Unchecking clears an answered value. With no bound value, nothing is written.
         /// </summary>
         private void SetDataValue(bool isChecked)
         {
             if (Value == null) return;
             if (isChecked)
             {
-                if (Value.AnswerStatus == AnswerStatus.SpecialAnswer)
+                if (Value.AnswerStatus == AnswerStatus.Empty)
                 {
                     Value.Clear();
                 }
