@@ -84,19 +84,20 @@ namespace PritaNor.Blaise.Layout.Expressions
 		#endregion
 
 		/// <summary>
-		/// Overloads are told apart only by argument count.
+		/// Overloads are told apart only by argument count; optional arguments may be left out.
 		/// </summary>
 		public bool IsAllowedArgumentCount( int argcount )
 		{
-			return _signatures.Any(s => s.ArgumentTypes.Count == argcount);
+			return _signatures.Any(s => s.ArgumentTypes.Count >= argcount && s.ArgumentTypes.Count(a => !a.IsOptional) <= argcount);
 		}
 		
 		/// <summary>
-		/// Returns the first signature with that many arguments, or null when none has it.
+		/// Returns the first signature that takes that many arguments (optional ones left out), or
+		/// null when none does.
 		/// </summary>
 		public ISignature GetSignature( int argcount )
 		{
-			return _signatures.FirstOrDefault(s => s.ArgumentTypes.Count == argcount);
+			return _signatures.FirstOrDefault(s => s.ArgumentTypes.Count >= argcount && s.ArgumentTypes.Count(a => !a.IsOptional) <= argcount);
 		}
 		
 		
