@@ -286,9 +286,8 @@ namespace PritaNor.Blaise.Layout.Resource
         }
 
         /// <summary>
-        /// Unlike every other rename in this class, this one passes true rather than null as the
-        /// last argument to RenameResource, so style element renames reach the template with a
-        /// different qualifier. Keep that value when copying this method for a new kind.
+        /// Passes null as the last argument to RenameResource, as the other style element calls
+        /// here do; style element uses need no qualifier.
         /// </summary>
         private void RenameStyleElementInTemplates(Dictionary<TemplateTarget, List<ResourceTemplate>> allTemplates, string oldStyleElementName, string newStyleElementName)
         {
@@ -301,15 +300,14 @@ namespace PritaNor.Blaise.Layout.Resource
                     // we need to run this on al the cultures of the template, so we need to access it through the culturePool
                     foreach (var culture in resourceTemplate.Values)
                     {
-                        ((PropertiesObject)culture.Template).RenameResource(ResourceKind.StyleElement, oldStyleElementName, newStyleElementName, true);
+                        ((PropertiesObject)culture.Template).RenameResource(ResourceKind.StyleElement, oldStyleElementName, newStyleElementName, null);
                     }
                 }
             }
         }
 
         /// <summary>
-        /// Delete passes null as the last argument, while the rename of the same kind above passes
-        /// true, so the two calls differ in that qualifier for style elements.
+        /// Delete passes null as the last argument, as the rename of the same kind above does.
         /// </summary>
         private void DeleteStyleElementInTemplates(Dictionary<TemplateTarget, List<ResourceTemplate>> allTemplates, string styleElementName)
         {
