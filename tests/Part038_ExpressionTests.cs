@@ -56,6 +56,17 @@ namespace PritaNor.Blaise.Tests
         }
 
         [Fact]
+        public void OptionalArgumentsMayBeLeftOut()
+        {
+            IFunctionInfo position = AppliedFunctionExpression.GetFunctionInfo("POSITION");
+
+            Assert.True(position.IsAllowedArgumentCount(2));
+            Assert.NotNull(position.GetSignature(2));
+            Assert.True(position.IsAllowedArgumentCount(3));
+            Assert.False(position.IsAllowedArgumentCount(1));
+        }
+
+        [Fact]
         public void RulesKeepTheirConditionTextAndRelevance()
         {
             var rule = new ConditionalRule { ConditionText = "Age > 17" };
