@@ -62,6 +62,17 @@ namespace PritaNor.Blaise.Tests.Layout.Types
         }
 
         [Fact]
+        public void Brush_OperatorsCompareTheColour()
+        {
+            Brush red = new SolidColorBrush(new Color(255, 255, 0, 0));
+            Brush blue = new SolidColorBrush(new Color(255, 0, 0, 255));
+
+            Assert.False(red == blue);
+            Assert.True(red != blue);
+            Assert.True(red == new SolidColorBrush(new Color(255, 255, 0, 0)));
+        }
+
+        [Fact]
         public void TextForms_ReadBackWhatTheyWrite()
         {
             Assert.Equal(new Point(-1, 2.5), Point.Parse(new Point(-1, 2.5).ToString()));

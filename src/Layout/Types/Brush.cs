@@ -25,11 +25,11 @@ namespace PritaNor.Blaise.Layout.Types
         /// <returns> true if the brushes are equal </returns>
         public static bool operator ==(Brush brush1, Brush brush2)
         {
-            // Equality looks only at BrushType, so two brushes of the same kind are equal even
-            // when their colours, gradients or images differ. The object casts keep this operator
+            // Equality goes to the kind's own Equals, so colours, gradients and images are
+            // compared too; each brush class overrides Equals. The object casts keep this operator
             // from calling itself.
             if ((object) brush1 != null && (object) brush2 != null)
-                return brush1.BrushType == brush2.BrushType;
+                return brush1.Equals(brush2);
             else
                 return (object) brush1 == null && (object) brush2 == null;
         }
@@ -42,10 +42,9 @@ namespace PritaNor.Blaise.Layout.Types
         /// <returns> true if the brushes are not equal </returns>
         public static bool operator !=(Brush brush1, Brush brush2)
         {
-            // Kept as the exact negation of ==: same-kind brushes are never unequal, and null is
-            // unequal to any non-null brush.
+            // Kept as the exact negation of ==: null is unequal to any non-null brush.
             if ((object) brush1 != null && (object) brush2 != null)
-                return brush1.BrushType != brush2.BrushType;
+                return !brush1.Equals(brush2);
             else
                 return (object) brush1 != null || (object) brush2 != null;
         }
