@@ -138,6 +138,17 @@ namespace PritaNor.Blaise.Tests.Layout.Types
         }
 
         [Fact]
+        public void Property_RejectedValueKeepsTheOldOneAndMarksInvalid()
+        {
+            var property = new Property<string>("Title");
+
+            property.SetTypedExplicit(string.Empty);
+
+            Assert.Equal("Title", property.TypedValue);
+            Assert.False(property.IsValid);
+        }
+
+        [Fact]
         public void Property_BadExpressionMarksInvalid()
         {
             var property = new Property<int>(0) { TypeContextProvider = new Owner() };

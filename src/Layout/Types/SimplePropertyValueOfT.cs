@@ -99,9 +99,8 @@ namespace PritaNor.Blaise.Layout.Types
             }
             else
             {
-                // A rejected value does not keep the previous one; it resets to default(T).
-                TypedValue = default(T);
-                ClearIsValid();
+                // A rejected value keeps the previous one and marks the value invalid.
+                IsValid = false;
             }
         }
     }
