@@ -117,6 +117,18 @@ namespace PritaNor.Blaise.Tests
             Assert.False(read.IsValid(new[] { 1, 2, 3 }));
         }
 
+        [Fact]
+        public void KeyAddedByStructure_HasThatStructureAfterXml()
+        {
+            IDataModel model = CreateSurvey();
+            model.KeyDefinitions.Add(KeyStructure.Primary);
+            model.KeyDefinitions.Add(KeyStructure.Trigram);
+
+            IDataModel read = WriteAndRead(model, "Part052_Keys.bxml");
+
+            Assert.Equal(new[] { KeyStructure.Primary, KeyStructure.Trigram }, read.KeyDefinitions.Cast<IKeyDefinition>().Select(key => key.KeyStructure).ToArray());
+        }
+
         // The text keys of the errors of an object and all objects below it.
         private static IEnumerable<string> TextKeys(IMetaObject metaObject)
         {

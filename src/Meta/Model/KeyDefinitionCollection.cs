@@ -32,11 +32,16 @@ namespace PritaNor.Blaise.Meta.Model
 
 		public IKeyDefinition Add(KeyStructure structure)
 		{
-			// The KeyDefinition name setter derives the structure from these fixed names, so this
-			// overload creates a key of the requested kind.
+			// The KeyDefinition name setter derives primary or secondary from these fixed names; a
+			// trigram key is named "TRIGRAM" and then given its kind, so this overload creates a key
+			// of the requested kind.
 			if (structure == KeyStructure.Primary)
 				return Add("PRIMARY");
-			return Add("SECONDARY");
+			if (structure != KeyStructure.Trigram)
+				return Add("SECONDARY");
+			IKeyDefinition item = Add("TRIGRAM");
+			item.KeyStructure = KeyStructure.Trigram;
+			return item;
 		}
 
 		public IKeyDefinition Add(string name)
