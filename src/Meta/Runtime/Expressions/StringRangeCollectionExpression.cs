@@ -109,7 +109,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Expressions
         {
             get
             {
-                return new SystemTypeName(TypeStructure.Set) { Name = "IntegerSet" };
+                return new SystemTypeName(TypeStructure.Set) { Name = "StringSet" };
             }
         }
 
