@@ -33,14 +33,11 @@ namespace PritaNor.Blaise.Meta.Model
 		public IKeyDefinition Add(KeyStructure structure)
 		{
 			// The KeyDefinition name setter derives primary or secondary from these fixed names; a
-			// trigram key is named "TRIGRAM" and then given its kind, so this overload creates a key
-			// of the requested kind.
+			// trigram key then gets its kind, so this overload creates a key of the requested kind.
 			if (structure == KeyStructure.Primary)
 				return Add("PRIMARY");
-			if (structure != KeyStructure.Trigram)
-				return Add("SECONDARY");
-			IKeyDefinition item = Add("TRIGRAM");
-			item.KeyStructure = KeyStructure.Trigram;
+			IKeyDefinition item = Add("SECONDARY");
+			item.KeyStructure = structure;
 			return item;
 		}
 
