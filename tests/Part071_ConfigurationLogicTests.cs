@@ -60,6 +60,20 @@ namespace PritaNor.Blaise.Tests
             Assert.Null(logic.GetInstrumentConfigurationByName("Housing"));
         }
 
+        // A configuration read, cloned and saved again (as Notify's activation does) keeps its
+        // stored version.
+        [Fact]
+        public void AClonedConfigurationKeepsItsVersion()
+        {
+            var stored = Survey("Census", "id-census");
+            stored.InitialDataEntrySettingsName = "Strict";
+            stored.Version = 3;
+
+            var saved = InstrumentConfiguration.ReadFromString(new InstrumentConfiguration(InstrumentConfiguration.ReadFromString(stored.WriteToString())).WriteToString());
+
+            Assert.Equal(3, saved.Version);
+        }
+
         [Fact]
         public void RefusesAConfigurationWithoutItsFiles()
         {

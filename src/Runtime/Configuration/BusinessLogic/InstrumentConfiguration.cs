@@ -44,6 +44,7 @@ namespace PritaNor.Blaise.Runtime.Configuration.BusinessLogic
 		{
 			// Copying goes through the setters, so a source with an empty name, id, file name,
 			// layout set group, data entry settings name or survey root throws here.
+			Version = clone.Version;
 			InstrumentName = clone.InstrumentName;
 			InstrumentId = clone.InstrumentId;
 			OldMetaFileName = clone.OldMetaFileName;
