@@ -189,7 +189,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.EventHandling
 
   // Field name actions 6
 
-  [DataContract(Namespace = "http://www.survey-runtime.example/common/2014/06")]
+  [DataContract(Namespace = "http://www.survey-runtime.example/common/2015/06")]
   public class GotoFieldAction6 : Action6, IHasFieldName
   {
     /// <summary>

@@ -96,7 +96,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.EventHandling
   /// Readers match on the namespace in this attribute together with the class name, so changing
   /// either breaks stored documents.
   /// </summary>
-  [DataContract(Namespace = "http://www.survey-runtime.example/common/2016/03")]
+  [DataContract(Namespace = "http://www.survey-runtime.example/common/2016/06")]
   public class PreviousFieldAction201606 : Action201606
   {
     public override ActionKind201606 Kind
