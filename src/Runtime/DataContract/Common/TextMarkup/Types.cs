@@ -377,12 +377,12 @@ namespace PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup
     /// <summary>
     /// Text element that simply prints text in the default font / color
     /// </summary>
-    [DataContract(Namespace = Version.V2014_03.Namespace)]
+    [DataContract(Namespace = Version.V2014_06.Namespace)]
     public class TextElement5 : RunElement5, ITextElement
     {
         /// <summary>
-        /// TextElement5 shares the V2014_03 namespace with TextElement4, so the two are told apart
-        /// by their contract names within that namespace, not by the namespace.
+        /// TextElement5 is in the V2014_06 namespace of RunElement5 and the other version-5
+        /// elements, so a 2014/06 document's text elements resolve to it.
         /// </summary>
         [DataMember]
         public string Text { get; set; }
