@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using PritaNor.Blaise.Data.DAL;
+using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using PritaNor.Blaise.Runtime.Configuration.DataLayer.ManagerObjects;
 using Xunit;
 
@@ -36,6 +37,23 @@ namespace PritaNor.Blaise.Tests
             Assert.Equal("<config changed='1'/>", reopened.GetInstrumentConfiguration("id-1").Content);
             Assert.Null(reopened.GetInstrumentConfiguration("id-2"));
             Assert.Equal(new[] { "Survey1" }, reopened.GetAllInstrumentNames());
+        }
+
+        [Fact]
+        public void TheFactoryWithoutAFileNameOpensTheConfiguredDatabase()
+        {
+            string file = NewDatabaseFile(), configured = ConfigurationLogic.ConfigurationDataFileName;
+            ConfigurationLogic.ConfigurationDataFileName = file;
+            try
+            {
+                var manager = new ManagerFactory().InstrumentConfigurationInfoManager;
+                manager.InsertInstrumentConfiguration(manager.ConstructInstrumentConfigurationInfo("Survey1", "id-1", "Park", "Start", "Root1", "<config/>"));
+                Assert.Equal("Survey1", new ManagerFactory(file).InstrumentConfigurationInfoManager.GetInstrumentConfiguration("id-1").InstrumentName);
+            }
+            finally
+            {
+                ConfigurationLogic.ConfigurationDataFileName = configured;
+            }
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using PritaNor.Blaise.Data.DAL;
+using PritaNor.Blaise.Runtime.Configuration.BusinessLogic;
 using System.IO;
 
 namespace PritaNor.Blaise.Runtime.Configuration.DataLayer.ManagerObjects
@@ -45,7 +46,7 @@ namespace PritaNor.Blaise.Runtime.Configuration.DataLayer.ManagerObjects
         /// Initializes a new instance of the <see cref="ManagerFactory"/> class.
         /// </summary>
         public ManagerFactory()
-            : this(null)
+            : this(new ConfigurationLogic().GetConfigurationDataFileName())
         {
         }
 
