@@ -18,5 +18,17 @@ namespace PritaNor.Blaise.Tests.DataContract
             Assert.Equal("CATI", survey.Modes[0].Name);
             Assert.Equal("Html", ((IInstrumentConfiguration201606)survey).WebDataEntryClient);
         }
+
+        [Fact]
+        public void ServerParkInstrumentConfiguration201603_TravelsInThe201603Namespace()
+        {
+            var sent = new ServerParkInstrumentConfiguration201603 { ServerParkName = "Park1", Configuration = new InstrumentConfigurationStringDictionary201603 { ["localhost"] = new InstrumentConfiguration201603 { InstrumentName = "Survey" } } };
+
+            var got = ContractWire.RoundTrip(sent, out var xml);
+
+            Assert.Equal("{http://www.surveyconfig.example/configuration/2016/03}ServerParkInstrumentConfiguration201603", xml.Name.ToString());
+            Assert.Equal("Park1", got.ServerParkName);
+            Assert.Equal("Survey", got.Configuration["localhost"].InstrumentName);
+        }
     }
 }

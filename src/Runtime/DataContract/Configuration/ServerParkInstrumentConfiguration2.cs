@@ -36,7 +36,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.Configuration
             return Configuration;
         }
     }
-    [DataContract(Namespace = "http://www.surveyconfig.example/configuration/2015/11")]
+    [DataContract(Namespace = "http://www.surveyconfig.example/configuration/2016/03")]
     public class ServerParkInstrumentConfiguration201603 : IServerParkInstrumentConfiguration
     {
         [DataMember]
