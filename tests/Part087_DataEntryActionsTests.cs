@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
+using PritaNor.Blaise.Runtime.DataContract.Common.DataKey;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues;
 using PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues;
@@ -47,6 +48,22 @@ namespace PritaNor.Blaise.Tests.DataContract
 
             Assert.Equal(sent.State.InstrumentId, got.State.InstrumentId);
             Assert.Equal(new object[] { 2, 3, "Survey1", "17", "5551" }, new object[] { got.CallNumber, got.DialNumber, got.InstrumentId, got.PrimaryKeyValue, got.DialedNumber });
+        }
+
+        [Fact]
+        public void VersionedActions_TravelInTheirVersionsNamespace_AndKeepTheirMembers()
+        {
+            var load = ContractWire.RoundTrip(new LoadDataAction2 { State = new InterviewState { FormID = 7 }, LockID = "L1", DataKey = new FormIDKey { FormID = 12 }, DataFormat = DataFormat.Blaise }, out var loadXml);
+            var group = ContractWire.RoundTrip(new SetLayoutSetGroupAction4 { LayoutSetGroupName = "Mobile" }, out var groupXml);
+            ContractWire.RoundTrip(new SetParallelAction4(), out var siblingXml);
+
+            Assert.Equal(PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.Constants.XmlNamespace2013September, loadXml.Name.NamespaceName);
+            Assert.Equal(12, ((FormIDKey)load.DataKey).FormID);
+            Assert.Equal(DataFormat.Blaise, load.DataFormat);
+            Assert.Equal(7, load.State.FormID);
+            Assert.Equal("L1", load.LockID);
+            Assert.Equal(siblingXml.Name.NamespaceName, groupXml.Name.NamespaceName);
+            Assert.Equal("Mobile", group.LayoutSetGroupName);
         }
     }
 }

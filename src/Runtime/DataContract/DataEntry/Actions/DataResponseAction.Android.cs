@@ -14,14 +14,13 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions
     {
     }
 
-    /// <summary>
-    /// This class has no DataContract or DataMember attributes, so its State and LockID are not
-    /// marked for serialization.
-    /// </summary>
+    [DataContract(Namespace = "http://www.surveyschema.example/dataentry/2013/09")]
     public abstract class DataResponseAction2 : IBaseAction, IHasLockID
     {
+        [DataMember]
         public InterviewState State { get; set; }
 
+        [DataMember]
         public string LockID { get; set; }
     }
 }

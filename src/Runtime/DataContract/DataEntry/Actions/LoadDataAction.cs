@@ -31,13 +31,13 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions
         public DataFormat DataFormat { get; set; }
     }
 
-    /// <summary>
-    /// Has no DataContract attribute, so the properties are not marked as data members.
-    /// </summary>
+    [DataContract(Namespace = Constants.XmlNamespace2013September)]
     public class LoadDataAction2 : DataResponseAction2, ILoadDataAction
     {
+        [DataMember]
         public DataKey DataKey { get; set; }
 
+        [DataMember]
         public DataFormat DataFormat { get; set; }
     }
 

@@ -2,7 +2,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions
 {
 	/// <summary>Serializable action that sets current instrument layout set group.</summary>
 	/// <since version="Blaise 5.1" />
-	[System.Runtime.Serialization.DataContract(Namespace = "http://www.survey-runtime.example/dataentry/2014/02")]
+	[System.Runtime.Serialization.DataContract(Namespace = "http://www.survey-runtime.example/dataentry/2014/03")]
 	public class SetLayoutSetGroupAction4 : PageResponseAction4, ISetLayoutSetGroupAction, IPageResponseAction, IBaseAction
 	{
 		/// <see cref="P:PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.IBaseAction.ActionType" />
