@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Xml.Linq;
+using PritaNor.Blaise.Runtime.DataContract.Common.Expressions;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
@@ -36,6 +38,22 @@ namespace PritaNor.Blaise.Tests.DataContract
             Assert.Equal("Age", ((IHasFieldName)gotBox.Reference).FieldName);
             Assert.Equal("Arial", gotBox.Font.Family);
             Assert.Equal(HorizontalAlignment.Right, gotBox.GetHorizontalTextAlignment());
+        }
+
+        [Fact]
+        public void PageResponse201606_CarriesAnExpressionValuedProperty()
+        {
+            var sent = new PageResponse201606
+            {
+                Page = new InterviewPage201606 { ComputablePropertyDefinitions = new[] { new ComputablePropertyDefinition201606 { ControlID = "Age", PropertyName = "Visible", PropertyValue = new ExpressionPropertyValue2016 { Expression = new AtomicNameExpression201606 { Name = "ShowAge" } } } } }
+            };
+
+            var got = ContractWire.RoundTrip(sent, out var xml);
+
+            // No prefix on the type: it is written in the page's own 2016/06 namespace.
+            Assert.Equal("ExpressionPropertyValue2016", (string)xml.Descendants().Single(e => e.Name.LocalName == "PropertyValue").Attribute(XName.Get("type", "http://www.w3.org/2001/XMLSchema-instance")));
+            var expression = (ExpressionPropertyValue2016)got.Page.ComputablePropertyDefinitions.Single().PropertyValue;
+            Assert.Equal("ShowAge", ((AtomicNameExpression201606)expression.Expression).Name);
         }
     }
 }

@@ -11,6 +11,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefi
 	/// A value computed from an expression rather than fixed; it sits beside the constants under
 	/// the 2016/06 base.
 	/// </summary>
+	[DataContract(Namespace = "http://www.blaise.com/dataentry/2016/06")]
 	public class ExpressionPropertyValue2016 : PropertyValue201606, IExpressionPropertyValue
 	{
 		#region IExpressionPropertyValue Members
