@@ -55,5 +55,19 @@ namespace PritaNor.Blaise.Tests.DataContract
             var expression = (ExpressionPropertyValue2016)got.Page.ComputablePropertyDefinitions.Single().PropertyValue;
             Assert.Equal("ShowAge", ((AtomicNameExpression201606)expression.Expression).Name);
         }
+
+        [Fact]
+        public void Controls_TravelInTheirVersionsNamespace()
+        {
+            ContractWire.RoundTrip(new TextControl5(), out var version5Xml);
+            ContractWire.RoundTrip(new DropDownList5 { Watermark = "Pick one" }, out var dropDownXml);
+            ContractWire.RoundTrip(new LookupControl5 { Watermark = "Find" }, out var lookupXml);
+            ContractWire.RoundTrip(new GroupSuppressButton(), out var groupButtonXml);
+            ContractWire.RoundTrip(new PageSuppressButton(), out var pageButtonXml);
+
+            Assert.Equal(version5Xml.Name.NamespaceName, dropDownXml.Name.NamespaceName);
+            Assert.Equal(version5Xml.Name.NamespaceName, lookupXml.Name.NamespaceName);
+            Assert.Equal(groupButtonXml.Name.NamespaceName, pageButtonXml.Name.NamespaceName);
+        }
     }
 }

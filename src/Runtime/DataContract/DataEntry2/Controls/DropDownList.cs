@@ -129,10 +129,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     }
 
     /// <summary>
-    /// Shares the namespace with DropDownList4; the two contracts are told apart only by their
-    /// class names, so renaming either changes the contract.
+    /// Shares the 2014/06 namespace with the other version 5 controls; the contract name is the
+    /// class name, so renaming it changes the contract.
     /// </summary>
-    [DataContract(Namespace = "http://www.blaise.com/dataentry/2014/03")]
+    [DataContract(Namespace = "http://www.blaise.com/dataentry/2014/06")]
     public class DropDownList5 : InputControl5, IDropDownListExplicit, IDropDownList, IHasGetRichTextItems, IHasWatermark, IHasHorizontalTextAlignment
     {
         #region Exported members
