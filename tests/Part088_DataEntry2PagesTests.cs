@@ -68,6 +68,14 @@ namespace PritaNor.Blaise.Tests.DataContract
             Assert.Equal(version5Xml.Name.NamespaceName, dropDownXml.Name.NamespaceName);
             Assert.Equal(version5Xml.Name.NamespaceName, lookupXml.Name.NamespaceName);
             Assert.Equal(groupButtonXml.Name.NamespaceName, pageButtonXml.Name.NamespaceName);
+            ContractWire.RoundTrip(new LookupTextBox5(), out var lookupTextBoxXml);
+            ContractWire.RoundTrip(new NumberSlider5(), out var sliderXml);
+            ContractWire.RoundTrip(new StringTextBox5(), out var stringXml);
+            ContractWire.RoundTrip(new SpecialAnswerButton5(), out var specialAnswerXml);
+            ContractWire.RoundTrip(new TimeControl5(), out var timeXml);
+            ContractWire.RoundTrip(new RichTextItem5(), out var richTextXml);
+            foreach (var xml in new[] { lookupTextBoxXml, sliderXml, stringXml, specialAnswerXml, timeXml, richTextXml })
+                Assert.EndsWith("/dataentry/2014/06", xml.Name.NamespaceName);
         }
     }
 }

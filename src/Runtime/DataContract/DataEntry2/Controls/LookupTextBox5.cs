@@ -5,9 +5,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
 
     /// <summary>
-    /// Shares the N201403 namespace with LookupTextBox4 but derives from InputControl5.
+    /// Shares ControlKind4 with LookupTextBox4 but derives from InputControl5 and takes its
+    /// 2014/06 namespace.
     /// </summary>
-    [DataContract(Namespace = DataEntryXml.N201403)]
+    [DataContract(Namespace = Constants.NAMESPACE_DATA_ENTRY_2014_06)]
     public class LookupTextBox5 : InputControl5, ILookupTextBoxExplicit, IHasWatermark, IHasMaximumResultCount, IHasShowHeaders
     {
         public override ControlKind4 Kind

@@ -372,7 +372,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
 		public IRichText GetText() { return this.Text; }
 	}
 	
-	[DataContract(Namespace = "http://contracts.survey.example/dataentry/2014/03")]
+	[DataContract(Namespace = "http://contracts.survey.example/dataentry/2014/06")]
 	public class RichTextItem5 : IRichTextItem, IHasRichText5
 	{
 		[DataMember]

@@ -185,11 +185,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     }
 
     /// <summary>
-    /// This shares its contract namespace with SpecialAnswerButton4. The two are told apart by
-    /// their contract names, which default to the class names, so renaming either class changes its
-    /// wire format.
+    /// This is in the 2014/06 namespace of the other version 5 controls. Its contract name defaults
+    /// to the class name, so renaming the class changes its wire format.
     /// </summary>
-    [DataContract(Namespace = "http://www.blaise.com/dataentry/2014/03")]
+    [DataContract(Namespace = "http://www.blaise.com/dataentry/2014/06")]
     public class SpecialAnswerButton5 : SpecialAnswerControl5, ISpecialAnswerButton5
     {
         public override ControlKind4 Kind { get { return ControlKind4.SpecialAnswerButton; } }

@@ -7,7 +7,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     /// <summary>
     /// Full StringTextBox control, with all text type, display and other related properties
     /// </summary>
-    [DataContract(Namespace = "http://www.blaise.com/dataentry/2014/63")]
+    [DataContract(Namespace = "http://www.blaise.com/dataentry/2014/06")]
     public class StringTextBox5 : InputControl5, IStringTextBoxExplicit, IHasWatermark, IHasPasswordChar
     {
         /// <summary>

@@ -333,10 +333,10 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls {
 	
 	
 	/// <summary>
-	/// This type uses the same namespace, 2014/03, and the same ControlKind4 value as TimeControl4;
-	/// only its base class and type name differ.
+	/// This type uses the same ControlKind4 value as TimeControl4, in the 2014/06 namespace of
+	/// version 5.
 	/// </summary>
-	[global::System.Runtime.Serialization.DataContractAttribute(Namespace="http://schemas.example/dataentry/2014/03")]
+	[global::System.Runtime.Serialization.DataContractAttribute(Namespace="http://schemas.example/dataentry/2014/06")]
 	public class TimeControl5 : InputControl5, ITimeControlExplicit, ITimeControl, IInputControl, IBaseControl, IHasBackgroundDefined, IHasFont, global::PritaNor.Blaise.Runtime.DataContract.DataEntry.IHasGetDataValueReference, IInputControlExplicit, IBaseControlExplicit, IHasGetBackground, IHasWatermark, IHasTimeControlAppearance {
 		public override ControlKind4 Kind {
 			get {
