@@ -32,11 +32,13 @@ namespace PritaNor.Blaise.Meta.Model
 
 		public IKeyDefinition Add(KeyStructure structure)
 		{
-			// The KeyDefinition name setter derives the structure from these fixed names, so this
-			// overload creates a key of the requested kind.
+			// The KeyDefinition name setter derives primary or secondary from these fixed names; a
+			// trigram key then gets its kind, so this overload creates a key of the requested kind.
 			if (structure == KeyStructure.Primary)
 				return Add("PRIMARY");
-			return Add("SECONDARY");
+			IKeyDefinition item = Add("SECONDARY");
+			item.KeyStructure = structure;
+			return item;
 		}
 
 		public IKeyDefinition Add(string name)
