@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Xml.Linq;
 using PritaNor.Blaise.Runtime.DataContract.Common.EventHandling;
 using PritaNor.Blaise.Runtime.DataContract.Common.Expressions;
 using Xunit;
@@ -40,14 +39,8 @@ namespace PritaNor.Blaise.Tests.DataContract
             ContractWire.RoundTrip(new ActionsEventHandler6 { Actions = new Action6[] { new GotoBlockFieldAction6 { FieldName = "A" }, new GotoFieldAction6 { FieldName = "B" } } }, out var xml6);
             ContractWire.RoundTrip(new ActionsEventHandler201606 { Actions = new Action201606[] { new PreviousPageAction201606(), new PreviousFieldAction201606() } }, out var xml201606);
 
-            Assert.Single(ActionTypeNamespaces(xml6).Distinct());
-            Assert.Single(ActionTypeNamespaces(xml201606).Distinct());
-        }
-
-        static string[] ActionTypeNamespaces(XElement xml)
-        {
-            XName type = XName.Get("type", "http://www.w3.org/2001/XMLSchema-instance");
-            return xml.Descendants().Where(e => e.Attribute(type) != null).Select(e => e.Attribute(type).Value.Contains(":") ? e.GetNamespaceOfPrefix(e.Attribute(type).Value.Split(':')[0]) : e.GetDefaultNamespace()).Select(n => n.NamespaceName).ToArray();
+            Assert.Single(ContractWire.TypeNamespaces(xml6).Distinct());
+            Assert.Single(ContractWire.TypeNamespaces(xml201606).Distinct());
         }
     }
 }

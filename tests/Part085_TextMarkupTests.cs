@@ -34,9 +34,7 @@ namespace PritaNor.Blaise.Tests.DataContract
         {
             var got = ContractWire.RoundTrip(new Run5 { Elements = new List<RunElement5> { new ImageElement5 { Source = "logo.png" }, new TextElement5 { Text = "Hello" } } }, out var xml);
 
-            var type = System.Xml.Linq.XName.Get("type", "http://www.w3.org/2001/XMLSchema-instance");
-            var namespaces = xml.Descendants().Where(e => e.Attribute(type) != null).Select(e => e.Attribute(type).Value.Contains(":") ? e.GetNamespaceOfPrefix(e.Attribute(type).Value.Split(':')[0]) : e.GetDefaultNamespace()).Select(n => n.NamespaceName);
-            Assert.Equal(new[] { Version.V2014_06.Namespace, Version.V2014_06.Namespace }, namespaces);
+            Assert.Equal(new[] { Version.V2014_06.Namespace, Version.V2014_06.Namespace }, ContractWire.TypeNamespaces(xml));
             Assert.Equal("Hello", ((ITextElement)got.Elements[1]).Text);
         }
     }
