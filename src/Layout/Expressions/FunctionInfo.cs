@@ -88,7 +88,7 @@ namespace PritaNor.Blaise.Layout.Expressions
 		/// </summary>
 		public bool IsAllowedArgumentCount( int argcount )
 		{
-			return _signatures.Any(s => s.ArgumentTypes.Count >= argcount && s.ArgumentTypes.Count(a => !a.IsOptional) <= argcount);
+			return GetSignature(argcount) != null;
 		}
 		
 		/// <summary>
