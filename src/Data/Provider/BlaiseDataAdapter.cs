@@ -1594,6 +1594,10 @@ namespace PritaNor.Blaise.Data.Provider
                             else
                             {
                                 formInfoKey = tableAdapters.CaseInfoTableAdapter.GetFormID(dmKey, primaryKeyFields, connection.ConnectionBase);
+                                if (!insertOnly)
+                                {
+                                    updateKind = tableAdapters.FormInfoTableAdapter.DetermineUpdateKind(dmKey, formInfoKey, primaryKeyFields, connection.ConnectionBase);
+                                }
                             }
                         }
                         else if (tableAdapters.FormInfoTableAdapter != null)
