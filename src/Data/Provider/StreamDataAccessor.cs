@@ -218,7 +218,7 @@ namespace PritaNor.Blaise.Data.Provider
         //DalConstants.ReservedNameDataStream
         if (resultset.MetaDataDictionary.ContainsKey(DalConstants.ReservedNameDataStream))
         {
-          resultset.Data[rowIndex, GetColumnIndex(resultset, DalConstants.ReservedNameDataStream)] = DataRecordHelper.GetRecordStream(storedRecord);
+          resultset.Data[rowIndex, GetColumnIndex(resultset, DalConstants.ReservedNameDataStream)] = DataRecordHelper.GetRecordStream(storedRecord).ToArray();
         }
 
 
