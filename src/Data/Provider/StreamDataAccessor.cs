@@ -174,8 +174,8 @@ namespace PritaNor.Blaise.Data.Provider
     protected override void FillData(Resultset resultset, int limit, int formID,
         string rowFilter, string sortOrder, SchemaTable schemaTable, bool getCount, IDataRecord dataRecord, ReadOrderEnum readOrder = ReadOrderEnum.ReadNext)
     {
-      // The count passed on is always -1 here; the stored records are not counted.
-      int rowCount = -1;
+      // The count passed on is the number of stored records, the rows a select without it gives.
+      int rowCount = this._storedRecords.Count;
 
       if (getCount)
       {
