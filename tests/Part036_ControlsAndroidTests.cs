@@ -202,6 +202,18 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
             Assert.Equal(Visibility.Collapsed, rectangle.MeasuredControl.Visibility);
         }
 
+        [Fact]
+        public void Gravity_OfARightOrCentredControl_AlignsItThatWay()
+        {
+            Assert.Equal(GravityFlags.CenterVertical | GravityFlags.Right, AndroidConverter.Convert2Gravity(Aligned(HorizontalAlignment.Right)));
+            Assert.Equal(GravityFlags.Center, AndroidConverter.Convert2Gravity(Aligned(HorizontalAlignment.Center)));
+        }
+
+        private static Rectangle201606 Aligned(HorizontalAlignment alignment)
+        {
+            return new Rectangle201606 { StylableProperties = new[] { new PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle { Name = "HorizontalAlignment", Value = new HorizontalAlignmentPropertyValue201606 { Value = alignment } } } };
+        }
+
         private class NumberSlider : BlaiseNumberSlider
         {
             public NumberSlider(DataField field)

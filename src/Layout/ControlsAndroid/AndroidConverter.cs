@@ -1701,8 +1701,9 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         {
             HorizontalAlignment hAlign = default(HorizontalAlignment);
             VerticalAlignment vAlign = default(VerticalAlignment);
-            // The base gravity is already CenterVertical|Left, and later flags are OR-ed onto it,
-            // so these defaults are never removed.
+            // The base gravity is CenterVertical|Left. A Center or Right alignment replaces the
+            // Left, as OR-ing onto it would give Left or FillHorizontal; the vertical flags are
+            // OR-ed on, since Top and Bottom contain the CenterVertical bit.
             GravityFlags gravity = GravityFlags.CenterVertical | GravityFlags.Left;
 
             if (baseControl.HorizontalAlignmentDefined(out hAlign))
@@ -1710,13 +1711,13 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
                 switch (hAlign)
                 {
                     case HorizontalAlignment.Center:
-                        gravity |= GravityFlags.CenterHorizontal;
+                        gravity = GravityFlags.CenterVertical | GravityFlags.CenterHorizontal;
                         break;
                     case HorizontalAlignment.Left:
                         gravity |= GravityFlags.Left;
                         break;
                     case HorizontalAlignment.Right:
-                        gravity |= GravityFlags.Right;
+                        gravity = GravityFlags.CenterVertical | GravityFlags.Right;
                         break;
                 }
             }
