@@ -192,6 +192,16 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
         }
 
         [Fact]
+        public void CategoryButton_OfAFieldPropertyCategory_ReportsAFieldProperty()
+        {
+            var isVisited = new DataField("Age", new IntegerType(), false, false).FieldProperties.GetProperty("IsVisited");
+
+            var button = new BlaiseCategoryButton(new Activity(), isVisited.GetCategory(1), new CategoryButton201606());
+
+            Assert.Equal(DataKind.FieldProperty, button.DataKind);
+        }
+
+        [Fact]
         public void VisibilityChange_HidesTheViewAndItsMeasuredControl()
         {
             var rectangle = new BlaiseRect(new Activity(), new Rectangle201606());

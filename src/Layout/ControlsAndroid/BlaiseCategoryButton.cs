@@ -201,9 +201,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
     {
       get
       {
-        // Any bound category reports Data, so the SubFieldProperty branch is reached only when
-        // _category is null.
-        if (null != _category)
+        if (_dataValueObject is DataField)
         {
           return DataKind.Field;
         }
