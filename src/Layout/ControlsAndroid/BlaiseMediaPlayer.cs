@@ -10,7 +10,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
     /// Wraps an Android MediaPlayer so a MediaController can drive it; every call forwards to the
     /// one player made in the constructor.
     /// </summary>
-    public class BlaiseMediaPlayer : MediaController.IMediaPlayerControl
+    public class BlaiseMediaPlayer : Java.Lang.Object, MediaController.IMediaPlayerControl
     {
         private MediaPlayer _mediaPlayer;
 
@@ -54,11 +54,6 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         public int Duration
         {
             get { return _mediaPlayer.Duration; }
-        }
-
-        public nint Handle
-        {
-            get { return _mediaPlayer.Handle; }
         }
 
         /// <summary>
