@@ -192,6 +192,16 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
         }
 
         [Fact]
+        public void CategoryButton_OfAFieldPropertyCategory_ReportsAFieldProperty()
+        {
+            var isVisited = new DataField("Age", new IntegerType(), false, false).FieldProperties.GetProperty("IsVisited");
+
+            var button = new BlaiseCategoryButton(new Activity(), isVisited.GetCategory(1), new CategoryButton201606());
+
+            Assert.Equal(DataKind.FieldProperty, button.DataKind);
+        }
+
+        [Fact]
         public void VisibilityChange_HidesTheViewAndItsMeasuredControl()
         {
             var rectangle = new BlaiseRect(new Activity(), new Rectangle201606());
@@ -200,6 +210,18 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
 
             Assert.Equal(ViewStates.Gone, rectangle.Visibility);
             Assert.Equal(Visibility.Collapsed, rectangle.MeasuredControl.Visibility);
+        }
+
+        [Fact]
+        public void Gravity_OfARightOrCentredControl_AlignsItThatWay()
+        {
+            Assert.Equal(GravityFlags.CenterVertical | GravityFlags.Right, AndroidConverter.Convert2Gravity(Aligned(HorizontalAlignment.Right)));
+            Assert.Equal(GravityFlags.Center, AndroidConverter.Convert2Gravity(Aligned(HorizontalAlignment.Center)));
+        }
+
+        private static Rectangle201606 Aligned(HorizontalAlignment alignment)
+        {
+            return new Rectangle201606 { StylableProperties = new[] { new PritaNor.Blaise.Runtime.DataContract.Resource.PropertyStyle { Name = "HorizontalAlignment", Value = new HorizontalAlignmentPropertyValue201606 { Value = alignment } } } };
         }
 
         private class NumberSlider : BlaiseNumberSlider
