@@ -164,6 +164,34 @@ namespace PritaNor.Blaise.Tests.Shared.App
             }
         }
 
+        // The app's sync on a new connection (NetworkStatusBroadcastReceiver): a survey whose upload fails, here
+        // one with no configuration on the device, is shown to the app as a failed sync, and the app goes on.
+        [Fact]
+        public void SyncData_ASurveyWhoseUploadFails_IsShownAsAFailedSync()
+        {
+            var survey = new SurveyInfo(SurveyState.InstalledOnClient) { Id = Guid.NewGuid().ToString(), Name = "Unconfigured", RunMode = RunMode.Disconnected, SyncDataWhenConnected = true };
+            List<SurveyInfo> surveys = AdminLogic.Instance.Surveys;
+            var shown = new ManualResetEvent(false);
+            ProgressMessageEventArgs failure = null;
+            EventHandler<ProgressMessageEventArgs> handler = (sender, e) => { if (e.Exception != null) { failure = e; shown.Set(); } };
+            AdminLogic.Instance.OnDisplayProgress += handler;
+            // (a list of its own, which the sync goes through)
+            AdminLogic.Instance.Surveys = new List<SurveyInfo> { survey };
+            try
+            {
+                AdminLogic.Instance.SyncData(false);
+
+                Assert.True(shown.WaitOne(30000));
+                Assert.Equal(MessageDisplayKind.Dialog, failure.DisplayKind);
+                Assert.Contains("Unconfigured", failure.Exception.Message);
+            }
+            finally
+            {
+                AdminLogic.Instance.OnDisplayProgress -= handler;
+                AdminLogic.Instance.Surveys = surveys;
+            }
+        }
+
         [Fact]
         public void DownloadCases_WithARecordFilterBringsOnlyTheMatchingCasesToTheDevice()
         {

@@ -404,7 +404,16 @@ namespace PritaNor.Blaise.Shared.App
                         if ((runMode == RunMode.ThickClientWithFallback || runMode == RunMode.Disconnected) &&
                             (forceSync || surveyInfo.SyncDataWhenConnected) && 
                              surveyInfo.SurveyState == SurveyState.InstalledOnClient)
-                            UploadData(surveyInfo);
+                        {
+                            try
+                            {
+                                UploadData(surveyInfo);
+                            }
+                            catch (Exception e)
+                            {
+                                DisplayMessage("Error while synchronizing data.", null, e, MessageDisplayKind.Dialog);
+                            }
+                        }
                     }
                 });
         }
