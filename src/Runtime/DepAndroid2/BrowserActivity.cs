@@ -440,7 +440,19 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                             // is reached only with a non-null value.
                             if (surveyInfo != null)
                             {
-                                AdminLogic.Instance.UploadData(surveyInfo, null);
+                                try
+                                {
+                                    AdminLogic.Instance.UploadData(surveyInfo, null);
+                                }
+                                catch (Exception ex)
+                                {
+                                    this.Handle_DisplayProgress(this, new ProgressMessageEventArgs
+                                    {
+                                        Message = ex.Message,
+                                        Exception = ex,
+                                        DisplayKind = MessageDisplayKind.Dialog
+                                    });
+                                }
                             }
                         });
                     }

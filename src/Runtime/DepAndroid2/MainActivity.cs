@@ -256,7 +256,15 @@ namespace PritaNor.Blaise.Runtime.DepAndroid2
                         {
                             if (surveyInfo != null)
                             {
-                                AdminLogic.Instance.UploadData(surveyInfo);
+                                try
+                                {
+                                    AdminLogic.Instance.UploadData(surveyInfo);
+                                }
+                                catch (Exception exc)
+                                {
+                                    Handle_DisplayProgress(this,
+                                        new ProgressMessageEventArgs {Message = exc.Message, Exception = exc, DisplayKind = MessageDisplayKind.Dialog});
+                                }
                             }
                         });
                     }
