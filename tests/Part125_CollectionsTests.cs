@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using PritaNor.Blaise.Shared.Collections;
@@ -67,6 +69,20 @@ namespace PritaNor.Blaise.Tests
             reader.MoveToContent();
             Assert.False(strings.ReadXml(reader, true));
             Assert.Throws<XmlException>(() => strings.ReadXml(reader, false));
+        }
+
+        private static IEnumerable<int> Yielded(params int[] values)
+        {
+            foreach (int value in values)
+                yield return value;
+        }
+
+        [Fact]
+        public void MergeGoesOnIntoIteratorAndQuerySources()
+        {
+            var merged = new MergeEnumerable<int>(new IEnumerable<int>[] { new[] { 1 }, Yielded(2, 3), new[] { 4, 5 }.Where(n => n > 4) });
+            Assert.Equal(new[] { 1, 2, 3, 5 }, merged);
+            Assert.Equal(new[] { 1, 2, 3, 5 }, merged);
         }
     }
 }

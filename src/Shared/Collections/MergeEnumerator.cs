@@ -114,8 +114,6 @@ namespace PritaNor.Blaise.Shared.Collections
             while (!gotNext && _index < _enumerators.Count - 1)
             {
                 _index++;
-                // Each source is reset before use, so every source must support Reset.
-                CurrentEnumerator.Reset();
                 gotNext = CurrentEnumerator.MoveNext();
             }
             return gotNext;
@@ -126,11 +124,13 @@ namespace PritaNor.Blaise.Shared.Collections
         /// </summary>
         public void Reset()
         {
-            // Only the first source is reset here; later sources are reset when the loop reaches
-            // them.
+            // Every source is reset here, since MoveNext moves on to the next source without
+            // resetting it (an iterator or query source cannot be reset).
             _index = 0;
-            if (_enumerators.Count > 0)
-                CurrentEnumerator.Reset();
+            foreach (IEnumerator<T> enumerator in _enumerators)
+            {
+                enumerator.Reset();
+            }
         }
 
         #endregion Methods
