@@ -1,3 +1,4 @@
+using System;
 using System.CodeDom.Compiler;
 using System.IO;
 using System.ServiceModel;
@@ -56,6 +57,18 @@ public class CalculatorClient : ClientBase<ICalculator>, ICalculator
                 Assert.Same(proxy, CacheContext.AlienProxyCache.GetServiceClientProxy(address, metaFile));
                 Assert.Equal(AlienProxyHelper.ReplaceUnwantedFileChars(address), AlienProxyHelper.ExtractAddressPart(proxyFile, metaFile));
             }
+        }
+
+        [Fact]
+        public void UnloadingAProxyUnloadsTheDomainItsCallsRunIn()
+        {
+            string metaFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "survey.bmix");
+            string address = "http://localhost:" + TestPorts.Free() + "/alien/Unloaded";
+            IWcfServiceClientProxy proxy = CacheContext.CreateProvider(metaFile).GetServiceClientProxy(address);
+
+            CacheContext.AlienProxyCache.UnloadProxy(proxy.ProxyFileName, metaFile);
+            Assert.Throws<AppDomainUnloadedException>(() => proxy.CallMethod("Add", "Calculator", "http://alien.test/", new object[] { 2, 3 }));
+            Assert.NotSame(proxy, CacheContext.AlienProxyCache.GetServiceClientProxy(address, metaFile));
         }
     }
 }

@@ -62,10 +62,15 @@ namespace PritaNor.Blaise.Alien.Caching
             string filename = AlienProxyHelper.ExtractAddressPart(proxyfilename, metafilename);
             if (!string.IsNullOrEmpty(filename))
             {
-                // Removal drops the entry without disposing the loader.
+                // The removed loader is disposed, which unloads its AppDomain.
+                AlienLoader loader;
                 lock (_syncRoot)
                 {
-                    _proxyFactoryCache.Remove(filename);
+                    if (_proxyFactoryCache.TryGetValue(filename, out loader))
+                    {
+                        _proxyFactoryCache.Remove(filename);
+                        loader.Dispose();
+                    }
                 }
             }
         }
