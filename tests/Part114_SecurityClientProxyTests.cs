@@ -136,6 +136,20 @@ namespace PritaNor.Blaise.Tests.Security
             }
         }
 
+        [Fact]
+        public void RetryPattern_RepeatsEachCallOnlyOnTheFirstTokenChangeAfterIt()
+        {
+            var tokens = new BlaiseTokens("access1", "refresh1");
+            var calls = new List<string>();
+            RetryPattern.RetryAsyncAction(proxy => calls.Add("first"), () => new TokenServiceUserProxy(1, tokens), tokens);
+            RetryPattern.RetryAsyncAction(proxy => calls.Add("second"), () => new TokenServiceUserProxy(1, tokens), tokens);
+
+            tokens.UpdateTokens("access2", "refresh2");
+            int callsAfterFirstChange = calls.Count;
+            tokens.UpdateTokens("access3", "refresh3");
+            Assert.Equal(callsAfterFirstChange, calls.Count);
+        }
+
         [Theory]
         [InlineData("abc", "Bearer abc")]
         [InlineData("", null)]

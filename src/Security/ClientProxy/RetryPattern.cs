@@ -5,8 +5,8 @@ using PritaNor.Blaise.Security.Tokens.ClientProxy;
 namespace PritaNor.Blaise.Security.ClientProxy
 {
     /// <summary>
-    /// Runs a proxy call once and runs it again with a freshly created proxy each time the tokens
-    /// change, until a new log-on (ServerManagerImplementation) detaches the retry.
+    /// Runs a proxy call once and runs it again with a freshly created proxy when the tokens next
+    /// change, unless a new log-on (ServerManagerImplementation) detaches the retry first.
     /// </summary>
     public static class RetryPattern
     {
@@ -20,8 +20,11 @@ namespace PritaNor.Blaise.Security.ClientProxy
             }
 
             //attach event, when this client needs to refresh it's token
-            EventHandler<TokensChangedEventArgs> loginNotValid = (sender, args) =>
+            EventHandler<TokensChangedEventArgs> loginNotValid = null;
+            loginNotValid = (sender, args) =>
             {
+                // Only the first change repeats the call; later changes leave it alone.
+                tokens.TokensChanged -= loginNotValid;
                 TProxyType proxyNew = createProxy();
                 if (proxyNew == null)
                 {
