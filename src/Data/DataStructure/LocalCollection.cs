@@ -143,11 +143,12 @@ namespace PritaNor.Blaise.Data.DataStructure
         }
 
         /// <summary>
-        /// Always returns the same shared enumerator instance, so two loops over this collection
-        /// interfere; GetCreatedItems gives an independent one.
+        /// Always returns the same shared enumerator instance, rewound to the start, so two loops
+        /// over this collection at the same time interfere; GetCreatedItems gives an independent one.
         /// </summary>
         public IEnumerator<Local> GetEnumerator()
         {
+            _enumerator.Reset();
             return _enumerator;
         }
 
