@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using PritaNor.Blaise.Runtime.DataContract.Common.ActionResult;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using PritaNor.Blaise.Runtime.DataContract.Common.State;
@@ -6,6 +7,7 @@ using PritaNor.Blaise.Runtime.DataContract.Rules;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Actions;
 using PritaNor.Blaise.Runtime.DataContract.Rules.Interfaces;
 using PritaNor.Blaise.Runtime.Rules.BusinessLogic;
+using PritaNor.Blaise.Shared.Util;
 using PritaNor.Blaise.Tests.Runtime;
 using Xunit;
 
@@ -31,6 +33,18 @@ namespace PritaNor.Blaise.Tests.Rules
 
             // The next action sends no answers: the session's record still holds Age 30.
             Assert.Equal("Name", Next(first.RulesState).FieldName);
+        }
+
+        [Fact]
+        public void EndingASessionOfAnUnknownInstrumentReportsTheFailure()
+        {
+            Directory.CreateDirectory(ServerConfigBase.Instance.GetAppRootFolder());
+            var action = new EndSessionAction2 { State = new RulesState { InstrumentId = Guid.NewGuid(), ServerPark = "Park", SessionMode = SessionMode.Session } };
+
+            var response = DoActionCreator<VoidResponse>.Create(action, false, null, null).ExecuteAction();
+
+            Assert.False(response.Result.IsSucceeded);
+            Assert.Contains("No instrument configuration", response.Result.ErrorMessage);
         }
     }
 }

@@ -30,8 +30,8 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
             response.Result = new DataContract.Common.ActionResult.ActionResult();
             string errorMessage;
             Blaise.Runtime.RulesEngine.IRouteEngine dataValidator;
-            // If the validator cannot be created the response still carries a fresh result with no
-            // error message, unlike the close action.
+            // If the validator cannot be created, its code and message are passed back unchanged,
+            // as the close action does.
             int result = this.TryCreateDataDataValidator(out dataValidator, out errorMessage, true, false, true);
             if (IsSucceeded(result))
             {
@@ -46,6 +46,11 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
 
                 dataValidator.EndSession(keepInCache);
                 response.Result.Result = DataContract.Common.ActionResult.ResultCode.Ok;
+            }
+            else
+            {
+                response.Result.SetResult(result);
+                response.Result.ErrorMessage = errorMessage;
             }
 
             return response;
