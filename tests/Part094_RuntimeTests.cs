@@ -16,6 +16,7 @@ using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
+using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using Xunit;
 
@@ -120,6 +121,25 @@ public class CalculatorClient : ClientBase<ICalculator>, ICalculator
             Assert.Same(first, fields.FieldData[0]);
             Assert.Same(data.Fields.FieldPropertyDefinitions, fields.FieldPropertyDefinitions);
             Assert.Null(extract.Invoke(null, new object[] { new InterviewData(), page }));
+        }
+
+        // Formats 4 and older: the text of a run reaches the client element by element.
+        [Theory]
+        [InlineData("Convert")]
+        [InlineData("Convert2")]
+        [InlineData("Convert3")]
+        [InlineData("Convert4")]
+        public void TheTextOfARunIsSentInTheOlderFormats(string format)
+        {
+            var text = new PritaNor.Blaise.Layout.TextMarkup.RichText("Hello <b>big</b> world");
+            text.Parse(new PritaNor.Blaise.Layout.TextMarkup.Parser(), new string[0], PritaNor.Blaise.Layout.Types.HorizontalAlignment.Left);
+            var convert = typeof(FunctionBase).Assembly.GetType("PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.ResponseTransformer", true)
+                .GetMethod(format, BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(PritaNor.Blaise.Layout.TextMarkup.RichText), typeof(PritaNor.Blaise.Layout.Types.HorizontalAlignment) }, null);
+
+            var converted = (IRichText)convert.Invoke(null, new object[] { text, PritaNor.Blaise.Layout.Types.HorizontalAlignment.Left });
+
+            var elements = converted.GetTextElements().Cast<IParagraph>().SelectMany(p => p.GetRuns()).SelectMany(r => r.GetElements()).ToList();
+            Assert.Equal("Hello big world", string.Concat(elements.Cast<ITextElement>().Select(e => e.Text)));
         }
 
         public static IEnumerable<object[]> StreamedDefinitions()

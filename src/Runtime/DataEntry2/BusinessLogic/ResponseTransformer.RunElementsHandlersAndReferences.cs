@@ -25,7 +25,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
     public static partial class ResponseTransformer
     {
         /// <summary>
-        /// Version 4 of the run-element mapping. Bold and Italic both become a plain text element
+        /// Version 4 of the run-element mapping. Literal and Italic both become a plain text element
         /// that carries only the text. Images and hyperlinks keep their click handler, converted
         /// with the matching version 4 event-handler overload.
         /// </summary>
@@ -33,7 +33,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
             {
                 switch (element.Kind)
                     {
-                        case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Bold:
+                        case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Literal:
                         case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Italic:
                         return new TextElement4() { Text = ((PritaNor.Blaise.Layout.TextMarkup.TextElement)element).Text, };
                     case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Tab:
@@ -85,7 +85,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
         {
             switch (element.Kind)
             {
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Bold:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Literal:
                 case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Italic:
                     return new TextElement3() { Text = ((PritaNor.Blaise.Layout.TextMarkup.TextElement)element).Text, };
 
@@ -131,7 +131,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
         {
             switch (element.Kind)
             {
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Bold:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Literal:
                 case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Italic:
                     return new TextElement2() { Text = ((PritaNor.Blaise.Layout.TextMarkup.TextElement) element).Text, };
 
@@ -173,9 +173,9 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic
         {
             switch (element.Kind)
             {
-                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Bold:
+                case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Literal:
                 case PritaNor.Blaise.Layout.TextMarkup.ElementKind.Italic:
-                    // Bold and Italic are cast to the shared text element type; only the text
+                    // Literal and Italic are cast to the shared text element type; only the text
                     // survives.
                     return new TextElement { Text = ((PritaNor.Blaise.Layout.TextMarkup.TextElement)element).Text, };
 
