@@ -166,6 +166,24 @@ public class CalculatorClient : ClientBase<ICalculator>, ICalculator
         }
     }
 
+    public class Part094_SelectRecordTests
+    {
+        // The record selection is sent for a field of the sample survey that has no lookup: the
+        // rules service answers with a failure, which the page response carries.
+        [Fact]
+        public void AFailedSelectionIsReportedInsteadOfThePage()
+        {
+            ServerParkDomain park = ServerParkDomain.Started;
+            var proxy = new PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.DataEntryServiceClientProxy("localhost", park.ExternalPort, new PritaNor.Blaise.Security.BlaiseTokens(string.Empty, string.Empty));
+            var start = proxy.GetStartResponse201606(new PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.GoToStartPageAction3 { State = new PritaNor.Blaise.Runtime.DataContract.Common.State.InterviewState { InstrumentId = Guid.Parse(ServerParkDomain.SurveyId), InstrumentName = "Sample", ServerPark = ServerParkDomain.ParkName } });
+            var name = new FieldData { BasicFieldDefinition = new BasicFieldDefinition("Name", FieldDefinitionType.String), Answer = new PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues.StringAnswerValue { AnswerValue = new PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues.StringObjectValue { Value = "Anna" } } };
+
+            var response = proxy.GetPageResponse201606(new PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.SelectRecordAction201606 { State = start.InterviewState, InterviewData = new InterviewData(), FieldName = "Name", Fields = new[] { name } });
+
+            Assert.False(response.Result.IsSucceeded);
+        }
+    }
+
     [Collection(NetTcpLast.Name)]
     public class Part094_ProxyManagerTests
     {

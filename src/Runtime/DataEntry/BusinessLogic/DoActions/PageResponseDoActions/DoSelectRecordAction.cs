@@ -63,8 +63,13 @@ namespace PritaNor.Blaise.Runtime.DataEntry.BusinessLogic.DoActions.PageResponse
             selectRecordAction.Fields = Action.Fields;
             selectRecordAction.State = CreateRulesState(Action.State);
 
-            // A second proxy is created here, and the result of this call is not used.
-            CreateRulesProxy().ExecuteAction(selectRecordAction);
+            // A second proxy is created here; a failed selection is reported instead of the page.
+            var selectResponse = CreateRulesProxy().ExecuteAction(selectRecordAction);
+            if (!selectResponse.GetResult().IsSucceeded)
+            {
+                response.GetResult().SetResult(selectResponse.GetResult());
+                return;
+            }
 
             // The custom page argument is null, so the page is always built from the route
             // response.
