@@ -5,6 +5,7 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.Text;
 using iTextSharp.text.pdf;
+using PritaNor.Blaise.Layout.ControlsPdf.Adapters;
 using PritaNor.Blaise.Layout.ControlsPdf.Exceptions;
 using PritaNor.Blaise.Layout.ControlsPdf.Output;
 using PritaNor.Blaise.Layout.RenderInformation;
@@ -39,6 +40,11 @@ namespace PritaNor.Blaise.Tests.ControlsPdf
         /// </summary>
         private static string PageXml(string text)
         {
+            return PageXml(new Run7 { Elements = new List<RunElement7> { new TextElement7 { Text = text } } });
+        }
+
+        private static string PageXml(params Run7[] runs)
+        {
             var page = new PageResponse7
             {
                 InterviewState = new InterviewState { InstrumentId = Guid.NewGuid(), LanguageName = "ENG" },
@@ -50,7 +56,7 @@ namespace PritaNor.Blaise.Tests.ControlsPdf
                         ID = "Question",
                         Width = new Unit { Value = 400, UnitType = UnitType.Pixel },
                         Height = new Unit { Value = 40, UnitType = UnitType.Pixel },
-                        Text = new RichText7 { TextElements = new List<RichTextElement3> { new Paragraph7 { Runs = new List<Run7> { new Run7 { Elements = new List<RunElement7> { new TextElement7 { Text = text } } } } } } },
+                        Text = new RichText7 { TextElements = new List<RichTextElement3> { new Paragraph7 { Runs = new List<Run7>(runs) } } },
                     }
                 }
             };
@@ -103,6 +109,60 @@ namespace PritaNor.Blaise.Tests.ControlsPdf
             Start.Main(new[] { _folder, output });
 
             Assert.Equal(1, new PdfReader(File.ReadAllBytes(output)).NumberOfPages);
+        }
+
+        /// <summary>A run of text in the given font family and size.</summary>
+        private static Run7 Run(string text, string family, int size)
+        {
+            return new Run7
+            {
+                Font = new CurrentableFontDefinition { Family = new CurrentableString { UseExplicit = true, Value = family }, Size = new CurrentableInt { UseExplicit = true, Value = size } },
+                Elements = new List<RunElement7> { new TextElement7 { Text = text } }
+            };
+        }
+
+        [Fact]
+        public void Text_InAnInstalledFontFileThatCannotBeRead_IsWrittenInTheFallbackFont()
+        {
+            // A TrueType file with only a name table: it registers, but its glyphs cannot be loaded.
+            var path = Path.Combine(_folder, "broken.ttf");
+            File.WriteAllBytes(path, TrueTypeNameTableOnly("Part037 Broken"));
+            FontAdapter.Instance.AddFontFile(path);
+
+            using (var creator = new PdfCreator())
+            {
+                creator.AddPageXml<PageResponse7>(PageXml(Run("What is your age?", "Part037 Broken", 12)));
+                creator.CreateDocument();
+
+                Assert.Contains("What is your age?", PageContent(creator.SaveToStream().ToArray(), 1));
+            }
+        }
+
+        private static byte[] TrueTypeNameTableOnly(string name)
+        {
+            var names = new MemoryStream();
+            var records = new MemoryStream();
+            var nameBytes = Encoding.BigEndianUnicode.GetBytes(name);
+            foreach (var nameId in new[] { 1, 4, 6 })
+            {
+                // Windows platform, Unicode encoding, US English
+                foreach (var value in new[] { 3, 1, 0x409, nameId, nameBytes.Length, (int)names.Length })
+                    records.Write(new[] { (byte)(value >> 8), (byte)value }, 0, 2);
+                names.Write(nameBytes, 0, nameBytes.Length);
+            }
+            var table = new MemoryStream();
+            foreach (var value in new[] { 0, 3, 6 + (int)records.Length })
+                table.Write(new[] { (byte)(value >> 8), (byte)value }, 0, 2);
+            records.WriteTo(table);
+            names.WriteTo(table);
+
+            var file = new MemoryStream();
+            file.Write(new byte[] { 0, 1, 0, 0, 0, 1, 0, 16, 0, 0, 0, 0 }, 0, 12);
+            file.Write(Encoding.ASCII.GetBytes("name"), 0, 4);
+            foreach (var value in new[] { 0, 28, (int)table.Length })
+                file.Write(new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value }, 0, 4);
+            table.WriteTo(file);
+            return file.ToArray();
         }
 
         [Fact]

@@ -115,7 +115,8 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Adapters
 			}
 			catch (DocumentException)
 			{
-				//no error handling or logging as we have our own fallback code (see below)
+				//no error handling or logging: the fallback font is used, as below for a font without BaseFont
+				iFont = GetFallbackFont();
 			}
 
 			if (iFont != null)
