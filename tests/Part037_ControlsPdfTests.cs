@@ -166,6 +166,23 @@ namespace PritaNor.Blaise.Tests.ControlsPdf
         }
 
         [Fact]
+        public void Runs_InOneEmbeddedFontWithDifferentSizes_KeepTheirOwnSize()
+        {
+            var fontFile = Directory.GetFiles("/usr/share/fonts", "*.ttf", SearchOption.AllDirectories)[0];
+            FontAdapter.Instance.AddCustomFont("Part037 Embedded", ".ttf", File.ReadAllBytes(fontFile));
+
+            using (var creator = new PdfCreator())
+            {
+                creator.AddPageXml<PageResponse7>(PageXml(Run("Big", "Part037 Embedded", 20), Run("Small", "Part037 Embedded", 8)));
+                creator.CreateDocument();
+
+                var content = PageContent(creator.SaveToStream().ToArray(), 1);
+                Assert.Contains(" 20 Tf", content);
+                Assert.Contains(" 8 Tf", content);
+            }
+        }
+
+        [Fact]
         public void TimeInParts_WithAOneLetterHourPattern_RendersTheHour()
         {
             var field = new DataField("Start", new TimeType(), false, false);

@@ -109,7 +109,7 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Adapters
 			{
 				// Custom fonts take precedence over FontFactory fonts with the same family name.
 				if (HasCustomFont(family))
-					iFont = _customFonts[family];
+					iFont = new Font(_customFonts[family]);
 				else
 					iFont = FontFactory.GetFont(family);
 			}
@@ -127,8 +127,8 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Adapters
 				{
 					iFont = GetFallbackFont();
 				}
-				// These setters change the Font object itself. For a custom font, the cached
-				// dictionary entry is restyled on every call.
+				// These setters change the Font object itself. For a custom font, that is a copy of
+				// the cached dictionary entry, so earlier results keep their styling.
 				iFont.Size = size;
 				iFont.SetStyle(style);
 				iFont.SetColor(iColor.R, iColor.G, iColor.B);
