@@ -202,6 +202,22 @@ namespace PritaNor.Blaise.Tests.ControlsPdf
         }
 
         [Fact]
+        public void WatermarksInParts_WithNoCultureSet_AreJoinedInOneBox()
+        {
+            using (var creator = new PdfCreator())
+            {
+                creator.Settings.Culture = null;
+                creator.AddPage(new DateControl8 { ID = "Born", Watermark = "DD|MM|YYYY", Appearance = DateControlAppearance.DefaultValueText }, new RenderState(new LayoutModelState()));
+                creator.AddPage(new TimeControl7 { ID = "Start", Watermark = "hh|mm", Appearance = TimeControlAppearance.TextInput }, new RenderState(new LayoutModelState()));
+                creator.CreateDocument();
+
+                var pdf = creator.SaveToStream().ToArray();
+                Assert.Contains("(DD-MM-YYYY)", PageContent(pdf, 1));
+                Assert.Contains("(hh:mm)", PageContent(pdf, 2));
+            }
+        }
+
+        [Fact]
         public void CreatingOrSavingBeforeThereIsAnythingToWrite_Throws()
         {
             using (var creator = new PdfCreator())

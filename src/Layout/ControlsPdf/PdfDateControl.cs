@@ -424,10 +424,10 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                 else
                 {
                     var watermark = control.Watermark;
-                    // Joins the parts with the separator of the culture, so Settings.Culture must
-                    // be set when the watermark contains '|'.
+                    // Joins the parts with the separator of the culture, or with the '-' of the
+                    // "d-M-yyyy" fallback when no culture is configured.
                     if (control.Watermark.Contains("|") && watermarkParts.Count > 0)
-                        watermark = string.Join(PdfCreator.Settings.Culture.DateTimeFormat.DateSeparator,
+                        watermark = string.Join(PdfCreator.Settings.Culture == null ? "-" : PdfCreator.Settings.Culture.DateTimeFormat.DateSeparator,
                             watermarkParts.Values);
 
                     var text = new Phrase(watermark, FontAdapter.Convert(control.WatermarkFont));

@@ -462,10 +462,11 @@ namespace PritaNor.Blaise.Layout.ControlsPdf
                 var watermark = withWatermark.Watermark;
 
                 // For a single box, the pieces are joined with the culture time separator, e.g.
-                // "hh", "mm" becomes "hh:mm".
+                // "hh", "mm" becomes "hh:mm", or with the ':' of the "h:mm" fallback when no
+                // culture is configured.
                 if (withWatermark.Watermark.Contains("|") && watermarkParts.Count > 0)
                 {
-                    watermark = String.Join(PdfCreator.Settings.Culture.DateTimeFormat.TimeSeparator, watermarkParts);
+                    watermark = String.Join(PdfCreator.Settings.Culture == null ? ":" : PdfCreator.Settings.Culture.DateTimeFormat.TimeSeparator, watermarkParts);
                 }
 
                 var watermarkPhrase = new Phrase(watermark, FontAdapter.Convert(withWatermark.WatermarkFont));
