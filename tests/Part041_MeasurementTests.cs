@@ -63,6 +63,19 @@ namespace PritaNor.Blaise.Tests.Layout.Measurement
             Assert.Equal(new SizeF(40, 16), ControlMeasurement.CalculateSize(view, 270, 400));
         }
 
+        [Theory]
+        [InlineData(ControlKind.NumberSlider)]
+        [InlineData(ControlKind.AudioControl)]
+        [InlineData(ControlKind.DateControl)]
+        [InlineData(ControlKind.TimeControl)]
+        public void Control_WithStretchHeight_FillsTheHeightOffered(ControlKind kind)
+        {
+            var view = new View();
+            view.MeasuredControl = new MeasuredControl { View = view, ControlKind = kind, Margin = new Thickness(), Height = new Unit { UnitType = UnitType.Stretch }, Width = new Unit { UnitType = UnitType.Stretch } };
+
+            Assert.Equal(new SizeF(270, 400), ControlMeasurement.CalculateSize(view, 270, 400));
+        }
+
         private static GridUnit Unit(GridUnitType type, int value) { return new GridUnit { UnitType = type, Value = value }; }
 
         [Fact]

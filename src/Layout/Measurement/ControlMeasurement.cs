@@ -51,13 +51,11 @@ namespace PritaNor.Blaise.Layout.Measurement
                     break;
 
                 case ControlKind.DateControl:
-                    // Date and time controls receive availableWidth as the height limit as well,
-                    // so their height bound follows the width offered and not availableHeight.
-                    result = CalculateTextBoxSize(calculatesSize, availableWidth, availableWidth);
+                    result = CalculateTextBoxSize(calculatesSize, availableWidth, availableHeight);
                     break;
 
                 case ControlKind.TimeControl:
-                    result = CalculateTextBoxSize(calculatesSize, availableWidth, availableWidth);
+                    result = CalculateTextBoxSize(calculatesSize, availableWidth, availableHeight);
                     break;
 
                 case ControlKind.Button:
@@ -561,9 +559,7 @@ namespace PritaNor.Blaise.Layout.Measurement
             var measuredControl = calculatesSize.MeasuredControl;
 
             float calculatedWidth = Math.Max(availableWidth - measuredControl.Margin.Left - measuredControl.Margin.Right, 0);
-            // The Star height is derived from availableWidth minus the vertical margins, not from
-            // availableHeight.
-            float calculatedHeight = Math.Max(availableWidth - measuredControl.Margin.Top - measuredControl.Margin.Bottom, 0);
+            float calculatedHeight = Math.Max(availableHeight - measuredControl.Margin.Top - measuredControl.Margin.Bottom, 0);
 
             switch (measuredControl.Width.UnitType)
             {
