@@ -103,5 +103,28 @@ namespace PritaNor.Blaise.Tests.Layout.Measurement
             Assert.Equal(280, grid.Columns[1].ActualWidth);
             Assert.Equal(30, grid.Rows[0].ActualHeight);
         }
+
+        [Fact]
+        public void Grid_WithAPercentageSizeInAStarCell_TakesTheCellsWidthAndLeavesTheRowHeight()
+        {
+            var columns = new Pool<MeasuredColumn>(8, p => new MeasuredColumn(p));
+            var rows = new Pool<MeasuredRow>(8, p => new MeasuredRow(p));
+            var outer = new MeasuredGrid(new Grid201606 { Columns = new[] { Unit(GridUnitType.Star, 1) }, Rows = new[] { Unit(GridUnitType.Star, 1) } }, null, columns, rows);
+            outer.Width = new Unit { UnitType = UnitType.Pixel, Value = 400 };
+            outer.Height = new Unit { UnitType = UnitType.Pixel, Value = 300 };
+
+            var inner = new MeasuredGrid(new Grid201606 { ColSpan = 1, RowSpan = 1, Columns = new[] { Unit(GridUnitType.Star, 1) }, Rows = new[] { Unit(GridUnitType.Auto, 0) } }, null, columns, rows);
+            inner.Width = new Unit { UnitType = UnitType.Percentage, Value = 100 };
+            inner.Height = new Unit { UnitType = UnitType.Percentage, Value = 100 };
+            outer.Cells[0, 0] = new MeasuredGridCell();
+            outer.Cells[0, 0].Controls.Add(inner);
+            inner.Parent = outer;
+
+            outer.Measure(400, 300);
+            outer.PerformPostMeasureActions();
+
+            Assert.Equal(400, inner.DesiredWidth);
+            Assert.Equal(300, outer.Rows[0].DesiredHeight);
+        }
     }
 }

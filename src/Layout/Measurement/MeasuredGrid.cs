@@ -542,32 +542,17 @@ namespace PritaNor.Blaise.Layout.Measurement
                 }
                 return base.DesiredWidth;
             }
-            // The setter changes the height, not the width. It sets DesiredHeight to the value
-            // plus the top and bottom margins, or to 0 when collapsed, and then tells the parent
-            // the new row height.
+            // Only a percentage width accepts a value from outside. For Auto and Absolute widths
+            // the value is always derived, so setting it has no effect.
             set
             {
-                float desiredHeight = value + Margin.Top + Margin.Bottom;
-                if (Visibility == Runtime.DataContract.Layout.Types.Visibility.Collapsed)
-                    desiredHeight = 0;
-
-                switch (Height.UnitType)
+                UnitType unitType = Width.UnitType;
+                switch (unitType)
                 {
-                    case UnitType.Auto:
-                        DesiredHeight = desiredHeight;
-                        break;
                     case UnitType.Percentage:
-                        DesiredHeight = desiredHeight;
-                        break;
-                    case UnitType.Pixel:
-                        DesiredHeight = Visibility == Runtime.DataContract.Layout.Types.Visibility.Collapsed
-                                            ? 0
-                                            : Height.Value;
+                        base.DesiredWidth = value;
                         break;
                 }
-
-                if (Parent != null)
-                    Parent.SetDesiredRowHeight(RowIndex, DesiredHeight);
             }
         }
 
