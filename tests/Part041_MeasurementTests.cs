@@ -63,6 +63,19 @@ namespace PritaNor.Blaise.Tests.Layout.Measurement
             Assert.Equal(new SizeF(40, 16), ControlMeasurement.CalculateSize(view, 270, 400));
         }
 
+        [Theory]
+        [InlineData(ControlKind.NumberSlider)]
+        [InlineData(ControlKind.AudioControl)]
+        [InlineData(ControlKind.DateControl)]
+        [InlineData(ControlKind.TimeControl)]
+        public void Control_WithStretchHeight_FillsTheHeightOffered(ControlKind kind)
+        {
+            var view = new View();
+            view.MeasuredControl = new MeasuredControl { View = view, ControlKind = kind, Margin = new Thickness(), Height = new Unit { UnitType = UnitType.Stretch }, Width = new Unit { UnitType = UnitType.Stretch } };
+
+            Assert.Equal(new SizeF(270, 400), ControlMeasurement.CalculateSize(view, 270, 400));
+        }
+
         private static GridUnit Unit(GridUnitType type, int value) { return new GridUnit { UnitType = type, Value = value }; }
 
         [Fact]
@@ -89,6 +102,29 @@ namespace PritaNor.Blaise.Tests.Layout.Measurement
             Assert.Equal(120, grid.Columns[0].ActualWidth);
             Assert.Equal(280, grid.Columns[1].ActualWidth);
             Assert.Equal(30, grid.Rows[0].ActualHeight);
+        }
+
+        [Fact]
+        public void Grid_WithAPercentageSizeInAStarCell_TakesTheCellsWidthAndLeavesTheRowHeight()
+        {
+            var columns = new Pool<MeasuredColumn>(8, p => new MeasuredColumn(p));
+            var rows = new Pool<MeasuredRow>(8, p => new MeasuredRow(p));
+            var outer = new MeasuredGrid(new Grid201606 { Columns = new[] { Unit(GridUnitType.Star, 1) }, Rows = new[] { Unit(GridUnitType.Star, 1) } }, null, columns, rows);
+            outer.Width = new Unit { UnitType = UnitType.Pixel, Value = 400 };
+            outer.Height = new Unit { UnitType = UnitType.Pixel, Value = 300 };
+
+            var inner = new MeasuredGrid(new Grid201606 { ColSpan = 1, RowSpan = 1, Columns = new[] { Unit(GridUnitType.Star, 1) }, Rows = new[] { Unit(GridUnitType.Auto, 0) } }, null, columns, rows);
+            inner.Width = new Unit { UnitType = UnitType.Percentage, Value = 100 };
+            inner.Height = new Unit { UnitType = UnitType.Percentage, Value = 100 };
+            outer.Cells[0, 0] = new MeasuredGridCell();
+            outer.Cells[0, 0].Controls.Add(inner);
+            inner.Parent = outer;
+
+            outer.Measure(400, 300);
+            outer.PerformPostMeasureActions();
+
+            Assert.Equal(400, inner.DesiredWidth);
+            Assert.Equal(300, outer.Rows[0].DesiredHeight);
         }
     }
 }

@@ -109,13 +109,14 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Adapters
 			{
 				// Custom fonts take precedence over FontFactory fonts with the same family name.
 				if (HasCustomFont(family))
-					iFont = _customFonts[family];
+					iFont = new Font(_customFonts[family]);
 				else
 					iFont = FontFactory.GetFont(family);
 			}
 			catch (DocumentException)
 			{
-				//no error handling or logging as we have our own fallback code (see below)
+				//no error handling or logging: the fallback font is used, as below for a font without BaseFont
+				iFont = GetFallbackFont();
 			}
 
 			if (iFont != null)
@@ -126,8 +127,8 @@ namespace PritaNor.Blaise.Layout.ControlsPdf.Adapters
 				{
 					iFont = GetFallbackFont();
 				}
-				// These setters change the Font object itself. For a custom font, the cached
-				// dictionary entry is restyled on every call.
+				// These setters change the Font object itself. For a custom font, that is a copy of
+				// the cached dictionary entry, so earlier results keep their styling.
 				iFont.Size = size;
 				iFont.SetStyle(style);
 				iFont.SetColor(iColor.R, iColor.G, iColor.B);
