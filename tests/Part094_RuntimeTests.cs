@@ -16,6 +16,7 @@ using PritaNor.Blaise.Layout.RenderInformation.ObjectDefinitions;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Runtime.DataContract.Common.BaseEngine;
 using PritaNor.Blaise.Runtime.DataContract.Common.BasicFieldDefinition;
+using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry;
 using Xunit;
 
@@ -122,6 +123,25 @@ public class CalculatorClient : ClientBase<ICalculator>, ICalculator
             Assert.Null(extract.Invoke(null, new object[] { new InterviewData(), page }));
         }
 
+        // Formats 4 and older: the text of a run reaches the client element by element.
+        [Theory]
+        [InlineData("Convert")]
+        [InlineData("Convert2")]
+        [InlineData("Convert3")]
+        [InlineData("Convert4")]
+        public void TheTextOfARunIsSentInTheOlderFormats(string format)
+        {
+            var text = new PritaNor.Blaise.Layout.TextMarkup.RichText("Hello <b>big</b> world");
+            text.Parse(new PritaNor.Blaise.Layout.TextMarkup.Parser(), new string[0], PritaNor.Blaise.Layout.Types.HorizontalAlignment.Left);
+            var convert = typeof(FunctionBase).Assembly.GetType("PritaNor.Blaise.Runtime.DataEntry2.BusinessLogic.ResponseTransformer", true)
+                .GetMethod(format, BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(PritaNor.Blaise.Layout.TextMarkup.RichText), typeof(PritaNor.Blaise.Layout.Types.HorizontalAlignment) }, null);
+
+            var converted = (IRichText)convert.Invoke(null, new object[] { text, PritaNor.Blaise.Layout.Types.HorizontalAlignment.Left });
+
+            var elements = converted.GetTextElements().Cast<IParagraph>().SelectMany(p => p.GetRuns()).SelectMany(r => r.GetElements()).ToList();
+            Assert.Equal("Hello big world", string.Concat(elements.Cast<ITextElement>().Select(e => e.Text)));
+        }
+
         public static IEnumerable<object[]> StreamedDefinitions()
         {
             yield return new object[] { PageDefinitionSerializer.GetXmlSerializer(), new PageDefinition() };
@@ -143,6 +163,24 @@ public class CalculatorClient : ClientBase<ICalculator>, ICalculator
             {
                 Assert.IsType(definition.GetType(), serializer.Deserialize(zip));
             }
+        }
+    }
+
+    public class Part094_SelectRecordTests
+    {
+        // The record selection is sent for a field of the sample survey that has no lookup: the
+        // rules service answers with a failure, which the page response carries.
+        [Fact]
+        public void AFailedSelectionIsReportedInsteadOfThePage()
+        {
+            ServerParkDomain park = ServerParkDomain.Started;
+            var proxy = new PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.DataEntryServiceClientProxy("localhost", park.ExternalPort, new PritaNor.Blaise.Security.BlaiseTokens(string.Empty, string.Empty));
+            var start = proxy.GetStartResponse201606(new PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.GoToStartPageAction3 { State = new PritaNor.Blaise.Runtime.DataContract.Common.State.InterviewState { InstrumentId = Guid.Parse(ServerParkDomain.SurveyId), InstrumentName = "Sample", ServerPark = ServerParkDomain.ParkName } });
+            var name = new FieldData { BasicFieldDefinition = new BasicFieldDefinition("Name", FieldDefinitionType.String), Answer = new PritaNor.Blaise.Runtime.DataContract.Common.Values.AnswerValues.StringAnswerValue { AnswerValue = new PritaNor.Blaise.Runtime.DataContract.Common.Values.ObjectValues.StringObjectValue { Value = "Anna" } } };
+
+            var response = proxy.GetPageResponse201606(new PritaNor.Blaise.Runtime.DataContract.DataEntry.Actions.SelectRecordAction201606 { State = start.InterviewState, InterviewData = new InterviewData(), FieldName = "Name", Fields = new[] { name } });
+
+            Assert.False(response.Result.IsSucceeded);
         }
     }
 

@@ -174,8 +174,8 @@ namespace PritaNor.Blaise.Data.Provider
     protected override void FillData(Resultset resultset, int limit, int formID,
         string rowFilter, string sortOrder, SchemaTable schemaTable, bool getCount, IDataRecord dataRecord, ReadOrderEnum readOrder = ReadOrderEnum.ReadNext)
     {
-      // The count passed on is always -1 here; the stored records are not counted.
-      int rowCount = -1;
+      // The count passed on is the number of stored records, the rows a select without it gives.
+      int rowCount = this._storedRecords.Count;
 
       if (getCount)
       {
@@ -218,7 +218,7 @@ namespace PritaNor.Blaise.Data.Provider
         //DalConstants.ReservedNameDataStream
         if (resultset.MetaDataDictionary.ContainsKey(DalConstants.ReservedNameDataStream))
         {
-          resultset.Data[rowIndex, GetColumnIndex(resultset, DalConstants.ReservedNameDataStream)] = DataRecordHelper.GetRecordStream(storedRecord);
+          resultset.Data[rowIndex, GetColumnIndex(resultset, DalConstants.ReservedNameDataStream)] = DataRecordHelper.GetRecordStream(storedRecord).ToArray();
         }
 
 
