@@ -143,6 +143,26 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             }
         }
 
+        // ExecuteScalar composes the query over the data file with the command's parameters.
+        [Fact]
+        public void ExecuteScalarRunsTheQueryWithTheCommandsParameters()
+        {
+            var accessor = CreateNameKeyedAccessor();
+            foreach (var person in new[] { "Ann", "Bob" })
+            {
+                DS.IDataRecord record = accessor.Connection.GetDataRecord();
+                ((DS.IDataField)record.GetField("Name")).Value.Assign("'" + person + "'");
+                var data = new MemoryStream();
+                record.WriteCompressedData(data);
+                accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, record.Keys.First().Fields, null);
+            }
+            accessor.Connection.Open();
+            var command = new BlaiseCommand { Connection = accessor.Connection, CommandText = "SELECT Name FROM Survey WHERE Name = ?" };
+            command.Parameters.Add(new BlaiseParameter { Value = "Bob" });
+
+            Assert.Equal("Bob", System.Convert.ToString(command.ExecuteScalar()));
+        }
+
         /// <summary>A data file of a datamodel whose one field, Name, is its primary key.</summary>
         private RecordAccessor CreateNameKeyedAccessor()
         {

@@ -875,8 +875,6 @@ namespace PritaNor.Blaise.Data.Provider
 			PooledConnection pooledConnection=null;
 			try
 			{
-				// Parameters are not passed to the composer on either path, so a scalar query is
-				// composed without the command's parameters.
 				if (_blaiseConnection.DataInterface.ConnectionInfo.DataFormatType == DataFormatTypeEnum.RDBMS)
 				{
 					pooledConnection = _blaiseConnection.GetPooledConnection();
@@ -890,7 +888,7 @@ namespace PritaNor.Blaise.Data.Provider
 						trigramAdapters = _blaiseConnection.GetTableAdapters();
 						Boolean concatenatedRowLengthExceeded = false;
 						PostQueryItems postQueryItems = new PostQueryItems();
-						StatementBase selectStatement = sqlComposer.GetSelectStatement(statement as SelectStatement, this, null, null, ref checkLength, ref containsMaskedInformation, ref concatenatedRowLengthExceeded, ref basisGuid, _schemaTable, ref postQueryItems, dataRecord, trigramAdapters);
+						StatementBase selectStatement = sqlComposer.GetSelectStatement(statement as SelectStatement, this, Parameters, null, ref checkLength, ref containsMaskedInformation, ref concatenatedRowLengthExceeded, ref basisGuid, _schemaTable, ref postQueryItems, dataRecord, trigramAdapters);
 						command.CommandText = selectStatement.GetCommandText(command);
 						if (_blaiseConnection.DoSqlLog)
 						{
@@ -922,7 +920,7 @@ namespace PritaNor.Blaise.Data.Provider
 				else if (_blaiseConnection.DataAccessor != null)
 				{
 					_schemaTable = new SchemaTable();
-					reader = new BlaiseDataReader(_blaiseConnection.DataAccessor.ExecuteReader(statement, null, ref storeQueryData, ref basisGuid, _schemaTable, dataRecord));
+					reader = new BlaiseDataReader(_blaiseConnection.DataAccessor.ExecuteReader(statement, Parameters, ref storeQueryData, ref basisGuid, _schemaTable, dataRecord));
 				}
 				else
 				{
