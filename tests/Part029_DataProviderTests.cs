@@ -163,6 +163,24 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             Assert.Equal("Bob", System.Convert.ToString(command.ExecuteScalar()));
         }
 
+        // Over a text file, BlaiseCommand's ExecuteReader and ExecuteScalar pass the command's parameters to the accessor.
+        [Fact]
+        public void ExecuteReaderOnATextFileRunsTheQueryWithTheCommandsParameters()
+        {
+            using (var connection = new BlaiseConnection(CreateTextDataInterface("Ann,34\nBob,51\n")))
+            {
+                connection.Open();
+                var command = new BlaiseCommand { Connection = connection, CommandText = "SELECT Name FROM Survey WHERE Age = ?" };
+                command.Parameters.Add(new BlaiseParameter { Value = 51 });
+                using (IDataReader reader = command.ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal("Bob", System.Convert.ToString(reader[0]));
+                }
+                Assert.Equal("Bob", System.Convert.ToString(command.ExecuteScalar()));
+            }
+        }
+
         /// <summary>A data file of a datamodel whose one field, Name, is its primary key.</summary>
         private RecordAccessor CreateNameKeyedAccessor()
         {

@@ -591,7 +591,7 @@ namespace PritaNor.Blaise.Data.Provider
 				else if (_blaiseConnection.DataAccessor != null)
 				{
 					_schemaTable = new SchemaTable();
-					reader = new BlaiseDataReader(_blaiseConnection.DataAccessor.ExecuteReader(statement, null, ref storeQueryData, ref basisGuid, _schemaTable, dataRecord));
+					reader = new BlaiseDataReader(_blaiseConnection.DataAccessor.ExecuteReader(statement, Parameters, ref storeQueryData, ref basisGuid, _schemaTable, dataRecord));
 				}
 				else
 				{
