@@ -1704,6 +1704,7 @@ namespace PritaNor.Blaise.Data.Provider
                             {
                                 updateKind = ((FlatDataTableAdapter)baseTableAdapter).DetermineUpdateKind(primaryKeyFields, connection.ConnectionBase);
                             }
+                            InitDataRecord(ref dataRecord, record.CompressedData);
                             baseTableAdapter.Update(dmKey, formInfoKey, record.Fields, updateGUID, DateTime.MinValue, DateTime.MinValue, dataRecord, false, updateKind, connection.ConnectionBase);
                         }
 
