@@ -1713,7 +1713,7 @@ namespace PritaNor.Blaise.Data.Provider
                             foreach (BaseTableAdapter baseTableAdapter in tableAdapters.TrigramTableAdapters.Values)
                             {
                                 InitDataRecord(ref dataRecord, record.CompressedData);
-                                baseTableAdapter.Update(dmKey, formInfoKey, record.Fields, updateGUID, tableAdapters.FormInfoTableAdapter.BeginStamp, tableAdapters.FormInfoTableAdapter.OldBeginStamp, dataRecord, deleteKeys, updateKind, connection.ConnectionBase);
+                                baseTableAdapter.Update(dmKey, formInfoKey, record.Fields, updateGUID, DateTime.MinValue, DateTime.MinValue, dataRecord, deleteKeys, updateKind, connection.ConnectionBase);
                             }
                         }
                     }
