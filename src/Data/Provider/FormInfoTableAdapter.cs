@@ -282,18 +282,6 @@ namespace PritaNor.Blaise.Data.Provider
                                 parameters.Add((int)record.ValidationStatus);
                             }
                             break;
-                        case ColumnTypeEnum.Username:
-							// The Username column receives the name of the validation status, not
-							// a user name.
-							if (validationStatus.HasValue)
-							{
-								parameters.Add(validationStatus.Value.ToString());
-							}
-							else
-							{
-								parameters.Add(record.ValidationStatus.ToString());
-							}
-                            break;
                         case ColumnTypeEnum.ModRev:
                             parameters.Add(-1);
                             break;
