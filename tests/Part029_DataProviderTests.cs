@@ -143,6 +143,44 @@ namespace PritaNor.Blaise.Tests.Data.Provider
             }
         }
 
+        // ExecuteScalar composes the query over the data file with the command's parameters.
+        [Fact]
+        public void ExecuteScalarRunsTheQueryWithTheCommandsParameters()
+        {
+            var accessor = CreateNameKeyedAccessor();
+            foreach (var person in new[] { "Ann", "Bob" })
+            {
+                DS.IDataRecord record = accessor.Connection.GetDataRecord();
+                ((DS.IDataField)record.GetField("Name")).Value.Assign("'" + person + "'");
+                var data = new MemoryStream();
+                record.WriteCompressedData(data);
+                accessor.WriteCompressedData(data.ToArray(), ValidationStatus.Clean, record.Keys.First().Fields, null);
+            }
+            accessor.Connection.Open();
+            var command = new BlaiseCommand { Connection = accessor.Connection, CommandText = "SELECT Name FROM Survey WHERE Name = ?" };
+            command.Parameters.Add(new BlaiseParameter { Value = "Bob" });
+
+            Assert.Equal("Bob", System.Convert.ToString(command.ExecuteScalar()));
+        }
+
+        // Over a text file, BlaiseCommand's ExecuteReader and ExecuteScalar pass the command's parameters to the accessor.
+        [Fact]
+        public void ExecuteReaderOnATextFileRunsTheQueryWithTheCommandsParameters()
+        {
+            using (var connection = new BlaiseConnection(CreateTextDataInterface("Ann,34\nBob,51\n")))
+            {
+                connection.Open();
+                var command = new BlaiseCommand { Connection = connection, CommandText = "SELECT Name FROM Survey WHERE Age = ?" };
+                command.Parameters.Add(new BlaiseParameter { Value = 51 });
+                using (IDataReader reader = command.ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal("Bob", System.Convert.ToString(reader[0]));
+                }
+                Assert.Equal("Bob", System.Convert.ToString(command.ExecuteScalar()));
+            }
+        }
+
         /// <summary>A data file of a datamodel whose one field, Name, is its primary key.</summary>
         private RecordAccessor CreateNameKeyedAccessor()
         {
