@@ -329,7 +329,8 @@ namespace PritaNor.Blaise.Shared.App
                 
             }
             else
-                Surveys.Add(surveyInfo);
+                lock (Surveys)
+                    Surveys.Add(surveyInfo);
 
         }
         private void LoadStep3_LoadRemoteSurveys()
@@ -398,7 +399,10 @@ namespace PritaNor.Blaise.Shared.App
         {
             ThreadPool.QueueUserWorkItem(o =>
                 {
-                    foreach (SurveyInfo surveyInfo in Surveys)
+                    List<SurveyInfo> surveys;
+                    lock (Surveys)
+                        surveys = Surveys.ToList();
+                    foreach (SurveyInfo surveyInfo in surveys)
                     {
                         RunMode runMode = surveyInfo.RunMode;
                         if ((runMode == RunMode.ThickClientWithFallback || runMode == RunMode.Disconnected) &&
@@ -422,7 +426,10 @@ namespace PritaNor.Blaise.Shared.App
         {
             ThreadPool.QueueUserWorkItem(o =>
             {
-                foreach (SurveyInfo surveyInfo in Surveys)
+                List<SurveyInfo> surveys;
+                lock (Surveys)
+                    surveys = Surveys.ToList();
+                foreach (SurveyInfo surveyInfo in surveys)
                 {
                     RunMode runMode = surveyInfo.RunMode;
                     if ((runMode == RunMode.ThickClientWithFallback || runMode == RunMode.Disconnected) &&
