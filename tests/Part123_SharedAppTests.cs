@@ -430,6 +430,33 @@ namespace PritaNor.Blaise.Tests.Shared.App
             Assert.Equal(string.Empty, DataRecordLogic.GetRecordData(null));
         }
 
+        // A stored session is written as gzipped UTF-8 XML (DataValidatorFacade.StoreSessionData) and read back as such.
+        [Fact]
+        public void GetSessionDataByKeyValue_ReadsNonAsciiTextBack()
+        {
+            string deployPath = PritaNor.Blaise.Runtime.Session.BusinessLogic.SessionDataFileHelper.DeployPath;
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            PritaNor.Blaise.Runtime.Session.BusinessLogic.SessionDataFileHelper.DeployPath = folder;
+            try
+            {
+                var content = new MemoryStream();
+                using (var zip = new GZipStream(content, CompressionMode.Compress))
+                using (var writer = System.Xml.XmlWriter.Create(zip, new System.Xml.XmlWriterSettings { OmitXmlDeclaration = true }))
+                    writer.WriteElementString("Name", "Åse Müller");
+                new PritaNor.Blaise.Runtime.Session.DataLayer.ManagerObjects.ManagerFactory(Path.Combine(folder, "RuntimeSessionData2.db")).SessionInfoManager.Add(new[] {
+                    new PritaNor.Blaise.Runtime.Session.DataLayer.DataObjects.SessionInfo3 { Id = Guid.NewGuid(), InstrumentName = "Census", PrimaryKeyValue = "1001",
+                        Content = content.ToArray(), Creation = DateTime.Today, LastModification = DateTime.Today, DataEntryState = "Busy", Status = "Active" } });
+
+                Assert.Equal("<Name>Åse Müller</Name>", SessionLogic.GetSessionDataByKeyValue("Census", "1001"));
+            }
+            finally
+            {
+                PritaNor.Blaise.Runtime.Session.BusinessLogic.SessionDataFileHelper.DeployPath = deployPath;
+                Directory.Delete(folder, true);
+            }
+        }
+
         [Fact]
         public void GetIndividualKeyValues_SplitsACompositeKeyOutsideQuotes()
         {

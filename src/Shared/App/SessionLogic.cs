@@ -41,8 +41,8 @@ namespace PritaNor.Blaise.Shared.App
         }
 
         /// <summary>
-        /// Gunzips the stored content and turns each byte into one char, so each byte maps to
-        /// exactly one character.
+        /// Gunzips the stored content and decodes it as UTF-8, as DataValidatorFacade.StoreSessionData
+        /// writes it.
         /// </summary>
         private static string ReadSessionInfo(SessionInfo info)
         {
@@ -58,11 +58,11 @@ namespace PritaNor.Blaise.Shared.App
                     byte[] buffer = decompressed.ToArray();
                     int len = buffer.Length;
                     sb = new StringBuilder(len);
-                    // The first three decompressed bytes are left out of the result. For example,
-                    // 10 bytes read give a 7-character string.
-                    for (int i = 3; i < len; i++)
+                    // The first three decompressed bytes, the UTF-8 byte order mark that the writer's
+                    // XmlWriter puts first, are left out of the result.
+                    if (len > 3)
                     {
-                        sb.Append((char)buffer[i]);
+                        sb.Append(Encoding.UTF8.GetString(buffer, 3, len - 3));
                     }
                 }
             }
