@@ -457,6 +457,19 @@ namespace PritaNor.Blaise.Tests.Shared.App
             }
         }
 
+        // Upload sets each row's key columns into the same key fields: an empty column, after a row that filled it, clears its field.
+        [Fact]
+        public void UploadSetValue_AnEmptyKeyColumnClearsTheField()
+        {
+            var field = (IDataField)PritaNor.Blaise.Runtime.Routing.DataFactory.CreateRecord(PritaNor.Blaise.Tests.Runtime.Part105_RoutingTests.CreateSurvey()).GetField("City");
+            var setValue = typeof(AdminLogic).Assembly.GetType("PritaNor.Blaise.Shared.App.Upload").GetMethod("SetValue", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+
+            setValue.Invoke(null, new object[] { field, "Oslo" });
+            setValue.Invoke(null, new object[] { field, DBNull.Value });
+
+            Assert.Equal(AnswerStatus.Empty, field.Value.AnswerStatus);
+        }
+
         [Fact]
         public void GetIndividualKeyValues_SplitsACompositeKeyOutsideQuotes()
         {

@@ -403,8 +403,7 @@ namespace PritaNor.Blaise.Shared.App
                         index = 0;
                         // SetValue writes into the shared key field objects, which are then
                         // converted to contract data. They must be converted before the next row
-                        // overwrites them. A DBNull key column leaves the previous row's value in
-                        // place.
+                        // overwrites them. A DBNull key column clears its field.
                         foreach (IFieldData keyField in keyFields.Values)
                         {
                             SetValue(keyField, record[index]);
@@ -463,7 +462,7 @@ namespace PritaNor.Blaise.Shared.App
         }
 
         /// <summary>
-        /// Null and DBNull leave the field unchanged. Any conversion error is rethrown with the
+        /// Null and DBNull clear the field. Any conversion error is rethrown with the
         /// field name, and only the inner message is kept.
         /// </summary>
         internal static void SetValue(IFieldData fieldData, object value)
@@ -556,6 +555,10 @@ namespace PritaNor.Blaise.Shared.App
                             break;
                     }
                     
+                }
+                else
+                {
+                    fieldData.Value.Clear();
                 }
             }
             catch (Exception ex)
