@@ -4,6 +4,7 @@ using System.Linq;
 using PritaNor.Blaise.Meta.Runtime;
 using PritaNor.Blaise.Meta.Runtime.Expressions;
 using PritaNor.Blaise.Meta.Runtime.StandardFunctions;
+using PritaNor.Blaise.Meta.Runtime.Texts;
 using PritaNor.Blaise.Meta.Runtime.Types;
 using Xunit;
 using DataLayer = PritaNor.Blaise.Meta.ModelInfo.DataLayer;
@@ -127,6 +128,24 @@ namespace PritaNor.Blaise.Tests
 
             Assert.Equal(1, datamodel.FieldProperties.Count);
             Assert.Equal(FieldPropertyDataKind.Persistent, datamodel.FieldProperties[0].DataKind);
+        }
+
+        [Fact]
+        public void FieldTextInTheOlderBareLayout_IsReadAsItsQuestion()
+        {
+            M.IDataModel model = CreateSurvey();
+            var text = (M.IConstantExpression)model.Definitions.CreateExpression(M.ExpressionStructure.Constant);
+            text.Text = "How old?";
+            text.TypeStructure = M.ConstantTypeStructure.String;
+            ((M.IFieldDefinition)model.Definitions[1]).RoleTextsCollection.Add("Question").Add().Expression = text;
+            string xml = System.Text.RegularExpressions.Regex.Replace(PreparedDatamodelCreator.Convert(model).WriteToString(),
+                "<RoleTextsCollection><RoleTexts Role=\"Question\">(<TextCollection>.*?</TextCollection>)</RoleTexts></RoleTextsCollection>", "$1");
+
+            var datamodel = (IPreparedDatamodel)PreparedDatamodelCreator.ReadMetaEntityFromString(xml);
+
+            IRoleTexts question = ((IFieldDefinition)datamodel.GetObject(ObjectStructure.Field, "Age")).RoleTexts[0];
+            Assert.Equal("Question", question.Role);
+            Assert.Equal("How old?", ((ISimpleText)question.Texts.Single()).Text);
         }
 
         [Theory]

@@ -25,7 +25,7 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
         }
 
         /// <summary>
-        /// True for every owner except the default value and Group.
+        /// True for every owner except Group.
         /// </summary>
         internal bool WasTextCollection
         {
@@ -33,7 +33,6 @@ namespace PritaNor.Blaise.Meta.Runtime.Texts
             {
                 switch (_owner)
                 {
-                    case default(RoleTextsOwner):
                     case RoleTextsOwner.Group: return false;
                     default: return true;
                 }                
