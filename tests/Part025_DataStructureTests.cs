@@ -155,6 +155,38 @@ namespace PritaNor.Blaise.Tests
             Assert.Equal(expected, record.GetField("Name").RouteStatus);
         }
 
+        // Call1 and Call2 (blocks BCall) are parallels; Call2 is asked only when Age > Age, which
+        // never holds. While Call1's parallel is active, Call2's inactive parallel is kept.
+        [Fact]
+        public void InactiveParallelBlock_OffTheRoute_IsKept()
+        {
+            M.IDataModel model = M.MetaFactory.CreateDataModel();
+            model.Name = "Survey";
+            var call = (M.IMetaNameScope)model.Definitions.Add("BCall", M.DefinitionStructure.Block);
+            ((M.IFieldDefinition)call.Definitions.Add("WhoMade", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateStringType(20);
+            ((M.IFieldDefinition)model.Definitions.Add("Age", M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateRangeType(0, 120);
+            foreach (string name in new[] { "Call1", "Call2" })
+            {
+                ((M.IFieldDefinition)model.Definitions.Add(name, M.DefinitionStructure.Field)).BlaiseType = M.MetaFactory.CreateNameType("BCall");
+                model.ParallelDefinitions.Add().FieldName = Name(model, name);
+            }
+            M.IStatementCollection statements = model.GetStatements(true);
+            ((M.IRouteStatement)statements.Add(M.StatementStructure.Route)).MainField = Name(model, "Call1");
+            var never = (M.IIfThenElseStatement)statements.Add(M.StatementStructure.IfThenElse);
+            var greater = (M.IAppliedFunctionExpression)model.Definitions.CreateExpression(M.ExpressionStructure.AppliedFunction);
+            greater.FunctionName.Name = ">";
+            greater.Arguments.Add(Name(model, "Age"));
+            greater.Arguments.Add(Name(model, "Age"));
+            never.Condition.Expression = greater;
+            ((M.IRouteStatement)never.ThenBranch.Add(M.StatementStructure.Route)).MainField = Name(model, "Call2");
+            var record = (IHierarchicalRecord)DataFactory.GetDataRecord((IPreparedDatamodel)PreparedDatamodelCreator.Convert(model));
+
+            record.CheckSettings.ActiveParallelName = "Call1";
+            record.ExecuteRules();
+
+            Assert.Equal(RouteStatus.Keep, record.GetField("Call2").RouteStatus);
+        }
+
         [Fact]
         public void Record_TravelsAsCompressedXml()
         {

@@ -217,9 +217,9 @@ namespace PritaNor.Blaise.Data.DataStructure
                 return base.GetParallelRouteStatus(isActive, fieldStatus);
             }
 
-            // When inactive, off-route and unspecified pass through unchanged. Every other status
-            // becomes Keep.
-            if (fieldStatus == RouteStatus.OffRoute || fieldStatus == RouteStatus.Unspecified)
+            // When inactive, unspecified passes through unchanged. Every other status, off-route
+            // too, becomes Keep.
+            if (fieldStatus == RouteStatus.Unspecified)
             {
                 return fieldStatus;
             }
