@@ -242,6 +242,13 @@ namespace PritaNor.Blaise.Tests.Runtime.Cati
             Assert.Equal(1, response.TotalRecords);
         }
 
+        [Fact]
+        public void UtcTimeWithoutASourceZoneIsConvertedToServiceTime()
+        {
+            var helper = new TimeZoneHelper { CatiServiceTimeZone = TimeZoneInfo.CreateCustomTimeZone("Plus2", TimeSpan.FromHours(2), "Plus2", "Plus2") };
+            Assert.Equal(12, helper.ConvertToCatiTime(new DateTime(2020, 1, 1, 10, 0, 0, DateTimeKind.Utc), "").Hour);
+        }
+
         [Theory]
         [InlineData("Interviewer = 'O'Brien'", null, "17")] // a name with an apostrophe
         [InlineData(null, "Interviewer = 'anna'", "18")]    // one OR filter alone

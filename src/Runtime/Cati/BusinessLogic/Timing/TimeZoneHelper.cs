@@ -86,9 +86,8 @@ namespace PritaNor.Blaise.Runtime.Cati.BusinessLogic.Timing
 
         public DateTime ConvertToCatiTime(DateTime dateTime, string sourceTimeZoneCode)
         {
-            // This check comes first, so a UTC value with no code is returned unchanged rather
-            // than converted.
-            if (string.IsNullOrEmpty(sourceTimeZoneCode))
+            // A value with no code is returned unchanged unless it is UTC, which is converted below.
+            if (string.IsNullOrEmpty(sourceTimeZoneCode) && dateTime.Kind != DateTimeKind.Utc)
             {
                 return dateTime;
             }
