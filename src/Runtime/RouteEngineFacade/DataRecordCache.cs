@@ -93,9 +93,12 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 		/// </summary>
 		private InstrumentIdRecord GetIdRecord(string sessionID)
 		{
-			if (_recordCache.ContainsKey(sessionID))
+			lock (_lock)
 			{
-				return _recordCache[sessionID];
+				if (_recordCache.ContainsKey(sessionID))
+				{
+					return _recordCache[sessionID];
+				}
 			}
 			return null;
 		}
@@ -193,7 +196,10 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 		{
 			// Dictionary.Add throws if the session id is already cached, so a session must be
 			// removed before it is set again.
-			_recordCache.Add(sessionID, new InstrumentIdRecord() { DataRecord = record, InstrumentId = instrumentID });
+			lock (_lock)
+			{
+				_recordCache.Add(sessionID, new InstrumentIdRecord() { DataRecord = record, InstrumentId = instrumentID });
+			}
 		}
 
 		public void SetKeyValue(string sessionID, string serverPark, string instrumentId)
@@ -323,7 +329,10 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 			RemoveKeyValue(sessionID);
 			if (!keepInCache)
 			{
-				_recordCache.Remove(sessionID);
+				lock (_lock)
+				{
+					_recordCache.Remove(sessionID);
+				}
 			}
 		}
 
@@ -353,7 +362,10 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 				// dropped from the cache.
 				if (!keepInCache)
 				{
-					_recordCache.Remove(sessionID);
+					lock (_lock)
+					{
+						_recordCache.Remove(sessionID);
+					}
 				}
 				else
 				{
