@@ -1133,7 +1133,6 @@ namespace PritaNor.Blaise.Runtime.RouteEngineFacade
 			{
 				var primKey = _record.Keys[primaryKeyIndex];
 				var enumerator = keyValues.GetEnumerator();
-				enumerator.Reset();
 				foreach (var field in primKey.Fields)
 				{
 					if (enumerator.MoveNext())
