@@ -28,13 +28,13 @@ namespace PritaNor.Blaise.Runtime.Rules.BusinessLogic.DoAction
             // Compares directly with Ok instead of calling IsSucceeded, unlike the other actions.
             if (resultCode == (int)ResultCode.Ok)
             {
-                //NOTE: not the update record ->always use lookup record here!!!!!!
-                FillUpdateRecord(dataValidator.GetLookupRecord(Action.FieldName), Action.Fields, null, null);
-
-                // Only the selection runs under the lock; the lookup record is filled before the
-                // lock is taken.
+                // The lookup record is filled and selected under one lock, so no other request
+                // changes it in between.
                 lock (dataValidator.LockObject)
                 {
+                    //NOTE: not the update record ->always use lookup record here!!!!!!
+                    FillUpdateRecord(dataValidator.GetLookupRecord(Action.FieldName), Action.Fields, null, null);
+
                     //select lookup record
                     dataValidator.SelectLookupRecord();
                 }
