@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using PritaNor.Blaise.Runtime.DataContract.Session;
 using PritaNor.Blaise.Runtime.Session.BusinessLogic;
 using PritaNor.Blaise.Tests.AuditTrail;
@@ -42,6 +43,18 @@ namespace PritaNor.Blaise.Tests.Session
 
             Assert.Equal(new[] { "1", "3" }, logic.GetSessions(instrument, null, 2).Select(s => s.PrimaryKeyValue));
             Assert.Equal(new[] { "3", "4", "5" }, logic.GetSessions(instrument, "3", 0).Select(s => s.PrimaryKeyValue));
+        }
+
+        [Fact]
+        public void AFailedWriteOfBufferedSessionsIsReportedToTheFlushingCaller()
+        {
+            // The (internal) updater writes to a session data file that cannot be opened: a folder.
+            var type = typeof(SessionLogic).Assembly.GetType("PritaNor.Blaise.Runtime.Session.BusinessLogic.DatabaseUpdater");
+            object updater = Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { System.IO.Path.GetTempPath() }, null);
+            type.GetMethod("Add").Invoke(updater, new object[] { new DataObjects.SessionInfo3 { Id = Guid.NewGuid(), InstrumentName = "Census", PrimaryKeyValue = "1" } });
+
+            var error = Assert.Throws<TargetInvocationException>(() => type.GetMethod("Flush").Invoke(updater, null));
+            Assert.IsType<PritaNor.Blaise.Data.DAL.DALException>(error.InnerException);
         }
     }
 }

@@ -373,11 +373,12 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
 
         /// <summary>
         /// Splits steps by type and applies them in the fixed order remove, add, update, status.
-        /// Exceptions are swallowed, so a failed batch is dropped, and the finally block always
-        /// advances the state.
+        /// The finally block always advances the state; a failed batch is dropped and its error
+        /// rethrown to the caller once the timer is restarted.
         /// </summary>
         void IUpdateDatabase.UpdateDatabase(SessionStepDictionary steps, bool silent)
         {
+            Exception writeError = null;
             try
             {
                 if (steps != null)
@@ -481,8 +482,9 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                writeError = e;
             }
             finally
             {
@@ -516,6 +518,10 @@ namespace PritaNor.Blaise.Runtime.Session.BusinessLogic
             if (_timer == null)
             {
                 StartTimer();
+            }
+            if (writeError != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(writeError).Throw();
             }
         }
     }
