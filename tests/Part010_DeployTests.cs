@@ -18,5 +18,11 @@ namespace PritaNor.Blaise.Tests.DataContract
             Assert.Equal(new[] { "RESOURCE" }, got.Servers[0].Roles);
             Assert.Equal(8031, got.Servers[0].Port);
         }
+
+        [Fact]
+        public void ParkDefinition_UpgradedFromOneWithoutServers_HasNoServers()
+        {
+            Assert.Empty(new ServerParkDefinition201603(new ServerParkDefinition3 { Name = "Park" }).Servers);
+        }
     }
 }

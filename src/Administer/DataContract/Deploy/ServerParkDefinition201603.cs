@@ -33,7 +33,7 @@ namespace PritaNor.Blaise.Administer.DataContract.Deploy
 			this.Name = clone.Name;
 			// Each server is wrapped in a new ServerDefinition3, so the copy never shares the
 			// source's array.
-			this.Servers = clone.GetServers().Select(x => new ServerDefinition3(x)).ToArray();
+			SetServers(clone.GetServers());
 			this.Location = clone.Location;
 			this.WebsiteName = clone.WebsiteName;
 			if (clone is IHasLoadBalancer)
