@@ -10,6 +10,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
 	{
 		static void TransferCompletion<T>(TaskCompletionSource<T> tcs, AsyncCompletedEventArgs e, Func<T> getResult)
 		{
+			if (e.UserState != tcs)
+				return;
 			// Error wins over Cancelled; the result is read only on success.
 			if (e.Error != null)
 				tcs.TrySetException(e.Error);
@@ -23,10 +25,10 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
 		{
 			var tcs = new TaskCompletionSource<PageResponse3>();
 			// The handler is added on every call and never removed, so each later completion also
-			// reaches this task; TrySet ignores those repeats once the task is done. Subscribing
-			// before the async call keeps a fast completion from being missed.
+			// reaches this task; the task passed as userState lets it take only its own call's
+			// completion. Subscribing before the async call keeps a fast completion from being missed.
 			proxy.GetPageResponse3Completed += (s, e) => TransferCompletion(tcs, e, () => { return e.PageResponse; });
-			proxy.GetStartResponse3Async(pageResponseAction);
+			proxy.GetStartResponse3Async(pageResponseAction, tcs);
 			return tcs.Task;
 		}
 
@@ -34,7 +36,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.ClientProxy.Async
 		{
 			var tcs = new TaskCompletionSource<PageResponse3>();
 			proxy.GetPageResponse3Completed += (s, e) => TransferCompletion(tcs, e, () => { return e.PageResponse; });
-			proxy.GetPageResponse3Async(pageResponseAction);
+			proxy.GetPageResponse3Async(pageResponseAction, tcs);
 			return tcs.Task;
 		}
 	}
