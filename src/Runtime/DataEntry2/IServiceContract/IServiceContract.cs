@@ -140,24 +140,24 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.IServiceContract
             : base(operation) {}
 
         /// <summary>
-        /// The cache key is the type name alone, and name, ns and knownTypes are never passed on,
-        /// so the first serializer built for a type is reused for every operation and message part
-        /// of that type.
+        /// The cache key is the type with the part's name, ns and knownTypes, which the serializer
+        /// is built with, so a serializer is reused only for message parts that read the same.
         /// </summary>
         public override XmlObjectSerializer CreateSerializer(Type type, string name, string ns, IList<Type> knownTypes)
         {
             lock (Serializers.GetSerializers())
             {
                 XmlObjectSerializer serializer;
-                bool cached = Serializers.GetSerializers().TryGetValue(type.ToString(), out serializer);
+                string key = string.Join("|", type, name, ns, string.Join(",", knownTypes ?? Type.EmptyTypes));
+                bool cached = Serializers.GetSerializers().TryGetValue(key, out serializer);
                 if (cached)
                 {
                     return serializer;
                 }
-                serializer = new DataContractSerializer(type);
+                serializer = new DataContractSerializer(type, name, ns, knownTypes);
                 // Add is safe here only because TryGetValue just reported the key absent; a second Add
                 // for the same key would throw.
-                Serializers.GetSerializers().Add(type.ToString(), serializer);
+                Serializers.GetSerializers().Add(key, serializer);
                 return serializer;
             }
         }
@@ -167,13 +167,14 @@ namespace PritaNor.Blaise.Runtime.DataEntry2.IServiceContract
             lock (Serializers.GetSerializers())
             {
                 XmlObjectSerializer serializer;
-                bool cached = Serializers.GetSerializers().TryGetValue(type.ToString(), out serializer);
+                string key = string.Join("|", type, name, ns, string.Join(",", knownTypes ?? Type.EmptyTypes));
+                bool cached = Serializers.GetSerializers().TryGetValue(key, out serializer);
                 if (cached)
                 {
                     return serializer;
                 }
-                serializer = new DataContractSerializer(type);
-                Serializers.GetSerializers().Add(type.ToString(), serializer);
+                serializer = new DataContractSerializer(type, name, ns, knownTypes);
+                Serializers.GetSerializers().Add(key, serializer);
                 return serializer;
             }
         }
