@@ -22,7 +22,7 @@ namespace PritaNor.Blaise.Administer.DataContract.Deploy
         public ServerParkDefinition2(IServerParkDefinition clone)
         {
             this.Name = clone.Name;
-            this.Servers = clone.GetServers().Select(x => new ServerDefinition2(x)).ToArray();
+            SetServers(clone.GetServers());
             this.Location = clone.Location;
             this.WebsiteName = clone.WebsiteName;
             if (clone is IHasLoadBalancer)

@@ -23,7 +23,7 @@ namespace PritaNor.Blaise.Administer.DataContract.Deploy
         public ServerParkDefinition4(IServerParkDefinition clone)
         {
             Name = clone.Name;
-            Servers = CloneServerDefinitionWithoutCATI(clone.GetServers());
+            Servers = CloneServerDefinitionWithoutCATI(clone.GetServers() ?? new IServerDefinition[0]);
             Location = clone.Location;
             WebsiteName = clone.WebsiteName;
             if (clone is IHasLoadBalancer)

@@ -16,12 +16,12 @@ namespace PritaNor.Blaise.Administer.DataContract.Deploy
 
         }
         /// <summary>
-        /// GetServers on the source must not return null, or the Select call throws.
+        /// A source whose servers were never set gives an empty list, as SetServers stores it.
         /// </summary>
         public ServerParkDefinitionMarch(IServerParkDefinition clone)
         {
             this.Name = clone.Name;
-            this.Servers = clone.GetServers().Select(x => new ServerDefinition(x)).ToArray();
+            SetServers(clone.GetServers());
             this.Location = clone.Location;
             this.WebsiteName = clone.WebsiteName;
         }
