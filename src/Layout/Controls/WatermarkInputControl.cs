@@ -482,7 +482,7 @@ namespace PritaNor.Blaise.Layout.Controls
             set
             {
                 base.Definition = value;
-                if (value != null && value.Kind == ObjectDefinitionKind.RouteItem)
+                if (value != null && value.Kind == ObjectDefinitionKind.Field)
                 {
                     RouteItemDefinition routeItemDefinition = value as RouteItemDefinition;
                     if (routeItemDefinition != null)
