@@ -166,5 +166,23 @@ namespace PritaNor.Blaise.Tests.Layout.Controls
 
             Assert.NotNull(font.FontDefinition);
         }
+
+        [Fact]
+        public void WatermarkFromAKeyIsDroppedWhenTheDefinitionIsSetForAnotherSource()
+        {
+            var lookup = new LookupControl();
+            var field = new FieldDefinition { Name = "Town" };
+            lookup.WatermarkTextSource.SetTypedExplicit(InputControlTextSource.WatermarkKey);
+            lookup.Definition = field;
+            Assert.NotNull(lookup.WatermarkSystemText);
+
+            lookup.WatermarkTextSource.SetTypedExplicit(InputControlTextSource.LocalName);
+            lookup.Definition = field;
+
+            var texts = new System.Collections.Generic.List<ISystemText>();
+            lookup.AddSystemtexts(texts);
+            Assert.Null(lookup.WatermarkSystemText);
+            Assert.Empty(texts);
+        }
     }
 }

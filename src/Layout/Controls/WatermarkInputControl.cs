@@ -487,9 +487,10 @@ namespace PritaNor.Blaise.Layout.Controls
                     RouteItemDefinition routeItemDefinition = value as RouteItemDefinition;
                     if (routeItemDefinition != null)
                     {
-                        // The definition is cleared first, so a value from an earlier definition
-                        // is not kept when no branch below sets one.
+                        // The definition and system text are cleared first, so a value from an
+                        // earlier definition is not kept when no branch below sets one.
                         WatermarkDefinition = null;
+                        WatermarkSystemText = null;
 
                         int textIndex = -1;
                         // Sources that read a role text look it up first. IndexOf gives -1 for a
