@@ -11,12 +11,14 @@ using PritaNor.Blaise.Layout.Measurement;
 using PritaNor.Blaise.Layout.RenderInformation;
 using PritaNor.Blaise.Meta.ValueTypes;
 using PritaNor.Blaise.Runtime.DataContract.Common.LayoutFormatInfo;
+using PritaNor.Blaise.Runtime.DataContract.Common.TextMarkup;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.ComputablePropertyDefinitions;
 using PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls;
 using PritaNor.Blaise.Runtime.DataContract.Layout.Types;
 using PritaNor.Blaise.Runtime.DataEntry.Shared;
 using PritaNor.Blaise.Shared.App;
 using Xunit;
+using Color = PritaNor.Blaise.Runtime.DataContract.Layout.Types.Color;
 
 namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
 {
@@ -217,6 +219,30 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
         {
             Assert.Equal(GravityFlags.CenterVertical | GravityFlags.Right, AndroidConverter.Convert2Gravity(Aligned(HorizontalAlignment.Right)));
             Assert.Equal(GravityFlags.Center, AndroidConverter.Convert2Gravity(Aligned(HorizontalAlignment.Center)));
+        }
+
+        [Fact]
+        public void TableGrid_LeftToRight_GivesTheTextInItsCellsThatDirection()
+        {
+            Helper.Context = new Activity();
+            Helper.ColumnPool = new Pool<MeasuredColumn>(8, p => new MeasuredColumn(p));
+            Helper.RowPool = new Pool<MeasuredRow>(8, p => new MeasuredRow(p));
+            var paragraph = new Paragraph201606 { Runs = new List<Run201606> { new Run201606 { Elements = new List<RunElement201606> { new TextElement201606 { Text = "Hi" }, new RectangleElement201606 { Background = Brush(), StrokeColor = new Color() } } } } };
+            var row = new TableRow201606 { Cells = new List<TableCell201606> { new TableCell201606 { Background = Brush(), Paragraphs = new List<Paragraph201606> { paragraph } } } };
+            var table = new RichTextTableGrid(Helper.Context, new Table201606 { Background = Brush(), GridColor = new Color(), BorderColor = new Color(), Columns = new List<TableColumn201606> { new TableColumn201606 { Width = new GridUnit() } }, Rows = new List<TableRow201606> { row } }, Helper.ColumnPool, Helper.RowPool, null, null, true);
+
+            var texts = Controls(table.MeasuredGrid).Select(c => c.View).OfType<TextView>().ToList();
+
+            Assert.NotEmpty(texts);
+            Assert.All(texts, text => Assert.Equal(TextDirection.Ltr, text.TextDirection));
+        }
+
+        private static SolidColorBrush2 Brush() { return new SolidColorBrush2 { SolidColor = new Color() }; }
+
+        private static IEnumerable<IMeasuredControl> Controls(IMeasuredControl control)
+        {
+            var cells = (control as MeasuredGrid)?.Cells?.Cast<MeasuredGridCell>().Where(cell => cell != null);
+            return new[] { control }.Concat(cells == null ? Enumerable.Empty<IMeasuredControl>() : cells.SelectMany(cell => cell.Controls).SelectMany(Controls));
         }
 
         private static Rectangle201606 Aligned(HorizontalAlignment alignment)

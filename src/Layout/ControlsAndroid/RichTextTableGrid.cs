@@ -116,11 +116,12 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         }
 
         //cell
-        public RichTextTableGrid(Context context, ITableCell cell, Pool<MeasuredColumn> columnPool, Pool<MeasuredRow> rowPool, RenderState state, CellGridKind gridKind, FontInfo fontInfo)
+        public RichTextTableGrid(Context context, ITableCell cell, Pool<MeasuredColumn> columnPool, Pool<MeasuredRow> rowPool, RenderState state, CellGridKind gridKind, FontInfo fontInfo, bool isLeftToRight)
             : base(context, null, columnPool, rowPool, null)
         {
             _state = state;
             _mainFont = fontInfo;
+            _isLeftToRight = isLeftToRight;
             // Span values are copied onto this grid so the parent table can lay it across several
             // slots; the parent's covered slots stay empty.
             _base.ColSpan = cell.ColSpan;
@@ -206,7 +207,7 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
         private RichTextTableGrid CreateCellGrid(int colIndex, int rowIndex,
             MeasuredGrid parent, ITableCell cell, ITableColumn column, ITableRow row, CellGridKind gridKind)
         {
-            RichTextTableGrid gridControl = new RichTextTableGrid(Helper.Context, cell, Helper.ColumnPool, Helper.RowPool, _state, gridKind, _mainFont);
+            RichTextTableGrid gridControl = new RichTextTableGrid(Helper.Context, cell, Helper.ColumnPool, Helper.RowPool, _state, gridKind, _mainFont, _isLeftToRight);
             gridControl.MeasuredGrid.ColumnIndex = colIndex;
             gridControl.MeasuredGrid.RowIndex = rowIndex;
             gridControl.MeasuredGrid.Parent = parent;
