@@ -126,5 +126,29 @@ namespace PritaNor.Blaise.Tests.Layout.Measurement
             Assert.Equal(400, inner.DesiredWidth);
             Assert.Equal(300, outer.Rows[0].DesiredHeight);
         }
+
+        [Fact]
+        public void Grid_WithAControlSpanningTwoRows_GivesTheLastRowItsShareOfTheHeight()
+        {
+            var columns = new Pool<MeasuredColumn>(8, p => new MeasuredColumn(p));
+            var rows = new Pool<MeasuredRow>(8, p => new MeasuredRow(p));
+            var grid = new MeasuredGrid(new Grid201606 { Columns = new[] { Unit(GridUnitType.Auto, 0) }, Rows = new[] { Unit(GridUnitType.Auto, 0), Unit(GridUnitType.Auto, 0) } }, null, columns, rows);
+            grid.Width = new Unit { UnitType = UnitType.Pixel, Value = 400 };
+
+            var view = new View();
+            var slider = new MeasuredControl(view, new NumberSlider201606 { ColSpan = 1, RowSpan = 2 });
+            view.MeasuredControl = slider;
+            slider.Width = new Unit { UnitType = UnitType.Pixel, Value = 120 };
+            slider.Height = new Unit { UnitType = UnitType.Pixel, Value = 60 };
+            grid.Cells[0, 0] = new MeasuredGridCell();
+            grid.Cells[0, 0].Controls.Add(slider);
+            grid.RowSpanControls.Add(slider);
+            slider.Parent = grid;
+
+            grid.Measure(400, 300);
+            grid.PerformPostMeasureActions();
+
+            Assert.Equal(30, grid.Rows[1].DesiredHeight);
+        }
     }
 }

@@ -1020,8 +1020,8 @@ namespace PritaNor.Blaise.Layout.Measurement
         }
 
         /// <summary>
-        /// Row counterpart of DesiredColWidth. The spanning-control pass here reads
-        /// ColSpanControls; RowSpanControls is not read anywhere in this code.
+        /// Row counterpart of DesiredColWidth; the spanning-control pass here reads
+        /// RowSpanControls.
         /// </summary>
         private float DesiredRowHeight(int rowIndex)
         {
@@ -1043,7 +1043,7 @@ namespace PritaNor.Blaise.Layout.Measurement
 
             foreach (
                 IMeasuredControl blaiseControl
-                in ColSpanControls)
+                in RowSpanControls)
             {
                 if (blaiseControl.RowIndex + blaiseControl.RowSpan <=
                     rowIndex + 1)
