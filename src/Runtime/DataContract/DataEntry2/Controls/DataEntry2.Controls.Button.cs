@@ -14,7 +14,7 @@ namespace PritaNor.Blaise.Runtime.DataContract.DataEntry2.Controls
     /// </summary>
     [DataContract( Namespace = "http://www.blaise.com/dataentry/2015/06" )]
     public class Button8 : ActionsControl8,
-        IButton5, IHasFont
+        IButton5, IHasGetText, IHasFont
     {
         #region Control Members
 
