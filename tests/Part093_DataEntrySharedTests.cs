@@ -60,6 +60,24 @@ namespace PritaNor.Blaise.Tests.Runtime.DataEntry.Shared
         }
 
         [Fact]
+        public void RichTextWithAButtonAndText_BecomesAGridHoldingBoth()
+        {
+            var press = new TextElement8 { Text = "Press" };
+            var text = new RichText8 { TextElements = new List<RichTextElement8>
+            {
+                new Paragraph8 { Runs = new List<Run8> { new Run8 { Elements = new List<RunElement8> { new ButtonElement8() } } } },
+                new Paragraph8 { Runs = new List<Run8> { new Run8 { Elements = new List<RunElement8> { press } } } },
+            } };
+
+            var grid = (Grid8)Converter.GetRichTextControl(new TextControl8 { Text = text });
+
+            Assert.Equal(2, grid.Columns.Length);
+            Assert.Equal(2, grid.Rows.Length);
+            Assert.Equal(new[] { 1, 0 }, grid.Children.Select(child => child.ColumnIndex).ToArray());
+            Assert.Same(press, ((Paragraph8)((TextControl8)grid.Children[1]).Text.TextElements[0]).Runs[0].Elements.Single());
+        }
+
+        [Fact]
         public void ControlKind_OfAnOlderContractVersion_ByName()
         {
             Assert.Equal(ControlKind201606.TableRowControl, ControlFactory.GetControlKind(new TableRowControl201603()));

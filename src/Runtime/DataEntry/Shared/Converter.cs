@@ -105,6 +105,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
                     //iterate ITextElement
                     List<GridUnit> columns = new List<GridUnit>();
                     List<GridUnit> rows = new List<GridUnit>();
+                    List<BaseControl8> children = new List<BaseControl8>();
                     // One auto row per top-level element, so the element index c is also the row
                     // index; three paragraphs give rows 0 to 2.
                     for (int i = 0; i < count; i++)
@@ -168,6 +169,8 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
                                                 {
                                                     textControl = Converter.CreateTextControl(textControlIndex, c);
                                                     textRuns = new List<RunElement8>();
+                                                    SetText(textControl as TextControl8, fontInfo, textRuns);
+                                                    children.Add(textControl as BaseControl8);
                                                 }
                                                 Converter.AddRunElement(textRuns, runElement as RunElement8);
                                                 break;
@@ -200,6 +203,7 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
                                                 control.RowIndex = c;
                                                 control.ColSpan = 1;
                                                 control.RowSpan = 1;
+                                                children.Add(control as BaseControl8);
 
                                                 break;
                                             default:
@@ -212,6 +216,9 @@ namespace PritaNor.Blaise.Runtime.DataEntry.Shared
 
                         }
                     }
+                    grid.Columns = columns.ToArray();
+                    grid.Rows = rows.ToArray();
+                    (grid as Grid8).Children = children.ToArray();
                 }
             }
             
