@@ -222,6 +222,21 @@ namespace PritaNor.Blaise.Tests.Layout.ControlsAndroid
         }
 
         [Fact]
+        public void CategoryDropDown_BuiltTwice_ListsOneSelectEntryAndLeavesTheFieldsCategories()
+        {
+            var type = new EnumerationType();
+            type.Categories.Add(new PritaNor.Blaise.Meta.ValueTypes.Category { Code = 1, Name = "Yes" });
+            type.Categories.Add(new PritaNor.Blaise.Meta.ValueTypes.Category { Code = 3, Name = "No" });
+            var field = new CategoryField("Agree", type, false, false);
+
+            new BlaiseCategoryDropDownList2(new Activity(), field, new DropDownList201606());
+            var list = new BlaiseCategoryDropDownList2(new Activity(), field, new DropDownList201606());
+
+            Assert.Equal(new[] { 1, 3 }, field.Categories.Keys.ToArray());
+            Assert.Equal(3, list.Adapter.Count);
+        }
+
+        [Fact]
         public void TableGrid_LeftToRight_GivesTheTextInItsCellsThatDirection()
         {
             Helper.Context = new Activity();

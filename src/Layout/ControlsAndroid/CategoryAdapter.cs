@@ -29,10 +29,9 @@ namespace PritaNor.Blaise.Layout.ControlsAndroid
             _baseControl = baseControl as IDropDownList;
             _itemFont = AndroidConverter.ConvertTypeface(_baseControl.Font);
 
-            // The extra entry is added with Count + 1 as its key; for example, three categories
-            // give it 4.
-            data.Add(data.Count + 1, "Select a value");
-            this._data = data.Values.ToArray();
+            // The extra entry is kept in this adapter only, with a code one above the highest;
+            // for example, codes 1 to 3 give it 4.
+            this._data = data.Values.Concat(new[] { new Category(data.Keys.DefaultIfEmpty().Max() + 1, data.GetDataValueObject() as DataField, "Select a value") }).ToArray();
         }
 
         internal CategoryAdapter(Activity context, CategoryCollection data, int itemLayoutId, IBaseControl baseControl) :
